@@ -1,0 +1,9 @@
+namespace ApiDroid
+{
+    public abstract class BaseEntity : ModelBaseDroid
+    {
+        #region Lifecycle
+        protected BaseEntity() : base() { }
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using Util.Extensions;
+
+namespace ApiImendes.Models
+{
+    public class BaseResponse : ModelBaseImendes
+    {
+    }
+}

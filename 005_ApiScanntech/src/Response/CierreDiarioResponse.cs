@@ -1,0 +1,8 @@
+namespace ApiScanntech.Response
+{
+    public class CierreDiarioResponse : BaseResponseScanntech
+    {
+
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace ApiScanntech.Response
+{
+    public class MovivimientoResponse : BaseResponseScanntech
+    {
+
+    }
+}

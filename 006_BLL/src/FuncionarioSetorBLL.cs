@@ -1,0 +1,210 @@
+using Entity;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using DAL;
+using DAL.DataRecords;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Data;
+using System;
+using System.Linq;
+using BLL.TradutoresManagers;
+using BLL.CommomClass;
+using Util.Extensions;
+using static Util.Enumerators.Utilitarios;
+using Util.Enumerators;
+using Util.Exceptions;
+
+namespace BLL
+{
+    public class FuncionarioSetorBLL
+    {
+        #region Validation        
+        #region Valids        
+        public static void isValid(FuncionarioSetor obj)
+        {
+            if (obj.Ide.isEmpty())
+                throw new ExceptionFP("Ide é obrigatório.");
+            if (obj.Codigo.isLessThanEqualToZero())
+                throw new ExceptionFP("Código é obrigatório.");
+            if (obj.Nome.isEmpty())
+                throw new ExceptionFP("Nome é obrigatório");
+        }
+
+        public static void isValidDelete(Guid setorIde)
+        {
+            if (FuncionarioBLL.hasAnySetor(setorIde))
+                throw new ExceptionFP("Não é possível excluir o setor! Ele está sendo utilizado por um ou mais funcionários.");
+        }
+        #endregion
+        #region Not Exists            
+        public static bool valNotExists(FuncionarioSetor obj)
+        {
+            var db = new FuncionarioSetorDAL();
+            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, obj.Ide)
+            };
+            return db.notExists();
+        }
+        #endregion
+        #endregion
+
+        #region Save        
+        public static void save(FuncionarioSetor obj)
+        {
+            obj.Ide = obj.Ide.genGuidIfEmpty();
+            if (!Login.get.IsSyncBridge)
+                obj.DataAlteracao = System.DateTime.Now;
+            isValid(obj);
+            var db = new FuncionarioSetorDAL();
+            if (valNotExists(obj))
+                db.insert(obj);
+            else
+                db.update(obj);
+        }
+
+        public static void saveComLogTransaction(FuncionarioSetor obj)
+        {
+            try
+            {
+                DbHelper.get.BeginTransaction();
+                if (!Login.get.IsSyncBridge)
+                {
+                    CommonBLL.valPermissao(Tela.FuncionarioSetor, Tipo.Gravar);
+                    LogBLL.save(Tipo.Gravar, Tela.FuncionarioSetor.logGravou(obj.Ide.ToString()), Tela.FuncionarioSetor);
+                }
+                save(obj);
+                DbHelper.get.Commit();
+            }
+            catch
+            {
+                DbHelper.get.Rollback();
+                throw;
+            }
+        }
+        #endregion
+        #region Del            
+        public static void del(Guid ideFuncionarioFuncao)
+        {
+            try
+            {
+                FuncionarioSetorBLL.isValidDelete(ideFuncionarioFuncao);
+                DbHelper.get.BeginTransaction();
+                LogBLL.save(Tipo.Apagar, Tela.FuncionarioSetor.logApagou(ideFuncionarioFuncao.ToString()), Tela.FuncionarioSetor);
+                if (!Login.get.BridgeOn)
+                {
+                    var db = new FuncionarioSetorDAL();
+                    db.where = "(" + SqlFilter.equalOnlyField<FuncionarioSetorDR>(() => db.tbl.Ide) + ")";
+                    db.param = new List<SqlParameter>()
+                    {
+                        SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao)
+                    };
+                    db.del();
+                }
+                else
+                {
+                    var obj = get(ideFuncionarioFuncao);
+                    obj.Status = (int)Registro.Status.Apagado;
+                    save(obj);
+                }
+                DbHelper.get.Commit();
+            }
+            catch (Exception ex)
+            {
+                DbHelper.get.Rollback();
+                throw;
+            }
+        }
+        #endregion
+
+        #region Get        
+        public static FuncionarioSetor get(Guid ideFuncionarioFuncao)
+        {
+            var db = new FuncionarioSetorDAL();
+            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Ide) + ") AND \r\n                          " +
+                          "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao),
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+            };
+            return db.get();
+        }
+        public static FuncionarioSetor get(int codigo)
+        {
+            var db = new FuncionarioSetorDAL();
+            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Codigo) + ") AND \r\n                          " +
+                          "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo , SqlDbType.Int, codigo),
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+            };
+            return db.get();
+        }
+        #endregion
+
+        #region List & ListAll        
+        public static List<FuncionarioSetor> list(string searchCriterio, string orderBy, int skip, int take)
+        {
+            var db = new FuncionarioSetorDAL();
+            db.where = "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.orderby = orderBy.isEmpty() ? SqlOrderBy.ascending<FuncionarioSetorDR>(() => db.tbl.Codigo) : orderBy;
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+            };
+            if (searchCriterio.isNotEmpty())
+            {
+                if (searchCriterio.Substring(0, 1).Equals("*"))
+                {
+                    var searchAux = searchCriterio.ToUpper().Substring(1).Split('*').ToList();
+                    db.where = db.where + " AND (" +
+                               SqlFilter.likeAll<FuncionarioSetorDR>(() => db.tbl.Nome, searchAux, removerEspeciais: true) + " OR " +
+                               SqlFilter.likeAll<FuncionarioSetorDR>(() => db.tbl.Codigo, searchAux, selectAll: false) +
+                               ")";
+                }
+                else
+                {
+                    db.where = db.where + " AND (" +
+                               SqlFilter.like<FuncionarioSetorDR>(() => db.tbl.Nome) + " OR " +
+                               SqlFilter.like<FuncionarioSetorDR>(() => db.tbl.Codigo) +
+                               ")";
+                    db.param.Add(SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Nome, SqlDbType.VarChar, searchCriterio + "%"));
+                    db.param.Add(SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo, SqlDbType.VarChar, searchCriterio + "%"));
+                }
+            }
+            db.skip = skip;
+            db.take = take;
+            return db.listPagination();
+        }
+
+        public static List<FuncionarioSetor> listAllBridge()
+        {
+            var db = new FuncionarioSetorDAL();
+            db.where = "(" + SqlFilter.between<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+            };
+            return db.list();
+        }
+
+        public static int nextCodigo()
+        {
+            var db = new FuncionarioSetorDAL();
+            db.field = SqlField.tableAndField<FuncionarioSetorDR>(() => db.tbl.Codigo);
+            db.where = "(" + SqlFilter.greater<FuncionarioSetorDR>(() => db.tbl.Codigo) + ") AND\r\n                          (" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo , SqlDbType.Int, 0),
+                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+            };
+            return db.getLast() + 1;
+        }
+        #endregion
+    }
+}

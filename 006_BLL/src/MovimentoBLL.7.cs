@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using Util;
+using Util.Extensions;
+using Entity;
+using DAL;
+using Util.Exceptions;
+using System.Data.SqlClient;
+using System.Data;
+using static Entity.Movimento;
+using static Entity.Movimento._Filtro;
+
+using Entity.Extensions.Movimento;
+using BLL.Services.ApiIfood.Models.response.ShippingIfoodResponse;
+using DALCore.Validators;
+using BLL.ApiNFe;
+using static ApiNFe.Response.EventoNFe;
+using static ApiNFe.Response.EventoNFeProd;
+using BLL.ApiNFeProd;
+using Entity._DTO.Tef.Integradores;
+using BLL.Services.ApiIfood;
+using Entity._DTO.ApiIfood;
+using BLL.Services.ApiIfood.Models.response.OrdersIfoodResponse;
+using Entity.Enumeradores.Ifood._Enum;
+using BLL.Services.ApiIfood.Models.response.OrdersIfoodResponse.Payment;
+using Entity.Enumeradores;
+using Md = BLL.Models;
+using BLL.Services.ApiIfood.Extensions;
+using BLL.Services.ApiIfood.Services;
+using DALCore;
+using DALCore.Databases.SqlRecords;
+using Entity._DTO;
+using Entity.rel.Filial;
+using _DALFilter = DALCore.Databases.SqlRecords.SqlFilter;
+namespace BLL
+{
+    public partial class MovimentoBLL
+    {
+        public static Entity.Movimento getByReferenceIfood(string referenceIfood)
+        {
+            var obj = new Entity.Movimento();
+            if (referenceIfood.isNotEmpty())
+            {
+                var db = createDalForMovimentoComplete();
+                db.where = $@"({_DALFilter.equal(() => db.tbl.ReferenceIfood)})";
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ReferenceIfood),
+                    SqlDbType.VarChar, referenceIfood));
+                obj = db.getJoin();
+            }
+            return obj;
+        }
+        public static Entity.Movimento getAndValidMovimento(Guid ide, bool complete = false)
+        {
+            var obj = complete ? MovimentoBLL.get(ide) : MovimentoBLL.getToAddiItemDroid(ide);
+            if (obj.Ide.isEmpty())
+                throw new ExceptionFP("Não foi possível identificar o movimento selecionado.");
+            return obj;
+        }
+        public static Entity.Movimento getMDFe(Guid ide)
+        {
+            var obj = get(ide);
+            obj.MovMDFe = MovimentoMDFeBLL.listByMovimento(obj.Ide, true);
+            return obj;
+        }
+        public static List<Entity.Movimento> getByTransferencia(Guid transferenciaIde)
+        {
+            var objs = new List<Entity.Movimento>();
+            if (transferenciaIde.isNotEmpty())
+            {
+                var db = createDalForMovimentoComplete();
+                db.where = $@"{_DALFilter.equal(() => db.tbl.Transferencia__Ide)} AND
+                              {_DALFilter.notEqual(() => db.tbl.Status)}";
+                db.param.AddRange(new List<SqlParameter>
+                {
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Transferencia__Ide), SqlDbType.UniqueIdentifier, transferenciaIde),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
+                });
+                objs = db.listJoin();
+                objs.ForEach(i => i = MovimentoBLL.fill(i));
+            }
+            return objs;
+        }
+        public static List<Entity.Movimento> listMovimentosWithComandas(Movimento_Mesa obj)
+        {
+            var db = new MovimentoDAL();
+            List<int> lstStatusMesas = new List<int>
+            {
+                Movimento_Mesa.STATUS_MESA.ABERTA.toInt(),
+                Movimento_Mesa.STATUS_MESA.CHAMANDO_GARCOM.toInt()
+            };
+
+            db.select = $@"{db.tbl.allFields()},
+                           {db.tbl.Movimento_MesaDR.allFields()},
+                           {db.tbl.Movimento_MesaDR.MesaDR.allFields()}";
+            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, db.tbl.TABLE_ALIAS)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.Movimento_MesaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Movimento_MesaDR.MesaDR.Ide)}";
+            db.where = $@"{_DALFilter.equal(() => db.tbl.Movimento_MesaDR.Mesa_Associada__Ide)} AND 
+                          {_DALFilter.inForInt(() => db.tbl.Movimento_MesaDR.StatusMesa, lstStatusMesas)}";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_MesaDR.Mesa_Associada__Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+            };
+            return db.listJoinMovimentosWithComandas();
+        }
+        public static Entity.Movimento get(int filial, int sequencia)
+        {
+            var obj = new Entity.Movimento();
+            var db = createDalForMovimentoComplete();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
+                          ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param.AddRange(new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
+            });
+            obj = MovimentoBLL.fill(db.getJoin());
+            return obj;
+        }
+        public static Entity.Movimento getSaida(int filial, int sequencia)
+        {
+            var obj = new Entity.Movimento();
+            var db = createDalForMovimentoComplete();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
+                          ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
+                          ({_DALFilter.equal(() => db.tbl.Tipo)}) AND 
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param.AddRange(new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Saida.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
+            });
+            obj = MovimentoBLL.fill(db.getJoin());
+            return obj;
+        }
+        public static Entity.Movimento getSaida(int id)
+        {
+            var obj = new Entity.Movimento();
+            var db = createDalForMovimentoComplete();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Id)}) AND 
+                          ({_DALFilter.equal(() => db.tbl.Tipo)}) AND 
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param.AddRange(new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Id), SqlDbType.Int, id),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Saida.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
+            });
+            obj = MovimentoBLL.fill(db.getJoin());
+            return obj;
+        }
+        public static Entity.Movimento getEntrada(int filial, int sequencia)
+        {
+            var obj = new Entity.Movimento();
+            var db = createDalForMovimentoComplete();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
+                          ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
+                          ({_DALFilter.equal(() => db.tbl.Tipo)}) AND 
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param.AddRange(new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Entrada.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
+            });
+            obj = MovimentoBLL.fill(db.getJoin());
+            return obj;
+        }
+        public static Entity.Movimento getOnlyMovimentoMesmoApagado(Guid ideMovimento)
+        {
+            var db = new MovimentoDAL();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ideMovimento)
+            };
+            return db.get();
+        }
+        public static Entity.Movimento getMovimentoByContagemEstoque(Guid ideMovimento)
+        {
+            var db = new MovimentoDAL();
+            db.select = $@"{db.tbl.allFields()},
+                           {db.tbl.Funcionario_Efetivacao_EstoqueDR.allFields("AbertoPor")},
+                           {db.tbl.VendedorDR.allFields("EfetivadoPor")}";
+            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.Vendedor__Ide, () => db.tbl.VendedorDR.Ide, db.tbl.TABLE_ALIAS, aliasForeignKey: "AbertoPor")}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Funcionario_Efetivacao_EstoqueDR.TABLE_ALIAS, () => db.tbl.Efetivado_Por__Ide, () => db.tbl.Funcionario_Efetivacao_EstoqueDR.Ide, aliasForeignKey: "EfetivadoPor")}
+                        ";
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ideMovimento)
+            };
+            return db.getJoinContagemEstoque();
+        }
+        public static Entity.Movimento getMovimentoLightToGourmet(Guid ide, bool carregarItens = true)
+        {
+            var objMovimento = get(ide);
+            objMovimento.Items_Carregados = carregarItens;
+            return loadProdutosToGourmet(objMovimento);
+        }
+
+        public static Entity.Movimento getLastByTransferencia__Ide(Guid transfIde)
+        {
+            var tbl = new DAL.DataRecords.MovimentoDR();
+            var columns = $"{tbl.allFields()}, " + $"{tbl.NFeDR.allFields()}";
+            var join = $"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, tbl.NFeDR.TABLE_ALIAS, () => tbl.NFe_Identificador, () => tbl.NFeDR.Ide, tbl.TABLE_ALIAS)}" ?? "";
+            var where = $"({SqlFilter.equal(() => tbl.Transferencia__Ide)}) AND " + $"({SqlFilter.equal(() => tbl.Tipo)})";
+            var order = $"{SqlOrderBy.descending(() => tbl.Data)}";
+            var param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create(SqlFilter.get(() => tbl.Transferencia__Ide), SqlDbType.UniqueIdentifier, transfIde),
+                SqlDbParameter.create(SqlFilter.get(() => tbl.Tipo), SqlDbType.VarChar, ((char)TIPO_MOVIMENTO.Saida).ToString())
+            };
+
+            return new DAL.MovimentoDAL().getJoinNF(columns, join, where, param, order);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using DAL;
+using DAL.Repositorys;
+using DevExpress.Xpf.Utils.Themes;
+using Entity;
+using System;
+using System.Linq;
+namespace BLL
+{
+    public partial class MovimentoBLL
+    {
+
+
+        /// <summary>
+        /// Recalcula as linhas para o pedido presente na classe tanto no banco quanto no objeto atual
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="ultimaLinha"></param>
+        /// <remarks>20/03/2019</remarks>
+        /// <cref>11620 Comentando o savechanges que estava presente Utilizando o save teriamos o commit dentro de toda a transação 15/07/2022</cref>
+        /// <cref>47554 - 30/05/2023 Alterado para ignorar produtos que possuem o tipo cancelado sendo que está cancelado.</cref>
+        [Obsolete("Migrado para o recalculaLinhasDb que está em SQL.")]
+        public static void old_recalculaLinhasDB(Movimento o, int ultimaLinha, UnitOfWork unitOfWork)
+        {
+            try
+            {
+                // The transaction belongs to the caller: this method neither commits nor rolls
+                // back.
+                String CANCELADO = Movimento_Produto.TIPO.C.ToString();
+
+                // Same filter as the standalone overload: lines from ultimaLinha onward, excluding
+                // type C.
+                foreach (Movimento_Produto i in o.Produtos.Where(i => i.Linha >= ultimaLinha && !i.Tipo.Equals(CANCELADO)))
+                {
+                    Movimento_ProdutoBLL.old_atualizaLinhasDB(i, unitOfWork);
+                }
+            }
+            catch
+            {
+                throw;
+            }
+        }
+    
+    }
+}

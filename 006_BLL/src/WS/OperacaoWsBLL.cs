@@ -1,0 +1,22 @@
+using Entity;
+using Entity.DTO;
+using Util.Extensions;
+using Util.Exceptions;
+using Util;
+using Util.Enumeracao;
+
+namespace BLL.WS
+{
+    class OperacaoWsBLL
+    {
+        /// <summary>
+        /// The config is validated first, so a missing default fails before the lookup.
+        /// </summary>
+        public static Operacao getAndValidOperacaoPadraoGourmet()
+        {
+            Configs.Gourmet_ConfigBLL.validOperacaoPadraoGourmet();
+            Operacao operacao = OperacaoBLL.getAndValidOperacao(Login.get.Gourmet.OperacaoPadrao);
+            return operacao;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Entity;
+using Entity.DTO;
+using Util.Extensions;
+using Util.Exceptions;
+using Util;
+using Util.Enumeracao;
+
+namespace BLL.WS
+{
+    public class TabelaPrecoWsBLL
+    {
+        /// <summary>
+        /// The config is validated first, so an unset default table fails before the lookup.
+        /// </summary>
+        public static TabelaPreco getAndValidTabelaPrecoPadraoGourmet()
+        {
+            Configs.Gourmet_ConfigBLL.validTabelaPadraoGourmet();
+            TabelaPreco tabelaPreco = TabelaPrecoBLL.getAndValidTabelaPadrao(Login.get.Gourmet.TabelaPadrao);
+            return tabelaPreco;
+        }
+    }
+}

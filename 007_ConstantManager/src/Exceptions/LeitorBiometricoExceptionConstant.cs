@@ -1,0 +1,7 @@
+namespace ConstantManager.Exceptions
+{
+    public class LeitorBiometricoExceptionConstant
+    {
+        public const string IMPOSSIVEL_ACESSAR_MEMORIA = "Não foi possivel acessar memoria do scanner.";
+    }
+}

@@ -1,0 +1,9 @@
+namespace ConstantManager.Exceptions
+{
+    /// <summary>
+    /// Exception text holder for logs. It defines no members.
+    /// </summary>
+    public class LogExceptionConstant
+    {
+    }
+}

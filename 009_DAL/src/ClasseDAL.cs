@@ -1,0 +1,15 @@
+using DAL.DataRecords;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using System.Data.SqlClient;
+using Util;
+
+namespace DAL
+{
+    /// <summary>
+    /// Classe de acesso ao banco de dados.
+    /// </summary>
+    public class ClasseDAL : DbRepository<Entity.Classe, ClasseDR>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Data.SqlClient;
+using DALCore.DataRecords;
+using DALCore.Interfaces;
+using DALCore.Databases;
+using DALCore.Objects;
+using Entity;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Uses the shared core mapping unchanged.
+    /// </summary>
+    public class CalendarioContaDR : CalendarioContaCoreDR
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using DALCore.Databases;
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+    public class CidadesDR : CidadesCoreDR
+    {
+
+    }
+}

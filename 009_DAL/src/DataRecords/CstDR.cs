@@ -1,0 +1,15 @@
+using System.Data.SqlClient;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using DALCore.DataRecords;
+using Entity;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Adds nothing to the core record; it keeps the DAL naming layer uniform.
+    /// </summary>
+    public class CstDR : CstCoreDR
+    {
+    }
+}

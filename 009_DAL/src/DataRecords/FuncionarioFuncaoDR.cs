@@ -1,0 +1,9 @@
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+   /// <summary>
+   /// Keeps the core mapper unchanged under the DAL namespace.
+   /// </summary>
+   public class FuncionarioFuncaoDR : FuncionarioFuncaoCoreDR { }
+}

@@ -1,0 +1,11 @@
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+	/// <summary>
+	/// Uses the base mapping unchanged.
+	/// </summary>
+	public class JardimDR : JardimCoreDR
+	{
+	}
+}

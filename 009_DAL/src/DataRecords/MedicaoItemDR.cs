@@ -1,0 +1,17 @@
+using System.Data.SqlClient;
+using DALCore.DataRecords;
+using DALCore.Interfaces;
+using DALCore.Objects;
+using DALCore.Databases;
+using Entity;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Uses the shared core mapping unchanged.
+    /// </summary>
+    public class MedicaoItemDR : DALCore.DataRecords.MedicaoItemCoreDR
+    {
+       
+    }
+}

@@ -1,0 +1,16 @@
+using Entity;
+using DALCore.Databases;
+using DALCore.DataRecords;
+using DALCore.Interfaces;
+using DALCore.Objects;
+using System.Data.SqlClient;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Uses the shared core mapping unchanged.
+    /// </summary>
+    public class ProdutoVariacaoDR : DALCore.DataRecords.ProdutoVariacaoCoreDR
+    {
+    }
+}

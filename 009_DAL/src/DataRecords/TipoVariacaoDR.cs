@@ -1,0 +1,17 @@
+using DALCore.Databases;
+using DALCore.DataRecords;
+using DALCore.Interfaces;
+using System.Data.SqlClient;
+using DALCore.Objects;
+using Entity;
+
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Uses the shared core mapping unchanged.
+    /// </summary>
+    public class TipoVariacaoDR : DALCore.DataRecords.TipoVariacaoCoreDR
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using DALCore.Databases;
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Adds nothing to the core mapper.
+    /// </summary>
+    public class Usuarios_Ativos_LogDR : Usuarios_Ativos_LogCoreDR
+    {
+
+    }
+}

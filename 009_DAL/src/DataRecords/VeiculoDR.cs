@@ -1,0 +1,11 @@
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+	/// <summary>
+	/// Adds nothing; all column mapping comes from VeiculoCoreDR.
+	/// </summary>
+	public class VeiculoDR : VeiculoCoreDR
+	{
+	}
+}

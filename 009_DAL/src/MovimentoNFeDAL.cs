@@ -1,0 +1,15 @@
+using System.Data.SqlClient;
+using DAL.DataRecords;
+using DALCore.Databases;
+using Entity;
+using Util;
+
+namespace DAL
+{
+    /// <summary>
+    /// Repository for Movimento_NFe, mapped with the same record type as Movimento_NFeDAL.
+    /// </summary>
+    public class MovimentoNFeDAL : DbRepository<Movimento_NFe, Movimento_NFeDR>
+    {   
+    }
+}

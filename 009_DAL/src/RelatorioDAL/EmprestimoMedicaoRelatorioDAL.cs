@@ -1,0 +1,17 @@
+using System.Data.SqlClient;
+using DALCore.Databases;
+using DALCore.Interfaces;
+using Entity;
+using Entity.Reports;
+using Entity.Reports.RelatorioEntity;
+
+
+namespace DAL.RelatorioDAL
+{
+    /// <summary>
+    /// Repository for the loan measurement report; all behaviour comes from DbRepository.
+    /// </summary>
+    public class EmprestimoMedicaoRelatorioDAL : DbRepository<EmprestimoMedicaoRelatorio, DataRecords.RelatorioDR.EmprestimoMedicaoRelatorioDR>
+    {
+    }
+}

@@ -1,0 +1,166 @@
+using Entity;
+using System;
+using System.Data;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Data.Entity;
+
+namespace DAL.Repositorys
+{
+    public class MovimentoRepository : Repository<Movimento>, DAL.Interfaces.IMovimento
+    {
+
+        /// <summary>
+        /// Saves at once whatever saveChanges says, and the context comes from the unit of work, so
+        /// any other pending changes in it are written here too.
+        /// </summary>
+        public void efetivar(Movimento selObj, UnitOfWork unitOfWork, bool saveChanges = false)
+        {
+            Context = unitOfWork.Context;
+            // This runs a database query, not a check of tracked entities. The branch decides
+            // whether selObj is attached as is or its values are copied onto the instance the
+            // context loads.
+            if (!Context.Movimento.Where(i => i.Ide.Equals(selObj.Ide)).Any()) {
+                // Attach throws if the context already tracks another instance with the same key.
+                // Only the properties flagged below go into the UPDATE; the rest of selObj is
+                // ignored.
+                Context.Movimento.Attach(selObj);
+                Context.Entry(selObj).Property(i => i.Data_Alteracao).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Data).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Por).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoEstoque).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoEstoquePor).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoEstoqueData).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Caixa__Codigo).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoFinanceiro).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoFinanceiroPor).IsModified = true;
+                Context.Entry(selObj).Property(i => i.EfetivadoFinanceiroData).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Caixa_MovIde).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Machine_Name).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Versao).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Machine_Mac).IsModified = true;
+
+                Context.Entry(selObj).Property(i => i.Efetivado_Por__Ide).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Estoque_Por__Ide).IsModified = true;
+                Context.Entry(selObj).Property(i => i.Efetivado_Financeiro_Por__Ide).IsModified = true;
+            }
+            else
+            {
+                // Loads the row through the context, so an instance already tracked is reused
+                // instead of attaching a second one with the same key.
+                var m = Context.Movimento.Where(i => i.Ide.Equals(selObj.Ide)).FirstOrDefault();
+                m.Data_Alteracao = selObj.Data_Alteracao;
+                m.Efetivado = selObj.Efetivado;
+                m.Efetivado_Data = selObj.Efetivado_Data;
+                m.Efetivado_Por = selObj.Efetivado_Por;
+                m.Caixa__Codigo = selObj.Caixa__Codigo;
+                m.EfetivadoEstoque = selObj.EfetivadoEstoque;
+                m.EfetivadoEstoquePor = selObj.EfetivadoEstoquePor;
+                m.EfetivadoEstoqueData = selObj.EfetivadoEstoqueData;
+                m.EfetivadoFinanceiro = selObj.EfetivadoFinanceiro;
+                m.EfetivadoFinanceiroPor = selObj.EfetivadoFinanceiroPor;
+                m.EfetivadoFinanceiroData = selObj.EfetivadoFinanceiroData;
+                m.Caixa_MovIde = selObj.Caixa_MovIde;
+                m.Efetivado_Machine_Name = selObj.Efetivado_Machine_Name;
+                m.Efetivado_Versao = selObj.Efetivado_Versao;
+                m.Efetivado_Machine_Mac = selObj.Efetivado_Machine_Mac;
+                m.Efetivado_Por__Ide = selObj.Efetivado_Por__Ide;
+                m.Efetivado_Estoque_Por__Ide = selObj.Efetivado_Estoque_Por__Ide;
+                m.Efetivado_Financeiro_Por__Ide = selObj.Efetivado_Financeiro_Por__Ide;
+
+                // The flags force these columns into the UPDATE even when the copied value equals
+                // the loaded one.
+                Context.Entry(m).Property(i => i.Data_Alteracao).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Data).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Por).IsModified = true;
+                Context.Entry(m).Property(i => i.Caixa__Codigo).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoEstoque).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoEstoquePor).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoEstoqueData).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoFinanceiro).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoFinanceiroPor).IsModified = true;
+                Context.Entry(m).Property(i => i.EfetivadoFinanceiroData).IsModified = true;
+                Context.Entry(m).Property(i => i.Caixa_MovIde).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Machine_Name).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Versao).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Machine_Mac).IsModified = true;
+
+                Context.Entry(m).Property(i => i.Efetivado_Por__Ide).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Estoque_Por__Ide).IsModified = true;
+                Context.Entry(m).Property(i => i.Efetivado_Financeiro_Por__Ide).IsModified = true;
+            }
+
+            Context.SaveChanges();
+        }
+        /// <summary>
+        /// Writes only the fiscal receipt and save-origin columns of selObj and saves at once in
+        /// the unit of work's context. Attach throws if the same key is already tracked there.
+        /// </summary>
+        public void saveCF(Movimento selObj, UnitOfWork unitOfWork)
+        {
+            Context = unitOfWork.Context;
+            Context.Movimento.Attach(selObj);
+            Context.Entry(selObj).Property(i => i.Cupom).IsModified = true;
+            Context.Entry(selObj).Property(i => i.CCF).IsModified = true;
+            Context.Entry(selObj).Property(i => i.COO).IsModified = true;
+            Context.Entry(selObj).Property(i => i.CF_Imp_Modelo).IsModified = true;
+            Context.Entry(selObj).Property(i => i.CF_Imp_Serial).IsModified = true;
+            Context.Entry(selObj).Property(i => i.Save_Machine_Name).IsModified = true;
+            Context.Entry(selObj).Property(i => i.Save_Versao).IsModified = true;
+            Context.Entry(selObj).Property(i => i.Save_Machine_Mac).IsModified = true;
+
+            Context.SaveChanges();
+        }
+
+        public void upSequenciaAndStatus(Movimento selObj)
+        {
+            // Uses a new context, separate from any unit of work, so this save commits on its own
+            // and sees none of its pending changes.
+            Context = new dbEntities();
+            Context.Movimento.Attach(selObj);
+            Context.Entry(selObj).Property(i => i.Sequencia).IsModified = true;
+            Context.Entry(selObj).Property(i => i.Efetivado_Estoque_Bridge).IsModified = true;
+
+            Context.Entry(selObj).Property(i => i.Desefetivado_Estoque_Bridge ).IsModified = true;
+            Context.Entry(selObj).Property(i => i.Status ).IsModified = true;
+            Context.SaveChanges();
+        }
+
+        public void upLiberarMovimento(Movimento selObj)
+        {
+            // Uses a new context and writes only Liberar_Movimento; the other values of selObj are
+            // not sent.
+            Context = new dbEntities();
+            Context.Movimento.Attach(selObj);
+            Context.Entry(selObj).Property(i => i.Liberar_Movimento).IsModified = true;
+            Context.SaveChanges();
+        }
+
+        public IQueryable<MovimentoWrapper> listByContingencia(Expression<Func<MovimentoWrapper, bool>> expression)
+        {
+            // The query is deferred and reads through this context, so it must be enumerated
+            // before the repository's context is replaced.
+            Context = new dbEntities();
+            Movimento_NFe.MODELO modelo = Movimento_NFe.MODELO.MODELO_2;
+            // Inner joins: movements with no matching Movimento_NFe row or Cli_For row are left
+            // out. The filter runs on the projected wrapper, after the joins. The model is always
+            // MODELO_2 and the match uses NFCe_Identificador.
+            var query = Context.Movimento.Join(Context.Movimento_NFe, m => m.NFCe_Identificador, mn => mn.Ide, (m, mn) => new { m, mn }).Join(Context.Cli_For, h => h.m.Cli_For__Ide, c => c.Ide, (h, c) => new MovimentoWrapper { Ide = h.m.Ide, Mov = h.m, setTipo_NFe_Emissao = modelo, Dados_NFe = h.mn, Cli_For = c }).Where(expression);
+
+            return query;
+        }
+
+        public IQueryable<MovimentoWrapper> listNFe_BySituacao(Expression<Func<MovimentoWrapper, bool>> expression, Movimento_NFe.MODELO modelo)
+        {
+            Context = new dbEntities();
+            // The key selector picks the column per row inside the query: MODELO_1 matches on
+            // NFe_Identificador, any other model on NFCe_Identificador. The join is inner, so
+            // movements without a matching identifier are left out.
+            var query = Context.Movimento_NFe.Join(Context.Movimento, c => c.Ide, m => modelo == Movimento_NFe.MODELO.MODELO_1 ? m.NFe_Identificador : m.NFCe_Identificador, (c, m) => new MovimentoWrapper { Ide = m.Ide, Mov = m, setTipo_NFe_Emissao = modelo, Dados_NFe = c }).Where(expression);
+
+            return query;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using DAL.Interfaces;
+using Entity;
+
+namespace DAL.Repositorys {
+    public class Movimento_NFe_EventoRepository : Repository<Entity.Movimento_NFe_Evento>, IMovimento_NFe_Evento { }
+}

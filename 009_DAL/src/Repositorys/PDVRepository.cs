@@ -1,0 +1,6 @@
+using Entity;
+using DAL.Interfaces;
+
+namespace DAL.Repositorys {
+    public class PDVRepository : Repository<PDV>, IPDV { }
+}

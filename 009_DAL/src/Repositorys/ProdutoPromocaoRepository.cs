@@ -1,0 +1,6 @@
+using Entity;
+using DAL.Interfaces;
+
+namespace DAL.Repositorys {
+    public class ProdutoPromocaoRepository : Repository<Entity.ProdutoPromocao>, IProduto_Promocao { }
+}

@@ -1,0 +1,6 @@
+using Entity;
+using DAL.Interfaces;
+
+namespace DAL.Repositorys {
+    public class SubclasseRepository : Repository<Entity.Subclasse>, ISubclasse { }
+}

@@ -1,0 +1,6 @@
+using Entity;
+using DAL.Interfaces;
+
+namespace DAL.Repositorys {
+    public class Tabela_PrecoRepository : Repository<Entity.TabelaPreco>, ITabela_Preco { }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using DAL.Interfaces;
+using Entity;
+
+namespace DAL.Repositorys
+{
+    /// <summary>
+    /// Projects transfers joined to their origin and destination branches, and updates only the
+    /// sequence column of a transfer.
+    /// </summary>
+    public class TransferenciaRepository : Repository<Transferencia>, ITransferencia
+    {
+        /// <summary>
+        /// Inner joins, so a transfer whose origin or destination code has no branch row is left
+        /// out; the filter runs against the joined wrapper.
+        /// </summary>
+        public IQueryable<TransferenciaWrapper> list(Expression<Func<TransferenciaWrapper,bool>> expression)
+        {
+            Context = new dbEntities();
+            IQueryable<TransferenciaWrapper> query;
+
+            query = from t in Context.Transferencia
+                    join o in Context.Filial on t.Filial_Origem equals o.Codigo
+                    join d in Context.Filial on t.Filial_Destino equals d.Codigo
+                    select new TransferenciaWrapper { Transferencia  = t, Origem = o, Destino = d };
+
+            query = query.Where(expression);
+
+            return query;
+        }
+
+        /// <summary>
+        /// Attaches the detached object to a new context and marks only Sequencia modified, so no
+        /// other column of the row is written.
+        /// </summary>
+        public void upSequencia(Transferencia selObj)
+        {
+            Context = new dbEntities();
+            Context.Transferencia.Attach(selObj);
+            Context.Entry(selObj).Property(i=>i.Sequencia).IsModified = true;
+            Context.SaveChanges();
+
+        }
+    }
+
+
+}

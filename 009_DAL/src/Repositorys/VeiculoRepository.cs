@@ -1,0 +1,11 @@
+using System.Linq.Expressions;
+using DAL.Interfaces;
+using Entity;
+
+namespace DAL.Repositorys
+{
+    public class VeiculoRepository : Repository<Veiculo>, IVeiculo
+    {
+
+    }
+}

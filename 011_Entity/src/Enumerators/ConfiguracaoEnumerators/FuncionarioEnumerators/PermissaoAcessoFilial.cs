@@ -1,0 +1,9 @@
+namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators {
+    /// <summary>
+    /// Branch access permission kinds.
+    /// </summary>
+    public enum PermissaoAcessoFilial {
+        Acessar = 0,
+        Relatorio = 1
+    }
+}

@@ -1,0 +1,20 @@
+namespace Entity.Enumerators.Tef {
+    /// <summary>
+    /// None is 0 with an empty label. Paygo and PayGoApi are distinct integrations with separate
+    /// labels.
+    /// </summary>
+    public enum ModeloTef {
+        [System.ComponentModel.Description("")]
+        None,
+        [System.ComponentModel.Description("GetCard")]
+        GetCard,
+        [System.ComponentModel.Description("Cappta")]
+        Cappta,
+        [System.ComponentModel.Description("PayGo")]
+        Paygo,
+        [System.ComponentModel.Description("Multiplus")]
+        Multiplus,
+        [System.ComponentModel.Description("PayGo Api")]
+        PayGoApi
+    }
+}

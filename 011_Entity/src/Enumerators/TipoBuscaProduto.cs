@@ -1,0 +1,28 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators {
+    /// <summary>
+    /// Product search modes. The values are implicit from 0, so inserting a member shifts every
+    /// value after it.
+    /// </summary>
+    public enum TipoBuscaProduto {
+        [Description("Busca Geral")]
+        Geral,
+        [Description("Busca de produtos a fabricar")]
+        ProdutoFabricar,
+        [Description("Busca de insumos")]
+        Insumo,
+        [Description("Busca de adicional")]
+        Adicional,
+        [Description("Busca de adicional")]
+        Couvert,
+        [Description("Serviço")]
+        Servico,
+        [Description("Produto")]
+        Produto,
+        [Description("Kit")]
+        Kit,
+        [Description("Busca de produtos a desagregar")]
+        ProdutoDesagregar
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using Util.Extensions;
+
+namespace Entity
+{
+    /// <summary>
+    /// One reason list serves both cancellations and discounts; Tipo tells which, and new records
+    /// default to item cancellation.
+    /// </summary>
+    public class MotivoCancelamento
+    {
+        #region Constructor
+
+        public MotivoCancelamento()
+        {
+            this.Ide = Guid.Empty;
+            this.Id = 0;
+            this.Codigo = 0;
+            this.Nome = String.Empty;
+            this.Tipo = MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_ITEM.toInt();
+            this.DataAlteracao = Util.Tool.getDefaultDateTime(); ;
+            this.Status = Util.Enumerators.Registro.Status.Ativo.toInt();
+            this.Inativo = false;
+        }
+
+        #endregion
+
+        #region Enumerators
+
+        /// <summary>
+        /// Stored as int in Tipo, so existing numbers must not be renumbered. NONE sits between the
+        /// cancellation and discount values.
+        /// </summary>
+        public enum TIPO_CANCELAMENTO : int
+        {
+            CANCELAMENTO_ITEM = 1,
+            CANCELAMENTO_MOVIMENTO = 2,
+            NONE = 3,
+            DescontoItem = 4,
+            DescontoMovimento = 5
+        }
+
+        #endregion
+
+        #region Properties public
+
+        public System.Guid Ide { get; set; }
+
+        public int Id { get; set; }
+
+        public int Codigo { get; set; }
+
+        public String Nome { get; set; }
+
+        public int Tipo { get; set; }
+
+        public DateTime DataAlteracao { get; set; }
+
+        public int Status { get; set; }
+
+        /// <summary>
+        /// Separate from Status, which starts as Ativo.
+        /// </summary>
+        public bool Inativo { get; set; }
+
+        #endregion
+
+        #region Not EF
+
+        /// <summary>
+        /// Display label for Tipo. NONE and any unknown number both show "None".
+        /// </summary>
+        public String getTipo
+        {
+            get
+            {
+                if (this.Tipo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_ITEM.toInt()))
+                    return "Cancelamento Item";
+                else if (this.Tipo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_MOVIMENTO.toInt()))
+                    return "Cancelamento Movimento";
+                else if (this.Tipo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DescontoItem.toInt()))
+                    return "Desconto Item";
+                else if (this.Tipo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DescontoMovimento.toInt()))
+                    return "Desconto Movimento";
+                else
+                    return "None";
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,196 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
+using Util.Exceptions;
+
+namespace Entity {
+    public partial class Movimento : ICloneable {
+
+        /// <summary>
+        /// True only when at least one entry/exit item exists and every item whose product controls
+        /// stock is marked as posted. Items with Controlar_Estoque off are ignored, so a movement
+        /// holding only such items still counts as fully posted.
+        /// </summary>
+        public bool isAllEstoqueEfetivado() => ProdutosOnlyEntradaSaida.Any() && ProdutosOnlyEntradaSaida.Where(i => i.Produto.Controlar_Estoque).All(i => i.Efetivado_Estoque == true);
+        /// <summary>
+        /// Offers the booklet print only after financial posting and when some active financial
+        /// entry is in instalments.
+        /// </summary>
+        public bool isShowPrintCarne() => isEfetivadoFinanceiro() && FinanceiroOnlyAtivos.Any(i => i.isParcelado());
+
+        #region ENUMERATORS
+        public enum TIPO_BUSCA_MOVIMENTO {
+            [Description("Todos não apagados")]
+            TODOS = 0,
+            [Description("Efetivado")]
+            EFETIVADOS = 1,
+            [Description("Não efetivado")]
+            NAO_EFETIVADOS = 2,
+            [Description("Desefetivado")]
+            DESEFETIVADOS = 3,
+            [Description("Apagado")]
+            Apagado = 4
+        }
+        public enum TIPO_EMISSAO {
+            [Description("Emissão própria")]
+            PROPRIO = 0,
+            [Description("Terceiros")]
+            TERCEIROS = 1
+        }
+        public enum FiltroDataSpedSintegra {
+            Gravacao = 1,
+            EmissaoNota = 2,
+            AutorizacaoRecebimento = 3
+        }
+        /// <summary>
+        /// Values are character codes, so the stored int is the code of 'C' or 'X'; the Description
+        /// carries the same letter as text.
+        /// </summary>
+        public enum TIPO_RELATORIO_EXPORT_NF {
+            [Description("C")]
+            COMPLETO = 'C',
+            [Description("X")]
+            EXPORTAR_XML = 'X'
+        }
+        public enum CODIGO_UNIDADE_MEDIDA_MDFE {
+            KG = 1,
+            TON = 2
+        }
+        public enum SITUACAO_MOVIMENTO {
+            [Description("Todos")]
+            TODOS = -1,
+            [Description("Não informado")]
+            NONE = 0,
+            [Description("Pendente")]
+            PENDENTE = 1,
+            [Description("Aguardando pagamento")]
+            AGUARDANDO_PAGAMENTO = 2,
+            [Description("Embalado")]
+            EMBALADO = 3,
+            [Description("Pronto para entrega")]
+            PRONTO_PARA_ENTREGA = 4,
+            [Description("Entregue")]
+            ENTREGUE = 5,
+            [Description("Saiu para entrega")]
+            SAIU_PARA_ENTREGA = 6,
+            [Description("Cancelado")]
+            CANCELADO = 7,
+            [Description("Pronto para embalar")]
+            PRONTO_PARA_EMBALAR = 8,
+            [Description("Conferido")]
+            CONFERIDO = 9,
+            [Description("Aguardando conferência")]
+            AGUARDANDO_CONFERENCIA = 10,
+            [Description("Recusado")]
+            RECUSADO = 11,
+            [Description("Finalizado")]
+            FINALIZADO = 12,
+            [Description("Integrado")]
+            INTEGRADO = 13,
+            [Description("Conferindo")]
+            Conferindo = 14
+        }
+        public enum TIPO_TRATAMENTO_MOVIMENTO {
+            SAIDAS = 1,
+            OS = 2
+        }
+        /// <summary>
+        /// Reuses the character codes of TIPO_ATUALIZACAO_ITEM so that a count type casts straight
+        /// to an item update type and back.
+        /// </summary>
+        public enum TIPO_CONTAGEM {
+            ATUALIZAR = (int)TIPO_ATUALIZACAO_ITEM.ATUALIZAR,
+            INCREMENTAR = (int)TIPO_ATUALIZACAO_ITEM.INCREMENTAR
+        }
+        public enum TIPO_ATUALIZACAO_ITEM {
+            [Description("0")]
+            NONE = '0',
+            [Description("A")]
+            ATUALIZAR = 'A',
+            [Description("I")]
+            INCREMENTAR = 'I'
+        }
+        public enum INDICADOR_PRESENCIAL {
+            NAO_APLICA = 0,
+            PRESENCIAL = 1,
+            NAO_PRESENCIAL_INTERNET = 2,
+            NAO_PRESENCIAL_TELEATENDIMENTO = 3,
+            ENTREGA_DOMICILIO = 4,
+            NAO_PRESENCIAL_OUTROS = 9
+        }
+        public enum INDICADOR_IE {
+            CONTRIBUINTE_ICMS = 1,
+            CONTRIBUINTE_ISENTO = 2,
+            NAO_CONTRIBUINTE = 9
+        }
+        public enum INDICADOR_FINAL {
+            NORMAL = 0,
+            CONSUMIDOR_FINAL = 1
+        }
+        /// <summary>
+        /// POR_FILIAL is negative so that it cannot collide with a real branch code.
+        /// </summary>
+        public enum TIPO_PEDIDO {
+            AGRUPADO = 0,
+            POR_FILIAL = -1
+        }
+        public enum TIPO_FRETE {
+            EMITENTE = 0,
+            DESTINATARIO = 1,
+            TERCEIROS = 2,
+            SEM_FRETE = 9
+        }
+        public enum LIBERAR_MOVIMENTO {
+            INATIVO = 0,
+            BLOQUEADO = 1,
+            LIBERADO = 2,
+            CANCELADO_LIBERACAO = 3
+        }
+        /// <summary>
+        /// Stored as the letter's character code; the Description gives the same letter for text
+        /// columns.
+        /// </summary>
+        public enum TIPO_MOVIMENTO {
+            [Description("E")]
+            ENTRADA = 'E',
+            [Description("S")]
+            SAIDA = 'S',
+            [Description("C")]
+            CONTAGEM = 'C',
+            [Description("T")]
+            TRANSFERENCIA = 'T',
+            [Description("I")]
+            INDUSTRIA = 'I',
+            [Description("M")]
+            MDFE = 'M'
+        }
+        public enum LOCAL_DESTINO {
+            INTERNA = 1,
+            INTERESTADUAL = 2,
+            EXTERIOR = 3
+        }
+        public enum FILTRO_ITENS {
+            TODOS = 0,
+            EFETIVADOS = 1,
+            NAO_EFETIVADOS = 2,
+            GERADO_MOVIMENTO = 3,
+            NAO_GERADO_MOVIMENTO = 4
+        }
+        public enum TRANSPORTE_POR {
+            [Description("E")]
+            EMITENTE = 'E',
+            [Description("D")]
+            DESTINATARIO = 'D',
+            [Description("T")]
+            TERCEIROS = 'T',
+            [Description("O")]
+            SEM_FRETE = 'O'
+        }
+        #endregion
+
+    }
+
+}

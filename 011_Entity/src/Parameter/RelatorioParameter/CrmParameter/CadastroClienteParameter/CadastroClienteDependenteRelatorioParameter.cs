@@ -1,0 +1,13 @@
+using Util.Extensions;
+namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter
+{
+    /// <summary>
+    /// Adds no fields of its own; the type alone tells which customer report is requested.
+    /// </summary>
+    public class CadastroClienteDependenteRelatorioParameter : ClienteRelatorioParameter
+    {
+        public CadastroClienteDependenteRelatorioParameter(Cli_For.TIPO tipo, ClienteRelatorioParameter.ORDEM ordem) : base(tipo, ordem)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter
+{
+    /// <summary>
+    /// Adds no fields of its own; the type alone tells which customer report is requested.
+    /// </summary>
+    public class CadastroClientePorBairroRelatorioParameter : ClienteRelatorioParameter
+    {
+        public CadastroClientePorBairroRelatorioParameter(Cli_For.TIPO tipo, ClienteRelatorioParameter.ORDEM ordem) : base(tipo, ordem)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using DevExpress.XtraReports.UI;
+
+namespace Entity.Parameters.Reports.Comercial
+{
+    /// <summary>
+    /// Adds nothing to RelVendasPorDescontoParameter; only the type itself differs.
+    /// </summary>
+    public class RelVendasPorProdutoComDescontoParameter : RelVendasPorDescontoParameter
+    {
+        public RelVendasPorProdutoComDescontoParameter(Entity.Filial filial, Util.Collections.DateRange dateRange)
+            : base(filial, dateRange)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using DevExpress.XtraReports.UI;
+
+namespace Entity.Parameters.Reports.Financeiro
+{
+    /// <summary>
+    /// Adds nothing to RelLucratividadeParameter; only the type itself differs.
+    /// </summary>
+    public class RelLucratividadePorVendaDetalhadoParameter : RelLucratividadeParameter
+    {
+        public RelLucratividadePorVendaDetalhadoParameter(Entity.Filial filial,Util.Collections.DateRange dateRange) : base(filial,dateRange)
+        {
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using DevExpress.Xpf.Editors;
+using Entity;
+using Util;
+using Util.Extensions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using MibeVio.Financeiro.CaixaUIs;
+
+namespace MibeVio.Configuracoes.Components
+{
+    /// <summary>
+    /// Interaction logic for CaixaComponent.xaml
+    /// </summary>
+    public partial class CaixaComponent : UserControl
+    {
+        public CaixaComponent()
+        {
+            InitializeComponent();
+        }
+
+        private Caixa caixa;
+
+        public Caixa Caixa
+        {
+            get { return caixa; }
+            // Assigning through the property also refreshes the code box and the name label.
+            // Internal code assigns the field directly, so it calls fillCaixa itself.
+            set { caixa = value; fillCaixa(); }
+        }
+
+        /// <summary>
+        /// The XAML binds the ButtonEdit width to this property through a RelativeSource lookup, so
+        /// the width is 90 unless a host sets it.
+        /// </summary>
+        public static readonly DependencyProperty buttonEditWidthProperty = DependencyProperty.Register("buttonEditWidth", typeof(double), typeof(CaixaComponent), new FrameworkPropertyMetadata(90.0));
+        public double buttonEditWidth
+        {
+            get { return (double)GetValue(buttonEditWidthProperty); }
+            set { SetValue(buttonEditWidthProperty, value); }
+        }
+
+        public static readonly DependencyProperty addButtonVisibilityProperty = DependencyProperty.Register("addButtonVisibility", typeof(Visibility), typeof(CaixaComponent), new PropertyMetadata(Visibility.Collapsed));
+        public Visibility addButtonVisibility
+        {
+            get { return (Visibility)GetValue(addButtonVisibilityProperty); }
+            set { SetValue(addButtonVisibilityProperty, value); }
+        }
+
+        Window owner;
+
+        /// <summary>
+        /// ShowDialog blocks until the search window closes, so selectedObject is read only after
+        /// the user has finished. The dialog is disposed once the result is shown.
+        /// </summary>
+        private void callCaixaSearch(string start_filtro)
+        {
+            using (CaixaUI_Search caixaSearchUI = new CaixaUI_Search(start_filtro))
+            {
+                caixaSearchUI.ShowDialog();
+                caixa = caixaSearchUI.selectedObject;
+                fillCaixa();
+            }
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The owning window is captured here so that error messages can later be sent to its
+            // "setStatus" method.
+            owner = Window.GetWindow(this);
+        }
+
+        /// <summary>
+        /// The typed integer code is looked up again every time focus leaves the box. Any failure
+        /// goes to the owner's status text and is not rethrown.
+        /// </summary>
+        private void txtCaixa_LostFocus(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                caixa = BLL.CaixaBLL.get(txtCaixa.getIntValue());
+                fillCaixa();
+            }
+            catch (Exception ex)
+            {
+                owner.callWithParameter("setStatus", ex.getExceptionMessage());
+            }
+        }
+
+        private void searchCaixa_Click(object sender, RoutedEventArgs e)
+        {
+            callCaixaSearch(txtCaixa.getStringValue());
+        }
+
+        private void fillCaixa()
+        {
+            // A code of 0 is shown as an empty box rather than "0".
+            txtCaixa.EditValue = Caixa.Codigo.emptyIfZero();
+
+            lblCaixa__Nome.Label = Caixa.Nome;
+        }
+
+        private void txtCaixa_KeyUp(object sender, KeyEventArgs e)
+        {
+            // The Down arrow opens the search dialog, filtered by whatever is already typed.
+            if (e.Key.Equals(Key.Down))
+                callCaixaSearch(txtCaixa.getStringValue());
+        }
+    }
+}

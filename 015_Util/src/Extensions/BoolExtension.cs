@@ -1,0 +1,18 @@
+namespace Util.Extensions
+{
+    public static class BoolExtension
+    {
+        public static bool toBool(this string value)
+        {
+            bool b;
+            // Unparseable or null text yields false rather than throwing.
+            return bool.TryParse(value, out b) ? b : false;
+        }
+
+        public static bool toBool(this bool? val)
+        {
+            // Null counts as false.
+            return val.HasValue ? val.Value : false;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using ApiPlugNotas.Models;
+using Newtonsoft.Json;
+
+namespace ApiPlugNotas.Entities
+{
+    [JsonObject(MemberSerialization.OptOut)]
+    public class Irrf : BaseEntity
+    {
+        /// <summary>
+        /// Rate and amount for this withholding, in decimal.
+        /// </summary>
+        public decimal aliquota { get; set; }
+        public decimal valor { get; set; }
+    }
+}
