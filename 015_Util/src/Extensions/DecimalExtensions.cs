@@ -86,7 +86,7 @@ namespace Util.Extensions
         {
             // Computed in double through Math.Pow, so the factor can lose decimal precision before
             // rounding.
-            return (value * Convert.ToDecimal(Math.Pow(decimal.ToDouble(perc.toPercent() + decimal.One), tempo)).getRound(casasDecimais)).getRound(casasDecimais);
+            return (value * Convert.ToDecimal(Math.Pow(decimal.ToDouble(perc.toPercent() + decimal.One), tempo))).getRound(casasDecimais);
         }
 
         public static decimal applyJurosCompostoAmortizacao(this decimal value, decimal perc, int tempo, int casasDecimais = 2)

@@ -1,0 +1,13 @@
+namespace Util.Enumerators
+{
+    /// <summary>
+    /// Rounding modes of DecimalExtensions.getRound.
+    /// </summary>
+    public enum TipoArredondamento
+    {
+        Padrao,
+        ParaCima,
+        ParaBaixoOuTruncar,
+        Abnt
+    }
+}
