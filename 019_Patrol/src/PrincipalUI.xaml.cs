@@ -1,4 +1,3 @@
-using MibeVio;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

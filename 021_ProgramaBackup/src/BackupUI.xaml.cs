@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using Timer = System.Windows.Forms.Timer;
+using EnumDiaSemana = ProgramaBackup.Util.ToolProgramaBackup.DiasSemanaForBackup;
 
 namespace ProgramaBackup
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq.Expressions;
 using System.Windows;
 using DevExpress.Xpf.Editors;

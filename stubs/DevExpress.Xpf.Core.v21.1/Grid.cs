@@ -1,0 +1,898 @@
+// Stand-in for DevExpress WPF v21.1 grid (DevExpress is not served by any registry): a data control holding its
+// items source, columns, summaries and view; the view keeps the focused row and raises the grid's events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Markup;
+using System.Windows.Media;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors.Settings;
+
+namespace DevExpress.Xpf.Grid
+{
+    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld, RemoveOld }
+
+    public enum MultiSelectMode { None, Row, Cell, MultipleRow }
+
+    public enum GridViewNavigationStyle { Row, Cell, None }
+
+    public enum NewItemRowPosition { None, Top, Bottom }
+
+    public enum EditorShowMode { Default, MouseDown, MouseUp, MouseUpFocused }
+
+    public enum GridSummaryItemAlignment { Default, Left, Right }
+
+    public enum ConditionRule { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+
+    public class ColumnBase : FrameworkContentElement
+    {
+        public static readonly DependencyProperty HeaderProperty = Dp.Reg<ColumnBase, object>(nameof(Header));
+        public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
+
+        public static readonly DependencyProperty AllowEditingProperty = Dp.Reg<ColumnBase, DefaultBoolean>(nameof(AllowEditing), DefaultBoolean.Default);
+        public DefaultBoolean AllowEditing { get => (DefaultBoolean)GetValue(AllowEditingProperty); set => SetValue(AllowEditingProperty, value); }
+
+        public static readonly DependencyProperty VisibleProperty = Dp.Reg<ColumnBase, bool>(nameof(Visible), true);
+        public bool Visible { get => (bool)GetValue(VisibleProperty); set => SetValue(VisibleProperty, value); }
+
+        public string FieldName { get; set; }
+        public BindingBase Binding { get; set; }
+        public GridColumnWidth Width { get; set; } = new GridColumnWidth(double.NaN);
+        public double MinWidth { get; set; }
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
+        public bool FixedWidth { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool AllowSplitting { get; set; } = true;
+        public bool AllowUnboundExpressionEditor { get; set; }
+        public BestFitMode BestFitMode { get; set; }
+        public bool ShowInColumnChooser { get; set; } = true;
+        public string UnboundExpression { get; set; }
+        public UnboundColumnType UnboundType { get; set; }
+        public HorizontalAlignment HorizontalHeaderContentAlignment { get; set; }
+        public HorizontalAlignment HorizontalContentAlignment { get; set; }
+        public BaseEditSettings EditSettings { get; set; }
+        public DataTemplate CellTemplate { get; set; }
+        public object StyleSettings { get; set; }
+        public int VisibleIndex { get; set; }
+        public DefaultBoolean AllowSorting { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean AllowBestFit { get; set; } = DefaultBoolean.Default;
+        public bool AllowAutoFilter { get; set; } = true;
+        public string SortFieldName { get; set; }
+        public Style CellStyle { get; set; }
+        public DataTemplate HeaderTemplate { get; set; }
+
+        /// <summary>The editor settings in use: EditSettings, or plain text settings when none are given.</summary>
+        public BaseEditSettings ActualEditSettings => EditSettings ?? (actualEditSettings ?? (actualEditSettings = new TextEditSettings()));
+
+        BaseEditSettings actualEditSettings;
+    }
+
+    /// <summary>A column width in pixels or in star units ("*", "2*").</summary>
+    [TypeConverter(typeof(GridColumnWidthConverter))]
+    public struct GridColumnWidth
+    {
+        public GridColumnWidth(double value) : this(value, false) { }
+        public GridColumnWidth(double value, bool isStar) { Value = value; IsStar = isStar; }
+        public double Value { get; }
+        public bool IsStar { get; }
+        public static implicit operator GridColumnWidth(double value) => new GridColumnWidth(value);
+        public static implicit operator double(GridColumnWidth width) => width.Value;
+        public override string ToString() => IsStar ? (Value == 1 ? "*" : Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "*") : Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public class GridColumnWidthConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string) || sourceType == typeof(double) || base.CanConvertFrom(context, sourceType);
+
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            if (value is double d) return new GridColumnWidth(d);
+            string s = ((string)value).Trim();
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (s.EndsWith("*")) return new GridColumnWidth(s.Length == 1 ? 1 : double.Parse(s.Substring(0, s.Length - 1), inv), true);
+            return new GridColumnWidth(string.Equals(s, "Auto", StringComparison.OrdinalIgnoreCase) ? double.NaN : double.Parse(s, inv));
+        }
+    }
+
+    public class GridColumn : ColumnBase
+    {
+    }
+
+    public class GridColumnCollection : ObservableCollection<GridColumn>
+    {
+        public GridColumn this[string fieldName]
+        {
+            get { foreach (GridColumn c in this) if (c.FieldName == fieldName) return c; return null; }
+        }
+    }
+
+    [ContentProperty(nameof(Columns))]
+    public class GridControlBand : FrameworkContentElement
+    {
+        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        public object Header { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public class GridSummaryItem : FrameworkContentElement
+    {
+        public string FieldName { get; set; }
+        public string ShowInColumn { get; set; }
+        public string DisplayFormat { get; set; }
+        public SummaryItemType SummaryType { get; set; }
+        public GridSummaryItemAlignment Alignment { get; set; }
+    }
+
+    public class ConditionalAppearanceStyleSettings : DependencyObject
+    {
+    }
+
+    public class FormatCondition : FrameworkContentElement
+    {
+        public string FieldName { get; set; }
+        public string Expression { get; set; }
+        public string PredefinedFormatName { get; set; }
+        public ConditionRule ValueRule { get; set; }
+    }
+
+    public class DetailDescriptorBase : FrameworkContentElement
+    {
+        public bool ShowHeader { get; set; }
+    }
+
+    [ContentProperty(nameof(DataControl))]
+    public class DataControlDetailDescriptor : DetailDescriptorBase
+    {
+        public DataControlBase DataControl { get; set; }
+        public object HeaderContent { get; set; }
+        public BindingBase ItemsSourceBinding { get; set; }
+        public string ItemsSourcePath { get; set; }
+    }
+
+    [ContentProperty(nameof(DetailDescriptors))]
+    public class TabViewDetailDescriptor : DetailDescriptorBase
+    {
+        public ObservableCollection<DetailDescriptorBase> DetailDescriptors { get; } = new ObservableCollection<DetailDescriptorBase>();
+    }
+
+    // ---- event arguments of the grid and its views ----
+
+    public class GridSelectionChangedEventArgs : RoutedEventArgs
+    {
+        public GridSelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
+        public CollectionChangeAction Action { get; }
+        public int ControllerRow { get; }
+    }
+
+    public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
+
+    public class CustomColumnDisplayTextEventArgs : RoutedEventArgs
+    {
+        public ColumnBase Column { get; set; }
+        public object Row { get; set; }
+        public int RowHandle { get; set; }
+        public int ListSourceIndex { get; set; }
+        public object Value { get; set; }
+        public string DisplayText { get; set; }
+        public bool ShowAsNullText { get; set; }
+    }
+
+    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+
+    public class RowEventArgs : RoutedEventArgs
+    {
+        public RowEventArgs(int rowHandle, object row) { RowHandle = rowHandle; Row = row; }
+        public int RowHandle { get; }
+        public object Row { get; }
+    }
+
+    public delegate void RowEventHandler(object sender, RowEventArgs e);
+
+    public class CellValueEventArgs : RowEventArgs
+    {
+        public CellValueEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row) { Column = column; Value = value; }
+        public ColumnBase Column { get; }
+        public object Value { get; set; }
+
+        /// <summary>The cell's stored value (before an edit that is under way).</summary>
+        public CellValue Cell => new CellValue(Row, Column?.FieldName, Column == null ? null : CellValue.Read(Row, Column.FieldName));
+    }
+
+    public class CellValueChangedEventArgs : CellValueEventArgs
+    {
+        public CellValueChangedEventArgs(int rowHandle, object row, ColumnBase column, object value, object oldValue)
+            : base(rowHandle, row, column, value) { OldValue = oldValue; }
+        public object OldValue { get; }
+    }
+
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+    public class CellValue
+    {
+        public CellValue(object row, string property, object value) { Row = row; Property = property; Value = value; }
+        public object Row { get; }
+        public string Property { get; }
+        public object Value { get; }
+
+        internal static object Read(object row, string fieldName)
+        {
+            if (row == null || string.IsNullOrEmpty(fieldName)) return null;
+            PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(fieldName, false);
+            return p?.GetValue(row);
+        }
+    }
+
+    public class ColumnHeaderClickEventArgs : RoutedEventArgs
+    {
+        public ColumnHeaderClickEventArgs(ColumnBase column) { Column = column; }
+        public ColumnBase Column { get; }
+        public bool AllowSorting { get; set; } = true;
+    }
+
+    public delegate void ColumnHeaderClickEventHandler(object sender, ColumnHeaderClickEventArgs e);
+
+    public class CustomCellAppearanceEventArgs : RoutedEventArgs
+    {
+        public object ConditionalValue { get; set; }
+        public int RowHandle { get; set; }
+        public ColumnBase Column { get; set; }
+        public object Result { get; set; }
+    }
+
+    public delegate void CustomCellAppearanceEventHandler(object sender, CustomCellAppearanceEventArgs e);
+
+    public class FocusedRowHandleChangedEventArgs : RoutedEventArgs
+    {
+        public FocusedRowHandleChangedEventArgs(int oldRowHandle, int rowHandle) { OldRowHandle = oldRowHandle; RowData = new RowData(rowHandle); }
+        public int OldRowHandle { get; }
+        public RowData RowData { get; }
+    }
+
+    public delegate void FocusedRowHandleChangedEventHandler(object sender, FocusedRowHandleChangedEventArgs e);
+
+    public class RowData
+    {
+        public RowData(int rowHandle) { RowHandle = new RowHandle(rowHandle); }
+        public RowHandle RowHandle { get; }
+        public object Row { get; set; }
+    }
+
+    public class RowHandle
+    {
+        public RowHandle(int value) { Value = value; }
+        public int Value { get; }
+    }
+
+    public class InitNewRowEventArgs : RoutedEventArgs
+    {
+        public InitNewRowEventArgs(int rowHandle) { RowHandle = rowHandle; }
+        public int RowHandle { get; }
+    }
+
+    public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
+
+    public class RowDoubleClickEventArgs : RoutedEventArgs
+    {
+        public RowDoubleClickEventArgs(int rowHandle, GridColumn column) { HitInfo = new TableViewHitInfo(rowHandle, column); }
+        public TableViewHitInfo HitInfo { get; }
+    }
+
+    public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
+
+    public enum TableViewHitTest { None, Row, RowCell, ColumnHeader, HeaderPanel, TotalSummary, GroupPanel, DataArea }
+
+    public class TableViewHitInfo
+    {
+        public TableViewHitInfo(int rowHandle, GridColumn column)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            HitTest = rowHandle == DataControlBase.InvalidRowHandle ? TableViewHitTest.None : column == null ? TableViewHitTest.Row : TableViewHitTest.RowCell;
+        }
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public TableViewHitTest HitTest { get; }
+        public bool InRow => RowHandle != DataControlBase.InvalidRowHandle;
+    }
+
+    public class ShowingEditorEventArgs : CellValueEventArgs
+    {
+        public ShowingEditorEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row, column, value) { }
+        public bool Cancel { get; set; }
+    }
+
+    public delegate void ShowingEditorEventHandler(object sender, ShowingEditorEventArgs e);
+
+    public class EditorEventArgs : CellValueEventArgs
+    {
+        public EditorEventArgs(int rowHandle, object row, ColumnBase column, object value, BaseEdit editor) : base(rowHandle, row, column, value) { Editor = editor; }
+        public BaseEdit Editor { get; }
+    }
+
+    public delegate void EditorEventHandler(object sender, EditorEventArgs e);
+
+    public class GridCellValidationEventArgs : CellValueEventArgs
+    {
+        public GridCellValidationEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row, column, value) { IsValid = true; }
+        public CellValue CellValue => Cell;
+        public bool IsValid { get; set; }
+        public object ErrorContent { get; set; }
+    }
+
+    public delegate void GridCellValidationEventHandler(object sender, GridCellValidationEventArgs e);
+
+    public class GridRowValidationEventArgs : RowEventArgs
+    {
+        public GridRowValidationEventArgs(int rowHandle, object row) : base(rowHandle, row) { IsValid = true; }
+        public bool IsValid { get; set; }
+        public object ErrorContent { get; set; }
+    }
+
+    public delegate void GridRowValidationEventHandler(object sender, GridRowValidationEventArgs e);
+
+    // ---- the data control ----
+
+    public class ItemsSourceChangedEventArgs : RoutedEventArgs
+    {
+        public ItemsSourceChangedEventArgs(object oldItemsSource, object newItemsSource) { OldItemsSource = oldItemsSource; NewItemsSource = newItemsSource; }
+        public object OldItemsSource { get; }
+        public object NewItemsSource { get; }
+    }
+
+    public delegate void ItemsSourceChangedEventHandler(object sender, ItemsSourceChangedEventArgs e);
+
+    /// <summary>Holds an items source and hands its rows out by row handle (the row's index in the source); keeps the
+    /// selected row handles and the total summaries it works out.</summary>
+    [ContentProperty(nameof(Columns))]
+    public class DataControlBase : Control
+    {
+        public const int InvalidRowHandle = int.MinValue;
+        public const int NewItemRowHandle = -2147483647;
+        public const int AutoFilterRowHandle = -2147483646;
+
+        public static readonly DependencyProperty ItemsSourceProperty = Dp.Reg<DataControlBase, object>(nameof(ItemsSource), null,
+            (d, e) => ((DataControlBase)d).OnItemsSourceChanged(e.OldValue, e.NewValue));
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+
+        public static readonly DependencyProperty ViewProperty = Dp.Reg<DataControlBase, DataViewBase>(nameof(View), null,
+            (d, e) => { if (e.NewValue is DataViewBase v) v.DataControl = (DataControlBase)d; });
+        public DataViewBase View { get => (DataViewBase)GetValue(ViewProperty); set => SetValue(ViewProperty, value); }
+
+        public static readonly DependencyProperty ShowLoadingPanelProperty = Dp.Reg<DataControlBase, bool>(nameof(ShowLoadingPanel));
+        public bool ShowLoadingPanel { get => (bool)GetValue(ShowLoadingPanelProperty); set => SetValue(ShowLoadingPanelProperty, value); }
+
+        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        public ObservableCollection<GridControlBand> Bands { get; } = new ObservableCollection<GridControlBand>();
+        public ObservableCollection<GridSummaryItem> TotalSummary { get; } = new ObservableCollection<GridSummaryItem>();
+        public ObservableCollection<GridSummaryItem> GroupSummary { get; } = new ObservableCollection<GridSummaryItem>();
+        public DetailDescriptorBase DetailDescriptor { get; set; }
+        public AutoGenerateColumnsMode AutoGenerateColumns { get; set; }
+        public bool EnableSmartColumnsGeneration { get; set; }
+        public string DefaultSorting { get; set; }
+        public MultiSelectMode SelectionMode { get; set; }
+        public int AlternationCount { get; set; }
+
+        public event RoutedEventHandler AsyncOperationStarted;
+        public event RoutedEventHandler AsyncOperationCompleted;
+        public event ItemsSourceChangedEventHandler ItemsSourceChanged;
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+        public event CustomSummaryEventHandler CustomSummary;
+        public event GridSelectionChangedEventHandler SelectionChanged;
+        public event RoutedEventHandler StartSorting;
+
+        readonly List<int> selectedHandles = new List<int>();
+        readonly HashSet<int> expandedMasterRows = new HashSet<int>();
+        readonly Dictionary<GridSummaryItem, object> totalSummaryValues = new Dictionary<GridSummaryItem, object>();
+
+        IList listSourceRows;
+
+        /// <summary>The rows of the items source, in order (a list source is read once, until RefreshData).</summary>
+        public IList Rows
+        {
+            get
+            {
+                object source = ItemsSource;
+                if (source is IListSource ls) return listSourceRows ?? (listSourceRows = ls.GetList());
+                if (source is IList list) return list;
+                var rows = new List<object>();
+                if (source is IEnumerable en) foreach (object o in en) rows.Add(o);
+                return rows;
+            }
+        }
+
+        public int VisibleRowCount => Rows.Count;
+
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < Rows.Count;
+
+        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
+
+        public object GetFocusedRow() => View == null ? null : GetRow(View.FocusedRowHandle);
+
+        public object CurrentItem
+        {
+            get => GetFocusedRow();
+            set { if (View != null) View.FocusedRowHandle = IndexOf(value); }
+        }
+
+        public object GetCellValue(int rowHandle, string fieldName) => CellValue.Read(GetRow(rowHandle), fieldName);
+
+        public object GetCellValue(int rowHandle, ColumnBase column) => GetCellValue(rowHandle, column?.FieldName);
+
+        public void SetCellValue(int rowHandle, string fieldName, object value)
+        {
+            object row = GetRow(rowHandle);
+            if (row == null) return;
+            PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(fieldName, false);
+            if (p == null) return;
+            object old = p.GetValue(row);
+            p.SetValue(row, value);
+            View?.RaiseCellValueChanged(rowHandle, row, Columns[fieldName], value, old);
+        }
+
+        public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
+
+        public int GetRowHandleByListIndex(int listIndex) => listIndex;
+        public int GetListIndexByRowHandle(int rowHandle) => rowHandle;
+        public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
+        public int GetRowVisibleIndexByHandle(int rowHandle) => rowHandle;
+
+        /// <summary>The handle of the first row whose field holds the value, or InvalidRowHandle.</summary>
+        public int FindRowByValue(string fieldName, object value)
+        {
+            IList rows = Rows;
+            for (int i = 0; i < rows.Count; i++)
+                if (Equals(CellValue.Read(rows[i], fieldName), value)) return i;
+            return InvalidRowHandle;
+        }
+
+        int IndexOf(object row)
+        {
+            IList rows = Rows;
+            for (int i = 0; i < rows.Count; i++) if (Equals(rows[i], row)) return i;
+            return InvalidRowHandle;
+        }
+
+        /// <summary>The text shown for a cell: its value, as CustomColumnDisplayText leaves it.</summary>
+        public string GetCellDisplayText(int rowHandle, string fieldName)
+        {
+            object row = GetRow(rowHandle);
+            object value = CellValue.Read(row, fieldName);
+            var e = new CustomColumnDisplayTextEventArgs { Column = Columns[fieldName], Row = row, RowHandle = rowHandle, ListSourceIndex = rowHandle, Value = value, DisplayText = Convert.ToString(value) };
+            CustomColumnDisplayText?.Invoke(this, e);
+            return e.DisplayText;
+        }
+
+        public string GetCellDisplayText(int rowHandle, ColumnBase column) => GetCellDisplayText(rowHandle, column?.FieldName);
+
+        // ---- selection ----
+
+        public int[] GetSelectedRowHandles()
+        {
+            if (selectedHandles.Count == 0 && View != null && IsValidRowHandle(View.FocusedRowHandle)) return new[] { View.FocusedRowHandle };
+            return selectedHandles.ToArray();
+        }
+
+        public object SelectedItem
+        {
+            get { int[] h = GetSelectedRowHandles(); return h.Length > 0 ? GetRow(h[0]) : null; }
+            set { UnselectAll(); int h = IndexOf(value); if (h != InvalidRowHandle) SelectItem(h); }
+        }
+
+        public IList SelectedItems
+        {
+            get { var items = new List<object>(); foreach (int h in GetSelectedRowHandles()) items.Add(GetRow(h)); return items; }
+        }
+
+        public void SelectItem(int rowHandle)
+        {
+            if (!IsValidRowHandle(rowHandle) || selectedHandles.Contains(rowHandle)) return;
+            selectedHandles.Add(rowHandle);
+            OnSelectionChanged(CollectionChangeAction.Add, rowHandle);
+        }
+
+        public void UnselectItem(int rowHandle)
+        {
+            if (selectedHandles.Remove(rowHandle)) OnSelectionChanged(CollectionChangeAction.Remove, rowHandle);
+        }
+
+        public void SelectRange(int startRowHandle, int endRowHandle)
+        {
+            for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++)
+                if (IsValidRowHandle(h) && !selectedHandles.Contains(h)) selectedHandles.Add(h);
+            OnSelectionChanged(CollectionChangeAction.Refresh, InvalidRowHandle);
+        }
+
+        public void SelectAll() => SelectRange(0, Rows.Count - 1);
+
+        public void UnselectAll()
+        {
+            if (selectedHandles.Count == 0) return;
+            selectedHandles.Clear();
+            OnSelectionChanged(CollectionChangeAction.Refresh, InvalidRowHandle);
+        }
+
+        void OnSelectionChanged(CollectionChangeAction action, int rowHandle)
+        {
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action, rowHandle));
+            (View as GridViewBase)?.RaiseSelectionChanged(action, rowHandle);
+        }
+
+        // ---- master-detail and groups ----
+
+        public void ExpandMasterRow(int rowHandle) { if (IsValidRowHandle(rowHandle)) expandedMasterRows.Add(rowHandle); }
+        public void CollapseMasterRow(int rowHandle) => expandedMasterRows.Remove(rowHandle);
+        public bool IsMasterRowExpanded(int rowHandle) => expandedMasterRows.Contains(rowHandle);
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+
+        /// <summary>Re-reads the items source (the stand-in keeps no copy of it) and moves the focused row back into range.</summary>
+        public virtual void RefreshData()
+        {
+            listSourceRows = null;
+            int count = Rows.Count;
+            selectedHandles.RemoveAll(h => h >= count);
+            if (View != null && View.FocusedRowHandle >= count)
+                View.FocusedRowHandle = count > 0 ? count - 1 : InvalidRowHandle;
+        }
+
+        public void BeginDataUpdate() { }
+        public void EndDataUpdate() => RefreshData();
+
+        protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
+        {
+            AsyncOperationStarted?.Invoke(this, new RoutedEventArgs());
+            listSourceRows = null;
+            selectedHandles.Clear();
+            expandedMasterRows.Clear();
+            totalSummaryValues.Clear();
+            if (View != null) View.FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
+            ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs(oldValue, newValue));
+            AsyncOperationCompleted?.Invoke(this, new RoutedEventArgs());
+        }
+
+        // ---- summaries ----
+
+        /// <summary>Works out every total summary item again, handing Custom ones to CustomSummary.</summary>
+        public void UpdateTotalSummary()
+        {
+            totalSummaryValues.Clear();
+            foreach (GridSummaryItem item in TotalSummary) totalSummaryValues[item] = Summarize(item);
+        }
+
+        public object GetTotalSummaryValue(GridSummaryItem item)
+        {
+            if (!totalSummaryValues.TryGetValue(item, out object value)) totalSummaryValues[item] = value = Summarize(item);
+            return value;
+        }
+
+        object Summarize(GridSummaryItem item)
+        {
+            IList rows = Rows;
+            if (item.SummaryType == SummaryItemType.Custom)
+            {
+                var e = new CustomSummaryEventArgs { Item = item, IsTotalSummary = true, SummaryProcess = CustomSummaryProcess.Start };
+                CustomSummary?.Invoke(this, e);
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    e.SummaryProcess = CustomSummaryProcess.Calculate;
+                    e.RowHandle = i;
+                    e.Row = rows[i];
+                    e.FieldValue = GetCellValue(i, item.FieldName);
+                    CustomSummary?.Invoke(this, e);
+                }
+                e.SummaryProcess = CustomSummaryProcess.Finalize;
+                CustomSummary?.Invoke(this, e);
+                return e.TotalValue;
+            }
+            if (item.SummaryType == SummaryItemType.Count) return rows.Count;
+            decimal sum = 0m, min = decimal.MaxValue, max = decimal.MinValue;
+            int n = 0;
+            for (int i = 0; i < rows.Count; i++)
+            {
+                object v = GetCellValue(i, item.FieldName);
+                if (v == null || v is string) continue;
+                decimal d = Convert.ToDecimal(v);
+                sum += d; n++;
+                if (d < min) min = d;
+                if (d > max) max = d;
+            }
+            switch (item.SummaryType)
+            {
+                case SummaryItemType.Sum: return sum;
+                case SummaryItemType.Average: return n == 0 ? 0m : sum / n;
+                case SummaryItemType.Min: return n == 0 ? (object)null : min;
+                case SummaryItemType.Max: return n == 0 ? (object)null : max;
+                default: return null;
+            }
+        }
+    }
+
+    public class GridControl : DataControlBase
+    {
+    }
+
+    public class TreeListControl : DataControlBase
+    {
+    }
+
+    // ---- views ----
+
+    /// <summary>A view of a data control: keeps the focused row and the state of its (undrawn) cell editor.</summary>
+    public class DataViewBase : Control
+    {
+        public static readonly DependencyProperty FocusedRowHandleProperty = Dp.Reg<DataViewBase, int>(nameof(FocusedRowHandle), DataControlBase.InvalidRowHandle,
+            (d, e) => ((DataViewBase)d).OnFocusedRowHandleChanged((int)e.OldValue, (int)e.NewValue));
+        public int FocusedRowHandle { get => (int)GetValue(FocusedRowHandleProperty); set => SetValue(FocusedRowHandleProperty, value); }
+
+        public static readonly DependencyProperty FocusedRowProperty = Dp.Reg<DataViewBase, object>(nameof(FocusedRow));
+        public object FocusedRow { get => GetValue(FocusedRowProperty); set => SetValue(FocusedRowProperty, value); }
+
+        public static readonly DependencyProperty AllowEditingProperty = Dp.Reg<DataViewBase, bool>(nameof(AllowEditing), true);
+        public bool AllowEditing { get => (bool)GetValue(AllowEditingProperty); set => SetValue(AllowEditingProperty, value); }
+
+        public DataControlBase DataControl { get; internal set; }
+        public GridControl Grid => DataControl as GridControl;
+        public GridViewNavigationStyle NavigationStyle { get; set; }
+        public EditorShowMode EditorShowMode { get; set; }
+        public bool ShowTotalSummary { get; set; }
+        public bool ShowFixedTotalSummary { get; set; }
+        public bool ShowBorder { get; set; } = true;
+        public object DetailHeaderContent { get; set; }
+        public object ExporterStyle { get; set; }
+        public ScrollBarVisibility VerticalScrollbarVisibility { get; set; }
+
+        /// <summary>The editor of the cell being edited; the stand-in draws no editors, so there is none.</summary>
+        public BaseEdit ActiveEditor { get; protected set; }
+        public bool IsEditing { get; protected set; }
+        public RowData FocusedRowData => new RowData(FocusedRowHandle) { Row = DataControl?.GetRow(FocusedRowHandle) };
+
+        public event FocusedRowHandleChangedEventHandler FocusedRowHandleChanged;
+
+        protected virtual void OnFocusedRowHandleChanged(int oldHandle, int newHandle)
+        {
+            FocusedRow = DataControl?.GetRow(newHandle);
+            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs(oldHandle, newHandle));
+        }
+
+        internal virtual void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) { }
+
+        public void MoveFirstRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = 0; }
+        public void MoveLastRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = DataControl.Rows.Count - 1; }
+        public void MoveNextRow() { if (DataControl != null && FocusedRowHandle + 1 < DataControl.Rows.Count) FocusedRowHandle++; }
+        public void MovePrevRow() { if (FocusedRowHandle > 0) FocusedRowHandle--; }
+
+        public void ScrollIntoView(int rowHandle) { }
+
+        /// <summary>Ends the edit under way and commits the focused row.</summary>
+        public virtual bool CommitEditing()
+        {
+            IsEditing = false;
+            ActiveEditor = null;
+            return true;
+        }
+
+        public void CloseEditor() { IsEditing = false; ActiveEditor = null; }
+
+        /// <summary>The row handle of the row that an element (a cell's content) belongs to.</summary>
+        public int GetRowHandleByTreeElement(DependencyObject element)
+        {
+            for (DependencyObject d = element; d != null; d = VisualTreeHelper.GetParent(d) ?? LogicalTreeHelper.GetParent(d))
+            {
+                object context = (d as FrameworkElement)?.DataContext ?? (d as FrameworkContentElement)?.DataContext;
+                if (context is RowData rd) return rd.RowHandle.Value;
+                if (context != null && DataControl != null)
+                {
+                    IList rows = DataControl.Rows;
+                    for (int i = 0; i < rows.Count; i++) if (Equals(rows[i], context)) return i;
+                }
+            }
+            return DataControlBase.InvalidRowHandle;
+        }
+
+        /// <summary>Writes the rows' column values as tab-separated text.</summary>
+        public void ExportToXls(string filePath)
+        {
+            var columns = new List<ColumnBase>();
+            foreach (GridColumn c in DataControl.Columns) if (c.Visible && !string.IsNullOrEmpty(c.FieldName)) columns.Add(c);
+            using (var w = new System.IO.StreamWriter(filePath))
+            {
+                w.WriteLine(string.Join("\t", columns.ConvertAll(c => Convert.ToString(c.Header ?? c.FieldName))));
+                IList rows = DataControl.Rows;
+                for (int i = 0; i < rows.Count; i++)
+                    w.WriteLine(string.Join("\t", columns.ConvertAll(c => Convert.ToString(CellValue.Read(rows[i], c.FieldName)))));
+            }
+        }
+    }
+
+    [ContentProperty(nameof(FormatConditions))]
+    public class GridViewBase : DataViewBase
+    {
+        public ObservableCollection<FormatCondition> FormatConditions { get; } = new ObservableCollection<FormatCondition>();
+        public bool ShowGroupPanel { get; set; } = true;
+        public bool ShowAutoFilterRow { get; set; }
+        public bool AutoCellMerge { get; set; }
+        public bool AllowPerPixelScrolling { get; set; }
+        public bool AllowFixedColumnMenu { get; set; }
+        public NewItemRowPosition NewItemRowPosition { get; set; }
+
+        public event GridSelectionChangedEventHandler SelectionChanged;
+        public event RowDoubleClickEventHandler RowDoubleClick;
+        public event InitNewRowEventHandler InitNewRow;
+        public event RowEventHandler RowUpdated;
+        public event ShowingEditorEventHandler ShowingEditor;
+        public event EditorEventHandler ShownEditor;
+        public event GridCellValidationEventHandler ValidateCell;
+        public event GridRowValidationEventHandler ValidateRow;
+        public event ColumnHeaderClickEventHandler ColumnHeaderClick;
+        public event CustomCellAppearanceEventHandler CustomCellAppearance;
+        public event CellValueChangedEventHandler CellValueChanged;
+
+        protected void RaiseInitNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
+
+        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) =>
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, row, column, value, oldValue));
+
+        internal void RaiseSelectionChanged(CollectionChangeAction action, int rowHandle) =>
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action, rowHandle));
+
+        /// <summary>The selected rows (the focused one when none is selected).</summary>
+        public IList<RowData> GetSelectedRows()
+        {
+            var rows = new List<RowData>();
+            if (DataControl == null) return rows;
+            foreach (int h in DataControl.GetSelectedRowHandles()) rows.Add(new RowData(h) { Row = DataControl.GetRow(h) });
+            return rows;
+        }
+
+        /// <summary>Opens the focused cell's editor unless ShowingEditor cancels.</summary>
+        public void ShowEditor()
+        {
+            object row = DataControl?.GetRow(FocusedRowHandle);
+            if (row == null || !AllowEditing) return;
+            var e = new ShowingEditorEventArgs(FocusedRowHandle, row, null, null);
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel) return;
+            IsEditing = true;
+            ShownEditor?.Invoke(this, new EditorEventArgs(FocusedRowHandle, row, null, null, ActiveEditor));
+        }
+
+        /// <summary>Validates the focused row (ValidateRow) and, when it is valid, ends editing and raises RowUpdated.</summary>
+        public override bool CommitEditing()
+        {
+            object row = DataControl?.GetRow(FocusedRowHandle);
+            if (row != null)
+            {
+                var v = new GridRowValidationEventArgs(FocusedRowHandle, row);
+                ValidateRow?.Invoke(this, v);
+                if (!v.IsValid) return false;
+            }
+            base.CommitEditing();
+            if (row != null) RowUpdated?.Invoke(this, new RowEventArgs(FocusedRowHandle, row));
+            return true;
+        }
+
+        public void UpdateRow() => CommitEditing();
+
+        public void CancelRowEdit() { IsEditing = false; ActiveEditor = null; }
+
+        /// <summary>Removes the row from the items source.</summary>
+        public void DeleteRow(int rowHandle)
+        {
+            if (DataControl?.Rows is IList rows && !rows.IsReadOnly && !rows.IsFixedSize && DataControl.IsValidRowHandle(rowHandle))
+            {
+                rows.RemoveAt(rowHandle);
+                DataControl.RefreshData();
+            }
+        }
+
+        public TableViewHitInfo CalcHitInfo(DependencyObject element) => new TableViewHitInfo(GetRowHandleByTreeElement(element), null);
+    }
+
+    public class GridDataViewBase : GridViewBase
+    {
+    }
+
+    public class TableView : GridDataViewBase
+    {
+        public bool AutoWidth { get; set; }
+        public bool ShowCheckBoxSelectorColumn { get; set; }
+
+        /// <summary>Rows shown pinned above the others.</summary>
+        public IList FixedTopRows { get; set; }
+
+        /// <summary>The presenter that scrolls the rows; the stand-in draws no rows, so there is none.</summary>
+        public object ScrollContentPresenter => null;
+
+        public void BestFitColumns() { }
+
+        public void MoveNextPage() { if (DataControl != null) FocusedRowHandle = Math.Min(Math.Max(FocusedRowHandle, 0) + PageRows, DataControl.Rows.Count - 1); }
+        public void MovePrevPage() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = Math.Max(FocusedRowHandle - PageRows, 0); }
+
+        const int PageRows = 20;
+
+        /// <summary>Adds a new row (of the list's item type) to the items source, raises InitNewRow and focuses it.</summary>
+        public void AddNewRow()
+        {
+            if (!(DataControl?.Rows is IList rows) || rows.IsReadOnly || rows.IsFixedSize) return;
+            Type itemType = rows.GetType().IsGenericType ? rows.GetType().GetGenericArguments()[0] : null;
+            if (itemType == null || itemType.IsAbstract || itemType.GetConstructor(Type.EmptyTypes) == null) return;
+            int handle = rows.Add(Activator.CreateInstance(itemType));
+            RaiseInitNewRow(handle);
+            FocusedRowHandle = handle;
+        }
+    }
+
+    public class CardView : GridDataViewBase
+    {
+    }
+
+    public class TreeListNode
+    {
+        public TreeListNode() { }
+        public TreeListNode(object content) { Content = content; }
+        public object Content { get; set; }
+        public bool IsExpanded { get; set; }
+        public ImageSource Image { get; set; }
+        public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection();
+    }
+
+    public class TreeListNodeCollection : ObservableCollection<TreeListNode>
+    {
+    }
+
+    public class TreeListView : DataViewBase
+    {
+        public bool AutoWidth { get; set; }
+        public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection();
+
+        public event DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventHandler CellValueChanged;
+
+        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) =>
+            CellValueChanged?.Invoke(this, new DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs(rowHandle, row, column, value, oldValue));
+
+        public void ExpandAllNodes() => SetExpanded(Nodes, true);
+        public void CollapseAllNodes() => SetExpanded(Nodes, false);
+
+        static void SetExpanded(TreeListNodeCollection nodes, bool expanded)
+        {
+            foreach (TreeListNode n in nodes) { n.IsExpanded = expanded; SetExpanded(n.Nodes, expanded); }
+        }
+    }
+
+    /// <summary>A cell editor that the grid draws directly.</summary>
+    public class LightweightCellEditor : ContentControl
+    {
+    }
+}
+
+namespace DevExpress.Xpf.Grid.TreeList
+{
+    public class TreeListCellValueChangedEventArgs : DevExpress.Xpf.Grid.CellValueChangedEventArgs
+    {
+        public TreeListCellValueChangedEventArgs(int rowHandle, object row, DevExpress.Xpf.Grid.ColumnBase column, object value, object oldValue)
+            : base(rowHandle, row, column, value, oldValue) { }
+    }
+
+    public delegate void TreeListCellValueChangedEventHandler(object sender, TreeListCellValueChangedEventArgs e);
+}
+
+namespace DevExpress.Xpf.Grid.Themes
+{
+    /// <summary>The style that exporting gives the grid's cells; the stand-in keeps its font size.</summary>
+    [MarkupExtensionReturnType(typeof(object))]
+    public class GridExporterStyleExtension : MarkupExtension
+    {
+        [TypeConverter(typeof(FontSizeConverter))]
+        public double DefaultFontSize { get; set; }
+
+        public override object ProvideValue(IServiceProvider serviceProvider) => this;
+    }
+}

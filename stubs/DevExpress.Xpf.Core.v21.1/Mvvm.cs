@@ -1,0 +1,51 @@
+// Stand-in for DevExpress.Mvvm v21.1 (DevExpress is not served by any registry): property-change base class,
+// date ranges and attachable behaviors.
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+namespace DevExpress.Mvvm
+{
+    public abstract class BindableBase : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = null) =>
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    public struct DateTimeRange
+    {
+        public DateTimeRange(DateTime start, DateTime end) { Start = start; End = end; }
+        public DateTime Start { get; }
+        public DateTime End { get; }
+        public TimeSpan Duration => End - Start;
+    }
+}
+
+namespace DevExpress.Mvvm.UI.Interactivity
+{
+    /// <summary>A behavior attached to an element of type T: OnAttached when attached, OnDetaching before detaching.</summary>
+    public abstract class Behavior<T> : Freezable where T : DependencyObject
+    {
+        public T AssociatedObject { get; private set; }
+
+        public void Attach(T obj)
+        {
+            AssociatedObject = obj;
+            OnAttached();
+        }
+
+        public void Detach()
+        {
+            OnDetaching();
+            AssociatedObject = null;
+        }
+
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+
+        protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
+    }
+}

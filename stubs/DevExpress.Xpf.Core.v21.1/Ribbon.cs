@@ -1,0 +1,84 @@
+// Stand-in for DevExpress WPF v21.1 ribbon (DevExpress is not served by any registry): the ribbon window,
+// control, categories, pages, groups and status bar keep their items and settings and draw nothing of their own.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Core;
+
+namespace DevExpress.Xpf.Ribbon
+{
+    public enum RibbonStyle { Office2007, Office2010, TabletOffice, OfficeSlim, Office2019 }
+
+    public enum RibbonQuickAccessToolbarShowMode { Default, ShowAbove, ShowBelow, Hide }
+
+    public class DXRibbonWindow : DXWindow
+    {
+    }
+
+    [ContentProperty(nameof(ItemLinks))]
+    public class RibbonPageGroup : FrameworkContentElement
+    {
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+        public string Caption { get; set; }
+        public bool IsVisible { get; set; } = true;
+        public bool ShowCaptionButton { get; set; } = true;
+    }
+
+    [ContentProperty(nameof(Groups))]
+    public class RibbonPage : FrameworkContentElement
+    {
+        public ObservableCollection<RibbonPageGroup> Groups { get; } = new ObservableCollection<RibbonPageGroup>();
+        public string Caption { get; set; }
+        public bool IsVisible { get; set; } = true;
+        public bool IsSelected { get; set; }
+    }
+
+    [ContentProperty(nameof(Pages))]
+    public class RibbonPageCategoryBase : FrameworkContentElement
+    {
+        public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
+        public string Caption { get; set; }
+        public bool IsVisible { get; set; } = true;
+    }
+
+    public class RibbonDefaultPageCategory : RibbonPageCategoryBase
+    {
+    }
+
+    public class RibbonPageCategory : RibbonPageCategoryBase
+    {
+    }
+
+    [ContentProperty(nameof(Categories))]
+    public class RibbonControl : Control
+    {
+        public ObservableCollection<RibbonPageCategoryBase> Categories { get; } = new ObservableCollection<RibbonPageCategoryBase>();
+        public ObservableCollection<BarItem> Items { get; } = new ObservableCollection<BarItem>();
+        public object ApplicationButtonMenu { get; set; }
+        public string ApplicationButtonText { get; set; }
+        public bool AllowCustomizeMenu { get; set; } = true;
+        public bool AllowMinimizeRibbon { get; set; } = true;
+        public RibbonStyle RibbonStyle { get; set; }
+        public bool ShowApplicationButton { get; set; } = true;
+        public bool ShowCustomizeButton { get; set; } = true;
+        public bool ShowQatCustomizeItem { get; set; } = true;
+        public bool ShowQatLocationSelector { get; set; } = true;
+        public RibbonQuickAccessToolbarShowMode ToolbarShowMode { get; set; }
+        public bool IsMinimized { get; set; }
+        public bool AllowSimplifiedRibbon { get; set; }
+        public bool IsSimplified { get; set; }
+        public RibbonPage SelectedPage { get; set; }
+    }
+
+    [ContentProperty(nameof(LeftItems))]
+    public class RibbonStatusBarControl : Control
+    {
+        public BarItemLinkCollection LeftItems { get; } = new BarItemLinkCollection();
+        public BarItemLinkCollection RightItems { get; } = new BarItemLinkCollection();
+        public BarItemLinkCollection LeftItemLinks { get; } = new BarItemLinkCollection();
+        public BarItemLinkCollection RightItemLinks { get; } = new BarItemLinkCollection();
+        public bool AllowCustomizationMenu { get; set; } = true;
+    }
+}
