@@ -1,5 +1,4 @@
 using System;
-using Util.Attributes;
 using Util.Extensions;
 
 namespace Entity

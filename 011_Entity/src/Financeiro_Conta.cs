@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Extensions;
-using Util.CompanyGenerators;
 using Util.Exceptions;
 using Util.CustomClasses;
 using Util;

@@ -1,5 +1,4 @@
 using System;
-using DevExpress.XtraPrinting.BarCode.Native;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using Util;
 using Util.Exceptions;
-using Entity.Enumerators.Operacao;
 using Entity.Enumerators;
 using Entity.Collections;
 using Util.Extensions;

@@ -153,7 +153,7 @@ namespace Entity
             this.DataAlteracao = Tool.getDefaultDateTime();
             // Records start active; hasAnyInfo ignores Status and DataAlteracao, so a new instance
             // reports no info.
-            this.Status = (int)Enumerators.Registro.Status.ATIVO;
+            this.Status = (int)Util.Enumerators.Registro.Status.ATIVO;
         }
 
         public string get360DefaultValue

@@ -3,6 +3,7 @@ using Entity.Enumerators.ConfiguracaoEnumerators;
 using Util.Extensions;
 using static Util.Enumerators.Registro;
 using static Util.Tool;
+using JornadaTrabalhoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.JornadaTrabalhoEnumerators;
 
 namespace Entity
 {

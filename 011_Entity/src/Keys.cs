@@ -63,7 +63,9 @@ namespace Entity
         /// The numeric values are kept as short in Tipo, so an existing member must keep its
         /// number; 8 and 20 are not used.
         /// </summary>
-        public enum TIPO { MIBEVIO = 0, REDE = 1, PRODUÇÃO = 2, PDV = 3, GOURMET = 4, ORDEM_SERVICO = 5, HOTELARIA = 6, NFE = 7, BRIDGE = 9, FUEL = 10, PROMOCAO = 11, BRIDGE_VENDA_EXTERNA = 12, SPED = 13, SINTEGRA = 14, GOURMET_DROID = 15, MERCOS = 16, IFOOD = 17, CCM_PEDIDO = 18, NFSE = 19, GESTOR = 21, Imendes = 22, NuvemShop = 23 }
+        public enum TIPO { MIBEVIO = 0, REDE = 1, PRODUÇÃO = 2, PDV = 3, GOURMET = 4, ORDEM_SERVICO = 5, HOTELARIA = 6, NFE = 7, BRIDGE = 9, FUEL = 10, PROMOCAO = 11, BRIDGE_VENDA_EXTERNA = 12, SPED = 13, SINTEGRA = 14, GOURMET_DROID = 15, MERCOS = 16, IFOOD = 17, CCM_PEDIDO = 18, NFSE = 19, GESTOR = 21, Imendes = 22, NuvemShop = 23,
+            // Other names the callers give the same modules: the ERP and its network seats, the Gourmet and Droid seats, the PDV serial.
+            SISTEMA_ERP = MIBEVIO, ECF = MIBEVIO, ECF_REDE = REDE, Responsavel_Tecnico = GOURMET, DROID = GOURMET_DROID, Serie_PDV_INI = PDV, Sped = SPED, Sintegra = SINTEGRA }
 
         /// <summary>
         /// Casts Tipo to TIPO without checking it; a number with no member still yields a TIPO
@@ -255,7 +257,7 @@ namespace Entity
         /// Literal key made of placeholder groups in the same 5x4 layout as a real serial.
         /// </summary>
         public static string ATIVAR_LANMERA_INCORPORADO = "XXXXX-XXXXX-XXXXX-XXXXX";
-        public enum KEYS_CONFIGS { REG, LIB  }
+        public enum KEYS_CONFIGS { REG, LIB, REGISTRO = REG, LIBERACAO = LIB }
 
     }
 }

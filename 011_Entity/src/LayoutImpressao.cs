@@ -102,7 +102,7 @@ namespace Entity
                     "Problema encontrado"},
                 {nameof(Movimento_OS) +"."+Tool.GETNAME((string i) => new Movimento_OS().Descricao_Equip),
                     "Descrição do equipamento"},
-                {nameof(Cliente) +"."+Tool.GETNAME((string i) => new Cli_For().Obs),
+                {"Cliente" +"."+Tool.GETNAME((string i) => new Cli_For().Obs),
                     "Cliente - observação"}
             };
 
@@ -404,6 +404,8 @@ namespace Entity
 
 			ServicosCabecalho = 28,
 			Servicos = 29,
+
+			MIS_COL = 30,
 		}
 
         #endregion

@@ -5,7 +5,6 @@ using System.Data.Entity.Validation;
 using System.Windows.Media;
 using DevExpress.Mvvm;
 using System.ComponentModel.DataAnnotations;
-using DevExpress.Printing.ExportHelpers;
 
 namespace Entity
 {

@@ -110,5 +110,10 @@ namespace Entity
         }
 
         public int Tela_Codigo { get; set; }
+
+        /// <summary>
+        /// Writes a progress line of a background job (the TEF flow) to the console, tagged with the thread that wrote it.
+        /// </summary>
+        public static void PrintThread(string mensagem) => Console.WriteLine($"[{DateTime.Now:HH:mm:ss}] [thread {System.Threading.Thread.CurrentThread.ManagedThreadId}] {mensagem}");
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Util;
-using Entity.Extensions;
 using Util.Exceptions;
 using Util.Enumerators;
 using Entity.Configs;

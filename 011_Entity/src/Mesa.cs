@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Response;
 
 namespace Entity {
     /// <summary>

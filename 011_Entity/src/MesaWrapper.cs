@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Util;
 using Util.Extensions;
-using Util.Response;
 
 namespace Entity {
     /// <summary>

@@ -74,7 +74,7 @@ namespace Entity
             // is saved.
             DataAlteracao = DateTime.Now;
             // A new currency starts with the Incluido record status.
-            Status = (int)Enumerators.Registro.Status.Incluido.toInt();
+            Status = (int)Util.Enumerators.Registro.Status.Incluido.toInt();
         }
     }
 }

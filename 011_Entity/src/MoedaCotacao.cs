@@ -37,7 +37,7 @@ namespace Entity
             this.MoedaTo__Code = this.MoedaFrom__Code = string.Empty;
             this.Rate = decimal.Zero;
             this.DataAlteracao = Tool.getDefaultDateTime();
-            this.Status = (int)Enumerators.Registro.Status.ATIVO;
+            this.Status = (int)Util.Enumerators.Registro.Status.ATIVO;
         }
 
     }

@@ -38,7 +38,10 @@ namespace Entity {
             [Description("Emissão própria")]
             PROPRIO = 0,
             [Description("Terceiros")]
-            TERCEIROS = 1
+            TERCEIROS = 1,
+            // getTipoEmissao and getTipoEmissaoSintegra: a movement with its own note number is NOTA.
+            NOTA = PROPRIO, PROPRIA = PROPRIO, Propia = PROPRIO,
+            MOVIMENTO = TERCEIROS, Terceiros = TERCEIROS
         }
         public enum FiltroDataSpedSintegra {
             Gravacao = 1,
@@ -141,13 +144,21 @@ namespace Entity {
             EMITENTE = 0,
             DESTINATARIO = 1,
             TERCEIROS = 2,
-            SEM_FRETE = 9
+            SEM_FRETE = 9,
+            FRETE_POR_CONTA_EMITENTE = EMITENTE, FRETE_POR_CONTA_DESTINATARIO = DESTINATARIO,
+            FRETE_POR_CONTA_TERCEIROS = TERCEIROS, FRETE_SEM = SEM_FRETE,
+            // Freight charged by the issuer is spread over the items of the note.
+            POR_ITEM = EMITENTE
         }
         public enum LIBERAR_MOVIMENTO {
             INATIVO = 0,
             BLOQUEADO = 1,
             LIBERADO = 2,
-            CANCELADO_LIBERACAO = 3
+            CANCELADO_LIBERACAO = 3,
+            // Bridge: a released movement waits for the server to issue its NF-e; once the release
+            // is cancelled the station issues it.
+            EMITIR_NFE_SERVIDOR = LIBERADO, Pendente_Emissao = LIBERADO,
+            EMITIR_NFE_ESTACAO = CANCELADO_LIBERACAO
         }
         /// <summary>
         /// Stored as the letter's character code; the Description gives the same letter for text

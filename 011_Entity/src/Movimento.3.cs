@@ -1,8 +1,3 @@
-using Boundary;
-using ConectorNFe;
-using DevExpress.Mvvm.Native;
-using Entity.Repositories.StoredProcedures;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

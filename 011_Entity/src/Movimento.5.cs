@@ -6,10 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Functions;
-using LayoutImpressao;
-using Util.Impressoras;
-using Entity.NotaFiscalEletronica.NFE4_00;
+using static Entity.LayoutImpressao;
 
 namespace Entity
 {

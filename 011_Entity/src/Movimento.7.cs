@@ -1,18 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Entity.Enumerators.VendaEnumerators;
-using Entity.Extension;
-using Entity.Fiscal_Impostos;
-using Entity.View;
-using Financeiro.Enumerators;
-using Impostos.Enumerators;
-using Login;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Utils.Converters;
-using static Util.Extensions.Extensions;
+using Frete_TIPO = Entity.Movimento.TIPO_FRETE;
 
 namespace Entity
 {
@@ -542,7 +534,7 @@ namespace Entity
                 // In preparation, the dot follows the user's theme so it stays visible on a dark
                 // background.
                 if (isPreparacao())
-                    return Login.Login.get.User.Theme.Equals(Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.ThemeFuncionario.Dark.toInt()) ? "White" : "Black";
+                    return Login.get.User.Theme.Equals(Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.ThemeFuncionario.Dark.toInt()) ? "White" : "Black";
                 else if (isProntoPraEntrega() || isAguardandoRetirada())
                     return "#34c84a";
                 else if (isSaiuPraEntrega())
@@ -590,17 +582,17 @@ namespace Entity
         /// <summary>
         /// Only the dark theme uses status colours for icons; the light theme keeps them black.
         /// </summary>
-        public string getDeliveryIconsColor => Login.Login.get.User.Theme.Equals(Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.ThemeFuncionario.Dark.toInt()) ? getDeliveryDotColor : "Black";
+        public string getDeliveryIconsColor => Login.get.User.Theme.Equals(Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.ThemeFuncionario.Dark.toInt()) ? getDeliveryDotColor : "Black";
 
-        public string getDeliveryTileBackground => SelectedForDelivery ? "#1b4479" : Login.Login.get.User.getTileBackgroundColor;
+        public string getDeliveryTileBackground => SelectedForDelivery ? "#1b4479" : Login.get.User.getTileBackgroundColor;
 
-        public string getDeliveryTileForeground => SelectedForDelivery ? "#FFFFFF" :Login.Login.get.User.getTileForegroundColor;
+        public string getDeliveryTileForeground => SelectedForDelivery ? "#FFFFFF" :Login.get.User.getTileForegroundColor;
 
         public string getDeliveryTileOnlyWhiteBackground => SelectedForDelivery ? "#1b4479" : "#FFFFFF";
 
         public string getDeliveryTileOnlyWhiteForeground => SelectedForDelivery ? "#FFFFFF" : "#4e4d4d";
 
-        public string getDeliveryTileBorderBrush => Login.Login.get.User.getBorderBrushColorLinha;
+        public string getDeliveryTileBorderBrush => Login.get.User.getBorderBrushColorLinha;
         
 
         #region aux iFood

@@ -5,6 +5,8 @@ using System.Linq;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using MOVIMENTO_FRETE = Entity.Movimento.TIPO_FRETE;
+using Movimento_Liberar = Entity.Movimento;
 
 namespace Entity
 {

@@ -10,7 +10,6 @@ using Util.Extensions;
 
 namespace Entity
 {
-    [DataContract, Serializable]
     public partial class Movimento : ICloneable
     {
         #region TipoCarga[105]

@@ -32,7 +32,7 @@ namespace Entity
                 .toInt();
 
             Status
-                = Enumerators
+                = Util.Enumerators
                 .Registro
                 .Status
                 .ATIVO

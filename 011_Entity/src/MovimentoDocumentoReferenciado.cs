@@ -55,7 +55,7 @@ namespace Entity
             // Tipo changes.
             this.Tipo = (int)TIPO_MODELO_REFERENCIADO.DFe;
             this.DataAlteracao = Tool.getDefaultDateTime();
-            this.Status = (int)Enumerators.Registro.Status.ATIVO;
+            this.Status = (int)Util.Enumerators.Registro.Status.ATIVO;
         }
 
         public bool isDFe()

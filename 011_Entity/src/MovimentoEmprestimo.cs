@@ -106,7 +106,7 @@ namespace Entity
             DataAlteracao = Tool.getDefaultDateTime();
             Efetivado = false;
             ListAcertos = new List<MovimentoEmprestimoAcerto>();
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
             Tipo = TIPO.EMPRESTIMO.toInt();
             DataInicial = Tool.getDefaultDateTime();
             DataFinal = Tool.getDefaultDateTime();

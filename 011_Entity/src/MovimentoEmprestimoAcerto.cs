@@ -2,7 +2,6 @@ using System;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Response;
 
 namespace Entity {
     /// <summary>

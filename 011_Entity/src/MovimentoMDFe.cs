@@ -73,7 +73,7 @@ namespace Entity
             }
         }
         /// <summary>
-        /// Holds the number of an Enumerators.UF member, read through getUFPercurso.
+        /// Holds the number of an Util.Enumerators.UF member, read through getUFPercurso.
         /// </summary>
         public int UFPercurso { get; set; }
         public DateTime InicioViagem { get; set; }
@@ -184,7 +184,7 @@ namespace Entity
             PesoTotalCarga = decimal.Zero;
 
             DataAlteracao = Tool.getDefaultDateTime();
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
 
             // Assigned after the flattened setters run, so each property ends pointing at fresh
             // empty objects.
@@ -199,7 +199,7 @@ namespace Entity
             {
                 // The int is cast to the UF enum. A value outside it yields a member with no
                 // Description, and the default 0 is read the same way.
-                return ((Enumerators.UF)UFPercurso).toStringDescription();
+                return ((Util.Enumerators.UF)UFPercurso).toStringDescription();
             }
         }
 

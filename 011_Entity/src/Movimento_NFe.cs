@@ -8,6 +8,7 @@ using Entity.Enumerators;
 using Entity.Sintegra;
 using Util;
 using System.ComponentModel;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {
@@ -329,6 +330,8 @@ namespace Entity
 			/// </summary>
 			[Description("Homologação")]
 			HOMOLOGACAO = 2,
+			Producao = PRODUCAO,
+			Homologacao = HOMOLOGACAO,
 		}
 
 		/// <summary>

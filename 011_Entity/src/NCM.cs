@@ -32,7 +32,7 @@ namespace Entity
             InicioVigencia = Tool.getDefaultDateTime();
             FimVigencia = Tool.getDefaultDateTime();
             DataAlteracao = Tool.getDefaultDateTime();
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
         }
         #endregion
 

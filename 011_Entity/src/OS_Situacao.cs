@@ -91,7 +91,7 @@ namespace Entity
             Nome = string.Empty;
             // 1900-01-01 serves as the "never changed" placeholder date.
             Data_Alteracao = new DateTime(1900, 01, 01);
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
             Sigla = string.Empty;
             Cor = string.Empty;
         }

@@ -62,7 +62,7 @@ namespace Entity
             Nome = string.Empty;
             Data_Alteracao = new DateTime(1900, 01, 01);
             // New types start active, so they are listed until they are marked otherwise.
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
         }
     }
 }

@@ -79,7 +79,7 @@ namespace Entity
             Codigo__Pais = string.Empty;
             Nome = string.Empty;
             Data_Alteracao = new DateTime(1900, 01, 01);
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
         }
 
         #region "Helper"

@@ -134,7 +134,7 @@ namespace Entity
             // An empty array rather than null, so code reading Logo can check its Length directly.
             Logo = new Byte[0];
             Data_Alteracao = new DateTime(1900, 01, 01);
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
             // Boletos over the credit limit are not blocked unless this is turned on.
             Bloquear_Boleto = false;
         }

@@ -125,7 +125,7 @@ namespace Entity
             Filiais = new List<Permissao_Grupo_Filial>();
             Operacoes = new List<Permissao_Grupo_Operacao>();
             Data_Alteracao = new DateTime(1900, 01, 01);
-            Status = Enumerators.Registro.Status.ATIVO.toInt();
+            Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ public class PlanoConta1
         Fixo = false;
         DataAlteracao = Tool.getDefaultDateTime();
         Inativo = false;
-        Status = Enumerators.Registro.Status.ATIVO.toInt();
+        Status = Util.Enumerators.Registro.Status.ATIVO.toInt();
         Cor = string.Empty;
         decimal zero;
         // Both monthly totals start at zero through the shared local.

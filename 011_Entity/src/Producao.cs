@@ -226,7 +226,7 @@ namespace Entity
 
                 // Renumbering must follow the status change: deleted items get line 0 and the rest
                 // get 1..n in list order.
-                recalculeLinhasInsumos(ProducaoProduto.TIPO.INSUMO);
+                recalculeLinhasInsumos(Entity.ProducaoProduto.TIPO.INSUMO);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Entity
                     item.Status = Registro.Status.Apagar.toInt();
                 }
 
-                recalculeLinhasInsumos(ProducaoProduto.TIPO.PERDA);
+                recalculeLinhasInsumos(Entity.ProducaoProduto.TIPO.PERDA);
             }
         }
 

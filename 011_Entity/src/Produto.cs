@@ -429,7 +429,7 @@ namespace Entity
             // getCodigo_PadraoFilialOrdenado look for.
             this.Codigo_Ordenacao = Codigo.TrimStart('0').PadLeft(30, '+');
             this.Nome = string.Empty;
-            this.Tipo = Extensions.EnumExtension.toStringDescription(TIPO.NONE);
+            this.Tipo = Util.Extensions.EnumExtension.toStringDescription(TIPO.NONE);
             this.objClasse = new Classe();
             this.objSubclasse = new Subclasse();
             this.objGrupo = new Grupo();
@@ -663,12 +663,12 @@ namespace Entity
         /// <summary> 
         /// Método para montagem é utilizado para definir se um produto é do tipo Grade ou não
         /// </summary> 
-        public bool isGrade() =>  Tipo.Equals(Extensions.EnumExtension.toStringDescription(TIPO.GRADE));
+        public bool isGrade() =>  Tipo.Equals(Util.Extensions.EnumExtension.toStringDescription(TIPO.GRADE));
         public bool isNotGrade() => !isGrade();
-        public bool isServico() => Tipo.Equals(Extensions.EnumExtension.toStringDescription(TIPO.SERVICO));
+        public bool isServico() => Tipo.Equals(Util.Extensions.EnumExtension.toStringDescription(TIPO.SERVICO));
         public bool isNotServico() => !isServico();    
-        public bool isVendaPorDimensao() => !this.VendaPorDimensao.Equals(Extensions.EnumExtension.toInt(VENDA_POR_DIMENSAO.SIMPLES));
-        public bool isVariante() => this.Tipo.Equals(Extensions.EnumExtension.toStringDescription(TIPO.Variante));
+        public bool isVendaPorDimensao() => !this.VendaPorDimensao.Equals(Util.Extensions.EnumExtension.toInt(VENDA_POR_DIMENSAO.SIMPLES));
+        public bool isVariante() => this.Tipo.Equals(Util.Extensions.EnumExtension.toStringDescription(TIPO.Variante));
         public bool isNotVariante() => !this.isVariante();
 
         public int Sequencia__Etiqueta { get; set; }
@@ -1488,9 +1488,9 @@ namespace Entity
         /// The taxable unit is used only when its conversion factor is greater than zero. Otherwise
         /// the sales unit is used.
         /// </summary>
-        public string getUnidadeVendaOuTributavel__Unidade => Extensions.DecimalExtensions.isGreaterThanZero(UnidadeTributavelFator) ? UnidadeTributavel.Unidade : Unidade.Unidade;
+        public string getUnidadeVendaOuTributavel__Unidade => Util.Extensions.DecimalExtensions.isGreaterThanZero(UnidadeTributavelFator) ? UnidadeTributavel.Unidade : Unidade.Unidade;
        
-        public string getUnidadeVendaOuTributavel__Descricao => Extensions.DecimalExtensions.isGreaterThanZero(UnidadeTributavelFator) ? UnidadeTributavel.Descricao : Unidade.Descricao;
+        public string getUnidadeVendaOuTributavel__Descricao => Util.Extensions.DecimalExtensions.isGreaterThanZero(UnidadeTributavelFator) ? UnidadeTributavel.Descricao : Unidade.Descricao;
         public string getUnidadeTributavel__Unidade => this.UnidadeTributavel.Unidade;
         public string getUnidadeTributavel__Descricao => this.UnidadeTributavel.Descricao;
 
@@ -1567,6 +1567,6 @@ namespace Entity
         public bool isPromocaoAtacarejoACadaPorTempo() => Tipo_Promocao.Equals(ProdutoPromocao.TIPO.ATACAREJO_A_CADA_POR_TEMPO.toInt());
         public bool isPromocaoLevePague() => Tipo_Promocao.Equals(ProdutoPromocao.TIPO.LEVE_PAGUE.toInt());
 
-        public static List<string> getTipoProduto() => new List<string> { Extensions.EnumExtension.toStringDescription(TIPO.GRADE),Extensions.EnumExtension.toStringDescription(TIPO.NORMAL) };
+        public static List<string> getTipoProduto() => new List<string> { Util.Extensions.EnumExtension.toStringDescription(TIPO.GRADE),Util.Extensions.EnumExtension.toStringDescription(TIPO.NORMAL) };
     }
 }

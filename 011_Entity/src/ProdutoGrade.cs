@@ -1,5 +1,6 @@
 using System;
 using Util;
+using Util.Extensions;
 
 namespace Entity
 {
@@ -41,7 +42,7 @@ namespace Entity
             AlteracaoFuncionario = 0;
             EstoqueAtual = 0;
             AlteracaoFuncionario__Ide = Guid.Empty;
-            Status = Enumerators.Registro.Status.Ativo.toInt();
+            Status = Util.Enumerators.Registro.Status.Ativo.toInt();
             CodigoEan = string.Empty;
         }
 

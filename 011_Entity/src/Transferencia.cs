@@ -145,7 +145,7 @@ namespace Entity
             Data_Alteracao          = Tool.getDefaultDateTime();
             Transferencia_Produtos  = new List<Transferencia_Produto>();
             // New transfers start operational and in progress.
-            Status                  = Enumerators.Registro.Status.OPERACIONAL.toInt();
+            Status                  = Util.Enumerators.Registro.Status.OPERACIONAL.toInt();
             Situacao                = (int)SITUACAO.ANDAMENTO;
             Desefetivado            = false;
             DesefetivadoData        = Tool.getDefaultDateTime();

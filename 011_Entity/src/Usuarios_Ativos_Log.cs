@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using Entity.Configs;
 using Util.Extensions;
-using Keys = Entity.Configs.Bridge_Config.MSG_Keys;
 
 namespace Entity
 {

@@ -52,7 +52,7 @@ namespace Entity
             Combustivel           = 0;
             Data_Alteracao        = new DateTime(1900, 1, 1);
             // New vehicles start operational, by road, with no wheelset type and no body type.
-            Status                = Enumerators.Registro.Status.OPERACIONAL.toInt();
+            Status                = Util.Enumerators.Registro.Status.OPERACIONAL.toInt();
             Modalidade            = (int)MODALIDADE.RODOVIARIO;
             CodigoInternoVeiculo = string.Empty;
             Renavam = string.Empty;

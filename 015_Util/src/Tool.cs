@@ -391,9 +391,21 @@ namespace Util
             return (f.Body as MemberExpression).Member.Name;
         }
         /// <summary>
+        /// Name of the member the lambda reads; T only names the caller's setting type.
+        /// </summary>
+        public static string GETNAME<T>(Expression<Func<T, object>> f)
+        {
+            return ((f.Body as UnaryExpression)?.Operand as MemberExpression ?? f.Body as MemberExpression).Member.Name;
+        }
+        /// <summary>
         /// Prefixes the member name with the declaring expression's type name, for example
         /// "Cliente.Nome".
         /// </summary>
+        public static string GetFullName<T>(Expression<Func<T, object>> f)
+        {
+            var member = (f.Body as UnaryExpression)?.Operand as MemberExpression ?? f.Body as MemberExpression;
+            return member.Expression.Type.Name + "." + member.Member.Name;
+        }
         public static string GetFullName(Expression<Func<string, string>> f)
         {
             return (f.Body as MemberExpression).Expression.Type.Name + "." + (f.Body as MemberExpression).Member.Name;

@@ -67,7 +67,7 @@ namespace DevExpress.Xpf.Editors
         public string DisplayText { get; }
     }
 
-    public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
+    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
     public enum MaskType { None, Simple, Regular, RegEx, DateTime, DateTimeAdvancingCaret, Numeric, TimeSpan, TimeSpanAdvancingCaret, DateOnly, TimeOnly }
 

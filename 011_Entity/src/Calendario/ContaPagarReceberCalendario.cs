@@ -6,6 +6,7 @@ using Entity.Enumerators;
 using Util;
 using Util.Collections;
 using Util.Extensions;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace Entity.Calendario {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Util.Attributes;
 using Util.Extensions;
 
 namespace Entity.Cnab

@@ -1,6 +1,7 @@
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Interfaces;
 using Util.Collections;
+using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 namespace Entity.Collections
 { 

@@ -1,4 +1,3 @@
-using Entity.Cadastro.Geral;
 using Util.Extensions;
 
 namespace Entity.Configs

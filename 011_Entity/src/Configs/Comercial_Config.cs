@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Editors.Internal;
 using Entity;
 using Entity.Enumerators.ComercialEnumerators;
 using Entity.Enumerators.EstoqueEnumerators;

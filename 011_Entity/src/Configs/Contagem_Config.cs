@@ -1,4 +1,3 @@
-using Entity.Util;
 
 namespace Entity.Configs
 {

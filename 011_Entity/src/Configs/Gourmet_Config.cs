@@ -1,10 +1,10 @@
 using Entity.Enumerators;
-using Entity.Util;
 using Util;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Util.Extensions;
 using System;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
 
 namespace Entity.Configs
 {

@@ -1,4 +1,3 @@
-using Entity.Util;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Entity.Util;
 using Util.Extensions;
 
 namespace Entity.Configs

@@ -1,4 +1,3 @@
-using Entity.Enumerators.RelatorioEnumeradores;
 using System.Collections.Generic;
 using System.Linq;
 using Util.CustomClasses;

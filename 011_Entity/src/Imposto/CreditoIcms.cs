@@ -10,9 +10,9 @@ namespace Entity.Imposto {
             var percCredIcms = Login.get.Filial.Simples_Perc_Aprov.isGreaterThanZero() ? Login.get.Filial.Simples_Perc_Aprov : classeImpostoOperacaoItem.PercCredIcms;
             if (classeImpostoOperacaoItem.Operacao.CalculaICMS && percCredIcms.isGreaterThanZero() && ClasseImpostoOperacao.cstCreditoIcmsCalculaImposto().Contains(classeImpostoOperacaoItem.IcmsCst)) {
                 movimentoProduto.Perc_Cred_ICMS = percCredIcms;
-                // The freight flag is passed for both of the first two base arguments; the
-                // resulting base times the rate, rounded half, gives the credit.
-                movimentoProduto.Valor_Cred_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).calcSomaPercValor(movimentoProduto.Perc_Cred_ICMS, TipoArredondamento.Metade);
+                // The base, with freight, IPI and other expenses as the class says, times the
+                // rate, rounded half, gives the credit.
+                movimentoProduto.Valor_Cred_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).calcSomaPercValor(movimentoProduto.Perc_Cred_ICMS, TipoArredondamento.Metade);
             }
         }
     }

@@ -63,8 +63,8 @@ namespace Entity.Imposto {
                 // With difference-based calculation on, only the part of the substitution base
                 // above the own-tax base is taxed; e.g. 150.00 against 100.00 gives a base of
                 // 50.00. Otherwise the full substitution base is used.
-                movimentoProduto.vBCFCPST = movimentoProduto.Base_ICMS_ST > movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).getRound(2, TipoArredondamento.Metade) && classeImpostoOperacaoItem.FcpStCalculoDifBase
-                     ? (movimentoProduto.Base_ICMS_ST - movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)).getRound(2, TipoArredondamento.Metade)
+                movimentoProduto.vBCFCPST = movimentoProduto.Base_ICMS_ST > movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).getRound(2, TipoArredondamento.Metade) && classeImpostoOperacaoItem.FcpStCalculoDifBase
+                     ? (movimentoProduto.Base_ICMS_ST - movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)).getRound(2, TipoArredondamento.Metade)
                      : movimentoProduto.Base_ICMS_ST;
                 movimentoProduto.pFCPST = classeImpostoOperacaoItem.FcpPercSt;
                 movimentoProduto.vFCPST = movimentoProduto.vBCFCPST.calcSomaPercValor(movimentoProduto.pFCPST, TipoArredondamento.Metade);

@@ -4,6 +4,7 @@ using System.Data.Entity;
 using Entity.Enumerators.EstoqueEnumerators;
 using Util.Extensions;
 using Util.Enumerators;
+using ClasseImpostoOperacaoEnumerators = Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
 
 namespace Entity.Imposto {
     public class Icms : Imposto {
@@ -53,9 +54,9 @@ namespace Entity.Imposto {
                 // With a base reduction, exempted value = base × (1 − d × (1 − r)) / (1 − d) −
                 // base. Without one, base / (1 − d) × d; e.g. base 100, d 20% gives 25.00.
                 if (classeImpostoOperacaoItem.IcmsPerc.isNotZero() && classeImpostoOperacaoItem.IcmsPercRedBc.isNotZero())
-                    movimentoProduto.vICMSDeson = ((movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) * (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent() * (1 - classeImpostoOperacaoItem.IcmsPercRedBc.toPercent())) / (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent())) - movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)).getRound(2, TipoArredondamento.Metade);
+                    movimentoProduto.vICMSDeson = ((movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) * (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent() * (1 - classeImpostoOperacaoItem.IcmsPercRedBc.toPercent())) / (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent())) - movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)).getRound(2, TipoArredondamento.Metade);
                 else
-                    movimentoProduto.vICMSDeson = (movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) / (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent()) * (classeImpostoOperacaoItem.IcmsPercDeson.toPercent())).getRound(2, TipoArredondamento.Metade);
+                    movimentoProduto.vICMSDeson = (movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) / (1 - classeImpostoOperacaoItem.IcmsPercDeson.toPercent()) * (classeImpostoOperacaoItem.IcmsPercDeson.toPercent())).getRound(2, TipoArredondamento.Metade);
             }
 
             movimentoProduto.motDesICMS = classeImpostoOperacaoItem.MotivoDesonerado;
@@ -103,13 +104,13 @@ namespace Entity.Imposto {
             } else {
                 if (classeImpostoOperacaoItem.IcmsPerc.isNotZero() && ClasseImpostoOperacao.cstIcmsNormalCalculaImposto().Contains(classeImpostoOperacaoItem.IcmsCst)) {
                     movimentoProduto.modBC = classeImpostoOperacaoItem.TipoBC;
-                    movimentoProduto.Base_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)
+                    movimentoProduto.Base_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)
                        .getRound(2, TipoArredondamento.Metade);
 
                     // Tax-inclusive base: the tax is part of its own base, so base = total / (1 −
                     // rate); e.g. 82.00 at 18% gives 100.00.
                     if (classeImpostoOperacaoItem.ImpostoIntegraBc)
-                        movimentoProduto.Base_ICMS = (movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) / (1 - classeImpostoOperacaoItem.IcmsPerc.toPercent())).getRound(2, TipoArredondamento.Metade);
+                        movimentoProduto.Base_ICMS = (movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias) / (1 - classeImpostoOperacaoItem.IcmsPerc.toPercent())).getRound(2, TipoArredondamento.Metade);
                     else if (classeImpostoOperacaoItem.TipoBC.Equals(ClasseImpostoOperacaoEnumerators.ModalidadeBcIcms.Mva.toInt()) && classeImpostoOperacaoItem.IcmsBcMva.isNotZero())
                         movimentoProduto.Base_ICMS = movimentoProduto.Base_ICMS.calcSomaPercFinal(classeImpostoOperacaoItem.IcmsBcMva, 2, TipoArredondamento.Metade);
                     else if (!classeImpostoOperacaoItem.TipoBC.Equals(ClasseImpostoOperacaoEnumerators.ModalidadeBcIcms.Mva.toInt()))
@@ -120,7 +121,7 @@ namespace Entity.Imposto {
                     // or per-unit base set above. The discount rounds down and is then rounded
                     // half.
                     if (classeImpostoOperacaoItem.IcmsPercRedBc.isNotZero())
-                        movimentoProduto.Base_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).applyDescontoPerc(classeImpostoOperacaoItem.IcmsPercRedBc, 2, TipoArredondamento.Baixo)
+                        movimentoProduto.Base_ICMS = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).applyDescontoPerc(classeImpostoOperacaoItem.IcmsPercRedBc, 2, TipoArredondamento.Baixo)
                            .getRound(2, TipoArredondamento.Metade);
 
                     movimentoProduto.ICMS_Perc = classeImpostoOperacaoItem.IcmsPerc;
@@ -165,7 +166,7 @@ namespace Entity.Imposto {
                 movimentoProduto.pRedBCST = classeImpostoOperacaoItem.IcmsPercRedBcSt;
                 movimentoProduto.pRedBC = classeImpostoOperacaoItem.IcmsPercRedBc;
                 var icmsSt = margem.calcSomaPercValor(movimentoProduto.ICMS_Perc_ST, TipoArredondamento.Metade);
-                var icmsProprio = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)
+                var icmsProprio = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias)
                        .calcSomaPercValor(classeImpostoOperacaoItem.IcmsPerc, TipoArredondamento.Metade);
                 // Substitution tax is the tax on the substitution base minus the own tax on the
                 // plain total, floored at zero; e.g. 27.00 − 18.00 = 9.00.

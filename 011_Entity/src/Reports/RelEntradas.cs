@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Util;
+using Util.Extensions;
 using System.Xml.Serialization;
 
 namespace Entity.Reports {

@@ -10,7 +10,17 @@ namespace Util.Enumerators
         {
             Ativo = 0,
             Alterado = 1,
-            Apagado = 2
+            Apagado = 2,
+            // Used by Financeiro_Conta: an entry already sent to the integration goes back to pending when changed.
+            Integrado = 3,
+            // Produto_Fornecedores: a suspended supplier link reads as inactive.
+            SUSPENSO = 4,
+            // LayoutImpressaoField: a field left without its layout.
+            ORFAO = 5,
+            ATIVO = Ativo, _Ativo = Ativo, NORMAL = Ativo, Novo = Ativo, Pendente = Ativo, Incluido = Ativo, OPERACIONAL = Ativo,
+            Modificado = Alterado,
+            APAGADO = Apagado, Excluido = Apagado, EXCLUIDO = Apagado, Deletado = Apagado, DELETADO = Apagado,
+            Removido = Apagado, Registro_Removido = Apagado, Apagar = Apagado, Inativo = Apagado
         }
     }
 }

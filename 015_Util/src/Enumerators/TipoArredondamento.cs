@@ -8,6 +8,11 @@ namespace Util.Enumerators
         Padrao,
         ParaCima,
         ParaBaixoOuTruncar,
-        Abnt
+        Abnt,
+        // Other spellings in the callers: half rounds away from zero, the instalment split keeps the
+        // last digit as it is (FormaPagamento puts the leftover on the first instalment).
+        PADRAO = Padrao, Metade = Padrao, PorValorFinal = Padrao,
+        SEMPRE_PARA_CIMA = ParaCima, Sempre = ParaCima,
+        Baixo = ParaBaixoOuTruncar, ARREDONDAMENTO_DUAS_CASAS_DECIMAIS_ULTIMO_NUMERO_MANTENDO_IGUAL = ParaBaixoOuTruncar
     }
 }

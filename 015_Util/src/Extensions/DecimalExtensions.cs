@@ -118,6 +118,10 @@ namespace Util.Extensions
             return (perc / 100 * valor).getRound(qtdeDecimal, tipoArredondamento);
         }
 
+        public static decimal calcSomaPercValor(this decimal valor, decimal perc, TipoArredondamento tipoArredondamento) => valor.calcSomaPercValor(perc, 2, tipoArredondamento);
+
+        public static decimal calcSomaPercFinal(this decimal valor, decimal perc, TipoArredondamento tipoArredondamento) => valor.calcSomaPercFinal(perc, 2, tipoArredondamento);
+
         public static decimal calcSomaPercFinal(this decimal valor, decimal perc, int qtdeDecimal = 2, TipoArredondamento tipoArredondamento = TipoArredondamento.Padrao)
         {
             return (valor + perc / 100 * valor).getRound(qtdeDecimal, tipoArredondamento);

@@ -42,7 +42,7 @@ namespace Util.Extensions
         /// <param name="description">Texto do atributo Description na declaração do campo</param>
         /// <returns>Campo (Enum) da descrição passada(text do campo Description)</returns>
         /// <exception cref="InvalidOperationException">Informado tipo que não é uma enum</exception>
-        public static T getValueFromDescription<T>(string description)
+        public static T getValueFromDescription<T>(this string description)
         {
             var type = typeof(T);
             if (!type.IsEnum)

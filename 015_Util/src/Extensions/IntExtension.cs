@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Util.Enumerators;
 
 namespace Util.Extensions
@@ -17,6 +18,30 @@ namespace Util.Extensions
         public static bool isNotApagado(this int status)
         {
             return status != (int)Registro.Status.Apagado;
+        }
+
+        public static bool isNotZero(this int value) => value != 0;
+
+        public static bool isGreaterThanZero(this int value) => value > 0;
+
+        public static bool isLessThanEqualToZero(this int value) => value <= 0;
+
+        public static decimal toDecimal(this int value) => value;
+
+        /// <summary>
+        /// True when every bit of flag is set in value (flags stored as an int sum).
+        /// </summary>
+        public static bool containsBitwise(this int value, int flag) => (value & flag) == flag;
+
+        /// <summary>
+        /// The single-bit flags set in value, lowest first: 5 gives 1 and 4.
+        /// </summary>
+        public static List<int> decomposeBitwise(this int value)
+        {
+            var flags = new List<int>();
+            for (int bit = 1; bit > 0 && bit <= value; bit <<= 1)
+                if ((value & bit) != 0) flags.Add(bit);
+            return flags;
         }
     }
 }

@@ -16,5 +16,18 @@ namespace Util.Extensions
         {
             return value == null || value is DBNull ? (short)0 : Convert.ToInt16(value);
         }
+
+        /// <summary>
+        /// Null and DBNull give Guid.Empty; other values are read from their text.
+        /// </summary>
+        public static Guid toGuid(this object value)
+        {
+            return value == null || value is DBNull ? Guid.Empty : value is Guid guid ? guid : Guid.Parse(value.ToString());
+        }
+
+        /// <summary>
+        /// Copy that shares no object with the source (see CustomClasses.Converter.Clone).
+        /// </summary>
+        public static T deepClone<T>(this T value) => CustomClasses.Converter.deepClone(value);
     }
 }

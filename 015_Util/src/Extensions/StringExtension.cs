@@ -69,5 +69,80 @@ namespace Util.Extensions
         {
             return new string((value ?? string.Empty).Where(char.IsDigit).ToArray());
         }
+
+        public static string removeCaracteresExcetoOnlyNumero(this string value) => value.filterNumbers();
+
+        /// <summary>
+        /// Letters and digits only: masks such as "123.456.789-00" lose their punctuation.
+        /// </summary>
+        public static string clearCaracteresEspeciais(this string value)
+        {
+            return new string((value ?? string.Empty).Where(char.IsLetterOrDigit).ToArray());
+        }
+
+        public static string filterChar(this string value) => value.clearCaracteresEspeciais();
+
+        /// <summary>
+        /// Without accents, keeping letters, digits and spaces.
+        /// </summary>
+        public static string removeCaracteresEspeciais(this string value)
+        {
+            return new string((value ?? string.Empty).removeAccents().Where(c => char.IsLetterOrDigit(c) || c == ' ').ToArray());
+        }
+
+        /// <summary>
+        /// A SPED field holds no field separator (|) and no line break or other control character.
+        /// </summary>
+        public static string removeCaracteresEspeciaisSPED(this string value)
+        {
+            return new string((value ?? string.Empty).Where(c => c != '|' && !char.IsControl(c)).ToArray());
+        }
+
+        /// <summary>
+        /// NF-e text: without accents, XML-reserved characters and control characters, spaces
+        /// collapsed and trimmed.
+        /// </summary>
+        public static string toNFeRemoveEspeciais(this string value)
+        {
+            string text = new string((value ?? string.Empty).removeAccents().Select(c => char.IsControl(c) ? ' ' : c).Where(c => "<>&\"'".IndexOf(c) < 0).ToArray());
+            return string.Join(" ", text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        /// <summary>
+        /// Line breaks become single spaces.
+        /// </summary>
+        public static string removeQuebraLinhas(this string value)
+        {
+            return (value ?? string.Empty).Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
+        }
+
+        /// <summary>
+        /// Read with the machine's culture; text that is not a date gives the default date.
+        /// </summary>
+        public static DateTime toDateTime(this string value)
+        {
+            DateTime.TryParse(value, out DateTime result);
+            return result;
+        }
+
+        /// <summary>
+        /// Text that is not a whole number gives 0.
+        /// </summary>
+        public static long toLong(this string value)
+        {
+            long.TryParse(value, out long result);
+            return result;
+        }
+
+        /// <summary>
+        /// The text cut into pieces of size characters, the last one shorter when needed.
+        /// </summary>
+        public static string[] splitString(string value, int size)
+        {
+            var pieces = new string[(value.Length + size - 1) / size];
+            for (int i = 0; i < pieces.Length; i++)
+                pieces[i] = value.Substring(i * size, Math.Min(size, value.Length - i * size));
+            return pieces;
+        }
     }
 }

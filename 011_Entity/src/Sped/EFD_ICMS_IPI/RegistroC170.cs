@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
-using Util.Helper;
 
 namespace Entity.Sped.EFD_ICMS_IPI
 {

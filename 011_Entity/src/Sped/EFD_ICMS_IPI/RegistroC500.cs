@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Util;
-using Dados;
-using Core.Params;
 using Util.Extensions;
-using Entity.Sped.DbCompras;
 
 namespace Entity.Sped.EFD_ICMS_IPI
 {

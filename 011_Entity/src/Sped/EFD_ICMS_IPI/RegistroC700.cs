@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Util;
-using Dados;
-using Core.Params;
 using Util.Extensions;
 
 namespace Entity.Sped.EFD_ICMS_IPI

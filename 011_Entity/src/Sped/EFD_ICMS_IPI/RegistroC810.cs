@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Util;
-using Dados;
-using Core.Params;
 using Util.Extensions;
 
 namespace Entity.Sped.EFD_ICMS_IPI

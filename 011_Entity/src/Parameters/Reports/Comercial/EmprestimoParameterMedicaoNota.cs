@@ -1,12 +1,8 @@
-using Entity.Factories;
 using Entity.Reports;
 using System.Windows.Controls;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Serialization;
-using Util.Tools;
-using Util.Reports;
 using System.Transactions;
 using System.Data.Entity;
 using Util;
@@ -14,13 +10,10 @@ using System.Net.Mail;
 using System.Net.Mime;
 using System.Security.AccessControl;
 using Entity.Collections;
-using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorDiaSemanaRelatorioParameter;
 using System.Web;
 using System.Management;
 using System.Linq.Expressions;
-using Util.MessageBox;
 using System.Web.Hosting;
-using Entity.Reports.Comercial;
 
 namespace Entity.Parameters.Reports.Comercial
 {

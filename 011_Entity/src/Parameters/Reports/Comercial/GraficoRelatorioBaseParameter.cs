@@ -1,9 +1,9 @@
-using Entity.Collections;using Entity.Factories;using Entity.Reports;using System;using System.Collections.ObjectModel;using System.Collections.Specialized;using System.Linq;
+using Entity.Collections;using Entity.Reports;using System;using System.Collections.ObjectModel;using System.Collections.Specialized;using System.Linq;
 using System.Text;using System.Threading.Tasks;using System.Windows.Controls;using Util.Collections;using Util.Exceptions;using Util.Extensions;
-using Util.Serialization;using Util.Tools;using Util.Reports;using System.Transactions;using System.Net;using System.Data.Entity;
-using Util;using System.Net.Mail;using System.Net.Mime;using System.Security.AccessControl;using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorDiaSemanaRelatorioParameter;using System.Globalization;
-using System.Web;using System.Management;using System.Linq.Expressions;using System.Windows.Media;using System.Data;using Util.MessageBox;
-using System.Web.Hosting;using Entity.Reports.Comercial;
+using System.Transactions;using System.Net;using System.Data.Entity;
+using Util;using System.Net.Mail;using System.Net.Mime;using System.Security.AccessControl;using System.Globalization;
+using System.Web;using System.Management;using System.Linq.Expressions;using System.Windows.Media;using System.Data;
+using System.Web.Hosting;
 using System.ComponentModel;
 
 namespace Entity.Parameters.Reports.Comercial

@@ -1,14 +1,10 @@
 using System.Web.Hosting;
 using System.Windows.Controls;
 using Entity.Collections;
-using Entity.Factories;
 using Entity.Reports;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Reports;
-using Util.Serialization;
-using Util.Tools;
 
 namespace Entity.Parameters.Reports.Comercial
 {

@@ -1,5 +1,4 @@
 using Util.Collections;
-using Util.Tools;
 
 namespace Entity.Parameters.Reports.Comercial
 {

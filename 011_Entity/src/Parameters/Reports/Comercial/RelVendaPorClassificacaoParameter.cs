@@ -1,6 +1,5 @@
 using Entity.Reports;
 using Util.Collections;
-using Util.MessageBox;
 
 namespace Entity.Parameters.Reports.Comercial
 {

@@ -1,25 +1,18 @@
 using System.Web.Hosting;
 using System.Windows.Controls;
-using Entity.Factories;
 using Entity.Reports;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Serialization;
-using Util.Tools;
-using Util.Reports;
 using System.Transactions;
 using System.Data.Entity;
 using Util;
 using System.Net.Mail;
 using System.Net.Mime;
 using System.Security.AccessControl;
-using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorDiaSemanaRelatorioParameter;
 using System.Web;
 using System.Management;
 using System.Linq.Expressions;
-using Util.MessageBox;
-using Entity.Reports.Comercial;
 using Entity.Reports.ComercialRelatorio;
 using Entity.Collections;
 

@@ -1,6 +1,5 @@
 using Util.Collections;
-using Entity.Reports.RelEntradas;
-using Entity.Reports.RelEstoque;
+using static Entity.Reports.RelEntradas;
 using Entity.Reports;
 using Entity.Collections;
 

@@ -1,5 +1,4 @@
 using Entity.Collections;
-using Entity.Work;
 
 namespace Entity.Parameters.Reports.Estoque
 {

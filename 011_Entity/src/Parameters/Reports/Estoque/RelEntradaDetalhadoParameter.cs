@@ -1,6 +1,6 @@
 using Util.Collections;
 using Entity.Collections;
-using Entity.Reports.RelEntradas;
+using static Entity.Reports.RelEntradas;
 
 namespace Entity.Parameters.Reports.Estoque
 {

@@ -1,7 +1,7 @@
 using Util.Collections;
 using System.ComponentModel;
 using Entity.Collections;
-using Entity.Reports.RelEntradas;
+using static Entity.Reports.RelEntradas;
 
 namespace Entity.Parameters.Reports.Estoque
 {

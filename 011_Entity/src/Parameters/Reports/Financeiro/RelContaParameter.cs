@@ -3,6 +3,7 @@ using Entity;
 using static Entity.Financeiro_Conta;
 using System.ComponentModel;
 using Entity.Collections;
+using Util.Collections;
 
 
 namespace Entity.Parameters.Reports.Financeiro

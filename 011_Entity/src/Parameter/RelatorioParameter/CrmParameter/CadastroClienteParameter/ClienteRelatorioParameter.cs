@@ -49,12 +49,12 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
 
       /// <summary>
       /// Checks both date ranges, the reminder one before the movement one. This method returns
-      /// nothing, so any failure has to come from isValidRange itself.
+      /// nothing, so any failure has to come from isValid itself.
       /// </summary>
       public void isValid()
         {
-            DataLembrete.isValidRange();
-            DataMovimentacao.isValidRange();
+            DataLembrete.isValid();
+            DataMovimentacao.isValid();
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace Util.CustomClasses
+{
+    /// <summary>
+    /// One choice of a combo box: the text shown and the value kept (enum numbers and codes as text).
+    /// </summary>
+    public class ItemCombobox
+    {
+        public string Text { get; set; }
+        public string Value { get; set; }
+    }
+}

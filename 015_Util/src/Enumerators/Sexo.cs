@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace Util.Enumerators
+{
+    public enum Sexo
+    {
+        [Description("Não informado")]
+        NaoInformado = 0,
+        [Description("Masculino")]
+        Masculino = 1,
+        [Description("Feminino")]
+        Feminino = 2,
+        Indefinido = NaoInformado,
+        N = NaoInformado
+    }
+}
