@@ -13,7 +13,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Util.Exceptions;
 using Util.Extensions;
-using static ApiScanntech.Enums;
+using ApiScanntech.Enums;
 using static Entity.Extensions;
 
 namespace ApiScanntech
@@ -103,7 +103,10 @@ namespace ApiScanntech
             {
                 if ((ex.InnerException as TaskCanceledException)?.CancellationToken.IsCancellationRequested == true)
                 {
+                    // The retry goes to the next URL, so the base of the built URI changes with it.
+                    string failedUrl = URL;
                     URL = getBaseUrl();
+                    requestUri.Replace(failedUrl, URL);
                     return this.request<T, K>(method, requestUri, request);
                 }
 
@@ -156,7 +159,9 @@ namespace ApiScanntech
             {
                 if ((ex.InnerException as TaskCanceledException)?.CancellationToken.IsCancellationRequested == true)
                 {
+                    string failedUrl = URL;
                     URL = getBaseUrl();
+                    requestUri.Replace(failedUrl, URL);
                     return this.requestList<T, K>(method, requestUri, request);
                 }
 

@@ -74,3 +74,40 @@ namespace ApiIfood.Enums
 	    VIREST
     }
 }
+
+namespace ApiIfood.Enums
+{
+    public enum AVAILABILITY
+    {
+        [Description("AVAILABLE")]
+        AVAILABLE,
+        [Description("UNAVAILABLE")]
+        UNAVAILABLE
+    }
+
+    /// <summary>
+    /// Cancellation reasons; the numbers are the codes the service takes, and the local cancellation
+    /// reasons are numbered alike.
+    /// </summary>
+    public enum CANCELLATION
+    {
+        [Description("Problemas de sistema")]
+        PROBLEMAS_DE_SISTEMA = 501,
+        [Description("Pedido em duplicidade")]
+        PEDIDO_EM_DUPLICIDADE = 502,
+        [Description("Item indisponível")]
+        ITEM_INDISPONIVEL = 503,
+        [Description("Restaurante sem motoboy")]
+        RESTAURANTE_SEM_MOTOBOY = 504,
+        [Description("Cardápio desatualizado")]
+        CARDAPIO_DESATUALIZADO = 505,
+        [Description("Pedido fora da área de entrega")]
+        PEDIDO_FORA_DA_AREA_DE_ENTREGA = 506,
+        [Description("Cliente golpista / trote")]
+        CLIENTE_GOLPISTA_TROTE = 507,
+        [Description("Fora do horário do delivery")]
+        FORA_DO_HORARIO_DO_DELIVERY = 508,
+        [Description("Dificuldades internas do restaurante")]
+        DIFICULDADES_INTERNAS_DO_RESTAURANTE = 509
+    }
+}

@@ -5,7 +5,7 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Extensions;
-using static ApiScanntech.Enums;
+using ApiScanntech.Enums;
 
 namespace ApiScanntech.Response
 {

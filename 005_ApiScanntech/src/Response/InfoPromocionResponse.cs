@@ -1,7 +1,7 @@
 using ApiScanntech.Models;
 using Newtonsoft.Json;
 using System;
-using static ApiScanntech.Enums;
+using ApiScanntech.Enums;
 
 namespace ApiScanntech.Response
 {

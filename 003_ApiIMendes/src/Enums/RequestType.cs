@@ -1,0 +1,7 @@
+namespace ApiImendes.Enums
+{
+    public enum RequestType
+    {
+        Tributos
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using ApiScanntech;
+using ApiScanntech.Enums;
+using ApiScanntech.Providers;
+using ApiScanntech.Requests;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Api.Tests
+{
+    public class ScanntechTests
+    {
+        private static readonly string Url = Replacement.Server.Url(Replacement.Scanntech).TrimEnd('/');
+
+        public ScanntechTests()
+        {
+            Replacement.Use();
+            var c = ConnectionScanntechCore.get;
+            c.Username = Replacement.Scanntech.Username;
+            c.Password = Replacement.Scanntech.Password;
+            c.IdEmpresa = 1; c.IdLocal = 2; c.IdCaja = 3;
+            c.Urls = new List<string> { Url };
+        }
+
+        private static MovimientoRequest venda(string numero, string fecha, decimal total, decimal pago) => new MovimientoRequest
+        {
+            numero = numero, fecha = fecha, total = total, codigoMoneda = "986", cotizacion = 1,
+            detalles = new List<MovimientoDetalleRequest> { new MovimientoDetalleRequest { codigoArticulo = "1", cantidad = 1, importeUnitario = total, importe = total } },
+            pagos = new List<MovimientoPagoRequest> { new MovimientoPagoRequest { codigoTipoPago = 9, codigoMoneda = "986", importe = pago, cotizacion = 1 } }
+        };
+
+        [Fact]
+        public void SaleIsSentOnceAndRepeatsAreAcceptedAsAlreadyReported()
+        {
+            Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
+            Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
+            Assert.Equal(1, Replacement.Scanntech.Recebidos(3));
+
+            var rejected = new MovimientoProvider().sendMovimiento(venda("2", "2026-12-01T11:00:00.000-0300", 10m, 8m));
+            Assert.True(rejected.hasError());
+            Assert.Equal("Erro no valor da soma do dados de pagamento do movimento", rejected.getErrorMessage());
+        }
+
+        [Fact]
+        public void ClosingAndSalesAskForEachOthersResend()
+        {
+            new MovimientoProvider().sendMovimiento(venda("10", "2026-12-02T10:00:00.000-0300", 5m, 5m));
+            var cierre = new CierreDiarioRequest { fechaVentas = "2026-12-02", cantidadMovimientos = 2, montoVentaLiquida = 10m };
+            Assert.False(new CierreDiarioProvider().sendCierreDiario(cierre).hasError());
+            Assert.Equal("cierresDiarios.CIERRE_DIARIO_YA_EXISTE", new CierreDiarioProvider().sendCierreDiario(cierre).appErrorCode);
+
+            var reenvio = new MovimientoProvider().checkReenvioMovimiento(new SolicitudeRequest()).Single();
+            Assert.Equal((new DateTime(2026, 12, 2), 3), (reenvio.fecha, reenvio.codigoCaja));
+            Assert.Empty(new MovimientoProvider().checkReenvioMovimiento(new SolicitudeRequest()));
+
+            new MovimientoProvider().sendMovimiento(venda("11", "2026-12-02T12:00:00.000-0300", 5m, 5m));
+            Assert.Equal(new DateTime(2026, 12, 2), new CierreDiarioProvider().checkReenvioCierreDiarios(new SolicitudeRequest()).Single().fecha);
+            Assert.False(new CierreDiarioProvider().sendCierreDiario(cierre).hasError());
+        }
+
+        [Fact]
+        public void AcceptedPromotionsAreListed()
+        {
+            Replacement.Scanntech.AddPromocion(1, 2, "aceptada", JObject.Parse("{ titulo: 'Leve 3 pague 2', tipo: 'LLEVA_PAGA', vigenciaDesde: '2026-12-01T00:00:00', vigenciaHasta: '2026-12-31T00:00:00' }"));
+            Replacement.Scanntech.AddPromocion(1, 2, "rechazada", JObject.Parse("{ titulo: 'Recusada', tipo: 'PRECIO_FIJO' }"));
+            var lista = new PromocionProvider().listNovas(PromocionRequest.fillForListPromocoes(ESTADO_PROMOCION.ACEPTADA));
+            var promocao = lista.results.Single();
+            Assert.Equal(("Leve 3 pague 2", TIPO_PROMOCION.LLEVA_PAGA), (promocao.titulo, promocao.tipo));
+        }
+
+        [Fact]
+        public void TimeoutMovesToTheNextUrlAndWrongPasswordIsReported()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                ConnectionScanntechCore.get.Urls = new List<string> { $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}", Url };
+                var provider = new MovimientoProvider { TIMEOUT = TimeSpan.FromSeconds(1) };
+                Assert.False(provider.sendMovimiento(venda("20", "2026-12-03T10:00:00.000-0300", 1m, 1m)).hasError());
+                Assert.Equal(1, API.ActiveUrl);
+
+                ConnectionScanntechCore.get.Urls = new List<string> { $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}" };
+                var exhausted = Assert.Throws<Util.Exceptions.ExceptionFP>(() => new MovimientoProvider { TIMEOUT = TimeSpan.FromSeconds(1) }.sendMovimiento(venda("21", "2026-12-03T10:00:00.000-0300", 1m, 1m)));
+                Assert.Contains("Esgotadas tentativas", exhausted.Message);
+            }
+            finally { silent.Stop(); }
+
+            ConnectionScanntechCore.get.Urls = new List<string> { Url };
+            ConnectionScanntechCore.get.Password = "errada";
+            Assert.Contains("incorretos", new MovimientoProvider().sendMovimiento(venda("22", "2026-12-03T10:00:00.000-0300", 1m, 1m)).appErrorCode);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using ApiStock;
+using ApiStock.Providers;
+using Xunit;
+
+namespace Api.Tests
+{
+    public class StockTests
+    {
+        public StockTests()
+        {
+            Replacement.Use();
+            Replacement.Stock.Quote("USD", "BRL", 5m);
+            Replacement.Stock.Quote("EUR", "BRL", 6m);
+        }
+
+        private static decimal rate(string from, string to) =>
+            new CurrencyExchangeProvider().getCurrencyExchangeRate(new CurrencyExchangeRateRequest { FromCurrency = from, ToCurrency = to }).CurrencyExRate.Rate;
+
+        [Fact]
+        public void ReadsTheRateOfAPairDirectInvertedOrCrossed()
+        {
+            Assert.Equal(5m, rate("USD", "BRL"));
+            Assert.Equal(0.2m, rate("BRL", "USD"));
+            Assert.Equal(1.2m, rate("EUR", "USD"));
+        }
+
+        [Fact]
+        public void UnknownPairOrTokenIsRefused()
+        {
+            Assert.Equal(404, Assert.Throws<ApiRequestException>(() => rate("USD", "JPY")).HTTPStatusCode);
+            ConnectionStockCore.get.Token = "wrong";
+            try { Assert.Equal(401, Assert.Throws<ApiRequestException>(() => rate("USD", "BRL")).HTTPStatusCode); }
+            finally { ConnectionStockCore.get.Token = Replacement.Stock.Token; }
+        }
+    }
+}
