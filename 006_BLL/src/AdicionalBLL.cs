@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Adc = Entity.Adicional;

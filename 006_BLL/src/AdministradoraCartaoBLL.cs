@@ -8,11 +8,10 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Linq;
-using Zenriria.UI.Core;
 using Util;
 using Util.Extensions;
 using ConstantManager;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

@@ -1,6 +1,5 @@
 using DAL;
 using DALCore.Databases;
-using DevExpress.Mvvm.Native;
 using Entity;
 using Entity.Configs;
 using System.Collections.Generic;

@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Util;
-using DevExpress.Mvvm.POCO;
 using Entity;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Zenriria.Lib.Expressions;
 using ConstantManager;
-using Entity.Enum;
 
 namespace BLL
 {

@@ -5,15 +5,12 @@ using System.Linq;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using DevExpress.Mvvm.POCO;
 using Entity;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Zenriria.Lib.Expressions;
 using ConstantManager;
-using Entity.Enum;
 
 namespace BLL
 {

@@ -9,7 +9,6 @@ using Util.Enumerators;
 using Util.Exceptions;
 using static Util.Extensions.ArrayExtension;
 using static Util.Extensions.EnumExtension;
-using static Util.Extensions.IListExtension;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.StringExtension;
 using static Util.Tool;

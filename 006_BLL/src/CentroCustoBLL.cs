@@ -6,7 +6,6 @@ using DALCore.Databases.SqlRecords;
 using Util.Enumerators;
 using Entity;
 using DAL.DataRecords;
-using DAL.EnumFields;
 using Util.Extensions;
 using Util.Exceptions;
 using System.Data;

@@ -7,7 +7,6 @@ using DAL;
 using DAL.DataRecords;
 using Entity;
 using System.Linq.Expressions;
-using Boleto2Net.Exceptions;
 using System.Data;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;

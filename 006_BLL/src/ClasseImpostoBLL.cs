@@ -1,7 +1,4 @@
 using ApiImendes.Responses.Tributos;
-using BLL.Cte;
-using BLL.Nfce;
-using BLL.Nfe;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;
@@ -14,7 +11,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using static DALCore.Databases.SqlRecords.SqlJoin;
 

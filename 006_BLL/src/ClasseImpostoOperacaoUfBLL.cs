@@ -11,7 +11,6 @@ using DAL.DataRecords;
 using Util.Exceptions;
 using System.Data.SqlClient;
 using Util;
-using Util.Globals;
 
 namespace BLL
 {

@@ -6,7 +6,6 @@ using DAL;
 using DAL.DataRecords;
 using Entity;
 using Util.Exceptions;
-using Entity.Validations;
 using Util.Extensions;
 using Util.Enumerators;
 using DALCore.Databases;

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using Util.Extensions;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using System.Data.SqlClient;
 using System.Data;
 

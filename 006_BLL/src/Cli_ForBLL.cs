@@ -18,7 +18,6 @@ using static Entity.Common;
 using static Entity.Cli_For;
 using static DAL.Repositorys.Repository<Entity.Common>;
 using Util.Enumerators;
-using static Entity.Venda_Itens;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using BLL.Configs;

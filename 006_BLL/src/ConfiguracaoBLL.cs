@@ -9,10 +9,8 @@ using Util.Enumerators;
 using Util.Extensions;
 using Util;
 using DALCore.Databases.SqlRecords;
-using Entity.Controles;
-using Entity.Utils;
 using System.Security.Cryptography;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Configs;
 
 namespace BLL {

@@ -9,11 +9,8 @@ using DALCore.Databases;
 using Util.Enumerators;
 using Util.Extensions;
 using Util.Exceptions;
-using BLL.SqlCommonFilter;
 using System.Data.SqlClient;
 using System.Data;
-using BLL.SqlGlobalFilter;
-using BLL.IntegracaoBLL.ERP;
 
 namespace BLL
 {

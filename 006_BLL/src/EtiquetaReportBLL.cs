@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DevExpress.XtraReports.UI;
-using Information.Enums;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -11,7 +11,7 @@ using DALCore.Databases;
 using Util.Extensions;
 using Util.Exceptions;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

@@ -6,14 +6,9 @@ using Util.CustomClasses;
 using Entity;
 using Util;
 
-using ZenririaLibFactor = Zenriria.Lib.Factory;
-using ZenririaLibComum = Zenriria.Lib.Comum;
-using ZenririaLibController = Zenriria.Lib.Controller;
-using ZenririaLibView = Zenriria.Lib.View;
 using static Entity.LayoutImpressao;
 using static Entity.Field;
 using System.Windows.Controls;
-using Entity.Generics;
 using System.Web.SessionState;
 using Newtonsoft.Json;
 using DAL;

@@ -11,7 +11,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using Util;
-using Util.Enumerations;
 using Util.Exceptions;
 using Util.Extensions;
 using DAL.Repositorys;
@@ -20,13 +19,8 @@ using System.Data.SqlClient;
 using Entity.Configs;
 using BLL.Configs;
 using BLL.PlugNotas;
-using Util.WsPlugNotas;
 using DevExpress.Data;
 using System.Xml.Serialization;
-using Entity.PlugNotas;
-using Entity.Agendas;
-using BLL.Agendas;
-using Util.Extensions.ListEntity;
 
 namespace BLL
 {

@@ -1,4 +1,3 @@
-using BLL.Valid.Filial_Certificado;
 using DALCore.Databases.SqlRecords;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Data;
 using Entity;
 using DALCore.Databases.SqlRecords;
-using BLL.Valid.Filial_Foto;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Web;

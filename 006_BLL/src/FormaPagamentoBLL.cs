@@ -11,8 +11,6 @@ using Util.Exceptions;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using Util.Enumerators;
-using Util.Data;
-using Zenriria.Lib;
 
 namespace BLL
 {

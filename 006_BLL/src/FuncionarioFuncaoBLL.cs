@@ -10,7 +10,6 @@ using Util.Enumerators;
 using Util.Extensions;
 using Entity;
 using Util;
-using Util.Messages;
 
 namespace BLL {
     public class FuncionarioFuncaoBLL {

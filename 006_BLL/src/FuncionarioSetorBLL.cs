@@ -8,10 +8,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System;
 using System.Linq;
-using BLL.TradutoresManagers;
-using BLL.CommomClass;
 using Util.Extensions;
-using static Util.Enumerators.Utilitarios;
 using Util.Enumerators;
 using Util.Exceptions;
 

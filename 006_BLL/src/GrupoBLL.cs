@@ -13,7 +13,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using Util.Enumerators;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using System.Linq.Expressions;
 
 namespace BLL

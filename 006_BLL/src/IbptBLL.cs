@@ -5,26 +5,16 @@ using DAL.DataRecords;
 using Util.Enumerators;
 using Entity;
 using DevExpress.Data;
-using Boleto2Net;
 using ConstantManager;
 using Util.Exceptions;
 using System.Linq.Expressions;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DAL.Repositorys;
-using NFe.Classes;
-using Util.Services;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json;
-using NFe.Classes.Servicos.Tipos;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
-using NFe.Classes.Informacoes.Servico;
-using NFe.Utils;
-using NFe.Classes.Informacoes;
-using Util.Enumerators.Nfe;
-using Util.IO;
-using Entity._KS;
 
 namespace BLL
 {

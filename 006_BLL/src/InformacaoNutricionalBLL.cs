@@ -6,8 +6,6 @@ using Entity;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Integration.Types;
-using Util.Cultures;
 using System.Data.SqlClient;
 using Util.Enumerators;
 

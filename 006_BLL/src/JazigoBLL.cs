@@ -9,7 +9,6 @@ using DAL.DataRecords;
 using ConstantManager;
 using DAL;
 using Util.Exceptions;
-using Utilities;
 using Entity;
 using Util.Extensions;
 using Util.Enumerators;

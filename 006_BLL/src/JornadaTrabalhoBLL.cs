@@ -7,9 +7,7 @@ using DAL;
 using Entity;
 using Util.Extensions;
 using Util.Exceptions;
-using Util.Utilitaries;
 using System.Data.SqlClient;
-using Util.Enumerators.AppMobile;
 
 namespace BLL {
     public class JornadaTrabalhoBLL {

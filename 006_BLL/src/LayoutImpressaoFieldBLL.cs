@@ -4,14 +4,12 @@ using System.Data.SqlClient;
 using System.Linq.Expressions;
 using System.Linq;
 using Entity;
-using Entity.DatabaseManager;
 using Util.Enumerators;
 using Util.Extensions;
 using Util.Exceptions;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using System.Data;
-using Util.Enumerables;
 
 namespace BLL
 {

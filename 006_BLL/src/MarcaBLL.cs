@@ -1,7 +1,7 @@
 using DAL;
 using Entity;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 using System.Collections.Generic;

@@ -10,14 +10,10 @@ using System.Linq.Expressions;
 using System.Data;
 using System.Data.SqlClient;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
-using Util.UI;
+using static Util.Enumerators.Registro;
 using DALCore.Databases;
 using DAL;
 using System.Threading.Tasks;
-using Entity.Enumerator;
-using Entity.Logger;
-using Util.Enumerators.Logger;
 using DALCore;
 
 namespace BLL

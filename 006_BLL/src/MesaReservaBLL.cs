@@ -3,7 +3,6 @@ using DAL.DataRecords;
 using Entity;
 using System;
 using System.Collections.Generic;
-using Util.BLL;
 using Util.Exceptions;
 using Util.Constants;
 using Util.Enumerators;

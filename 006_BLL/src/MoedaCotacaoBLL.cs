@@ -8,13 +8,11 @@ using DAL.DataRecords;
 using DAL;
 using Entity;
 using Util.Extensions;
-using ovo;
 using ConstantManager;
 using Util.Exceptions;
 using ApiStock.Providers;
 using ApiStock.Responses;
 using ApiStock;
-using Util.Utilities;
 using Status = Util.Enumerators.Registro.Status;
 
 namespace BLL

@@ -12,7 +12,7 @@ using Util.Extensions;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
         public static List<Movimento> listByCaixaMov(int skip, int take, string order_by, int filial, Financeiro_Caixa_Mov caixa_mov, DateTime datain, DateTime datafn, int sequenciaINI, int sequenciaFIN, int nfcINI, int nfcFIN, Movimento_NFe.SITUACAO_BUSCA_VENDA statusNF, string tipo, Operacao operacao, Funcionario funcionario, Cli_For cliente, int mesaINI = 0, int mesaFIN = 0, int statusMesa = 0, Movimento.TIPO_BUSCA_MOVIMENTO efetivacao = 0)
         {

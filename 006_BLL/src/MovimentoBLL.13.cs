@@ -1,9 +1,7 @@
 using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Exceptions;
 using Entity;
-using Entity.Fiscal.NFe;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Comercial;
 using System;

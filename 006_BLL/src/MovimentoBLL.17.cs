@@ -6,10 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
 using Util.Exceptions;
-using Entity.Dtos;
-using BLL.Pddv;
-using BLL.Enumerators;
-using BLL.Data;
 
 namespace BLL {
     public partial class MovimentoBLL {

@@ -5,15 +5,12 @@ using System.Data;
 
 using Entity;
 using DAL;
-using DAL.usp;
 using Util;
 using Util.Extensions;
 using Util.Enumerators;
-using DALCore.Tipos;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
-using Entity.RelatorioESaldo;
 using DAL.Repositorys;
 
 namespace BLL

@@ -9,16 +9,11 @@ using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.ApiNuvemShop;
 using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
-using Entity.Enumerators.FinanceiroEnumerators;
-using Entity.Extensions;
-using ovo;
 using Util.Extensions;
 using Util.Exceptions;
-using Util.Others;
 
 namespace BLL
 {

@@ -1,23 +1,14 @@
 using Entity;
 using Entity.Configs;
-using FacadePattern;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FacadePattern.Common;
 using Util.Extensions;
 using System.Reflection.Emit;
 using DALCore.Databases;
-using RDLCReports;
-using RDLCReports.Relatorios;
-using Util.VersionControl;
-using BLL.Payload.Pix;
 using Entity.Enumerators;
-using Util.LogUtil;
 using Util.Exceptions;
 using Util.CustomClasses;
-using DevExpress.Xpo;
-using Util.SerialPort.Escpos;
 
 namespace BLL
 {

@@ -9,13 +9,8 @@ using Entity;
 using DAL;
 using DAL.Repositorys;
 using Util.Exceptions;
-using Entity.Dashboard;
 using Util.Collections;
-using Entity.LayoutImpressao;
 using System.Text.RegularExpressions;
-using Entity.Report.Reports;
-using Util.Validation.Versions;
-using Entity.Validations;
 using Entity.Configs;
 
 namespace BLL

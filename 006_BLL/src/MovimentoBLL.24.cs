@@ -1,6 +1,4 @@
 using Entity;
-using Entity.Cupom;
-using Entity.Fiscal;
 using Util;
 using System;
 using System.Collections.Concurrent;
@@ -15,40 +13,14 @@ using ApiPlugNotas;
 using ApiNuvemShop;
 using ApiIfood;
 using ApiScanntech;
-using ApiScanntech.Entities;
-using ApiScanntech.Entities.Response;
 using Util.Extensions;
-using BLL.Cl_biblioteca;
 using Util.Exceptions;
 using DAL.DataRecords;
-using BLL.Settings;
-using Entity.Financeiro;
-using Entity.Fiscal.SaldosSped;
 using Newtonsoft.Json;
 using System.Net.Http;
-using BLL.ConfigSped_ns;
-using DAL.DataRecords.Value_Objects;
 using Newtonsoft.Json.Converters;
-using BLL.ecf;
-using static BLL.ecf.ECF_FabricanteBLL;
-using ApiWs.Controllers;
-using ApiWs.Controllers.Response;
-using ApiPlugNotas.Request;
-using ApiPlugNotas.Response;
-using Entity.Fiscal.Xmls;
-using Entity.ReservaHotel;
-using BLL.Nfse_ns;
-using sysNfe.AtualizadorBanco;
-using static Boleto2Net.Boleto;
-using static Boleto2Net.Enums;
-using Entity.Empresa;
 using ApiCcmPedido;
-using ApiCcmPedido.Request;
 using ApiCcmPedido.Response;
-using CIDBio;
-using BLL.financeiro;
-using BLL.Cl_primitivas;
-using DAL.DataRecords.Base;
 
 namespace BLL
 {

@@ -6,13 +6,11 @@ using System.Data;
 using DALCore.Databases;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.Exceptions;
 using System.Linq.Expressions;
 using System.Linq;
 using Util.Exceptions;
 using System.Windows.Forms;
 using Util.Extensions;
-using Entity.Tela;
 using ConstantManager;
 using Muxx.Lib;
 

@@ -8,15 +8,12 @@ using Util.Exceptions;
 using DALCore.Databases;
 using Util.Extensions;
 using DALCore.Databases.SqlRecords;
-using DALCore.DataRecords.DynamicFilter;
 using System.Data;
-using Util.Dates;
 using Util;
 using Util.Enumerators;
 using System.Data.SqlTypes;
 using DAL.DataRecords;
 using DAL.Repositorys;
-using BLL.Validacoes.Entidades;
 
 namespace BLL
 {

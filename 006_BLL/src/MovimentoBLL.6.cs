@@ -8,9 +8,6 @@ using DALCore.Databases.SqlRecords;
 using Util;
 using Util.Enumerators;
 using System.Windows;
-using Util.Offline.Bridge;
-using BLL.BridgeBLLs;
-using Util.Reflection;
 using Util.Extensions;
 using Util.Collections;
 

@@ -8,29 +8,9 @@ using Util.Exceptions;
 using System.Data.SqlClient;
 using System.Data;
 using static Entity.Movimento;
-using static Entity.Movimento._Filtro;
 
-using Entity.Extensions.Movimento;
-using BLL.Services.ApiIfood.Models.response.ShippingIfoodResponse;
-using DALCore.Validators;
-using BLL.ApiNFe;
-using static ApiNFe.Response.EventoNFe;
-using static ApiNFe.Response.EventoNFeProd;
-using BLL.ApiNFeProd;
-using Entity._DTO.Tef.Integradores;
-using BLL.Services.ApiIfood;
-using Entity._DTO.ApiIfood;
-using BLL.Services.ApiIfood.Models.response.OrdersIfoodResponse;
-using Entity.Enumeradores.Ifood._Enum;
-using BLL.Services.ApiIfood.Models.response.OrdersIfoodResponse.Payment;
-using Entity.Enumeradores;
-using Md = BLL.Models;
-using BLL.Services.ApiIfood.Extensions;
-using BLL.Services.ApiIfood.Services;
 using DALCore;
 using DALCore.Databases.SqlRecords;
-using Entity._DTO;
-using Entity.rel.Filial;
 using _DALFilter = DALCore.Databases.SqlRecords.SqlFilter;
 namespace BLL
 {

@@ -10,7 +10,7 @@ using Util.Extensions;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
         /// <summary>
         /// Builds one predicate by AND-ing each filter whose argument is set, then lets the

@@ -5,16 +5,12 @@ using DALCore.Databases.SqlRecords;
 using Entity;
 using DAL;
 using DAL.DataRecords;
-using DALCore.Databases.SqlRecords.Joins;
-using DALCore.Databases.SqlRecords.Joins.Types;
-using DALCore.SqlViews.DataRecords;
 using Util.Extensions;
-using DALCore.SqlViews.SqlRecords;
 using System.Collections.Generic;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
         public static async System.Threading.Tasks.Task<List<Movimento>> listAllAsync(string orderby, int skip, int take, List<LayoutImpressaoField> fields, Util.Collections.DateRange dateRange, Movimento.TIPO_TRATAMENTO_MOVIMENTO tratamento, Movimento.TIPO_BUSCA_MOVIMENTO tipoBuscaMovimento, int filial = 0, Guid cliente = new Guid(), int sequecia = 0, int operacao = 0, int serie = 0, Util.Collections.IntRange rangeNumeroNota = null, Guid ide = new Guid(), Util.Enumerators.TipoData? tipoData = null, Guid situacaoIde = new Guid(), int numOS = 0, int prioridade = 0, Guid tipoOSIde = new Guid(), Guid usuarioAberturaIde = new Guid(), Guid tecnicoIde = new Guid(), Guid vendedorIde = new Guid(), Cidades cidade = null, String campo1 = "", String campo2 = "", String campo3 = "", String campo4 = "", String campo5 = "", String campo6 = "", String campo7 = "", String campo8 = "", String campo9 = "", String campo10 = "", Movimento.SITUACAO_MOVIMENTO situacao = Movimento.SITUACAO_MOVIMENTO.NAO_FILTRAR, Movimento_NFe.SITUACAO_BUSCA_VENDA situacaoNota = Movimento_NFe.SITUACAO_BUSCA_VENDA.sem_filtro)
         {

@@ -1,6 +1,5 @@
 using DAL;
 using DAL.Repositorys;
-using DevExpress.Xpf.Utils.Themes;
 using Entity;
 using System;
 using System.Linq;

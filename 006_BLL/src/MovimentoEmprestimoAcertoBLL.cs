@@ -3,12 +3,10 @@ using DAL.DataRecords;
 using Entity;
 using System;
 using System.Collections.Generic;
-using Util.BLL;
 using Util.Exceptions;
 using Util.Constants;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Validation;
 using System.Data.SqlClient;
 using System.Linq;
 

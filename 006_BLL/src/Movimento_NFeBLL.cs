@@ -1,7 +1,6 @@
 namespace BLL;
 
 using DALCore.Databases;
-using DALCore.Extensions;
 using DAL;
 using DevExpress.XtraReports.UI;
 using Entity;
@@ -17,7 +16,6 @@ using DAL.Repositorys;
 using Util.Enumerators;
 using DALCore.Databases.SqlRecords;
 using System.Text;
-using Entity.PlugNotas._4;
 using System.Windows;
 
 public class Movimento_NFeBLL

@@ -1,9 +1,5 @@
-using BLL.NFeLibrary.NFeClass.NFe.Distribuicao;
-using BLL.NFeStored;
-using BLL.NFeStored.Repository.Distribuicao;
 using DAL;
 using Entity;
-using Entity.Dtos;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +7,6 @@ using DAL.Repositorys;
 using System.Data;
 using Util;
 using System.Xml;
-using BLL.Graficos;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;

@@ -9,15 +9,12 @@ using Util.Extensions;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Data;
-using DAL.Querys.DAO;
 using DAL;
-using DAL.Querys.DTO;
 using DAL.Repositorys;
 using ConstantManager;
 using static Entity.Movimento_Produto;
 using static Entity.Log;
 using static Entity.Login;
-using static Entity.Cli_Fornecedor;
 using Util.CustomClasses;
 using DALCore.Databases;
 

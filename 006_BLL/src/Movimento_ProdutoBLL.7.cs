@@ -8,7 +8,6 @@ using System.Data;
 using System.Data.SqlClient;
 using BLL;
 using Entity.Configs;
-using Entity.Extensions;
 using Util;
 using Util.Extensions;
 using Util.Exceptions;

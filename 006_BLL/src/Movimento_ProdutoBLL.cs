@@ -3,22 +3,16 @@ using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DAL.Repositorys;
-using DAL.SqlClient.Repositorys;
-using DAL.SqlClient.Databases;
 using Entity;
-using Entity.DTO;
 using Util.Enumerators;
-using Util.Enumerators.NFe;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Util;
 using Util.Extensions;
-using Util.Resources;
 using Util.Exceptions;
 using System.Linq.Expressions;
-using Util.Properties;
 using System.Data.SqlClient;
 
 namespace BLL

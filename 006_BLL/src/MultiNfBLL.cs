@@ -9,13 +9,11 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
-using Query.FP;
 using Entity.Reports;
 using Muxx.Lib;
 using Util.Extensions;
 using Util.Exceptions;
 using System.Windows.Forms;
-using Util.Utilities;
 
 namespace BLL
 {

@@ -1,21 +1,15 @@
 using System;
 using System.Linq;
 using Entity;
-using Entity.Validations;
-using Util.Text;
 using DAL;
 using DAL.Repositorys;
 using Util.Extensions;
 using Util.Exceptions;
 using System.Collections.Generic;
-using Entity.Report;
-using Entity.PDV;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Data;
-using Entity.TEF;
 using System.Linq.Expressions;
-using Entity.Sped.Efd;
 using ConstantManager;
 
 namespace BLL

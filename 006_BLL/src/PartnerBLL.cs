@@ -10,7 +10,6 @@ using Util.Enumerators;
 using System;
 using System.Drawing;
 using Util.Extensions;
-using Entity.Statics;
 using ConstantManager;
 using DALCore.Databases.SqlRecords;
 

@@ -6,22 +6,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
 using Util.Enumerators;
-using Util.DevExpress;
-using Entity.FormasPagto;
 using Entity.Enumerators;
 using System.Dynamic;
-using DAL.Queries;
-using Entity.Sintegra70.Struture;
-using DAL.Enumerators;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Exceptions;
-using Entity.NontuPay;
 using DALCore.Databases;
 using DAL.DataRecords;
-using DAL.Dictionaries;
-using Mesa_Api.Controllers;
-using BLL.NFCe;
 using System.Security.Principal;
 
 namespace BLL

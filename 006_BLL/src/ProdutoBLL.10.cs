@@ -1,8 +1,5 @@
-using DAL.Resources.Datasets;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraEditors;
 using Entity;
 using System;
 using System.Collections.Generic;
@@ -11,15 +8,10 @@ using Util;
 using Util.Enumerators;
 using Util.Extensions;
 using DAL;
-using Zenriria.Lib.Utils;
-using Entity.ObjectValue;
 using System.Data.SqlClient;
 using System.Data;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
-using BLL.Extensions;
-using Util.IO;
-using Util.Resources;
 
 namespace BLL
 {

@@ -1,6 +1,5 @@
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.DTO;
 using Google.Authenticator;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util;
 using Util.Enumerators;
-using Util.Enumerators.Seguranca;
 using Util.Exceptions;
 using Util.Extensions;
 

@@ -3,22 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using DAL;
 using Entity;
-using Entity.Login;
-using Util.Messages;
+using static Entity.Login;
 using Util.Exceptions;
-using Util.Enumerators.Registro;
-using Util.Miscellaneous;
-using Util.Cache.Managers;
+using static Util.Enumerators.Registro;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
 using System.Linq;
 using Util.Extensions;
-using BLL.Cadastros.Logs;
-using Entity.Cadastros.Logs;
-using Util.Enumerators.Logs;
-using Util.Extensions.Strings;
-using Util.Entity;
-using BLL.Cadastros.Produto;
 
 namespace BLL {
     public partial class ProdutoBLL {

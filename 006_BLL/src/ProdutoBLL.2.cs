@@ -7,7 +7,6 @@ using Entity;
 using System.Text.RegularExpressions;
 using DALCore.Databases.SqlRecords;
 using System.Linq;
-using ovo.Controller;
 using Util.Extensions;
 
 namespace BLL

@@ -1,7 +1,6 @@
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -15,7 +14,6 @@ using Util.Extensions;
 using Util.Collections;
 using Util.Enumerators;
 using System.Data;
-using Entity.Sped.Retorno;
 
 namespace BLL
 {

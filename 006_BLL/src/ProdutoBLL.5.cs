@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Assemblies;
 
 namespace BLL
 {

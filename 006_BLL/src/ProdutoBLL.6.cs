@@ -13,7 +13,7 @@ using static Entity.ProdutoPromocao;
 
 namespace BLL
 {
-    public class ProdutoBLL
+    public partial class ProdutoBLL
     {
         #region List
 

@@ -1,15 +1,10 @@
-using Boleto2Net;
 using DAL;
 using DAL.DataRecords;
-using DALCore.Criptografia;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Tokens;
 using Entity;
 
-using Muxx.Lib.Base64;
 
-using Muxx.Lib.Excel;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,8 +14,6 @@ using System.Linq.Expressions;
 using System.Runtime;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.File;
-using Util.Log;
 
 namespace BLL {
     public partial class ProdutoBLL {

@@ -9,21 +9,12 @@ using System.Data.SqlClient;
 using System.Data.Entity;
 using Util.Exceptions;
 using Util.Enumerators;
-using Util.Enumerators.Pdv;
 using Util.Constants;
 using Util.Extensions;
-using Util.Message;
-using Util.Extensions.Primitive;
-using DAL.EntityFramework;
 using System.Linq.Expressions;
-using DAL.ExceptionsDb;
-using Util.Enumerators.Repository;
 using System.Data.Common;
-using BLL.SearchEngines;
 using System.Data.SqlTypes;
-using BLL.Filiais;
 using Newtonsoft.Json;
-using Util.Registry;
 
 namespace BLL
 {

@@ -8,15 +8,12 @@ using System.Collections.Generic;
 using DALCore.Databases.SqlRecords;
 using Util.Enumerators;
 using Util.Exceptions;
-using BLL.Interfaces;
 using Util.Extensions;
 using System.Linq.Expressions;
 using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.DataRecords;
-using Util.Extensions.Data;
 using DAL.Repositorys;
-using BLL.Old;
 
 namespace BLL
 {

@@ -13,8 +13,6 @@ using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 using Entity.Configs;
 using BLL.Configs;
 using Util;
-using Entity.Attributes;
-using Entity.Identificacoes;
 
 namespace BLL
 {

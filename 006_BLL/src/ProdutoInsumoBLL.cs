@@ -11,7 +11,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Tools;
 
 namespace BLL
 {

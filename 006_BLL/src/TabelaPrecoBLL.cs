@@ -9,7 +9,7 @@ using Util.Exceptions;
 using DAL.Repositorys;
 using System.Data;
 using System.Data.SqlClient;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

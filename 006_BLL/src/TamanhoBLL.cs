@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using System.Data;
 using DAL.DataRecords;
 using DAL.Repositorys;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

@@ -1,4 +1,3 @@
-using DAL.reports;
 using Entity;
 using Entity.Reports;
 using System;
@@ -7,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using Util.Enum;
 using Util.Exceptions;
 using Util.Extensions;
 

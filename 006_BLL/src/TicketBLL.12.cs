@@ -1,8 +1,5 @@
 using DAL.Repositorys;
-using DAL.Repositorys.Repository;
 using Entity;
-using Entity.Enums;
-using Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,7 +8,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using Util;
 using Util.Extensions;
-using ValueObjects.Stock;
 using Zen.Barcode;
 
 namespace BLL {

@@ -9,8 +9,6 @@ using Util.Extensions;
 using System.Drawing.Imaging;
 using BLL.NFe.XML;
 using Zen.Barcode;
-using CIDBio;
-using BLL.NFse.XML;
 
 #endregion
 

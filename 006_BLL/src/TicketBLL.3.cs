@@ -11,13 +11,6 @@ namespace BLL
     public partial class TicketBLL : System.Drawing.Printing.PrintDocument
     {
         #region Campos
-        private static Graphics g;
-        private static LayoutImpressao layout;
-        private static int height;
-        private static int width;
-        private static int fontSize;
-        private static int currentLine;
-        private static string texto;
         #endregion
 
         #region Métodos

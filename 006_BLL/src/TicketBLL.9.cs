@@ -6,7 +6,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
-using Entity.ViewsOut;
 using Entity.Parameters.Reports.Comercial;
 
 namespace BLL

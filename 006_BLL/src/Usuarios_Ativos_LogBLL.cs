@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using Util.Enumerators;
 using Util;
 using System.Data;
-using DALCore.Databases.Filters;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
 using System.Data.SqlClient;

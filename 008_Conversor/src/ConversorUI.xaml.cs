@@ -324,7 +324,7 @@ namespace Conversor
             {
                 int qtd = 0;
                 if (tabShopSelected) qtd = ShopDAL.ClasseShopDAL.count();
-                else if (tabFacilSelected) qtd = FacilDAL.ClassMercFacilDAL.count(comando: "`categoria1`");
+                else if (tabFacilSelected) qtd = FacilDAL.ClassMercFacilDAL.count("categoria1");
                 else if (tabSgbrSelected) qtd = SgbrDAL.ClasseSgbrDAL.count();
                 else throw new Exception("Erro ao identificar sistema de dados");
 
@@ -631,7 +631,7 @@ namespace Conversor
                     worker.ReportProgress(10);
                     List<Entity.Marca> marcas = new List<Entity.Marca>();
                     if (tabHiperSelected) marcas = HiperDAL.MarcaHiperDAL.listAll(i);
-                    else if (tabFacilSelected) marcas = FacilDAL.MarcaFacilDAL.listAll(i, 1000);
+                    else if (tabFacilSelected) marcas = (List<Entity.Marca>)FacilDAL.MarcaFacilDAL.listAll(i, 1000);
                     else if (tabSgbrSelected) marcas = MarcaSgbrDAL.listAll(i);
                     else throw new ExceptionFP("Erro ao identificar sistema de dados");
 

@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using Entity.Custom;
 using DALCore.DataRecords;
 using Entity;
 using Entity.Reports;

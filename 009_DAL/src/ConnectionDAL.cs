@@ -1,4 +1,3 @@
-using DALCore.Exception;
 using System;
 using System.Data.SqlClient;
 

@@ -2,7 +2,6 @@ using Entity;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using DALCore.Collections;
 using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;

@@ -4,8 +4,6 @@ using DALCore.Databases;
 using System.Collections.Generic;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
-using DALCore.AutoComplete;
-using DALCore.Extensions;
 
 namespace DAL
 {

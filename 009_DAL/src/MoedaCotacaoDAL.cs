@@ -4,7 +4,6 @@ using DALCore.Databases;
 using DALCore.Interfaces;
 using Entity;
 using Util;
-using Util.DAL;
 using Util.Extensions;
 
 namespace DAL

@@ -3,7 +3,6 @@ using DALCore.Databases;
 using DALCore.Interfaces;
 using Entity;
 using System.Data.SqlClient;
-using Util.DAL;
 using Util.Extensions;
 
 namespace DAL

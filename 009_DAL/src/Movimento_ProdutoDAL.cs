@@ -4,7 +4,6 @@ using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Interfaces;
 using Entity;
-using Util.DAL;
 using DALCore.Databases.SqlRecords;
 using Entity.Reports;
 using DAL;

@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using DAL.DataRecords;
 using DALCore.Databases;
 using Entity;
-using Util.DAL;
 using DALCore.Databases.SqlRecords;
 
 namespace DAL

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using DALCore.Interfaces;
 using DALCore.Databases;
-using Entity.Custom;
 using DALCore.DataRecords;
 using Util;
 using Entity;

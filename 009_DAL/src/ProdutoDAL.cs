@@ -1,7 +1,6 @@
 using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using DALCore.Interfaces;
 using Entity;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Interfaces;
 using Entity;
-using Util.DAL;
 using DALCore.Databases.SqlRecords;
 
 namespace DAL

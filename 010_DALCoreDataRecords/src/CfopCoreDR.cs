@@ -1,6 +1,5 @@
 namespace DALCore.DataRecords
 {
-    using Database.Repositories;
     using DALCore.Databases;
     using DALCore.Databases.SqlRecords;
     using Entity;

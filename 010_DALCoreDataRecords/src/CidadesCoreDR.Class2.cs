@@ -2,12 +2,10 @@ namespace DALCore.DataRecords
 {
     using System;
 
-    using Database.Repositories;
     using DALCore.Databases;
     using Entity;
     using System.Data.SqlClient;
     using System.Data;
-    using DALCore.Databases.Builders;
     using DALCore.Databases.SqlRecords;
     using Util.Extensions;
     using System.Linq.Expressions;

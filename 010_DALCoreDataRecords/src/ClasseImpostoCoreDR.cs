@@ -1,7 +1,5 @@
 using DALCore.Databases;
-using DALCore.Databases.DataRecordStore;
 using DALCore.Databases.SqlRecords;
-using DALCore.Filters;
 using Entity;
 using System.Data;
 using System.Data.SqlClient;

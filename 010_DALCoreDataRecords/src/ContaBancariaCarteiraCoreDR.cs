@@ -176,30 +176,30 @@ namespace DALCore.DataRecords
         public override ContaBancariaCarteira fill(SqlDataReader dr)
         {
             ContaBancariaCarteira obj = new ContaBancariaCarteira();
-            obj.Ide = toGuid(dr, Ide);
+            obj.Ide = dr.toGuid(Ide);
             // Id is only read. It appears in allFields, buildIndex and fill, but not in
             // getParameters, allInsert, allInsertValues or allUpdateValues, so it is never written
             // from the object.
-            obj.Id = toInt(dr, Id);
-            obj.Codigo = toInt(dr, Codigo);
-            obj.ContaBancaria__Ide = toGuid(dr, ContaBancaria__Ide);
-            obj.Carteira = toString(dr, Carteira);
-            obj.CarteiraVariacao = toString(dr, CarteiraVariacao);
-            obj.CarteiraRemessa = toString(dr, CarteiraRemessa);
-            obj.CodTransmissao = toString(dr, CodTransmissao);
-            obj.Convenio = toString(dr, Convenio);
-            obj.ConvenioDigito = toString(dr, ConvenioDigito);
-            obj.Cedente = toString(dr, Cedente);
-            obj.UltimaRemessa = toInt(dr, UltimaRemessa);
-            obj.NossoNumero = toString(dr, NossoNumero);
-            obj.CCM = toString(dr, CCM);
-            obj.MensagemBoleto1 = toString(dr, MensagemBoleto1);
-            obj.MensagemBoleto2 = toString(dr, MensagemBoleto2);
-            obj.MensagemBoleto3 = toString(dr, MensagemBoleto3);
-            obj.Inativo = toBool(dr, Inativo);
-            obj.Status = toInt(dr, Status);
-            obj.DataAlteracao = toDateTime(dr, DataAlteracao);
-            obj.LayoutCnab = toInt(dr, LayoutCnab);
+            obj.Id = dr.toInt(Id);
+            obj.Codigo = dr.toInt(Codigo);
+            obj.ContaBancaria__Ide = dr.toGuid(ContaBancaria__Ide);
+            obj.Carteira = dr.toString(Carteira);
+            obj.CarteiraVariacao = dr.toString(CarteiraVariacao);
+            obj.CarteiraRemessa = dr.toString(CarteiraRemessa);
+            obj.CodTransmissao = dr.toString(CodTransmissao);
+            obj.Convenio = dr.toString(Convenio);
+            obj.ConvenioDigito = dr.toString(ConvenioDigito);
+            obj.Cedente = dr.toString(Cedente);
+            obj.UltimaRemessa = dr.toInt(UltimaRemessa);
+            obj.NossoNumero = dr.toString(NossoNumero);
+            obj.CCM = dr.toString(CCM);
+            obj.MensagemBoleto1 = dr.toString(MensagemBoleto1);
+            obj.MensagemBoleto2 = dr.toString(MensagemBoleto2);
+            obj.MensagemBoleto3 = dr.toString(MensagemBoleto3);
+            obj.Inativo = dr.toBool(Inativo);
+            obj.Status = dr.toInt(Status);
+            obj.DataAlteracao = dr.toDateTime(DataAlteracao);
+            obj.LayoutCnab = dr.toInt(LayoutCnab);
             return obj;
         }
 

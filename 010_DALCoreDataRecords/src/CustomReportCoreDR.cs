@@ -1,3 +1,4 @@
+using DALCore.Databases.SqlRecords;
 using System;
 using System.Linq.Expressions;
 using Util.Extensions;

@@ -2,8 +2,6 @@ using Entity;
 using DALCore.Databases;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlFilter;
-using static DALCore.DAL;
-using static Entity.AppConsts;
 using System.Linq.Expressions;
 
 namespace DALCore.DataRecords

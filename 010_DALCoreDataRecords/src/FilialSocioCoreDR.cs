@@ -6,7 +6,6 @@ namespace DALCore.DataRecords {
 	using System.Data.SqlClient;
 	using System.Linq.Expressions;
 	using System.Data;
-	using Util.Reflection;
 	using Entity;
 	
 	/// <summary>

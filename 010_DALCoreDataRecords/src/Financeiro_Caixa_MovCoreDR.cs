@@ -8,8 +8,6 @@ using static DALCore.Databases.SqlRecords.SqlFunction;
 using System.Data;
 using Util.Extensions;
 using System;
-using Util.Log;
-using static DALCore.Databases.ComandosSQL;
 
 namespace DALCore.DataRecords
 

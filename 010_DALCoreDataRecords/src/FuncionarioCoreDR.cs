@@ -7,13 +7,9 @@ using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlDbParameter;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlFunction;
-using static DALCore.Databases.SqlRecords.SqlStatement;
 using Util;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using static Util.ExceptionHandler;
-using static Util.ExceptionHandlerController;
-using static DALCore.DALCoreController;
 
 namespace DALCore.DataRecords
 {

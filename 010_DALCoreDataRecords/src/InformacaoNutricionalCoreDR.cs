@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Entity;
-using Entity.Exceptions;
 using Util;
 using Util.Extensions;
 using DALCore.Databases;

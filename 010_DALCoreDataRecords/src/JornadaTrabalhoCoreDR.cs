@@ -10,7 +10,6 @@ using Util.Extensions;
 using DALCore;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.Auxiliares;
 
 namespace DALCore.DataRecords
 {

@@ -4,14 +4,11 @@ using System;
 using System.Data;
 using System.Linq.Expressions;
 using Util.Extensions;
-using static Util.Tools.Debug;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlFunction;
-using static DALCore.Databases.SqlRecords.SqlOrder;
-using Entity.Especifico;
 
 namespace DALCore.DataRecords
 {

@@ -2,8 +2,6 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.Join;
-using DALCore.Databases.SqlRecords.Where;
 using Entity;
 using Util;
 using Util.Extensions;

@@ -2,7 +2,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Util;
-using Util.Exception;
 
 namespace DALCore.DataRecords
 {

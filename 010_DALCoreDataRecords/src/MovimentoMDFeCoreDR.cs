@@ -6,7 +6,6 @@ using Entity;
 using Util.Extensions;
 using System;
 using DALCore.Databases;
-using DALCore.BLL;
 using DALCore.DataRecords;
 
 namespace DALCore.DataRecords

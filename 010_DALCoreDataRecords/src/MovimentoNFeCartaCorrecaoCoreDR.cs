@@ -1,3 +1,4 @@
+using static DALCore.Databases.SqlRecords.SqlFunction;
 using Entity;
 using System.Data.SqlClient;
 using static DALCore.Databases.SqlRecords.SqlField;

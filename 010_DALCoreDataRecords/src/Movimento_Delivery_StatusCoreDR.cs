@@ -1,3 +1,4 @@
+using static DALCore.Databases.SqlRecords.SqlFunction;
 using System;
 using Entity;
 using System.Data.SqlClient;

@@ -5,11 +5,9 @@ using System.Linq.Expressions;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Util;
-using Util.Validations;
 using System.Data;
 using Util.Extensions;
 using Entity;
-using Util.Cores;
 namespace DALCore.DataRecords
 {
     /// <summary>

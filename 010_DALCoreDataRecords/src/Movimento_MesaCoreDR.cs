@@ -5,8 +5,6 @@ namespace DALCore.DataRecords
     using System.Data;
     using System.Data.SqlClient;
     using Util;
-    using DALCore.DataRecords.SqlDbTypeExtension;
-    using Util.Commons;
     using DALCore.Databases.SqlRecords;
     using DALCore.Databases;
     using Util.Extensions;

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using CSLinqExtension;
 using Entity;
 
 namespace DALCore.DataRecords

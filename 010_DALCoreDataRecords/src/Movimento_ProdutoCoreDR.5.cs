@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using Entity;
-using DALCore.Queries;
 using DALCore.Databases.SqlRecords;
 
 namespace DALCore.DataRecords

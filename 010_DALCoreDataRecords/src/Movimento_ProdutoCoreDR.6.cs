@@ -12,39 +12,8 @@ namespace DALCore.DataRecords
 	/// and through the nested readers' fields in fillJoin, so those positions must all refer to the
 	/// same result shape.
 	/// </summary>
-	public class Movimento_ProdutoCoreDR: DataRecord<Movimento_Produto>
+	public partial class Movimento_ProdutoCoreDR : DataRecord<Movimento_Produto>
 	{
-		/// <summary>
-		/// These are not the entity's values. Each one is the argument given to the matching dr.toX
-		/// call in fill. If a column is added to the query, the field naming it must be set to
-		/// match, or fill reads a neighbouring column into the wrong property.
-		/// </summary>
-		public int Ide, Tipo, Filial__Codigo, Sequencia, Movimento__Ide, Linha, Produto__Codigo, Qtde, Valor_Unit, Valor_Total, Desc_Valor, Valor_Final, Base_ICMS, Valor_ICMS, Base_ICMS_ST, Valor_ICMS_ST,
-		Valor_PIS, Valor_COFINS, Valor_Aprox_Trib, ICMS_CST, PIS_COFINS_ST, CFOP, CFOP_Original, Total_Custo, ICMS_Perc, Perc_Cred_ICMS, Valor_Cred_ICMS, ICMS_BCST_MVA, ICMS_Perc_ST, Valor_Frete, Valor_Seguro,
-		Valor_Outro, Base_IPI, Valor_IPI, Base_PIS, Base_COFINS, Produto__Tipo, Produto__Codigo_Grade, Produto__Tamanho, Produto__Cor, Comissao, Complemento, vBCUFDest, vBCFCPUFDest, pFCPUFDest, pICMSUFDest,
-		pICMSInter, pICMSInterPart, vFCPUFDest, vICMSUFDest, vICMSUFRemet, Relacionado__Ide, Tabela_Preco__Ide, Vendedor__Codigo, SomaComissao, Cancelado_Data, Cancelado_Funcionario, Cancelado_Comentario,
-		Save_Machine_Name, Save_Versao, Impressao_Data, Impressao_Por, Adicional__Tipo, Pedido_Filial, Valor_Promocao, Calcula_Comissao, Liberar_Movimento, Save_Machine_Mac, Qtde_Estoque_Atual, Machine_Name_Alteracao,
-		Machine_Mac_Alteracao, vBCFCP, pFCP, vFCP, vBCFCPST, pFCPST, vFCPST, vBCFCPSTRet, pFCPSTRet, vFCPSTRet, CodEnqIPI, Base_ICMS_ST_Ret,
-		Valor_ICMS_ST_Ret, ICMS_Perc_ST_Ret, IPI_CST, PIS_CST, COFINS_CST, PIS_Perc, COFINS_Perc, Origem_Mercadoria, CSOSN, modBC, modBCST, pRedBC, pRedBCST, vICMSDeson,
-		motDesICMS, vICMSOp, pDif, vICMSDif, ICMS_BC_MVA, Base_ICMS_ST_Ret_UF_Dest, Valor_ICMS_ST_Ret_UF_Dest, ICMS_Perc_ST_Ret_UF_Dest, Contagem_Digitado, Delivery__Ide, Vendedor__Ide, Cancelado_Funcionario__Ide,
-		Movimento_Origem__Ide, Data_Lancamento, Efetivado_Estoque, Efetivado_Estoque_Data, Efetivado_Estoque_Por, Efetivado_Estoque_Machine_Mac, Efetivado_Estoque_Machine_Name, 
-		Efetivado_Estoque_Versao, Desefetivado_Estoque, Desefetivado_Estoque_Data, Desefetivado_Estoque_Por, Desefetivado_Estoque_Machine_Mac, Desefetivado_Estoque_Machine_Name, Desefetivado_Estoque_Versao,
-		Efetivado_Estoque_Bridge, Desefetivado_Estoque_Bridge, Tipo_Baixa_Composicao, xPed, nItemPed, DctfNatRecPIS, DctfNatRecCofins, DiminuirIcmsDesonerado, IcmsEfetivoPercRedBc, IcmsEfetivoBc, IcmsEfetivoPerc, IcmsEfetivoValor,
-		DataAcerto, EmprestimoTotalPendente, QtdeConvertida, TokenBridge, AlteradoXml, AlteradoXmlPor, MotivoCancelamento__Ide, NatRecPisCofins, FormaPagamentoJuros, FormaPagamentoDesconto, IdMercos, Produto__Ide, 
-		ProdutoPromocao__Ide, IssCst, IssExigibilidade, IssRetido, IssPerc, IssValor, IssProcessoSuspensao, IssCodigoDeducao, IssDeducao, IssPisPerc, IssCofinsPerc, IssInssPerc, IssIrPerc, IssCsllPerc, 
-		IssCppPerc, IssOutrasPerc, IssPisValor, IssCofinsValor, IssInssValor, IssIrValor, IssCsllValor, IssCppValor, IssOutrasValor, CustoMedio, ValorComissaoComissionado1, ValorComissaoComissionado2,
-		MovimentoRelacionado__Ide, ProdutoGrade__Ide, ValorDifal, ValorAntecipacaoIcms, ValorAproximadoTributosEstadual, ValorAproximadoTributosMunicipal, MotivoCancelamento, MotivoDescontoAcrescimo, MotivoDescontoAcrescimo__Ide,
-		IcmsStSomaTotal, Adicional__PermiteRemover, QtdeConferencia, DimensaoLargura, DimensaoAltura, DimensaoProfundidade, Status;
-
-        /// <summary>
-        /// The four nested readers are used only by fillJoin, and it dereferences each one without
-        /// a check. All four must be assigned before fillJoin runs, or it throws a
-        /// NullReferenceException on the first one left unset.
-        /// </summary>
-        public ProdutoCoreDR ProdutoDR;
-		public FuncionarioCoreDR VendedorDR;
-		public ProdutoGradeCoreDR ProdutoGradeDR;
-		public ProdutoComposicaoCoreDR ProdutoComposicaoDR;
 
 		/// <summary>
 		/// Builds a new entity from the reader's current row only. It does not advance the reader,

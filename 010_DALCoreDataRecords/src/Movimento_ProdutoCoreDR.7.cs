@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using DALCore.Databases;
-using DALCore.Databases.Utils;
 using DALCore.Databases.SqlRecords;
 using Entity;
 

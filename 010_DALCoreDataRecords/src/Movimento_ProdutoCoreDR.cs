@@ -2,12 +2,8 @@ using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System;
 using System.Linq.Expressions;
-using Util.Validador;
 using DALCore.Databases;
-using DALCore.Databases.Enumeradoes;
 using Util;
-using Util.Columns;
-using Util.Properties;
 using Entity;
 
 namespace DALCore.DataRecords{

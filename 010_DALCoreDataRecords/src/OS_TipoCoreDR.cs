@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.DbBulks;
 using Entity;
 using Util.Extensions;
 

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
-using DALCore.Factory;
-using DALCore.DataAttributes;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Util;

@@ -6,9 +6,7 @@ using System.Linq.Expressions;
 using Util;
 using Util.Extensions;
 using System.Data;
-using Util.Lists;
 using DALCore.Databases.SqlRecords;
-using Util.Validations;
 
 namespace DALCore.DataRecords
 {

@@ -1,14 +1,11 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.Entities;
-using DALCore.Databases.SqlRecords.Querries;
 using Entity;
 using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Tools;
 
 namespace DALCore.DataRecords
 {

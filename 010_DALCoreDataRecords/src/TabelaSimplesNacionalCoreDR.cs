@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using FirebirdSql.Data.FirebirdClient;
 using DALCore.Databases;
 using Util;
 using Util.Extensions;

@@ -1,3 +1,4 @@
+using DALCore.Databases.SqlRecords;
 using System;
 using Entity;
 using Util.Extensions;
@@ -8,7 +9,6 @@ using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlDbParameter;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlFunction;
-using static DALCore.Databases.SqlRecords.SqlTable;
 
 namespace DALCore.DataRecords
 {

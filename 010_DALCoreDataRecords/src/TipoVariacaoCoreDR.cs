@@ -6,7 +6,6 @@ using DALCore.Databases.SqlRecords;
 using System.Linq.Expressions;
 using Util;
 using Util.Extensions;
-using User;
 
 namespace DALCore.DataRecords
 {

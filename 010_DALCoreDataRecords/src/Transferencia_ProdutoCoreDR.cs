@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Util;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.CustomExpressions;
 using Util.Extensions;
 using Entity;
 

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Data;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using Util.Common;
 using DALCore.DataRecords;
 
 namespace DALCore.DataRecords

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Common;
 
 namespace DALCore.DataRecords
 {

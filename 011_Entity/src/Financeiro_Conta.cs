@@ -175,7 +175,11 @@ namespace Entity
             Conta,
             Conta_Corrente,
             Nao_Definido,
-            Conversor
+            Conversor,
+            // A bank-account movement; its name is what Tela_Origem stores.
+            CONTA_BANCARIA_MOV,
+            // Receivables brought in by the Conversor from Hiper and SGBR.
+            _costurasys
         }
 
         public enum FILTRO_CARTAO

@@ -188,7 +188,12 @@ namespace Entity {
             EFETIVADOS = 1,
             NAO_EFETIVADOS = 2,
             GERADO_MOVIMENTO = 3,
-            NAO_GERADO_MOVIMENTO = 4
+            NAO_GERADO_MOVIMENTO = 4,
+            // Spellings the sales screen uses.
+            ITENS_EFETIVADOS = EFETIVADOS,
+            ITENS_NAO_EFETIVADOS = NAO_EFETIVADOS,
+            ITENS_GERADO_MOV = GERADO_MOVIMENTO,
+            ITENS_NAO_GERADO_MOV = NAO_GERADO_MOVIMENTO
         }
         public enum TRANSPORTE_POR {
             [Description("E")]

@@ -246,7 +246,12 @@ namespace Entity
             [DescriptionAttribute("RET")]
             RETORNO_RESERVA,
             [DescriptionAttribute("BAI")]
-            BAIXA_RESERVA
+            BAIXA_RESERVA,
+            // Other spellings callers use; same value and code as VENDA and COMPRA.
+            [DescriptionAttribute("VND")]
+            VENDAS = VENDA,
+            [DescriptionAttribute("COM")]
+            COMPRAS = COMPRA
         }
 
 

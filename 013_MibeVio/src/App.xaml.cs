@@ -1,12 +1,9 @@
 using BLL;
-using DevExpress.Printing.Core.Native;
 using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
-using Patrol.Models;
+using static Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,12 +16,9 @@ using System.Windows.Automation;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using UpdateService.Models;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Messages;
-using Util.Tags.Attributes;
 
 namespace MibeVio
 {

@@ -1,14 +1,9 @@
 using BLL;
-using BLL.Comercial;
-using BLL.Fiscal;
 using BLL.Configs;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Fiscal;
 using MibeVio.Configuracoes.FuncionarioUIs;
-using MibeVio.Cupom;
-using MibeVio.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,28 +13,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Configuracoes;
-using PDV.Configuracoes.Local_De_Trabalho;
 using Util;
 using Util.Exceptions;
-using MibeVio.Fiscal.NFUIs;
-using BLL.iBPT;
 using DevExpress.Xpf.Core;
-using Util.Helpers;
-using MibeVio.Estoque.MovimentoUIs;
-using MibeVio.Configuracoes.KeysUIs;
-using MibeVio.Comercial.OrcamentoUIs;
 using System.IO;
 using System.Diagnostics;
-using Entity.iBPT;
-using Entity.Utils;
-using Entity.Utils.Resources;
-using Entity.Funcionario;
-using BLL.Utils;
-using Util.Helpers.FastImportWrap;
 using Util.Extensions;
-using Entity.Deliver;
-using Entity.Deliver.DTO;
-using Entity.Comercial.Saida;
 
 namespace MibeVio
 {

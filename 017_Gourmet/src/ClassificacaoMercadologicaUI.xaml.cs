@@ -83,7 +83,7 @@ namespace Gourmet
             {
                 // An empty box falls back to the editor's NullValue, so the popup opens with a
                 // value even when nothing was typed.
-                string oldValue = App.getDecimalTextBox(txtQtde.EditValue == null ? (string)txtQtde.NullValue : txtQtde.EditValue.ToString());
+                decimal oldValue = App.getDecimalTextBox(txtQtde.EditValue == null ? (string)txtQtde.NullValue : txtQtde.EditValue.ToString());
                 vendaRapidaUI.principal.callInputQtde(oldValue, "Alterar Qtde", "Informe a nova Qtde", Input_View.TIPO_INPUT.INFORMA_QTDE_PRODUTO, "f0");
             }
         }

@@ -1,4 +1,4 @@
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using static Util.Extensions.EnumExtension;
 using static Entity.Extensions;
 
@@ -161,5 +161,25 @@ namespace Gourmet
         /// Entregador
         /// </summary>
         ENTREGADOR
+    }
+
+    /// <summary>
+    /// Lista que o cabeçalho da tela de venda mostra.
+    /// </summary>
+    public enum TIPO_HEADER
+    {
+        ITENS,
+        COMANDAS,
+        PEDIDOS,
+        DELIVERYS
+    }
+
+    /// <summary>
+    /// Tela de onde partiu o cancelamento da NFC-e / CF-e.
+    /// </summary>
+    public enum ORIGEM_CANCELAMENTO_NFCE
+    {
+        Movimento,
+        VendaRapida
     }
 }

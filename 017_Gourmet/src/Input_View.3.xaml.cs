@@ -2,8 +2,6 @@ using BLL;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
-using DevExpress.XtraGrid;
 using DevExpress.XtraPrinting;
 using MibeVio;
 using Entity;
@@ -18,10 +16,7 @@ using System.Windows.Documents;
 using Util.Extensions;
 using Entity.Configs;
 using Entity.Enumerators;
-using BLL.IBPT;
-using BLL.ReceitaWs;
 using Util.CustomClasses;
-using Table = Entity.Table;
 using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
 
 namespace Gourmet
@@ -64,6 +59,33 @@ namespace Gourmet
         private void btnUsarComoFone_Click(object sender, EventArgs e) =>
             setUsarComo(InputView.CadastrarClienteUI.USAR_COMO.TELEFONE);
         private void btnSearchCliente_Click(object sender, RoutedEventArgs e) => showSearchCliente();
+        private void btnVoltar_Click(object sender, RoutedEventArgs e) => principal.showLayoutTelas();
+        private void btnSelecionar_Click(object sender, RoutedEventArgs e) => selectedRowDataGrid();
+        private void btnItensUp_Click(object sender, RoutedEventArgs e) => tableView1.scrollUp(5);
+        private void btnItensDown_Click(object sender, RoutedEventArgs e) => tableView1.scrollDown(5);
+        // Yes/no panel: the answer is kept under both names that its readers use (simNaoInformado for the
+        // delivery cancel, tipoAdicionalSelecionado COM/SEM for the additional), then the input is confirmed.
+        private void btnSim_Click(object sender, EventArgs e) => confirmSimNao(Util.Enumerators.SimNao.Sim, Adicional.TIPO_ADICIONAL.COM);
+        private void btnNao_Click(object sender, EventArgs e) => confirmSimNao(Util.Enumerators.SimNao.Não, Adicional.TIPO_ADICIONAL.SEM);
+        private void confirmSimNao(Util.Enumerators.SimNao resposta, Adicional.TIPO_ADICIONAL tipoAdicional)
+        {
+            simNaoInformado = resposta;
+            tipoAdicionalSelecionado = tipoAdicional.toInt();
+            principal.confirmAndCloseInput();
+        }
+        private void btnLerPesoBalanca_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (balanca == null)
+                    throw new ExceptionFP("Balança não configurada");
+                spinEdit.EditValue = balanca.Read();
+            }
+            catch (Exception ex)
+            {
+                principal.setResult(ex.getExceptionMessage());
+            }
+        }
         private void btnConfirmar_Click(object sender, RoutedEventArgs e)
         {
             principal.clearResult();

@@ -1,7 +1,6 @@
 using BLL;
 using BLL.BuscaCep;
 using BLL.GridConfig;
-using BLL.PAF;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
@@ -11,9 +10,6 @@ using MibeVio.Comercial.SaidaUIs;
 using Entity;
 using Entity.BuscaCep;
 using Entity.Configs;
-using Entity.NFC_e;
-using Entity.NFe;
-using Entity.SAT;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,18 +22,11 @@ using Util.Extensions;
 using DevExpress.Data;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Editors.Settings;
-using Util.Pessoa;
 using WindowsInput;
-using Util.LayoutEdit;
-using Util.Debug;
 using System.Drawing.Printing;
 using System.Data;
-using static MibeVio.Comercial.SaidaUIs.Venda_RapidaUI;
-using Gourmet.Negotiation;
 using Gourmet;
-using Gourmet.FormPagamento;
 using Gourmet.InputView;
-using Brilelor.Gourmet;
 
 namespace Gourmet
 {

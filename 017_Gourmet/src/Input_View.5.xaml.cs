@@ -3,7 +3,6 @@ using DevExpress.Xpf.Editors;
 using MibeVio.Estoque.ProdutoUIs;
 using MibeVio.Financeiro;
 using MibeVio.GeneralUIs;
-using MibeVio.Pedidos;
 using Entity;
 using Entity.Configs;
 using Gourmet.InputView;

@@ -9,17 +9,13 @@ using BLL.GridConfig;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using MibeVio.Comercial;
-using MibeVio.Contabil;
 using MibeVio.Financeiro;
-using MibeVio.Financeiro.WS;
 using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
-using InputSimulatorEx;
 using static Entity.Configs.Cli_For_Search_Config;
 using static Entity.Configs.Produto_Search_Config;
 using static Entity.Extensions;
-using MibeVio.Caixa;
 using static Entity.FormaPagamento;
 using static Entity.Movimento;
 using System.Windows.Controls.Primitives;
@@ -29,7 +25,7 @@ using Entity.Configs;
 
 namespace Gourmet
 {
-    public partial class Input_View : UserControl, IComponentConnector, IStyleConnector
+    public partial class Input_View : UserControl
     {
         /// <summary>
         /// Supervisor-approval overload. Only the listed TIPO_INPUT values are accepted, and

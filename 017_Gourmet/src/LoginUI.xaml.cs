@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using BLL;
 using Entity;
+using Enumerators = Entity.Enumerators;
 using Util.Exceptions;
 using System.Net.Mail;
-using DevExpress.Mvvm.POCO;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.XtraPrinting;
 

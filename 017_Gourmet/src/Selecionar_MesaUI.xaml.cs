@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows;
 using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.LayoutControl;
 using System.Linq;
 using System.Windows.Media;

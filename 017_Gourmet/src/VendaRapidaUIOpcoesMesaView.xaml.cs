@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Util.Extensions;
 using Util.Exceptions;
-using MibeVio.Native;
 using MibeVio.Comercial;
 using Util;
 using DAL.Repositorys;

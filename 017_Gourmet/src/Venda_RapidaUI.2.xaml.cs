@@ -2,8 +2,6 @@ using BLL;
 using DevExpress.XtraPrinting;
 using Entity;
 using Entity.Enumerators;
-using MibeVio.Enumerators;
-using Gourmet.Helpers;
 using System;
 
 using System.Collections.Generic;

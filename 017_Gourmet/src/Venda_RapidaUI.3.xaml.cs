@@ -1,26 +1,14 @@
 using BLL;
-using BLL.Cte;
-using BLL.LogBLLs;
-using BLL.Nfc_NFEBLLs;
-using BLL.Nfs_NFEBLLs;
-using BLL.TelaBLL;
-using BLL.Transaction;
 using DAL;
 using DAL.Repositorys;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
-using DevExpress.Xpo;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using Entity;
 using Entity.Enumerators;
-using Entity.LayoutImpressao;
-using Entity.Negocio;
-using Gourmet.Phone.Responsive.Adapters;
-using Gourmet.Phone.Responsive.Strategies;
-using InputSimulatorStandard;
-using RENLEVEX.Splash;
+using static Entity.LayoutImpressao;
 using System;
 using System.Data.Common;
 using System.Drawing.Printing;
@@ -32,10 +20,8 @@ using Util;
 using Util.Exceptions;
 using WpfKb.Controls;
 using KeyboardExtensions = BLL.KeyboardExtensions;
-using TypeExt = Util.Extensions.TypeExtension;
 using EnumExt = Util.Extensions.EnumExtension;
 using GuidExt = Util.Extensions.GuidExtension;
-using ViewExt = Util.Extensions.ViewExtension;
 
 namespace Gourmet
 {

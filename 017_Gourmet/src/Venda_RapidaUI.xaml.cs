@@ -3,32 +3,25 @@ using System.Windows;
 using MibeVio;
 using DAL;
 using BLL;
-using BLL.CFiscal;
 using DevExpress.XtraReports.UI;
 using Entity;
 using Entity.Enumerators;
 using MibeVio.Comercial;
-using MibeVio.CFiscal;
-using MibeVio.Fidelidade.Gourmet;
 using Gourmet;
 using BLL.Toledo;
 using Entity.Configs;
-using InputSimulator;
 using Estoque = MibeVio.Comercial.Estoque;
 using MessageBox = System.Windows.MessageBox;
 using System.Collections.Generic;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
 using Entity.Collections;
-using Util.Utils;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using System.Windows.Media;
 using System.Windows.Threading;
-using static MibeVio.Fidelidade.Gourmet.Credito;
-using Entity.Fidelidade;
-using Entity.Partner;
+using static Entity.Partner;
 
 namespace Gourmet
 {

@@ -1,5 +1,4 @@
 using BLL;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
 using MibeVio;

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using BLL;
 using Entity;
-using DevExpress.Xpf.DataPager;
 using Util;
 using Util.Extensions;
 using System.Diagnostics;

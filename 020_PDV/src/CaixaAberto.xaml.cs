@@ -7,11 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util;
 using Util.Extensions;
-using PDV.Wallpaper;
 using BLL;
 using Util.Exceptions;
-using Entity.ViewModels;
-using Entity.Services;
 
 namespace PDV {
     /// <summary>

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MibeVio;
-using Entity.Keys;
+using static Entity.Keys;
 using DevExpress.Xpf.Core;
 using System.Diagnostics;
 using DevExpress.Xpf.WindowsUI;

@@ -2,7 +2,7 @@ using BLL;
 using BLL.Configs;
 using DAL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 using System;
 using System.Windows;
@@ -15,16 +15,11 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using System.Windows.Media.Imaging;
 using Color = System.Windows.Media.Color;
-using Entity.ViewModels;
-using PDV.Wallpaper;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Bars;
-using PDV.Menu;
 using System.Windows.Media.TextFormatting;
 using Util.Extensions;
 using System.Collections.Concurrent;
-using DevExpress.Mvvm.Native;
-using Entity.Models.FP003;
 
 namespace PDV {
     /// <summary>

@@ -1,11 +1,8 @@
 using BLL;
-using BLL.CRMConfigBLL;
 using BLL.GridConfig;
-using BLL.InMemory;
 using MibeVio;
 using MibeVio.Estoque;
 using Entity;
-using Entity.App_Logs;
 using Entity.Configs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;

@@ -1,6 +1,5 @@
 using BLL;
 using BLL.Configs;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using System;
@@ -17,7 +16,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
 using Entity.Configs;
-using Entity.DTO;
 using Entity.Parameter;
 using Util.Extensions;
 

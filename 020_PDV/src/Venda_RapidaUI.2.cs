@@ -13,7 +13,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using Entity;
-using MibeVio.Configuracoes.Impressoras;
 using MibeVio.Configuracoes.OperacaoUIs;
 using System.Data;
 using MibeVio.Comercial;
@@ -25,20 +24,10 @@ using MibeVio.Configuracoes.LiberacaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using Util;
-using MibeVio.Configuracoes.DocumentosFiscaisUIs;
-using Util.WS_CFe;
 using DAL;
 using MibeVio.Financeiro.RecebiveisUIs;
 using DevExpress.Xpf.LayoutControl;
-using BLL.Connect.UI;
 using DevExpress.Utils;
-using PDV.UserControls;
-using BLL.Connect.PagamentoOnline;
-using MibeVio.Configuracoes.Pessoas;
-using MibeVio.Geral_PDV;
-using MibeVio.Configuracoes.Outros;
-using BLL.Connect.UI.GetPrint;
-using BLL.Connect.UI.SubirInformacoesConnect;
 using DevExpress.Data.Filtering;
 
 

@@ -1,6 +1,4 @@
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Popups;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
@@ -8,8 +6,6 @@ using DevExpress.Xpf.Printing;
 using MibeVio;
 using MibeVio.Comercial;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Imobilizado;
-using MibeVio.Interfaces;
 using System;
 using System.Linq;
 using System.Windows;
@@ -20,18 +16,10 @@ using Util;
 using Util.Exceptions;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Popups;
 using DevExpress.Xpf.Editors;
-using ExpImp = Util.ExporterImporter;
 using BLL;
 using MibeVio.Financeiro;
-using MibeVio.Comercial.MovimentoUIs;
-using MibeVio.Cadastro;
 using static Entity.Movimento_NFe;
-using MibeVio.Compra.Inventario;
-using MibeVio.Comercial.Inventario;
-using MibeVio.Fiscal;
-using MibeVio.Financeiro.Bancario;
 using DevExpress.Xpf.Editors;
 
 namespace PDV

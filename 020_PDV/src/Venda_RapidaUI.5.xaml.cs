@@ -8,26 +8,14 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using BLL;
-using BLL.Fiscal;
-using BLL.Financeiro;
-using BLL.Processor;
 using BLL.Toledo;
 using DAL;
 using Entity;
 using Entity.Configs;
-using Entity.Finan;
-using Entity.Finan.EnvelopeVendas;
-using MibeVio.Account.Telas;
-using MibeVio.Comercial.Saida_UI_PDV;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Financeiro;
-using MibeVio.Financeiro.Contas;
-using MibeVio.Financeiro.Cx;
-using MibeVio.Partner;
-using Telas;
 using Util.Exceptions;
 using Util.Extensions;
-using Options = Util.Options;
 
 #endregion
 
@@ -40,12 +28,6 @@ namespace PDV {
         #region Movimento_Produtos Grid
 
         #region Visualizacao
-
-        public enum VISUALIZACAO {
-            Produto = 1,
-            Mesa,
-            ComandasAssociadas
-        }
 
         private enum ATALHO_PDV {
             [Description("--")]

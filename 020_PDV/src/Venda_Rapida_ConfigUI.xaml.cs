@@ -15,7 +15,6 @@ using Util.CustomClasses;
 using BLL;
 using BLL.Configs;
 using Entity;
-using MibeVio.PDV.SelectUIs;
 using MibeVio.CRM;
 using MibeVio.Configuracoes;
 using MibeVio.Outros;

@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Linq;
-using DevExpress.Xpf.Dialogs;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;

@@ -65,21 +65,9 @@ namespace DevExpress.Xpf.Bars
         public BarItemDisplayMode BarItemDisplayMode { get; set; }
         public RibbonItemStyles RibbonStyle { get; set; }
         public KeyGesture KeyGesture { get; set; }
-        public object Hint { get; set; }
 
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemDoubleClick;
-
-        /// <summary>Acts as a click on the item (when it is enabled).</summary>
-        public void PerformClick()
-        {
-            if (IsEnabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, null));
-        }
-
-        public void PerformDoubleClick()
-        {
-            if (IsEnabled) ItemDoubleClick?.Invoke(this, new ItemClickEventArgs(this, null));
-        }
     }
 
     public class BarButtonItem : BarItem
@@ -172,7 +160,6 @@ namespace DevExpress.Xpf.Bars
         public bool AllowRename { get; set; } = true;
         public bool DrawBorder { get; set; } = true;
         public bool IsMainMenu { get; set; }
-        public bool IsStatusBar { get; set; }
         public bool UseOnlyVisibleItemsInMenus { get; set; } = true;
         public bool UseWholeRow { get; set; }
     }

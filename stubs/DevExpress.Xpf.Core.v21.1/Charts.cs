@@ -71,21 +71,16 @@ namespace DevExpress.Xpf.Charts
     {
         public static readonly DependencyProperty ExplodedDistanceProperty = Dp.Attached<PieSeries, double>("ExplodedDistance");
         public static double GetExplodedDistance(SeriesPoint point) => (double)point.GetValue(ExplodedDistanceProperty);
-        public static void SetExplodedDistance(SeriesPoint point, double value) => point.SetValue(ExplodedDistanceProperty, value);
     }
 
     public class SeriesPoint : DependencyObject
     {
-        public SeriesPoint(object argument, double value) { Argument = argument; Value = value; }
-        public object Argument { get; }
-        public double Value { get; }
     }
 
     public class ChartHitInfo
     {
         public ChartHitInfo(SeriesPoint seriesPoint) { SeriesPoint = seriesPoint; }
         public SeriesPoint SeriesPoint { get; }
-        public bool InSeriesPoint => SeriesPoint != null;
     }
 
     [ContentProperty(nameof(Diagram))]

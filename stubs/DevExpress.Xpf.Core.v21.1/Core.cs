@@ -17,19 +17,17 @@ namespace DevExpress.Xpf.Core
 
     public class TabControlSelectionChangedEventArgs : RoutedEventArgs
     {
-        public TabControlSelectionChangedEventArgs(RoutedEvent routedEvent, int newSelectedIndex, int oldSelectedIndex, object newSelectedItem, object oldSelectedItem)
+        public TabControlSelectionChangedEventArgs(RoutedEvent routedEvent, int newSelectedIndex, int oldSelectedIndex, object newSelectedItem)
             : base(routedEvent)
         {
             NewSelectedIndex = newSelectedIndex;
             OldSelectedIndex = oldSelectedIndex;
             NewSelectedItem = newSelectedItem;
-            OldSelectedItem = oldSelectedItem;
         }
 
         public int NewSelectedIndex { get; }
         public int OldSelectedIndex { get; }
         public object NewSelectedItem { get; }
-        public object OldSelectedItem { get; }
     }
 
     public delegate void TabControlSelectionChangedEventHandler(object sender, TabControlSelectionChangedEventArgs e);
@@ -51,8 +49,7 @@ namespace DevExpress.Xpf.Core
         {
             base.OnSelectionChanged(e);
             if (e.OriginalSource != this) return;
-            object oldItem = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
-            RaiseEvent(new TabControlSelectionChangedEventArgs(SelectionChangedEvent, SelectedIndex, lastIndex, SelectedItem, oldItem));
+            RaiseEvent(new TabControlSelectionChangedEventArgs(SelectionChangedEvent, SelectedIndex, lastIndex, SelectedItem));
             lastIndex = SelectedIndex;
         }
 

@@ -21,12 +21,10 @@ namespace DevExpress.Xpf.Data
         {
             Rows = rows ?? new object[0];
             HasMoreRows = hasMoreRows;
-            NextSkipToken = nextSkipToken;
         }
 
         public object[] Rows { get; }
         public bool HasMoreRows { get; }
-        public object NextSkipToken { get; }
 
         public static implicit operator FetchRowsResult(object[] rows) => new FetchRowsResult(rows);
     }
@@ -34,7 +32,6 @@ namespace DevExpress.Xpf.Data
     public class FetchRowsEventArgsBase : EventArgs
     {
         public int Skip { get; internal set; }
-        public object SkipToken { get; internal set; }
         public SortDefinition[] SortOrder { get; internal set; } = new SortDefinition[0];
         public object Filter { get; internal set; }
         public object Source { get; internal set; }
@@ -78,8 +75,6 @@ namespace DevExpress.Xpf.Data
             return rows;
         }
 
-        public void RefreshRows() { }
-
         public void Dispose() { }
     }
 
@@ -106,8 +101,6 @@ namespace DevExpress.Xpf.Data
             }
             return rows;
         }
-
-        public void RefreshRows() { }
 
         public void Dispose() { }
     }

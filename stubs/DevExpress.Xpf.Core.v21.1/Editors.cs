@@ -50,12 +50,8 @@ namespace DevExpress.Xpf.Editors
 
     public delegate void SpinEventHandler(object sender, SpinEventArgs e);
 
-    public enum PopupCloseMode { Normal, Cancel }
-
     public class ClosePopupEventArgs : RoutedEventArgs
     {
-        public ClosePopupEventArgs(PopupCloseMode closeMode, object editValue) { CloseMode = closeMode; EditValue = editValue; }
-        public PopupCloseMode CloseMode { get; }
         public object EditValue { get; set; }
     }
 
@@ -89,8 +85,6 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty OwnerEditProperty = DependencyProperty.RegisterAttached(
             "OwnerEdit", typeof(BaseEdit), typeof(BaseEdit), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static BaseEdit GetOwnerEdit(DependencyObject d) => (BaseEdit)d.GetValue(OwnerEditProperty);
-        public static void SetOwnerEdit(DependencyObject d, BaseEdit value) => d.SetValue(OwnerEditProperty, value);
 
         public static readonly DependencyProperty IsReadOnlyProperty = Dp.Reg<BaseEdit, bool>(nameof(IsReadOnly));
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
@@ -103,7 +97,6 @@ namespace DevExpress.Xpf.Editors
         public string NullText { get; set; }
         public ControlTemplate EditTemplate { get; set; }
         public bool HasValidationError { get; private set; }
-        public object ValidationError { get; private set; }
 
         /// <summary>The text the editor shows for its value.</summary>
         public string DisplayText => GetDisplayText(EditValue);
@@ -132,7 +125,6 @@ namespace DevExpress.Xpf.Editors
                 var v = new ValidationEventArgs(value);
                 edit.Validate(edit, v);
                 edit.HasValidationError = !v.IsValid;
-                edit.ValidationError = v.IsValid ? null : v.ErrorContent;
                 if (!v.IsValid) return current;
             }
             return value;
@@ -269,17 +261,7 @@ namespace DevExpress.Xpf.Editors
 
     public class PopupBaseEdit : ButtonEdit
     {
-        public bool IsPopupOpen { get; private set; }
         public event ClosePopupEventHandler PopupClosed;
-
-        public void ShowPopup() { IsPopupOpen = true; }
-
-        public void ClosePopup()
-        {
-            if (!IsPopupOpen) return;
-            IsPopupOpen = false;
-            PopupClosed?.Invoke(this, new ClosePopupEventArgs(PopupCloseMode.Normal, EditValue));
-        }
     }
 
     public class ComboBoxEditItem : ContentControl
@@ -540,8 +522,6 @@ namespace DevExpress.Xpf.Editors
     public class ProgressBarEdit : BaseEdit
     {
         public BaseEditStyleSettings StyleSettings { get; set; }
-        public double Minimum { get; set; }
-        public double Maximum { get; set; } = 100;
         public double Value
         {
             get => EditValue == null ? 0 : Convert.ToDouble(EditValue);

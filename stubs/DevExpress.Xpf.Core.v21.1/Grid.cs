@@ -167,9 +167,8 @@ namespace DevExpress.Xpf.Grid
 
     public class GridSelectionChangedEventArgs : RoutedEventArgs
     {
-        public GridSelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
+        public GridSelectionChangedEventArgs(CollectionChangeAction action) { Action = action; }
         public CollectionChangeAction Action { get; }
-        public int ControllerRow { get; }
     }
 
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
@@ -179,10 +178,8 @@ namespace DevExpress.Xpf.Grid
         public ColumnBase Column { get; set; }
         public object Row { get; set; }
         public int RowHandle { get; set; }
-        public int ListSourceIndex { get; set; }
         public object Value { get; set; }
         public string DisplayText { get; set; }
-        public bool ShowAsNullText { get; set; }
     }
 
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
@@ -251,8 +248,7 @@ namespace DevExpress.Xpf.Grid
 
     public class FocusedRowHandleChangedEventArgs : RoutedEventArgs
     {
-        public FocusedRowHandleChangedEventArgs(int oldRowHandle, int rowHandle) { OldRowHandle = oldRowHandle; RowData = new RowData(rowHandle); }
-        public int OldRowHandle { get; }
+        public FocusedRowHandleChangedEventArgs(int rowHandle) { RowData = new RowData(rowHandle); }
         public RowData RowData { get; }
     }
 
@@ -281,8 +277,6 @@ namespace DevExpress.Xpf.Grid
 
     public class RowDoubleClickEventArgs : RoutedEventArgs
     {
-        public RowDoubleClickEventArgs(int rowHandle, GridColumn column) { HitInfo = new TableViewHitInfo(rowHandle, column); }
-        public TableViewHitInfo HitInfo { get; }
     }
 
     public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
@@ -300,7 +294,6 @@ namespace DevExpress.Xpf.Grid
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public TableViewHitTest HitTest { get; }
-        public bool InRow => RowHandle != DataControlBase.InvalidRowHandle;
     }
 
     public class ShowingEditorEventArgs : CellValueEventArgs
@@ -342,9 +335,6 @@ namespace DevExpress.Xpf.Grid
 
     public class ItemsSourceChangedEventArgs : RoutedEventArgs
     {
-        public ItemsSourceChangedEventArgs(object oldItemsSource, object newItemsSource) { OldItemsSource = oldItemsSource; NewItemsSource = newItemsSource; }
-        public object OldItemsSource { get; }
-        public object NewItemsSource { get; }
     }
 
     public delegate void ItemsSourceChangedEventHandler(object sender, ItemsSourceChangedEventArgs e);
@@ -356,7 +346,6 @@ namespace DevExpress.Xpf.Grid
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = -2147483647;
-        public const int AutoFilterRowHandle = -2147483646;
 
         public static readonly DependencyProperty ItemsSourceProperty = Dp.Reg<DataControlBase, object>(nameof(ItemsSource), null,
             (d, e) => ((DataControlBase)d).OnItemsSourceChanged(e.OldValue, e.NewValue));
@@ -389,8 +378,6 @@ namespace DevExpress.Xpf.Grid
         public event RoutedEventHandler StartSorting;
 
         readonly List<int> selectedHandles = new List<int>();
-        readonly HashSet<int> expandedMasterRows = new HashSet<int>();
-        readonly Dictionary<GridSummaryItem, object> totalSummaryValues = new Dictionary<GridSummaryItem, object>();
 
         IList listSourceRows;
 
@@ -439,8 +426,6 @@ namespace DevExpress.Xpf.Grid
 
         public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
 
-        public int GetRowHandleByListIndex(int listIndex) => listIndex;
-        public int GetListIndexByRowHandle(int rowHandle) => rowHandle;
         public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
         public int GetRowVisibleIndexByHandle(int rowHandle) => rowHandle;
 
@@ -465,7 +450,7 @@ namespace DevExpress.Xpf.Grid
         {
             object row = GetRow(rowHandle);
             object value = CellValue.Read(row, fieldName);
-            var e = new CustomColumnDisplayTextEventArgs { Column = Columns[fieldName], Row = row, RowHandle = rowHandle, ListSourceIndex = rowHandle, Value = value, DisplayText = Convert.ToString(value) };
+            var e = new CustomColumnDisplayTextEventArgs { Column = Columns[fieldName], Row = row, RowHandle = rowHandle, Value = value, DisplayText = Convert.ToString(value) };
             CustomColumnDisplayText?.Invoke(this, e);
             return e.DisplayText;
         }
@@ -521,15 +506,14 @@ namespace DevExpress.Xpf.Grid
 
         void OnSelectionChanged(CollectionChangeAction action, int rowHandle)
         {
-            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action, rowHandle));
-            (View as GridViewBase)?.RaiseSelectionChanged(action, rowHandle);
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action));
+            (View as GridViewBase)?.RaiseSelectionChanged(action);
         }
 
-        // ---- master-detail and groups ----
+        // ---- master-detail rows and groups are only drawn: expanding or collapsing them changes no data ----
 
-        public void ExpandMasterRow(int rowHandle) { if (IsValidRowHandle(rowHandle)) expandedMasterRows.Add(rowHandle); }
-        public void CollapseMasterRow(int rowHandle) => expandedMasterRows.Remove(rowHandle);
-        public bool IsMasterRowExpanded(int rowHandle) => expandedMasterRows.Contains(rowHandle);
+        public void ExpandMasterRow(int rowHandle) { }
+        public void CollapseMasterRow(int rowHandle) { }
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
 
@@ -543,74 +527,35 @@ namespace DevExpress.Xpf.Grid
                 View.FocusedRowHandle = count > 0 ? count - 1 : InvalidRowHandle;
         }
 
-        public void BeginDataUpdate() { }
-        public void EndDataUpdate() => RefreshData();
-
         protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
         {
             AsyncOperationStarted?.Invoke(this, new RoutedEventArgs());
             listSourceRows = null;
             selectedHandles.Clear();
-            expandedMasterRows.Clear();
-            totalSummaryValues.Clear();
             if (View != null) View.FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
-            ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs(oldValue, newValue));
+            ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs());
             AsyncOperationCompleted?.Invoke(this, new RoutedEventArgs());
         }
 
-        // ---- summaries ----
-
-        /// <summary>Works out every total summary item again, handing Custom ones to CustomSummary.</summary>
+        /// <summary>Works out the total summaries again: the stand-in draws no footer, so this runs the CustomSummary
+        /// process (start, each row, finalize) for the Custom items.</summary>
         public void UpdateTotalSummary()
         {
-            totalSummaryValues.Clear();
-            foreach (GridSummaryItem item in TotalSummary) totalSummaryValues[item] = Summarize(item);
-        }
-
-        public object GetTotalSummaryValue(GridSummaryItem item)
-        {
-            if (!totalSummaryValues.TryGetValue(item, out object value)) totalSummaryValues[item] = value = Summarize(item);
-            return value;
-        }
-
-        object Summarize(GridSummaryItem item)
-        {
             IList rows = Rows;
-            if (item.SummaryType == SummaryItemType.Custom)
+            foreach (GridSummaryItem item in TotalSummary)
             {
+                if (item.SummaryType != SummaryItemType.Custom || CustomSummary == null) continue;
                 var e = new CustomSummaryEventArgs { Item = item, IsTotalSummary = true, SummaryProcess = CustomSummaryProcess.Start };
-                CustomSummary?.Invoke(this, e);
+                CustomSummary(this, e);
                 for (int i = 0; i < rows.Count; i++)
                 {
                     e.SummaryProcess = CustomSummaryProcess.Calculate;
                     e.RowHandle = i;
                     e.Row = rows[i];
-                    e.FieldValue = GetCellValue(i, item.FieldName);
-                    CustomSummary?.Invoke(this, e);
+                    CustomSummary(this, e);
                 }
                 e.SummaryProcess = CustomSummaryProcess.Finalize;
-                CustomSummary?.Invoke(this, e);
-                return e.TotalValue;
-            }
-            if (item.SummaryType == SummaryItemType.Count) return rows.Count;
-            decimal sum = 0m, min = decimal.MaxValue, max = decimal.MinValue;
-            int n = 0;
-            for (int i = 0; i < rows.Count; i++)
-            {
-                object v = GetCellValue(i, item.FieldName);
-                if (v == null || v is string) continue;
-                decimal d = Convert.ToDecimal(v);
-                sum += d; n++;
-                if (d < min) min = d;
-                if (d > max) max = d;
-            }
-            switch (item.SummaryType)
-            {
-                case SummaryItemType.Sum: return sum;
-                case SummaryItemType.Average: return n == 0 ? 0m : sum / n;
-                case SummaryItemType.Min: return n == 0 ? (object)null : min;
-                case SummaryItemType.Max: return n == 0 ? (object)null : max;
-                default: return null;
+                CustomSummary(this, e);
             }
         }
     }
@@ -659,15 +604,13 @@ namespace DevExpress.Xpf.Grid
         protected virtual void OnFocusedRowHandleChanged(int oldHandle, int newHandle)
         {
             FocusedRow = DataControl?.GetRow(newHandle);
-            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs(oldHandle, newHandle));
+            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs(newHandle));
         }
 
         internal virtual void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) { }
 
         public void MoveFirstRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = 0; }
         public void MoveLastRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = DataControl.Rows.Count - 1; }
-        public void MoveNextRow() { if (DataControl != null && FocusedRowHandle + 1 < DataControl.Rows.Count) FocusedRowHandle++; }
-        public void MovePrevRow() { if (FocusedRowHandle > 0) FocusedRowHandle--; }
 
         public void ScrollIntoView(int rowHandle) { }
 
@@ -740,8 +683,8 @@ namespace DevExpress.Xpf.Grid
         internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) =>
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, row, column, value, oldValue));
 
-        internal void RaiseSelectionChanged(CollectionChangeAction action, int rowHandle) =>
-            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action, rowHandle));
+        internal void RaiseSelectionChanged(CollectionChangeAction action) =>
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action));
 
         /// <summary>The selected rows (the focused one when none is selected).</summary>
         public IList<RowData> GetSelectedRows()

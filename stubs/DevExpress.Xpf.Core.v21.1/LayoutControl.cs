@@ -23,8 +23,6 @@ namespace DevExpress.Xpf.LayoutControl
 
         public LayoutGroupView View { get; set; }
         public Thickness Padding { get; set; }
-        public bool IsCollapsible { get; set; }
-        public bool IsCollapsed { get; set; }
     }
 
     public class LayoutControl : LayoutGroup
@@ -49,10 +47,6 @@ namespace DevExpress.Xpf.LayoutControl
         public static readonly DependencyProperty AllowVerticalSizingProperty = Dp.Attached<LayoutControl, bool>("AllowVerticalSizing");
         public static bool GetAllowVerticalSizing(DependencyObject d) => (bool)d.GetValue(AllowVerticalSizingProperty);
         public static void SetAllowVerticalSizing(DependencyObject d, bool value) => d.SetValue(AllowVerticalSizingProperty, value);
-
-        public static readonly DependencyProperty AllowHorizontalSizingProperty = Dp.Attached<LayoutControl, bool>("AllowHorizontalSizing");
-        public static bool GetAllowHorizontalSizing(DependencyObject d) => (bool)d.GetValue(AllowHorizontalSizingProperty);
-        public static void SetAllowHorizontalSizing(DependencyObject d, bool value) => d.SetValue(AllowHorizontalSizingProperty, value);
     }
 
     public class GroupBox : LayoutGroup
@@ -81,7 +75,6 @@ namespace DevExpress.Xpf.LayoutControl
         public VerticalAlignment LabelVerticalAlignment { get; set; }
         public bool IsAdaptive { get; set; } = true;
         public bool AddColonToLabel { get; set; }
-        public bool IsRequired { get; set; }
     }
 
     public class Tile : Button

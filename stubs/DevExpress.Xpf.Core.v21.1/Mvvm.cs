@@ -37,12 +37,6 @@ namespace DevExpress.Mvvm.UI.Interactivity
             OnAttached();
         }
 
-        public void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
         protected virtual void OnAttached() { }
         protected virtual void OnDetaching() { }
 

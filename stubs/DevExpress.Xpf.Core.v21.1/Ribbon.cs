@@ -66,7 +66,6 @@ namespace DevExpress.Xpf.Ribbon
         public bool ShowQatCustomizeItem { get; set; } = true;
         public bool ShowQatLocationSelector { get; set; } = true;
         public RibbonQuickAccessToolbarShowMode ToolbarShowMode { get; set; }
-        public bool IsMinimized { get; set; }
         public bool AllowSimplifiedRibbon { get; set; }
         public bool IsSimplified { get; set; }
         public RibbonPage SelectedPage { get; set; }

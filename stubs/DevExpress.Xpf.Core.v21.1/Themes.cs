@@ -24,7 +24,6 @@ namespace DevExpress.Xpf.Core
         public static readonly DependencyProperty ThemeNameProperty = DependencyProperty.RegisterAttached(
             "ThemeName", typeof(string), typeof(ThemeManager), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static string GetThemeName(DependencyObject d) => (string)d.GetValue(ThemeNameProperty);
         public static void SetThemeName(DependencyObject d, string value) => d.SetValue(ThemeNameProperty, value);
 
         public static string ApplicationThemeName

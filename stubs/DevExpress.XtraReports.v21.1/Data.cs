@@ -15,14 +15,10 @@ namespace DevExpress.Data
     {
         public CustomSummaryProcess SummaryProcess { get; set; }
         public object Item { get; set; }
-        public object FieldValue { get; set; }
         public object TotalValue { get; set; }
-        public bool TotalValueReady { get; set; }
         public int RowHandle { get; set; }
         public object Row { get; set; }
         public bool IsTotalSummary { get; set; }
-        public bool IsGroupSummary { get; set; }
-        public int GroupRowHandle { get; set; }
     }
 
     public delegate void CustomSummaryEventHandler(object sender, CustomSummaryEventArgs e);

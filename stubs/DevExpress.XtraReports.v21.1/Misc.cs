@@ -59,7 +59,6 @@ namespace DevExpress.LookAndFeel
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
-        public string SkinName { get; set; }
     }
 }
 

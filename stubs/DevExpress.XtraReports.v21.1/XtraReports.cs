@@ -23,8 +23,6 @@ namespace DevExpress.XtraReports.UI
 
     public enum FieldType { None, String, DateTime, TimeSpan, Char, Boolean, Byte, Int16, Int32, Int64, Float, Double, Decimal, Guid }
 
-    public enum LineDirection { Horizontal, Vertical, Slant, BackSlant }
-
     [Flags]
     public enum HorizontalAnchorStyles { None = 0, Left = 1, Right = 2, Both = 3 }
 
@@ -96,7 +94,6 @@ namespace DevExpress.XtraReports.UI
         public SummaryRunning Running { get; set; }
         public SummaryFunc Func { get; set; }
         public string FormatString { get; set; }
-        public bool IgnoreNullValues { get; set; }
     }
 
     /// <summary>A report element: keeps its look, position, children and bindings.</summary>
@@ -110,7 +107,6 @@ namespace DevExpress.XtraReports.UI
         public PointFloat LocationFloat { get; set; }
         public SizeF SizeF { get; set; }
         public float HeightF { get => SizeF.Height; set => SizeF = new SizeF(SizeF.Width, value); }
-        public float WidthF { get => SizeF.Width; set => SizeF = new SizeF(value, SizeF.Height); }
         public Font Font { get; set; }
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
@@ -127,7 +123,6 @@ namespace DevExpress.XtraReports.UI
         public bool Visible { get; set; } = true;
         public string StyleName { get; set; }
         public string TextFormatString { get; set; }
-        public float Dpi { get; set; } = 100f;
         public PaddingInfo SnapLinePadding { get; set; }
         public object Tag { get; set; }
         public StylePriority StylePriority { get; } = new StylePriority();
@@ -135,7 +130,6 @@ namespace DevExpress.XtraReports.UI
         public ExpressionBindingCollection ExpressionBindings { get; } = new ExpressionBindingCollection();
         public XRBindingCollection DataBindings { get; } = new XRBindingCollection();
         public string EvenStyleName { get; set; }
-        public string OddStyleName { get; set; }
         public HorizontalAnchorStyles AnchorHorizontal { get; set; }
         public VerticalAnchorStyles AnchorVertical { get; set; }
         public int Width { get => (int)SizeF.Width; set => SizeF = new SizeF(value, SizeF.Height); }
@@ -170,7 +164,6 @@ namespace DevExpress.XtraReports.UI
     public class XRLabel : XRControl
     {
         public XRSummary Summary { get; set; } = new XRSummary();
-        public float Angle { get; set; }
         public bool AutoWidth { get; set; }
     }
 
@@ -214,7 +207,6 @@ namespace DevExpress.XtraReports.UI
     public class XRLine : XRControl
     {
         public float LineWidth { get; set; } = 1f;
-        public LineDirection LineDirection { get; set; }
     }
 
     public class XRPictureBox : XRControl
@@ -358,9 +350,7 @@ namespace DevExpress.XtraReports.UI
         public bool Landscape { get; set; }
         public string Version { get; set; }
         public string DisplayName { get; set; }
-        public string FilterString { get; set; }
         public bool ShowPrintMarginsWarning { get; set; } = true;
-        public bool RequestParameters { get; set; } = true;
         public ParameterCollection Parameters { get; } = new ParameterCollection();
         public CalculatedFieldCollection CalculatedFields { get; } = new CalculatedFieldCollection();
         public XRControlStyleSheet StyleSheet { get; } = new XRControlStyleSheet();
@@ -371,7 +361,7 @@ namespace DevExpress.XtraReports.UI
         public void EndInit() { }
 
         /// <summary>The rows the report runs over.</summary>
-        public IList GetDataRows()
+        internal IList GetDataRows()
         {
             object source = DataSource;
             if (source is IListSource ls) source = ls.GetList();
@@ -461,7 +451,6 @@ namespace DevExpress.XtraReports.UI
         public void Print() => Report.CreateDocument();
         public void Print(string printerName) => Report.CreateDocument();
         public void ShowPreviewDialog() => Report.CreateDocument();
-        public void ShowPreview() => Report.CreateDocument();
         public void Dispose() { }
     }
 
@@ -471,7 +460,6 @@ namespace DevExpress.XtraReports.UI
         public ReportDesignTool(XtraReport report) { Report = report; }
         public XtraReport Report { get; }
         public void ShowRibbonDesignerDialog(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) { }
-        public void ShowDesignerDialog() { }
         public void Dispose() { }
     }
 }
@@ -485,7 +473,6 @@ namespace DevExpress.XtraReports.Parameters
         public Type Type { get; set; } = typeof(string);
         public object Value { get; set; }
         public bool Visible { get; set; } = true;
-        public bool MultiValue { get; set; }
         public string ValueInfo { get; set; }
     }
 

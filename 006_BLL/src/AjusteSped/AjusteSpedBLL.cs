@@ -1,11 +1,7 @@
 using DALCore.Databases.SqlRecords;
-using DALCore.Panels;
-using DALCore.Table;
 using DAL;
 using DAL.DataRecords;
-using DAL.Model.Personalizar;
 using Entity;
-using Entity.Fiscal;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -15,11 +11,7 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Util;
 using Util.Collections;
-using Util.Columns;
-using Util.Enums;
 using Util.Extensions;
-using Util.Forms;
-using Util.Message;
 
 namespace BLL.AjusteSped
 {

@@ -1,23 +1,15 @@
 using DAL;
 using DAL.DataRecords;
-using DAL.Model.Personalizar;
-using Entity.Fiscal;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.Collections;
-using Util.Forms;
-using Util.Message;
-using DALCore.Table;
 using System.Windows.Forms;
 using Util;
 using Entity;
 using Microsoft.Win32;
 using DALCore.Databases.SqlRecords;
-using DALCore.Panels;
-using Util.Columns;
-using Util.Enums;
 using Util.Extensions;
 using System.Data;
 

@@ -5,7 +5,6 @@ using ApiCcmPedido;
 using Entity;
 using DALCore;
 using System.Collections.Generic;
-using Entity.Ibpt;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Configs;

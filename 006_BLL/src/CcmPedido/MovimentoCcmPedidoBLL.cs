@@ -11,9 +11,7 @@ using Entity.Enumerators;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Functions;
 using static ApiCcmPedido.Entities.Pedido;
-using c = ConstantManager.Constant;
 using p = ApiCcmPedido.Entities.PedidoItem;
 
 namespace BLL.CcmPedido

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web.UI;
 using ApiCcmPedido.Response;
 using ApiCcmPedido.Providers;
-using Entity.CcmPedido;
 using ApiCcmPedido.Entities;
 using Util.Extensions;
 

@@ -5,7 +5,6 @@ using DAL;
 using System.IO;
 using Util;
 using System.Web;
-using Boleto2Net;
 using Util.Exceptions;
 using Entity.Cnab;
 using BLL.Cnab.Cnab400;

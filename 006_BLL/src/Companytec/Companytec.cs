@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Entity;
 using Util;
 using Util.Extensions;
-using Entity.Enum;
 
 namespace BLL.Companytec
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Util.Extensions;
-using Entity.Enum;
 using Util;
 using DAL;
 using Util.Exceptions;

@@ -1,7 +1,7 @@
 using DALCore.Databases;
 using Entity;
 using Entity.Configs;
-using Entity.Movimento;
+using static Entity.Movimento;
 using Entity.Sintegra;
 using System.Collections.Generic;
 using Util;

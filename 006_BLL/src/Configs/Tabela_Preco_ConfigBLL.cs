@@ -7,9 +7,7 @@ using Util.Extensions;
 using System.Linq.Expressions;
 using Util.Exceptions;
 using System.Data.Common;
-using BLL.WebService;
 using Entity.Configs;
-using Entity.Enum;
 
 namespace BLL.Configs
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Entity;
 using System.Linq;
 using Entity.Designer;
-using Entity.Enums;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Reports;

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Data;
 using System;
 using System.ComponentModel;
 using Util.Extensions;

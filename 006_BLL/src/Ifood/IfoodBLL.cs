@@ -1,6 +1,6 @@
 using BLL.Configs;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity;
 using System;
 using System.ComponentModel;

@@ -1,9 +1,7 @@
 using ApiIfood.Providers;
 using ApiIfood.Requests;
 using ApiIfood.Responses;
-using BLL.Helpers;
 using DAL;
-using DAL.Ifood;
 using Entity;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using BLL.Label.Argox;
 using Entity;
-using Entity.Custom;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Util.Exceptions;
-using DevExpress.BarCodes;
 using System.Drawing.Imaging;
 using System.Drawing;
 using Util.Extensions;
@@ -75,7 +73,7 @@ namespace BLL.Label
             texto += "P1\n";
             // The printer name is read again from Entity.Impressoras.printLabel instead of
             // nomeImpressora; both come from the same property checked above.
-            RawPrinterHelperBLL.SendStringToPrinter(Entity.Impressoras.printLabel, texto);
+            BLL.WinSpool.Driver.Send_Command(texto, Entity.Impressoras.printLabel);
         }
 
         public static void printEtiqueta(Entity.Produto obj, Entity.Produto obj2, int qtde)

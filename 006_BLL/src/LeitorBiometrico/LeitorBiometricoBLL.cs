@@ -1,7 +1,6 @@
 using ControliD;
 using Entity;
 using Entity.Configs;
-using Entity.LeitorBiometrico.ControlID;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

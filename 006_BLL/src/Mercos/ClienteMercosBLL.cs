@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Util.Enumerators;
 using Util.Extensions;
-using BLL.Cadastros;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Data;

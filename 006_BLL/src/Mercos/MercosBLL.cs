@@ -2,7 +2,7 @@ using ApiMercos;
 using BLL.Configs;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -4,7 +4,6 @@ using ApiMercos.Requests.Entity;
 using ApiMercos.Responses;
 using DAL;
 using DAL.DataRecords;
-using DAL.Repository.ApplicationRepository;
 using DALCore.Databases;
 using Entity;
 using Entity.Configs;
@@ -17,7 +16,6 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Global;
 
 namespace BLL.Mercos
 {

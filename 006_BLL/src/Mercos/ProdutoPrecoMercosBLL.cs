@@ -1,4 +1,3 @@
-using BLL.Parametro;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.Extensions;
-using Util.Providers;
 using ApiMercos.Providers;
 using ApiMercos.Requests;
 using Util;

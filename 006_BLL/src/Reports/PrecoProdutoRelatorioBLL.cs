@@ -13,7 +13,6 @@ using System.Data;
 using Entity.Parameters.Reports.Estoque;
 using Entity.Reports;
 using Entity.Parameters.Reports;
-using Entity.Parameters.Reports.Faturamento;
 using System.Linq;
 using System.Linq.Expressions;
 using Util.Enumerators;

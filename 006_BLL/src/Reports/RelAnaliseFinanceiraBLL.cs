@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Util.Extensions;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL.Reports
 {

@@ -12,7 +12,6 @@ using DAL.DataRecords;
 using DAL.DataRecords.Reports;
 using DAL.Reports;
 using Entity;
-using Entity.Exceptions;
 using Entity.Reports;
 using Util.Enumerators;
 using ConstantManager;

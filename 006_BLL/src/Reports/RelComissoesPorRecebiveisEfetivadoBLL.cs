@@ -8,7 +8,6 @@ using DAL.Reports;
 using DAL.DataRecords.Reports;
 using Entity.Parameters.Reports.Comercial;
 using static Entity.Financeiro_Conta;
-using static Entity.Financeiro_Conta.CONTA_RECEBIVEL;
 using System.Data;
 using Line = DAL.DataRecords.Reports.RelComissoesRecebiveisEfetivadoDR;
 using static DALCore.Databases.SqlRecords.SqlJoin;

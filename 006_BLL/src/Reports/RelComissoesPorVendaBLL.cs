@@ -1,5 +1,4 @@
 using DAL.Reports;
-using DevExpress.Data.Filtering;
 using Entity.Parameters.Reports.Comercial;
 using System;
 using System.Collections.Generic;

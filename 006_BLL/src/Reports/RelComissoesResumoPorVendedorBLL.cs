@@ -4,7 +4,7 @@ using Entity;
 using Entity.Parameters.Reports.Comercial;
 using System;
 using System.Collections.Generic;
-using static Util.Enumerators;
+using Util.Enumerators;
 using Util.Extensions;
 using static Entity.Movimento_Produto;
 using DAL.DataRecords.Reports;

@@ -8,7 +8,6 @@ using Util.Enumerators;
 using Util.Extensions;
 using DALCore;
 using DALCore.Databases;
-using Entity.Reports.Financeiro;
 using static Entity.Financeiro_Conta;
 using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlJoin;

@@ -1,6 +1,4 @@
-using BLL.Base;
 using DAL;
-using DALCore.Base;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;

@@ -1,5 +1,4 @@
 using DAL;
-using DevExpress.XtraReports.UI.TableOfContents;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Entity.Reports;
 using System;

@@ -1,8 +1,5 @@
-using BLL.Base;
 using DAL;
-using DALCore.Base;
 using DALCore.Databases.SqlRecords;
-using Entity.Financeiro;
 using Entity.Reports;
 using Entity.Parameters.Reports.Financeiro;
 using System;

@@ -2,10 +2,8 @@ using DAL;
 using Entity;
 using System;
 using Util.Extensions;
-using Util.Mensagens;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Entity.Login;
 using System.Collections.Generic;
 using Entity.Reports;
 using Entity.Parameters.Reports.Comercial;
@@ -13,7 +11,6 @@ using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using System.Data.SqlClient;
 using Util.Enumerators;
 using System.Linq;
-using ovo.Services.AMovimento;
 namespace BLL.Reports
 {
     public class RelNfPorClientesBLL

@@ -3,7 +3,7 @@ using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
 using System.Collections.Generic;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace BLL.Reports

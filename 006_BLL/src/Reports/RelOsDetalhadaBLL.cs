@@ -6,10 +6,7 @@ using System.Data.SqlClient;
 using Util.Extensions;
 using static Util.Enumerators.Registro;
 using System;
-using Util.Email;
-using BLL.Entity.Reports.EntityExtension;
 using DALCore.Databases.SqlRecords;
-using DAL.Temp;
 using DAL.DataRecords;
 
 namespace BLL.Reports

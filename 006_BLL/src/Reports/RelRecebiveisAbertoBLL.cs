@@ -2,19 +2,12 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using Entity;
 using DAL;
-using BLL.FinanceiroBLL;
-using BLL.ClienteBLL;
-using BLL.ClientesBLL;
 using System;
-using Entity.Print;
 using System.Data;
 using Util.Enumerators;
-using BLL.AdministradoraCartaoBLL;
 using Util.Extensions;
 using DAL.DataRecords;
-using BLL.FinanceiroBLL.Dfc;
 using Entity.Parameters.Reports.Financeiro;
-using BLL.CaixaBLL;
 using DALCore.Databases.SqlRecords;
 
 namespace BLL.Reports

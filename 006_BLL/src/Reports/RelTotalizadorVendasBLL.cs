@@ -10,8 +10,6 @@ using System.Linq;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Helpers;
-using Util.Structures;
 
 namespace BLL.Reports
 {

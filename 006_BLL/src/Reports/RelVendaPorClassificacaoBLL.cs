@@ -8,15 +8,8 @@ using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using BLL.Clientes;
-using BLL.BDAdministracao;
 using Util.Extensions;
-using BLL.Cadastros;
-using BLL.Caixas;
-using Util.XtraReport;
-using ovo.DataAttribute;
 using Util.Enumerators;
-using Util.Dialog;
 using System.Data;
 using Entity.Parameters.Reports;
 

@@ -1,7 +1,6 @@
 using DAL.Reports;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Misc;
 using Entity.Parameters.Reports.Comercial;
 using System;
 using System.Collections.Generic;

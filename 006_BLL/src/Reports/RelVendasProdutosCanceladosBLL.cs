@@ -1,5 +1,3 @@
-using BLL.TransacaoEstoquePersistence;
-using BLL.Validations;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;

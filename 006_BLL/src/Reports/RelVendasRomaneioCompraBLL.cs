@@ -1,6 +1,5 @@
 using Entity.Reports;
 using Entity.Parameters.Reports;
-using BLL.SqlFilterBLL;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,9 +13,7 @@ using DevExpress.Xpf.Core;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Entity.input;
 using DevExpress.Xpf.Printing;
-using Entity.reportModel;
 using DALCore.Databases;
 using DAL.Repositorys;
 

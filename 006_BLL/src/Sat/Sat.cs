@@ -1,5 +1,4 @@
 using Entity;
-using Entity.Firebase;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;

@@ -1,10 +1,8 @@
-using ApiScanntech.Entity;
 using ApiScanntech.Providers;
 using ApiScanntech.Requests;
 using ApiScanntech.Response;
 using DAL;
 using DALCore.Databases.SqlRecords;
-using DevExpress.Mvvm.Native;
 using Entity;
 using Entity.Scanntech;
 using System;
@@ -12,7 +10,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Util.Notifications;
 using Util.Extensions;
 
 namespace BLL.Scanntech

@@ -1,4 +1,3 @@
-using BLL.Movimentacao;
 using BLL.Sped.EFD_ICMS_IPI;
 using BLL.Sped;
 using System.Collections.Generic;
@@ -14,7 +13,6 @@ using Util.Exceptions;
 using BLL.Configs;
 using System.Web.UI;
 using BLL.Sped.EFD_Contribuicoes;
-using Zenriria.Lib.Extensions;
 
 namespace BLL.Sped
 {

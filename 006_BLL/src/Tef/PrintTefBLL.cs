@@ -24,7 +24,7 @@ namespace BLL.Tef
         private static void loadComprovantes(Movimento_TEF tef)
         {
             if (tef.ModeloTEF.Equals((int)Enumerators.Tef.ModeloTef.ApiPayGo))
-                ArquivoRetornoTefBLL.carregarComprovantesTefApi(tef);
+                Paygo.ArquivoRetornoPaygoBLL.carregarComprovantesTefApi(tef);
             else
                 ArquivoRetornoTefBLL.carregarComprovantesTefGerenciadorPadrao(tef);
         }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using static Entity.Enumerators.Tef;
+using Entity.Enumerators.Tef;
 using Entity;
 using Util.Extensions;
 using Muxx.Lib.ValueObjects.Enums;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using static Entity.Enumerators.Tef;
+using Entity.Enumerators.Tef;
 using Util.Extensions;
 
 #endregion

@@ -1,7 +1,6 @@
 using Entity;
 using System;
 using System.Linq;
-using Util.Enumeracao;
 using Util.Exceptions;
 using Util.Extensions;
 

@@ -1,9 +1,7 @@
 using Entity;
-using Entity.DTO;
 using Util.Extensions;
 using Util.Exceptions;
 using Util;
-using Util.Enumeracao;
 
 namespace BLL.WS
 {

@@ -39,6 +39,14 @@ namespace Conversor.FacilDAL
         }
 
         /// <summary>
+        /// The list of listAll as the type that the table gives (Classe for categoria1, ...).
+        /// </summary>
+        public static List<T> listAll<T>(Int32 initialrow, Int32 finalrow, String tabela, String cod, String desc)
+        {
+            return (List<T>)listAll(initialrow, finalrow, tabela, cod, desc);
+        }
+
+        /// <summary>
         /// cod and desc are the column names for code and description. tabela must be one of the
         /// five listed names, because any other name leaves the list null.
         /// </summary>

@@ -93,7 +93,7 @@ namespace Conversor.FacilDAL
 						item.Tipo = 'P'.ToString();
 						item.Tipo_Conta = 'C'.ToString();
 						item.Situacao = 'A'.ToString();
-						item.Tela_Origem = Financeiro_Conta.TELA_LINK.CONVERSOR.ToString();
+						item.Tela_Origem = Financeiro_Conta.TELA_LINK.Conversor.ToString();
 						item.Caixa__Codigo = 1;
 						// Throws if Cod_Cliente is NULL, which the LEFT JOIN on movimentos allows.
 						item.Cliente__Codigo = long.Parse(dr["Cod_Cliente"].ToString());

@@ -80,7 +80,7 @@ namespace Conversor.HiperDAL
                         obj.Nome = (dr["nome"].ToString()).formatMaxLenght(50);
                         // bool.Parse expects "True"/"False" text; a null flag_fornecedor becomes
                         // an empty string and throws.
-                        obj.Tipo = (bool.Parse(dr["flag_fornecedor"].ToString())) ? Entity.Cli_For.TIPO.Fornecedor.toStringDescription() : Entity.Cli_For.TIPO.Cliente.toStringDescription();
+                        obj.Tipo = (bool.Parse(dr["flag_fornecedor"].ToString())) ? Entity.Cli_For.TIPO.FORNECEDOR.toStringDescription() : Entity.Cli_For.TIPO.CLIENTE.toStringDescription();
                         obj.Fantasia = (dr["nome_fantasia"] ?? string.Empty).ToString().formatMaxLenght(50);
                         obj.Endereco = (dr["logradouro"].ToString()).formatMaxLenght(50);
                         obj.Numero = (dr["numero_endereco"].ToString()).formatMaxLenght(10);
@@ -94,22 +94,22 @@ namespace Conversor.HiperDAL
                         // read as an individual.
                         if (dr["tipo_entidade"].ToString().Equals("2")) //Pessoa Juridica
                         {
-                            obj.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA._J.toStringDescription();
+                            obj.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.JURIDICA.toStringDescription();
                             obj.CNPJ = (dr["cnpj"].ToString()).formatMaxLenght(30);
                             obj.Inscricao = (dr["ie"].ToString()).formatMaxLenght(30);
 
                             // A blank IE gives N, the literal ISENTO in any case gives I, and
                             // anything else gives C.
                             if (string.IsNullOrWhiteSpace(obj.Inscricao))
-                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.N.ToString();
+                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.NAO_CONTRIBUINTE.toStringDescription();
                             else if (obj.Inscricao.ToUpper().Equals("ISENTO"))
-                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.I.ToString();
+                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.ISENTO.toStringDescription();
                             else
-                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.C.ToString();
+                                obj.Tipo_IE = Entity.Cli_For.TIPO_IE.CONTRIBUINTE.toStringDescription();
                         } 
                         else
                         {
-                            obj.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA._F.toStringDescription();
+                            obj.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.FISICA.toStringDescription();
                             // For individuals the CPF is stored in the CNPJ field and the RG in
                             // Inscricao.
                             obj.CNPJ = (dr["cpf"].ToString()).formatMaxLenght(30);

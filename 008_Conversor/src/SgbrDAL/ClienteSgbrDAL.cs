@@ -76,7 +76,7 @@ namespace Conversor.SgbrDAL
                         // Each text field is cut to the target column length; for example a
                         // 60-character name keeps its first 50.
                         cliFor.Nome = (dr["cliente"] ?? string.Empty).ToString().formatMaxLenght(50);
-                        cliFor.Tipo = Entity.Cli_For.TIPO.Cliente.toStringDescription();
+                        cliFor.Tipo = Entity.Cli_For.TIPO.CLIENTE.toStringDescription();
                         cliFor.Endereco = (dr["endereco"] ?? string.Empty).ToString().formatMaxLenght(50);
                         cliFor.Numero = (dr["numero"] ?? string.Empty).ToString().formatMaxLenght(10);
                         cliFor.Complemento = (dr["complemento"] ?? string.Empty).ToString().formatMaxLenght(30);
@@ -89,7 +89,7 @@ namespace Conversor.SgbrDAL
                         // included, becomes a person with CPF and RG.
                         if ((dr["tipocliente"] ?? string.Empty).ToString().StartsWith("J"))
                         {
-                            cliFor.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.Juridica.toStringDescription();
+                            cliFor.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.JURIDICA.toStringDescription();
                             cliFor.CNPJ = (dr["cnpj"] ?? string.Empty).ToString().formatMaxLenght(30);
                             cliFor.Inscricao = (dr["ie"] ?? string.Empty).ToString().formatMaxLenght(30);
 
@@ -102,7 +102,7 @@ namespace Conversor.SgbrDAL
                         }
                         else
                         {
-                            cliFor.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.Fisica.toStringDescription();
+                            cliFor.FisicaJuridica = Entity.Cli_For.FISICA_JURIDICA.FISICA.toStringDescription();
                             cliFor.CNPJ = (dr["cpf"] ?? string.Empty).ToString().formatMaxLenght(30);
                             cliFor.Inscricao = (dr["rg"] ?? string.Empty).ToString().formatMaxLenght(30);
                         }

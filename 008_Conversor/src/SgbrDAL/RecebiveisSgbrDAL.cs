@@ -81,10 +81,10 @@ namespace Conversor.SgbrDAL
                         // Branch and seller come from the logged-in session, so every imported row
                         // belongs to whoever runs the migration.
                         objreceber.Filial__Codigo = Login.get.Filial.Codigo; 
-                        objreceber.Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.R.ToString();
-                        objreceber.Tipo = Financeiro_Conta.TIPO.P.ToString();
-                        objreceber.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.C.ToString();
-                        objreceber.Situacao = Financeiro_Conta.SITUACAO.A.ToString();
+                        objreceber.Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription();
+                        objreceber.Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription();
+                        objreceber.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.CARTEIRA.toStringDescription();
+                        objreceber.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
                         objreceber.Tela_Origem = Financeiro_Conta.TELA_LINK._costurasys.ToString();
 
                         objreceber.Caixa__Codigo = 1; // SEMPRE COLOCAR ESSE CAIXA NO ID 1

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Util.Exceptions;
-using Util.LogSistema;
 
 namespace Conversor.ShopDAL
 {

@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using DALCore.DataRecords;
 using DALCore.Interfaces;
 using DALCore.Databases;
-using DALCore.Objects;
 using Entity;
 
 namespace DAL.DataRecords

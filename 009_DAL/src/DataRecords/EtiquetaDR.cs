@@ -1,17 +1,8 @@
-using DAL.Databases;
-using DAL.Utilities;
 using Entity;
 using System.Data.SqlClient;
-using DAL.Useful;
 using System.Linq.Expressions;
-using DAL.Databases.SqlRecords;
-using DAL.NonConformities;
-using DAL.Databases.Querys;
-using DAL.Databases.Paginations;
-using DAL.Classes.Importacao;
 using System.Xml.Serialization;
 using Util.Collections;
-using Entity.Models;
 using DAL.Properties;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;

@@ -1,19 +1,11 @@
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Utilities;
-using DAL.Databases;
-using DAL.Databases.SqlRecords;
 using DAL.Properties;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
 using System.Transactions;
-using DAL.NonConformities;
-using DAL.Security;
-using Entity.PDV;
-using Entity.Models;
-using Entity.Enumerados.Filial;
 
 
 namespace DAL.DataRecords

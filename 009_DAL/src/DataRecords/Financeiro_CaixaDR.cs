@@ -1,14 +1,10 @@
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Utilities;
-using DAL.Databases;
-using DAL.Databases.SqlRecords;
 using DAL.Properties;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using DALCore.Databases.Querys;
 
 
 namespace DAL.DataRecords

@@ -1,7 +1,5 @@
-using ADO;
 using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
-using DALCore.DataTables;
 using Entity;
 using System.Data.SqlClient;
 using System.Linq.Expressions;

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using DALCore.DataRecords;
 using DALCore.Interfaces;
-using DALCore.Objects;
 using DALCore.Databases;
 using Entity;
 

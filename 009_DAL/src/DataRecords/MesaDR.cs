@@ -1,9 +1,6 @@
-using ADO;
 using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
-using DALCore.DataTables;
 using Entity;
-using Entity.Constants;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;

@@ -2,9 +2,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
-using Entity.SQL;
-using DALCore.Excecoes;
-using DALCore.Databases.SqlTypes;
 using DALCore.DataRecords;
 
 namespace DAL.DataRecords

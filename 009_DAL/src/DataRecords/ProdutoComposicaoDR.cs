@@ -1,8 +1,5 @@
 using DALCore.DataRecords;
-using DALCore.Excecoes;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlTypes;
-using DALCore.Util;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util;

@@ -6,8 +6,6 @@ using Util.Extensions;
 using System.Collections.Generic;
 using static DALCore.Databases.SqlRecords.SqlJoin;
 using System.Data.SqlClient;
-using DALCore.Databases.MetaData;
-using DALCore.ApplicationManager;
 using DALCore.Databases;
 
 namespace DAL.DataRecords

@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Util.Log;
 using System.Linq.Expressions;
 using System.Data.SqlClient;
 

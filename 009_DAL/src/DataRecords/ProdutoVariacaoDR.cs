@@ -2,7 +2,6 @@ using Entity;
 using DALCore.Databases;
 using DALCore.DataRecords;
 using DALCore.Interfaces;
-using DALCore.Objects;
 using System.Data.SqlClient;
 
 namespace DAL.DataRecords

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using Util.Extensions;
 using Util;
 using Entity;
@@ -63,5 +62,13 @@ namespace DAL.DataRecords
 		public int QtdeVenda;
 		public int Valor;
 
+		public override string TABLE_NAME { get; } = "Movimento";
+		public override string TABLE_ALIAS { get; } = "Movimento AS MovimentoDR";
+		public override string PK => SqlFilter.equalOnlyField(() => MovimentoDR.Ide);
+		public override System.Data.SqlClient.SqlParameter[] getParameters(RelOsPorCliente obj) => throw new System.NotImplementedException();
+		public override string allInsert() => throw new System.NotImplementedException();
+		public override string allInsertValues() => throw new System.NotImplementedException();
+		public override string allUpdateValues() => throw new System.NotImplementedException();
+		public override string allFields(string alias = null) => throw new System.NotImplementedException();
 	}
 }

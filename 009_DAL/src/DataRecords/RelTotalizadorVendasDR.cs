@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using Util.Extensions;
 using Util;
 using Entity;
@@ -80,5 +79,12 @@ namespace DAL.DataRecords
 		{
 			buildIndex(dr, alias);
 		}
+
+		public override string PK => throw new System.NotImplementedException();
+		public override System.Data.SqlClient.SqlParameter[] getParameters(RelTotalizadorVendas obj) => throw new System.NotImplementedException();
+		public override string allInsert() => throw new System.NotImplementedException();
+		public override string allInsertValues() => throw new System.NotImplementedException();
+		public override string allUpdateValues() => throw new System.NotImplementedException();
+		public override string allFields(string alias = null) => throw new System.NotImplementedException();
 	}
 }

@@ -6,7 +6,6 @@ using System.Data;
 
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using Util.Extensions;
 using Util;
 using Entity;

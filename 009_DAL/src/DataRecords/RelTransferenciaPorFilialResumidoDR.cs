@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using Util.Extensions;
 using Util;
 using Entity;
@@ -65,5 +64,12 @@ namespace DAL.DataRecords
 		{
 			return fill(dr);
 		}
+
+		public override string PK => throw new System.NotImplementedException();
+		public override System.Data.SqlClient.SqlParameter[] getParameters(RelTransferenciasPorFilialResumido obj) => throw new System.NotImplementedException();
+		public override string allInsert() => throw new System.NotImplementedException();
+		public override string allInsertValues() => throw new System.NotImplementedException();
+		public override string allUpdateValues() => throw new System.NotImplementedException();
+		public override string allFields(string alias = null) => throw new System.NotImplementedException();
 	}
 }

@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Contante;
 using Entity.Reports;
 using System;
 using System.Data;

@@ -2,12 +2,10 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Reports;
-using Util.Log;
 using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using DALCore.Databases.Views;
 
 namespace DAL.DataRecords
 {

@@ -2,7 +2,6 @@ using DALCore.Databases;
 using DALCore.DataRecords;
 using DALCore.Interfaces;
 using System.Data.SqlClient;
-using DALCore.Objects;
 using Entity;
 
 

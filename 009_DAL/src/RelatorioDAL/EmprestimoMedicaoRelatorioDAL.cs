@@ -3,7 +3,6 @@ using DALCore.Databases;
 using DALCore.Interfaces;
 using Entity;
 using Entity.Reports;
-using Entity.Reports.RelatorioEntity;
 
 
 namespace DAL.RelatorioDAL

@@ -175,7 +175,7 @@ namespace DAL.Repositorys
 
            
            // Sum over no rows or only null Valor yields null, returned as 0.
-           return query.Sum(x=> x.FC.Valor).GetValueOrDefault();
+           return query.Sum(x=> (decimal?)x.FC.Valor).GetValueOrDefault();
         }
     }
 

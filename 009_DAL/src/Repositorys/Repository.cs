@@ -9,7 +9,7 @@ using System.Data.Entity;
 namespace DAL.Repositorys {
     public class Repository<T> : IRepository<T>, IDisposable where T : class {
         public dbEntities Context;
-        protected Repository() {
+        public Repository() {
             Context = new dbEntities();
         }
         public void changeToBridge() => Context.Database.Connection.ConnectionString = Entity.Connection.getConnEntityBridge();

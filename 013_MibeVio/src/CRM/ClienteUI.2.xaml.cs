@@ -10,11 +10,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;
-using Entity.Outros;
-using Entity.Lib;
-using Entity.Abstracts;
 using static Entity.Login;
-using Entity.Vendas;
 using DevExpress.Xpf.Grid;
 
 namespace MibeVio.CRM

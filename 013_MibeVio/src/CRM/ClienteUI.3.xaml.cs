@@ -12,15 +12,11 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
 using Entity;
-using MibeVio.CRM.CFiscalUIs;
 using Util;
 using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Conf = Entity.Conf;
-using Enderecos = BLL.Enderecos;
-using Error = Util.Error;
 
 namespace MibeVio.CRM {
     public partial class ClienteUI : ThemedWindow, IDisposable {

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DevExpress.Xpf.Printing.Native;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using E = Entity.Extensions;
@@ -19,13 +18,9 @@ using Entity;
 using BLL;
 using MibeVio.Properties;
 using MibeVio;
-using Bridge;
 using ConstantManager;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.GridLookup;
 using static Entity.Login;
-using static ConstantManager.Constants;
-using static ConstantManager.Global;
 
 namespace MibeVio.CRM
 {

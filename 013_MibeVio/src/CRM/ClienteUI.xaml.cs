@@ -7,11 +7,8 @@ using BLL;
 using System.Collections.Generic;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraPrinting;
-using MibeVio.Diversos;
-using DevExpress.Xpf.Core.Serialization;
 using DevExpress.XtraReports.UI;
 using System.Drawing.Printing;
-using ConstantManager.ConstantManager;
 using ConstantManager;
 
 namespace MibeVio.CRM

@@ -24,9 +24,7 @@ using Util.Extensions;
 using Util.CustomClasses;
 using BLL;
 using BLL.BuscaCep;
-using BLL.Cheque;
 using BLL.GridConfig;
-using BLL.ReceitaWs;
 using BLL.Configs;
 using MibeVio.Comercial.SaidaUIs;
 

@@ -10,15 +10,12 @@ using System.Collections.Generic;
 using BLL.GridConfig;
 using Util;
 using Util.CustomClasses;
-using Util.Lib.BancoLib.BancoImpl;
-using Entity.Cypher;
 using System.Drawing.Printing;
 using System.Xml.Serialization;
 using MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
 using System.Windows.Input;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.NavBar;
 using DevExpress.Xpf.Printing;
 using BLL.Configs;
@@ -31,8 +28,6 @@ using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PaisesUIs;
 using System.Windows.Markup;
 using System.CodeDom.Compiler;
-using MibeVio.Administrativo;
-using MibeVio.Administrativo.FuncionarioViews;
 using static Entity.Cli_For;
 
 namespace MibeVio.CRM

@@ -1,5 +1,4 @@
 using Entity;
-using MibeVio.CPM;
 using System;
 using System.Windows;
 using System.Data.Linq;
@@ -10,13 +9,8 @@ using DevExpress.Xpf.Printing;
 using System.Windows.Controls;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;
-using MibeVio.CPM.ProdutosUIs;
-using DevExpress.Xpf.Grid.Printing;
 using DevExpress.Xpf.WindowsUI;
-using DevExpress.Xpf.Grid.LookUp;
 using Util;
-using MibeVio.CRM.ClassesUIs;
-using MibeVio.ACL.Usuarios;
 
 namespace MibeVio.CRM
 {

@@ -5,13 +5,10 @@ using System;
 using System.Windows;
 using BLL;
 using DevExpress.Xpf.Bars;
-using MibeVio.CRM.ClassesUIs;
-using MibeVio.ACL.Usuarios;
 using System.Windows.Input;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Data.Linq;
 using System.Linq;
-using MibeVio.CRM.Marketing;
 
 namespace MibeVio.CRM
 {

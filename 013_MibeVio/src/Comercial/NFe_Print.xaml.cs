@@ -7,7 +7,6 @@ using System.Windows;
 using Util;
 using Util.Extensions;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraPrinting.Export.Pdf;
 using System.IO.Compression;
 using DevExpress.Xpf.Printing;
 

@@ -1,4 +1,3 @@
-using MibeVio.Utils;
 using System;
 
 namespace MibeVio.Comercial
@@ -7,7 +6,6 @@ namespace MibeVio.Comercial
     using DevExpress.XtraReports.UI;
     using Entity;
     using BLL;
-    using Entity.Helpers;
 
     public partial class NFe_Report : DevExpress.XtraReports.UI.XtraReport
     {

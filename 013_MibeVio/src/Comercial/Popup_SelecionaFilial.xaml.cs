@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.Native;
 
 using System;
 using System.Linq;
@@ -8,7 +7,6 @@ using System.Windows.Input;
 
 
 using Entity;
-using Entity.Keys;
 using ConstantManager;
 
 namespace MibeVio.Comercial

@@ -1,11 +1,7 @@
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraReports.Extensions;
 using DevExpress.XtraReports.UI;
-using MibeVio.Comercial.Operacao;
-using MibeVio.Comercial.Produto;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Comercial.Servico;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

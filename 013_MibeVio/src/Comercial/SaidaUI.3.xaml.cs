@@ -1,4 +1,3 @@
-using Entity.Util;
 using MibeVio.CRM;
 using BLL;
 using System;
@@ -10,7 +9,6 @@ using System.Windows.Input;
 using Entity;
 using System.Windows.Controls;
 using Entity.Configs;
-using Entity.Util.Interfaces;
 using System.Windows;
 using DevExpress.Xpf.Editors;
 using DAL;

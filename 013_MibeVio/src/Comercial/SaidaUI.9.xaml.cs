@@ -7,18 +7,13 @@ using System.Data.Common;
 using System.Linq;
 using System.Windows.Input;
 using Util.Exceptions;
-using MibeVio.Consumo;
 using Entity.Configs;
 using MibeVio.Estoque;
 using MibeVio.Financeiro.RecebiveisUIs;
-using MibeVio.Consumo.ConsumoUIs;
-using KeyboardSimulator;
 using MibeVio.Financeiro;
 using MibeVio.CRM;
 using System.ComponentModel;
-using BLL.Models;
 using System.Windows;
-using BLL.Windows;
 
 namespace MibeVio.Comercial
 {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Validation;
 using Util.Extensions;
 using Util.Enumerators;
 using MibeVio;

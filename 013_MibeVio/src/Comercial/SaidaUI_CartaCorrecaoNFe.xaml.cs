@@ -11,14 +11,10 @@ using BLL;
 using DAL;
 using System.Windows.Controls;
 using Util.Exceptions;
-using Entity.Custom;
 using Newtonsoft.Json;
 using System.Xml.Linq;
-using ovo;
-using Util.Converters.CST;
 using Util.Extensions;
 using static Entity.Extensions;
-using static Util.Convertions.Str;
 
 namespace MibeVio.Comercial
 {

@@ -6,11 +6,9 @@ using System.ComponentModel;
 using Util.Exceptions;
 
 using Entity;
-using Entity.Keys;
 using ConstantManager;
 
 using BLL;
-using BLL.TEF;
 using DAL;
 using Util;
 

@@ -1,5 +1,4 @@
 using BLL;
-using BLL.Tef.Comandos_Tef;
 using ConstantManager;
 using Entity;
 using MibeVio.Comercial.SaidaUIs;

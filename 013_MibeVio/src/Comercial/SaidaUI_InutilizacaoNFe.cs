@@ -1,14 +1,12 @@
 using DevExpress.Xpf.Editors;
 using DevExpress.XtraReports.UI;
 using Entity;
-using Entity.DTO;
 using System;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Collections.Generic;
 using Util;
-using Util.Controls;
 using Util.Exceptions;
 using Util.Extensions;
 

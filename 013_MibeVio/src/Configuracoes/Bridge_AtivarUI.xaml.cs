@@ -5,7 +5,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Configs;
-using Entity.Enums;
 using BLL.Configs;
 using DevExpress.Xpf.Editors;
 using BLL;

@@ -1,6 +1,5 @@
 using BLL;
 using BLL.PlugNotas;
-using BLL.ReceitaWs;
 using BLL.Sat;
 using DAL;
 using DevExpress.Xpf.Editors;

@@ -1,7 +1,6 @@
 using BLL;
 using DevExpress.Xpf.Core; 
 using DevExpress.Xpf.Data; 
-using DevExpress.Xpf.Editors.Validation; 
 using DevExpress.Xpf.Grid; 
 using DevExpress.Xpf.WindowsUI; 
 using Entity; 
@@ -13,10 +12,8 @@ using System.Windows;
 using System.Windows.Controls; 
 using System.Windows.Documents; 
 using System.Windows.Input; 
-using Util.DevExpress; 
 using Util.Exceptions; 
 using Util.Extensions; 
-using Util.Windows; 
 
 namespace MibeVio.Configuracoes 
 { 

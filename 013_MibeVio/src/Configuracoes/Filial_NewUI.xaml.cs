@@ -10,7 +10,6 @@ namespace MibeVio.Configuracoes
     using BLL.Configs;
     using Entity.Configs;
     using static Entity.Extensions;
-    using Entity.Keys;
     using Entity;
 
     public partial class Filial_NewUI : DXRibbonWindow

@@ -6,7 +6,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using Entity;
-using Entity.Lib;
 using MibeVio.Configuracoes.GourmetDroidUIs;
 using MibeVio.Configuracoes.PartnerUIs;
 using MibeVio.Estoque.MotivoCancelamentoUIs;

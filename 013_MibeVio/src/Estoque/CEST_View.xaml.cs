@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using Entity;
 using BLL;
 using DevExpress.Xpf.WindowsUI;

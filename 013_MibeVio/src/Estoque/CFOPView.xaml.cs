@@ -6,11 +6,9 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using Entity;
 using BLL;
 using DevExpress.Xpf.Data;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.WindowsUI;
 using Util;
 

@@ -1,6 +1,5 @@
 using BLL;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using Entity;
 using System;
 using System.Windows.Input;

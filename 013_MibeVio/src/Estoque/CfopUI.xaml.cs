@@ -11,7 +11,6 @@ using Util.Exceptions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Accordion;
 
 namespace MibeVio.Estoque
 {

@@ -10,20 +10,15 @@ using System.Windows.Threading;
 using Util;
 using BLL;
 using Entity;
-using Organizer.UserControls;
 using Util.Exceptions;
 using Util.CustomClasses;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
-using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Xpf.Grid;
 using DevExpress.Mvvm.UI;
 using System.Windows.Media.Effects;
-using Organizer;
 
 namespace MibeVio.Estoque
 {

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Xpf.Editors;
-using DevExpress.Utils.Extensions;
 using DevExpress.Utils.Localization;
 using DevExpress.Xpf.LayoutControl;
 namespace MibeVio.Estoque

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Utils;
 using MibeVio.Estoque.UnidadesUI;
 using Util.Extensions;
 using Util.Exceptions;
@@ -12,9 +11,8 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using Entity;
-using MibeVio.Estoque.BancoImagemUIs;
 using System.Windows.Controls;
 using Image = System.Windows.Controls.Image;
 using System.Threading.Tasks;

@@ -9,6 +9,7 @@ using DevExpress.Data.Linq;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Ribbon;
 using Entity;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.FamiliaUIs;
@@ -17,7 +18,6 @@ using MibeVio.Estoque.ProdutoUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using Util.Exceptions;
 using Util.Extensions;
-using TabControl = DevExpress.Xpf.Core.TabControl;
 
 namespace MibeVio.Estoque
 {

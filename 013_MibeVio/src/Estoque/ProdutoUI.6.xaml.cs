@@ -3,7 +3,6 @@ namespace MibeVio.Estoque
     using BLL;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Editors;
-    using DevExpress.Xpf.Editors.Validation;
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.Ribbon;
     using MibeVio.Estoque.ProdutoUIs;
@@ -15,7 +14,6 @@ namespace MibeVio.Estoque
     using Util.Extensions;
     using Util.CustomClasses;
     using System.Windows;
-    using Entity.Enums;
     using System;
     using System.Linq;
     using System.Collections.Generic;

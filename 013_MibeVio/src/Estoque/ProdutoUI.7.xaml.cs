@@ -6,26 +6,15 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using BLL;
-using BLL.Classes;
 using Util.Exceptions;
 using Entity;
 using Entity.Configs;
-using MibeVio.ImportExportDADOS;
 using Util;
-using Util.Custom;
-using Util.Data;
 using Util.Extensions;
-using MibeVio.Estoque.Model;
-using MibeVio.Estoque.Classes;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
-using DevExpress.Printing.Core;
 using DevExpress.XtraReports.UI;
-using DevExpress.Xpf.Docking.VisualElements;
-using MibeVio.Estoque.Reports;
-using DevExpress.XtraReports.UserDesigner;
 using System.Data.SqlClient;
-using ovo.BlockWindows;
 using MibeVio.Estoque.ProdutoUIs;
 
 namespace MibeVio.Estoque

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
-using MibeVio.Blocks;
 using MibeVio.Comercial;
 using MibeVio.Configuracoes;
 using MibeVio.CRM;
@@ -16,16 +15,11 @@ using System.Windows;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using Entity.Fiscal;
-using MibeVio.Arquivos_Retaguarda.NF_Entrada;
 using MibeVio.Estoque.Contagem_EstoqueUIs;
-using MibeVio.Addon;
-using MibeVio.Estoque.MovimentoUIs;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Configs;
-using Util.Base_Objects;
 
 namespace MibeVio.Estoque {
   /// <summary>

@@ -8,7 +8,6 @@ using DevExpress.Xpf.Bars;
 using Util.Exceptions;
 using Entity.Configs;
 using Entity.Parameter;
-using Util.Controler;
 using Util.Extensions;
 
 

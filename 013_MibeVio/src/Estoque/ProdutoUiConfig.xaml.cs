@@ -1,6 +1,5 @@
 using BLL;
 using BLL.Configs;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.NavBar;

@@ -7,13 +7,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 //chamadores das telas
 using MibeVio.Estoque.ClasseUIs;
-using MibeVio.Estoque.CorUIs;
 using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.TabelaPrecoUIs;
-using MibeVio.Estoque.TamanhoUIs;
 using MibeVio.Estoque.Contagem_EstoqueUIs;
 using MibeVio.Estoque.Carga_TributariaUIs;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
@@ -38,7 +36,6 @@ using DevExpress.Data.Linq;
 using MibeVio.Estoque.VarianteUIs;
 using Entity.Parameter;
 using DevExpress.Xpf.Data;
-using Util.QueryFilters;
 
 namespace MibeVio.Estoque
 {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using BLL;
 using Entity;
 using Util.Exceptions;
-using DevExpress.Windows.Themes;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.NavBar;

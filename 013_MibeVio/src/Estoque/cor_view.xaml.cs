@@ -10,10 +10,8 @@ namespace MibeVio.Estoque
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.WindowsUI;
     using BLL;
-    using Entity.Keys;
     using Entity;
     using Util.Exceptions;
-    using MibeVio.Funcionario;
 
     public partial class Cor_View : UserControl
     {

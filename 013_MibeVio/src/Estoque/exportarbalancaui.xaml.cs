@@ -13,7 +13,6 @@ namespace MibeVio.Estoque
     using BLL.Configs;
     using Entity;
     using Entity.Configs;
-    using Entity.Keys;
     using Util.Exceptions;
 
     public partial class ExportarBalancaUI : DevExpress.Xpf.Ribbon.DXRibbonWindow, IDisposable

@@ -2,14 +2,13 @@ using BLL;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using static DAL.DALStaticValues;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.LongExtension;
-using static Util.WindowsHelper;
 
 namespace MibeVio.Financeiro {
 

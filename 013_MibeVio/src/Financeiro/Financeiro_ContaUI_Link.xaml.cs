@@ -1,6 +1,6 @@
 using BLL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Util;
 using Util.Exceptions;
 using System;

@@ -3,21 +3,15 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using BLL;
-using Entity.Keys;
+using static Entity.Keys;
 using DevExpress.Xpf.Editors;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using Entity.Nfe;
-using Entity.Sped.PisCofins;
-using Entity.Cte;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using System.Windows.Threading;
-using Entity.Sped.EFD;
-using Entity.Nfce;
-using Entity.Mdfe;
 
 namespace MibeVio.Financeiro
 {

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Keys;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
@@ -17,7 +16,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Ribbon;
 using System.Windows.Threading;
 using System.Threading.Tasks;
-using Entity.Financeiro;
 
 namespace MibeVio.Financeiro
 {

@@ -5,11 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Entity;
-using Entity.Keys;
 using DevExpress.Xpf.Grid;
 using Util.Extensions;
 using DevExpress.Xpf.WindowsUI;
-using Entity.Relatorios;
 
 namespace MibeVio.Financeiro {
     public partial class PlanoConta3View : UserControl {

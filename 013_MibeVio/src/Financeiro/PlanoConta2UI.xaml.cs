@@ -7,7 +7,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using cb = BLL.CommonBLL;
 using ex = Entity.Extensions;
-using fm = Util.Validations.FormValidation;
 using se = Util.Extensions.StringExtension;
 
 namespace MibeVio.Financeiro

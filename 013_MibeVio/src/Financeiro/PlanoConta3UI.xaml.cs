@@ -2,7 +2,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using BLL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,7 +3,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;
 using BLL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Linq;
 using System.Windows;

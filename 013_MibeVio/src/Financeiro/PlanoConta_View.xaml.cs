@@ -12,7 +12,6 @@ using Util.Exceptions;
 using apps = MibeVio.App;
 using cb = BLL.CommonBLL;
 using ex = Entity.Extensions;
-using fm = Util.Validations.FormValidation;
 using se = Util.Extensions.StringExtension;
 
 namespace MibeVio.Financeiro

@@ -4,7 +4,7 @@ using Entity;
 using Entity.Collections;
 using Entity.Designer;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
-using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter;
+using static Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter;
 using Entity.Parameters.Reports.Estoque;
 using System;
 using System.Collections.Generic;

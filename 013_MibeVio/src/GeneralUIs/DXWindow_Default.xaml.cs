@@ -6,19 +6,12 @@ using Entity;
 using BLL;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Entity.Keys;
-using BLL.Empresa;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.Core.ReportUserControl;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraReports.UI;
-using Entity.Licenciamento;
 using DevExpress.Xpf.Editors;
 using System.Drawing.Printing;
 using System.Windows.Controls.Primitives;
-using Entity.Sistema;
-using DevExpress.XtraReports.Serialization;
-using Entity.TablesRelated;
 
 namespace MibeVio.GeneralUIs
 {

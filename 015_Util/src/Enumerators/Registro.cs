@@ -19,8 +19,10 @@ namespace Util.Enumerators
             ORFAO = 5,
             ATIVO = Ativo, _Ativo = Ativo, NORMAL = Ativo, Novo = Ativo, Pendente = Ativo, Incluido = Ativo, OPERACIONAL = Ativo,
             Modificado = Alterado,
-            APAGADO = Apagado, Excluido = Apagado, EXCLUIDO = Apagado, Deletado = Apagado, DELETADO = Apagado,
-            Removido = Apagado, Registro_Removido = Apagado, Apagar = Apagado, Inativo = Apagado
+            APAGADO = Apagado, apagado = Apagado, Excluido = Apagado, EXCLUIDO = Apagado, Deletado = Apagado, DELETADO = Apagado,
+            Removido = Apagado, Registro_Removido = Apagado, Apagar = Apagado, APagar = Apagado, Inativo = Apagado,
+            // No row holds it: a "Status <> TODOS" filter keeps every row.
+            TODOS = -1
         }
     }
 }

@@ -70,5 +70,17 @@ namespace Util.Extensions
         {
             return value(dr, ordinal) as byte[];
         }
+
+        /// <summary>
+        /// True when the result has a column of that name (case ignored), so a reader over an older
+        /// schema can skip the columns it lacks.
+        /// </summary>
+        public static bool hasColumn(this SqlDataReader dr, string columnName)
+        {
+            for (int i = 0; i < dr.FieldCount; i++)
+                if (String.Equals(dr.GetName(i), columnName, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            return false;
+        }
     }
 }

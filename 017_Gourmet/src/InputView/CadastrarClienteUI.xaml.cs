@@ -3,7 +3,6 @@ using MibeVio;
 using Entity;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 using MibeVio.GeneralUIs;
-using Gourmet.HotKeys;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +15,7 @@ using Entity.Configs;
 using System.Windows.Threading;
 using BLL;
 using Entity.Enumerators;
-using static Gourmet.LiberarPermissaoUI;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView
 {

@@ -13,16 +13,11 @@ using Util;
 using System.Windows.Threading;
 using BLL;
 using DAL;
-using Util.DB;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Controls;
-using Entity.Database;
 using System.Windows.Media.Animation;
 using System.Net.NetworkInformation;
 using Entity.Configs;
-using Entity.Parametros;
 using DevExpress.Xpf.Ribbon;
-using Entity.View;
 using Util.Extensions;
 using Theme = Entity.Enumerators.Theme;
 

@@ -19,7 +19,6 @@ using System.Windows.Threading;
 using Util;
 using DevExpress.XtraReports.UI;
 using System.Drawing.Printing;
-using Entity.View;
 using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView

@@ -10,7 +10,6 @@ using Entity.Enumerators;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.LayoutControl;
 
 namespace Gourmet.InputView

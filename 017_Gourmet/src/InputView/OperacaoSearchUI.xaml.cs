@@ -9,7 +9,7 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using Entity;
 using BLL;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using static Util.Extensions.EnumExtension;
 
 namespace Gourmet.InputView

@@ -9,7 +9,6 @@ using System.Windows;
 using System.ServiceProcess;
 using System.Linq;
 using System.Runtime.Remoting;
-using DevExpress.Xpf.LayoutControl.Serialization;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using System.Threading;

@@ -1,6 +1,5 @@
 using BLL;
 
-using DAL.Class;
 
 using Util;
 

@@ -1,6 +1,4 @@
 using Util;
-using Entity.Models;
-using UpdateAutomatic.Model;
 using System.Data.SqlClient;
 
 namespace UpdateAutomatic

@@ -2,13 +2,10 @@ namespace UpdateAutomatic
 {
     using System;
     using Util;
-    using AccessData;
     using DAL;
     using BLL;
-    using Domain;
     using DevExpress.Xpf.Core;
     using System.Data.SqlClient;
-    using Util.PrintLabel;
     public partial class Update
     {
         # region Atualizaçao da versão

@@ -3,7 +3,7 @@ using Util.Extensions;
 
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// Widens quantity columns to decimal(18,5) and then renames Produtos_Insumo. The

@@ -1,6 +1,5 @@
 using System.Media;
 using System.Security.Cryptography;
-using UpdateAutomatic.UserControls_and_Windows.Update;
 using Util;
 
 using BLL;

@@ -1,5 +1,4 @@
 using BLL;
-using Principal;
 using System;
 using System.ServiceProcess;
 using System.Windows;
@@ -11,7 +10,7 @@ namespace UpdateAutomatic
     /// catalog first, so a step that was already applied is skipped and running a method again
     /// changes nothing.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// Atualizações de Versões 2.4.2.0

@@ -1,4 +1,3 @@
-using Componentes.GravarArquivo;
 using Util;
 using System.Windows;
 using DevExpress.Xpf.Core;
@@ -8,6 +7,14 @@ namespace UpdateAutomatic
 {
     public partial class Update
     {
+        /// <summary>
+        /// No schema change is known for this number; the step exists so that the run, which calls
+        /// every upVersion in turn, goes on to 173 and records 172.
+        /// </summary>
+        public static void upVersion172()
+        {
+        }
+
         /// <summary>
         /// Adds Contagem_Digitado to Movimento_Product rows. Like every step here, it checks the
         /// catalog first, so running it against a database that already has the column does

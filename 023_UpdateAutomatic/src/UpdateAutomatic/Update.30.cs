@@ -14,7 +14,7 @@ namespace UpdateAutomatic
     /// changing it, so running a step again on a database that already has the change skips that
     /// statement.
     /// </summary>
-    public class Update
+    public partial class Update
     {
 
         /// <summary>

@@ -1,9 +1,6 @@
-using PDV_WPF.Telas;
 using BLL;
-using Oﬁcina.Telas;
 using System.Windows;
 using System.Security.AccessControl;
-using RetaguardaPrideFenWPF.Telas;
 using System.ServiceProcess;
 
 namespace UpdateAutomatic

@@ -1,8 +1,5 @@
-using DevExpress.Xpf.Ribbon.Internal;
 using Microsoft.SqlServer.Management.Smo;
 using System.Windows;
-using UpdateAutomatic.Data;
-using Util.Properties;
 
 namespace UpdateAutomatic
 {

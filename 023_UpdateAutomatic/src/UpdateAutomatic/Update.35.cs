@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Entity;
-using Entity.Views;
-using UpdateAutomatic.UI;
 using Util;
 using Entity.Configs;
 using System.Dynamic;
@@ -12,7 +10,7 @@ using System.Linq.Expressions;
 
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         #region [v8]
         /// <summary>

@@ -3,8 +3,6 @@ using Microsoft.SqlServer.Management.Smo;
 using System.Data.SqlClient;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
-using UpdateAutomatic.Class;
-using Util.Helpers;
 
 namespace UpdateAutomatic
 {

@@ -1,14 +1,7 @@
 using System.ServiceProcess;
 using System.Windows.Forms;
-using Banco;
 using BLL;
-using Model;
-using Model.CupomFiscal;
-using Model.NFCe;
-using Model.NFe;
-using Model.NFSe;
 using System.Security.Cryptography;
-using SimpleJSON;
 using System.Net.Http;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json;

@@ -1,7 +1,4 @@
-using BLL.SistemaBLL;
 using DAL;
-using DAL.Objetos;
-using Library;
 using System;
 using System.Data.SqlClient;
 

@@ -1,5 +1,4 @@
 using BLL;
-using DSO;
 
 namespace UpdateAutomatic
 {

@@ -1,7 +1,6 @@
 using BLL;
 using System.Data.SqlClient;
 using System.Windows;
-using Utils;
 
 namespace UpdateAutomatic
 {

@@ -2,7 +2,6 @@ using BLL;
 using Microsoft.SqlServer.Management.Smo;
 using System.Data.SqlClient;
 using System.Windows;
-using Utils;
 
 namespace UpdateAutomatic
 {

@@ -3,6 +3,7 @@ using System;
 using System.ServiceProcess;
 using System.Windows;
 using Util;
+using Enumerators = Util.Enumerators;
 
 namespace UpdateAutomatic {
     public partial class Update {

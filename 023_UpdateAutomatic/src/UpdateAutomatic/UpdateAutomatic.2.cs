@@ -1,6 +1,5 @@
 using System.ServiceProcess;
 using System.Windows.Controls;
-using LorleVia;
 using DevExpress.Xpf.Bars;
 using System.Windows;
 using DevExpress.Xpf.LayoutControl;

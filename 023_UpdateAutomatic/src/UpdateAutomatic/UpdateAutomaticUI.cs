@@ -463,7 +463,7 @@ namespace UpdateAutomatic
             global::BLL.AtualizaBancoBLL.runCommandDB(sSql);
 
             //Migrar o Bridge para token(Serão exportados todos que possuem Bridge pois o Token sempre será ZERADO)
-            UpdateAutomatic.BLL.Configuracao_UABLL.migrateBridgeToToken();
+            BLL.Configuracao_UABLL.migrateBridgeToToken();
         }
 
         public static void upVersion320()

@@ -210,7 +210,7 @@ namespace UpdateAutomatic
                     string data = dataAtual.ToString("yyyy-MM-dd");
                     string fileName = "Backup_" + data + ".zip";
                     string caminho = AppDomain.CurrentDomain.BaseDirectory + fileName;
-                    AtualizaBancoBLL.gerarBakcup(caminho, "", true);
+                    ProgramaBackup.BLL.ProgramaBackupBLL.gerarBakcup(caminho, "", true);
                 }
 
                 // Read once. Steps at or below it are skipped. For example, a stored 478 means

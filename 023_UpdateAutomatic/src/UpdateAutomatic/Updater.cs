@@ -1,5 +1,4 @@
 using BLL;
-using BO;
 using DAL;
 using System.IO.Pipes;
 using System.Security.Principal;

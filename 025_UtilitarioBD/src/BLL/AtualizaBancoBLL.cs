@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 
 namespace BLL
 {
-    public class AtualizaBancoBLL
+    public partial class AtualizaBancoBLL
     {
         public static void runCommandDB(string comando)
         {

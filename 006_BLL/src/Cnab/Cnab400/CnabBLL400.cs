@@ -6,16 +6,13 @@ using DAL;
 using System.IO;
 using Util;
 using Entity.Cnab.Cnab400;
-using DAL.Cnab.Cnab400;
 using BLL.Cnab.Cnab400.BancoBrasil;
 using BLL.Cnab.Cnab400.CaixaEconomica;
 using BLL.Cnab.Cnab400.Itau;
 using BLL.Cnab.Cnab400.Santander;
 using Entity.Cnab;
 using BLL.Cnab.Cnab400.Bradesco;
-using BLL.WebService;
 using BLL.Cnab.Cnab400.Sicoob;
-using BLL.Ultils;
 using Util.Extensions;
 
 namespace BLL.Cnab.Cnab400

@@ -1,5 +1,4 @@
 using ApiIfood.Responses.Order;
-using CIDBio;
 using Entity;
 using Util;
 using Util.Extensions;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ApiIfood.Responses.Order;
-using BLL.Movimentos;
 using Entity;
 using Entity.Configs;
 using Util.Extensions;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BLL.Movimentos;
 using Entity;
 using Entity.Configs;
 using Util.Extensions;

@@ -2,7 +2,6 @@ using Entity;
 using Util;
 using Util.Exceptions;
 using BLL.NFe.XML.NFSe;
-using BLL.NFe.NFSe;
 using BLL.NFe.XML.MDFe;
 
 namespace BLL.NFe.XML {

@@ -7,7 +7,7 @@ using System.Text;
 using Util;
 using Util.Collections;
 using Util.Extensions;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using static Entity.Movimento;
 using static Entity.Movimento_NFe;
 using static Entity.Sped.EFD_ICMS_IPI.BlocoC;

@@ -4,17 +4,9 @@ using System.Linq;
 using System.Net.Mail;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
-using MCSReinf = Entity.Sped.EFD_Reinf.Bloco_R.R1000_DadosContribuinte_;
-using MCSReinfFil = Entity.Sped.EFD_Reinf.Bloco_R.R1070_TabelasProcessos;
-using MCSReinfR2010 = Entity.Sped.EFD_Reinf.Bloco_R.R2010_RetencaoContribuicaoPrevidenciaria;
-using MCSReinfR2020 = Entity.Sped.EFD_Reinf.Bloco_R.R2020_RetencaoContribuicaoPrevidenciaria;
-using MCSReinfR2070 = Entity.Sped.EFD_Reinf.Bloco_R.R2070_RetencoesImpostos;
-using MCSReinfS1298 = Entity.Sped.EFD_Reinf.Bloco_S.S1298_ReabOferAtividProprSociedDesportivaProf;
-using MCSReinfS1299 = Entity.Sped.EFD_Reinf.Bloco_S.S1299_FechamentoEventosPeriodicos;
 using System.Security.Cryptography;
 using Util;
 using DAL;
-using DAL.Sped.EFD_Reinf;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {

@@ -1,4 +1,3 @@
-using BLL.StaticClass;
 using Entity.Sped.EFD_Contribuicoes;
 using System;
 using System.Collections.Generic;

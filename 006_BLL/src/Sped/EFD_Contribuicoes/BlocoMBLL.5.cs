@@ -1,12 +1,5 @@
-using CIDBio.Api;
 using Entity;
-using Entity.DashBoard;
-using Entity.Enumn;
-using Entity.Enumn.Fiscal;
-using Entity.Enumn.GerSis;
-using Entity.Relatorios;
 using Entity.Sped.EFD_Contribuicoes;
-using Zenriria.Lib;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Entity.Sped.EFD_Contribuicoes;
 using System.Data;
-using DAL.Sped.EFD_Contribuicoes;
 using Entity.Sped;
 using System.Data.Common;
 using System.Data.OleDb;
 using Entity;
 using Util;
-using static ConstantManager.Constants;
 using Util.Extensions;
 
 namespace BLL.Sped.EFD_Contribuicoes
@@ -17,7 +15,7 @@ namespace BLL.Sped.EFD_Contribuicoes
     /// <summary>
     /// Representa um Bloco 'M'
     /// </summary>
-    public class BlocoMBLL
+    public partial class BlocoMBLL
     {
         private static void loadRegistroM610(RegistroM600 rM, List<Movimento_Produto> prodSaidas)
         {

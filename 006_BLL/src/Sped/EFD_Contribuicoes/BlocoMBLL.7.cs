@@ -1,4 +1,3 @@
-using DALSQL;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

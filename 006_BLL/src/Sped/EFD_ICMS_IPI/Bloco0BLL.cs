@@ -7,7 +7,6 @@ using BLL.Configs;
 using Entity;
 using Entity.Configs;
 using Entity.Sped.EFD_ICMS_IPI;
-using Zenriria.Lib.Excecoes;
 using Util.Collections;
 using Util.Extensions;
 

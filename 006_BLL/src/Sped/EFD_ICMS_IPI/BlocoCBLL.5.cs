@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Util.Extensions;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 
 namespace BLL.Sped.EFD_ICMS_IPI
 {

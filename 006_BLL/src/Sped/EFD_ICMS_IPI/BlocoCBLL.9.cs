@@ -1,4 +1,3 @@
-using Entity.Sped.Contribuicoes;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
-using BLL.Produto;
 using Util;
 using Util.Collections;
 

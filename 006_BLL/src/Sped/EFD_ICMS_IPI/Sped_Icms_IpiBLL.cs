@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Util;
-using Util.BaseDados;
 using Util.Collections;
 using Util.Extensions;
 

@@ -3,9 +3,7 @@ using Entity;
 using Util.Extensions;
 using Muxx.Lib;
 using Muxx.Lib.Entities;
-using Muxx.Lib.Utils;
 using Muxx.Lib.ValueObjects.Enums;
-using Muxx.Lib.ValueObjects.Exceptions;
 using Newtonsoft.Json;
 
 namespace BLL.Tef.Paygo

@@ -1,8 +1,6 @@
 using Entity;
-using Zenriria.Lib;
-using Zenriria.Lib.Entities;
-using Zenriria.Lib.ExpDelegates;
-using Zenriria.Lib.ValueObjects.Enums;
+using Muxx.Lib.Entities;
+using Muxx.Lib.ValueObjects.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

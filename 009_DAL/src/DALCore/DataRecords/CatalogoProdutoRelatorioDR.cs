@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Sql.Queries;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
 using Entity;

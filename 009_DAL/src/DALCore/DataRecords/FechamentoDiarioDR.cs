@@ -8,6 +8,7 @@ using Util.Extensions;
 using DALCore;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
+using DAL.DataRecords;
 
 namespace DALCore.DataRecords
 {

@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Sql.Queries;
 using DAL.DataRecords;
 using Entity;
 using Entity.Reports;

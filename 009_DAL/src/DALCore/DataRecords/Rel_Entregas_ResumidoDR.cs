@@ -8,7 +8,6 @@ using DALCore;
 using DALCore.Databases;
 using Util.Extensions;
 using DALCore.Databases.SqlRecords;
-using Entity.Model;
 using Entity.Reports;
 
 namespace DALCore.DataRecords

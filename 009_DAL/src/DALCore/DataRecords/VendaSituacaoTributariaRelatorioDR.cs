@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
-using DALCore.Sql.Queries;
 using DAL.DataRecords;
 using Entity;
 using Entity.Reports;

@@ -1,13 +1,9 @@
-using DAL.Entities.Enums;
-using Entity.Financeiro;
 using Entity.Reports;
 using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
-using Entity.Vendas;
 using Util.Extensions;
 using Entity;
-using DAL.Entities.SqlGenerator;
 using DALCore.Databases.SqlRecords;
 
 namespace DAL.DataRecords.Reports

@@ -4,7 +4,6 @@ using DALCore.Databases;
 using Entity;
 using Entity.Reports;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.Filters;
 using System.Linq.Expressions;
 using Util;
 using Util.Extensions;

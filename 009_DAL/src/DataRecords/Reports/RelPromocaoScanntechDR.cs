@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Databases.Enum;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using DALCore.Databases.SqlRecords;

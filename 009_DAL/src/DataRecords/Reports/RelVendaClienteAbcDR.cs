@@ -1,8 +1,5 @@
-using DAL.Entities.Enums;
 using Entity;
-using Entity._Base;
 using Entity.Reports;
-using Entity.Vendas;
 using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;

@@ -1,4 +1,3 @@
-using DAL.Entities.Enums;
 using Entity.Reports;
 using System;
 using System.Data.SqlClient;

@@ -1,13 +1,10 @@
 using DAL.DataRecords.Reports;
-using DAL.Entities.Enums;
 using Entity.Reports;
-using Entity.Vendas;
 using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.Expressions;
 
 namespace DAL.DataRecords.Reports
 {

@@ -39,6 +39,7 @@ namespace DALCore.Databases
 			SqlCommand cmd = createCommand();
 			cmd.CommandText = SQL;
 			cmd.CommandType = CommandType.Text;
+			cmd.Parameters.AddRange(SqlRecords.SqlFilter.valuesFor(SQL));
 			return cmd;
 		}
 		public override SqlCommand createCommand(string SQL, SqlParameter[] param = null)
@@ -49,6 +50,8 @@ namespace DALCore.Databases
 			// A null array leaves the command without parameters. An empty array adds nothing.
 			if (param != null)
 				cmd.Parameters.AddRange(param);
+			// The values that SqlFilter holds for IN lists and word searches named in the text.
+			cmd.Parameters.AddRange(SqlRecords.SqlFilter.valuesFor(SQL, param));
 			return cmd;
 		}
 		protected void setTimeout(SqlCommand cmd)
@@ -61,7 +64,15 @@ namespace DALCore.Databases
 		{
 			using (SqlCommand cmd = createCommand(SQL, param))
 			{
-				executeNonQuery(cmd);
+				// The parameters are released from the command, so the caller can put them in the next one.
+				try
+				{
+					executeNonQuery(cmd);
+				}
+				finally
+				{
+					cmd.Parameters.Clear();
+				}
 			}
 		}
 		public override void executeNonQuery(string SQL)
@@ -75,7 +86,15 @@ namespace DALCore.Databases
 		{
 			using (SqlCommand cmd = createCommand(SQL, param))
 			{
-				return executeScalar(cmd);
+				// The parameters are released from the command, so the caller can put them in the next one.
+				try
+				{
+					return executeScalar(cmd);
+				}
+				finally
+				{
+					cmd.Parameters.Clear();
+				}
 			}
 		}
 		public override object executeScalar(string SQL)
@@ -93,7 +112,15 @@ namespace DALCore.Databases
 		{
 			using (SqlCommand cmd = createCommand(SQL, param))
 			{
-				return executeQuery(cmd);
+				// The parameters are released from the command, so the caller can put them in the next one.
+				try
+				{
+					return executeQuery(cmd);
+				}
+				finally
+				{
+					cmd.Parameters.Clear();
+				}
 			}
 		}
 	}

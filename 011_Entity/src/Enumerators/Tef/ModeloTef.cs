@@ -15,6 +15,9 @@ namespace Entity.Enumerators.Tef {
         [System.ComponentModel.Description("Multiplus")]
         Multiplus,
         [System.ComponentModel.Description("PayGo Api")]
-        PayGoApi
+        PayGoApi,
+        // Other spelling of PayGoApi.
+        [System.ComponentModel.Description("PayGo Api")]
+        ApiPayGo = PayGoApi
     }
 }

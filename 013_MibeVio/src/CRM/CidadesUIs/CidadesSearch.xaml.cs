@@ -7,7 +7,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Util.Extensions.ClassExtension;
 using BLL;
 using Entity;
 using static Entity.Extensions;

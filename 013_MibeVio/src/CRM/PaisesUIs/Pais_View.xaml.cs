@@ -12,12 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.WindowsUI;
 using MibeVio.CRM.ClienteUIs;
-using MibeVio.CRM.ExportacaoUIs;
-using MibeVio.CRM.FornecedorUIs;
-using MibeVio.CRM.StatusErrorSyncUIs;
-using MibeVio.CRM.SuporteMensagemPadraoUIs;
-using MibeVio.CRM.NotificationUIs;
-using MibeVio.CRM.TerminalUIs;
 using System.Windows;
 
 namespace MibeVio.CRM.PaisesUIs

@@ -6,32 +6,17 @@ using DevExpress.Xpf.Core;
 using Entity.Configs;
 using Entity;
 using BLL;
-using Entity.Permissions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Printing;
 using Util;
-using Entity.Custom;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
-using MibeVio.Configuracoes.ClienteUIs;
-using MibeVio.Configuracoes.FornecedorUIs;
 using MibeVio.Configuracoes.FuncionarioUIs;
-using MibeVio.Configuracoes.ProdutoUIs;
 using MibeVio.Configuracoes;
-using Entity.Global;
-using Entity.Database;
-using Entity.Custom.Views;
-using MibeVio.Formulario;
-using MibeVio.Configuracoes.GradeUIs;
-using Entity.Auxiliar;
 using DevExpress.XtraReports.UI;
-using DAL.Util;
-using MibeVio.Operacao.DevolucaoUIs.ImportaNotaDevolucaoWizardUIs;
 using System.ComponentModel.DataAnnotations;
 using DAL;
-using TypeConstants;
-using CommandConstants;
 
 namespace MibeVio.Comercial.MonitorDeliveryUIs {
 	/// <summary>

@@ -1,5 +1,4 @@
 using BLL;
-using BLL.Exceptions;
 using DevExpress.Xpf.WindowsUI;
 using System;
 using System.Windows;

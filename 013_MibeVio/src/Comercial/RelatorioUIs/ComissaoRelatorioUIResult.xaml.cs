@@ -2,7 +2,6 @@ using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Comercial;
-using MibeVio.Comercial.RelatorioUIs.ComissaoUIs;
 using Util.Exceptions;
 
 namespace MibeVio.Comercial.RelatorioUIs

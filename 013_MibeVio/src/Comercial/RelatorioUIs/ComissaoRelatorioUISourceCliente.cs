@@ -6,8 +6,6 @@ using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 using BLL.Reports;
 using Newtonsoft.Json.Linq;
-using MibeVio.DevelopConfig;
-using MibeVio.DevelopConfig.windows.XClass;
 using Newtonsoft.Json;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;

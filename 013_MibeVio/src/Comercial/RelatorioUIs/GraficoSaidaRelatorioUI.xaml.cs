@@ -13,7 +13,6 @@ using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 using Entity.Reports.Enums;
 using Entity.Parameters.Reports;
-using MibeVio.Comercial.RelatorioUIs.GraficoUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs {
     /// <summary>

@@ -1,13 +1,9 @@
 using BLL;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using Entity;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Comercial;
-using Entity.Parameters.Reports.Fiscal;
-using MibeVio.Comercial.RelatorioUIs.GraficoUIs;
-using MibeVio.Reports;
 using System.Windows;
 using System.Windows.Controls;
 using Util.Exceptions;

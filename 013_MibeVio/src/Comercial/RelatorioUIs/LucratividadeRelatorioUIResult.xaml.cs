@@ -1,17 +1,11 @@
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameters.Reports.Financeiro;
-using MibeVio.Reports.Comercial;
-using Root;
 using System.Data.SqlClient;
 using System.Windows;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
-using Entity.Parameters.Reports.Comercial.VendaPorItem;
-using MibeVio.Reports.Comercial.VendaPorItem;
-using MibeVio.Reports.Financeiro;
 using Util.Exceptions;
-using XtraReport100;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

@@ -11,7 +11,6 @@ using Entity.Collections;
 using DevExpress.Xpf.Editors;
 using Entity.Parameters.Reports.Comercial;
 using Util.Exceptions;
-using Entity.Reports.Comercial;
 using System.Windows.Input;
 using BLL.Reports.ComercialRelatorioBLL;
 using Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.VendaPorPeriodoRelatorioEnumerators;

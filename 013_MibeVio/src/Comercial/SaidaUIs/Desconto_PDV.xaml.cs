@@ -1,7 +1,6 @@
 using BLL;
 using DAL;
 using Entity;
-using Entity.CustomEntity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,6 @@ using Util.Extensions;
 using ConstantManager;
 using DevExpress.Xpf.Core;
 using WpfKb.Controls;
-using WpfKb.Windows;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

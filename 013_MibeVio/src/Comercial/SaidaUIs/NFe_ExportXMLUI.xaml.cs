@@ -10,15 +10,14 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 using System.IO;
 using Util.Exceptions;
 using Util.Collections;
 using Entity.Parameters.Reports.Comercial;
-using Entity.Movimento;
+using static Entity.Movimento;
 using Util.Extensions;
 using MibeVio.Comercial.RelatorioUIs;
-using Entity.Movimento_NFe;
+using static Entity.Movimento_NFe;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

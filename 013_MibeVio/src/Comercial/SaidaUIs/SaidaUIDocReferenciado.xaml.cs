@@ -3,16 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using MibeVio.Entity.Resources;
-using MibeVio.Util;
-using MibeVio.Util.Extensions;
+using Util;
+using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using MibeVio.BLL;
-using MibeVio.Entity;
-using MibeVio.Util.Enumerators;
+using BLL;
+using Entity;
+using Util.Enumerators;
 using DevExpress.Xpf.Ribbon;
 
 namespace MibeVio.Comercial.SaidaUIs

@@ -3,8 +3,8 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
-using MibeVio.BLL;
-using MibeVio.Entity;
+using BLL;
+using Entity;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -13,11 +13,7 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Drawing;
-using DevExpress.XtraPrinting.Native;
-using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Native;
-using BLL.Lib;
 using DevExpress.Xpf.Grid;
 using BLL.Toledo;
 

@@ -12,12 +12,9 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Layout.Core;
 using DevExpress.Xpf.Editors;
 using System.Data.Linq.SqlClient;
 using DevExpress.XtraPrinting;
-using DevExpress.Mvvm.Native;
-using BLL.IBPT;
 using DevExpress.Xpf.Scheduling;
 
 namespace MibeVio.Comercial.SaidaUIs

@@ -1,8 +1,5 @@
 using BLL;
 using BLL.Configs;
-using BLL.Tef.Comandos_Tef;
-using ConstantManager.Comercial.SaidaUIs;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using Entity;

@@ -1,18 +1,12 @@
 using BLL;
-using ConstantsManager;
 using DAL;
-using DevExpress.Mvvm.DataAnnotations;
-using DevExpress.Mvvm.POCO;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Keys;
-using MibeVio.Comercial.Configuracoes;
+using static Entity.Keys;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.FilialUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.CRM;
-using MibeVio.Seguranca;
-using MibeVio.Seguranca.UserUIs;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -22,7 +16,6 @@ using System.Windows.Input;
 using Util.Exceptions;
 using static BLL.CommonBLL;
 using static BLL.DAOBLL;
-using static Entity.Keys.ID;
 using static Entity.Tela;
 using static Util.Exceptions.ExceptionFP;
 

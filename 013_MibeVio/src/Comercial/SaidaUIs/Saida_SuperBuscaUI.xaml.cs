@@ -14,7 +14,6 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Configs;
-using Entity.Keys;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.CRM;

@@ -1,4 +1,3 @@
-using MibeVio.Comercial.SaidaUIs.Contracts;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,8 +8,6 @@ using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Bars;
 using Util;
 using Entity;
-using Entity.Keys;
-using Entity.DTO;
 using System.Data.Entity;
 using BLL;
 

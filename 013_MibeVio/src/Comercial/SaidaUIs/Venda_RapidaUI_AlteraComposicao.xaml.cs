@@ -3,7 +3,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using MibeVio.Estoque;
 using System;
 using System.Linq;

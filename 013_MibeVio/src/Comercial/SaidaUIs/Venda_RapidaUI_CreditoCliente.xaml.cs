@@ -10,7 +10,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using MibeVio.Interfaces;
 using DevExpress.Xpf.Grid;
-using Util.Messages;
 using BLL;
 using System.Windows.Controls;
 

@@ -4,7 +4,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
 using Entity;
 using System;

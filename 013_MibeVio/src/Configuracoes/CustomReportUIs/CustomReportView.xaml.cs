@@ -6,10 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 
 using MibeVio.Configuracoes.ImpressaoUIs;
-using MibeVio.Configuracoes.LayoutAndCustomizeUIs;
 
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 
 using BLL;
 using System.Threading.Tasks;

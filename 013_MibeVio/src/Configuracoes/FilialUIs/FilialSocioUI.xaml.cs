@@ -4,9 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;
-using Util.CustomClasses.KbGlobal;
 using BLL;
-using BLL.ReceitaWs;
 using Entity.Enumerators;
 using Entity;
 using Entity.Configs;
@@ -14,7 +12,6 @@ using static Entity.Extensions;
 using System.Windows.Controls;
 using MibeVio.CRM;
 using MibeVio.Estoque;
-using MibeVio.Vendas;
 
 namespace MibeVio.Configuracoes.FilialUIs
 {

@@ -1,13 +1,13 @@
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
-using MibeVio.Util;
-using MibeVio.Entity;
+using Util;
+using Entity;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
-using static MibeVio.Entity.Extensions;
-using static MibeVio.Util.Extensions.StringExtension;
-using static MibeVio.BLL.LeitorBiometrico.LeitorBiometricoBLL;
+using static Entity.Extensions;
+using static Util.Extensions.StringExtension;
+using static BLL.LeitorBiometrico.LeitorBiometricoBLL;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Core;
 using System.Windows;

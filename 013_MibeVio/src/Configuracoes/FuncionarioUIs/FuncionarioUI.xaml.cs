@@ -18,8 +18,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Extensions;
-using static Entity.Enumerators;
-using static Util.Enumerators;
+using Entity.Enumerators;
+using Util.Enumerators;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs
 {

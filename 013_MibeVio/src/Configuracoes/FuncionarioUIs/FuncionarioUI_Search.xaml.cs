@@ -1,19 +1,19 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
-using MibeVio.Util.Exceptions;
+using Util.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using static MibeVio.BLL.FuncionarioBLL;
-using static MibeVio.Entity.Extensions;
-using static MibeVio.Entity.Login;
-using static MibeVio.Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using static MibeVio.Util.Extensions.EnumExtension;
-using static MibeVio.Util.Extensions.GuidExtension;
-using static MibeVio.Util.Extensions.IntExtension;
-using static MibeVio.Util.Extensions.StringExtension;
+using static BLL.FuncionarioBLL;
+using static Entity.Extensions;
+using static Entity.Login;
+using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
+using static Util.Extensions.EnumExtension;
+using static Util.Extensions.GuidExtension;
+using static Util.Extensions.IntExtension;
+using static Util.Extensions.StringExtension;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs
 {

@@ -5,7 +5,7 @@ using Entity;
 using Entity.Enumerators;
 using MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs;
 using MibeVio.Outros.GourmetUIs;
-using MibeVio.Util;
+using Util;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -6,7 +6,7 @@ using System.Linq;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
-using Entity.Keys;
+using static Entity.Keys;
 using BLL;
 
 namespace MibeVio.Configuracoes.GourmetDroidUIs

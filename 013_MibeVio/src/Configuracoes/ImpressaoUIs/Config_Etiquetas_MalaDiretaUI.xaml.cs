@@ -4,22 +4,16 @@ using Util;
 using Entity.Configs;
 using BLL.Configs;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Printing;
 using System.Drawing.Imaging;
 using BLL;
 using System.Windows;
 using DevExpress.XtraPrinting;
-using MetaFramework;
 using DevExpress.Data.Filtering;
 using DAL;
-using DevExpress.Data.PivotGrid;
-using DevExpress.XtraPivotGrid;
 using System.Windows.Media.Animation;
-using Recursos;
 using DevExpress.Xpf.Grid;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core.Native;
-using Util.Log;
 
 
 namespace MibeVio.Configuracoes.ImpressaoUIs

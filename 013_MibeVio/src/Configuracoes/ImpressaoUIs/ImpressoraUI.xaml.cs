@@ -1,6 +1,5 @@
 using BLL;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Layout.Core;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using System;

@@ -7,7 +7,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Util;
-using Util.ENUMS;
 using Util.Exceptions;
 
 namespace MibeVio.Configuracoes.LiberacaoUIs {

@@ -1,10 +1,8 @@
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;

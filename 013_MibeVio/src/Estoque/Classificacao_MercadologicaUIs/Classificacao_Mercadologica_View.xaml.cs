@@ -1,10 +1,9 @@
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Grid;
-using MibeVio.BLL;
-using MibeVio.Entity;
+using BLL;
+using Entity;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -29,12 +29,8 @@ using Entity.Parameters;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
-using MibeVio.Comercial.NotaServicoUIs;
-using Util.Logs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
 using MibeVio.Estoque.EntradaUIs.PedidoUIs;
-using MibeVio.Estoque.ConferenciasUIs;
-using MibeVio.Estoque.ProdutoUIs.PreCadastradoUIs;
 using DevExpress.Xpf.Bars;
 
 namespace MibeVio.Estoque.EntradaUIs

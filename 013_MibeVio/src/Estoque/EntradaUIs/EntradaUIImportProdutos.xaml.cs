@@ -6,8 +6,6 @@ using DevExpress.Xpf.Ribbon;
 
 using Util;
 using Entity;
-using Entity.Keys;
-using Entity.InterfaceUI;
 using Entity.Configs;
 using BLL;
 using Util.Extensions;

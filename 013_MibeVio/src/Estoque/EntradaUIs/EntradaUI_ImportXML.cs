@@ -17,10 +17,7 @@ using DevExpress.Xpf.LayoutControl;
 using System.Collections.Generic;
 using System.Reflection.Emit;
 using DevExpress.Xpf.Editors.Settings;
-using Util.CustomClasses.ViewUpdate;
-using DevExpress.Printing.Core.Native;
 using System.Collections.ObjectModel;
-using Util.CustomClasses.ListAdressesIP;
 using System.Drawing.Printing;
 
 namespace MibeVio.Estoque.EntradaUIs

@@ -15,7 +15,7 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using DevExpress.Xpf.Editors;
-using static BLL.App;
+using DevExpress.Xpf.Core;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

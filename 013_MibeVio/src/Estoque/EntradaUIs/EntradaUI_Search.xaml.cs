@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using BLL;
-using MibeVio.Util.Editors;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

@@ -8,15 +8,12 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid;
-using Entity.Licenca;
 using MibeVio.Estoque.EntradaUIs.PedidoUIs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
 using MibeVio.Comercial.SaidaUIs;
-using Entity.Relatorio;
 using MibeVio.Estoque.EntradaUIs;
 using DevExpress.Xpf.Bars;
 using MibeVio.Estoque.ProdutoUIs;
-using Entity.Relatorio.Filtro;
 using DevExpress.Xpf.Printing;
 using MibeVio.Estoque.Relatorios.EntradasUIs;
 

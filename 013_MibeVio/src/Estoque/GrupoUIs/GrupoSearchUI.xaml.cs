@@ -5,7 +5,7 @@ using BLL;
 using DevExpress.Xpf.Printing;
 using Util;
 using Util.Exceptions;
-using Entity.Keys;
+using static Entity.Keys;
 
 namespace MibeVio.Estoque.GrupoUIs
 {

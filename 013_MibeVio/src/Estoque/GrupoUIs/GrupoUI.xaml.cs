@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Printing;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Entity.Keys;
+using static Entity.Keys;
 using Util;
 using BLL;
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Windows;
 using BLL;
 using DevExpress.Xpf.Printing;
-using Entity.Keys;
+using static Entity.Keys;
 
 namespace MibeVio.Estoque.GrupoUIs
 {

@@ -7,7 +7,6 @@ using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Parameter;
 using MibeVio.Comercial;
-using MibeVio.Estoque.CadastroUIs;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,12 +1,10 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Validation;
 using DevExpress.Xpf.Grid;
 using MibeVio.Comercial;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.Estoque.EntradaUIs;
-using MibeVio.TelaCliente;
 using Util.Extensions;
 using Entity;
 using Entity.Configs;

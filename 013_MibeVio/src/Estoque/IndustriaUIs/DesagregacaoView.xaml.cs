@@ -8,7 +8,6 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Login;
 using Util.Extensions;
 using static Entity.Extensions;
 

@@ -1,6 +1,4 @@
-using _Scripts;
 using DevExpress.XtraReports.UI;
-using MibeVio.Estoque.IndustriaUI;
 using Util.Extensions;
 
 namespace MibeVio.Estoque.IndustriaUIs

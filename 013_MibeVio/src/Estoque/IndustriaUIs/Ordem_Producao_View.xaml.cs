@@ -1,11 +1,9 @@
-using _Scripts;
 using BLL;
 using DAL;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Base;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

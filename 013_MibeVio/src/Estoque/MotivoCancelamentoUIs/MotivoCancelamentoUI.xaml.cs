@@ -1,7 +1,6 @@
 using BLL;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.LayoutControl;
-using MibeVio.Miscelaneous;
 using Entity;
 using System;
 using System.Windows;

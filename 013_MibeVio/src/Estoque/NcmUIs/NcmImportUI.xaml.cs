@@ -1,5 +1,4 @@
 using BLL;
-using DevExpress.Utils.Extensions;
 using Entity;
 using System;
 using System.Diagnostics;

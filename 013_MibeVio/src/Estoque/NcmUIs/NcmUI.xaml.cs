@@ -9,7 +9,6 @@ using BLL;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity;
-using Entity.Database;
 
 namespace MibeVio.Estoque.NcmUIs
 {

@@ -16,7 +16,7 @@ using System.IO.Ports;
 using WpfKb.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Data;
-using static MibeVio.Produto_View;
+using static MibeVio.Estoque.Produto_View;
 using Entity;
 using DAL;
 

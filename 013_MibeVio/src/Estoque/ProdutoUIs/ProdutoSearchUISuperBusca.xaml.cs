@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using static MibeVio.Estoque.ProdutoUIs.ProdutoUI;
+using static MibeVio.Estoque.ProdutoUI;
 using static Util.Extensions.EnumExtension;
 using static Util.Extensions.IntExtension;
 

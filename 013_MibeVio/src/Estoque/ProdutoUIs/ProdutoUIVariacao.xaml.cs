@@ -9,7 +9,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace MibeVio.Estoque.ProdutoUIs {

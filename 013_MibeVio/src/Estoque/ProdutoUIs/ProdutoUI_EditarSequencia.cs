@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
-using MibeVio.Fiscal.ClassificacaoUI;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
 using static Entity.Produto;
 

@@ -16,8 +16,7 @@ using Util.Enumerators;
 using DevExpress.Xpf.Core;
 using Entity.Configs;
 using System.Data.SqlClient;
-using Entity.Keys;
-using Entity.CustomEntity.Estoque;
+using static Entity.Keys;
 using DevExpress.Xpf.Editors.Settings;
 using Util.Extensions;
 

@@ -18,13 +18,10 @@ using DevExpress.XtraReports.UI;
 using Util.Exceptions;
 using Util;
 using Util.Enumerators;
-using Util.Data;
 using DevExpress.Data;
-using DevExpress.XtraCharts;
 using DevExpress.Mvvm.UI;
 using BLL.Configs;
 using DevExpress.Data.Filtering;
-using Infra.ViewModel;
 using MibeVio;
 using Estoq = MibeVio.Estoque;
 

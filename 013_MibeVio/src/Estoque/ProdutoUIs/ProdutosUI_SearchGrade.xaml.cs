@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Infra.ViewModel;
 using BLL;
 using UtilExt = Util.Extensions;
 using Util.Extensions;

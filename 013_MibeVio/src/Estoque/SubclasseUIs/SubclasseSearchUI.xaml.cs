@@ -1,6 +1,6 @@
 using System;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Data;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Editors;

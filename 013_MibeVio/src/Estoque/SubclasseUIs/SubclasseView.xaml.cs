@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,5 +1,4 @@
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Core;
 using Entity;
 using System;

@@ -10,7 +10,6 @@ using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Configuracoes;
 using Util;
 using Util.Exceptions;
-using App = Util.App;
 using Util.Extensions;
 using BLL;
 using BLL.Configs;

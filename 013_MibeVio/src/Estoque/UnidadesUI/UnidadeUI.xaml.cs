@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using DevExpress.Windows.Themes;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Grid;

@@ -7,7 +7,6 @@ using Entity;
 using BLL;
 using Util.Exceptions;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 
 namespace MibeVio.Estoque.UnidadesUI
 {

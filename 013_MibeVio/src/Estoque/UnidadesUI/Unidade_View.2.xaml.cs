@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using BLL;
 
 using Entity;
@@ -13,10 +12,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.WindowsUI;
-using DevExpress.Printing;
-using DevExpress.XtraPrinting.Native;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Localization;
 using DevExpress.Utils.Localization;
 
 namespace MibeVio.Estoque.UnidadesUI

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using DevExpress.Windows.Themes;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.NavBar;

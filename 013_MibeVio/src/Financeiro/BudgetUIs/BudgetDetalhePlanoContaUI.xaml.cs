@@ -3,7 +3,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using Entity;
-using Entity.Keys;
 using MibeVio.Financeiro.ContaPagarUIs;
 using System;
 using System.Windows;

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using BLL;
-using Entity.Keys;
 using Util.Extensions;
 using Util.Exceptions;
 using static BLL.CommonBLL;

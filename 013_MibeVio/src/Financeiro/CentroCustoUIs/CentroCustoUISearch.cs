@@ -7,10 +7,8 @@ using System.Windows.Controls;
 using Entity;
 using BLL;
 using Entity.Fields;
-using Entity.Keys;
 using Util.Extensions;
 using DevExpress.Xpf.Data;
-using Util.Control.Base;
 using System.Collections.Generic;
 
 namespace MibeVio.Financeiro.CentroCustoUIs

@@ -6,7 +6,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
 using MibeVio.Financeiro.ContaPagarUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
 using Microsoft.Win32;

@@ -1,7 +1,6 @@
 using BLL;
 using BLL.Cnab;
 using DAL.Repositorys;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Cnab;

@@ -1,5 +1,4 @@
 using BLL;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Entity;
@@ -11,7 +10,6 @@ using DevExpress.Xpf.Data;
 using DevExpress.Data.Filtering;
 using System.Linq;
 using Util.Extensions;
-using DevExpress.Mvvm.POCO;
 
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {

@@ -1,5 +1,4 @@
 using BLL;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Entity;

@@ -14,7 +14,6 @@ using Util.Extensions;
 using Util.Exceptions;
 using Entity;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Validation;
 using DevExpress.Xpf.Editors;
 
 namespace MibeVio.Financeiro.ContaPagarUIs

@@ -4,7 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Entity.PlanoConta3;
+using static Entity.PlanoConta3;
 using Entity.Configs;
 using Util.Extensions;
 

@@ -13,13 +13,7 @@ using DevExpress.Xpf.WindowsUI;
 using Util;
 using System.Collections.ObjectModel;
 using Util.Exceptions;
-using Util.LogRelatorio;
-using Entity.Querys;
-using Entity.Exceptions;
-using Entity.Financeiro;
 using Entity;
-using static Entity.ClosedXMLTool;
-using DevExpress.Xpf.Scheduling.Start;
 using Entity.Configs;
 
 namespace MibeVio.Financeiro.ContaPagarUIs

@@ -12,7 +12,6 @@ using Util;
 using BLL;
 using MibeVio.CRM;
 using MibeVio.Configuracoes;
-using Entity.Keys;
 using Util.Exceptions;
 
 namespace MibeVio.Financeiro.CreditoUIs {

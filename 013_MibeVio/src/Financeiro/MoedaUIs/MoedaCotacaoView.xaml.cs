@@ -6,12 +6,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using MibeVio.Entity;
-using MibeVio.BLL;
+using Entity;
+using BLL;
 using DevExpress.Xpf.Grid;
 using MibeVio;
 using DevExpress.Xpf.Data;
-using static MibeVio.Entity.MoedaCotacao;
+using static Entity.MoedaCotacao;
 
 namespace MibeVio.Financeiro.MoedaUIs
 {
@@ -27,9 +27,9 @@ namespace MibeVio.Financeiro.MoedaUIs
         /// </summary>
         private static string strNome;
 
-        private MibeVio.Entity.MoedaCotacao.ORIGEM orig;
+        private Entity.MoedaCotacao.ORIGEM orig;
 
-        public MoedaCotacaoView(Principal p, MibeVio.Entity.MoedaCotacao.ORIGEM origem)
+        public MoedaCotacaoView(Principal p, Entity.MoedaCotacao.ORIGEM origem)
         {
             App.valCurrentUserActive();
 
@@ -97,7 +97,7 @@ namespace MibeVio.Financeiro.MoedaUIs
                     gridControl.getStringValueFromSelectedItem("MoedaFrom__Code"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))
                 {
                     // Reloads the record by the grid's key and deletes by its Ide.
-                    MibeVio.BLL.MoedaCotacaoBLL.del(MibeVio.BLL.MoedaCotacaoBLL.get(gridControl.getGuidValueFromSelectedItem("Ide")).Ide);
+                    BLL.MoedaCotacaoBLL.del(BLL.MoedaCotacaoBLL.get(gridControl.getGuidValueFromSelectedItem("Ide")).Ide);
                     updateLinq();
                 }
             }

@@ -3,8 +3,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MibeVio.BLL;
-using MibeVio.Entity;
+using BLL;
+using Entity;
 using MibeVio;
 
 namespace MibeVio.Financeiro.MoedaUIs
@@ -18,7 +18,7 @@ namespace MibeVio.Financeiro.MoedaUIs
         /// Starts as a new entity so the add-only constructor saves a fresh record; the edit
         /// constructor replaces it with the passed object, so saving updates that one.
         /// </summary>
-        public MibeVio.Entity.Moeda selectedObject = new MibeVio.Entity.Moeda();
+        public Entity.Moeda selectedObject = new Entity.Moeda();
 
         private MoedaView formPai;
 
@@ -29,7 +29,7 @@ namespace MibeVio.Financeiro.MoedaUIs
             initializeWindow();
         }
 
-        public MoedaUI(MibeVio.Entity.Moeda obj, MoedaView pai)
+        public MoedaUI(Entity.Moeda obj, MoedaView pai)
         {
             // The window is built and cleared first, then the object's values are written over the
             // empty fields; the other order would blank the edit form.
@@ -50,9 +50,9 @@ namespace MibeVio.Financeiro.MoedaUIs
             // is written only after all three pass, when it is reached.
             App.valCurrentUserActive();
             CommonBLL.verifBlockedByModoBridge();
-            CommonBLL.valPermissao(MibeVio.Entity.Tela.Moeda, BLL.Tipo.Incluir);
+            CommonBLL.valPermissao(Entity.Tela.Moeda, BLL.Tipo.Incluir);
 
-            LogBLL.save(BLL.Tipo.Incluir, MibeVio.Entity.Tela.Moeda.logAcessou(), MibeVio.Entity.Tela.Moeda);
+            LogBLL.save(BLL.Tipo.Incluir, Entity.Tela.Moeda.logAcessou(), Entity.Tela.Moeda);
 
             // The combo is loaded before clearForm so that clearing acts on a populated list.
             cbMoedas.ItemsSource = Util.Collections.Currencies.Currency.AllCurrencies;
@@ -86,7 +86,7 @@ namespace MibeVio.Financeiro.MoedaUIs
                 // status bar instead of a crash.
                 selectedObject.Currency__Code = cbMoedas.EditValue.ToString();
 
-                MibeVio.BLL.MoedaBLL.saveTransaction(selectedObject);
+                BLL.MoedaBLL.saveTransaction(selectedObject);
 
                 bStatus.Content = "Gravado.";
 
@@ -118,7 +118,7 @@ namespace MibeVio.Financeiro.MoedaUIs
             clearForm();
         }
 
-        private void fillForm(MibeVio.Entity.Moeda obj)
+        private void fillForm(Entity.Moeda obj)
         {
             txtCodigo.EditValue = obj.Codigo;
             txtNome.EditValue = obj.Nome;

@@ -6,8 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using MibeVio.Entity;
-using MibeVio.BLL;
+using Entity;
+using BLL;
 using DevExpress.Xpf.Grid;
 using MibeVio;
 using DevExpress.Xpf.Data;
@@ -114,7 +114,7 @@ namespace MibeVio.Financeiro.MoedaUIs
                 {
                     // Reloads the entity by the grid's Ide before deleting, so the delete acts on
                     // the stored record and not the grid row.
-                    MibeVio.BLL.MoedaBLL.del(MibeVio.BLL.MoedaBLL.get(gridControl.getGuidValueFromSelectedItem("Ide")));
+                    BLL.MoedaBLL.del(BLL.MoedaBLL.get(gridControl.getGuidValueFromSelectedItem("Ide")));
                     updateLinq();
                 }
             }

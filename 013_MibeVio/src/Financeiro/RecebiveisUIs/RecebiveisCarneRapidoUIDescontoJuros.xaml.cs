@@ -11,7 +11,7 @@ using Util.Exceptions;
 using Binding = System.Windows.Data.Binding;
 using MessageBox = System.Windows.MessageBox;
 using Util.Extensions;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using DevExpress.Xpf.Core;
 
 namespace MibeVio.Financeiro.RecebiveisUIs {

@@ -16,12 +16,8 @@ using System.Windows.Input;
 using MibeVio.CRM;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
-using MibeVio.Financeiro.BoletoUIs;
 using MibeVio.Financeiro.RecebiveisUIs.BancoUIs;
-using MibeVio.Financeiro.CentroCustoUIs.CentroCustoPercUIs;
-using MibeVio.Financeiro.BoletoUIs.BoletosGeradosUIs;
 using MibeVio.Financeiro.ContaBancariaUIs;
-using MibeVio.Financeiro.Financeiro_ContaUIs.Financeiro_Conta_NotasServicosUIs;
 
 namespace MibeVio.Financeiro.RecebiveisUIs
 {

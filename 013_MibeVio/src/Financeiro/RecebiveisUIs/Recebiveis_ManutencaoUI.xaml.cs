@@ -10,8 +10,6 @@ using DevExpress.Xpf.Editors;
 using BLL;
 using BLL.Configs;
 using Entity;
-using Entity.Keys;
-using Entity.Info;
 using Util.Extensions;
 using MibeVio.Comercial;
 using MibeVio.Comercial.SaidaUIs;

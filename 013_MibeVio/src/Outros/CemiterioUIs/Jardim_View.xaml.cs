@@ -2,29 +2,19 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Entity;
-using DevExpress.XtraCharts;
-using Entity.Sistema;
-using Entity.Sistema.Exceptions;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.FilteringUi;
 using System.Windows.Input;
 using BLL;
 using DevExpress.Xpf.WindowsUI;
 using System.Data.SqlClient;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Entity.Keys;
-using BLL.TableControl;
-using BLL.Herdada;
-using BLL.Cemiterio;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
 using DevExpress.Data.Linq;
-using Entity.Cemiterio;
 using static Entity.Extensions;
 using Util.Exceptions;
-using static Util.StaticValues;
 
 namespace MibeVio.Outros.CemiterioUIs
 {

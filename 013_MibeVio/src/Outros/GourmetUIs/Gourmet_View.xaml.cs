@@ -5,27 +5,21 @@ using System;
 using DevExpress.Xpf.Grid;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using Entity.Enumerators;
-using Entity.Keys;
 using MibeVio.Outros.GourmetUIs.Area_ImpressaoUIs;
 using MibeVio.Outros.GourmetUIs.AdicionalUIs;
 using MibeVio.Outros.GourmetUIs.AreaEntregaUIs;
-using MibeVio.Actions;
 using MibeVio.Outros.GourmetUIs.FavoritoUIs;
 using MibeVio.Outros.GourmetUIs.KitUIs;
 using MibeVio.Outros.GourmetUIs.MesaUIs;
 using MibeVio.Outros.GourmetUIs.SetorUIs;
 using MibeVio.Outros.GourmetUIs.VeiculoUIs;
-using MibeVio.RetaguardaForm;
 using Util.Exceptions;
 using static Entity.Extensions;
 using System.Windows.Controls;
 using System.Windows;
-using DevExpress.Xpf.Ribbon.Customization;
 using DevExpress.XtraReports.UI;
-using MibeVio.ConsignadaUI.ConsignadaReport;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
-using MibeVio.ModuloPDV.Util;
 using Entity;
 
 namespace MibeVio.Outros.GourmetUIs

@@ -1,8 +1,9 @@
 using DAL;
 using System;
 using Entity;
+using UpdateAutomatic;
 
-namespace UpdateAutomatic.BLL
+namespace BLL
 {
     public class Configuracao_UABLL
     {

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows;
 using Util;
 using Util.Extensions;
-using Zenriria.Lib;
 
 namespace BLL.Cnab.Cnab240.Sicoob
 {

@@ -1,4 +1,3 @@
-using BLL.Facade.Titulo;
 using Entity.Cnab;
 using Util.Extensions;
 using System;

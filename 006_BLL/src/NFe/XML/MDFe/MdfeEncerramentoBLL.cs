@@ -6,9 +6,8 @@ using System.Xml;
 using Util.CustomClasses;
 using Util.Extensions;
 using System.Security.Cryptography.X509Certificates;
-using Entity.NFe_WebService;
+using static Entity.NFe_WebService;
 using Util.Exceptions;
-using BLL.NFe.Evento.MDFe.RecepcaoEvento;
 
 namespace BLL.NFe.XML.MDFe
 {

@@ -6,9 +6,9 @@ using BLL.NFe.SOAP.NFSe;
 using System.Linq;
 using System.Xml;
 using Util.CustomClasses;
-using Entity.NFe_WebService;
+using static Entity.NFe_WebService;
 using Util.Exceptions;
-using static Util.Enumerators;
+using Util.Enumerators;
 using Util.Extensions;
 
 namespace BLL.NFe.XML.NFSe

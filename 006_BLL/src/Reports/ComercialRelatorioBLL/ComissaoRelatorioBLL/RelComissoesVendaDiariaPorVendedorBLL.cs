@@ -9,7 +9,7 @@ using Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter;
 using Util.Extensions;
 using Util;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Entity;
 using DALCore.Databases.SqlRecords;
 using Entity.Reports.ComercialRelatorio.ComissaoRelatorio;

@@ -1,4 +1,3 @@
-using BLL.ProdutoGradeBLL;
 using DAL.Reports;
 using DALCore.Databases.SqlRecords;
 using Entity;
@@ -7,7 +6,7 @@ using Entity.Reports;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL

@@ -11,7 +11,7 @@ using Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio;
 using DAL.RelatorioDAL.ComercialRelatorioDAL.VendaPorPeriodoRelatorioDAL;
 
 using Util;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 

@@ -3,7 +3,6 @@ using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Parameter.GenericParameter.GenericPagingParameter;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
 using System;
 using System.Collections.Generic;

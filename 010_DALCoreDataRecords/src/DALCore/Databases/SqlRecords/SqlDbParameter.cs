@@ -2,6 +2,7 @@ using DALCore.Interfaces;
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq.Expressions;
 
 namespace DALCore.Databases.SqlRecords
 {
@@ -42,6 +43,22 @@ namespace DALCore.Databases.SqlRecords
         public static SqlParameter create(string paramName, SqlDbType type, object paramValue)
         {
             return createParameter(paramName, type, paramValue);
+        }
+
+        /// <summary>
+        /// The parameter of a record field, named as SqlFilter.get names it.
+        /// </summary>
+        public static SqlParameter create<T>(Expression<Func<T>> memberExpression, SqlDbType type, object paramValue)
+        {
+            return createParameter(SqlFilter.get(memberExpression), type, paramValue);
+        }
+
+        /// <summary>
+        /// The parameter of a record field with an alias suffix, named as SqlFilter.get(field, alias).
+        /// </summary>
+        public static SqlParameter create<T>(Expression<Func<T>> memberExpression, string alias, SqlDbType type, object paramValue)
+        {
+            return createParameter(SqlFilter.get(memberExpression, alias), type, paramValue);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Helper;
 
 namespace DALCore.Databases.SqlRecords
 {

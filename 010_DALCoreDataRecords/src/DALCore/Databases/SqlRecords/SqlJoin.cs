@@ -19,11 +19,53 @@ namespace DALCore.Databases.SqlRecords
             [Description("RIGHT")]
             RIGHT,
             [Description("INNER")]
-            INNER
+            INNER,
+            [Description("FULL")]
+            FULL,
+            // An inner join whose joined table is read WITH (NOLOCK).
+            [Description("INNER")]
+            INNERNOLOCK,
+
+            // Other spellings of the same joins.
+            [Description("LEFT")] LEFT_JOIN = LEFT,
+            [Description("LEFT")] Left = LEFT,
+            [Description("LEFT")] LeftJoin = LEFT,
+            [Description("LEFT")] Left_Join = LEFT,
+            [Description("LEFT")] JOIN_LEFT = LEFT,
+            [Description("LEFT")] LEFT_OUTER = LEFT,
+            [Description("LEFT")] LEFT_OUTER_JOIN = LEFT,
+            [Description("RIGHT")] RIGHT_JOIN = RIGHT,
+            [Description("RIGHT")] Right = RIGHT,
+            [Description("INNER")] INNER_JOIN = INNER,
+            [Description("INNER")] INNERJOIN = INNER,
+            [Description("INNER")] Inner = INNER,
+            [Description("INNER")] inner = INNER,
+            [Description("INNER")] InnerJoin = INNER,
+            [Description("INNER")] Inner_Join = INNER,
+            [Description("INNER")] JOIN = INNER,
+            [Description("INNER")] JOIN_INNER = INNER,
+            [Description("INNER")] NORMAL = INNER,
+            [Description("FULL")] FULL_OUTER = FULL
         }
 
-        public static String join<T>(TIPO_JOIN tipo, String tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, String tabelaAliasFrom = "", String customFromField = null, String customJoinField = null)
+        private static String hint(TIPO_JOIN tipo)
         {
+            return tipo == TIPO_JOIN.INNERNOLOCK ? " WITH (NOLOCK)" : String.Empty;
+        }
+
+        /// <summary>
+        /// The same join as the next overload, under the argument names some callers write: child is
+        /// the joined table, parent the one it hangs on.
+        /// </summary>
+        public static String join<T>(String tableNameChild, TIPO_JOIN tipo, Expression<Func<T>> expressionParent, Expression<Func<T>> expressionChild, String tableNameParent = "", String alias = null)
+        {
+            return join(tipo, tableNameChild, expressionParent, expressionChild, tableNameParent, null, alias);
+        }
+
+        public static String join<T>(TIPO_JOIN tipo, String tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, String tabelaAliasFrom = "", String customFromField = null, String customJoinField = null, String alias = null, String aliasForeignKey = null)
+        {
+            // alias and aliasForeignKey are other names of customJoinField.
+            customJoinField = customJoinField ?? alias ?? aliasForeignKey;
             var fieldFromInfo = ((MemberExpression)fieldFromON.Body).Member;
             var fieldJoinInfo = ((MemberExpression)fieldJoinON.Body).Member;
 
@@ -31,7 +73,7 @@ namespace DALCore.Databases.SqlRecords
             // empty; ON columns always get the custom suffixes.
             var join = " " +
                         tabelaAliasFrom + (StringExtension.isNotEmpty(tabelaAliasFrom) ? customFromField : String.Empty) +
-                        " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + " ON " +
+                        " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + hint(tipo) + " ON " +
                         fieldFromInfo.ReflectedType.Name + customFromField + "." + fieldFromInfo.Name + " = " +
                         fieldJoinInfo.ReflectedType.Name + customJoinField + "." + fieldJoinInfo.Name + " ";
 
@@ -49,7 +91,7 @@ namespace DALCore.Databases.SqlRecords
 
             var join = " " +
                         tabelaAliasFrom + (StringExtension.isNotEmpty(tabelaAliasFrom) ? customFromField : String.Empty) +
-                        " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + " ON ";
+                        " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + hint(tipo) + " ON ";
 
             for (int k = 0; k < fieldFromON.Count; k++)
             {

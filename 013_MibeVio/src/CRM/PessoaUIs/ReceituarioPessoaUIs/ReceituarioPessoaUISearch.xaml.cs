@@ -2,7 +2,7 @@ using BLL;
 using DevExpress.Xpf.Grid;
 using MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.CodeDom.Compiler;
 using System.Windows;
@@ -12,7 +12,6 @@ using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
 using static BLL.CommonBLL;
-using Entity.Components;
 
 namespace MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs
 {

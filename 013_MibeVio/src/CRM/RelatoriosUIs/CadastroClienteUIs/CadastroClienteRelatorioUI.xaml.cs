@@ -5,7 +5,6 @@ using BLL;
 using Entity;
 using Entity.Parameter.RelatorioParameter;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
-using Entity.Relatorio;
 using System;
 using System.Collections.Generic;
 using System.Linq;

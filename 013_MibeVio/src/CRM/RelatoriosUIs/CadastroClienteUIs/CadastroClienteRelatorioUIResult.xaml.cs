@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;

@@ -4,7 +4,7 @@ using MibeVio.Estoque;
 using MibeVio.Estoque.ProdutoUIs;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Reports;
 using Entity.Parameter;
 using Entity.Parameters.Reports;

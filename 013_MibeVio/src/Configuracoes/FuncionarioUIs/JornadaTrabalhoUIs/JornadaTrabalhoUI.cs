@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Editors.Validation;
 using Entity;
 using Util.Extensions;
 using BLL;

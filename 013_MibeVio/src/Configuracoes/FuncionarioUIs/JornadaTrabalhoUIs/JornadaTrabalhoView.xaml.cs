@@ -10,9 +10,6 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.WindowsUI;
-using Entity.Abstract;
-using DevExpress.Xpf.Grid.Native;
-using Entity.AutoComplete;
 using Entity.Enumerators;
 using System.Windows.Threading;
 

@@ -1,6 +1,6 @@
 using BLL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;

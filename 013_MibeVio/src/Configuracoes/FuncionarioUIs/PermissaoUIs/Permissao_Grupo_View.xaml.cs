@@ -7,7 +7,7 @@ using DevExpress.Xpf.WindowsUI;
 using BLL;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs

@@ -8,7 +8,6 @@ using MibeVio;
 using System.Windows.Threading;
 using DevExpress.Xpf.WindowsUI;
 using System.ComponentModel;
-using DevExpress.Xpf.PivotGrid;
 using System.Windows.Interop;
 using DevExpress.Xpf.Grid;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using DevExpress.XtraReports.Parameters;
 using System.Windows;
 using System.Windows.Controls;
 using Entity.Parameters.Reports;
-using MibeVio.Estoque.Relatorios.EntradasSources;
 
 namespace MibeVio.Estoque.Relatorios.EntradasUIs {
     /// <summary>

@@ -10,10 +10,8 @@ using Entity.Reports;
 using DevExpress.XtraReports.UI;
 using System.Collections.Generic;
 using MibeVio.Estoque.Relatorios.EntradasUIs;
-using MibeVio.Estoque.Relatorios.EstoqueReports;
 using Entity.Reports.Enums;
 using MibeVio.Estoque.Relatorios.TranferenciaUIs;
-using MibeVio.Estoque.TransferenciaUIs.RelatorioUIs;
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs
 {

@@ -1,25 +1,15 @@
 using System.Windows;
 using System.Windows.Controls;
 using Util.Exceptions;
-using Util.DadosHelpers;
 
 
 using DevExpress.Xpf.Core;
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.POCO;
 using DevExpress.Xpf.Editors.Settings;
 
 using MibeVio;
 using MibeVio.Financeiro;
-using MibeVio.Financeiro.DataSets;
-using MibeVio.Financeiro.ComboBoxHelpers;
-using MibeVio.Financeiro.ComboBoxHelpers.Financeiro;
 
-using MibeVio.Financeiro.DataSets.Compras.ContaIni;
-using MibeVio.Financeiro.DataSets.Compras.Fornecedor;
-using MibeVio.Financeiro.DataSets.Generico;
-using MibeVio.Financeiro.DataSets.Compras.ContasPagar;
-using MibeVio.Financeiro.DataSets.Compras.ContasPagar.MovimentacaoCx;
 
 using Entity.Parameters.Reports;
 

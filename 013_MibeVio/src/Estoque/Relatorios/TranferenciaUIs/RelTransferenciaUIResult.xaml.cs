@@ -5,7 +5,6 @@ using BLL;
 using Entity.Parameters.Reports.Estoque;
 using DevExpress.XtraReports.UI;
 using System.Collections.Generic;
-using MibeVio.Estoque.TransferenciaUIs.RelatorioUIs;
 using Entity.Parameters.Reports;
 using Util.Exceptions;
 

@@ -10,8 +10,6 @@ using DAL;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Editors.Validation;
-using DevExpress.Xpf.DataPager;
 using DevExpress.Xpf.Bars;
 
 namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs

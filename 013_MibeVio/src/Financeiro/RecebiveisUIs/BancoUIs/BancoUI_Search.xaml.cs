@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 
 namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs
 {

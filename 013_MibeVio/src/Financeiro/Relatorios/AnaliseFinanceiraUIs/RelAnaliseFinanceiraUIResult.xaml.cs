@@ -1,7 +1,6 @@
 using System.Windows;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Financeiro;
 

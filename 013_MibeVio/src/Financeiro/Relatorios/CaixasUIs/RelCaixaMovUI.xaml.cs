@@ -3,7 +3,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Reports;
 using MibeVio.Financeiro.CaixaUIs;
 using System;
@@ -16,7 +16,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.StringConstantMessage;
 
 namespace MibeVio.Financeiro.Relatorios.CaixasUIs
 {

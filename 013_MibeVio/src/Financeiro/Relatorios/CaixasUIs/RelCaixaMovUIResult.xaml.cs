@@ -3,7 +3,6 @@ using DevExpress.XtraPrinting;
 using Entity;
 using System;
 using System.Linq;
-using MibeVio.Financeiro.Relatorios.Sources;
 using Util.Extensions;
 using DevExpress.Xpf.Core;
 using System.Windows;

@@ -7,7 +7,7 @@ using DevExpress.Xpf.Grid;
 using MibeVio.Estoque;
 using BLL;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Parameter;
 using Util.Exceptions;
 using Entity.Configs;

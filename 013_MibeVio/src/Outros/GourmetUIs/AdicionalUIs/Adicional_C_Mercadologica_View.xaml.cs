@@ -15,7 +15,7 @@ using DevExpress.Data.Linq;
 using System.ComponentModel;
 using Util.Extensions;
 using System.Windows.Controls;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Enumerators;
 
 namespace MibeVio.Outros.GourmetUIs.AdicionalUIs {

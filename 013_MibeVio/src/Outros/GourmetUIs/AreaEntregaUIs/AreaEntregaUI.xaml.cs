@@ -255,6 +255,11 @@ namespace MibeVio.Outros.GourmetUIs.AreaEntregaUIs
             configCombos();
             fillButtons(COMPORTAMENTO_TELA.NOVO);
         }
+        /// <summary>
+        /// What the window shows: a new area, a loaded one, or a loaded one whose value is being changed.
+        /// </summary>
+        private enum COMPORTAMENTO_TELA { NOVO, CARREGADO, ALTERAR_VALOR }
+
         private void fillButtons(COMPORTAMENTO_TELA comportamento)
         {
             // Everything is collapsed first, and each state then shows only its own controls.

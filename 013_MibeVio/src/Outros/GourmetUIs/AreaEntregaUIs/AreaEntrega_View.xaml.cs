@@ -14,7 +14,7 @@ using MibeVio.Comercial.TransporteUIs;
 using DevExpress.Data.Linq;
 using Util.Extensions;
 using System.Windows.Controls;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Enumerators;
 
 namespace MibeVio.Outros.GourmetUIs.AreaEntregaUIs {

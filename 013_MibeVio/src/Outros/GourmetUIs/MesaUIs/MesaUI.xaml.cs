@@ -6,7 +6,7 @@ using BLL;
 using DevExpress.Xpf.Editors;
 
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 
 using MibeVio.Outros.GourmetUIs.SetorUIs;
 

@@ -4,7 +4,6 @@ using DevExpress.Mvvm;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.LookUp;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
 using System;

@@ -15,7 +15,6 @@ using BLL;
 using Util.Exceptions;
 using MibeVio.Comercial.RelatorioUIs;
 using Util;
-using MibeVio.Fiscal.Relatorios;
 using DevExpress.Xpf.Printing;
 using MibeVio;
 

@@ -1,8 +1,7 @@
-using CashTrade;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -1,4 +1,3 @@
-using CashTrade;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
@@ -6,7 +5,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Controls;

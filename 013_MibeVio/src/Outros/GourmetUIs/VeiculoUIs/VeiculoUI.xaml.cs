@@ -5,9 +5,7 @@ using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
 using System;
 using System.Windows;
-using MibeVio.Tributario.TributarioUI.CSTUI;
 using static Entity.Extensions;
-using MibeVio.Actions;
 using System.Windows.Input;
 using Util.Exceptions;
 

@@ -10,7 +10,6 @@ using BLL;
 using Util.Exceptions;
 using MibeVio.Comercial.RelatorioUIs;
 using Util;
-using MibeVio.Fiscal.Relatorios;
 
 namespace MibeVio.Outros.GourmetUIs.VeiculoUIs {
     /// <summary>

@@ -71,5 +71,11 @@ namespace DAL.DataRecords.RelatorioDR.ComercialRelatorioDR.GraficoRelatorioDR {
         }
 
         #endregion FILL
+
+        public override System.Data.SqlClient.SqlParameter[] getParameters(VendaPorHoraRelatorio obj) => throw new System.NotImplementedException();
+        public override string allInsert() => throw new System.NotImplementedException();
+        public override string allInsertValues() => throw new System.NotImplementedException();
+        public override string allUpdateValues() => throw new System.NotImplementedException();
+        public override string allFields(string alias = null) => throw new System.NotImplementedException();
     }
 }

@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Entity.Movimentos;
 using Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio;
 using System.Data.SqlClient;
 using Util.Extensions;
@@ -67,5 +66,12 @@ namespace DAL.DataRecords.RelatorioDR.ComercialRelatorioDR.VendaRelatorioDR {
         public override void buildIndexJoin(SqlDataReader dr, string alias = null) => buildIndex(dr, alias);
 
         #endregion Query
+
+        public override string PK => throw new System.NotImplementedException();
+        public override System.Data.SqlClient.SqlParameter[] getParameters(VendaPorPeriodoRelatorio obj) => throw new System.NotImplementedException();
+        public override string allInsert() => throw new System.NotImplementedException();
+        public override string allInsertValues() => throw new System.NotImplementedException();
+        public override string allUpdateValues() => throw new System.NotImplementedException();
+        public override string allFields(string alias = null) => throw new System.NotImplementedException();
     }
 }

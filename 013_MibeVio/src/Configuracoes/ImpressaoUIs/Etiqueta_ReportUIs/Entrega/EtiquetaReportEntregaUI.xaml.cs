@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Bars;
 using Entity;
 using BLL;
-using Entity.Keys;
+using static Entity.Keys;
 using System.Windows.Input;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Editors;

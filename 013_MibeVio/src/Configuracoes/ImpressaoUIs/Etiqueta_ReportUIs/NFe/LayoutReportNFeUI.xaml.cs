@@ -7,7 +7,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.XtraReports.UI;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using BLL;
 using Util.Exceptions;
 using Util.Extensions;

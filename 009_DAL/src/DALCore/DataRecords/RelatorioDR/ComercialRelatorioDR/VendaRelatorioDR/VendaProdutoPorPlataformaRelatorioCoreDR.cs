@@ -3,14 +3,12 @@ using System.Linq.Expressions;
 using System.Data.SqlClient;
 using System.Data;
 using Entity;
-using Entity.Model;
 using Entity.Reports;
 using Entity.Reports.ComercialRelatorio.VendaPorPlataformaRelatorio;
 
 
 using DALCore;
 using DALCore.Databases;
-using Util.FormatStrings;
 using Util.Extensions;
 using DAL.DataRecords;
 using DALCore.DataRecords;

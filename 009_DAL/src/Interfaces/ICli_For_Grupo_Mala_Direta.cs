@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface ICli_For_Grupo_Mala_Direta : IRepository<Entity.Cli_For_Grupo_Mala_Direta> { }
+}

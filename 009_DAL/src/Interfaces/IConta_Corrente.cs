@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface IConta_Corrente : IRepository<Entity.ContaBancaria> { }
+}

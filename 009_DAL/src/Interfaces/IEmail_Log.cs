@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface IEmail_Log : IRepository<Entity.Email_Log> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IEstoque_Atual : IRepository<Estoque_Atual> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IFavorito_Produto : IRepository<Favorito_Produto> { }
+}

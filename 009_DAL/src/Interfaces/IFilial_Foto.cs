@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IFilial_Foto : IRepository<Filial_Foto> { }
+}

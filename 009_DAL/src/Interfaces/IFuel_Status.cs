@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IFuel_Status : IRepository<Fuel_Status> { }
+}

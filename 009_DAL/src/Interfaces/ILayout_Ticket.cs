@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface ILayout_Ticket : IRepository<Entity.LayoutImpressao> { }
+}

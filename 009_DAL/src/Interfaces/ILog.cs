@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface ILog : IRepository<Entity.Log> { }
+}

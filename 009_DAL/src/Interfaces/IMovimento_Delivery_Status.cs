@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IMovimento_Delivery_Status : IRepository<Entity.Movimento_Delivery_Status> { }
+}

@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface IMovimento_TEF : IRepository<Entity.Movimento_TEF> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface INFe_WebServices : IRepository<Entity.NFe_WebService> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IPlano_Conta2 : IRepository<PlanoConta2> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IPost : IRepository<Entity.Post> { }
+}

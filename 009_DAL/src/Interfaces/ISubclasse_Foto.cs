@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface ISubclasse_Foto : IRepository<Entity.Subclasse_Foto> { }
+}

@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface ITamanho : IRepository<Entity.Tamanho> { }
+}

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface IUsuarios_Ativos : IRepository<Usuarios_Ativos> { }
+}

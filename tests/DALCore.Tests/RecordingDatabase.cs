@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DALCore.Databases;
+
+namespace DALCore.Tests
+{
+    /// <summary>
+    /// A Database that runs nothing: it keeps the text and parameters of each command it is given,
+    /// answers executeScalar with Scalar and stops a query after keeping it.
+    /// </summary>
+    public class RecordingDatabase : Database
+    {
+        public class Stopped : Exception { }
+
+        public List<KeyValuePair<string, List<SqlParameter>>> Sent = new List<KeyValuePair<string, List<SqlParameter>>>();
+        public object Scalar;
+
+        /// <summary>The last command's text with its whitespace runs made single spaces.</summary>
+        public string Sql { get { return Regex.Replace(Sent.Last().Key, @"\s+", " ").Trim(); } }
+
+        public List<SqlParameter> Parameters { get { return Sent.Last().Value; } }
+
+        public object Value(string name) { return Parameters.Single(p => p.ParameterName == name).Value; }
+
+        private void keep(SqlCommand cmd) { Sent.Add(new KeyValuePair<string, List<SqlParameter>>(cmd.CommandText, cmd.Parameters.Cast<SqlParameter>().ToList())); }
+
+        public override void executeNonQuery(SqlCommand cmd) { keep(cmd); }
+        public override SqlDataReader executeQuery(SqlCommand cmd) { keep(cmd); throw new Stopped(); }
+        public override object executeScalar(SqlCommand cmd) { keep(cmd); return Scalar; }
+    }
+}
