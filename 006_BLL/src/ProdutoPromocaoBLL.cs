@@ -121,6 +121,87 @@ namespace BLL
             db.updateField();
         }
 
+        #region cálculo no movimento
+        /// <summary>
+        /// Applies to the items of the movement the promotion each product has for the item's
+        /// price table at this moment: the discount goes into Valor_Promocao. Quantity rules are
+        /// taken over all the lines of the same product and table: "a partir de" (and by quantity)
+        /// from Qtde units on, "a cada" and "leve e pague" for every full Qtde units; QtdeMaxima
+        /// caps the units in promotion.
+        /// </summary>
+        public static void calcPromocao(Movimento movimento)
+        {
+            if (movimento == null) return;
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.Produto != null && i.Produto.Ide.isNotEmpty()).ToList();
+            if (!itens.Any()) return;
+
+            List<ProdutoPromocao> promocoes = listJoinTabelaByListProdutoIde(itens.Select(i => i.Produto.Ide).Distinct().ToList())
+                                                .Where(i => isVigenteAgora(i, DateTime.Now)).ToList();
+
+            foreach (var grupo in itens.GroupBy(i => new { Produto = i.Produto.Ide, Tabela = i.Tabela_Preco?.Ide ?? Guid.Empty }))
+            {
+                decimal qtdeTotal = grupo.Sum(i => i.Qtde);
+                ProdutoPromocao promocao = promocoes
+                    .Where(i => i.Produto__Ide.Equals(grupo.Key.Produto) && (i.Tabela__Ide.isEmpty() || i.Tabela__Ide.Equals(grupo.Key.Tabela)))
+                    .Where(i => qtdeEmPromocao(i, qtdeTotal) > 0)
+                    .OrderByDescending(i => i.Qtde).FirstOrDefault();
+
+                decimal restante = promocao == null ? 0 : qtdeEmPromocao(promocao, qtdeTotal);
+                foreach (Movimento_Produto item in grupo)
+                {
+                    decimal qtde = Math.Min(item.Qtde, restante);
+                    restante -= qtde;
+                    if (promocao == null || qtde <= 0)
+                    {
+                        item.Valor_Promocao = 0m;
+                        item.ProdutoPromocao = new ProdutoPromocao();
+                    }
+                    else
+                    {
+                        decimal preco = calculaValorPromocao((ProdutoPromocao.TIPO)promocao.Tipo, item.Valor_Unit, promocao.Perc, promocao.Valor, item.Produto.Preco_Decimal, promocao.Qtde, promocao.QtdeAPagar);
+                        item.Valor_Promocao = Math.Round((item.Valor_Unit - preco) * qtde, 2, MidpointRounding.AwayFromZero);
+                        item.ProdutoPromocao = promocao;
+                    }
+                    new Movimento_ProdutoBLL().calcularTotais(movimento, item, true, false, true);
+                }
+            }
+            movimento.calcTotais();
+        }
+
+        /// <summary>
+        /// Units of qtdeTotal that the promotion covers (0 when its quantity rule isn't met).
+        /// </summary>
+        private static decimal qtdeEmPromocao(ProdutoPromocao p, decimal qtdeTotal)
+        {
+            decimal qtde;
+            if (p.isAtacarejoACada() || p.isAtacarejoACadaPorTempo() || p.isLevePague())
+                qtde = p.Qtde > 0 ? Math.Floor(qtdeTotal / p.Qtde) * p.Qtde : 0;
+            else if (p.isAtacarejoAPartir() || p.isAtacarejoAPartirPorTempo() || p.isTempoEQtde())
+                qtde = qtdeTotal >= p.Qtde ? qtdeTotal : 0;
+            else
+                qtde = qtdeTotal;
+            return p.QtdeMaxima > 0 ? Math.Min(qtde, p.QtdeMaxima) : qtde;
+        }
+
+        /// <summary>
+        /// A promotion holds on its dates (none set means always) and, for the timed kinds, in its
+        /// hours and on its weekdays (DiaSemana flags: 1 Monday ... 64 Sunday; 0 means every day).
+        /// </summary>
+        private static bool isVigenteAgora(ProdutoPromocao p, DateTime agora)
+        {
+            DateTime vazio = Util.Tool.getDefaultDateTime();
+            if (!p.Status.isNotApagado()) return false;
+            if (!p.DataIn.Equals(vazio) && agora.Date < p.DataIn.Date) return false;
+            if (!p.DataFn.Equals(vazio) && agora.Date > p.DataFn.Date) return false;
+            bool porTempo = p.isTempo() || p.isTempoEQtde() || p.isAtacarejoAPartirPorTempo() || p.isAtacarejoACadaPorTempo() || p.isLevePague();
+            if (!porTempo) return true;
+            int flagDia = 1 << (((int)agora.DayOfWeek + 6) % 7);
+            if (p.DiaSemana > 0 && (p.DiaSemana & flagDia) == 0) return false;
+            if (!p.HoraIn.Equals(vazio) && !p.HoraFn.Equals(vazio) && (agora.TimeOfDay < p.HoraIn.TimeOfDay || agora.TimeOfDay > p.HoraFn.TimeOfDay)) return false;
+            return true;
+        }
+        #endregion
+
         #region bridge
         public static int countProdutoPromocao()
         {

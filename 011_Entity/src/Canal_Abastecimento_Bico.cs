@@ -4,6 +4,16 @@ using System.Linq;
 namespace Entity
 {
     /// <summary>
+    /// Status of a nozzle; a nozzle marked EXCLUIDO (negative) is removed when its channel is
+    /// saved.
+    /// </summary>
+    public enum STATUS_BICO
+    {
+        ABERTO = 0,
+        EXCLUIDO = -1
+    }
+
+    /// <summary>
     /// Nozzle of a fuel channel; the product, price table and channel are always non-null after
     /// construction, so the flat "__" accessors can be read and written without null checks.
     /// </summary>

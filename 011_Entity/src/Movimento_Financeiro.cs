@@ -247,6 +247,124 @@ namespace Entity
             CREDITO_GERADO_TROCA_MAIOR = 'E',
             [Description("B")]
             DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR = 'B',
+            // Kinds that the code creates or reads apart from the ones above. No SQL, script or
+            // report fixes their letters, so each takes a letter unused in this enum and in
+            // Financeiro_Conta.TIPO.
+            [Description("J")]
+            DESCONTO = 'J',
+            [Description("K")]
+            ACRESCIMO = 'K',
+            [Description("M")]
+            CALCAO = 'M',
+            [Description("Q")]
+            EMPRESTIMO = 'Q',
+            [Description("S")]
+            CASH_BACK = 'S',
+            [Description("X")]
+            SUPRIMENTO_MESA = 'X',
+            [Description("Y")]
+            CREDITO_DEVOLUCAO_ENTRADA = 'Y',
+            [Description("Z")]
+            RECEBIMENTO_CLIENTE = 'Z',
+            // Other spellings of the kinds above. They carry the same Description because
+            // toStringDescription looks the attribute up by the name ToString returns.
+            // The change mode that callers pass (efetivarSaida, efetuaPagamento) uses the same
+            // enum: cash change is DINHEIRO, change turned into customer credit is GERAR_CREDITO,
+            // and a plain payment with no change rule is NONE.
+            [Description("")]
+            ERROR = NONE,
+            [Description("")]
+            NORMAL = NONE,
+            [Description("")]
+            VENDA = NONE,
+            [Description("")]
+            PAGAMENTO = NONE,
+            [Description("")]
+            FOOD_DELIVERY = NONE,
+            [Description("")]
+            CONTAS_RECEBER = NONE,
+            [Description("")]
+            MOVIMENTO_CONTAGEM = NONE,
+            [Description("D")]
+            D = DINHEIRO,
+            [Description("D")]
+            Dinheiro = DINHEIRO,
+            [Description("D")]
+            PAGTO_DINHEIRO = DINHEIRO,
+            [Description("D")]
+            SAIDA_TROCO_VENDA = DINHEIRO,
+            [Description("D")]
+            RECEBIMENTO = DINHEIRO,
+            [Description("D")]
+            RA = DINHEIRO,
+            [Description("C")]
+            C = CHEQUE,
+            // The receivables reports filter card entries under CR and A_RECEBER.
+            [Description("T")]
+            T = CARTAO,
+            [Description("T")]
+            CR = CARTAO,
+            [Description("T")]
+            A_RECEBER = CARTAO,
+            // The receivables reports filter instalment entries under PR and A_PAGAR.
+            [Description("P")]
+            P = PARCELAMENTO,
+            [Description("P")]
+            PR = PARCELAMENTO,
+            [Description("P")]
+            A_PAGAR = PARCELAMENTO,
+            [Description("P")]
+            PARCELADO = PARCELAMENTO,
+            [Description("P")]
+            Crediario = PARCELAMENTO,
+            [Description("R")]
+            R = TROCO,
+            [Description("R")]
+            TROCO_TROCA = TROCO,
+            [Description("O")]
+            OUTROS = OUTRO,
+            [Description("O")]
+            OutroPagamento = OUTRO,
+            [Description("G")]
+            G = CONTA_PAGAR,
+            [Description("L")]
+            L = CREDITO_CLIENTE,
+            [Description("L")]
+            Credito = CREDITO_CLIENTE,
+            [Description("L")]
+            USOU_CREDITO = CREDITO_CLIENTE,
+            [Description("I")]
+            I = CONTA_BANCARIA,
+            [Description("I")]
+            BANCOS = CONTA_BANCARIA,
+            [Description("I")]
+            A__RECEBER = CONTA_BANCARIA,
+            [Description("A")]
+            CREDITO = GERAR_CREDITO,
+            [Description("A")]
+            GERAR_CREDITO_CLIENTE = GERAR_CREDITO,
+            [Description("A")]
+            VIRA_CREDITO_CLIENTE = GERAR_CREDITO,
+            [Description("A")]
+            RECEBER_CREDITO = GERAR_CREDITO,
+            [Description("A")]
+            CREDITO_POR_DEVOLUCAO = GERAR_CREDITO,
+            [Description("A")]
+            CreditoCredioSelvavio = GERAR_CREDITO,
+            [Description("V")]
+            TROCA = CREDITO_DE_TROCA,
+            [Description("V")]
+            CREDITO_TROCA = CREDITO_DE_TROCA,
+            [Description("V")]
+            VALE_TROCA = CREDITO_DE_TROCA,
+            [Description("U")]
+            DEVOLUCAO = CREDITO_DE_DEVOLUCAO,
+            [Description("U")]
+            CREDITO_DEVOLUCAO = CREDITO_DE_DEVOLUCAO,
+            [Description("U")]
+            VALERECEBER = CREDITO_DE_DEVOLUCAO,
+            [Description("W")]
+            ENTRADA_DINHEIRO = DINHEIRO_ENTRADA,
         }
 
         public enum FINALIDADE

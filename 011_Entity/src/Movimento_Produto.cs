@@ -318,6 +318,7 @@ namespace Entity
         public int modBCST { get; set; }
         public decimal pRedBC { get; set; }
         public decimal pRedBCST { get; set; }
+        public string xPed { get; set; }
         public decimal vICMSDeson { get; set; }
         public int motDesICMS { get; set; }
         public decimal vICMSOp { get; set; }

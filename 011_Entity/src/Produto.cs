@@ -251,6 +251,10 @@ namespace Entity
         public int Tipo_Promocao { get; set; }
         public int Adicional_Max { get; set; }
         public decimal Fator { get; set; }
+        public decimal pGLP { get; set; }
+        public decimal pGNn { get; set; }
+        public decimal pGNi { get; set; }
+        public string xPed { get; set; }
         public Guid Fator_Unidade__Ide
         {
             get {if (Fator_Unidade == null) Fator_Unidade = new Unidades(); return Fator_Unidade.Ide; }

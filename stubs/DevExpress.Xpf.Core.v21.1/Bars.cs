@@ -68,6 +68,9 @@ namespace DevExpress.Xpf.Bars
 
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemDoubleClick;
+
+        /// <summary>The type of the links that show this item.</summary>
+        protected virtual Type GetLinkType() => typeof(BarItemLink);
     }
 
     public class BarButtonItem : BarItem
@@ -127,6 +130,25 @@ namespace DevExpress.Xpf.Bars
 
     public class BarStaticItemLink : BarItemLink
     {
+    }
+
+    /// <summary>The panel that lays out a bar item link's glyph and content.</summary>
+    public class ItemBorderControl : ContentControl
+    {
+        public Thickness CommonContentMargin { get; set; }
+    }
+
+    /// <summary>The control that shows a static item's link; the stand-in builds no layout panel, so LayoutPanel stays empty.</summary>
+    public class BarStaticItemLinkControl : Control
+    {
+        public BarStaticItemLinkControl() { }
+        public BarStaticItemLinkControl(BarStaticItemLink link) { Link = link; }
+
+        public BarStaticItemLink Link { get; }
+        protected ItemBorderControl LayoutPanel { get; set; }
+
+        protected virtual void UpdateLayoutPanelShowGlyph() { }
+        protected virtual void UpdateLayoutPanelActualGlyph() { }
     }
 
     public class BarEditItemLink : BarItemLink

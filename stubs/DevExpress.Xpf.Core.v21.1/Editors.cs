@@ -261,6 +261,20 @@ namespace DevExpress.Xpf.Editors
 
     public class PopupBaseEdit : ButtonEdit
     {
+        bool isPopupOpen;
+
+        /// <summary>Whether the drop-down is open; closing it raises PopupClosed.</summary>
+        public bool IsPopupOpen
+        {
+            get => isPopupOpen;
+            set
+            {
+                bool closing = isPopupOpen && !value;
+                isPopupOpen = value;
+                if (closing) PopupClosed?.Invoke(this, new ClosePopupEventArgs { EditValue = EditValue });
+            }
+        }
+
         public event ClosePopupEventHandler PopupClosed;
     }
 

@@ -19,7 +19,7 @@ namespace DevExpress.Xpf.Core
     }
 
     /// <summary>Theme names set on elements (inherited down the tree) and for the whole application.</summary>
-    public static class ThemeManager
+    public class ThemeManager
     {
         public static readonly DependencyProperty ThemeNameProperty = DependencyProperty.RegisterAttached(
             "ThemeName", typeof(string), typeof(ThemeManager), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));

@@ -16,9 +16,18 @@ namespace DevExpress.Data.Linq
         public bool AreSourceRowsThreadSafe { get; set; }
     }
 
-    /// <summary>Reading the source lists the rows of the query that GetQueryable gives.</summary>
+    /// <summary>Reading the source lists the rows of the query that GetQueryable gives, each handed out as a read-only
+    /// proxy of the row (as rows read on the source's own thread are).</summary>
     public class LinqInstantFeedbackSource : IListSource, IDisposable
     {
+        public LinqInstantFeedbackSource() { }
+
+        public LinqInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable, Action<GetQueryableEventArgs> dismissQueryable = null)
+        {
+            GetQueryable += (s, e) => getQueryable(e);
+            if (dismissQueryable != null) DismissQueryable += (s, e) => dismissQueryable(e);
+        }
+
         public string KeyExpression { get; set; }
         public string DefaultSorting { get; set; }
 
@@ -34,7 +43,8 @@ namespace DevExpress.Data.Linq
             var rows = new List<object>();
             try
             {
-                if (e.QueryableSource != null) foreach (object row in e.QueryableSource) rows.Add(row);
+                if (e.QueryableSource != null)
+                    foreach (object row in e.QueryableSource) rows.Add(new DevExpress.Data.Async.Helpers.ReadonlyThreadSafeProxyForObjectFromAnotherThread(row));
             }
             finally
             {

@@ -64,11 +64,18 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.Data.Async.Helpers
 {
-    /// <summary>A row read on another thread, standing for the original row object.</summary>
-    public class ReadonlyThreadSafeProxyForObjectFromAnotherThread
+    /// <summary>A row read on another thread, standing for the original row object: its properties are the original's.</summary>
+    public class ReadonlyThreadSafeProxyForObjectFromAnotherThread : CustomTypeDescriptor
     {
-        public ReadonlyThreadSafeProxyForObjectFromAnotherThread(object originalRow) { OriginalRow = originalRow; }
+        public ReadonlyThreadSafeProxyForObjectFromAnotherThread(object originalRow)
+            : base(originalRow == null ? null : TypeDescriptor.GetProvider(originalRow).GetTypeDescriptor(originalRow))
+        {
+            OriginalRow = originalRow;
+        }
+
         public object OriginalRow { get; }
+
+        public override object GetPropertyOwner(PropertyDescriptor pd) => OriginalRow;
     }
 }
 

@@ -24,18 +24,8 @@ namespace MibeVio.Estoque
     /// </summary>
     public partial class ProdutoUI : DevExpress.Xpf.Ribbon.DXRibbonWindow, IDisposable
     {
-        #region ATRIBUTES
-        public Produto obj = new Produto();
-        private Unidades selUnidadeFator = new Unidades();
-        private Filial selFilial = new Filial();
-        private ProdutoConfig config = new ProdutoConfig();
-        private MovimentoConfig configHistorico = new MovimentoConfig();
-        private DateTime dataINMovimento = App.getFirstDayMonth(Util.Utilidades.Date.getDateTimeNow());
-        private DateTime dataFNMovimento = Util.Utilidades.Date.getDateTimeNow();
-        #endregion
 
         #region COMISSÃO VARIÁVEL
-        List<Produto_Comissao> selComissao;
         private void limpaCamposComissaoVariavel()
         {
             txtIdeComissao.Text = Guid.Empty.ToString();

@@ -146,7 +146,7 @@ namespace UpdateAutomatic
                         END";
             AtualizaBancoBLL.runCommandDB(command);
             #endregion
-            UpdateAutomaticUI.logHistory.Add("          > Concluída atualização versão 10");
+            UpdateAutomaticUI.logHistory.Add("          > Concluída atualização versão 24");
             UpdateAutomaticUI.updateLog();
             Version_UABLL.upLastVersion(24);
         }
@@ -281,7 +281,7 @@ namespace UpdateAutomatic
             AtualizaBancoBLL.runCommandDB(command);
             #endregion
 
-            UpdateAutomaticUI.logHistory.Add("          > Concluída atualização versão 10");
+            UpdateAutomaticUI.logHistory.Add("          > Concluída atualização versão 25");
             UpdateAutomaticUI.updateLog();
             Version_UABLL.upLastVersion(25);
         }

@@ -1,0 +1,5 @@
+using Entity;
+
+namespace DAL.Interfaces {
+    public interface ICanal_Abastecimento_Bico : IRepository<Canal_Abastecimento_Bico> { }
+}
