@@ -153,8 +153,8 @@ namespace BLL
             novo.Financeiro.Clear();
             novo.Movimento_OS = new Movimento_OS();
             novo.NFe_Identificador = novo.NFCe_Identificador = Guid.Empty;
-            novo.NFe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFE };
-            novo.NFCe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFCE, Tipo_Documento = 1 };
+            novo.NFe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFe };
+            novo.NFCe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFCe, Tipo_Documento = 1 };
             novo.Produtos.RemoveAll(i => !ides.Contains(i.Ide));
             novo.Produtos.ForEach(i =>
             {

@@ -73,8 +73,8 @@ namespace BLL
         /// </summary>
         public static bool verificaMesaAberta(Mesa mesa)
         {
-            if (mesa == null || mesa.Ide.isEmpty()) return false;
-            return MovimentoBLL.lastMovIsOpenByMesa(mesa);
+            Movimento_Mesa sessao = getSessaoAberta(mesa);
+            return sessao.Ide.isNotEmpty() && hasMovimento(sessao.Ide);
         }
 
         private static void validEmConferencia(Movimento movimento)
@@ -130,15 +130,13 @@ namespace BLL
 
         public static void updateForeignKeysFuncionario(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new Movimento_MesaDAL
+            var db = new Movimento_MesaDAL();
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Garcom_Abertura__Ide);
+            db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Garcom_Abertura__Ide, "old") + ")";
+            db.param = new List<SqlParameter>
             {
-                field = SqlFilter.equalOnlyField(() => db.tbl.Garcom_Abertura__Ide),
-                where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Garcom_Abertura__Ide, "old") + ")",
-                param = new List<SqlParameter>
-                {
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Garcom_Abertura__Ide), SqlDbType.UniqueIdentifier, ideNovo),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Garcom_Abertura__Ide, "old"), SqlDbType.UniqueIdentifier, ideAntigo)
-                }
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Garcom_Abertura__Ide), SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Garcom_Abertura__Ide, "old"), SqlDbType.UniqueIdentifier, ideAntigo)
             };
             db.updateField();
         }
@@ -170,24 +168,35 @@ namespace BLL
         /// </summary>
         public static Movimento_Mesa returnMesaIfAssociada(Mesa mesa)
         {
+            Movimento_Mesa o = getSessaoAberta(mesa);
+            if (o.Ide.isNotEmpty())
+                o.ListaComandasAssocidas = MovimentoBLL.listMovimentosWithComandas(o);
+            return o;
+        }
+
+        /// <summary>
+        /// The latest running root session of the table, an empty one when there is none.
+        /// </summary>
+        private static Movimento_Mesa getSessaoAberta(Mesa mesa)
+        {
             if (mesa == null || mesa.Ide.isEmpty()) return new Movimento_Mesa();
             Movimento_MesaDAL db = new Movimento_MesaDAL();
             setJoinMesa(db);
+            // Only root sessions count (no parent session), as in the open-table queries.
             db.where = SqlFilter.equal(() => db.tbl.Mesa__Ide) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Movimento_Pai__Ide) + " AND " +
                        SqlFilter.inForInt(() => db.tbl.StatusMesa, statusAbertos) + " AND " +
                        SqlFilter.equal(() => db.tbl.Data_Fechamento) + " AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Mesa__Ide), SqlDbType.UniqueIdentifier, mesa.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_Pai__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Fechamento), SqlDbType.DateTime, DATA_VAZIA),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             db.where += " ORDER BY " + SqlOrderBy.descending(() => db.tbl.Data_Abertura);
-            Movimento_Mesa o = db.getFirstJoinWithMesa();
-            if (o.Ide.isNotEmpty())
-                o.ListaComandasAssocidas = MovimentoBLL.listMovimentosWithComandas(o);
-            return o;
+            return db.getFirstJoinWithMesa();
         }
 
         /// <summary>
@@ -288,8 +297,6 @@ namespace BLL
                 movMesa.Mesa_Associada = mesaAssociada;
                 movMesa.Mesa_Associada__Ide = mesaAssociada.Ide;
             }
-            movimento.Ide = movimento.Ide.genGuidIfEmpty();
-            movMesa.Movimento_Pai__Ide = movimento.Ide;
             movimento.Movimento_Mesa = save(movMesa);
 
             lancaCouvert(movimento, qtdePessoasNaMesa, !isReserva);
@@ -315,7 +322,7 @@ namespace BLL
 
             TabelaPreco tabela = gourmet.TabelaPadraoObj ?? new TabelaPreco();
             MovimentoBLL.addOutgoingItem(movimento, couvert, movimento.Vendedor ?? Login.get.User, qtde, tabela,
-                Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), 0, permiteSaidaSemEstoque, false, true);
+                Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), 0, permiteSaidaSemEstoque, false, true);
         }
 
         private static decimal getQtde(decimal qtdeInformada, decimal qtdeClassificacao)
@@ -357,7 +364,7 @@ namespace BLL
             {
                 DbHelper.get.BeginTransaction();
                 Movimento_Produto mp = MovimentoBLL.addOutgoingItem(movimento, produto, vendedor, getQtde(qtde, qtdeClassificacao), tabela,
-                    Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), 0, !isReserva, dcmValorFinal: valorEtiqueta);
+                    Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), 0, !isReserva, dcmValorFinal: valorEtiqueta);
                 abrirMovimentoMesa(mesa, Login.get.Filial, movimento, qtdePessoasNaMesa, mesaAssociada, isReserva);
                 MovimentoBLL.save(movimento, true, false, false);
                 autoIncluirAdicionais(movimento, mp, tabela);
@@ -384,7 +391,7 @@ namespace BLL
             {
                 DbHelper.get.BeginTransaction();
                 Movimento_Produto mp = MovimentoBLL.addOutgoingItem(movimento, produto, vendedor, getQtde(qtde, qtdeClassificacao), tabela,
-                    Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), 0, permiteSemEstoque, dcmValorFinal: valorEtiqueta);
+                    Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), 0, permiteSemEstoque, dcmValorFinal: valorEtiqueta);
                 MovimentoBLL.saveLight(movimento, mp);
                 autoIncluirAdicionais(movimento, mp, tabela);
                 DbHelper.get.Commit();
@@ -398,11 +405,11 @@ namespace BLL
         }
 
         /// <summary>
-        /// Builds (does not include) an extra for the item ideMovProdPrincipal. A price of zero
-        /// takes the price table; tipo is an Adicional.TIPO_ADICIONAL value.
+        /// Builds (does not include) an extra for the item ideMovProdPrincipal, or a kit part with
+        /// isKit. A price of zero takes the price table; tipo is an Adicional.TIPO_ADICIONAL value.
         /// </summary>
         public static Movimento_Produto criaMovimentoProdutoAdicional(Produto produto, Guid ideMovProdPrincipal, int tipo, Funcionario vendedor, Movimento movimento,
-            TabelaPreco tabela, decimal qtde = 1, decimal valorUnit = 0, string observacao = "", bool calculaValor = true, bool permiteRemover = false)
+            TabelaPreco tabela, decimal qtde = 1, decimal valorUnit = 0, string observacao = "", bool isKit = false, bool permiteRemover = false)
         {
             if (produto == null || produto.Ide.isEmpty())
                 throw new ExceptionFP("Não foi possível identificar o produto selecionado.");
@@ -418,12 +425,12 @@ namespace BLL
                 Linha = 0,
                 Produto = produto,
                 Qtde = qtde <= 0 ? 1 : qtde,
-                Valor_Unit = valorUnit.isGreaterThanZero() ? valorUnit : (calculaValor ? produto.getPrecoTabela(tabela) : 0),
+                Valor_Unit = valorUnit.isGreaterThanZero() ? valorUnit : produto.getPrecoTabela(tabela),
                 Relacionado__Ide = ideMovProdPrincipal,
                 Movimento__Ide = movimento.Ide,
                 Calcula_Comissao = false,
                 Complemento = observacao ?? string.Empty,
-                Tipo = Movimento_Produto.TIPO.ADICIONAL.toStringDescription(),
+                Tipo = (isKit ? Movimento_Produto.TIPO.KIT : Movimento_Produto.TIPO.ADICIONAL).toStringDescription(),
                 Adicional__Tipo = tipo,
                 Adicional__PermiteRemover = permiteRemover
             };
@@ -437,11 +444,13 @@ namespace BLL
         /// </summary>
         public static void autoIncluirAdicionais(Movimento movimento, Movimento_Produto movProd, TabelaPreco tabela)
         {
-            if (movProd == null || movProd.Ide.isEmpty() || movimento.Ide.isEmpty()) return;
+            if (movProd == null || movProd.Ide.isEmpty()) return;
+            // A movement not saved yet (the sale screens save it later) only gets them in memory.
+            bool salvar = movimento.Ide.isNotEmpty();
             foreach (var adc in AdicionalBLL.getListAdicionaisToGourmet(movProd.Produto).Where(i => i.AutoIncluir))
             {
-                var adicional = criaMovimentoProdutoAdicional(adc.ProdutoAdicional, movProd.Ide, adc.Tipo, movProd.Vendedor, movimento, tabela, 1, 0, string.Empty, true, adc.PermiteRemover);
-                Movimento_ProdutoBLL.incluirAdicional(movimento, movProd, adicional);
+                var adicional = criaMovimentoProdutoAdicional(adc.ProdutoAdicional, movProd.Ide, adc.Tipo, movProd.Vendedor, movimento, tabela, 1, 0, string.Empty, false, adc.PermiteRemover);
+                Movimento_ProdutoBLL.incluirAdicional(movimento, movProd, adicional, false, salvar);
             }
         }
         #endregion
@@ -658,7 +667,7 @@ namespace BLL
             {
                 Movimento movimento = MovimentoBLL.get(ide);
                 ProdutoPromocaoBLL.calcPromocao(movimento);
-                TicketBLL.printTermica_Ticket(movimento, "", LayoutImpressao.TIPO_IMPRESSAO_TICKET.NAO_FISCAL);
+                TicketBLL.printTermica_Ticket(movimento, "", LayoutImpressao.TIPO_IMPRESSAO_TICKET.GERAL);
             }
         }
 
@@ -697,7 +706,7 @@ namespace BLL
                 if (novo != null) MovimentoBLL.saveLight(movimento, novo);
             }
             else if (qtdePessoas <= 0)
-                MovimentoBLL.cancelaItem(movimento, couvert, Login.get.Garcom ?? Login.get.User, null, true, Movimento_Produto.TIPO.COUVERT_CANCELADO);
+                MovimentoBLL.cancelaItem(movimento, couvert, Login.get.Garcom ?? Login.get.User, null, true, Movimento_Produto.TIPO.CANCELADO);
             else if (couvert.Qtde != qtdePessoas)
             {
                 couvert.Qtde = qtdePessoas;
@@ -747,6 +756,7 @@ namespace BLL
                     movimento.Movimento_Mesa = save(movimento.Movimento_Mesa, false);
                     destino.Movimento_Mesa.Qtde_Pessoas += movimento.Movimento_Mesa.Qtde_Pessoas;
                     save(destino.Movimento_Mesa, false);
+                    MovimentoBLL.save(destino, true, false, false);
                     MovimentoBLL.saveOnlyMovimento(movimento);
                 }
                 LogBLL.save(Tipo.Permitir, Tela.Juntar_Mesas.logPermitiu(string.Format("Movimento {0} para {1} {2}", movimento.getSeqOrIde, mesaDestino.getTipoMesa, mesaDestino.Numero)),

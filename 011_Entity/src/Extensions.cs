@@ -216,7 +216,7 @@ namespace Entity {
         }
 
         public static void fillFrom_STATUS_MESA(this ComboBoxEdit cbe) {
-            foreach (var a in (Movimento_Mesa.STATUS_MESA[])Enum.GetValues(typeof(Movimento_Mesa.STATUS_MESA))) {
+            foreach (var a in ((Movimento_Mesa.STATUS_MESA[])Enum.GetValues(typeof(Movimento_Mesa.STATUS_MESA))).Distinct()) {
                 var item = new ItemCombobox {
                     Text = a.Equals(Movimento_Mesa.STATUS_MESA.FECHADA)
                         ? "Fechada"
@@ -463,7 +463,8 @@ namespace Entity {
 
         public static void fillFrom_TIPO_DATA_COMPLETO(this ComboBoxEdit cbe) {
             cbe.Items.Clear();
-            foreach (var a in (Util.Enumerators.TipoData[])Enum.GetValues(typeof(Util.Enumerators.TipoData))) {
+            // Distinct: the other spellings of a date share its value and would repeat it.
+            foreach (var a in ((Util.Enumerators.TipoData[])Enum.GetValues(typeof(Util.Enumerators.TipoData))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();

@@ -65,7 +65,23 @@ namespace Entity
         /// </summary>
         public enum TIPO { MIBEVIO = 0, REDE = 1, PRODUÇÃO = 2, PDV = 3, GOURMET = 4, ORDEM_SERVICO = 5, HOTELARIA = 6, NFE = 7, BRIDGE = 9, FUEL = 10, PROMOCAO = 11, BRIDGE_VENDA_EXTERNA = 12, SPED = 13, SINTEGRA = 14, GOURMET_DROID = 15, MERCOS = 16, IFOOD = 17, CCM_PEDIDO = 18, NFSE = 19, GESTOR = 21, Imendes = 22, NuvemShop = 23,
             // Other names the callers give the same modules: the ERP and its network seats, the Gourmet and Droid seats, the PDV serial.
-            SISTEMA_ERP = MIBEVIO, ECF = MIBEVIO, ECF_REDE = REDE, Responsavel_Tecnico = GOURMET, DROID = GOURMET_DROID, Serie_PDV_INI = PDV, Sped = SPED, Sintegra = SINTEGRA }
+            SISTEMA_ERP = MIBEVIO, ECF = MIBEVIO, ECF_REDE = REDE, Responsavel_Tecnico = GOURMET, DROID = GOURMET_DROID, Serie_PDV_INI = PDV, Sped = SPED, Sintegra = SINTEGRA,
+            // Further names of the same modules, read from the callers: the ERP serial (zero, the release screen's Versao, the E-Trade login),
+            // the network seats (the ERP registers its users as ECF_REDE, which INTERNO and the sale screens then check), the production
+            // screens, the PDV and Gourmet seats, the Droid login, the bridge token and licences, and the iFood, Mercos, promotion, NFS-e and iMendes serials.
+            zero = MIBEVIO, COMERCIAL = MIBEVIO, Versao = MIBEVIO,
+            SERVIDOR_MUXX = REDE, Rede = REDE, PONTO_REDE = REDE, INTERNO = REDE, VENDA = REDE, INSERIR = REDE,
+            LICENSE = PRODUÇÃO, INDUSTRIA = PRODUÇÃO, ALL = PRODUÇÃO,
+            CAIXA = PDV, MOVIMENTO = PDV, PDVGourmet = GOURMET, Erro = GOURMET_DROID, Configuracoes_Droid_Rede = GOURMET_DROID,
+            CONNECTED = BRIDGE, SIGA = BRIDGE, VENDEDOR_EXTERNO = BRIDGE_VENDA_EXTERNA, SERIAL_PROMOCAO = PROMOCAO, SINCRONIA_MERCOS = MERCOS,
+            ALMOFADA = IFOOD, EnvNfseMes = NFSE, CHAVES_API_PLUG_NOTAS = NFSE, SerialIMendes = Imendes,
+            // Seats and sessions that nothing here numbers: each takes an unused number, so no serial is found for them until one is registered.
+            NONE = -1, NENHUM = NONE, ESTACAO_TRABALHO = 8, ESTACAO_TRABALHO_2 = 20, ESTACAO_TRABALHO_5 = 24, ESTACAO_TRABALHO_9 = 25,
+            Placa_de_Rede = 26, flutterAdmin = 27, manager = 28, joinScreenMobile = 29,
+            // Modes that the finance screens pass each other; they are never stored, and take numbers from 100 so they meet no module.
+            VISAO = 100, CAIXA_GERENCIAL = 101, CHEQUE_RECEBIVEIS = 102, RECEBIMENTO = 103, SaldoCliente = 104, ANALITICO = 105, Analitico = ANALITICO,
+            SELECAO = 106, SAIDA = 107, Plano_Conta = 108, PlanoConta = Plano_Conta, PLANO_CONTA1 = Plano_Conta, Financeiro = 109, FinanceiroRecebiveis = 110,
+            Rateio_Conta = 111, PAGAR = 112, CADASTRO = 113, FILTRO_CODIGO = 114, ENTIDADE = 115, CREATE = 116, V = 117, CADASTRO_FLUXO = 118, CADASTRO_SUPERVISAO = 119 }
 
         /// <summary>
         /// Casts Tipo to TIPO without checking it; a number with no member still yields a TIPO

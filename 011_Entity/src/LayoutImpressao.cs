@@ -406,6 +406,44 @@ namespace Entity
 			Servicos = 29,
 
 			MIS_COL = 30,
+
+			// Field groups of config screens that nothing numbers yet: new numbers.
+			SAIDA = 31,
+			CONTA_PAGAR_CONFIG = 32,
+			RecebiveisViewConfig = 33,
+			ProdutoField = 34,
+
+			// Other spellings of the groups above. FieldBLL lists the groups in the order of this
+			// enum, so its names map one to one; the ticket printer reads the left indent from
+			// Paginacao and the right one from PaginacaoEsquerda.
+			CharactersPorLinha = CHARACTERES_LINHA,
+			TipoLinhaPagina = TIPO,
+			Cabecalho = CABECALHO,
+			Produtos = ITENS, CONTEUDO_PRODUTOS = ITENS, LAYOUT_DE_PEDIDO_PRODUTO = ITENS,
+			Rodape = RODAPE,
+			CabecalhoProduto = ITEMS_CAB, CABECALHO_PRODUTOS = ITEMS_CAB, LAYOUT_DE_PEDIDO_CABECALHO_PRODUTO = ITEMS_CAB,
+			CabecalhoTroca = TROCA_CAB, CABECALHO_TROCA = TROCA_CAB, TROCA_MERCADORIA_CABECALHO_PRODUTO = TROCA_CAB,
+			Trocas = TROCA, CONTEUDO_PRODUTOS_TROCA = TROCA, TROCA_MERCADORIA_PRODUTO = TROCA,
+			CabecalhoInsumos = INSUMOS_CAB, INSUMO_CABECALHO_PRODUTO = INSUMOS_CAB,
+			Insumos = INSUMOS, INSUMO_PRODUTO = INSUMOS, Produto_Insumo = INSUMOS,
+			MargemEsquerda = MARGEM_ESQUERDA, Paginacao = MARGEM_ESQUERDA,
+			MargemDireita = MARGEM_DIREITA, PaginacaoEsquerda = MARGEM_DIREITA,
+			AlturaPagina = ALTURA_PAGINA,
+			LarguraPagina = LARGURA_PAGINA,
+			FIELD_PRODUTO = BUSCA_PRODUTOS,
+			Customizar_Linha_Produto = PEDIDO,
+			CabecalhoAdicionaisInsumo = ADICIONAIS_INSUMOS_CAB, CABECALHO_ADICIONAIS_CONTEUDO = ADICIONAIS_INSUMOS_CAB, ADICIONAIS_INSUMO_CABECALHO_PRODUTO = ADICIONAIS_INSUMOS_CAB,
+			AdicionaisInsumo = ADICIONAIS_INSUMOS, CONTEUDO_ADICIONAIS_CONTEUDO = ADICIONAIS_INSUMOS, ADICIONAIS_INSUMO_PRODUTO = ADICIONAIS_INSUMOS, Produto_Insumo_Adicional = ADICIONAIS_INSUMOS,
+			Configuracao_Busca_Cli_For = BUSCA_CLIFOR,
+			Movimento = CUSTOM_MOVIMENTO,
+			CabecalhoRecebivel = RECEBIVEIS_CABECALHO, LAYOUT_DE_RECEBIVEIS_CABECALHO = RECEBIVEIS_CABECALHO,
+			CabecalhoItemRecebivel = ITENS_RECEBIVEIS_CABECALHO, CABECALHO_ITENS_RECEBIVEIS = ITENS_RECEBIVEIS_CABECALHO, LAYOUT_DE_RECEBIVEIS_ITENS_CABECALHO = ITENS_RECEBIVEIS_CABECALHO,
+			Recebivel = RECEBIVEIS, CONTEUDO_ITENS_RECEBIVEIS = RECEBIVEIS, LAYOUT_DE_RECEBIVEIS_ITENS = RECEBIVEIS,
+			RodapeRecebiveis = RECEBIVEIS_RODAPE, Rodape_Recebivel = RECEBIVEIS_RODAPE, LAYOUT_DE_RECEBIVEIS_RODAPE = RECEBIVEIS_RODAPE,
+			UNIDADE_FATURAMENTO_PRODUTO = ITENS_CANCELADOS,
+			UNIDADE_FATURAMENTO_CABECALHO_PRODUTO = ITENS_CANCELADOS_CAB,
+			CabecalhoServico = ServicosCabecalho, CABECALHO_SERVICOS = ServicosCabecalho,
+			CONTEUDO_SERVICOS = Servicos,
 		}
 
         #endregion

@@ -40,8 +40,11 @@ namespace Entity {
             [Description("Terceiros")]
             TERCEIROS = 1,
             // getTipoEmissao and getTipoEmissaoSintegra: a movement with its own note number is NOTA.
-            NOTA = PROPRIO, PROPRIA = PROPRIO, Propia = PROPRIO,
-            MOVIMENTO = TERCEIROS, Terceiros = TERCEIROS
+            [Description("Emissão própria")] NOTA = PROPRIO,
+            [Description("Emissão própria")] PROPRIA = PROPRIO,
+            [Description("Emissão própria")] Propia = PROPRIO,
+            [Description("Terceiros")] MOVIMENTO = TERCEIROS,
+            [Description("Terceiros")] Terceiros = TERCEIROS
         }
         public enum FiltroDataSpedSintegra {
             Gravacao = 1,
@@ -98,7 +101,11 @@ namespace Entity {
         }
         public enum TIPO_TRATAMENTO_MOVIMENTO {
             SAIDAS = 1,
-            OS = 2
+            OS = 2,
+            SEM_TRATAMENTO = SAIDAS,
+            MOVIMENTO_NORMAL = SAIDAS,
+            Todos = SAIDAS,
+            ORDEM_SERVICO = OS
         }
         /// <summary>
         /// Reuses the character codes of TIPO_ATUALIZACAO_ITEM so that a count type casts straight
@@ -176,7 +183,9 @@ namespace Entity {
             [Description("I")]
             INDUSTRIA = 'I',
             [Description("M")]
-            MDFE = 'M'
+            MDFE = 'M',
+            [Description("E")]
+            DEVOLUCAO_VENDA = ENTRADA
         }
         public enum LOCAL_DESTINO {
             INTERNA = 1,

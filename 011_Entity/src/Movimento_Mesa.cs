@@ -39,7 +39,30 @@ namespace Entity
             CANCELADA,
 
             [Description("Reservada")]
-            RESERVADA
+            RESERVADA,
+
+            // Other spellings callers use (the set of values is the one above, as the waiter app's
+            // copy of this enum shows); each carries the Description of the member it stands for.
+            [Description("Aberta")]
+            EM_ABERTO = ABERTA,
+            [Description("Aberta")]
+            CHAMANDO_GARCOM = ABERTA,
+            [Description("Conferência")]
+            EM_FECHAMENTO = CONFERENCIA,
+            [Description("Conferência")]
+            _2 = CONFERENCIA,
+            [Description("Disponível")]
+            FECHADO = FECHADA,
+            [Description("Disponível")]
+            FINALIZADA = FECHADA,
+            [Description("Disponível")]
+            PAGO = FECHADA,
+            [Description("Mesclada")]
+            MESCLADO = MESCLADA,
+            [Description("Cancelada")]
+            CANCELADO = CANCELADA,
+            [Description("Reservada")]
+            ESPERA = RESERVADA
         }
         #endregion Enumeradores
 

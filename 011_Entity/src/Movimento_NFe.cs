@@ -330,7 +330,9 @@ namespace Entity
 			/// </summary>
 			[Description("Homologação")]
 			HOMOLOGACAO = 2,
+			[Description("Produção")]
 			Producao = PRODUCAO,
+			[Description("Homologação")]
 			Homologacao = HOMOLOGACAO,
 		}
 
@@ -387,6 +389,20 @@ namespace Entity
             /// </summary>
             [Description("NFCe")]
             NFCe = 65,
+            [Description("NFe")]
+            MODELO_55 = NFe,
+            [Description("NFCe")]
+            MODELO_65 = NFCe,
+            [Description("CFe")]
+            MODELO_59 = CFe,
+            [Description("MDFe")]
+            MODELO_58 = MDFE,
+            [Description("NFe")]
+            MODELO_1 = NFe,
+            [Description("NFCe")]
+            MODELO_2 = NFCe,
+            [Description("NFSe")]
+            NENHUM = NFSe,
 		}
 
 		/// <summary>
@@ -640,6 +656,8 @@ namespace Entity
             DATA_AUTORIZACAO = 2,
             [Description("Data de emissão")]
             DataEmissao = 3,
+            [Description("Data da venda")]
+            DATA_MOVIMENTO = DATA_VENDA,
         }
         #endregion
 

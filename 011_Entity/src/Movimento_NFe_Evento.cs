@@ -132,7 +132,26 @@ namespace Entity {
             [System.ComponentModel.Description("Desconhecimento da Operacao")]
             DESCONHECIMENTO_OPERACAO,
             [System.ComponentModel.Description("Operacao nao Realizada")]
-            OPERACAO_NAO_REALIZADA
+            OPERACAO_NAO_REALIZADA,
+            // Other spellings that callers use for the names above.
+            [System.ComponentModel.Description("Confirmacao da Operacao")]
+            CONFIRMACAO_DA_OPERACAO = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Confirmacao da Operacao")]
+            Confirmacao = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Confirmacao da Operacao")]
+            ConfimarOperacao = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Ciencia da Operacao")]
+            CIENCIA_DA_OPERACAO = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("Ciencia da Operacao")]
+            Ciencia = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("Ciencia da Operacao")]
+            Ciencia_Operacao = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("Desconhecimento da Operacao")]
+            DESCONHECIMENTO_DA_OPERACAO = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("Desconhecimento da Operacao")]
+            Desconhecimento = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("Operacao nao Realizada")]
+            Operacao_não_Realizada = OPERACAO_NAO_REALIZADA
         };
 
         /// <summary>
@@ -154,6 +173,35 @@ namespace Entity {
             DESCONHECIMENTO_OPERACAO,
             [System.ComponentModel.Description("210240")]
             OPERACAO_NAO_REALIZADA,
+            // Other spellings that callers use for the events above.
+            [System.ComponentModel.Description("110111")]
+            Cancelamento = CANCELAMENTO_NFE,
+            [System.ComponentModel.Description("210200")]
+            CONFIRMACAO_DA_OPERACAO = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210200")]
+            Confirmacao = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210200")]
+            Confirmação = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210200")]
+            ConfimarOperacao = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210210")]
+            CIENCIA_DA_OPERACAO = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210210")]
+            Ciencia = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210210")]
+            Ciência_Operacao = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210220")]
+            DESCONHECIMENTO_DA_OPERACAO = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("210220")]
+            Desconhecimento = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("210220")]
+            OperacaoDesconhcido = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("210240")]
+            OperacaoNaoRealizada = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("210240")]
+            Operacao_nao_realizada = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("210240")]
+            Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
         };
     }
 }

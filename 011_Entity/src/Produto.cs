@@ -387,7 +387,20 @@ namespace Entity
         {
             FAZER_NADA = 0,
             INCLUIR = 1,
-            APAGAR = 2
+            APAGAR = 2,
+            // States of the iFood sync: nothing in the code or the update scripts fixes their
+            // numbers, so each takes the next unused one.
+            ATUALIZADO = 3,
+            SINCRONIZANDO = 4,
+            ATIVAR_PRODUTO = 5,
+            // Other spellings: NAO is off, SIM / SINCRONIZAR / EnviarAlteracoes mark the product
+            // to be sent. The sync list also takes AprovadoIfood, the products flagged as updated,
+            // which updateSyncIfood then moves to SINCRONIZANDO.
+            NAO = FAZER_NADA,
+            SIM = INCLUIR,
+            SINCRONIZAR = INCLUIR,
+            EnviarAlteracoes = INCLUIR,
+            AprovadoIfood = ATUALIZADO
         }
 
         public enum PRODUTO_ESPECIFICO

@@ -77,6 +77,13 @@ namespace Entity {
         [Description("UPDATED (ORDER)")]
         UPDATED = 31,
         [Description("BOX_ASSIGNED")]
-        BOX_ASSIGNED = 32
+        BOX_ASSIGNED = 32,
+        // Other spellings that callers use for the events above.
+        [Description("CONFIRMED")]
+        ENVIO_CONFIRMATION_IFOOD = CONFIRMED,
+        [Description("CANCELLATION_REQUESTED")]
+        CANCELLATION_REQUEST_REQUESTED = CANCELLATION_REQUESTED,
+        [Description("COLLECTED")]
+        PICKED_UP = COLLECTED
     }
 }

@@ -398,8 +398,8 @@ namespace DevExpress.Xpf.Editors
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            base.OnEditValueChanged(oldValue, newValue);
             if (!selecting) SyncSelection(newValue);
+            base.OnEditValueChanged(oldValue, newValue);
         }
 
         void SyncSelection(object value)

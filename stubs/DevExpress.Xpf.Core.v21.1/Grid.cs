@@ -403,6 +403,9 @@ namespace DevExpress.Xpf.Grid
 
         public object GetFocusedRow() => View == null ? null : GetRow(View.FocusedRowHandle);
 
+        /// <summary>Re-reads one row; the stand-in keeps no copy of the rows, so there is nothing to update.</summary>
+        public void RefreshRow(int rowHandle) { }
+
         public object CurrentItem
         {
             get => GetFocusedRow();
@@ -624,6 +627,11 @@ namespace DevExpress.Xpf.Grid
 
         public void CloseEditor() { IsEditing = false; ActiveEditor = null; }
 
+        /// <summary>Closes the editor without posting its value.</summary>
+        public void HideEditor() { IsEditing = false; ActiveEditor = null; }
+
+        public void CancelRowEdit() { IsEditing = false; ActiveEditor = null; }
+
         /// <summary>The row handle of the row that an element (a cell's content) belongs to.</summary>
         public int GetRowHandleByTreeElement(DependencyObject element)
         {
@@ -723,8 +731,6 @@ namespace DevExpress.Xpf.Grid
         }
 
         public void UpdateRow() => CommitEditing();
-
-        public void CancelRowEdit() { IsEditing = false; ActiveEditor = null; }
 
         /// <summary>Removes the row from the items source.</summary>
         public void DeleteRow(int rowHandle)

@@ -26,16 +26,11 @@ namespace DevExpress.Mvvm
 
 namespace DevExpress.Mvvm.UI.Interactivity
 {
-    /// <summary>A behavior attached to an element of type T: OnAttached when attached, OnDetaching before detaching.</summary>
+    /// <summary>A behavior for an element of type T (AssociatedObject): OnAttached when it is attached, OnDetaching before
+    /// it is detached. Nothing in the project attaches one, so the stand-in has no attaching of its own.</summary>
     public abstract class Behavior<T> : Freezable where T : DependencyObject
     {
-        public T AssociatedObject { get; private set; }
-
-        public void Attach(T obj)
-        {
-            AssociatedObject = obj;
-            OnAttached();
-        }
+        public T AssociatedObject { get; protected set; }
 
         protected virtual void OnAttached() { }
         protected virtual void OnDetaching() { }

@@ -19,6 +19,17 @@ namespace DevExpress.Xpf.Core
     }
 }
 
+namespace DevExpress.Xpf.Scheduling.VisualData
+{
+    /// <summary>What a scheduler cell shows: its time interval and resource (the DataContext of cell templates).</summary>
+    public class CellViewModel
+    {
+        public CellViewModel(DateTimeRange interval, object resource) { Interval = interval; Resource = resource; }
+        public DateTimeRange Interval { get; }
+        public object Resource { get; }
+    }
+}
+
 namespace DevExpress.Xpf.Scheduling
 {
     public class ViewBase : FrameworkContentElement

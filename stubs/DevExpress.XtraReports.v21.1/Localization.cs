@@ -23,12 +23,10 @@ namespace DevExpress.Utils.Localization
         protected void AddString(T id, string value) => table[id] = value;
 
         /// <summary>The text for an id: the table's entry, else the id's name.</summary>
-        public string GetLocalizedString(T id)
+        public virtual string GetLocalizedString(T id)
         {
             if (!populated) { populated = true; PopulateStringTable(); }
             return table.TryGetValue(id, out string s) ? s : id.ToString();
         }
-
-        public static string GetString(T id) => Active != null ? Active.GetLocalizedString(id) : id.ToString();
     }
 }

@@ -4,6 +4,13 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
+    public static class AssemblyHelper
+    {
+        /// <summary>The pack URI of a resource (path such as "/Resources/img/x.png") in the given assembly.</summary>
+        public static Uri GetResourceUri(System.Reflection.Assembly assembly, string path) =>
+            new Uri("pack://application:,,,/" + assembly.GetName().Name + ";component/" + path.TrimStart('/'), UriKind.Absolute);
+    }
+
     public struct PointFloat
     {
         public PointFloat(float x, float y) { X = x; Y = y; }

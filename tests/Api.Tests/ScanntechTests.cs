@@ -36,13 +36,26 @@ namespace Api.Tests
         [Fact]
         public void SaleIsSentOnceAndRepeatsAreAcceptedAsAlreadyReported()
         {
+            int antes = Replacement.Scanntech.Recebidos(3);
             Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
             Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
-            Assert.Equal(1, Replacement.Scanntech.Recebidos(3));
+            Assert.Equal(antes + 1, Replacement.Scanntech.Recebidos(3));
 
             var rejected = new MovimientoProvider().sendMovimiento(venda("2", "2026-12-01T11:00:00.000-0300", 10m, 8m));
             Assert.True(rejected.hasError());
             Assert.Equal("Erro no valor da soma do dados de pagamento do movimento", rejected.getErrorMessage());
+        }
+
+        [Fact]
+        public void ChangeComesOffTheCashAndOnlyRealPaymentsAreSent()
+        {
+            var mov = new Entity.Movimento { Total_Final = 55m, Financeiro = new List<Entity.Movimento_Financeiro>() };
+            foreach (var (tipo, valor) in new[] { ("D", 50m), ("R", 10m), ("V", 20m), ("A", 5m) })
+                mov.Financeiro.Add(new Entity.Movimento_Financeiro { Tipo = tipo, Valor = valor });
+
+            var pagos = MovimientoRequest.getFinanceiroToScanntech(mov)
+                .Select(i => (ApiScanntech.Utilities.ToolScanntech.getCodigoMonedaByTipoMovimentoFinanceiro(i), i.Valor)).ToList();
+            Assert.Equal(new[] { (9, 35m), (12, 20m) }, pagos);
         }
 
         [Fact]

@@ -11,7 +11,8 @@ namespace DAL.Tests
 {
     /// <summary>
     /// The Entity Framework model dbEntities loads (dbEntities.csdl/.ssdl/.msl in DAL), read through
-    /// the connection Entity.Connection builds. No database: EF only writes the SQL of each query.
+    /// the connection Entity.Connection builds, and the queries the repositories build over it. No
+    /// database: EF only writes the SQL of each query.
     /// </summary>
     public class ModelTests
     {
@@ -71,6 +72,31 @@ namespace DAL.Tests
             Assert.Contains("SELECT DISTINCT [Extent2].[Cli_For__Ide] AS [Cli_For__Ide] FROM [dbo].[Movimento] AS [Extent2] " +
                 "WHERE ((cast(cast([Extent2].[Data] as date) as datetime2)) >= @p__linq__0) AND ((cast(cast([Extent2].[Data] as date) as datetime2)) <= @p__linq__1)", s);
             Assert.EndsWith("AND (0 = [Extent1].[Status])", s);
+        }
+
+        [Fact]
+        public void ServiceOrderSearchKeepsOnlyMovementsWithAnOrder()
+        {
+            Guid tecnico = Guid.NewGuid();
+            string s = sql(new MovimentoRepository().listAll(Movimento.TIPO_TRATAMENTO_MOVIMENTO.OS, e => e.Mov.Tipo == "S" && e.movProd_OS.Vendedor__Ide == tecnico));
+
+            Assert.Contains("LEFT OUTER JOIN [dbo].[Movimento_OS] AS [Extent3] ON [Extent1].[Movimento_OS__Ide] = [Extent3].[Ide]", s);
+            Assert.Contains("WHERE (@p__linq__0 <> 1) OR ([Extent3].[Ide] IS NOT NULL)", s);
+            // The technician is the Vendedor__Ide of the order's first item.
+            Assert.Contains("WHERE [Extent7].[Movimento__Ide] = [Project1].[Ide] ) AS [Project2] ORDER BY [Project2].[Sequencia] ASC ) AS [Limit1]", s);
+            Assert.EndsWith("WHERE ('S' = [Project1].[Tipo]) AND ([Limit1].[Vendedor__Ide] = @p__linq__1)", s);
+        }
+
+        [Fact]
+        public void ItemsOfOneSaleWithTheirProducts()
+        {
+            Guid venda = Guid.NewGuid();
+            string s = sql(new Movimento_ProdutoRepository().listByJoinProduto_Movimento(i => i.Movimento.Ide == venda && i.Movimento_Produto.Status != 2));
+
+            Assert.Contains("FROM [dbo].[Movimento_Produto] AS [Extent1] INNER JOIN [dbo].[Movimento] AS [Extent2] ON [Extent1].[Movimento__Ide] = [Extent2].[Ide] WHERE 2 <> [Extent1].[Status]", s);
+            Assert.Contains("INNER JOIN [dbo].[Produto] AS [Extent3] ON ([Filter1].[Produto__Codigo] = [Extent3].[Codigo])", s);
+            Assert.Contains("WHERE [Filter1].[Ide2] = @p__linq__0", s);
+            Assert.EndsWith("ORDER BY [Project1].[Data] DESC, [Project1].[Sequencia1] DESC", s);
         }
     }
 }

@@ -12,5 +12,7 @@ namespace DAL.Interfaces {
         void upLiberarMovimento(Movimento selObj);
         IQueryable<MovimentoWrapper> listByContingencia(Expression<Func<MovimentoWrapper, bool>> expression);
         IQueryable<MovimentoWrapper> listNFe_BySituacao(Expression<Func<MovimentoWrapper, bool>> expression, Movimento_NFe.MODELO modelo);
+        IQueryable<MovimentoWrapper> listFull(Expression<Func<MovimentoWrapper, bool>> expression);
+        IQueryable<MovimentoWrapper> listAll(Movimento.TIPO_TRATAMENTO_MOVIMENTO tratamento, Expression<Func<MovimentoWrapper, bool>> expression);
     }
 }

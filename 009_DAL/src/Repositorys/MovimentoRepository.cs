@@ -162,5 +162,58 @@ namespace DAL.Repositorys
 
             return query;
         }
+
+        /// <summary>
+        /// Movements with their customer, operation and both invoices (left joins, so a movement
+        /// without an invoice or operation stays); the filter runs on the wrapper, in the database.
+        /// </summary>
+        public IQueryable<MovimentoWrapper> listFull(Expression<Func<MovimentoWrapper, bool>> expression)
+        {
+            Context = new dbEntities();
+            var query = from m in Context.Movimento
+                        join c in Context.Cli_For on m.Cli_For__Ide equals c.Ide
+                        join nfe in Context.Movimento_NFe on m.NFe_Identificador equals nfe.Ide into r_nfe
+                        from nfe in r_nfe.DefaultIfEmpty()
+                        join nfce in Context.Movimento_NFe on m.NFCe_Identificador equals nfce.Ide into r_nfce
+                        from nfce in r_nfce.DefaultIfEmpty()
+                        join op in Context.Operacao on m.Operacao__Codigo equals op.Codigo into r_op
+                        from op in r_op.DefaultIfEmpty()
+                        select new MovimentoWrapper { Ide = m.Ide, Mov = m, Cli_For = c, NFe = nfe, NFCe = nfce, Operacao = op };
+            return query.Where(expression);
+        }
+
+        /// <summary>
+        /// listFull plus the service order, joined as MovimentoDR.joinForSearch does: left for
+        /// plain movements, inner (only movements with a service order) for OS. movProd_OS is the
+        /// order's first item, whose Vendedor__Ide is the technician.
+        /// </summary>
+        public IQueryable<MovimentoWrapper> listAll(Movimento.TIPO_TRATAMENTO_MOVIMENTO tratamento, Expression<Func<MovimentoWrapper, bool>> expression)
+        {
+            Context = new dbEntities();
+            bool onlyOS = tratamento == Movimento.TIPO_TRATAMENTO_MOVIMENTO.OS;
+            var query = from m in Context.Movimento
+                        join c in Context.Cli_For on m.Cli_For__Ide equals c.Ide
+                        join os in Context.Movimento_OS on m.Movimento_OS__Ide equals os.Ide into r_os
+                        from os in r_os.DefaultIfEmpty()
+                        where !onlyOS || os != null
+                        join nfe in Context.Movimento_NFe on m.NFe_Identificador equals nfe.Ide into r_nfe
+                        from nfe in r_nfe.DefaultIfEmpty()
+                        join nfce in Context.Movimento_NFe on m.NFCe_Identificador equals nfce.Ide into r_nfce
+                        from nfce in r_nfce.DefaultIfEmpty()
+                        join op in Context.Operacao on m.Operacao__Codigo equals op.Codigo into r_op
+                        from op in r_op.DefaultIfEmpty()
+                        select new MovimentoWrapper
+                        {
+                            Ide = m.Ide,
+                            Mov = m,
+                            Cli_For = c,
+                            Movimento_OS = os,
+                            NFe = nfe,
+                            NFCe = nfce,
+                            Operacao = op,
+                            movProd_OS = Context.Movimento_Produto.Where(mp => mp.Movimento__Ide == m.Ide).OrderBy(mp => mp.Sequencia).FirstOrDefault()
+                        };
+            return query.Where(expression);
+        }
     }
 }

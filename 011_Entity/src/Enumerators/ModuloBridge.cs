@@ -11,6 +11,7 @@ namespace Entity.Enumerators {
         None = 0,
         [Description("ZenvafenPedido")]
         ZenvafenPedido = 1,
+        [Description("ZenvafenPedido")]
         CcmPedido = ZenvafenPedido,
         [Description("IFood")]
         IFood = 2,

@@ -25,6 +25,7 @@ using BLL;
 using DevExpress.XtraReports.Parameters;
 using SortOrder = DevExpress.Data.ColumnSortOrder;
 using Entity.Enumerators;
+using BLL.ReceitaWs;
 using System.Diagnostics;
 using Util.Exceptions;
 using Newtonsoft.Json;

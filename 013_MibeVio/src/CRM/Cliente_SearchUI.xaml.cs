@@ -25,6 +25,7 @@ using Util.CustomClasses;
 using BLL;
 using BLL.BuscaCep;
 using BLL.GridConfig;
+using BLL.ReceitaWs;
 using BLL.Configs;
 using MibeVio.Comercial.SaidaUIs;
 

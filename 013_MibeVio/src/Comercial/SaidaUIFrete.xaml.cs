@@ -498,7 +498,7 @@ namespace MibeVio.Comercial
             }
         }
 
-        private void fillEnderecoByApi(BuscaCep.Endereco endereco)
+        private void fillEnderecoByApi(Entity.BuscaCep.Endereco endereco)
         {
             txtTransportadoraLogradouro.EditValue = endereco.logradouro;
             txtTransportadoraComplemento.EditValue = endereco.complemento;

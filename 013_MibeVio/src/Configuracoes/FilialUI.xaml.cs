@@ -1,5 +1,6 @@
 using BLL;
 using BLL.PlugNotas;
+using BLL.ReceitaWs;
 using BLL.Sat;
 using DAL;
 using DevExpress.Xpf.Editors;

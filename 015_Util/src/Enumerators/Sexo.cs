@@ -10,7 +10,9 @@ namespace Util.Enumerators
         Masculino = 1,
         [Description("Feminino")]
         Feminino = 2,
+        [Description("Não informado")]
         Indefinido = NaoInformado,
+        [Description("Não informado")]
         N = NaoInformado
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using BLL;
 using BLL.Configs;
 using BLL.GridConfig;
+using BLL.ReceitaWs;
 using Entity;
 using Entity.Enumerators;
 using Entity.Configs;

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;
 using BLL;
+using BLL.ReceitaWs;
 using Entity.Enumerators;
 using Entity;
 using Entity.Configs;

@@ -28,7 +28,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		public ProdutoComposicao selObject;
 		Produto selProduto, selInsumo, selPerda;
 		ProdutoComposicao.TIPO tipoComposicao;
-		Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Parameter.SuperBuscaProdutoParameter(false, false, false, false);
+		Entity.Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Entity.Parameter.SuperBuscaProdutoParameter(false, false, false, false);
 		#endregion
 
 		#region ctors & void inits
@@ -280,10 +280,10 @@ namespace MibeVio.Estoque.IndustriaUIs
 		/// <summary>
 		/// (Código - interno)
 		/// </summary>
-		private void selecionaPorCodigo(Enumerators.TipoBuscaProduto tipoProduto, bool perda = false)
+		private void selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto tipoProduto, bool perda = false)
 		{
 			bStatus.Content = string.Empty;
-			if (tipoProduto.Equals(Enumerators.TipoBuscaProduto.Codigo))
+			if (tipoProduto.Equals(Entity.Enumerators.TipoBuscaProduto.Codigo))
 			{
 				if (this.txtCodProduto.DisplayText.isNotEmpty())
 				{
@@ -331,7 +331,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 					this.clearInfoProdutos();
 				}
 			}
-			else if (tipoProduto.Equals(Enumerators.TipoBuscaProduto.Aux))
+			else if (tipoProduto.Equals(Entity.Enumerators.TipoBuscaProduto.Aux))
 			{
 				if (perda)
 				{
@@ -411,7 +411,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		{
 			try
 			{
-				selecionaPorCodigo(Enumerators.TipoBuscaProduto.Codigo);
+				selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Codigo);
 			}
 			catch (Exception ex)
 			{
@@ -427,7 +427,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 			{
 				try
 				{
-					selecionaPorCodigo(Enumerators.TipoBuscaProduto.Codigo);
+					selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Codigo);
 				}
 				catch (Exception ex)
 				{
@@ -580,7 +580,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 				}
 				else if (e.Key.Equals(Key.Return) && this.txtCodInsumo.DisplayText.isNotEmpty())
 				{
-					selecionaPorCodigo(Enumerators.TipoBuscaProduto.Aux);
+					selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Aux);
 					// Pressing Enter on a code adds it at once with quantity 1, skipping the
 					// quantity field.
 					txtQtdeInsumo.EditValue = 1;
@@ -596,7 +596,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		{
 			try
 			{
-				selecionaPorCodigo(Enumerators.TipoBuscaProduto.Aux);
+				selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Aux);
 			}
 			catch (Exception ex)
 			{
@@ -613,7 +613,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 			{
 				try
 				{
-					selecionaPorCodigo(Enumerators.TipoBuscaProduto.Aux);
+					selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Aux);
 				}
 				catch (Exception ex)
 				{
@@ -891,7 +891,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 				}
 				else if (e.Key.Equals(Key.Return) && txtCodPerda.getStringValue().isNotEmpty())
 				{
-					selecionaPorCodigo(Enumerators.TipoBuscaProduto.Aux, true);
+					selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Aux, true);
 					// Same shortcut as for inputs: a loss is added at once with percentage 1.
 					txtQtdePerda.EditValue = 1;
 					addPerda();
@@ -964,7 +964,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		{
 			try
 			{
-				selecionaPorCodigo(Enumerators.TipoBuscaProduto.Aux, true);
+				selecionaPorCodigo(Entity.Enumerators.TipoBuscaProduto.Aux, true);
 			}
 			catch (Exception ex)
 			{

@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface ICEST : IRepository<Entity.CEST> { }
+}

@@ -1,0 +1,3 @@
+namespace DAL.Interfaces {
+    public interface ICarga_Tributaria : IRepository<Entity.Carga_Tributaria> { }
+}
