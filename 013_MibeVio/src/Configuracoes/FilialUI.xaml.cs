@@ -1088,7 +1088,7 @@ namespace MibeVio.Configuracoes
             // For the BRASIL_PROMOVENDAS model, an empty TEF path is prefilled with a PGWebLib
             // folder under the common application-data folder. A path the user already typed is
             // kept.
-            if (cbModeloTEF.getIntValue().Equals(Enumerators.Tef.ModeloTef.BRASIL_PROMOVENDAS.toInt()) && txtCaminhoTEF.getStringValue().isEmpty())
+            if (cbModeloTEF.getIntValue().Equals(Entity.Enumerators.Tef.ModeloTef.BRASIL_PROMOVENDAS.toInt()) && txtCaminhoTEF.getStringValue().isEmpty())
             {
                 var path = $"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\\PGWebLib\\";
                 txtCaminhoTEF.EditValue = path;

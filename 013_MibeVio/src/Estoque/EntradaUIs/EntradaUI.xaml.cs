@@ -352,19 +352,19 @@ namespace MibeVio.Estoque.EntradaUIs
                 // Situations other than the four handled below keep this default gradient, which
                 // has no stops.
                 var brush = new LinearGradientBrush();
-                if (selObject.NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Autorizada).ToString()))
+                if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Pendente).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Pendente).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Cancelada).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Cancelada).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(242, 0, 0), Color.FromRgb(201, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Inutilizada).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Inutilizada).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(69, 72, 77), Color.FromRgb(0, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
@@ -1447,7 +1447,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                     // A missing or pending situation is sent first, with printing at the end. An
                     // authorized note is printed directly. Any other situation is refused.
-                    if (string.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Pendente).ToString()))
+                    if (string.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Pendente).ToString()))
                     {
                         SaidaUI_EnviarNFe fs = new SaidaUI_EnviarNFe(selObject, true);
                         fs.ShowDialog();
@@ -1456,7 +1456,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     }
                     else
                     {
-                        if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Autorizada).ToString()))
+                        if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
                         {
                             NFe_Print page = new NFe_Print(selObject);
                             page.ShowDialog();
@@ -1536,7 +1536,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
                     selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Autorizada).ToString()))
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
                     {
                         SaidaUI_Enviar_EmailNFe fs = new SaidaUI_Enviar_EmailNFe(selObject);
                         fs.ShowDialog();
@@ -1570,7 +1570,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
 
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
                     CommonBLL.valPermissao(Tela.Cancelar_NFe, Tipo.ESPECIAL);
                     SaidaUI_CancelarNFe fs = new SaidaUI_CancelarNFe(selObject);
@@ -1653,7 +1653,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
                     selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
                     SaidaUI_CartaCorrecaoNFe fs = new SaidaUI_CartaCorrecaoNFe(selObject);
                     fs.ShowDialog();
                     fillDocFiscais();

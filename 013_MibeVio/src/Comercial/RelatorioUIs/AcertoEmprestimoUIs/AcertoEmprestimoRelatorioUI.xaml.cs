@@ -304,10 +304,10 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             try
             {
                 Cli_For.TIPO tipoCliFor;
-                Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH conf;
+                Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH conf;
 
                 tipoCliFor = Cli_For.TIPO.AMBOS;
-                conf = Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PROCURAR_DESTINATARIO;
+                conf = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PROCURAR_DESTINATARIO;
 
                 using (Cliente_SearchUI cli = new Cliente_SearchUI(start_filtro, tipoCliFor, conf))
                 {
@@ -399,13 +399,13 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
         {
             try
             {
-                Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH prodSearchConf;
+                Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH prodSearchConf;
 
                 // The product search opens in the mode that matches the direction of this window.
                 if (selTipoEntradaOuSaida.Equals(Operacao.ENTRADA_SAIDA.SAIDA))
-                    prodSearchConf = Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_SAIDA_COM_INFORMACAO;
+                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_SAIDA_COM_INFORMACAO;
                 else
-                    prodSearchConf = Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_ENTRADA_COM_INFORMACAO;
+                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_ENTRADA_COM_INFORMACAO;
 
                 using (ProdutoSearchUI cp = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, prodSearchConf, false))
                 {

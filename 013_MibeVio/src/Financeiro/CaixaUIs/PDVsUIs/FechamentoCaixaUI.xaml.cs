@@ -36,7 +36,7 @@ namespace MibeVio.Financeiro.CaixaUIs.PDVsUIs
 			defineTela();
 			setaFocoFirstTxtVisivel();
 			CaixaBLL.isvalidFecharCaixa(selCaixa);
-			WinSpool.Driver.AcionaGavetaNF();
+			BLL.WinSpool.Driver.AcionaGavetaNF();
 
 		}
 
