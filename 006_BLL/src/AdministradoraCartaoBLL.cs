@@ -12,6 +12,7 @@ using Util;
 using Util.Extensions;
 using ConstantManager;
 using static Util.Enumerators.Registro;
+using Util.Enumerators;
 
 namespace BLL
 {

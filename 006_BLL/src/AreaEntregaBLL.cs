@@ -210,9 +210,9 @@ namespace BLL
             // Removes customer neighbourhoods that already have a zone. The match ignores accents
             // and case on all three fields, so "São Paulo" and "SAO PAULO" count as the same and
             // are not offered again.
-            bairrosSistema.RemoveAll(i => bairrosAdd.Any(j => i.UF.removeAcentuacao().Equals(j.UF.removeAcentuacao(), StringComparison.InvariantCultureIgnoreCase) &&
-                                                              i.Cidade.removeAcentuacao().Equals(j.Cidade.removeAcentuacao(), StringComparison.InvariantCultureIgnoreCase) &&
-                                                              i.Bairro.removeAcentuacao().Equals(j.Bairro.removeAcentuacao(), StringComparison.InvariantCultureIgnoreCase)));
+            bairrosSistema.RemoveAll(i => bairrosAdd.Any(j => i.UF.removeAccents().Equals(j.UF.removeAccents(), StringComparison.InvariantCultureIgnoreCase) &&
+                                                              i.Cidade.removeAccents().Equals(j.Cidade.removeAccents(), StringComparison.InvariantCultureIgnoreCase) &&
+                                                              i.Bairro.removeAccents().Equals(j.Bairro.removeAccents(), StringComparison.InvariantCultureIgnoreCase)));
 
             return bairrosSistema;
         }

@@ -10,6 +10,7 @@ using static Entity.Movimento;
 using static Entity.Movimento_NFe;
 using static Entity.Tela;
 using System.Data.Entity;
+using DevExpress.Compression;
 
 namespace BLL
 {

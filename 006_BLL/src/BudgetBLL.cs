@@ -9,6 +9,7 @@ using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Financeiro_Conta;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -12,6 +12,7 @@ using static Util.Extensions.EnumExtension;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.StringExtension;
 using static Util.Tool;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

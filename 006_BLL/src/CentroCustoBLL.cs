@@ -35,10 +35,10 @@ public class CentroCustoBLL {
 
 	public static bool valNotExists(CentroCusto obj) {
 		var db = new CentroCustoDAL();
-		db.where = $"({SqlFilter.equal<CentroCustoDR>(x => db.tbl.Ide)})";
+		db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
  		
 		db.param = new List<SqlParameter> {
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
 		};
 		return db.notExists();
 	}
@@ -85,11 +85,11 @@ public class CentroCustoBLL {
 			LogBLL.save(Tipo.Apagar,Tela.CentroCusto.logApagou(pk.ToString()),Tela.CentroCusto);
 			if (!Login.get.BridgeOn) {
 				var db = new CentroCustoDAL();	  
-				db.where = $@"({SqlFilter.equalOnlyField<CentroCustoDR>(x => db.tbl.Ide)}) AND
-                      ({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)})";
+				db.where = $@"({SqlFilter.equalOnlyField(() => db.tbl.Ide)}) AND
+                      ({SqlFilter.notEqual(() => db.tbl.Status)})";
 				db.param = new List<SqlParameter> {
-					SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
-					SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
+					SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
+					SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
 				};
 				db.del();
 			} else {
@@ -113,11 +113,11 @@ public class CentroCustoBLL {
 	
   public static CentroCusto get(Guid pk) {
     var db = new CentroCustoDAL();
-    db.where = $@"({SqlFilter.equal<CentroCustoDR>(x => db.tbl.Ide)}) AND
-                          ({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)})";
+    db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
     db.param = new List<SqlParameter> {
-      SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
-      SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
+      SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
+      SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
     };
     return db.get();
   }
@@ -125,23 +125,23 @@ public class CentroCustoBLL {
   public static List<CentroCusto> list(string search_criteria,string orderby, int skip, int take) {
     var db = new CentroCustoDAL();
 		
-		db.where = $"({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)})"; 
-		db.orderby = (!string.IsNullOrEmpty(orderby) ? orderby : SqlOrderBy.ascending<CentroCustoDR>(x => db.tbl.Codigo) ?? "");
+		db.where = $"({SqlFilter.notEqual(() => db.tbl.Status)})"; 
+		db.orderby = (!string.IsNullOrEmpty(orderby) ? orderby : SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "");
  		db.param = new List<SqlParameter> {
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt())
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt())
 		};
 		
 		
 		if (search_criteria.isNotEmpty()) {
 			if (search_criteria.Substring(0, 1).Equals("*")) {
 				var list_text = search_criteria.ToUpper().Substring(1).Split(new[] { '*' }).ToList();
-				db.where += $@" AND (({SqlFilter.likeAll<CentroCustoDR>(x => db.tbl.Nome, list_text, true)})
-                        OR ({SqlFilter.likeAll<CentroCustoDR>(x => db.tbl.Codigo, list_text, false)}))";
+				db.where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, list_text, true)})
+                        OR ({SqlFilter.likeAll(() => db.tbl.Codigo, list_text, false)}))";
 			} else {	    	
-				db.where += $@" AND (({SqlFilter.like<CentroCustoDR>(x => db.tbl.Nome)})
-                        OR ({SqlFilter.like<CentroCustoDR>(x => db.tbl.Codigo)}))";
-				db.param.Add(SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
-				db.param.Add(SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
+				db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)})
+                        OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
 			}
 		}
 		db.skip = skip;
@@ -152,23 +152,23 @@ public class CentroCustoBLL {
   public static List<CentroCusto> listSearch(string search_criteria,string orderby, int skip, int take) {
     var db = new CentroCustoDAL();
 		
-		db.where = $@"({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)}) AND
-                          ({SqlFilter.equal<CentroCustoDR>(x => db.tbl.Inativo)})"; 
-		db.orderby = (!string.IsNullOrEmpty(orderby) ? orderby : SqlOrderBy.ascending<CentroCustoDR>(x => db.tbl.Codigo) ?? "");
+		db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)}) AND
+                          ({SqlFilter.equal(() => db.tbl.Inativo)})"; 
+		db.orderby = (!string.IsNullOrEmpty(orderby) ? orderby : SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "");
  		db.param = new List<SqlParameter> {
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Inativo), SqlDbType.Bit, false),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false),
 		};
 		if (search_criteria.isNotEmpty()) {
 			if (search_criteria.Substring(0, 1).Equals("*")) {
 				var list_text = search_criteria.ToUpper().Substring(1).Split(new[] { '*' }).ToList();
-				db.where += $@" AND (({SqlFilter.likeAll<CentroCustoDR>(x => db.tbl.Nome, list_text, true)})
-                        OR ({SqlFilter.likeAll<CentroCustoDR>(x => db.tbl.Codigo, list_text, false)}))";
+				db.where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, list_text, true)})
+                        OR ({SqlFilter.likeAll(() => db.tbl.Codigo, list_text, false)}))";
 			} else {	    	
-				db.where += $@" AND (({SqlFilter.like<CentroCustoDR>(x => db.tbl.Nome)})
-                        OR ({SqlFilter.like<CentroCustoDR>(x => db.tbl.Codigo)}))";
-				db.param.Add(SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
-				db.param.Add(SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
+				db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)})
+                        OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
 			}
 		}
 		db.skip = skip;
@@ -178,39 +178,39 @@ public class CentroCustoBLL {
 
   public static List<CentroCusto> listAllBridge() {
     var db = new CentroCustoDAL();
-		db.where =  $"({SqlFilter.betweenOnlyDate<CentroCustoDR>(x =>db.tbl.DataAlteracao, null, "IN", "FN")})";
+		db.where =  $"({SqlFilter.betweenOnlyDate(() =>db.tbl.DataAlteracao, null, "IN", "FN")})";
     db.param = new List<SqlParameter> {
-      SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x =>db.tbl.DataAlteracao, "IN") ,SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-      SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x =>db.tbl.DataAlteracao, "FN") ,SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+      SqlDbParameter.create(SqlFilter.get(() =>db.tbl.DataAlteracao, "IN") ,SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+      SqlDbParameter.create(SqlFilter.get(() =>db.tbl.DataAlteracao, "FN") ,SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
     };
     return db.list();
   }
 
 	public static CentroCusto get(int codigo, bool filtraInativos = false) {
 		var db = new CentroCustoDAL();
-		db.where =  $@"({SqlFilter.equal<CentroCustoDR>(x => db.tbl.Codigo)}) AND
-                          ({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)})";
+		db.where =  $@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
 		db.param = new List<SqlParameter> {
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Codigo), SqlDbType.Int, codigo),
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, codigo),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt()),
 		};
 		if (!filtraInativos) {
-			db.where += $" AND ({SqlFilter.equal<CentroCustoDR>(x => db.tbl.Inativo)})";
-			db.param.Add(SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Inativo), SqlDbType.Bit, filtraInativos));
+			db.where += $" AND ({SqlFilter.equal(() => db.tbl.Inativo)})";
+			db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, filtraInativos));
 		}
 		return db.get();
 	}
 
 	public static int nextCodigo() {
 		var db = new CentroCustoDAL();
-		db.field = SqlField.tableAndField<CentroCustoDR>(x => db.tbl.Codigo) ?? "";
-		db.where = $@"({SqlFilter.greater<CentroCustoDR>(x => db.tbl.Codigo, null, "min")}) AND 
-                          ({SqlFilter.less<CentroCustoDR>(x => db.tbl.Codigo)}) AND
-                          ({SqlFilter.notEqual<CentroCustoDR>(x => db.tbl.Status)})";
+		db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
+		db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, null, "min")}) AND 
+                          ({SqlFilter.less(() => db.tbl.Codigo)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
 		db.param = new List<SqlParameter> {
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Codigo), SqlDbType.Int, 9999),
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Codigo, "min"), SqlDbType.Int, 0),
-			SqlDbParameter.create(SqlFilter.get<CentroCustoDR>(x => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt())
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.Int, 0),
+			SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Registro.Status.Deleted).toInt())
 		};
 		return db.getLast() + 1;
 	}

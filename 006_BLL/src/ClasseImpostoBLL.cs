@@ -14,6 +14,8 @@ using Util.CustomClasses;
 using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using static DALCore.Databases.SqlRecords.SqlJoin;
+using Util.Enumerators;
+using Util.Extensions;
 
 namespace BLL
 {
@@ -116,10 +118,10 @@ namespace BLL
         public static bool valNotExists(ClasseImposto obj)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -137,9 +139,9 @@ namespace BLL
         private static bool valExists(ClasseImposto classeImposto)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = $"{db.tbl.Ide.equal()}" ?? "";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Ide)}" ?? "";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, classeImposto.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, classeImposto.Ide),
             };
             return db.exists();
         }
@@ -147,10 +149,10 @@ namespace BLL
         public static ClasseImposto getByName(string name)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = $"{db.tbl.Nome.equal()}" ?? "";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Nome)}" ?? "";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Nome.get(), System.Data.SqlDbType.VarChar, name)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, name)
             };
             return db.get();
         }
@@ -158,11 +160,11 @@ namespace BLL
         private static void updateClasseImpostoIde(Guid ideAntigo, Guid ideNovo)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.field = $"{db.tbl.Ide.equalOnlyField()}";
-            db.where = $"({db.tbl.Ide.equalOnlyField("old")})";
+            db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.Ide)}";
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide, "old")})";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier,ideNovo),
-                SqlDbParameter.create(db.tbl.Ide.get("old"), System.Data.SqlDbType.UniqueIdentifier,ideAntigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier,ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, "old"), System.Data.SqlDbType.UniqueIdentifier,ideAntigo),
             };
             db.updateField();
         }
@@ -182,9 +184,9 @@ namespace BLL
                 DbHelper.get.BeginTransaction();
                 LogBLL.save(Tipo.Apagar, Tela.ClasseImposto.logApagou(ideClasseImposto.ToString()), Tela.ClasseImposto);
                 ClasseImpostoDAL db = new ClasseImpostoDAL();
-                db.where = $"({db.tbl.Ide.equalOnlyField()})";
+                db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)})";
                 db.param = new List<SqlParameter>() {
-                   SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, ideClasseImposto)
+                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ideClasseImposto)
                 };
                 db.del();
                 ClasseImpostoOperacaoBLL.delByClasse_Imposto(ideClasseImposto);
@@ -204,11 +206,11 @@ namespace BLL
         public static int nextCodigo()
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.field = $"{db.tbl.Codigo.tableAndField()}" ?? "";
-            db.where = $"{db.tbl.Status.notEqual()}" ?? "";
+            db.field = $"{SqlField.tableAndField(() => db.tbl.Codigo)}" ?? "";
+            db.where = $"{SqlFilter.notEqual(() => db.tbl.Status)}" ?? "";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Status.get(),System.Data.SqlDbType.Int, Registro.Status.NAO_DEFINIDO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status),System.Data.SqlDbType.Int, Registro.Status.NAO_DEFINIDO.toInt()),
             };
             return db.getLast() + 1;
         }
@@ -227,9 +229,9 @@ namespace BLL
         public static ClasseImposto getLight(Guid ideClasseImposto)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = $"({db.tbl.Ide.equal()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(db.tbl.Ide.get(),System.Data.SqlDbType.UniqueIdentifier,ideClasseImposto)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide),System.Data.SqlDbType.UniqueIdentifier,ideClasseImposto)
             };
             return db.get();
         }
@@ -239,9 +241,9 @@ namespace BLL
         public static ClasseImposto getByCodigo(int codigoClasseImposto)
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = $"({db.tbl.Codigo.equal()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Codigo)})";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(db.tbl.Codigo.get(),System.Data.SqlDbType.Int,codigoClasseImposto)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo),System.Data.SqlDbType.Int,codigoClasseImposto)
             };
             return fillClasseImposto(db.get());
         }
@@ -255,7 +257,7 @@ namespace BLL
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
             db.where = string.Empty;
-            db.orderby = !string.IsNullOrEmpty(order_by) ? order_by : $"{db.tbl.Codigo.ascending()}" ?? "";
+            db.orderby = !string.IsNullOrEmpty(order_by) ? order_by : $"{SqlOrderBy.ascending(() => db.tbl.Codigo)}" ?? "";
             db.param = new List<SqlParameter>();
 
             if (!string.IsNullOrEmpty(search_criteria))
@@ -265,21 +267,21 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     List<string> arr = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += $@" (({db.tbl.Nome.likeAll(arr, true)})
-                                OR ({db.tbl.Codigo.likeAll(arr, false)}))";
+                    db.where += $@" (({SqlFilter.likeAll(() => db.tbl.Nome, arr, true)})
+                                OR ({SqlFilter.likeAll(() => db.tbl.Codigo, arr, false)}))";
                 }
                 else
                 {
-                    db.where += $@" (({db.tbl.Nome.like()})
-                                OR ({db.tbl.Codigo.like()}))";
-                    db.param.Add(SqlDbParameter.create(db.tbl.Nome.get(),System.Data.SqlDbType.VarChar,search_criteria + "%"));
-                    db.param.Add(SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.where += $@" (({SqlFilter.like(() => db.tbl.Nome)})
+                                OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome),System.Data.SqlDbType.VarChar,search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
             else
             {
-                db.where = $"({db.tbl.Codigo.notEqual()})";
-                db.param.Add(SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, 0));
+                db.where = $"({SqlFilter.notEqual(() => db.tbl.Codigo)})";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, 0));
             }
             db.skip = skip;
             db.take = take;
@@ -294,11 +296,11 @@ namespace BLL
         public static List<ClasseImposto> listAllBridge()
         {
             ClasseImpostoDAL db = new ClasseImpostoDAL();
-            db.where = $"({db.tbl.DataAlteracao.between("IN", "FN")})";
+            db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN")})";
             db.param = new List<SqlParameter>()
             {
-                 SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"),System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                 SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"),System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"),System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"),System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }
@@ -376,8 +378,8 @@ namespace BLL
             // This first unprefixed join only requires at least one operation; the per-UF joins
             // below do the actual matching.
             db.join = $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, db.tbl.Ide, dboperacao.tbl.ClasseImposto__Ide, db.tbl.TABLE_ALIAS)}";
-            db.where = $" {db.tbl.Status.notEqual()} ";
-            db.param = new List<SqlParameter>() { SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.NAO_DEFINIDO.toInt()) };
+            db.where = $" {SqlFilter.notEqual(() => db.tbl.Status)} ";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.NAO_DEFINIDO.toInt()) };
             // Each UF adds its own pair of INNER JOINs under a distinct alias prefix ("venda"+uf,
             // "compra"+uf), so the operations can be matched independently per UF. With two UFs
             // and both operations set, that is four operation joins and four UF joins. The
@@ -397,53 +399,53 @@ namespace BLL
                     db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, dboperacao.tbl.Ide, dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
                     // A UF row with a null Uf is accepted as well as one equal to this UF, so a
                     // rule stored without a specific state matches any state.
-                    db.where += $" AND ({dbuf.tbl.Uf.isNull(prefix)} OR {dbuf.tbl.Uf.equal(prefix)})";
-                    db.param.Add(SqlDbParameter.create(dbuf.tbl.Uf.get(prefix), System.Data.SqlDbType.VarChar, uf));
-                    db.where += $" AND {dboperacao.tbl.Operacao__Codigo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.Operacao__Codigo.get(prefix), System.Data.SqlDbType.Int, operacaoVenda.Codigo));
-                    db.where += $" AND {dboperacao.tbl.IpiCst.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IpiCst.get(prefix), System.Data.SqlDbType.VarChar, grupoResponse.ipi.cstSai));
-                    db.where += $" AND {dboperacao.tbl.PisCofinsTipo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.PisCofinsTipo.get(prefix), System.Data.SqlDbType.VarChar, grupoResponse.piscofins.cstSai));
-                    db.where += $" AND {dboperacao.tbl.Cfop__Codigo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.Cfop__Codigo.get(prefix), System.Data.SqlDbType.Int, regraResponse.cfopVenda));
-                    db.where += $" AND {dboperacao.tbl.IpiPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IpiPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.ipi.aliqIPI));
-                    db.where += $" AND {dboperacao.tbl.CodEnq.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.CodEnq.get(prefix), System.Data.SqlDbType.Int, grupoResponse.ipi.codenq));
-                    db.where += $" AND {dboperacao.tbl.PisPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.PisPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqPIS));
-                    db.where += $" AND {dboperacao.tbl.CofinsPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.CofinsPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqCOFINS));
-                    db.where += $" AND {dboperacao.tbl.IcmsPerc.equal(prefix)}";
+                    db.where += $" AND ({SqlFilter.isNull(() => dbuf.tbl.Uf, prefix)} OR {SqlFilter.equal(() => dbuf.tbl.Uf, prefix)})";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dbuf.tbl.Uf, prefix), System.Data.SqlDbType.VarChar, uf));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.Operacao__Codigo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.Operacao__Codigo, prefix), System.Data.SqlDbType.Int, operacaoVenda.Codigo));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IpiCst, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IpiCst, prefix), System.Data.SqlDbType.VarChar, grupoResponse.ipi.cstSai));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.PisCofinsTipo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.PisCofinsTipo, prefix), System.Data.SqlDbType.VarChar, grupoResponse.piscofins.cstSai));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.Cfop__Codigo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.Cfop__Codigo, prefix), System.Data.SqlDbType.Int, regraResponse.cfopVenda));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IpiPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IpiPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.ipi.aliqIPI));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.CodEnq, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.CodEnq, prefix), System.Data.SqlDbType.Int, grupoResponse.ipi.codenq));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.PisPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.PisPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqPIS));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.CofinsPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.CofinsPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqCOFINS));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPerc, prefix)}";
                     // Sale compares against the PDV ICMS rate minus FCP, while purchase compares
                     // against the general rate minus FCP. The two branches differ only in this
                     // value, the CFOP and the IPI/PIS-COFINS CST direction (cstSai vs cstEnt).
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPerc.get(prefix), System.Data.SqlDbType.Decimal, ((decimal)regraResponse.getIcmsPdvMenosFcp())));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercRedBc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercRedBc.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicms));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercSt.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercSt.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.aliqicmsst));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercRedBcSt.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercRedBcSt.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicmsst));
-                    db.where += $" AND {dboperacao.tbl.FcpPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.FcpPerc.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.fcp));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercDiferido.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercDiferido.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.pDifer));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercDeson.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercDeson.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.icmsdeson));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPerc, prefix), System.Data.SqlDbType.Decimal, ((decimal)regraResponse.getIcmsPdvMenosFcp())));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercRedBc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercRedBc, prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicms));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercSt, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercSt, prefix), System.Data.SqlDbType.Decimal, regraResponse.aliqicmsst));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercRedBcSt, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercRedBcSt, prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicmsst));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.FcpPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.FcpPerc, prefix), System.Data.SqlDbType.Decimal, regraResponse.fcp));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercDiferido, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercDiferido, prefix), System.Data.SqlDbType.Decimal, regraResponse.pDifer));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercDeson, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercDeson, prefix), System.Data.SqlDbType.Decimal, regraResponse.icmsdeson));
                     // The ICMS CST filter is added only when the rule carries a CST or, failing
                     // that, a CSOSN, and both go into the same IcmsCst column. With neither, the
                     // class matches regardless of its stored ICMS CST.
                     if (regraResponse.getCst().isNotEmpty())
                     {
-                        db.where += $" AND {dboperacao.tbl.IcmsCst.equal(prefix)}";
-                        db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsCst.get(prefix), System.Data.SqlDbType.VarChar, regraResponse.getCst()));
+                        db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsCst, prefix)}";
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsCst, prefix), System.Data.SqlDbType.VarChar, regraResponse.getCst()));
                     }
                     else if (regraResponse.getCsosn().isNotEmpty())
                     {
-                        db.where += $" AND {dboperacao.tbl.IcmsCst.equal(prefix)}";
-                        db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsCst.get(prefix), System.Data.SqlDbType.VarChar, regraResponse.getCsosn()));
+                        db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsCst, prefix)}";
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsCst, prefix), System.Data.SqlDbType.VarChar, regraResponse.getCsosn()));
                     }
                 }
                 if (operacaoCompra.Codigo.isNotZero())
@@ -451,48 +453,48 @@ namespace BLL
                     prefix = "compra" + uf;
                     db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, db.tbl.Ide, dboperacao.tbl.ClasseImposto__Ide, "", null, prefix)}";
                     db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, dboperacao.tbl.Ide, dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
-                    db.where += $" AND ({dbuf.tbl.Uf.isNull(prefix)} OR ";
-                    db.where += $"{dbuf.tbl.Uf.equal(prefix)})";
-                    db.param.Add(SqlDbParameter.create(dbuf.tbl.Uf.get(prefix), System.Data.SqlDbType.VarChar, uf));
-                    db.where += $" AND {dboperacao.tbl.Operacao__Codigo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.Operacao__Codigo.get(prefix), System.Data.SqlDbType.Int, operacaoCompra.Codigo));
-                    db.where += $" AND {dboperacao.tbl.IpiCst.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IpiCst.get(prefix), System.Data.SqlDbType.VarChar, grupoResponse.ipi.cstEnt));
-                    db.where += $" AND {dboperacao.tbl.PisCofinsTipo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.PisCofinsTipo.get(prefix), System.Data.SqlDbType.VarChar, grupoResponse.piscofins.cstEnt));
-                    db.where += $" AND {dboperacao.tbl.Cfop__Codigo.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.Cfop__Codigo.get(prefix), System.Data.SqlDbType.Int, regraResponse.cfopCompra));
-                    db.where += $" AND {dboperacao.tbl.IpiPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IpiPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.ipi.aliqIPI));
-                    db.where += $" AND {dboperacao.tbl.CodEnq.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.CodEnq.get(prefix), System.Data.SqlDbType.Int, grupoResponse.ipi.codenq));
-                    db.where += $" AND {dboperacao.tbl.PisPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.PisPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqPIS));
-                    db.where += $" AND {dboperacao.tbl.CofinsPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.CofinsPerc.get(prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqCOFINS));
-                    db.where += $" AND {dboperacao.tbl.IcmsPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPerc.get(prefix), System.Data.SqlDbType.Decimal, ((decimal)regraResponse.getAliqIcmsMenosFcp())));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercRedBc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercRedBc.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicms));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercSt.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercSt.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.aliqicmsst));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercRedBcSt.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercRedBcSt.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicmsst));
-                    db.where += $" AND {dboperacao.tbl.FcpPerc.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.FcpPerc.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.fcp));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercDiferido.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercDiferido.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.pDifer));
-                    db.where += $" AND {dboperacao.tbl.IcmsPercDeson.equal(prefix)}";
-                    db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsPercDeson.get(prefix), System.Data.SqlDbType.Decimal, regraResponse.icmsdeson));
+                    db.where += $" AND ({SqlFilter.isNull(() => dbuf.tbl.Uf, prefix)} OR ";
+                    db.where += $"{SqlFilter.equal(() => dbuf.tbl.Uf, prefix)})";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dbuf.tbl.Uf, prefix), System.Data.SqlDbType.VarChar, uf));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.Operacao__Codigo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.Operacao__Codigo, prefix), System.Data.SqlDbType.Int, operacaoCompra.Codigo));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IpiCst, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IpiCst, prefix), System.Data.SqlDbType.VarChar, grupoResponse.ipi.cstEnt));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.PisCofinsTipo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.PisCofinsTipo, prefix), System.Data.SqlDbType.VarChar, grupoResponse.piscofins.cstEnt));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.Cfop__Codigo, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.Cfop__Codigo, prefix), System.Data.SqlDbType.Int, regraResponse.cfopCompra));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IpiPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IpiPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.ipi.aliqIPI));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.CodEnq, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.CodEnq, prefix), System.Data.SqlDbType.Int, grupoResponse.ipi.codenq));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.PisPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.PisPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqPIS));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.CofinsPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.CofinsPerc, prefix), System.Data.SqlDbType.Decimal, grupoResponse.piscofins.aliqCOFINS));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPerc, prefix), System.Data.SqlDbType.Decimal, ((decimal)regraResponse.getAliqIcmsMenosFcp())));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercRedBc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercRedBc, prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicms));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercSt, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercSt, prefix), System.Data.SqlDbType.Decimal, regraResponse.aliqicmsst));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercRedBcSt, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercRedBcSt, prefix), System.Data.SqlDbType.Decimal, regraResponse.reducaobcicmsst));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.FcpPerc, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.FcpPerc, prefix), System.Data.SqlDbType.Decimal, regraResponse.fcp));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercDiferido, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercDiferido, prefix), System.Data.SqlDbType.Decimal, regraResponse.pDifer));
+                    db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsPercDeson, prefix)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsPercDeson, prefix), System.Data.SqlDbType.Decimal, regraResponse.icmsdeson));
                     if (regraResponse.getCst().isNotEmpty())
                     {
-                        db.where += $" AND {dboperacao.tbl.IcmsCst.equal(prefix)}";
-                        db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsCst.get(prefix), System.Data.SqlDbType.VarChar, regraResponse.getCst()));
+                        db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsCst, prefix)}";
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsCst, prefix), System.Data.SqlDbType.VarChar, regraResponse.getCst()));
                     }
                     else if (regraResponse.getCsosn().isNotEmpty())
                     {
-                        db.where += $" AND {dboperacao.tbl.IcmsCst.equal(prefix)}";
-                        db.param.Add(SqlDbParameter.create(dboperacao.tbl.IcmsCst.get(prefix), System.Data.SqlDbType.VarChar, regraResponse.getCsosn()));
+                        db.where += $" AND {SqlFilter.equal(() => dboperacao.tbl.IcmsCst, prefix)}";
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dboperacao.tbl.IcmsCst, prefix), System.Data.SqlDbType.VarChar, regraResponse.getCsosn()));
                     }
                 }
             }

@@ -9,6 +9,7 @@ using Util.Extensions;
 using static Util.Enumerators.Registro;
 using System.Data.SqlClient;
 using System.Data;
+using Util.Enumerators;
 
 namespace BLL
 {

@@ -271,7 +271,7 @@ namespace BLL
 
             if (Tool.valCPF_CNPJ(cpfCnpj))
             {
-                dbCliFor.where += " OR " + SqlFilter.like(() => dbCliFor.tbl.CNPJ, caracterCaseInsensitive: false, charsToReplace: caracteresReplace) + ")";
+                dbCliFor.where += " OR " + SqlFilter.like(() => dbCliFor.tbl.CNPJ, charsToReplace: caracteresReplace) + ")";
                 dbCliFor.param.Add(SqlDbParameter.create(SqlFilter.get(() => dbCliFor.tbl.CNPJ), SqlDbType.VarChar, cpfCnpj));
             }
             else
@@ -1133,7 +1133,7 @@ namespace BLL
 
                     if (fields.Contains(FIELDS_FOR_SEARCH.CODIGO) || fields.Any() == false)
                     {
-                        var _Codigo = "(" + SqlFilter.like(() => db.tbl.Codigo, caracterCaseInsensitive: false) + ")";
+                        var _Codigo = "(" + SqlFilter.like(() => db.tbl.Codigo) + ")";
 
                         where_param = where_param.isEmpty() ? _Codigo : where_param + " OR " + _Codigo;
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, "%" + search_criteria + "%"));

@@ -11,6 +11,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using System.Data.SqlClient;
 using System.Data;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -67,19 +68,19 @@ namespace BLL
         public static bool valNotExists(Entity.ContaBancaria obj)
         {
             ContaBancariaDAL db = new ContaBancariaDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>()
-                { db.tbl.Ide.getParameter(SqlDbType.UniqueIdentifier, obj.Ide) };
+                { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide) };
             return db.notExists();
         }
         public static int nextCodigo()
         {
             ContaBancariaDAL db = new ContaBancariaDAL();
-            db.field = db.tbl.Codigo.tableAndField() ?? "";
-            db.where = "(" + db.tbl.Codigo.greater() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
+            db.where = "(" + SqlFilter.greater(() => db.tbl.Codigo) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
-                { db.tbl.Status.getParameter(SqlDbType.Int, Registro.Status.Deletado.toInt()),
-                  db.tbl.Codigo.getParameter(SqlDbType.Int, 0) };
+                { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Deletado.toInt()),
+                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 0) };
             return db.getLast() + 1;
         }
         public static void del(Guid pk)
@@ -94,8 +95,8 @@ namespace BLL
                 if (!Login.get.BridgeOn)
                 {
                     ContaBancariaDAL db = new ContaBancariaDAL();
-                    db.where = "(" + db.tbl.Ide.equalOnlyField() + ")";
-                    db.param = new List<SqlParameter> { db.tbl.Ide.getParameter(SqlDbType.UniqueIdentifier, pk) };
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
+                    db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk) };
                     db.del();
 
                     ContaBancariaCarteiraBLL.del(pk);
@@ -140,8 +141,8 @@ namespace BLL
             ContaBancariaDAL db = new ContaBancariaDAL();
             db.select = db.tbl.selectForJoinDefault();
             db.join = db.tbl.joinDefault();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
-            db.param = new List<SqlParameter>() { db.tbl.Ide.getParameter(SqlDbType.UniqueIdentifier, pk) };
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk) };
             return fill(db.getJoin());
         }
         public static Entity.ContaBancaria get(int codigo)
@@ -149,10 +150,10 @@ namespace BLL
             ContaBancariaDAL db = new ContaBancariaDAL();
             db.select = db.tbl.selectForJoinDefault();
             db.join = db.tbl.joinDefault();
-            db.where = "(" + db.tbl.Codigo.equal() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
-                { db.tbl.Codigo.getParameter(SqlDbType.Int, codigo),
-                     db.tbl.Status.getParameter(SqlDbType.Int, Registro.Status.Deletado.toInt()) };
+                { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, codigo),
+                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Deletado.toInt()) };
             return fill(db.getJoin());
         }
         public static Entity.ContaBancaria get(string agencia, string conta)
@@ -160,13 +161,13 @@ namespace BLL
             ContaBancariaDAL db = new ContaBancariaDAL();
             db.select = db.tbl.selectForJoinDefault();
             db.join = db.tbl.joinDefault();
-            db.where = "(" + db.tbl.Agencia.equal() + ") AND (RIGHT(" + db.tbl.Conta.tableAndField() + ", LEN(" + db.tbl.Conta.tableAndField() + ")+1 " +
-                        "-PATINDEX('%[^0 ]%', " + db.tbl.Conta.tableAndField() + " + 'a')) = " + DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Conta) + ") AND " +
-                        "(" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Agencia) + ") AND (RIGHT(" + SqlField.tableAndField(() => db.tbl.Conta) + ", LEN(" + SqlField.tableAndField(() => db.tbl.Conta) + ")+1 " +
+                        "-PATINDEX('%[^0 ]%', " + SqlField.tableAndField(() => db.tbl.Conta) + " + 'a')) = " + DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Conta) + ") AND " +
+                        "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
-                { db.tbl.Agencia.getParameter(SqlDbType.VarChar, agencia),
-                  db.tbl.Conta.getParameter(SqlDbType.VarChar, conta),
-                     db.tbl.Status.getParameter(SqlDbType.Int, Registro.Status.Deletado.toInt()) };
+                { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Agencia), SqlDbType.VarChar, agencia),
+                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.Conta), SqlDbType.VarChar, conta),
+                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Deletado.toInt()) };
             return fill(db.getJoin());
         }
         public static Entity.ContaBancaria fill(Entity.ContaBancaria obj)
@@ -188,30 +189,30 @@ namespace BLL
         public static List<Entity.ContaBancaria> list(string search_criteria, string order_by, int skip, int take, bool allowInativo)
         {
             ContaBancariaDAL db = new ContaBancariaDAL();
-            db.where = "(" + db.tbl.Status.notEqual() + ")";
-            db.orderby = string.IsNullOrEmpty(order_by) ? db.tbl.Codigo.ascending() ?? "" : order_by;
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.orderby = string.IsNullOrEmpty(order_by) ? SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "" : order_by;
             db.param = new List<SqlParameter>()
-                { db.tbl.Status.getParameter(SqlDbType.Int, Registro.Status.Deletado.toInt()) };
+                { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Deletado.toInt()) };
 
             if (!allowInativo)
             {
-                db.where += " AND (" + db.tbl.Inativo.equal() + ")";
-                db.param.Add(db.tbl.Inativo.getParameter(SqlDbType.Bit, false));
+                db.where += " AND (" + SqlFilter.equal(() => db.tbl.Inativo) + ")";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
             }
 
             if (!string.IsNullOrEmpty(search_criteria))
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     var param = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND ((" + db.tbl.Nome.likeAll(param) + ")\r\n" +
-                        "                        OR (" + db.tbl.Codigo.likeAll(param, false) + "))";
+                    db.where += " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, param) + ")\r\n" +
+                        "                        OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, param, false) + "))";
                 }
                 else
                 {
-                    db.where += " AND ((" + db.tbl.Nome.like() + ")\r\n" +
-                    "                        OR (" + db.tbl.Codigo.like(false) + "))";
-                    db.param.Add(db.tbl.Nome.getParameter(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(db.tbl.Codigo.getParameter(SqlDbType.VarChar, search_criteria + "%"));
+                    db.where += " AND ((" + SqlFilter.like(() => db.tbl.Nome) + ")\r\n" +
+                    "                        OR (" + SqlFilter.like(() => db.tbl.Codigo, searchPorFil: false) + "))";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
                 }
 
             db.skip = skip;
@@ -221,12 +222,12 @@ namespace BLL
         public static int countContaCorrente()
         {
             ContaBancariaDAL db = new ContaBancariaDAL();
-            db.where = "(" + db.tbl.DataAlteracao.between() + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao) + ")";
             db.param = new List<SqlParameter>(
                     new SqlParameter[]
                     {
-                        db.tbl.DataAlteracao.getParameter(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate, "IN"),
-                        db.tbl.DataAlteracao.getParameter(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate, "FN")
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
                     }
                 );
 
@@ -235,15 +236,15 @@ namespace BLL
         public static List<Entity.ContaBancaria> listByBridge()
         {
             ContaBancariaDAL db = new ContaBancariaDAL();
-            db.where = "(" + db.tbl.DataAlteracao.between() + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao) + ")";
             db.param = new List<SqlParameter>(
                     new SqlParameter[]
                     {
-                        db.tbl.DataAlteracao.getParameter(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate, "IN"),
-                        db.tbl.DataAlteracao.getParameter(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate, "FN")
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
                     }
                 );
-            db.orderby = db.tbl.Codigo.ascending() ?? "";
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "";
 
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;

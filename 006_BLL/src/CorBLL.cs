@@ -80,7 +80,7 @@ namespace BLL
                 if (!Entity.Login.get.IsSyncBridge)
                 {
                     CommonBLL.valPermissao(Entity.Tela.Cor, Tipo.Gravar);
-                    LogBLL.save(Util.Enumerators.Tipo.Gravar, Entity.Tela.Cor.logGravou(obj.Codigo.ToString()), Entity.Tela.Cor);
+                    LogBLL.save(Tipo.Gravar, Entity.Tela.Cor.logGravou(obj.Codigo.ToString()), Entity.Tela.Cor);
                 }
 
                 save(obj);
@@ -104,7 +104,7 @@ namespace BLL
 
                 DALCore.Databases.DbHelper.get.BeginTransaction();
 
-                LogBLL.save(Util.Enumerators.Tipo.Apagar, Entity.Tela.Cor.logApagou(pk.ToString()), Entity.Tela.Cor);
+                LogBLL.save(Tipo.Apagar, Entity.Tela.Cor.logApagou(pk.ToString()), Entity.Tela.Cor);
 
                 if (!Entity.Login.get.BridgeOn)
                 {

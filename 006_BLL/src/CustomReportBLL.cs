@@ -80,13 +80,13 @@ namespace BLL {
         /// <returns>True/False</returns>
         public static bool hasExistenteByNome(CustomReport obj) {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.equal<CustomReportDR>(() => db.tbl.Nome) + ") AND ("
-                       + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Ide) + ") AND ("
-                       + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Nome) + ") AND ("
+                       + SqlFilter.notEqual(() => db.tbl.Ide) + ") AND ("
+                       + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Nome), SqlDbType.VarChar, obj.Nome),
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, obj.Nome),
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
             };
             return db.exists();
         }
@@ -98,9 +98,9 @@ namespace BLL {
         /// <returns>True/False</returns>
         public static bool valNotExists(CustomReport obj) {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.equal<CustomReportDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
             };
             return db.notExists();
         }
@@ -152,9 +152,9 @@ namespace BLL {
                 //deleta sem ser do modo bridge
                 if (!Login.get.BridgeOn) {
                     CustomReportDAL db = new CustomReportDAL();
-                    db.where = "(" + SqlFilter.equalOnlyField<CustomReportDR>(() => db.tbl.Ide) + ")";
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
                     db.param = new List<SqlParameter> {
-                        SqlDbParameter.create(SqlFilter.get<CustomReportDR>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
                     };
                     db.del();
                 } //ou deleta alterando o status para excluido
@@ -185,11 +185,11 @@ namespace BLL {
         /// <returns>Objeto</returns>
         public static CustomReport get(Guid pk) {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.equal<CustomReportDR>(() => db.tbl.Ide) + ") AND ("
-                       + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND ("
+                       + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
             };
             return db.get();
         }
@@ -204,18 +204,18 @@ namespace BLL {
         /// <returns>Lista do objeto</returns>
         public static async Task<List<CustomReport>> listAsync(string search_criteria, string order_by, int skip, int take) {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Status) + ")";
-            db.orderby = !string.IsNullOrEmpty(order_by) ? order_by : SqlOrderBy.ascending<CustomReportDR>(() => db.tbl.Nome) ?? "";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.orderby = !string.IsNullOrEmpty(order_by) ? order_by : SqlOrderBy.ascending(() => db.tbl.Nome) ?? "";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
             };
             if (!string.IsNullOrEmpty(search_criteria))
                 if (search_criteria.Substring(0, 1).Equals("*")) {
                     var filtros = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND (" + SqlFilter.likeAll<CustomReportDR>(() => db.tbl.Nome, filtros, true, null, "", null, true) + ")";
+                    db.where += " AND (" + SqlFilter.likeAll(() => db.tbl.Nome, filtros, true, null, "", null, true) + ")";
                 } else {
-                    db.where += " AND (" + SqlFilter.like<CustomReportDR>(() => db.tbl.Nome) + ")";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<CustomReportDR>(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.where += " AND (" + SqlFilter.like(() => db.tbl.Nome) + ")";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
                 }
             db.skip = skip;
             db.take = take;
@@ -228,9 +228,9 @@ namespace BLL {
         /// <returns>Objeto</returns>
         public static List<CustomReport> listAll() {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
             };
             return db.list();
         }
@@ -245,10 +245,10 @@ namespace BLL {
             if (ides.Any()) {
                 CustomReportDAL db = new CustomReportDAL();
                 db.select = db.tbl.allFields() ?? "";
-                db.where = SqlFilter.inForGuid<CustomReportDR>(() => db.tbl.Ide, ides) + " AND "
-                           + SqlFilter.notEqual<CustomReportDR>(() => db.tbl.Status);
+                db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ides) + " AND "
+                           + SqlFilter.notEqual(() => db.tbl.Status);
                 db.param = new List<SqlParameter> {
-                   SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
+                   SqlDbParameter.create( SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NaoInformado.toInt())
                 };
                 list = db.list();
             }
@@ -261,10 +261,10 @@ namespace BLL {
         /// <returns>Objeto</returns>
         public static List<CustomReport> listAllBridge() {
             CustomReportDAL db = new CustomReportDAL();
-            db.where = "(" + SqlFilter.between<CustomReportDR>(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create( SqlFilter.get<CustomReportDR>(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create( SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }

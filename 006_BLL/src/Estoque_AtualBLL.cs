@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.Extensions;
 using Entity.Configs;
+using Exceptions = Util.Exceptions;
 
 namespace BLL
 {
@@ -715,7 +716,7 @@ namespace BLL
                 // deleted, in the check below.
                 foreach (var pi in produtos.Where(i => !i.Produto.Tipo.Equals(servico) && i.Produto.Controlar_Estoque).ToList())
                 {
-                    if (!pi.Status.Equals(Enumerators.Registro.Status.Apagado.toInt()))
+                    if (!pi.Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt()))
                     {
                         Estoque_Atual estoque = Estoque_AtualBLL.get(obj.Filial.Codigo, pi.Produto);
                         estoque.Qtde -= (pi.Qtde * qtde);
@@ -744,7 +745,7 @@ namespace BLL
             {
                 foreach (var pi in produtos.Where(i => i.Produto.isNotServico() && i.Produto.Controlar_Estoque).ToList())
                 {
-                    if (!pi.Status.Equals(Enumerators.Registro.Status.Apagado.toInt()))
+                    if (!pi.Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt()))
                     {
                         Estoque_Atual estoque = Estoque_AtualBLL.get(obj.Filial.Codigo, pi.Produto, unitOfWork);
                         estoque.Qtde -= (pi.Qtde * qtde);
@@ -858,7 +859,7 @@ namespace BLL
                 repository.param.Add(SqlDbParameter.create(
                     SqlFilter.get(() => repository.tbl.Status),
                     System.Data.SqlDbType.Int,
-                    Enumerators.Registro.Status.Apagado.toInt()));
+                    Util.Enumerators.Registro.Status.Apagado.toInt()));
 
                 repository.param.Add(SqlDbParameter.create(
                     SqlFilter.get(() => repository.tbl.Data_Alteracao),
@@ -1107,7 +1108,7 @@ namespace BLL
             repository.param = new List<System.Data.SqlClient.SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => repository.tbl.Filial), System.Data.SqlDbType.Int, filial),
-                SqlDbParameter.create(SqlFilter.get(() => repository.tbl.Status), System.Data.SqlDbType.Int, (int)Enumerators.Registro.Status.Apagado),
+                SqlDbParameter.create(SqlFilter.get(() => repository.tbl.Status), System.Data.SqlDbType.Int, (int)Util.Enumerators.Registro.Status.Apagado),
             };
 
             if (string.IsNullOrEmpty(produto.SelectedGrade.Codigo))
@@ -1508,7 +1509,7 @@ namespace BLL
         /// </summary>
         public static List<Estoque_Atual> listInventarioSped(HashSet<string> produtos)
         {
-            var status = Enumerators.Registro.Status.Apagado.toInt();
+            var status = Util.Enumerators.Registro.Status.Apagado.toInt();
             db.Context = new dbEntities();
 
             return db.Get(i => produtos.Contains(i.Produto) && i.Filial.Equals(Login.get.Filial.Codigo) && !i.Status.Equals(status)).ToList();
@@ -1522,7 +1523,7 @@ namespace BLL
         /// Sets the status on every row of the product in all branches and stamps Data_Alteracao,
         /// which puts the rows inside the next sync range.
         /// </summary>
-        public static void updateStatusByProduto(string produto, Enumerators.Registro.Status novoStatus)
+        public static void updateStatusByProduto(string produto, Util.Enumerators.Registro.Status novoStatus)
         {
             Estoque_AtualDAL repository = new Estoque_AtualDAL();
 

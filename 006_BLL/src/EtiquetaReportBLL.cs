@@ -112,7 +112,7 @@ namespace BLL {
 					db.param.Add((criteria + "%").sql(db.p(f => f.Nome)));
 				}
 			}
-			db.orderby = orderby.isEmpty() ? db.tbl.Nome.ascending() : orderby;
+			db.orderby = orderby.isEmpty() ? SqlOrderBy.ascending(() => db.tbl.Nome) : orderby;
 			db.skip = skip;
 			db.take = take;
 			return db.listOrderByPagination();
@@ -124,7 +124,7 @@ namespace BLL {
                       AND " + SqlFilter.equal(() => db.tbl.Tipo);
 			db.param.Add(Status.EXCLUIDO.toInt().sql(db.p(f => f.Status)));
 			db.param.Add(tipo.toInt().sql(db.p(f => f.Tipo)));
-			db.orderby = db.tbl.Nome.ascending();
+			db.orderby = SqlOrderBy.ascending(() => db.tbl.Nome);
 			return db.listOrderBy();
 		}
 

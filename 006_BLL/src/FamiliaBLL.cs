@@ -88,7 +88,7 @@ namespace BLL
             FamiliaDAL db = new FamiliaDAL();
             db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Codigo, SqlDbType.Int, obj.Codigo),
+                SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, obj.Codigo),
             };
             return db.notExists();
         }
@@ -117,7 +117,7 @@ namespace BLL
                     FamiliaDAL db = new FamiliaDAL();
                     db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Codigo) + ")";
                     db.param = new List<SqlParameter> {
-                        SqlDbParameter.create(db.tbl.Codigo, SqlDbType.Int, pk),
+                        SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, pk),
                     };
                     db.del();
 
@@ -168,9 +168,9 @@ namespace BLL
                           " + SqlFilter.less(() => db.tbl.Codigo) + @" AND
                           " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
-                SqlDbParameter.create(db.tbl.Codigo, SqlDbType.Int, 9999),
-                SqlDbParameter.create(db.tbl.Codigo, "min" , SqlDbType.Int , 0)
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, 9999),
+                SqlDbParameter.create(() => db.tbl.Codigo, "min" , SqlDbType.Int , 0)
             };
             return (db.getLast() + 1);
         }
@@ -179,8 +179,8 @@ namespace BLL
             FamiliaDAL db = new FamiliaDAL();
             db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo) + @" AND " + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Codigo, SqlDbType.Int, codigo),
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, codigo),
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
             };
             return db.get();
         }
@@ -189,8 +189,8 @@ namespace BLL
             FamiliaDAL db = new FamiliaDAL();
             db.where = "(" + SqlFilter.equal(() => db.tbl.Nome) + @") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Nome, SqlDbType.VarChar, nome),
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Nome, SqlDbType.VarChar, nome),
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
             };
             return db.get();
         }
@@ -204,8 +204,8 @@ namespace BLL
             // returned, and the inner join drops families without a photo row.
             db.where = "(" + SqlFilter.equal(()=> db.tbl.Codigo) + @" AND " + SqlFilter.greater(()=> db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Codigo, SqlDbType.Int, codigo),
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, codigo),
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
             };
 
             return db.getJoin();
@@ -225,7 +225,7 @@ namespace BLL
      
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
             };
 
             if (searchCriteria.isNotEmpty())
@@ -245,8 +245,8 @@ namespace BLL
                     db.where += " AND ((" + SqlFilter.like(() => db.tbl.Nome) + @")
                                 OR (" + SqlFilter.like(() => db.tbl.Codigo) + "))";
 
-                    db.param.Add(SqlDbParameter.create(db.tbl.Nome, SqlDbType.VarChar, searchCriteria + "%"));
-                    db.param.Add(SqlDbParameter.create(db.tbl.Codigo, SqlDbType.VarChar, searchCriteria + "%"));
+                    db.param.Add(SqlDbParameter.create(() => db.tbl.Nome, SqlDbType.VarChar, searchCriteria + "%"));
+                    db.param.Add(SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.VarChar, searchCriteria + "%"));
                 }
             }
 
@@ -263,7 +263,7 @@ namespace BLL
             db.where = "(" + SqlFilter.inForInt(() => db.tbl.Codigo, codigos ) + @") AND 
                           (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
             };
             return db.list();
 
@@ -282,8 +282,8 @@ namespace BLL
             db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
 
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.DataAlteracao, SqlDbType.DateTime, "IN", BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(db.tbl.DataAlteracao, SqlDbType.DateTime, "FN", BridgeBLL.DateRangeToSync.EndDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
             };
             return db.listJoin();
         }

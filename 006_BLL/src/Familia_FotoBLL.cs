@@ -36,7 +36,7 @@ namespace BLL
             Familia_FotoDAL db = new Familia_FotoDAL();
             db.where = "(" + SqlFilter.equal(() => db.tbl.CodigoFamilia) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.CodigoFamilia, SqlDbType.Int, obj.CodigoFamilia),
+                SqlDbParameter.create(() => db.tbl.CodigoFamilia, SqlDbType.Int, obj.CodigoFamilia),
             };
             return db.notExists();
         }
@@ -50,7 +50,7 @@ namespace BLL
 
             db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.CodigoFamilia) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(db.tbl.CodigoFamilia, SqlDbType.Int, pk),
+                SqlDbParameter.create(() => db.tbl.CodigoFamilia, SqlDbType.Int, pk),
             };
 
             db.del();

@@ -693,7 +693,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999)
             };
             var lastCodigo = db.getLast();
-            return (lastCodigo.isNull() ? 1 : (int)lastCodigo + 1);
+            return (lastCodigo.isZero() ? 1 : (int)lastCodigo + 1);
         }
 
         /// <summary>
@@ -922,9 +922,9 @@ namespace BLL
             {
                 // 14 digits are formatted as a CNPJ, and anything else as a CPF.
                 if (d.Length.Equals(14))
-                    retorno.Add(d.cnpjFormatted());
+                    retorno.Add(Cli_ForBLL.getCpfCnpjFormatado(d));
                 else
-                    retorno.Add(d.cpfFormatted());
+                    retorno.Add(Cli_ForBLL.getCpfCnpjFormatado(d));
             }
             return retorno;
         }

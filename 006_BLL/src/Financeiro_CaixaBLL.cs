@@ -1297,7 +1297,7 @@ namespace BLL
                 credito.Dinheiro = valor.toPositiveValue();
                 setMovCaixa(credito);
 
-                LogBLL.save(Log.Tipo.Permitir, descricao, Entity.Tela.Retirada_Caixa, func, caixa_Mov.Ide);
+                LogBLL.save(Tipo.Permitir, descricao, Entity.Tela.Retirada_Caixa, func, caixa_Mov.Ide);
 
                 DbHelper.get.Commit();
                 return retirada;
@@ -1357,7 +1357,7 @@ namespace BLL
                 Financeiro_Caixa fin = Financeiro_Caixa_MovBLL.retirada(caixa_Mov, func, valor, imprimir, descricao, planoConta, fornecedor);
                 Financeiro_Conta fcPagar = Financeiro_ContaBLL.genContaDinheiro(fin, caixa, fornecedor, planoConta, descricao, valor);
 
-                LogBLL.save(Log.Tipo.Permitir, "Retirada de Caixa", Entity.Tela.Retirada_Caixa, func, caixa_Mov.Ide);
+                LogBLL.save(Tipo.Permitir, "Retirada de Caixa", Entity.Tela.Retirada_Caixa, func, caixa_Mov.Ide);
                 Financeiro_ContaBLL.save(fcPagar, false);
 
                 DbHelper.get.Commit();

@@ -10,6 +10,7 @@ using static Util.Extensions.DateTimeExtension;
 using static Util.Extensions.GuidExtension;
 using static DALCore.Databases.SqlRecords.SqlDbParameter;
 using System.Data;
+using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlJoin;
 using Util.Enumerators;
 
@@ -26,52 +27,52 @@ namespace BLL
             db.join = db.tbl.joinCliente();
             db.where = $"({equal(() => db.tbl.Pagar_Receber)}\r\n                       AND {equal(() => db.tbl.Tipo)}\r\n                       AND {equal(() => db.tbl.Situacao)}\r\n                       AND {notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter> {
-                create(get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
-                create(get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo),
-                create(get(() => db.tbl.Situacao), SqlDbType.VarChar, situacao),
-                create(get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
+                create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo),
+                create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, situacao),
+                create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
             };
 
             // filtros opcionais
             if (filial.isNotZero())
             {
                 db.where += $" AND ({equal(() => db.tbl.Filial__Codigo)})";
-                db.param.Add(create(get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
             }
             if (datain.isNotDefaultDate())
             {
-                db.where += $" AND ({greaterEqual(() => db.tbl.Vencimento, inClause: "IN")})";
-                db.param.Add(create(get(() => db.tbl.Vencimento, inClause: "IN"), SqlDbType.DateTime, datain));
+                db.where += $" AND ({greaterEqual(() => db.tbl.Vencimento, IN: "IN")})";
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Vencimento, IN: "IN"), SqlDbType.DateTime, datain));
             }
             if (datafn.isNotDefaultDate())
             {
-                db.where += $" AND ({lessEqual(() => db.tbl.Vencimento, inClause: "FN")})";
-                db.param.Add(create(get(() => db.tbl.Vencimento, inClause: "FN"), SqlDbType.DateTime, datafn.endOfDay()));
+                db.where += $" AND ({lessEqual(() => db.tbl.Vencimento, IN: "FN")})";
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Vencimento, IN: "FN"), SqlDbType.DateTime, datafn.endOfDay()));
             }
             if (emiin.isNotDefaultDate())
             {
-                db.where += $" AND ({greaterEqual(() => db.tbl.Emissao, inClause: "IN")})";
-                db.param.Add(create(get(() => db.tbl.Emissao, inClause: "IN"), SqlDbType.DateTime, emiin));
+                db.where += $" AND ({greaterEqual(() => db.tbl.Emissao, IN: "IN")})";
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Emissao, IN: "IN"), SqlDbType.DateTime, emiin));
             }
             if (emifn.isNotDefaultDate())
             {
-                db.where += $" AND ({lessEqual(() => db.tbl.Emissao, inClause: "FN")})";
-                db.param.Add(create(get(() => db.tbl.Emissao, inClause: "FN"), SqlDbType.DateTime, emifn.endOfDay()));
+                db.where += $" AND ({lessEqual(() => db.tbl.Emissao, IN: "FN")})";
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Emissao, IN: "FN"), SqlDbType.DateTime, emifn.endOfDay()));
             }
             if (cliente.isNotEmpty())
             {
                 db.where += $" AND ({equal(() => db.tbl.Cli_For__Ide)})";
-                db.param.Add(create(get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente));
             }
             if (funcionario.isNotEmpty())
             {
                 db.where += $" AND ({equal(() => db.tbl.Vendedor__Ide)})";
-                db.param.Add(create(get(() => db.tbl.Vendedor__Ide), SqlDbType.UniqueIdentifier, funcionario));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Vendedor__Ide), SqlDbType.UniqueIdentifier, funcionario));
             }
             if (sequencia.isNotZero())
             {
                 db.where += $" AND ({equal(() => db.tbl.Sequencia)})";
-                db.param.Add(create(get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
             }
 
             // order by
@@ -88,10 +89,10 @@ namespace BLL
             // where
             db.where = $"({notEqual(() => db.tbl.Status)}) AND ({equal(() => db.tbl.Pagar_Receber)}) AND ({equal(() => db.tbl.Situacao)}) AND ({equal(() => db.tbl.Filial__Codigo)})";
             db.param = new List<SqlParameter> {
-                create(get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
-                create(get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
-                create(get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
-                create(get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
+                create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
             };
 
             // executa
@@ -104,10 +105,10 @@ namespace BLL
             // where
             db.where = $"({notEqual(() => db.tbl.Status)}) AND ({equal(() => db.tbl.Pagar_Receber)}) AND ({equal(() => db.tbl.Situacao)}) AND ({equal(() => db.tbl.Filial__Codigo)})";
             db.param = new List<SqlParameter> {
-                create(get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
-                create(get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription()),
-                create(get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
-                create(get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
+                create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
             };
 
             // executa
@@ -128,18 +129,18 @@ namespace BLL
             db.where = $@"
                           {equal(() => db.tbl.Filial__Codigo)} AND
                           {equal(() => db.tbl.Pagar_Receber)} AND
-                          {betweenOnlyDate(() => db.tbl.DataHoraEntradaDfe, inClause: "IN", fnClause: "FN")} AND
+                          {betweenOnlyDate(() => db.tbl.DataHoraEntradaDfe, IN: "IN", FN: "FN")} AND
                           {notEqual(() => db.tbl.Status)}
                          ";
 
             // parametros
             db.param = new List<SqlParameter>
             {
-                create(get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
-                create(get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription()),
-                create(get(() => db.tbl.DataHoraEntradaDfe, inClause: "IN"), SqlDbType.DateTime, rangeEntrada.StartDate),
-                create(get(() => db.tbl.DataHoraEntradaDfe, inClause: "FN"), SqlDbType.DateTime, rangeEntrada.EndDate),
-                create(get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
+                create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription()),
+                create(SqlFilter.get(() => db.tbl.DataHoraEntradaDfe, IN: "IN"), SqlDbType.DateTime, rangeEntrada.StartDate),
+                create(SqlFilter.get(() => db.tbl.DataHoraEntradaDfe, IN: "FN"), SqlDbType.DateTime, rangeEntrada.EndDate),
+                create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             // executa

@@ -11,6 +11,7 @@ using Util.Exceptions;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using Util.Enumerators;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

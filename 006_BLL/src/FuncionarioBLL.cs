@@ -618,7 +618,7 @@ namespace BLL
             {
                 validStartLogin(funcionario);
 
-                if (!isSyncBridge) funcionario.checkFilial(ConfiguracaoEnumerators.FuncionarioEnumerators.PermissaoAcessoFilial.TodosMarcadosSemApenasRelatorio, filial); //Verifica se está válido para acessar a Filial, caso contrário exceção para funcionário não liberado para acesso na filial.
+                if (!isSyncBridge) funcionario.checkFilial(Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.PermissaoAcessoFilial.TodosMarcadosSemApenasRelatorio, filial); //Verifica se está válido para acessar a Filial, caso contrário exceção para funcionário não liberado para acesso na filial.
 
                 Login.get.Machine_Name = System.Environment.MachineName.ToString().Trim();
                 pdv = PDVBLL.get(Login.get.Machine_Name);
@@ -636,7 +636,7 @@ namespace BLL
                 Login.get.Machine_Mac = Util.Tool.getMACAdderess().ToUpper();
                 Login.get.TokenBridge = Configs.Bridge_ConfigBLL.getToken();
                 Login.get.AppVersion = versaoApp;
-                ApiMercos.ConnectionMercosCore.get.CompanyToken = Login.get.Filial.CompanyTokenMercos;
+                ApiMercos.ConnectionMercosCore.get.CompanyToken = Login.get.Filial.CompanyTokenMercos.ToString();
                 ApiMercos.ConnectionMercosCore.get.ModoDebug = Login.get.DebugMode;
                 ApiScanntech.ConnectionScanntechCore.get.ModoDebug = Login.get.DebugMode;
                 ApiPlugNotas.ConnectionPlugNotasCore.get.ModoDebug = Login.get.DebugMode;
@@ -650,7 +650,7 @@ namespace BLL
                     ApiIfood.ConnectionIfoodCore.get.ClientId = "YOUR_CLIENT_ID";
                     ApiIfood.ConnectionIfoodCore.get.ClientSecret = "YOUR_CLIENT_SECRET";
                     ApiIfood.ConnectionIfoodCore.get.GrantType = "password";
-                    ApiIfood.ConnectionIfoodCore.get.MerchantId = Login.get.Bridge.IdRestauranteIfood;
+                    ApiIfood.ConnectionIfoodCore.get.MerchantId = Login.get.Bridge.IdRestauranteIfood.ToString();
                     ApiIfood.ConnectionIfoodCore.get.UsernameRestaurante = Login.get.Bridge.UsernameRestauranteIfood;
                     ApiIfood.ConnectionIfoodCore.get.PasswordRestaurante = Login.get.Bridge.PasswordRestauranteIfood;
                     ApiIfood.ConnectionIfoodCore.get.TabelaPrecoPadrao__Ide = Login.get.Bridge.TabelaPrecoIfood__Ide;
@@ -691,7 +691,7 @@ namespace BLL
         }
         private static void checkSerial(int filial)
         {
-            if (!KeysBLL.listByTipo(Keys.TIPO.Serie_PDV_INI).Exists(x => x.FilialObj.Codigo == filial))
+            if (!KeysBLL.listByTipo((short)Keys.TIPO.Serie_PDV_INI).Exists(x => x.FilialObj.Codigo == filial))
             {
                 if (FilialBLL.get(filial).Codigo == 0)
                     throw new Util.Exceptions.ExceptionFP("Filial inválida, verifique se o código está correto");

@@ -10,6 +10,7 @@ using Util.Enumerators;
 using Util.Extensions;
 using Entity;
 using Util;
+using Exceptions = Util.Exceptions;
 
 namespace BLL {
     public class FuncionarioFuncaoBLL {

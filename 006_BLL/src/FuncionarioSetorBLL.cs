@@ -38,10 +38,10 @@ namespace BLL
         public static bool valNotExists(FuncionarioSetor obj)
         {
             var db = new FuncionarioSetorDAL();
-            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -93,10 +93,10 @@ namespace BLL
                 if (!Login.get.BridgeOn)
                 {
                     var db = new FuncionarioSetorDAL();
-                    db.where = "(" + SqlFilter.equalOnlyField<FuncionarioSetorDR>(() => db.tbl.Ide) + ")";
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
                     db.param = new List<SqlParameter>()
                     {
-                        SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao)
+                        SqlDbParameter.create(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao)
                     };
                     db.del();
                 }
@@ -120,24 +120,24 @@ namespace BLL
         public static FuncionarioSetor get(Guid ideFuncionarioFuncao)
         {
             var db = new FuncionarioSetorDAL();
-            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Ide) + ") AND \r\n                          " +
-                          "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND \r\n                          " +
+                          "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao),
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+                SqlDbParameter.create(() => db.tbl.Ide , SqlDbType.UniqueIdentifier, ideFuncionarioFuncao),
+                SqlDbParameter.create(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
             };
             return db.get();
         }
         public static FuncionarioSetor get(int codigo)
         {
             var db = new FuncionarioSetorDAL();
-            db.where = "(" + SqlFilter.equal<FuncionarioSetorDR>(() => db.tbl.Codigo) + ") AND \r\n                          " +
-                          "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo) + ") AND \r\n                          " +
+                          "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo , SqlDbType.Int, codigo),
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+                SqlDbParameter.create(() => db.tbl.Codigo , SqlDbType.Int, codigo),
+                SqlDbParameter.create(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
             };
             return db.get();
         }
@@ -147,11 +147,11 @@ namespace BLL
         public static List<FuncionarioSetor> list(string searchCriterio, string orderBy, int skip, int take)
         {
             var db = new FuncionarioSetorDAL();
-            db.where = "(" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
-            db.orderby = orderBy.isEmpty() ? SqlOrderBy.ascending<FuncionarioSetorDR>(() => db.tbl.Codigo) : orderBy;
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.orderby = orderBy.isEmpty() ? SqlOrderBy.ascending(() => db.tbl.Codigo) : orderBy;
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+                SqlDbParameter.create(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
             };
             if (searchCriterio.isNotEmpty())
             {
@@ -159,18 +159,18 @@ namespace BLL
                 {
                     var searchAux = searchCriterio.ToUpper().Substring(1).Split('*').ToList();
                     db.where = db.where + " AND (" +
-                               SqlFilter.likeAll<FuncionarioSetorDR>(() => db.tbl.Nome, searchAux, removerEspeciais: true) + " OR " +
-                               SqlFilter.likeAll<FuncionarioSetorDR>(() => db.tbl.Codigo, searchAux, selectAll: false) +
+                               SqlFilter.likeAll(() => db.tbl.Nome, searchAux, removerEspeciais: true) + " OR " +
+                               SqlFilter.likeAll(() => db.tbl.Codigo, searchAux, selectAll: false) +
                                ")";
                 }
                 else
                 {
                     db.where = db.where + " AND (" +
-                               SqlFilter.like<FuncionarioSetorDR>(() => db.tbl.Nome) + " OR " +
-                               SqlFilter.like<FuncionarioSetorDR>(() => db.tbl.Codigo) +
+                               SqlFilter.like(() => db.tbl.Nome) + " OR " +
+                               SqlFilter.like(() => db.tbl.Codigo) +
                                ")";
-                    db.param.Add(SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Nome, SqlDbType.VarChar, searchCriterio + "%"));
-                    db.param.Add(SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo, SqlDbType.VarChar, searchCriterio + "%"));
+                    db.param.Add(SqlDbParameter.create(() => db.tbl.Nome, SqlDbType.VarChar, searchCriterio + "%"));
+                    db.param.Add(SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.VarChar, searchCriterio + "%"));
                 }
             }
             db.skip = skip;
@@ -181,11 +181,11 @@ namespace BLL
         public static List<FuncionarioSetor> listAllBridge()
         {
             var db = new FuncionarioSetorDAL();
-            db.where = "(" + SqlFilter.between<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(SqlFilter.get<FuncionarioSetorDR>(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }
@@ -193,12 +193,12 @@ namespace BLL
         public static int nextCodigo()
         {
             var db = new FuncionarioSetorDAL();
-            db.field = SqlField.tableAndField<FuncionarioSetorDR>(() => db.tbl.Codigo);
-            db.where = "(" + SqlFilter.greater<FuncionarioSetorDR>(() => db.tbl.Codigo) + ") AND\r\n                          (" + SqlFilter.notEqual<FuncionarioSetorDR>(() => db.tbl.Status) + ")";
+            db.field = SqlField.tableAndField(() => db.tbl.Codigo);
+            db.where = "(" + SqlFilter.greater(() => db.tbl.Codigo) + ") AND\r\n                          (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Codigo , SqlDbType.Int, 0),
-                SqlDbParameter.create<FuncionarioSetorDR>(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
+                SqlDbParameter.create(() => db.tbl.Codigo , SqlDbType.Int, 0),
+                SqlDbParameter.create(() => db.tbl.Status , SqlDbType.Int, ((int)Registro.Status.Apagado))
             };
             return db.getLast() + 1;
         }

@@ -8,6 +8,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using System.Data.SqlClient;
 using Util.Enumerators;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -39,10 +40,10 @@ namespace BLL
         public static Boolean valNotExists(HorarioFuncionamento obj)
         {
             var db = new HorarioFuncionamentoDAL();
-            db.where = $"({db.tbl.Ide.equal()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -107,11 +108,11 @@ namespace BLL
                     var db = new HorarioFuncionamentoDAL();
                     // The branch filter keeps one branch from deleting another branch's schedule
                     // by Ide.
-                    db.where = $"({db.tbl.Ide.equalOnlyField()} AND {db.tbl.Filial__Codigo.equal()})";
+                    db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND {SqlFilter.equal(() => db.tbl.Filial__Codigo)})";
                     db.param = new List<SqlParameter>()
                     {
-                        SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, pk),
-                        SqlDbParameter.create(db.tbl.Filial__Codigo.get(), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk),
+                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)
                     };
                     db.del();
                 }
@@ -141,12 +142,12 @@ namespace BLL
             var db = new HorarioFuncionamentoDAL();
             // Rows flagged as deleted are treated as absent here, and so is a row that was already
             // soft-deleted.
-            db.where = $@"({db.tbl.Ide.equal()}) AND
-                          ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, pk),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt())
             };
             return db.get();
         }
@@ -166,18 +167,18 @@ namespace BLL
                           {db.tbl.Modulo.checkBitwise()} AND
                           {db.tbl.HorarioAbertura.lessEqualOnlyTime()} AND
                           {db.tbl.HorarioFechamento.greaterEqualOnlyTime()} AND
-                          {db.tbl.Filial__Codigo.equal()} AND
-                          {db.tbl.Status.notEqual()}";
+                          {SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
             // The weekday is sent as a flag value so it can be tested bitwise against DiaSemana,
             // which may hold several days in one row.
-            db.param.Add(SqlDbParameter.create(db.tbl.DiaSemana.get(), System.Data.SqlDbType.Int, Tool.getFlagNow_WeekDay()));
-            db.param.Add(SqlDbParameter.create(db.tbl.Modulo.get(), System.Data.SqlDbType.Int, modulo.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DiaSemana), System.Data.SqlDbType.Int, Tool.getFlagNow_WeekDay()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modulo), System.Data.SqlDbType.Int, modulo.toInt()));
             // Only the time of day is compared, so the date part of HorarioAbertura and
             // HorarioFechamento plays no part in this check.
-            db.param.Add(SqlDbParameter.create(db.tbl.HorarioAbertura.get(), System.Data.SqlDbType.Time, DateTime.Now.TimeOfDay));
-            db.param.Add(SqlDbParameter.create(db.tbl.HorarioFechamento.get(), System.Data.SqlDbType.Time, DateTime.Now.TimeOfDay));
-            db.param.Add(SqlDbParameter.create(db.tbl.Filial__Codigo.get(), System.Data.SqlDbType.Int, Login.get.Filial.Codigo));
-            db.param.Add(SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.HorarioAbertura), System.Data.SqlDbType.Time, DateTime.Now.TimeOfDay));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.HorarioFechamento), System.Data.SqlDbType.Time, DateTime.Now.TimeOfDay));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()));
 
             return db.exists();
         }
@@ -194,11 +195,11 @@ namespace BLL
             // There is no weekday or time filter here. Any non-deleted row for the module counts,
             // even one for another day.
             db.where = $@"{db.tbl.Modulo.checkBitwise()} AND
-                          {db.tbl.Filial__Codigo.equal()} AND
-                          {db.tbl.Status.notEqual()}";
-            db.param.Add(SqlDbParameter.create(db.tbl.Modulo.get(), System.Data.SqlDbType.Int, modulo.toInt()));
-            db.param.Add(SqlDbParameter.create(db.tbl.Filial__Codigo.get(), System.Data.SqlDbType.Int, Login.get.Filial.Codigo));
-            db.param.Add(SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()));
+                          {SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modulo), System.Data.SqlDbType.Int, modulo.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()));
 
             return db.notExists();
         }
@@ -250,11 +251,11 @@ namespace BLL
         {
             var db = new HorarioFuncionamentoDAL();
             // Soft-deleted rows are hidden, and only the logged branch's rows are returned.
-            db.where = $@"({db.tbl.Status.notEqual()}) AND {db.tbl.Filial__Codigo.equal()}";
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)}) AND {SqlFilter.equal(() => db.tbl.Filial__Codigo)}";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()),
-                SqlDbParameter.create(db.tbl.Filial__Codigo.get(), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)
             };
             return db.list();
         }
@@ -269,11 +270,11 @@ namespace BLL
             var db = new HorarioFuncionamentoDAL();
             // There is no Status or branch filter, so soft-deleted rows and all branches are
             // included. This is how deletions flagged with the bridge on reach the server.
-            db.where = $"({db.tbl.DataAlteracao.between("IN", "FN")})";
+            db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN")})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }

@@ -8,6 +8,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using System.Data.SqlClient;
 using Util.Enumerators;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -35,10 +36,10 @@ namespace BLL
         public static Boolean valNotExists(InformacaoNutricional obj)
         {
             var db = new InformacaoNutricionalDAL();
-            db.where = $"({db.tbl.Ide.equal()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -78,11 +79,11 @@ namespace BLL
         public static InformacaoNutricional get(Guid pk)
         {
             var db = new InformacaoNutricionalDAL();
-            db.where = $"({db.tbl.Ide.equal()}) AND ({db.tbl.Status.notEqual()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, pk),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Deletado.toInt())
             };
             return db.get();
         }
@@ -97,15 +98,15 @@ namespace BLL
             var db = new InformacaoNutricionalDAL();
             // There is no Status filter, so records flagged as deleted are included in the sync as
             // well.
-            db.where = $"({db.tbl.DataAlteracao.between("IN", "FN")})";
+            db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN")})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             // Paging needs a fixed order. Ordering by Id keeps SKIP and TAKE from returning the
             // same record twice, or skipping one, across pages.
-            db.orderby = db.tbl.Id.onlyField() ?? "";
+            db.orderby = SqlField.onlyField(() => db.tbl.Id) ?? "";
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;
             return db.listPagination();
@@ -120,11 +121,11 @@ namespace BLL
             var db = new InformacaoNutricionalDAL();
             // This must use the same DataAlteracao window as listByBridge so the count matches the
             // records available to page through. If one filter changes, change the other to match.
-            db.where = $"({db.tbl.DataAlteracao.between("IN", "FN")})";
+            db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN")})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, null, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.count();
         }

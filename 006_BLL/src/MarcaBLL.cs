@@ -9,6 +9,7 @@ using System.Linq;
 using DALCore.Databases;
 using System.Data.SqlClient;
 using System.Data;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -271,8 +271,8 @@ namespace BLL
             db.take = take;
             db.select = db.tbl.allFields() + ", " + db.tbl.SetorDR.allFields() + ", " + db.tbl.FuncionarioDR.allFields();
             db.join = @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
                         ";
             db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             // A caller-supplied order_by is used as given. Callers map UI field names through
@@ -309,8 +309,8 @@ namespace BLL
             MesaDAL db = new MesaDAL();
             db.select = db.tbl.allFields() + ", " + db.tbl.SetorDR.allFields() + ", " + db.tbl.FuncionarioDR.allFields();
             db.join = @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
                         ";
             db.where = SqlFilter.equal(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>() {
@@ -378,8 +378,8 @@ namespace BLL
             db.select = db.tbl.allFields() + ", " + db.tbl.SetorDR.allFields() + ", "
                 + db.tbl.FuncionarioDR.allFields();
             db.join = @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.SetorDR.TABLE_ALIAS, () => db.tbl.SetorIde, () => db.tbl.SetorDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, "") + @"
                         ";
             db.where = SqlFilter.equal(() => db.tbl.Numero) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>() {
@@ -426,7 +426,7 @@ namespace BLL
                                 (" + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Mesa__Ide) + @" = " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.MesaDR.Ide) + @" AND 
                                 (" + SqlFilter.isNull(() => db.tbl.Movimento_MesaDR.Movimento_Pai__Ide) + @" OR " + SqlFilter.equal(() => db.tbl.Movimento_MesaDR.Movimento_Pai__Ide) + @"))
                             ORDER BY " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Data_Abertura) + @" DESC, " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Id) + @" DESC) " + SqlField.onlyTableAlias(() => db.tbl.Movimento_MesaDR.Ide) + @"
-                          " + SqlJoin.join<Movimento>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.Movimento_Mesa__Ide);
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.Movimento_Mesa__Ide);
             db.where = SqlFilter.inForInt(() => db.tbl.Movimento_MesaDR.MesaDR.Tipo, lstTipo) + @" AND 
                           " + SqlFilter.inForInt(() => db.tbl.Movimento_MesaDR.StatusMesa, lstStatus) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Tipo) + @" AND
@@ -447,7 +447,7 @@ namespace BLL
         private static MovimentoDAL createDalParaVerificacaoMovimentoPendente()
         {
             MovimentoDAL db = new MovimentoDAL();
-            db.join = @" " + SqlJoin.join<Movimento>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.Movimento_Mesa__Ide, db.tbl.TABLE_ALIAS);
+            db.join = @" " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.Movimento_Mesa__Ide, db.tbl.TABLE_ALIAS);
             db.where = "(" + SqlFilter.equal(() => db.tbl.Movimento_MesaDR.Mesa__Ide) + @" OR " +  SqlFilter.isNull(() => db.tbl.Movimento_MesaDR.Mesa__Ide) + @") AND
                            " + SqlFilter.equal(() => db.tbl.Tipo) + @" AND
                            " + SqlFilter.notEqual(() => db.tbl.Status);
@@ -503,7 +503,7 @@ namespace BLL
                                     SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Mesa__Ide) + @" = " +
                                     SqlField.tableAndField(() => db.tbl.Ide) + @" 
                           ORDER BY " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Data_Abertura) + @" DESC) " + SqlField.onlyTableAlias(() => db.tbl.Movimento_MesaDR.Ide) + @"
-                          " + SqlJoin.join<Movimento>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.MovimentoDR.Movimento_Mesa__Ide);
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.MovimentoDR.Movimento_Mesa__Ide);
             db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND 
                           " + SqlFilter.equal(() => db.tbl.Movimento_MesaDR.StatusMesa) + @" AND 
                           (" + SqlFilter.inForInt(() => db.tbl.Tipo, new List<int>
@@ -570,10 +570,10 @@ namespace BLL
                           OUTER APPLY (SELECT TOP 1 * FROM " + db.tbl.Movimento_MesaDR.TABLE_ALIAS + @" WHERE " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Mesa__Ide) + @" = " + SqlField.tableAndField(() => db.tbl.Ide) + @"
                           AND (" + SqlFilter.isNull(() => db.tbl.Movimento_MesaDR.Movimento_Pai__Ide) + @" OR " + SqlFilter.equal(() => db.tbl.Movimento_MesaDR.Movimento_Pai__Ide) + @")
                           ORDER BY " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.Data_Abertura) + @" DESC) " + SqlField.onlyTableAlias(() => db.tbl.Movimento_MesaDR.Ide) + @"
-                          " + SqlJoin.join<MesaReserva>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MesaReservaDR.TABLE_ALIAS, () => db.tbl.Reserva__Ide, () => db.tbl.MesaReservaDR.Ide) + @"
-                          " + SqlJoin.join<Funcionario>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Garcom_Abertura__Ide, () => db.tbl.FuncionarioDR.Ide) + @"
-                          " + SqlJoin.join<Movimento>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.MovimentoDR.Movimento_Mesa__Ide) + @"
-                          " + SqlJoin.join<Cli_For>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CliForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.CliForDR.Ide);
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MesaReservaDR.TABLE_ALIAS, () => db.tbl.Reserva__Ide, () => db.tbl.MesaReservaDR.Ide) + @"
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Garcom_Abertura__Ide, () => db.tbl.FuncionarioDR.Ide) + @"
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.MovimentoDR.Movimento_Mesa__Ide) + @"
+                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CliForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.CliForDR.Ide);
             // The Movimento_Pai__Ide parameter is added here because the OUTER APPLY text already
             // refers to it.
             db.where = " " + SqlFilter.notEqual(() => db.tbl.Status) + @" ";
@@ -699,7 +699,7 @@ namespace BLL
 
             db.select = db.tbl.allFields() + @", 
                            " + db.tbl.Movimento_MesaDR.allFields();
-            db.join = SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.INNER, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS) ?? "";
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS) ?? "";
             db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Movimento_MesaDR.Ide, loIdeMovimentoMesa) + ")";
 
             return db.listJoinMovimentoMesaRetornaOnlyMesa();
@@ -750,8 +750,8 @@ namespace BLL
             MesaDAL db = new MesaDAL();
             db.select = db.tbl.allFields() + ", " + db.tbl.FuncionarioDR.allFields() + ", " + db.tbl.FuncionarioDR.VeiculoDR.allFields();
             db.join = @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                        " + SqlJoin.join<Mesa>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.VeiculoDR.TABLE_ALIAS, () => db.tbl.FuncionarioDR.Veiculo__Ide, () => db.tbl.FuncionarioDR.VeiculoDR.Ide, "") + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.TABLE_ALIAS, () => db.tbl.Funcionario__Ide, () => db.tbl.FuncionarioDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                        " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FuncionarioDR.VeiculoDR.TABLE_ALIAS, () => db.tbl.FuncionarioDR.Veiculo__Ide, () => db.tbl.FuncionarioDR.VeiculoDR.Ide, "") + @"
                         ";
             db.where = SqlFilter.equal(() => db.tbl.Tipo) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>() {

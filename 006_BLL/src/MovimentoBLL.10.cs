@@ -8,6 +8,7 @@ using System.Data;
 using Util.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
@@ -17,6 +18,7 @@ using Newtonsoft.Json;
 using System.Data.Entity.Infrastructure;
 using System.Runtime.InteropServices;
 using ConstantManager;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Util.Extensions;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL {
     public partial class MovimentoBLL {
@@ -26,7 +27,7 @@ namespace BLL {
                                 i.FormaPagamentoTotalDesconto +
                                 i.Total_Promocao
                             })
-                            .Sum(i => i.TotalDescontoPromocao)
+                            .Sum(i => (decimal?)i.TotalDescontoPromocao)
                             .GetValueOrDefault();
         }
 
@@ -102,7 +103,7 @@ namespace BLL {
                                 i.Total_Desconto +
                                 i.FormaPagamentoTotalDesconto
                             })
-                            .Sum(i => i.TotalDesconto)
+                            .Sum(i => (decimal?)i.TotalDesconto)
                             .GetValueOrDefault();
 
         }

@@ -8,6 +8,7 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Operacao;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL
 {

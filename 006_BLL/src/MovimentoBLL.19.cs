@@ -66,7 +66,7 @@ namespace BLL
         {
             // The rule is applied only to prices below the table price and only when the user's
             // permission requires it; equal or higher prices always pass.
-            if (pUnit < produto.getPrecoTabela(tabelaPreco) && CommonBLL.valPermissaoObrigatoriedadeBool(Tela.ReajustePrecoProdutoSomenteParaCima))
+            if (pUnit < produto.getPrecoTabela(tabelaPreco) && CommonBLL.valPermissaoObrigatoriedadeBool(Tela.ReajustePrecoProdutoSomenteParaCima, Tipo._Obrigatorio))
                 throw new ExceptionFP("Este usuário não pode adicionar itens com preço abaixo da tabela.");
         }
 

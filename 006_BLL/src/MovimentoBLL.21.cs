@@ -36,7 +36,7 @@ namespace BLL
                 saveOnlyMovimentoWithGenSeq(movimento);
 
                 //quando tiver venda bloqueada no modo gourmet e tbm delivery no android, é necessario salvar a venda, pq o android ja lança o movimento como efetivado
-                if (CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento) ||
+                if (CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, Tipo._Obrigatorio) ||
                     movimento.isDelivery() && Login.get.PDV.TipoBaixaEstoqueDelivery.Equals(TipoBaixaEstoqueDelivery.NA_SAIDA_DO_MOVIMENTO.toInt()))
                     save(movimento, false);
                 else if (movimento.isDelivery() && Login.get.PDV.TipoBaixaEstoqueDelivery.Equals(TipoBaixaEstoqueDelivery.NA_FINALIDADE_DELIVERY.toInt()))
@@ -48,7 +48,7 @@ namespace BLL
             {
                 //valida se esta com a permissao de receber movimento,
                 //para fechar a venda e gerar a transacao com o troco, se tiver, zerando o restante a receber do movimento original;
-                if (CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento))
+                if (CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, Tipo._Obrigatorio))
                     throw new ExceptionFP("Não permite devolver itens sem a permissão de receber movimento.");
 
                 // Movements that only exchange items skip stock and sales effectivation and only

@@ -9,6 +9,7 @@ using DALCore.Databases;
 using Entity.Enumerators;
 using Util.Exceptions;
 using Util.CustomClasses;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL
 {

@@ -63,7 +63,8 @@ namespace BLL
                 Movimento_MesaBLL.del(movimento.Movimento_Mesa.Ide);
                 Movimento_OSBLL.del(movimento.Movimento_OS.Ide);
 
-                var db = new MovimentoDAL
+                var db = new MovimentoDAL();
+                db = new MovimentoDAL
                 {
                     field = SqlFilter.equalOnlyField(() => db.tbl.Status),
                     where = SqlFilter.equalOnlyField(() => db.tbl.Ide),
@@ -325,7 +326,8 @@ namespace BLL
 
         public static void updateVendedor__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new MovimentoDAL
+            var db = new MovimentoDAL();
+            db = new MovimentoDAL
             {
                 field = SqlFilter.equalOnlyField(() => db.tbl.Vendedor__Ide),
                 where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Vendedor__Ide, "old") + ")",
@@ -340,7 +342,8 @@ namespace BLL
 
         public static void updateEfetivado_Por__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new MovimentoDAL
+            var db = new MovimentoDAL();
+            db = new MovimentoDAL
             {
                 field = SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Por__Ide),
                 where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Por__Ide, "old") + ")",
@@ -356,7 +359,8 @@ namespace BLL
 
         public static void updateDesefetivado_Por__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new MovimentoDAL
+            var db = new MovimentoDAL();
+            db = new MovimentoDAL
             {
                 field = SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Por__Ide),
                 where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Por__Ide, "old") + ")",
@@ -372,7 +376,8 @@ namespace BLL
 
         public static void updateEfetivado_Estoque_Por__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new MovimentoDAL
+            var db = new MovimentoDAL();
+            db = new MovimentoDAL
             {
                 field = SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Por__Ide),
                 where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Por__Ide, "old") + ")",
@@ -388,7 +393,8 @@ namespace BLL
 
         public static void updateEfetivado_Financeiro_Por__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new MovimentoDAL
+            var db = new MovimentoDAL();
+            db = new MovimentoDAL
             {
                 field = SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Financeiro_Por__Ide),
                 where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Financeiro_Por__Ide, "old") + ")",

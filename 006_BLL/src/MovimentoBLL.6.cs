@@ -10,6 +10,7 @@ using Util.Enumerators;
 using System.Windows;
 using Util.Extensions;
 using Util.Collections;
+using DataRecords = DAL.DataRecords;
 
 namespace BLL
 {

@@ -12,6 +12,7 @@ using static Entity.Movimento;
 using DALCore;
 using DALCore.Databases.SqlRecords;
 using _DALFilter = DALCore.Databases.SqlRecords.SqlFilter;
+using static Entity.Movimento._Filtro;
 namespace BLL
 {
     public partial class MovimentoBLL
@@ -97,6 +98,22 @@ namespace BLL
             });
             obj = MovimentoBLL.fill(db.getJoin());
             return obj;
+        }
+        /// <summary>
+        /// The complete movement of this Ide (items, table, payments), read again from the
+        /// database; a deleted one is not returned (getOnlyMovimentoMesmoApagado reads those).
+        /// </summary>
+        public static Entity.Movimento get(Guid ide)
+        {
+            var db = createDalForMovimentoComplete();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Ide)}) AND
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param.AddRange(new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            });
+            return MovimentoBLL.fill(db.getJoin());
         }
         public static Entity.Movimento getSaida(int filial, int sequencia)
         {

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using Util;
 using Util.Extensions;
+using Enumerators = Util.Enumerators;
 namespace BLL
 {
     public partial class MovimentoBLL

@@ -16,7 +16,7 @@ using DALCore.Databases.SqlRecords;
 using StringExtension = Util.Extensions.StringExtension;
 using EnumExtension = Util.Extensions.EnumExtension;
 using IntExtension = Util.Extensions.IntExtension;
-using DecimalExtension = Util.Extensions.DecimalExtension;
+using DecimalExtension = Util.Extensions.DecimalExtensions;
 using DateTimeExtension = Util.Extensions.DateTimeExtension;
 using BoolExtension = Util.Extensions.BoolExtension;
 using GuidExtension = Util.Extensions.GuidExtension;

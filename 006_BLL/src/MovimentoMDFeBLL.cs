@@ -10,7 +10,7 @@ using Util.Enumerators;
 using System.Data.SqlClient;
 using System.Data;
 using static DALCore.Databases.SqlRecords.SqlJoin;
-using Expressionable = System.Linq.Expressions.Expression<System.Func<string>>;
+using Expressionable = System.Linq.Expressions.Expression<System.Func<int>>;
 
 namespace BLL
 {

@@ -13,6 +13,7 @@ using DAL.DataRecords;
 using Util;
 using Util.Exceptions;
 using System.Data.Entity.Validation;
+using Enumerators = Util.Enumerators;
 
 namespace BLL
 {

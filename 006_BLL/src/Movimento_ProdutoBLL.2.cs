@@ -13,6 +13,7 @@ using DAL;
 using static Entity.Movimento;
 using Util.Exceptions;
 using Entity;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

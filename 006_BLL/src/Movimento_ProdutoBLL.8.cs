@@ -15,6 +15,7 @@ using System.Transactions;
 using DevExpress.Xpf.Printing;
 using System.Runtime;
 using System.Linq.Expressions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -442,5 +442,32 @@ namespace BLL
             };
             db.updateField();
         }
+
+        /// <summary>
+        /// Stamps who, when and where the item's stock was moved: the effectivation fields, or the
+        /// reversal (desefetivação) fields when estorno is set. Stock transfers and adjustments
+        /// record the same data as a sale.
+        /// </summary>
+        public static void setaDadosDeEfetivacao(Movimento_Produto mp, bool isTransferencia, bool estorno)
+        {
+            if (estorno)
+            {
+                mp.Desefetivado_Estoque = true;
+                mp.Desefetivado_Estoque_Data = DateTime.Now;
+                mp.Desefetivado_Estoque_Por = Login.get.User.Ide;
+                mp.Desefetivado_Estoque_Machine_Mac = Login.get.Machine_Mac;
+                mp.Desefetivado_Estoque_Machine_Name = Login.get.Machine_Name;
+                mp.Desefetivado_Estoque_Versao = Login.get.AppVersion;
+            }
+            else
+            {
+                mp.Efetivado_Estoque = true;
+                mp.Efetivado_Estoque_Data = DateTime.Now;
+                mp.Efetivado_Estoque_Por = Login.get.User.Ide;
+                mp.Efetivado_Estoque_Machine_Mac = Login.get.Machine_Mac;
+                mp.Efetivado_Estoque_Machine_Name = Login.get.Machine_Name;
+                mp.Efetivado_Estoque_Versao = Login.get.AppVersion;
+            }
+        }
     }
 }

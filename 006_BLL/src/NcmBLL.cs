@@ -9,6 +9,7 @@ using Entity;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
+using Util.Enumerators;
 
 namespace BLL
 {

@@ -59,7 +59,8 @@ namespace BLL {
 		/// update.
 		/// </summary>
 		public static bool valNotExists(OS_Situacao obj) {
-			OS_SituacaoDAL db = new OS_SituacaoDAL() { @where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")" };
+			OS_SituacaoDAL db = new OS_SituacaoDAL();
+			db = new OS_SituacaoDAL() { @where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")" };
 			db.param = new List<SqlParameter>() { 
 				SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
 			};
@@ -114,7 +115,8 @@ namespace BLL {
 		/// empty OS_Situacao rather than null.
 		/// </summary>
 		public static OS_Situacao get(Guid ide) {
-			OS_SituacaoDAL db = new OS_SituacaoDAL() {
+			OS_SituacaoDAL db = new OS_SituacaoDAL();
+			db = new OS_SituacaoDAL() {
 				@where = "(" + SqlFilter.equal(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status) + ")"
 			};
 			db.param = new List<SqlParameter>() { 
@@ -157,7 +159,8 @@ namespace BLL {
 				// change has a new Data_Alteracao and goes out in the next sync. A physical delete
 				// would leave nothing to sync.
 				if (!Login.get.BridgeOn) {
-					OS_SituacaoDAL db = new OS_SituacaoDAL() { @where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")" };
+					OS_SituacaoDAL db = new OS_SituacaoDAL();
+					db = new OS_SituacaoDAL() { @where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")" };
 					db.param = new List<SqlParameter>() { 
 						SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk), 						
 					};
@@ -186,7 +189,8 @@ namespace BLL {
 		/// deletions reach the other side.
 		/// </summary>
 		public static List<OS_Situacao> listAllBridge() {
-			OS_SituacaoDAL db = new OS_SituacaoDAL() {
+			OS_SituacaoDAL db = new OS_SituacaoDAL();
+			db = new OS_SituacaoDAL() {
 				@where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, "IN", "FN") + ")"
 			};
 			db.param = new List<SqlParameter>() {

@@ -26,7 +26,8 @@ namespace BLL {
 		}
 
 		public static bool valNotExists(OS_Tipo obj) {
-			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL() { @where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")" };
+			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL();
+			db = new DAL.OS_TipoDAL() { @where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")" };
 			db.param = new List<SqlParameter>() { 
 				SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
 			};
@@ -76,7 +77,8 @@ namespace BLL {
 		/// db.get() gives when no row matches.
 		/// </summary>
 		public static OS_Tipo get(Guid ide) {
-			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL() {
+			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL();
+			db = new DAL.OS_TipoDAL() {
 				@where = "(" + SqlFilter.equal(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status) + ")"
 			};
 			db.param = new List<SqlParameter>() { 
@@ -114,7 +116,8 @@ namespace BLL {
 				// With the bridge on, the row is soft-deleted with Status -1 and re-saved so the
 				// delete syncs by Data_Alteracao. Otherwise the row is removed physically.
 				if (!Login.get.BridgeOn) {
-					DAL.OS_TipoDAL db = new DAL.OS_TipoDAL() { @where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")" };
+					DAL.OS_TipoDAL db = new DAL.OS_TipoDAL();
+					db = new DAL.OS_TipoDAL() { @where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")" };
 					db.param = new List<SqlParameter>() { 
 						SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk), 						
 					};
@@ -142,7 +145,8 @@ namespace BLL {
 		/// ones.
 		/// </summary>
 		public static List<OS_Tipo> listAllBridge() {
-			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL() {
+			DAL.OS_TipoDAL db = new DAL.OS_TipoDAL();
+			db = new DAL.OS_TipoDAL() {
 				@where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, "IN", "FN") + ")"
 			};
 			db.param = new List<SqlParameter>() {

@@ -20,20 +20,20 @@ namespace BLL
         public static bool valNotExists(PDV obj)
         {
             var db = new PDVDAL();
-            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal<DAL.DataRecords.PDVDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Ide) + ")";
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>();
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide));
 
             return db.notExists();
         }
         public static PDV get(Guid pk)
         {
             var db = new PDVDAL();
-            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal<DAL.DataRecords.PDVDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Ide) + ")";
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>();
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk));
 
             return db.get();
         }
@@ -42,10 +42,10 @@ namespace BLL
             var db = new PDVDAL();
             // Matches one terminal by machine name. If several rows share a name, db.get decides
             // which one is returned.
-            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal<DAL.DataRecords.PDVDR>(() => db.tbl.Machine_Name) + ")";
+            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Machine_Name) + ")";
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>();
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Machine_Name), System.Data.SqlDbType.VarChar, machineName));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Machine_Name), System.Data.SqlDbType.VarChar, machineName));
 
             return db.get();
         }
@@ -63,12 +63,12 @@ namespace BLL
             // The field gets the new value and the where clause matches on the "old"-suffixed
             // parameter. Both suffixes must match the parameters added below. Every terminal
             // locked by ideAntigo is changed in a single update.
-            db.field = DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField<DAL.DataRecords.PDVDR>(() => db.tbl.Bloqueado_Por__Ide) ?? "";
-            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField<DAL.DataRecords.PDVDR>(() => db.tbl.Bloqueado_Por__Ide, "old") + ")";
+            db.field = DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Bloqueado_Por__Ide) ?? "";
+            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Bloqueado_Por__Ide, "old") + ")";
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>();
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Bloqueado_Por__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo));
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Bloqueado_Por__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Bloqueado_Por__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Bloqueado_Por__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo));
 
             db.updateField();
         }
@@ -76,10 +76,10 @@ namespace BLL
         {
             var db = new PDVDAL();
             // Deletes only the terminal with this Ide. An Ide that is not found removes nothing.
-            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField<DAL.DataRecords.PDVDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>();
-            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<DAL.DataRecords.PDVDR>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk));
 
             db.del();
         }

@@ -35,8 +35,8 @@ namespace BLL
         public static bool valNotExists(Pais obj)
         {
             PaisDAL db = new PaisDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
-            db.param = new List<SqlParameter>() { db.tbl.Ide.get().create(SqlDbType.UniqueIdentifier, obj.Ide) };
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide) };
             return db.notExists();
         }
 
@@ -79,11 +79,11 @@ namespace BLL
         public static Pais get(Guid ide)
         {
             PaisDAL db = new PaisDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                 db.tbl.Ide.get().create(SqlDbType.UniqueIdentifier, ide),
-                 db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt())
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide),
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt())
             };
             return db.get();
         }
@@ -91,19 +91,19 @@ namespace BLL
         public static Pais get(string codigoPais, string nomePais = "")
         {
             PaisDAL db = new PaisDAL();
-            db.where = " " + db.tbl.Status.notEqual();
-            db.param = new List<SqlParameter>() { db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt()) };
+            db.where = " " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()) };
 
             if (!string.IsNullOrEmpty(codigoPais))
             {
-                db.where += " AND " + db.tbl.Codigo__Pais.equal();
-                db.param.Add(db.tbl.Codigo__Pais.get().create(SqlDbType.VarChar, codigoPais));
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Codigo__Pais);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo__Pais), SqlDbType.VarChar, codigoPais));
             }
 
             if (!string.IsNullOrEmpty(nomePais))
             {
-                db.where += " AND " + db.tbl.Nome.equal();
-                db.param.Add(db.tbl.Nome.get().create(SqlDbType.VarChar, nomePais));
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Nome);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, nomePais));
             }
             
             return db.get();
@@ -112,12 +112,12 @@ namespace BLL
         public static Pais get(int codigo)
         {
             PaisDAL db = new PaisDAL();
-            db.where = "((" + db.tbl.Codigo.equal() + ") OR (" + db.tbl.Codigo__Pais.equal() + ")) AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "((" + SqlFilter.equal(() => db.tbl.Codigo) + ") OR (" + SqlFilter.equal(() => db.tbl.Codigo__Pais) + ")) AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                 db.tbl.Codigo.get().create(SqlDbType.VarChar, codigo),
-                 db.tbl.Codigo__Pais.get().create(SqlDbType.VarChar, codigo),
-                 db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt())
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, codigo),
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo__Pais), SqlDbType.VarChar, codigo),
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt())
             };
             return db.get();
         }
@@ -129,11 +129,11 @@ namespace BLL
             db.skip = skip;
             db.take = take;
 
-            db.where = "(" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
 
-            db.orderby = string.IsNullOrEmpty(order_by) ? db.tbl.Nome.ascending() : order_by;
+            db.orderby = string.IsNullOrEmpty(order_by) ? SqlOrderBy.ascending(() => db.tbl.Nome) : order_by;
 
-            db.param = new List<SqlParameter>() { db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt()) };
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()) };
 
             if (!string.IsNullOrEmpty(search_criteria))
             {
@@ -142,16 +142,16 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     var search_words = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    search = "((" + db.tbl.Nome.likeAll(search_words, true) + ")\r\n                        OR ((" + db.tbl.Codigo.likeAll(search_words) + ") OR (" + db.tbl.Codigo__Pais.likeAll(search_words) + ")))";
+                    search = "((" + SqlFilter.likeAll(() => db.tbl.Nome, search_words, true) + ")\r\n                        OR ((" + SqlFilter.likeAll(() => db.tbl.Codigo, search_words) + ") OR (" + SqlFilter.likeAll(() => db.tbl.Codigo__Pais, search_words) + ")))";
                     db.where += " AND (" + search + ")";
                 }
                 else
                 {
-                    search = "((" + db.tbl.Nome.like("", true) + ") OR ((" + db.tbl.Codigo.like() + ") OR (" + db.tbl.Codigo__Pais.like() + ")))";
+                    search = "((" + SqlFilter.like(() => db.tbl.Nome, "", true) + ") OR ((" + SqlFilter.like(() => db.tbl.Codigo) + ") OR (" + SqlFilter.like(() => db.tbl.Codigo__Pais) + ")))";
                     db.where += " AND (" + search + ")";
-                    db.param.Add(db.tbl.Nome.get().create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(db.tbl.Codigo.get().create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(db.tbl.Codigo__Pais.get().create(SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo__Pais), SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 
@@ -160,9 +160,9 @@ namespace BLL
         public static List<Pais> listAll()
         {
             PaisDAL db = new PaisDAL();
-            db.where = db.tbl.Status.notEqual() ?? "";
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) ?? "";
 
-            db.param = new List<SqlParameter>() { db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt()) };
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()) };
 
             return db.list();
         }
@@ -171,8 +171,8 @@ namespace BLL
         public static List<Pais> listAllBridge()
         {
             PaisDAL db = new PaisDAL();
-            db.where = "(" + db.tbl.Data_Alteracao.between("IN", "FN") + ")";
-            db.param = new List<SqlParameter>() { db.tbl.Data_Alteracao.get("IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate), db.tbl.Data_Alteracao.get("FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
+            db.where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, "IN", "FN") + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
 
             return db.list();
         }
@@ -189,8 +189,8 @@ namespace BLL
                 LogBLL.save(Tipo.Apagar, Tela.Pais.logApagou(pk.ToString()), Tela.Pais);
                 if (!Login.get.BridgeOn)
                 {
-                    db.where = "(" + db.tbl.Ide.equalOnlyField() + ")";
-                    db.param = new List<SqlParameter>() { db.tbl.Ide.get().create(SqlDbType.UniqueIdentifier, pk) };
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
+                    db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk) };
                     db.del();
                 }
                 else
@@ -247,9 +247,9 @@ namespace BLL
         public static int nextCodigo()
         {
             PaisDAL db = new PaisDAL();
-            db.where = "(" + db.tbl.Status.notEqual() + ")";
-            db.field = db.tbl.Codigo.onlyField() ?? "";
-            db.param = new List<SqlParameter>() { db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.Excluido.toInt()) };
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.field = SqlField.onlyField(() => db.tbl.Codigo) ?? "";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()) };
 
             return db.getLast() + 1;
         }

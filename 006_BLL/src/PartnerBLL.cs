@@ -63,10 +63,10 @@ namespace BLL
         public static bool valNotExists(Partner obj)
         {
             var db = new PartnerDAL();
-            db.where = "(" + SqlFilter.equal<PartnerDR>(() => db.tbl.Ide) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
 
             db.param = new List<SqlParameter>();
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<PartnerDR>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide));
 
             return db.notExists();
         }
@@ -107,10 +107,10 @@ namespace BLL
             var db = new PartnerDAL();
             // Any row whose Status differs from NENHUM counts. With one row per table this returns
             // the company record, or an object with an empty Ide when none is stored.
-            db.where = "(" + SqlFilter.notEqual<PartnerDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
 
             db.param = new List<SqlParameter>();
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<PartnerDR>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NENHUM.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.NENHUM.toInt()));
             return db.get();
         }
 
@@ -133,14 +133,14 @@ namespace BLL
             var db = new PartnerDAL();
             // IN and FN name the start and end parameters of the sync window, and both must match
             // the suffixes used below.
-            db.where = "(" + SqlFilter.between<PartnerDR>(() => db.tbl.Data_Alteracao, null, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN") + ")";
 
             db.param = new List<SqlParameter>();
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<PartnerDR>(() => db.tbl.Data_Alteracao, "IN"),
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"),
                                                SqlDbType.DateTime,
                                                BridgeBLL.DateRangeToSync.StartDate));
 
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<PartnerDR>(() => db.tbl.Data_Alteracao, "FN"),
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"),
                                                SqlDbType.DateTime,
                                                BridgeBLL.DateRangeToSync.EndDate));
 

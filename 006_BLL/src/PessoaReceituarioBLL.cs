@@ -14,6 +14,7 @@ using Util.Exceptions;
 using DALCore.Databases;
 using DAL.DataRecords;
 using System.Security.Principal;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -121,7 +121,7 @@ namespace BLL {
             // Para os códigos voltarem ao normal toda vez que o número chegar no 9999
             // devido ao fato que alguns planos de contas mais abaixo na lista não tem mais codigo disponivel
             // e mantem buscando o mesmo seq, dando problema se tentar incluir mais
-            db.where = "(" + SqlFilter.greater(() => db.tbl.Codigo, min: "min") + @") AND 
+            db.where = "(" + SqlFilter.greater(() => db.tbl.Codigo, null, "min") + @") AND 
                           (" + SqlFilter.less(() => db.tbl.Codigo) + ")";
             db.param = new List<SqlParameter> {
                        SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),

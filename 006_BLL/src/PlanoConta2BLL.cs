@@ -58,12 +58,12 @@ namespace BLL
         {
             PlanoConta2DAL db;
             db = new PlanoConta2DAL();
-            db.where = db.tbl.PlanoConta3__Codigo.equal(null) + @" AND
-                          " + db.tbl.Status.notEqual(null);
+            db.where = SqlFilter.equal(() => db.tbl.PlanoConta3__Codigo, null) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Status, null);
             db.param = new List<SqlParameter>()
             {
-              db.tbl.PlanoConta3__Codigo.get().create(SqlDbType.Int, plano),
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.PlanoConta3__Codigo), SqlDbType.Int, plano),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
            
             return db.exists();
@@ -76,12 +76,12 @@ namespace BLL
         {
             PlanoConta2DAL db;
             db = new PlanoConta2DAL();
-            db.where = "("+db.tbl.Codigo.equal(null) + @") AND
-                          (" + db.tbl.Status.equal(null) + ")";
+            db.where = "("+SqlFilter.equal(() => db.tbl.Codigo, null) + @") AND
+                          (" + SqlFilter.equal(() => db.tbl.Status, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Codigo.get().create(SqlDbType.Int, obj.Codigo),
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, obj.Codigo),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
             return db.exists();
         }
@@ -93,10 +93,10 @@ namespace BLL
         {
             PlanoConta2DAL db;
             db = new PlanoConta2DAL();
-            db.where = "(" + db.tbl.Codigo.equal(null) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Codigo.get().create(SqlDbType.Int, obj.Codigo)
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, obj.Codigo)
             };
             return db.notExists();
         }
@@ -131,8 +131,8 @@ namespace BLL
                 // The sync bridge writes without permission checks or audit entries.
                 if (!Login.get.IsSyncBridge)
                 {
-                CommonBLL.valPermissao(Tela.PlanoConta2, Entity.Tipo.Gravar);
-                LogBLL.save(Entity.Tipo.Gravar, Tela.PlanoConta2.logGravou(obj.Codigo.ToString()), Tela.PlanoConta2);
+                CommonBLL.valPermissao(Tela.PlanoConta2, Tipo.Gravar);
+                LogBLL.save(Tipo.Gravar, Tela.PlanoConta2.logGravou(obj.Codigo.ToString()), Tela.PlanoConta2);
             }
 
                 save(obj);
@@ -155,10 +155,10 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                CommonBLL.valPermissao(Tela.PlanoConta2, Entity.Tipo.Apagar);
+                CommonBLL.valPermissao(Tela.PlanoConta2, Tipo.Apagar);
                 DbHelper.get.BeginTransaction();
                 // The log is written inside the transaction and disappears if the delete fails.
-                LogBLL.save(Entity.Tipo.Apagar, Tela.PlanoConta2.logApagou(pk.ToString()), Tela.PlanoConta2);
+                LogBLL.save(Tipo.Apagar, Tela.PlanoConta2.logApagou(pk.ToString()), Tela.PlanoConta2);
 
                 // Without the bridge the row is removed physically. With it, the row is only
                 // marked deleted and saved, so the change carries a new DataAlteracao and reaches
@@ -167,10 +167,10 @@ namespace BLL
                 {
                     PlanoConta2DAL db;
                     db = new PlanoConta2DAL();
-                    db.where = "(" + db.tbl.Codigo.equalOnlyField() + @")";
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Codigo) + @")";
                     db.param = new List<SqlParameter>()
                     {
-                      db.tbl.Codigo.get().create(SqlDbType.Int, pk)
+                      SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, pk)
                     };
                     db.del();
                 }
@@ -209,13 +209,13 @@ namespace BLL
         public static int nextCodigo()
         {
             var db = new PlanoConta2DAL();
-            db.field = db.tbl.Codigo.tableAndField() + "";
-            db.where = "(" + db.tbl.Codigo.greater(null, "min") + @") AND 
-                          (" + db.tbl.Codigo.less(null) + ")";
+            db.field = SqlField.tableAndField(() => db.tbl.Codigo) + "";
+            db.where = "(" + SqlFilter.greater(() => db.tbl.Codigo, null, "min") + @") AND 
+                          (" + SqlFilter.less(() => db.tbl.Codigo, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Codigo.get().create(SqlDbType.Int, 9999),
-              db.tbl.Codigo.get("min").create(SqlDbType.Int, 0)
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.Int, 0)
             };
             return db.getLast() + 1;
         }
@@ -224,12 +224,12 @@ namespace BLL
         {
             var db = new PlanoConta2DAL();
 
-            db.where = "(" + db.tbl.Codigo.equal(null) + @") AND
-                          (" + db.tbl.Status.notEqual(null) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo, null) + @") AND
+                          (" + SqlFilter.notEqual(() => db.tbl.Status, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Codigo.get().create(SqlDbType.Int, pk),
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, pk),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
             return db.get();
         }
@@ -242,13 +242,13 @@ namespace BLL
             var db = new PlanoConta2DAL();
             db.select = db.tbl.allFields() + @", 
                            " + db.tbl.PlanoConta3DR.allFields();
-            db.join = db.tbl.PlanoConta3DR.TABLE_ALIAS.join<int, int>(SqlJoin.TIPO_JOIN.INNER, null, db.tbl.PlanoConta3__Codigo, db.tbl.PlanoConta3DR.Codigo, db.tbl.TABLE_ALIAS) + "";
-            db.where = "(" + db.tbl.Codigo.equal(null) + @") AND
-                          (" + db.tbl.Status.notEqual(null) + ")";
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.PlanoConta3DR.TABLE_ALIAS, () => db.tbl.PlanoConta3__Codigo, () => db.tbl.PlanoConta3DR.Codigo, db.tbl.TABLE_ALIAS) + "";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo, null) + @") AND
+                          (" + SqlFilter.notEqual(() => db.tbl.Status, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Codigo.get().create(SqlDbType.Int, pk),
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, pk),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
             return db.getJoin();
         }
@@ -263,13 +263,13 @@ namespace BLL
             db.select = db.tbl.allFields() + @", 
                            " + db.tbl.PlanoConta3DR.allFields();
             // The full join keeps rows on either side even without a match.
-            db.join = db.tbl.PlanoConta3DR.TABLE_ALIAS.join<int, int>(SqlJoin.TIPO_JOIN.FULL, null, db.tbl.PlanoConta3__Codigo, db.tbl.PlanoConta3DR.Codigo, db.tbl.TABLE_ALIAS) + "";
-            db.where = "(" + db.tbl.Status.notEqual(null) + ")";
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.FULL, db.tbl.PlanoConta3DR.TABLE_ALIAS, () => db.tbl.PlanoConta3__Codigo, () => db.tbl.PlanoConta3DR.Codigo, db.tbl.TABLE_ALIAS) + "";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status, null) + ")";
             // With no order given, the list is sorted by name.
-            db.orderby = (!order_by.isEmpty() ? order_by : db.tbl.Nome.ascending(null)) + "";
+            db.orderby = (!order_by.isEmpty() ? order_by : SqlOrderBy.ascending(() => db.tbl.Nome, null)) + "";
             db.param = new List<SqlParameter>()
             { 
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
             if (search_criteria.isNotEmpty())
             {
@@ -278,17 +278,17 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     var init = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += @" AND ((" + db.tbl.Nome.likeAll(init, true, null, "", null, true) + @")
-                                    OR (" + db.tbl.Codigo.likeAll(init, false, null, "", null, true) + "))";
+                    db.where += @" AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, init, true, null, "", null, true) + @")
+                                    OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, init, false, null, "", null, true) + "))";
                 }
                 else
                 {
                     // Without "*", this is a prefix match. The code is compared as text, so "12"
                     // matches 12, 120 and 1234.
-                    db.where += @" AND ((" + db.tbl.Nome.like(null, "") + @")
-                                    OR (" + db.tbl.Codigo.like(null, "") + "))";
-                    db.param.Add(db.tbl.Nome.get().create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(db.tbl.Codigo.get().create(SqlDbType.VarChar, search_criteria + "%"));
+                    db.where += @" AND ((" + SqlFilter.like(() => db.tbl.Nome, null, "") + @")
+                                    OR (" + SqlFilter.like(() => db.tbl.Codigo, null, "") + "))";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
             db.skip = skip;
@@ -301,11 +301,11 @@ namespace BLL
             var db = new PlanoConta2DAL();
             // Returns rows changed within the sync window, deleted ones included, so that
             // deletions are sent too.
-            db.where = "(" + db.tbl.DataAlteracao.betweenOnlyDate("IN", "FN") + ")";
+            db.where = "(" + SqlFilter.betweenOnlyDate(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.DataAlteracao.get("IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-              db.tbl.DataAlteracao.get("FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
 
             return db.list();
@@ -317,10 +317,10 @@ namespace BLL
                 return new List<PlanoConta2>();
 
                 var db = new PlanoConta2DAL();
-            db.where = "(" + db.tbl.PlanoConta3__Codigo.inForInt(planoContaPai.Select(i => i.Codigo).ToList(), null) + ") AND (" + db.tbl.Status.notEqual(null) + ")";
+            db.where = "(" + SqlFilter.inForInt(() => db.tbl.PlanoConta3__Codigo, planoContaPai.Select(i => i.Codigo).ToList(), null) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status, null) + ")";
             db.param = new List<SqlParameter>()
             {
-              db.tbl.Status.get().create(SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt())
             };
             return db.list();
         }
@@ -337,12 +337,12 @@ namespace BLL
         {
             var db = new PlanoConta2DAL();
             PlanoConta2 obj = new PlanoConta2();
-            if (field.Equals(SqlField.onlyField<string>(() => obj.Nome))) return db.tbl.Nome.tableAndField() + "";
-            else if (field.Equals(SqlField.onlyField<int>(() => obj.Codigo))) return db.tbl.Codigo.tableAndField() + "";
-            else if (field.Equals(SqlField.onlyField<string>(() => obj.PlanoConta3__Nome))) return db.tbl.PlanoConta3DR.Nome.tableAndField() + "";
-            else if (field.Equals(SqlField.onlyField<string>(() => obj.PlanoConta3__getTipoShort))) return db.tbl.PlanoConta3DR.Tipo.tableAndField() + "";
+            if (field.Equals(SqlField.onlyField<string>(() => obj.Nome))) return SqlField.tableAndField(() => db.tbl.Nome) + "";
+            else if (field.Equals(SqlField.onlyField<int>(() => obj.Codigo))) return SqlField.tableAndField(() => db.tbl.Codigo) + "";
+            else if (field.Equals(SqlField.onlyField<string>(() => obj.PlanoConta3__Nome))) return SqlField.tableAndField(() => db.tbl.PlanoConta3DR.Nome) + "";
+            else if (field.Equals(SqlField.onlyField<string>(() => obj.PlanoConta3__getTipoShort))) return SqlField.tableAndField(() => db.tbl.PlanoConta3DR.Tipo) + "";
             else if (typeof(PlanoConta2).GetProperty(field) != null) return field;
-            else return db.tbl.Nome.tableAndField() + "";
+            else return SqlField.tableAndField(() => db.tbl.Nome) + "";
         }
 
         #endregion

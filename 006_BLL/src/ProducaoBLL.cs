@@ -85,8 +85,8 @@ namespace BLL
         public static bool valNotExists(Producao obj)
         {
             var db = new ProducaoDAL();
-            db.where = $@"({SqlFilter.equal<IPrincipalSqlRecords>(() => db.tbl.Ide)})";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide));
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide));
             return db.notExists();
         }
 
@@ -144,12 +144,12 @@ namespace BLL
         public static void updateProdutoIde(Guid ideAntigo, Guid ideNovo)
         {
             var db = new ProducaoDAL();
-            db.field = $"{SqlFilter.equalOnlyField<IPrincipalSqlRecords>(() => db.tbl.Produto__Ide)}" ?? "";
-            db.where = $"({db.tbl.Produto__Ide.equalWithParam("old")})";
+            db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.Produto__Ide)}" ?? "";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Produto__Ide, "old")})";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Produto__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
-                SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Produto__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo),
             };
             db.updateField();
         }
@@ -159,12 +159,12 @@ namespace BLL
         public static void updateEfetivado_Por__Ide(Guid ideAntigo, Guid ideNovo)
         {
             var db = new ProducaoDAL();
-            db.field = $"{SqlFilter.equalOnlyField<IPrincipalSqlRecords>(() => db.tbl.EfetivadoPor__Ide)}" ?? "";
-            db.where = $"({db.tbl.EfetivadoPor__Ide.equalWithParam("old")})";
+            db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.EfetivadoPor__Ide)}" ?? "";
+            db.where = $"({SqlFilter.equal(() => db.tbl.EfetivadoPor__Ide, "old")})";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.EfetivadoPor__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
-                SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.EfetivadoPor__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.EfetivadoPor__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.EfetivadoPor__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo),
             };
             db.updateField();
         }
@@ -228,8 +228,8 @@ namespace BLL
                 // deleted order may have no inputs.
                 if (!Login.Get.BridgeOn)
                 {
-                    db.where = $"({db.tbl.Ide.equalWithParam()})";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
+                    db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
                     db.del();
                 }
                 else
@@ -261,9 +261,9 @@ namespace BLL
                 db.select = db.tbl.allFieldsForJoinProduto();
                 db.join = db.tbl.joinForJoinProduto();
                 // Rows marked as deleted are excluded from this query.
-                db.where = $@"({db.tbl.Ide.equal()}) AND ({db.tbl.Status.notEqual()})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+                db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
                 obj = fill(db.getJoin());
             }
 
@@ -278,11 +278,11 @@ namespace BLL
             {
                 db.select = db.tbl.allFieldsForJoinProduto();
                 db.join = db.tbl.joinForJoinProduto();
-                db.where = $@"{db.tbl.Movimento__Ide.equal()} AND 
-                              {db.tbl.Status.notEqual()}";
+                db.where = $@"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND 
+                              {SqlFilter.notEqual(() => db.tbl.Status)}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Movimento__Ide), System.Data.SqlDbType.UniqueIdentifier, ideMovimento));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), System.Data.SqlDbType.UniqueIdentifier, ideMovimento));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
                 obj = fill(db.getJoin());
             }
 
@@ -292,9 +292,9 @@ namespace BLL
         public static Producao getHeaderProducao(Guid ide)
         {
             var db = new ProducaoDAL();
-            db.where = $@"({db.tbl.Ide.equal()}) AND ({db.tbl.Status.notEqual()})";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
             return db.get();
         }
 
@@ -343,9 +343,9 @@ namespace BLL
             var db = new ProducaoDAL();
             // Both range ends are passed to a between filter; records whose change date falls
             // inside the sync window are listed, including deleted ones.
-            db.where = $"({db.tbl.DataAlteracao.between("IN", "FN")})";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate));
+            db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN")})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate));
             return db.list();
         }
         #endregion Bridge
@@ -357,17 +357,17 @@ namespace BLL
             db.select = db.tbl.allFieldsForJoinProduto();
             db.join = db.tbl.joinForJoinProduto();
             // The Guid.Empty filter leaves out rows that have no identifier.
-            db.where = $@"{db.tbl.Ide.notEqual()} AND
-                          {db.tbl.Tipo.equal()} AND
-                          {db.tbl.Status.notEqual()}";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, Guid.Empty));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Tipo), System.Data.SqlDbType.Int, tipo));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+            db.where = $@"{SqlFilter.notEqual(() => db.tbl.Ide)} AND
+                          {SqlFilter.equal(() => db.tbl.Tipo)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, Guid.Empty));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.Int, tipo));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
 
             db.skip = skip;
             // The page size follows the user's row setting.
             db.take = Login.Get.User.Linhas;
-            db.orderby = order_by.isEmpty() ? db.tbl.ProdutoDR.Nome.ascending() ?? "" : order_by;
+            db.orderby = order_by.isEmpty() ? SqlOrderBy.ascending(() => db.tbl.ProdutoDR.Nome) ?? "" : order_by;
 
             if (search_criteria.isNotEmpty())
             {
@@ -378,23 +378,23 @@ namespace BLL
                 {
                     var arrCriteria = search_criteria.ToUpper().Substring(1).Split('*').ToList();
                     db.where += $@" AND 
-                                 (({db.tbl.ProdutoDR.Nome.likeAll(arrCriteria)})
-                                 OR ({db.tbl.ProdutoDR.Codigo.likeAll(arrCriteria)})
-                                 OR ({db.tbl.ProdutoDR.Codigo_Fabricante1.likeAll(arrCriteria)})
-                                 OR ({db.tbl.ProdutoDR.Codigo_Fabricante2.likeAll(arrCriteria)}))";
+                                 (({SqlFilter.likeAll(() => db.tbl.ProdutoDR.Nome, arrCriteria)})
+                                 OR ({SqlFilter.likeAll(() => db.tbl.ProdutoDR.Codigo, arrCriteria)})
+                                 OR ({SqlFilter.likeAll(() => db.tbl.ProdutoDR.Codigo_Fabricante1, arrCriteria)})
+                                 OR ({SqlFilter.likeAll(() => db.tbl.ProdutoDR.Codigo_Fabricante2, arrCriteria)}))";
                 }
                 else
                 {
                     db.where += $@" AND 
-                                 (({db.tbl.ProdutoDR.Nome.like()})
-                                 OR ({db.tbl.ProdutoDR.Codigo.like()})
-                                 OR ({db.tbl.ProdutoDR.Codigo_Fabricante1.like()})
-                                 OR ({db.tbl.ProdutoDR.Codigo_Fabricante2.like()}))";
+                                 (({SqlFilter.like(() => db.tbl.ProdutoDR.Nome)})
+                                 OR ({SqlFilter.like(() => db.tbl.ProdutoDR.Codigo)})
+                                 OR ({SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante1)})
+                                 OR ({SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante2)}))";
 
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.ProdutoDR.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.ProdutoDR.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.ProdutoDR.Codigo_Fabricante1), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.ProdutoDR.Codigo_Fabricante2), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante1), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante2), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 
@@ -406,10 +406,10 @@ namespace BLL
             var tbl = new ProducaoDR();
             // Grid column names are mapped to the joined table columns; names that are not
             // recognized are returned as they are.
-            if (field.Equals(SqlField.onlyField(() => new Producao().Produto__CodigoPadraoFilial))) return SqlField.tableAndField<IPrincipalSqlRecords>(() => tbl.ProdutoDR.Codigo);
-            else if (field.Equals(SqlField.onlyField(() => new Producao().Produto__Nome))) return SqlField.tableAndField<IPrincipalSqlRecords>(() => tbl.ProdutoDR.Nome);
-            else if (field.Equals(SqlField.onlyField(() => new Producao().getQtde))) return SqlField.tableAndField<IPrincipalSqlRecords>(() => tbl.Qtde);
-            else if (field.Equals(SqlField.onlyField(() => new Producao().getDataValidade))) return SqlField.tableAndField<IPrincipalSqlRecords>(() => tbl.DataValidade);
+            if (field.Equals(SqlField.onlyField(() => new Producao().Produto__CodigoPadraoFilial))) return SqlField.tableAndField(() => tbl.ProdutoDR.Codigo);
+            else if (field.Equals(SqlField.onlyField(() => new Producao().Produto__Nome))) return SqlField.tableAndField(() => tbl.ProdutoDR.Nome);
+            else if (field.Equals(SqlField.onlyField(() => new Producao().getQtde))) return SqlField.tableAndField(() => tbl.Qtde);
+            else if (field.Equals(SqlField.onlyField(() => new Producao().getDataValidade))) return SqlField.tableAndField(() => tbl.DataValidade);
             else return field;
         }
 
@@ -545,10 +545,10 @@ namespace BLL
         public static int countTotalOrdemProducaoEmAberto()
         {
             var db = new ProducaoDAL();
-            db.where = $@"({db.tbl.Status.notEqual()}) AND 
-                          ({db.tbl.Efetivado.equal()})";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Efetivado), System.Data.SqlDbType.Bit, false));
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)}) AND 
+                          ({SqlFilter.equal(() => db.tbl.Efetivado)})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), System.Data.SqlDbType.Bit, false));
             return db.count();
         }
 
@@ -561,9 +561,9 @@ namespace BLL
         public static bool hasAnyByProduto__Codigo(string codProduto)
         {
             var db = new ProducaoDAL();
-            db.where = $@"({db.tbl.ProdutoProduzido__Codigo.equal()}) AND ({db.tbl.Status.notEqual()})";
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.ProdutoProduzido__Codigo), System.Data.SqlDbType.VarChar, codProduto));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<IPrincipalSqlRecords>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
+            db.where = $@"({SqlFilter.equal(() => db.tbl.ProdutoProduzido__Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoProduzido__Codigo), System.Data.SqlDbType.VarChar, codProduto));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluído.toInt()));
             return db.exists();
         }
 

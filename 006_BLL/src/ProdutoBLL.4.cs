@@ -155,7 +155,7 @@ namespace BLL
         /// </summary>
         private static Produto fillForFullProdutoAndMarcarPrecosComoNaoAlterados(Produto produto)
         {
-            if (!CommonBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto))
+            if (!CommonBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Tipo.Permitir))
                 produto.Precos.RemoveAll(i => i.TabelaPreco.Custo.Equals(true));
             // All prices start as unchanged, so only prices edited afterwards are seen as altered.
             produto.Precos.ForEach(i => i.PrecoAlterado = false);

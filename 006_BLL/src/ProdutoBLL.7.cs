@@ -10,6 +10,7 @@ using System.Runtime.CompilerServices;
 using Util.Enumerators;
 using BLL.Ifood;
 using System.Data.SqlClient;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

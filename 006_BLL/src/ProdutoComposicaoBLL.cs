@@ -117,7 +117,7 @@ namespace BLL
         {
             var db = new ProdutoComposicaoDAL();
             db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
-            db.param = new List<SqlParameter>() { SqlFilter.get(() => db.tbl.Ide).create(SqlDbType.UniqueIdentifier, obj.Ide) };
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide) };
 
             return db.notExists();
         }
@@ -216,8 +216,8 @@ namespace BLL
             db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Produto__Ide, "old") + ")";
             db.param = new List<SqlParameter>
             {
-                SqlFilter.get(() => db.tbl.Produto__Ide).create(SqlDbType.UniqueIdentifier, ideNovo),
-                SqlFilter.get(() => db.tbl.Produto__Ide, "old").create(SqlDbType.UniqueIdentifier, ideAntigo)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide, "old"), SqlDbType.UniqueIdentifier, ideAntigo)
             };
 
             db.updateField();
@@ -250,7 +250,7 @@ namespace BLL
                 if (!Login.get.BridgeOn)
                 {
                     db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
-                    db.param = new List<SqlParameter>() { SqlFilter.get(() => db.tbl.Ide).create(SqlDbType.UniqueIdentifier, ide) };
+                    db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide) };
                     db.del();
                 }
                 else
@@ -300,8 +300,8 @@ namespace BLL
                 db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
                 db.param = new List<SqlParameter>()
                 {
-                    SqlFilter.get(() => db.tbl.Ide).create(SqlDbType.UniqueIdentifier, ide),
-                    SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
                 };
 
                 obj = fill(db.getJoinUnidade());
@@ -325,8 +325,8 @@ namespace BLL
                 db.where = "(" + SqlFilter.equal(() => db.tbl.Produto__Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
                 db.param = new List<SqlParameter>()
                 {
-                    SqlFilter.get(() => db.tbl.Produto__Ide).create(SqlDbType.UniqueIdentifier, produto.Ide),
-                    SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, produto.Ide),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
                 };
 
                 obj = fill(db.get());
@@ -387,13 +387,13 @@ namespace BLL
 
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.Tipo).create(SqlDbType.Int, ProdutoComposicao.TIPO.NORMAL.toInt()),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
-                SqlFilter.get(() => db.tbl.InsumoDR.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
-                SqlFilter.get(() => db.tbl.ProdutoDR.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
-                SqlFilter.get(() => db.tbl.ProdutoPrecoDR.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
-                SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPrecoDR.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
-                SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPrecoDR.Inativo).create(SqlDbType.Bit, false),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, ProdutoComposicao.TIPO.NORMAL.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.InsumoDR.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoPrecoDR.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPrecoDR.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPrecoDR.Inativo), SqlDbType.Bit, false),
             };
 
             return db.listJoinPrecos();
@@ -420,8 +420,8 @@ namespace BLL
             db.where = "(" + SqlFilter.equal(() => db.tbl.Produto__Codigo) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.Produto__Codigo).create(SqlDbType.VarChar, codProduto),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, codProduto),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
             };
 
             return db.get();
@@ -434,8 +434,8 @@ namespace BLL
             db.where = "(" + SqlFilter.equal(() => db.tbl.Produto__Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.Produto__Ide).create(SqlDbType.UniqueIdentifier, ideProduto),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideProduto),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
             };
 
             return db.get();
@@ -452,8 +452,8 @@ namespace BLL
             db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Produto__Ide, ideProdutos) + ") AND \r\n                          (" + SqlFilter.equal(() => db.tbl.BaixarEstoque) + ") AND\r\n                          (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.BaixarEstoque).create(SqlDbType.Bit, false),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.BaixarEstoque), SqlDbType.Bit, false),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
             };
 
             return db.list();
@@ -471,8 +471,8 @@ namespace BLL
             db.where = "(" + SqlFilter.notEqual(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.Ide).create(SqlDbType.UniqueIdentifier, Guid.Empty),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()),
             };
             db.skip = skip;
             db.take = Login.get.User.Linhas;            
@@ -491,10 +491,10 @@ namespace BLL
                 else
                 {
                     db.where += " AND ((" + SqlFilter.like(() => db.tbl.ProdutoDR.Nome) + ")\r\n                                 OR (" + SqlFilter.like(() => db.tbl.ProdutoDR.Codigo) + ")\r\n                                 OR (" + SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante1) + ")\r\n                                 OR (" + SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante2) + "))";
-                    db.param.Add(SqlFilter.get(() => db.tbl.ProdutoDR.Nome).create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo).create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante1).create(SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante2).create(SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante1), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Codigo_Fabricante2), SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 
@@ -531,8 +531,8 @@ namespace BLL
             db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN") + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.DataAlteracao, "IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlFilter.get(() => db.tbl.DataAlteracao, "FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
             };
 
             return db.list();
@@ -582,8 +582,8 @@ namespace BLL
             db.where = "(" + SqlFilter.equal(() => db.tbl.Produto__Codigo) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlFilter.get(() => db.tbl.Produto__Codigo).create(SqlDbType.VarChar, codProduto),
-                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, codProduto),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
             };
 
             return db.exists();

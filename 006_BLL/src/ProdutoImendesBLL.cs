@@ -7,6 +7,7 @@ using Entity;
 using static DAL.DataRecords.ProdutoImendesDR;
 using Util.Exceptions;
 using DALCore.Databases;
+using Util.Extensions;
 using static Util.Extensions.GuidExtension;
 using static Util.Extensions.DateTimeExtension;
 using System.Data;
@@ -18,8 +19,8 @@ namespace BLL
 
         public static void isValid(Entity.ProdutoImendes obj)
         {
-            if (isEmpty(obj.Ide)) throw new ExceptionFP("Ide é obrigatório.");
-            if (isEmpty(obj.Produto__Ide)) throw new ExceptionFP("Sem Ide do produto relacionada");
+            if (GuidExtension.isEmpty(obj.Ide)) throw new ExceptionFP("Ide é obrigatório.");
+            if (GuidExtension.isEmpty(obj.Produto__Ide)) throw new ExceptionFP("Sem Ide do produto relacionada");
 
         }
         public static bool valNotExists(Entity.ProdutoImendes obj)
@@ -34,13 +35,13 @@ namespace BLL
         public static void save(Entity.ProdutoImendes obj)
         {
             // Ide must be set before isValid runs, since isValid rejects an empty Ide.
-            obj.Ide = genGuidIfEmpty(obj.Ide);
+            obj.Ide = GuidExtension.genGuidIfEmpty(obj.Ide);
             // The change date is only stamped outside the sync bridge, so synced records keep
             // their incoming DataAlteracao.
             if (Login.get.isNotSyncBridge())
                 obj.DataAlteracao = DateTime.Now;
             // Creation date is filled only when still default, so updates keep the original.
-            if (isDefaultDate(obj.DataInclusao))
+            if (DateTimeExtension.isDefaultDate(obj.DataInclusao))
                 obj.DataInclusao = DateTime.Now;
             isValid(obj);
             var db = new ProdutoImendesDAL();

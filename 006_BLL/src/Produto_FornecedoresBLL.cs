@@ -37,7 +37,7 @@ namespace BLL
             Produto_FornecedoresDAL db = new Produto_FornecedoresDAL();
             db.where = equal(() => db.tbl.Ide) ?? "";
             db.param = new List<SqlParameter> {
-                 SqlDbParameter.create(get(() => db.tbl.Ide),SqlDbType.UniqueIdentifier,obj.Ide)
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide),SqlDbType.UniqueIdentifier,obj.Ide)
             };
             return db.notExists();
         }
@@ -93,8 +93,8 @@ namespace BLL
             db.where = "(" + equalOnlyField(() => db.tbl.Produto__Ide, "old") + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideNovo),
-                SqlDbParameter.create(get(() => db.tbl.Produto__Ide, "old"), SqlDbType.UniqueIdentifier, ideAntigo)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide, "old"), SqlDbType.UniqueIdentifier, ideAntigo)
             };
             db.updateField();
         }
@@ -112,8 +112,8 @@ namespace BLL
             db.where = equalOnlyField(() => db.tbl.ProdutoGrade__Ide, "old") ?? "";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,ideNovo),
-                SqlDbParameter.create(get(()=>db.tbl.ProdutoGrade__Ide,"old"),SqlDbType.UniqueIdentifier,ideAntigo)
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,ideNovo),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.ProdutoGrade__Ide,"old"),SqlDbType.UniqueIdentifier,ideAntigo)
             };
             db.updateField();
         }
@@ -168,7 +168,7 @@ namespace BLL
             db.where = "(" + equalOnlyField(() => db.tbl.Produto__Ide) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,ideProduto)
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,ideProduto)
             };
             // When branch sync is on, rows are not deleted but marked APAGADO with a fresh
             // Data_Alteracao, so listByBridge picks the change up in its date window and other
@@ -177,8 +177,8 @@ namespace BLL
             else
             {
                 db.field = equalOnlyField(() => db.tbl.Status) + ", " + equalOnlyField(() => db.tbl.Data_Alteracao);
-                db.param.Add(SqlDbParameter.create(get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()));
-                db.param.Add(SqlDbParameter.create(get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, DateTime.Now));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, DateTime.Now));
                 db.updateField();
             }
         }
@@ -193,8 +193,8 @@ namespace BLL
             daoProdFornecedor.where = "(" + between(() => daoProdFornecedor.tbl.Data_Alteracao, null, "IN", "FN") + ")";
             daoProdFornecedor.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(get(()=>daoProdFornecedor.tbl.Data_Alteracao,"IN"),SqlDbType.DateTime,BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(get(()=>daoProdFornecedor.tbl.Data_Alteracao,"FN"),SqlDbType.DateTime,BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(()=>daoProdFornecedor.tbl.Data_Alteracao,"IN"),SqlDbType.DateTime,BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(()=>daoProdFornecedor.tbl.Data_Alteracao,"FN"),SqlDbType.DateTime,BridgeBLL.DateRangeToSync.EndDate)
             };
             return daoProdFornecedor.list();
         }
@@ -213,12 +213,12 @@ namespace BLL
                            {equal(() => db.tbl.Produto__Cor)} AND
                            {notEqual(() => db.tbl.Status)} ";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Codigo),SqlDbType.VarChar,codigoProduto),
-                SqlDbParameter.create(get(()=>db.tbl.Cli_For__Ide),SqlDbType.UniqueIdentifier,fornecedor),
-                SqlDbParameter.create(get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,ideGrade),
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Tamanho),SqlDbType.Int,tamanho),
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Cor),SqlDbType.Int,cor),
-                SqlDbParameter.create(get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Codigo),SqlDbType.VarChar,codigoProduto),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Cli_For__Ide),SqlDbType.UniqueIdentifier,fornecedor),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,ideGrade),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Tamanho),SqlDbType.Int,tamanho),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Cor),SqlDbType.Int,cor),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
             };
             return db.get();
         }
@@ -245,10 +245,10 @@ namespace BLL
                           {notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(get(()=>db.tbl.Cli_For__Ide),SqlDbType.UniqueIdentifier,fornecedor.Ide),
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,produto.Ide),
-                SqlDbParameter.create(get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,produto.SelectedGrade.Ide),
-                SqlDbParameter.create(get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Cli_For__Ide),SqlDbType.UniqueIdentifier,fornecedor.Ide),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,produto.Ide),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.ProdutoGrade__Ide),SqlDbType.UniqueIdentifier,produto.SelectedGrade.Ide),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
             };
             return db.get();
         }
@@ -310,8 +310,8 @@ namespace BLL
                           {notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,produto.Ide),
-                SqlDbParameter.create(get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Ide),SqlDbType.UniqueIdentifier,produto.Ide),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Status),SqlDbType.Int,Registro.Status.APAGADO.toInt())
             };
             return db.listJoin();
         }
@@ -329,9 +329,9 @@ namespace BLL
             db.field = equalOnlyField(() => db.tbl.Status) + ", " + equalOnlyField(() => db.tbl.Data_Alteracao);
             db.where = "(" + equalOnlyField(() => db.tbl.Produto__Codigo) + ")";
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(get(()=>db.tbl.Status),SqlDbType.Int,novoStatus.toInt()),
-                SqlDbParameter.create(get(()=>db.tbl.Data_Alteracao),SqlDbType.DateTime,DateTime.Now),
-                SqlDbParameter.create(get(()=>db.tbl.Produto__Codigo),SqlDbType.VarChar,produto)
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Status),SqlDbType.Int,novoStatus.toInt()),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Data_Alteracao),SqlDbType.DateTime,DateTime.Now),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Produto__Codigo),SqlDbType.VarChar,produto)
             };
             db.updateField();
         }

@@ -7,7 +7,10 @@ using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 using DAL;
+using DAL.DataRecords;
 using System.Data;
+using DALCore.Databases;
+using Util.Enumerators;
 
 namespace BLL
 {

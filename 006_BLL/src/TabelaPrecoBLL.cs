@@ -10,6 +10,7 @@ using DAL.Repositorys;
 using System.Data;
 using System.Data.SqlClient;
 using static Util.Enumerators.Registro;
+using DALCore.Databases;
 
 namespace BLL
 {
@@ -31,7 +32,7 @@ namespace BLL
         public static bool valExists(TabelaPreco obj)
         {
             var db = new TabelaPrecoDAL();
-            db.where = SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide) ?? "";
+            db.where = SqlFilter.equal(() => db.tbl.Ide) ?? "";
             db.param = new List<SqlParameter>()
             {
                 db.p(() => db.tbl.Ide, obj.Ide),
@@ -59,7 +60,7 @@ namespace BLL
             var db = new TabelaPrecoDAL();
             // Matches the same name on any other non-deleted row; the current row is left out by
             // Ide so saving an existing table under its own name passes.
-            db.where = SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) + " AND " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome);
+            db.where = SqlFilter.notEqual(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status) + " AND " + SqlFilter.equal(() => db.tbl.Nome);
             db.param = new List<SqlParameter>()
             {
                 db.p(() => db.tbl.Ide, obj.Ide),
@@ -126,7 +127,7 @@ namespace BLL
                 // sync through DataAlteracao.
                 if (!Login.get.BridgeOn)
                 {
-                    db.where = "(" + SqlFilter.equalOnlyField<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide) + ")";
+                    db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
                     db.param = new List<SqlParameter>()
                 {
                     db.p(() => db.tbl.Ide, ide),
@@ -166,7 +167,7 @@ namespace BLL
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
 
-            db.where = "(" + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
                 db.p(() => db.tbl.Ide, ide),
@@ -179,7 +180,7 @@ namespace BLL
         {
             var db = new TabelaPrecoDAL();
 
-            db.where = "(" + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.IdMercos) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.IdMercos) + ")";
             db.param = new List<SqlParameter>()
             {
                 db.p(() => db.tbl.IdMercos, id),
@@ -198,7 +199,7 @@ namespace BLL
             TabelaPrecoDAL db = new TabelaPrecoDAL();
 
             // Name lookup is case-insensitive and skips deleted rows.
-            db.where = "(" + SqlFilter.upperEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome) + ") AND (" + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.upperEqual(() => db.tbl.Nome) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
                 db.p(() => db.tbl.Nome, nome),
@@ -231,9 +232,9 @@ namespace BLL
             TabelaPrecoDAL db = new TabelaPrecoDAL();
             db.skip = skip;
             db.take = take;
-            db.where = "(" + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) + ")";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             // Defaults to ascending by Nome when the caller passes no order.
-            db.orderby = string.IsNullOrEmpty(order_by) ? SqlOrderBy.ascending<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome) ?? "" : order_by;
+            db.orderby = string.IsNullOrEmpty(order_by) ? SqlOrderBy.ascending(() => db.tbl.Nome) ?? "" : order_by;
 
             db.param = new List<SqlParameter>()
             {
@@ -248,11 +249,11 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     var params_search = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND " + SqlFilter.likeAll<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome, params_search, true);
+                    db.where += " AND " + SqlFilter.likeAll(() => db.tbl.Nome, params_search, true);
                 }
                 else
                 {
-                    db.where += " AND " + SqlFilter.like<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome);
+                    db.where += " AND " + SqlFilter.like(() => db.tbl.Nome);
                     db.param.Add(db.p(() => db.tbl.Nome, search_criteria + "%"));
                 }
             }
@@ -263,7 +264,7 @@ namespace BLL
         public static List<TabelaPreco> listAll(bool mostrarCusto, bool listarInativos = false, bool mostrarCustoMedio = true)
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
-            db.where = SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) ?? "";
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) ?? "";
 
             db.param = new List<SqlParameter>()
             {
@@ -274,20 +275,20 @@ namespace BLL
             // no Custo filter at all.
             if (!mostrarCusto)
             {
-                db.where += " AND " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Custo);
                 db.param.Add(db.p(() => db.tbl.Custo, mostrarCusto));
             }
 
             //AJUSTANDO A BUSCA PARA APARECER/NÃO APARECER A TABELA DE CUSTO MÉDIO
             if (!mostrarCustoMedio)
             {
-                db.where += " AND " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.CustoMedio);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.CustoMedio);
                 db.param.Add(db.p(() => db.tbl.CustoMedio, mostrarCustoMedio));
             }
 
             if (!listarInativos)
             {
-                db.where += " AND " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo);
+                db.where += " AND " + SqlFilter.notEqual(() => db.tbl.Inativo);
                 db.param.Add(db.p(() => db.tbl.Inativo, true));
             }
 
@@ -298,8 +299,8 @@ namespace BLL
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
 
-            db.where = SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status) + @" AND 
-                          " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo);
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Inativo);
 
             db.param = new List<SqlParameter>()
             {
@@ -311,7 +312,7 @@ namespace BLL
             // true and any other type keeps Custo = false.
             if (!tipoTabela.Equals(TabelaPreco.TipoTabela.Venda))
             {
-                db.where += " AND " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Custo);
                 db.param.Add(db.p(() => db.tbl.Custo, tipoTabela.Equals(TabelaPreco.TipoTabela.Custo)));
             }
 
@@ -324,31 +325,31 @@ namespace BLL
 
             // Returns active sale tables (Custo false) with a non-empty Ide, plus the configured
             // default cost and default average-cost tables even though they are cost tables.
-            db.where = $@" {SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide)} 
-                       AND {SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo, "custoFalse")} 
-                       AND {SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo)} ";
+            db.where = $@" {SqlFilter.notEqual(() => db.tbl.Ide)} 
+                       AND {SqlFilter.equal(() => db.tbl.Custo, "custoFalse")} 
+                       AND {SqlFilter.equal(() => db.tbl.Inativo)} ";
 
             db.param = new List<SqlParameter>()
             {
                 db.p(()=>db.tbl.Ide,Guid.Empty),
-                db.p(()=>db.tbl.Custo, "custoFalse", false, SqlDbType.Bit),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Custo, "custoFalse"), SqlDbType.Bit, false),
                 db.p(()=>db.tbl.Inativo, false),
             };
             // The extra conditions are joined with OR without wrapping the earlier AND group, so
             // AND binds first and these rows are added regardless of Inativo.
             if (Login.get.TabelaPrecoCustoPadrao__Ide.isNotEmpty())
             {
-                db.where += " OR (" + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide, "ideCusto") + ") ";
-                db.param.Add(db.p(() => db.tbl.Ide, "ideCusto", Login.get.TabelaPrecoCustoPadrao__Ide, SqlDbType.UniqueIdentifier));
+                db.where += " OR (" + SqlFilter.equal(() => db.tbl.Ide, "ideCusto") + ") ";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, "ideCusto"), SqlDbType.UniqueIdentifier, Login.get.TabelaPrecoCustoPadrao__Ide));
             }
 
             if (Login.get.TabelaPrecoCustoMedioPadrao__Ide.isNotEmpty())
             {
-                db.where += " OR (" + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Ide, "ideCustoMedio") + ") ";
-                db.param.Add(db.p(() => db.tbl.Ide, "ideCustoMedio", Login.get.TabelaPrecoCustoMedioPadrao__Ide, SqlDbType.UniqueIdentifier));
+                db.where += " OR (" + SqlFilter.equal(() => db.tbl.Ide, "ideCustoMedio") + ") ";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, "ideCustoMedio"), SqlDbType.UniqueIdentifier, Login.get.TabelaPrecoCustoMedioPadrao__Ide));
             }
 
-            db.orderby = SqlOrderBy.ascending<DataRecords.TabelaPrecoDR>(() => db.tbl.Nome) ?? "";
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Nome) ?? "";
             return db.listOrderBy();
         }
 
@@ -358,9 +359,9 @@ namespace BLL
         public static List<TabelaPreco> listCustosAndCustoMedio(bool listarInativos = false, bool filterCustoMedio = false)
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
-            db.where = SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo) + @" AND 
-                          " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.CustoMedio) + @" AND
-                          " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status);
+            db.where = SqlFilter.equal(() => db.tbl.Custo) + @" AND 
+                          " + SqlFilter.equal(() => db.tbl.CustoMedio) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>()
             {
@@ -371,7 +372,7 @@ namespace BLL
 
             if (!listarInativos)
             {
-                db.where += " AND " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo);
+                db.where += " AND " + SqlFilter.notEqual(() => db.tbl.Inativo);
                 db.param.Add(db.p(() => db.tbl.Inativo, true));
             }
 
@@ -384,8 +385,8 @@ namespace BLL
         public static List<TabelaPreco> listCustos(bool listarInativos = false)
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
-            db.where = SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo) + @" AND 
-                          " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status);
+            db.where = SqlFilter.equal(() => db.tbl.Custo) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>()
             {
@@ -395,7 +396,7 @@ namespace BLL
 
             if (!listarInativos)
             {
-                db.where += " AND " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo);
+                db.where += " AND " + SqlFilter.notEqual(() => db.tbl.Inativo);
                 db.param.Add(db.p(() => db.tbl.Inativo, true));
             }
 
@@ -409,11 +410,11 @@ namespace BLL
             // DataAlteracao falls between its StartDate and EndDate are returned; deleted rows
             // (Status.all) are deliberately not excluded here, so soft-deleted tables still reach
             // the sync.
-            db.where = "(" + SqlFilter.between<DataRecords.TabelaPrecoDR>(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
             db.param = new List<SqlParameter>()
             {
-                db.p(() => db.tbl.DataAlteracao, "IN", BridgeBLL.DateRangeToSync.StartDate, SqlDbType.DateTime),
-                db.p(() => db.tbl.DataAlteracao, "FN", BridgeBLL.DateRangeToSync.EndDate, SqlDbType.DateTime),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
             };
             return db.list();
         }
@@ -421,9 +422,9 @@ namespace BLL
         public static bool valTabelaPrecoVendaUnico()
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
-            db.where = SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Custo) + @" AND
-                          " + SqlFilter.equal<DataRecords.TabelaPrecoDR>(() => db.tbl.Inativo) + @" AND
-                          " + SqlFilter.notEqual<DataRecords.TabelaPrecoDR>(() => db.tbl.Status);
+            db.where = SqlFilter.equal(() => db.tbl.Custo) + @" AND
+                          " + SqlFilter.equal(() => db.tbl.Inativo) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>()
             {

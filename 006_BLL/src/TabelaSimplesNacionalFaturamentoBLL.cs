@@ -10,6 +10,7 @@ using DALCore.Databases.SqlRecords;
 
 using DAL.DataRecords;
 using Entity;
+using Exceptions = Util.Exceptions;
 
 namespace BLL
 {

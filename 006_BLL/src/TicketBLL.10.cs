@@ -527,9 +527,10 @@ namespace BLL
         /// <summary>
         /// Returns exactly max characters. Longer text is cut, and shorter text is padded on the
         /// right for left alignment or on the left otherwise. A negative max becomes 1. For
-        /// example, "12,50" with max 8 and right alignment gives "   12,50".
+        /// example, "12,50" with max 8 and right alignment gives "   12,50". printRight (padding
+        /// printed on the right) is the cash report's name for left alignment.
         /// </summary>
-        private static string formatStringPrint(string value, int max, bool alignLeft)
+        private static string formatStringPrint(string value, int max, bool alignLeft = false, bool printRight = false)
         {
             if (max < 0)
                 max = 1;
@@ -537,7 +538,7 @@ namespace BLL
                 return value.Substring(0, max);
             else
             {
-                if (alignLeft)
+                if (alignLeft || printRight)
                     return value.PadRight(max);
                 else
                     return value.PadLeft(max);
@@ -750,7 +751,7 @@ namespace BLL
         /// Prints the delivery summary by courier to the configured ticket printer. It throws if no
         /// ticket printer is set.
         /// </summary>
-        public static void printRelatorioEntregasResumido(List<Reports.Rel_Entregas_Resumido> lo,
+        public static void printRelatorioEntregasResumido(List<Entity.Reports.Rel_Entregas_Resumido> lo,
             DateTime dtIni, DateTime dtFin)
         {
             PrintDocument docPrnt = new PrintDocument();
@@ -805,7 +806,7 @@ namespace BLL
                 printDash(new string('.', width));
 
 
-                foreach (Reports.Rel_Entregas_Resumido rel in lo)
+                foreach (Entity.Reports.Rel_Entregas_Resumido rel in lo)
                 {
                     printDefault(formatStringPrint(rel.Entregador.Apelido, posicao, true) +
                         formatStringPrint(rel.Valor.ToString("n"), width - posicao, false), FontStyle.Bold);

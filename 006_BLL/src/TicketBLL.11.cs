@@ -32,6 +32,13 @@ namespace BLL
         private static int larguraPagina = 0;
         private static int recuoDireita = 0;
         private static MODO Mode = MODO.IMPRESSAO;
+
+        // Also declared in TicketBLL.12.cs, which waits in the exclusion list; one of the two goes
+        // when that piece builds.
+        private enum MODO {
+            IMPRESSAO,
+            ENUMERATOR,
+        }
         private static int currentLine = 0;
         private static string texto = string.Empty;
 

@@ -15,7 +15,7 @@ namespace BLL {
 
         #region - Impressao -
 
-        public static void printCancelamentoItens( Movimento movimento, List<Movimento_Produto> produtos, List<Movimento_Produto> insumos, Configs.AreaImpressaoSaidaConfig printer, bool cancelamento = true )
+        public static void printCancelamentoItens( Movimento movimento, List<Movimento_Produto> produtos, List<Movimento_Produto> insumos, Entity.Configs.AreaImpressaoSaidaConfig printer, bool cancelamento = true )
         {
             PrintController printController = new StandardPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
@@ -90,7 +90,7 @@ namespace BLL {
             ENUMERATOR,
         }
 
-        public static void printItens( Movimento movimentado, List<Movimento_Produto> itens, Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado ) {
+        public static void printItens( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado ) {
             IEnumerator<Tuple<string, string>> enumerator = printItensCommon( movimentado, itens, printerOverride, cancelado, MODO.IMPRESSAO );
             // printItensCommon is an iterator, so its body runs only while it is enumerated.
             // Without this empty drain loop nothing would print at all.
@@ -101,12 +101,12 @@ namespace BLL {
         /// Nothing runs until the caller calls MoveNext. In this mode no document is printed; the
         /// caller gets one (area, printer name) pair per copy that would have been printed.
         /// </summary>
-        public static IEnumerator<Tuple<string,string>> printItensEnumerator( Movimento movimentado, List<Movimento_Produto> itens, Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado ) {
+        public static IEnumerator<Tuple<string,string>> printItensEnumerator( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado ) {
             return printItensCommon( movimentado, itens, printerOverride, cancelado, MODO.ENUMERATOR );
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remover parâmetro não utilizado", Justification = "<Pendente>")]
-        private static IEnumerator<Tuple<string, string>> printItensCommon( Movimento movimentado, List<Movimento_Produto> itens, Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado, MODO modo ) {
+        private static IEnumerator<Tuple<string, string>> printItensCommon( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado, MODO modo ) {
             Movimento mov = movimentado;
             List<Movimento_Produto> list = itens;
 
@@ -121,7 +121,7 @@ namespace BLL {
 
             List<Tuple<string, string>> returnPrintTuples = new List<Tuple<string, string>>();
 
-            List<Configs.AreaImpressaoSaidaConfig> printers = new List<Configs.AreaImpressaoSaidaConfig>();
+            List<Entity.Configs.AreaImpressaoSaidaConfig> printers = new List<Entity.Configs.AreaImpressaoSaidaConfig>();
             // A DAL_DB context is opened only in enumerator mode, and getByProduto receives null
             // otherwise. A using block over a null reference is allowed and simply disposes
             // nothing.
@@ -129,9 +129,9 @@ namespace BLL {
                     // Modifier rows never choose a printer; their areas come in through the parent
                     // product.
                     foreach( Movimento_Produto item in list.Where( x => !x.Tipo.Equals( "modificador" ) ).toList() ) {
-                        using( List<Configs.AreaImpressaoSaidaConfig>.Enumerator enumerator2 = Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto, db ).GetEnumerator() ) {
+                        using( List<Entity.Configs.AreaImpressaoSaidaConfig>.Enumerator enumerator2 = Entity.Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto, db ).GetEnumerator() ) {
                             while( enumerator2.MoveNext() ) {
-                                Configs.AreaImpressaoSaidaConfig i = enumerator2.Current;
+                                Entity.Configs.AreaImpressaoSaidaConfig i = enumerator2.Current;
                                 // Output configs are kept unique by Area, so an area reached by
                                 // several products gets one ticket per copy, not one per product.
                                 if( !printers.Any( j => j.Area.Equals( i.Area ) ) ) printers.Add( i );
@@ -144,10 +144,10 @@ namespace BLL {
             // When no area matches, one default-constructed config is used, so the loop still runs
             // once.
             if( !printers.Any() )
-                printers.Add( new Configs.AreaImpressaoSaidaConfig() );
+                printers.Add( new Entity.Configs.AreaImpressaoSaidaConfig() );
 
 
-            foreach( Configs.AreaImpressaoSaidaConfig printer in printers ) {
+            foreach( Entity.Configs.AreaImpressaoSaidaConfig printer in printers ) {
                 // The start time is taken per printer. The retry deadline in the catch block is
                 // measured from here.
                 int inicioHora = DateTime.Now.Hour;
@@ -355,7 +355,7 @@ namespace BLL {
         /// Prints only the non-kit, non-combo rows tied to the item whose area equals the target
         /// printer's area. Other areas are left to their own printer.
         /// </summary>
-        public static void setupPrintItensNasAreaImpressao( Movimento mov, Movimento_Produto item, int tipoImpressora, bool? cancelado, Configs.AreaImpressaoSaidaConfig printer, List<Movimento_Produto> insumos = null )
+        public static void setupPrintItensNasAreaImpressao( Movimento mov, Movimento_Produto item, int tipoImpressora, bool? cancelado, Entity.Configs.AreaImpressaoSaidaConfig printer, List<Movimento_Produto> insumos = null )
         {
             List<Movimento_Produto> listProduto = _Movimento_Produto.getMovimentoProdutoKitCombinadoModificador( item.Ide );
             List<string> listKitCombinado = new List<string> { MovimentoProdutoTipo.KIT, MovimentoProdutoTipo.COMBINADO };

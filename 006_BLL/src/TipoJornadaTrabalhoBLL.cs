@@ -189,8 +189,8 @@ namespace BLL
 
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, TypeBetween: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, TypeBetween: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, IN: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, IN: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
              };
 
             return db.list();

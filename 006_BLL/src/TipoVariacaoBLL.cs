@@ -153,10 +153,10 @@ namespace BLL {
             try {
                 DbHelper.get.BeginTransaction();
                 if (!Login.get.IsSyncBridge) {
-                    CommonBLL.valPermissao(Tela.TipoVariacao, Util.Enumerators.Tipo.Gravar);
+                    CommonBLL.valPermissao(Tela.TipoVariacao, Tipo.Gravar);
                     /* #LOG    16/04/2018
                      * Grava um log de alteração no bando de dados. */
-                    LogBLL.save(Util.Enumerators.Tipo.Gravar, Tela.TipoVariacao.logGravou(obj.Ide.ToString()), Tela.TipoVariacao);
+                    LogBLL.save(Tipo.Gravar, Tela.TipoVariacao.logGravou(obj.Ide.ToString()), Tela.TipoVariacao);
                 }
                 save(obj);
 
@@ -174,11 +174,11 @@ namespace BLL {
         public static void delWithTransaction(Guid pk) {
             try {
                 isValidDelete(pk);
-                CommonBLL.valPermissao(Tela.TipoVariacao, Util.Enumerators.Tipo.Apagar);
+                CommonBLL.valPermissao(Tela.TipoVariacao, Tipo.Apagar);
 
                 DbHelper.get.BeginTransaction();
 
-                LogBLL.save(Util.Enumerators.Tipo.Apagar, Tela.TipoVariacao.logApagou(pk.ToString()), Tela.TipoVariacao);
+                LogBLL.save(Tipo.Apagar, Tela.TipoVariacao.logApagou(pk.ToString()), Tela.TipoVariacao);
                 delete(pk);
 
                 DbHelper.get.Commit();

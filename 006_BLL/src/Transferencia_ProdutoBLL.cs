@@ -7,6 +7,7 @@ using DAL;
 using DAL.Repositorys;
 using Util;
 using BLL.Configs;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -17,9 +18,9 @@ namespace BLL
         public static bool valNotExists(Transferencia_Produto obj)
         {
             Transferencia_ProdutoDAL db = new Transferencia_ProdutoDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter> {
-                db.tbl.Ide.get().create(System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -50,11 +51,11 @@ namespace BLL
             // The updated field uses the default parameter for the new Ide, and the filter uses
             // the "old" parameter for the previous one. Both must exist in param with matching
             // names.
-            db.field = db.tbl.Produto__Ide.equalOnlyField() ?? "";
-            db.where = "(" + db.tbl.Produto__Ide.equalOnlyField("old") + ")";
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Produto__Ide) ?? "";
+            db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Produto__Ide, "old") + ")";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter> {
-                db.tbl.Produto__Ide.get().create(System.Data.SqlDbType.UniqueIdentifier, ideNovo),
-                db.tbl.Produto__Ide.get("old").create(System.Data.SqlDbType.UniqueIdentifier, ideAntigo)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo)
             };
 
             db.updateField();
@@ -63,11 +64,11 @@ namespace BLL
         public static void updateProdutoGradeIde(Guid ideAntigo, Guid ideNovo)
         {
             Transferencia_ProdutoDAL db = new Transferencia_ProdutoDAL();
-            db.field = db.tbl.ProdutoGrade__Ide.equalOnlyField() ?? "";
-            db.where = db.tbl.ProdutoGrade__Ide.equalOnlyField("old") ?? "";
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.ProdutoGrade__Ide) ?? "";
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.ProdutoGrade__Ide, "old") ?? "";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter> {
-                db.tbl.ProdutoGrade__Ide.get().create(System.Data.SqlDbType.UniqueIdentifier, ideNovo),
-                db.tbl.ProdutoGrade__Ide.get("old").create(System.Data.SqlDbType.UniqueIdentifier, ideAntigo)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGrade__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGrade__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo)
             };
 
             db.updateField();

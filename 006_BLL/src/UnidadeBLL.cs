@@ -305,7 +305,7 @@ namespace BLL
                 return new List<Unidades>();
 
             UnidadesDAL db = new UnidadesDAL();
-            db.where = "(" + db.tbl.Ide.inForGuid(ideUnidade) + ")";
+            db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Ide, ideUnidade) + ")";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter> { };
             return db.list();
         }

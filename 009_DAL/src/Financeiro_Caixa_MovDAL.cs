@@ -3,11 +3,21 @@ using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Util.Extensions;
 
 namespace DAL
 {
     public class Financeiro_Caixa_MovDAL : DbRepository<Financeiro_Caixa_Mov, Financeiro_Caixa_MovDR>
     {
+        /// <summary>
+        /// Number of rows of join (set by the caller) that match where.
+        /// </summary>
+        public int countJoin()
+        {
+            object o = DataWorker.db.executeScalar("SELECT COUNT(*) FROM " + join + (where.isNotEmpty() ? " WHERE " + where : string.Empty), param.ToArray());
+            return o == null || o is DBNull ? 0 : Convert.ToInt32(o);
+        }
+
         /// <summary>
         /// Expects select, join and where to be set by the caller first. With no matching row it
         /// returns an empty entity, never null.

@@ -50,7 +50,9 @@ namespace Entity
         public enum MODELO_ADICIONAL
         {
             [Description("Adicional")] ADICIONAL = 0,
-            [Description("Kit")] KIT = 1
+            [Description("Kit")] KIT = 1,
+            [Description("Adicional")] AdicionalComplemento = ADICIONAL,
+            [Description("Adicional")] ModeloAdicional = ADICIONAL
         }
         /// <summary>
         /// Stored in Tipo as its integer value; getStringTipo shows the Description text.
@@ -59,7 +61,10 @@ namespace Entity
         {
             [Description("Com/Sem")] COM_SEM = 0,
             [Description("Com")] COM = 1,
-            [Description("Sem")] SEM = 2
+            [Description("Sem")] SEM = 2,
+            [Description("Quantidade")] Quantidade = 3,
+            [Description("Adicionais")] ADICIONAIS = 4,
+            [Description("Venda direta")] VENDA_DIRETA = 5
         }
 
         //---------------------PONTE DE PRODUTO

@@ -79,7 +79,13 @@ namespace Entity
         public enum TIPO_CARTAO
         {
             [Description("D")] DEBITO = 'D',
-            [Description("C")] CREDITO = 'C'
+            [Description("C")] CREDITO = 'C',
+            [Description("C")]
+            Credito = CREDITO,
+            [Description("D")]
+            Debito = DEBITO,
+            [Description("D")]
+            Débito = DEBITO,
         }
 
         /// <summary>

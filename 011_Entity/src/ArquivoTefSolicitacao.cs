@@ -174,7 +174,11 @@ namespace Entity
             NAO_DEFINIDO = 0,
             CREDITO = 1,
             DEBITO = 2,
-            VOUCHER = 3
+            VOUCHER = 3,
+            Credito = CREDITO,
+            Debito = DEBITO,
+            Voucher = VOUCHER,
+            Outros = NAO_DEFINIDO,
         }
         public enum TIPO_FINANCIAMENTO
         {
@@ -183,7 +187,10 @@ namespace Entity
             PARCELADO_EMISSOR = 2,
             PARCELADO_ESTABELECIMENTO = 3,
             PRE_DATADO = 4,
-            PRE_DATADO_FORCADO = 5
+            PRE_DATADO_FORCADO = 5,
+            A_vista = AVISTA,
+            Parcelado_Adm = PARCELADO_EMISSOR,
+            Parcelado_Loja = PARCELADO_ESTABELECIMENTO,
 
         }
         /// <summary>
@@ -192,12 +199,16 @@ namespace Entity
         public enum TIPO_FINANCIAMENTO_MULTIPLUS
         {
             VISTA = 0,
-            PARCELADO = 1
+            PARCELADO = 1,
+            Credito_Avista = VISTA,
+            Parcelado_Cartao = PARCELADO,
         }
         public enum TIPO_PARCELAMENTO
         {
             ESTABELECIMENTO = 0,
-            ADMINISTRADORA = 1
+            ADMINISTRADORA = 1,
+            Administradora = ADMINISTRADORA,
+            Lojista = ESTABELECIMENTO,
         }
         /// <summary>
         /// The reverse of TIPO_PARCELAMENTO: store-side instalments are 1 here but 0 there.
@@ -205,7 +216,9 @@ namespace Entity
         public enum TIPO_PARCELAMENTO_MULTIPLUS
         {
             ADM = 0,
-            LOJA = 1
+            LOJA = 1,
+            Administradora = ADM,
+            LojistaSemJuros = LOJA,
         }
         public enum MODALIDADE_CAPPTA
         {
@@ -213,7 +226,10 @@ namespace Entity
             DEBITO = 2,
             PRIVATE = 3,
             VOUCHER = 4,
-            CREDIARIO = 5
+            CREDIARIO = 5,
+            Credito = CREDITO,
+            Debito = DEBITO,
+            Vouchet = VOUCHER,
         }
         /// <summary>
         /// Each cancellation code is its operation plus 50. For example, VENDA 1 gives 51 and
@@ -247,6 +263,8 @@ namespace Entity
         {
             REAL = 0,
             DOLAR = 1,
+            MOEDA_CORRENTE = REAL,
+            Real = REAL,
         }
     }
 }

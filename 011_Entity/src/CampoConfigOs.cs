@@ -26,7 +26,11 @@ namespace Entity
             [Description("Data")]
             DATE = 4,
             [Description("Data e hora")]
-            DATE_TIME = 5
+            DATE_TIME = 5,
+            [Description("Data")] DATA = DATE,
+            [Description("Data e hora")] DATA_COM_HORA = DATE_TIME,
+            [Description("Número decimal")] DESIMAL = DECIMAL,
+            [Description("Número inteiro")] INTEIRO = INT
         }
 
         public CampoConfigOs()

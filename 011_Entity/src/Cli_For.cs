@@ -172,6 +172,15 @@ namespace Entity
             COMISSIONADO = 65,
             [Description("O")]
             SOCIO = 79,
+            // Cli_ForBLL names the types by their stored letter (the value is that letter's code).
+            [Description("N")] N = 'N',
+            [Description("D")] D = 'D',
+            [Description("G")] G = 'G',
+            [Description("F")] F = FORNECEDOR,
+            [Description("S")] S = TODOS,
+            [Description("T")] T = TRANSPORTADORA,
+            [Description("C")] cliente = CLIENTE,
+            [Description("T")] transportadora = TRANSPORTADORA
         }
 
         /// <summary>
@@ -186,21 +195,24 @@ namespace Entity
             [Description("I")]
             ISENTO = 73,
             [Description("N")]
-            NAO_CONTRIBUINTE = 78
+            NAO_CONTRIBUINTE = 78,
+            [Description("N")] NAO_INFORMADO = NAO_CONTRIBUINTE
         }
 
         public enum FILTRO_BLOQUEADO
         {
             TODOS,
             SOMENTE_BLOQUEADOS,
-            SOMENTE_DESBLOQUEADOS
+            SOMENTE_DESBLOQUEADOS,
+            BLOQUEADOS = SOMENTE_BLOQUEADOS
         }
 
         public enum FILTRO_INATIVO
         {
             TODOS,
             SOMENTE_INATIVOS,
-            SOMENTE_ATIVOS
+            SOMENTE_ATIVOS,
+            INATIVOS = SOMENTE_INATIVOS
         }
 
         public enum FIELDS_FOR_SEARCH
@@ -232,7 +244,9 @@ namespace Entity
             [Description("Email")]
             EMAIL = 13,
             [Description("Telefone")]
-            TELEFONE = 14
+            TELEFONE = 14,
+            [Description("Telefone")]
+            FONE = TELEFONE
         }
 
         /// <summary>
@@ -263,7 +277,17 @@ namespace Entity
             OBRIGA_SOMENTE_CNPJ,
             PDV_OBRIGA_CNPJ,
             GOURMET_OBRIGA_CNPJ,
-            DELIVERY_GOURMET
+            DELIVERY_GOURMET,
+            // Cli_ForBLL.isValid's spellings: the basic mode requires no further information, the
+            // soft one CPF/CNPJ only, the gourmet sale the delivery address.
+            VALIDACAO_SEM_OBRIGATORIEDADE_INFORMACAO = BASICA, NAO = BASICA, SEM_VALIDACAO = BASICA,
+            VALIDACAO_SOFT = OBRIGA_SOMENTE_CNPJ,
+            VALIDACAO_COMPLETA = COMPLETA,
+            VALIDACAO_COMPLETA_VENDAGOURMET = DELIVERY_GOURMET,
+            VALIDACAO_COMPLETA_IMPORTACAO = 9,
+            VALIDACAO_COMPLETA_FORNECEDOR,
+            VALIDACAO_COMPLETA_TRANSPORTADORA,
+            VALIDACAO_COMPLETA_FORNECEDOR_IMPORTACAO
         }
 
         /// <summary>
@@ -280,7 +304,12 @@ namespace Entity
             FISICA = 1,
 
             [Description("J")]
-            JURIDICA = 2
+            JURIDICA = 2,
+
+            [Description("F")] F = FISICA,
+            [Description("J")] J = JURIDICA,
+
+            [Description("F")] Física = FISICA
         }
 
         public enum TipoRegimeComunhao

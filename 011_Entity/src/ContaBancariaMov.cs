@@ -42,6 +42,9 @@ namespace Entity
 		public List<ContaBancariaMovLink> ContaBancariaMovFinanceiroConta => ContaBancariaMovLink.Where(i => i.Financeiro_Conta != null).ToList();
 		public List<ContaBancariaMovLink> ContaBancariaMovCaixa => ContaBancariaMovLink.Where(i => i.Financeiro_Caixa != null).ToList();
 
+		/// <summary>The part of the movement's value that its linked bills do not cover.</summary>
+		public decimal DiferencaForFinanceiroConta => Math.Abs(Valor) - ContaBancariaMovFinanceiroConta.Sum(i => i.Financeiro_Conta.Valor_Final);
+
 		public ContaBancariaMov()
 		{
 			ContaBancaria = new ContaBancaria();
@@ -70,6 +73,8 @@ namespace Entity
 	{
 		public Financeiro_Conta Financeiro_Conta { get; set; }
 		public Financeiro_Caixa Financeiro_Caixa { get; set; }
+		/// <summary>Another bank movement that shares a linked entry with this one.</summary>
+		public ContaBancariaMov ContaBancariaMovPai { get; set; }
 		public bool Credito { get; set; }
 	}
 }

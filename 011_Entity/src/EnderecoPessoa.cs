@@ -165,6 +165,13 @@ namespace Entity
             COBRANCA = 1,
             [Description("Entrega")]
             ENTREGA = 2,
+            // EnderecoPessoaBLL.listByCliFor: the main address, and every address.
+            [Description("Principal")]
+            PRINCIPAL = 3,
+            [Description("Principal")]
+            Principal = PRINCIPAL,
+            [Description("Todos")]
+            TODOS = -1,
         }
     }
 }

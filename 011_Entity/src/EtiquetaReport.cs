@@ -60,6 +60,7 @@ namespace Entity
             CODIGO = 1,
             ALFABETICA = 2,
             LANCAMENTO = 3,
+            ORDEM_CODIGO = CODIGO, ORDEM_NOME = ALFABETICA,
         }
         /// <summary>
         /// Stored in Tipo as an int; NONE (0) is the unset default, so existing values must keep

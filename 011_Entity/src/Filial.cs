@@ -31,7 +31,8 @@ namespace Entity
         public enum BOT_PERIODO
         {
             INICIO_MES,
-            A_CADA_X_DIA
+            A_CADA_X_DIA,
+            todo_inicio_do_mes = INICIO_MES
         }
 
         public enum INDICADOR_ATIVIDADE_SPED
@@ -47,7 +48,11 @@ namespace Entity
             [Description("Atividade imobiliária")]
             ATIVIDADE_IMOBILIARIA,
             [Description("Outros")]
-            OUTROS = 9
+            OUTROS = 9,
+            [Description("Industrial ou equiparado a industrial")]
+            INDUSTRIAIS_OU_EQUIPARADAS_AO_IND = INDUSTRIAL,
+            [Description("Industrial ou equiparado a industrial")]
+            Industrial = INDUSTRIAL,
         }
 
         public enum INDICADOR_NATUREZA_PESSOA_JURIDICA
@@ -71,14 +76,19 @@ namespace Entity
             [Description("Apropriação direta")]
             APROPRIACAO_DIRETA = 1,
             [Description("Rateio proporcional (Receita Bruta)")]
-            RATEIO_PROPORCIONAL = 2
+            RATEIO_PROPORCIONAL = 2,
+            [Description("Apropriação direta")]
+            METODO_INDIVIDUAL = APROPRIACAO_DIRETA,
         }
 
         public enum MODELO_IMPRESSAO_CFE
         {
             COMPLETO,
             RESUMIDO,
-            PERSONALIZADO
+            PERSONALIZADO,
+            TICKET = PERSONALIZADO,
+            // FilialBLL: the model printed from a layout.
+            CFE_NORMAL_RESUMIDO_HTML = PERSONALIZADO
         }
 
         public enum MODELO_IMPRESSAO_NFCE
@@ -87,6 +97,8 @@ namespace Entity
             PADRAO,
             [Description("Personalizado")]
             PERSONALIZADO,
+            [Description("Personalizado")] TICKET = PERSONALIZADO,
+            [Description("Personalizado")] DANFCE_HTML = PERSONALIZADO
         }
 
         public enum MODELO_SAT
@@ -94,7 +106,9 @@ namespace Entity
             [Description("Elgin")]
             ELGIN,
             [Description("Outros")]
-            OUTROS
+            OUTROS,
+            [Description("Outros")]
+            DLL = OUTROS,
         }
         
 
@@ -113,7 +127,11 @@ namespace Entity
             [Description("B")]
             PERFIL_B,
             [Description("C")]
-            PERFIL_C
+            PERFIL_C,
+            [Description("A")]
+            A = PERFIL_A,
+            [Description("B")]
+            B = PERFIL_B,
         }
 
         public enum PROCESSO_EMISSAO
@@ -129,7 +147,11 @@ namespace Entity
             [Description("Cumulativo")]
             CUMULATIVO = 2,
             [Description("Não-cumulativo e cumulativo")]
-            AMBOS = 3
+            AMBOS = 3,
+            [Description("Não-cumulativo")]
+            COM_INCIDENCIA_NAO_CUMULATIVA = NAO_CUMULATIVO,
+            [Description("Não-cumulativo e cumulativo")]
+            INCIDENCIA_MISTA = AMBOS,
         }
 
         public enum RESPONSAVEL_TECNICO
@@ -178,7 +200,9 @@ namespace Entity
             [Description("Regime de competência- Escrituração consolidada")]
             REGIME_COMPETENCIA_CONSOLIDADA = 2,
             [Description("Regime de competência - Escrituração detalhada")]
-            REGIME_COMPETENCIA_DETALHADA = 9
+            REGIME_COMPETENCIA_DETALHADA = 9,
+            [Description("Regime de competência- Escrituração consolidada")]
+            SUSPENSIVO_ALIQ_ZERO_ISENTO_NT_MONO_ST = REGIME_COMPETENCIA_CONSOLIDADA,
         }
 
         public enum TIPO_REGIME_TRIBUTARIO

@@ -78,7 +78,10 @@ namespace Entity
             Diretor = 2,
 
             [Description("Presidente")]
-            Presidente = 3
+            Presidente = 3,
+
+            [Description("")]
+            Nenhum = None
         }
 
         public FilialSocio()

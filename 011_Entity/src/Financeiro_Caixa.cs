@@ -12,6 +12,16 @@ namespace Entity
     [Serializable]
     public class Financeiro_Caixa
     {
+        /// <summary>
+        /// Copies every property value of this row onto destino (references are shared, not cloned).
+        /// </summary>
+        public void CopyTo(Financeiro_Caixa destino)
+        {
+            foreach (var p in GetType().GetProperties())
+                if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
+                    p.SetValue(destino, p.GetValue(this));
+        }
+
         public Guid Ide { get; set; }
         public Guid Movimento__Ide { get; set; }      
         public Filial Filial { get; set; }
@@ -165,7 +175,24 @@ namespace Entity
             [Description("DEV")] DEVOLUCAO = 7,
             [Description("COM")] COMPRA = 8,
             [Description("PAG")] PAGAMENTO = 9,
-            [Description("RFC")] RECEBIMENTO_FECHAMENTO = 10
+            [Description("RFC")] RECEBIMENTO_FECHAMENTO = 10,
+            [Description("FEC")]
+            Fechamento = FECHAMENTO_CAIXA,
+            // Change handed back: the cash report leaves these lines out of its totals.
+            [Description("TRO")] TROCO = 11,
+            [Description("TRO")] Troco = TROCO,
+            [Description("VND")] Venda = VENDA,
+            [Description("REC")] Recebimento = RECEBIMENTO,
+            [Description("ABR")] Fundo = ABERTURA_CAIXA,
+            // Withdrawal (negative) or top-up (positive) entered by hand.
+            [Description("MM")] RetiradaReforco = MOVIMENTACAO_MANUAL,
+            [Description("ABR")] Abertura = ABERTURA_CAIXA,
+            [Description("ABR")] AberturaCaixa = ABERTURA_CAIXA,
+            [Description("MM")] SaidaTeclado = MOVIMENTACAO_MANUAL,
+            [Description("MM")] EntradaTeclado = MOVIMENTACAO_MANUAL,
+            [Description("TRS")] TransporteDeafaka = TRANSFERENCIA_SAIDA,
+            [Description("TRE")] EntradaTransporteDeafaka = TRANSFERENCIA_ENTRADA,
+            [Description("TRE")] TransferenciaCaixa = TRANSFERENCIA_ENTRADA,
         }
         #region COMPUTADOS
         public Decimal Saldo_Final { get; set; }      

@@ -221,7 +221,9 @@ namespace Entity
             EnviarCxDestino = 0,
             GerarConta = 1,
             GerarCredito = 2,
-            Entrada = 3
+            Entrada = 3,
+            TransferenciaCaixa = EnviarCxDestino,
+            Credito = Entrada,
         }
     }
 }

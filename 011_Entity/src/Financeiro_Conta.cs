@@ -29,7 +29,14 @@ namespace Entity
             [Description("Q")]
             QUITADA = 'Q',
             [Description("T")]
-            TODOS = 'T'
+            TODOS = 'T',
+            [Description("Q")]
+            QUITADO_SITUACAO = QUITADA,
+            [Description("Q")] Quitado = QUITADA,
+            [Description("Q")] QUITADO = QUITADA,
+            [Description("A")] ABERTO = ABERTA,
+            [Description("A")] EM_ABERTO = ABERTA,
+            [Description("A")] aberta = ABERTA,
         }
 
         public enum STATUS_VENCIMENTO
@@ -83,7 +90,29 @@ namespace Entity
             [Description("B")]
             DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR = 'B',
             [Description("F")]
-            PagamentoFornecedorChequeCliente = 'F'
+            PagamentoFornecedorChequeCliente = 'F',
+            // ContaBancariaMovBLL.convertToFinanceiro_Conta's default: no type given.
+            [Description(" ")]
+            XXX = NONE,
+            [Description("T")]
+            Cartao = CARTAO,
+            [Description("T")]
+            OperadoraCartaoAberto = CARTAO,
+            [Description("G")]
+            ContasPagar = CONTA_PAGAR,
+            [Description("P")]
+            ParcelamentoAberto = PARCELAMENTO,
+            [Description("P")]
+            BOLETO = PARCELAMENTO,
+            [Description("P")]
+            NOTA_PROMISSORIA = PARCELAMENTO,
+            [Description("P")]
+            RECIBO = PARCELAMENTO,
+            [Description("C")] Recebivel_Cheque = CHEQUE,
+            [Description("T")] Recebivel_Cartao = CARTAO,
+            [Description("P")] Conta_A_Receber = PARCELAMENTO,
+            [Description("D")] Entrada_Dinheiro = DINHEIRO,
+            [Description("G")] Conta_A_Pagar = CONTA_PAGAR,
         }
 
         public enum PAGAR_RECEBER
@@ -93,7 +122,17 @@ namespace Entity
             [Description("R")]
             RECEBER = 'R',
             [Description("C")]
-            CREDITO = 'C'
+            CREDITO = 'C',
+            [Description("P")]
+            DEBITO = PAGAR,
+            [Description("P")]
+            PagarAberto = PAGAR,
+            [Description("R")]
+            ReceberAberto = RECEBER,
+            [Description("P")] Pagar = PAGAR,
+            [Description("R")] Receber = RECEBER,
+            [Description("R")] receber = RECEBER,
+            [Description("C")] Credito = CREDITO,
         }
 
         public enum Plano_Conta__Padrao
@@ -134,7 +173,11 @@ namespace Entity
             [Description("O")]
             OUTRO = 'O',
             [Description("D")]
-            DINHEIRO = 'D'
+            DINHEIRO = 'D',
+            [Description("D")] Dinheiro = DINHEIRO,
+            // A bill paid through a bank account, as TIPO.CONTA_BANCARIA.
+            [Description("I")] Banco = 'I',
+            [Description("B")] BOLETO = BOLETA,
         }
 
         public enum MODELO_DFE
@@ -179,7 +222,10 @@ namespace Entity
             // A bank-account movement; its name is what Tela_Origem stores.
             CONTA_BANCARIA_MOV,
             // Receivables brought in by the Conversor from Hiper and SGBR.
-            _costurasys
+            _costurasys,
+            ContaBancariaMov = CONTA_BANCARIA_MOV,
+            Financeiro_Caixa = Caixa,
+            FINANCEIRO_CAIXA = Caixa,
         }
 
         public enum FILTRO_CARTAO
@@ -191,7 +237,31 @@ namespace Entity
             [Description("Débito")]
             DEBITO,
             [Description("Por administradora")]
-            ADMINISTRADORA
+            ADMINISTRADORA,
+            [Description(" ")]
+            ALL = TODOS,
+            [Description(" ")]
+            Todas = TODOS,
+            [Description(" ")]
+            NENHUM = TODOS,
+            [Description("Crédito")]
+            CARTAO_CREDITO = CREDITO,
+            [Description("Crédito")]
+            Credito = CREDITO,
+            [Description("Crédito")]
+            POR_CREDITO = CREDITO,
+            [Description("Débito")]
+            CARTAO_DEBITO = DEBITO,
+            [Description("Débito")]
+            Debito = DEBITO,
+            [Description("Débito")]
+            POR_DEBITO = DEBITO,
+            [Description("Por administradora")]
+            EspecificoAdmCartao = ADMINISTRADORA,
+            [Description("Por administradora")]
+            INDIVIDUAL = ADMINISTRADORA,
+            [Description("Por administradora")]
+            POR_ADMINISTRADORA = ADMINISTRADORA,
         }
         #endregion
 

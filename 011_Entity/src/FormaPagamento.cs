@@ -34,7 +34,11 @@ namespace Entity
             [System.ComponentModel.Description("O")]
             OUTROS = 6,
             [System.ComponentModel.Description("I")]
-            CONTA_BANCARIA = 7
+            CONTA_BANCARIA = 7,
+            // Cli_ForBLL's credit-limit check: sales on credit, plain and mixed with other forms.
+            [System.ComponentModel.Description("P")]
+            Prazo = PARCELADO,
+            CrediarioHibrido = 8
         };
 
         /// <summary>

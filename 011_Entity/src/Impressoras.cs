@@ -25,7 +25,12 @@ namespace Entity
             DARUMA = 1,
             EPSON = 2,
             ELGIN = 3,
-            AUTO = 6
+            AUTO = 6,
+            // Drawer models that WinSpool.Driver opens with their own sequences.
+            Star = 4,
+            Generico = 5,
+            Elgin = ELGIN,
+            Epson = EPSON,
         }
         /// <summary>
         /// The private empty setters on these static properties do nothing; values are only changed

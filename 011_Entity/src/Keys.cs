@@ -266,14 +266,18 @@ namespace Entity
             [DescriptionAttribute("P")]
             PENDENTE = 'P',
             [DescriptionAttribute("I")]
-            INATIVO = 'I'
+            INATIVO = 'I',
+            [DescriptionAttribute("A")] Ativo = ATIVO,
+            [DescriptionAttribute("I")] Inativo = INATIVO
         }
 
         /// <summary>
         /// Literal key made of placeholder groups in the same 5x4 layout as a real serial.
         /// </summary>
         public static string ATIVAR_LANMERA_INCORPORADO = "XXXXX-XXXXX-XXXXX-XXXXX";
-        public enum KEYS_CONFIGS { REG, LIB, REGISTRO = REG, LIBERACAO = LIB }
+        public enum KEYS_CONFIGS { REG, LIB, REGISTRO = REG, LIBERACAO = LIB,
+            // ConfiguracaoBLL.createLiberacaoUso's key: its own name, not an alias of LIB.
+            __LIB_PRODUTO }
 
     }
 }

@@ -27,7 +27,9 @@ namespace Entity
             CFE,
             COZINHA,
             COZINHA_CANCELAMENTO,
-            GERAL_AND_COZINHA
+            GERAL_AND_COZINHA,
+            Normal = GERAL, Todos = GERAL, Nfce = NFCE, Fiscal = NFCE, Cfe = CFE, OS = ORDEM_SERVICO,
+            FormaPagamento = FORMA_PAGAMENTO, Cozinha = COZINHA, CozinhaCancelamento = COZINHA_CANCELAMENTO
         }
 
 
@@ -359,7 +361,24 @@ namespace Entity
             RECEBIVEL_OUTROS,
             RECEBIVEL_TROCO,
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
-            MENSAGEM_FISCO
+            MENSAGEM_FISCO,
+            CaixaMovIde = CAIXA_MOV_IDE,
+            FilialLogo = FILIAL_LOGO,
+            VrSystemLogo = VR_SYSTEM_LOGO,
+            DataHora = DATA_IMPRESSAO,
+            FilialLimiteCreditoDisponivel = LIMITE_CREDITO_DISPONIVEL,
+            FilialSaldoDevedor = SALDO_DEVEDOR,
+            CodigoBarPagina = ID_CODEBAR,
+            VALOR_DINHEIRO = RECEBIVEL_DINHEIRO,
+            VALOR_CHEQUE = RECEBIVEL_CHEQUE,
+            VALOR_CARTAO = RECEBIVEL_CARTAO,
+            VALOR_CARTAO_CREDITO = RECEBIVEL_CARTAO_CREDITO,
+            VALOR_CARTAO_DEBITO = RECEBIVEL_CARTAO_DEBITO,
+            VALOR_BOLETO = RECEBIVEL_BOLETO,
+            VALOR_CARNE = RECEBIVEL_CARNE,
+            VALOR_CARTEIRA = RECEBIVEL_CARTEIRA,
+            VALOR_OUTROS = RECEBIVEL_OUTROS,
+            VALOR_TROCO = RECEBIVEL_TROCO
         }
 
 		/// <summary>
@@ -444,6 +463,10 @@ namespace Entity
 			UNIDADE_FATURAMENTO_CABECALHO_PRODUTO = ITENS_CANCELADOS_CAB,
 			CabecalhoServico = ServicosCabecalho, CABECALHO_SERVICOS = ServicosCabecalho,
 			CONTEUDO_SERVICOS = Servicos,
+			Tamanho = CHARACTERES_LINHA,
+			TipoPagina = TIPO,
+			TamanhoFonte = FONTE,
+			CampoCustomizado = CUSTOM_MOVIMENTO
 		}
 
         #endregion

@@ -611,7 +611,9 @@ namespace Entity
         {
             ESQUERDA = 0,
             DIREITA = 1,
-            CENTRO = 2
+            CENTRO = 2,
+            CENTRALIZADO = CENTRO,
+            Centro = CENTRO
         }
     }
 }

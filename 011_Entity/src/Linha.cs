@@ -25,7 +25,21 @@ namespace Entity
             CABECALHO,
             RODAPE,
             QRCODE_NFCE, 
-            QRCODE_NFCE_MAIS_INFO
+            QRCODE_NFCE_MAIS_INFO,
+            Padrao = STRING,
+            TEXTO = STRING,
+            Logo = LOGO,
+            LogoFilial = LOGO_FILIAL,
+            LogoParceiro = LOGO_PARTNER,
+            LogoMelleTia = LOGO_VR,
+            ImgCabecalho = CABECALHO,
+            IMAGEM_CABECALHO = CABECALHO,
+            ImgRodape = RODAPE,
+            IMAGEM_RODAPE = RODAPE,
+            IMAGEM_LOGOTIPO = LOGO,
+            QrCode = QRCODE_NFCE,
+            QrCodeNfceMaisInfos = QRCODE_NFCE_MAIS_INFO,
+            CodeBar = IMAGEM
         }
 
         public string Conteudo { get; set; }

@@ -107,6 +107,8 @@ namespace Entity
             }
         }
 
+        public static Login Get => get;
+
         /// <summary>
         /// Deep clone of the current branch, so a caller can change the copy without touching the
         /// session's Filial.

@@ -25,6 +25,8 @@ namespace Entity
             DENEGADO = 2,
             [Description("Cancelada")]
             CANCELADO = 3,
+            [Description("Autorizada")] Autorizado = AUTORIZADO,
+            [Description("Cancelada")] Cancelado = CANCELADO
         }
         /// <summary>
         /// Stored in SituacaoManifesto; 0 means no manifest has been sent yet.
@@ -40,7 +42,12 @@ namespace Entity
             [Description("Não Realizada")]
             NAO_REALIZADA = 3,
             [Description("Ciência")]
-            CIENCIA = 4
+            CIENCIA = 4,
+            [Description("Ciência")] Ciencia = CIENCIA,
+            [Description("Confirmada")] ConfirmarCiencia = CONFIRMADA,
+            [Description("Desconhecida")] OperacaoDesconhecida = DESCONHECIDA,
+            [Description("Não Realizada")] OperacaoNaoRealizada = NAO_REALIZADA,
+            [Description("Sem Manifesto")] SemManifestacao = SEM_MANIFESTO
         }
 
 

@@ -53,7 +53,10 @@ namespace Entity {
         public enum FILTRO_TIPO_MESA {
             MESA = 1,
             COMANDA = 2,
-            MESA_E_COMANDA = 3
+            MESA_E_COMANDA = 3,
+            MESAS_E_COMADAS = MESA_E_COMANDA,
+            TODAS_MESAS = MESA_E_COMANDA,
+            SOMENTE_COMANDAS = COMANDA,
         }
         public enum TIPO_CADASTRO {
             [Description("Individual")]

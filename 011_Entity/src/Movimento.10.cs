@@ -32,7 +32,21 @@ namespace Entity {
             [Description("Desefetivado")]
             DESEFETIVADOS = 3,
             [Description("Apagado")]
-            Apagado = 4
+            Apagado = 4,
+            [Description("Efetivado")]
+            EFETIVADO = EFETIVADOS,
+            [Description("Não efetivado")]
+            NAO_EFETIVADO = NAO_EFETIVADOS,
+            [Description("Não efetivado")]
+            EM_ABERTO_SEFAZ_AUTORIZADAS = NAO_EFETIVADOS,
+            [Description("Desefetivado")]
+            NAO_DESEFETIVADO = DESEFETIVADOS,
+            [Description("Apagado")]
+            EXCLUIDOS = Apagado,
+            [Description("Efetivado")] Efetivados = EFETIVADOS,
+            [Description("Desefetivado")] Desefetivados = DESEFETIVADOS,
+            [Description("Desefetivado")] DESEFETIVADO = DESEFETIVADOS,
+            [Description("Efetivado")] EFETIVADA = EFETIVADO
         }
         public enum TIPO_EMISSAO {
             [Description("Emissão própria")]
@@ -49,7 +63,9 @@ namespace Entity {
         public enum FiltroDataSpedSintegra {
             Gravacao = 1,
             EmissaoNota = 2,
-            AutorizacaoRecebimento = 3
+            AutorizacaoRecebimento = 3,
+            Emissao = EmissaoNota, Recebimento = AutorizacaoRecebimento,
+            DataEmissao = Emissao
         }
         /// <summary>
         /// Values are character codes, so the stored int is the code of 'C' or 'X'; the Description
@@ -59,7 +75,12 @@ namespace Entity {
             [Description("C")]
             COMPLETO = 'C',
             [Description("X")]
-            EXPORTAR_XML = 'X'
+            EXPORTAR_XML = 'X',
+            // Spellings of the export screens and the mail bots: XML plus the PDF reports.
+            [Description("C")] Completo = COMPLETO,
+            [Description("C")] NFE_NFCE = COMPLETO,
+            [Description("C")] CONTADOR = COMPLETO,
+            [Description("C")] EXPORTAR_NF_XML_PDF = COMPLETO
         }
         public enum CODIGO_UNIDADE_MEDIDA_MDFE {
             KG = 1,
@@ -68,6 +89,8 @@ namespace Entity {
         public enum SITUACAO_MOVIMENTO {
             [Description("Todos")]
             TODOS = -1,
+            [Description("Todos")]
+            NAO_FILTRAR = TODOS,
             [Description("Não informado")]
             NONE = 0,
             [Description("Pendente")]
@@ -97,7 +120,8 @@ namespace Entity {
             [Description("Integrado")]
             INTEGRADO = 13,
             [Description("Conferindo")]
-            Conferindo = 14
+            Conferindo = 14,
+            [Description("Não informado")] NENHUMA = NONE
         }
         public enum TIPO_TRATAMENTO_MOVIMENTO {
             SAIDAS = 1,
@@ -145,7 +169,9 @@ namespace Entity {
         /// </summary>
         public enum TIPO_PEDIDO {
             AGRUPADO = 0,
-            POR_FILIAL = -1
+            POR_FILIAL = -1,
+            DE = AGRUPADO,
+            POR = POR_FILIAL
         }
         public enum TIPO_FRETE {
             EMITENTE = 0,
@@ -155,7 +181,10 @@ namespace Entity {
             FRETE_POR_CONTA_EMITENTE = EMITENTE, FRETE_POR_CONTA_DESTINATARIO = DESTINATARIO,
             FRETE_POR_CONTA_TERCEIROS = TERCEIROS, FRETE_SEM = SEM_FRETE,
             // Freight charged by the issuer is spread over the items of the note.
-            POR_ITEM = EMITENTE
+            POR_ITEM = EMITENTE,
+            SemOcorrenciaTransporte = SEM_FRETE,
+            CIF = EMITENTE,
+            NAO_INFORMADO = SEM_FRETE
         }
         public enum LIBERAR_MOVIMENTO {
             INATIVO = 0,
@@ -165,7 +194,12 @@ namespace Entity {
             // Bridge: a released movement waits for the server to issue its NF-e; once the release
             // is cancelled the station issues it.
             EMITIR_NFE_SERVIDOR = LIBERADO, Pendente_Emissao = LIBERADO,
-            EMITIR_NFE_ESTACAO = CANCELADO_LIBERACAO
+            EMITIR_NFE_ESTACAO = CANCELADO_LIBERACAO,
+            // No release mode asked for: the save keeps the stored value.
+            NAO = INATIVO, Nao = INATIVO, NÃO = INATIVO, NENHUM = INATIVO, SEMSTATUS = INATIVO,
+            AMBOS = INATIVO,
+            COM_BROKEN_RULES = INATIVO,
+            STAND_BY = INATIVO
         }
         /// <summary>
         /// Stored as the letter's character code; the Description gives the same letter for text
@@ -185,7 +219,34 @@ namespace Entity {
             [Description("M")]
             MDFE = 'M',
             [Description("E")]
-            DEVOLUCAO_VENDA = ENTRADA
+            DEVOLUCAO_VENDA = ENTRADA,
+            [Description("E")] Entrada = ENTRADA,
+            [Description("E")] EntradaMercadorias = ENTRADA,
+            [Description("S")] Saida = SAIDA,
+            [Description("E")]
+            NotaFiscalEntrada = ENTRADA,
+            [Description("E")]
+            Compra = ENTRADA,
+            [Description("T")]
+            TRANSFERENCIA_ENTRADA = TRANSFERENCIA,
+            [Description("T")]
+            Transferencia_Saida = TRANSFERENCIA,
+            [Description("S")]
+            VENDA = SAIDA,
+            [Description("S")]
+            Venda = SAIDA,
+            [Description("S")]
+            NF = SAIDA,
+            [Description("S")]
+            CF_E_SAT = SAIDA,
+            [Description("S")]
+            FATURAMENTO_COM_PEDIDO = SAIDA,
+            [Description("S")]
+            NOTA_COMPLEMENTAR = SAIDA,
+            [Description("S")]
+            ORCAMENTO_VENDA = SAIDA,
+            [Description("S")]
+            entrada_saida = SAIDA,
         }
         public enum LOCAL_DESTINO {
             INTERNA = 1,

@@ -23,7 +23,9 @@ namespace Entity
             EMPRESTIMO = 0,
 
             [Description("M")]
-            MEDICAO = 1
+            MEDICAO = 1,
+            [Description("M")]
+            Medicao = MEDICAO,
         }
 
 		/// <summary>
@@ -35,7 +37,9 @@ namespace Entity
             EMISSAO = 0,
 
             [Description("Acerto")]
-            ACERTO = 1
+            ACERTO = 1,
+            [Description("Emissão")]
+            DATA = EMISSAO,
         }
 
         public Guid Ide { get; set; }

@@ -44,7 +44,43 @@ namespace Entity
             [System.ComponentModel.Description("Cancelamento recusado")]
             RECUSADO_CANCELAMENTO_CLIENTE,
             [System.ComponentModel.Description("Aguardando retirada")]
-            AGUARDANDO_RETIRADA
+            AGUARDANDO_RETIRADA,
+            [System.ComponentModel.Description("Confirmado")]
+            CONFIRMADO,
+            [System.ComponentModel.Description("Encaminhado ao delivery")]
+            ENCAMINHADA_DELIVERY,
+            [System.ComponentModel.Description("Aguardando entregador")]
+            AGUARDANDO_ENTREGADOR,
+            [System.ComponentModel.Description("Entregador designado")]
+            ENTREGADOR_DESIGNADO,
+            [System.ComponentModel.Description("Chegou ao destino")]
+            CHEGOU_DESTINO,
+            // Spellings of the delivery screens and integrations.
+            [System.ComponentModel.Description("Sem Delivery")] NENHUM = SEM_DELIVERY,
+            [System.ComponentModel.Description("Sem Delivery")] NORMAL = SEM_DELIVERY,
+            [System.ComponentModel.Description("Sem Delivery")] INDEFINIDO = SEM_DELIVERY,
+            [System.ComponentModel.Description("Em preparação")] EM_PREPARO = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] EM_PREPARACAO = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] Preparo = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] F_ENTREGA_EM_ABERTO = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] F_ENTREGA_IMPRESSO_CHAPA = PREPARACAO,
+            [System.ComponentModel.Description("Pronto para entrega")] PRONTO = PRONTO_PARA_ENTREGA,
+            [System.ComponentModel.Description("Pronto para entrega")] PRONTO_ENTREGA = PRONTO_PARA_ENTREGA,
+            [System.ComponentModel.Description("Saiu para entrega")] EM_ROTA = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Saiu para entrega")] EM_ENTREGA = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Saiu para entrega")] Saiu_para_Entrega = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Saiu para entrega")] F_ENTREGA_SAIUENTREGA = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Baixa delivery")] ENTREGUE = BAIXA,
+            [System.ComponentModel.Description("Baixa delivery")] BAIXADO = BAIXA,
+            [System.ComponentModel.Description("Baixa delivery")] ENTREGA_REALIZADA = BAIXA,
+            [System.ComponentModel.Description("Baixa delivery")] Pedido_Entregue = BAIXA,
+            [System.ComponentModel.Description("Baixa delivery")] F_ENTREGA_ENTREGUE = BAIXA,
+            [System.ComponentModel.Description("Pendente")] CONFIRMACAO = AGUARDANDO_CONFIRMACAO,
+            [System.ComponentModel.Description("Pendente")] F_ENTREGA_INSERIDO_NOVO = AGUARDANDO_CONFIRMACAO,
+            [System.ComponentModel.Description("Solicitando cancelar")] SOLICITANDO_CANCELAR = SOLICITANDO_CANCELAMENTO,
+            [System.ComponentModel.Description("Solicitando cancelar")] F_ENTREGA_CANCELAMENTO_SOLIC_LOJA = SOLICITANDO_CANCELAMENTO,
+            [System.ComponentModel.Description("Solicitado cancelar")] F_ENTREGA_CANCELAMENTO_SOLIC_CLIENTE = SOLICITADO_CANCELAMENTO_CLIENTE,
+            [System.ComponentModel.Description("Aguardando retirada")] AGUARDANDO_CONFIRMACAO_RETIRADA = AGUARDANDO_RETIRADA
         };
 
 
@@ -53,7 +89,12 @@ namespace Entity
             NONE,
             TODOS,
             TODOS_E_BAIXADOS,
-            TODOS_E_CANCELADOS
+            TODOS_E_CANCELADOS,
+            // Views of the order queue (listPedidosEmEspera); an added order shows in the plain queue.
+            PRODUCAO,
+            PRONTO,
+            ENTREGA,
+            PEDIDO_ADICIONADO = TODOS
         };
 
         public enum FILTRO_UI

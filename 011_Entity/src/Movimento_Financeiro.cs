@@ -365,6 +365,8 @@ namespace Entity
             VALERECEBER = CREDITO_DE_DEVOLUCAO,
             [Description("W")]
             ENTRADA_DINHEIRO = DINHEIRO_ENTRADA,
+            [Description("O")]
+            OUTRO_ENTRADA = OUTRO,
         }
 
         public enum FINALIDADE

@@ -391,6 +391,10 @@ namespace Entity
             NFCe = 65,
             [Description("NFe")]
             MODELO_55 = NFe,
+            [Description("NFe")] _55_NFE = NFe,
+            [Description("NFCe")] _65_NFCE = NFCe,
+            [Description("MDFe")] _58_MDFE = MDFE,
+            [Description("CFe")] _59_SAT_CFE = CFe,
             [Description("NFCe")]
             MODELO_65 = NFCe,
             [Description("CFe")]
@@ -403,6 +407,36 @@ namespace Entity
             MODELO_2 = NFCe,
             [Description("NFSe")]
             NENHUM = NFSe,
+            [Description("NFe")]
+            ELETRONICA = NFe,
+            [Description("NFe")]
+            NFE = NFe,
+            [Description("NFe")]
+            NTF = NFe,
+            [Description("NFCe")]
+            NFCE = NFCe,
+            [Description("MDFe")]
+            MDFe = MDFE,
+            [Description("NFSe")]
+            NFSE = NFSe,
+            [Description("NFSe")]
+            MODELO_SERVICE = NFSe,
+            [Description("NFSe")]
+            SERVIÇO = NFSe,
+            [Description("NFSe")]
+            NFe_NFSe = NFSe,
+            [Description("CFe")]
+            SAT = CFe,
+            [Description("CFe")]
+            CFeSAT = CFe,
+            [Description("CFe")]
+            CUPOM_FISCAL = CFe,
+            [Description("CFe")]
+            SERVIÇO_60 = CFe,
+            [Description("NFCe")]
+            _65 = NFCe,
+            [Description("CTe")]
+            CTe = 57,
 		}
 
 		/// <summary>
@@ -445,6 +479,16 @@ namespace Entity
             /// </summary>
             [Description("D")]
             Denegada = 'D',
+            [Description("D")]
+            denegada_pelo_autorizador = Denegada,
+			[Description("P")]
+			pendente_de_retorno_apos_envio_do_lote = PENDENTE,
+			[Description("A")] AUTORIZADO = AUTORIZADA,
+			[Description("A")] Autorizada = AUTORIZADA,
+			[Description("C")] CANCELADO = CANCELADA,
+			[Description("C")] Cancelada = CANCELADA,
+			[Description("D")] DENEGADO = Denegada,
+			[Description("I")] INUTILIZADO = INUTILIZADA
         }
 
 		/// <summary>
@@ -482,6 +526,18 @@ namespace Entity
 			/// </summary>
 			[Description("Pendente")]
 			PENDENTE = 5,
+			[Description("")] sem_filtro = NENHUMA,
+			[Description("Autorizada")] autorizada = AUTORIZADA,
+			[Description("Cancelada")] cancelada = CANCELADA,
+			[Description("Inutilizada")] inutilizada = INUTILIZADA,
+			// Issued in DPEC contingency and not yet authorised; status 0 with a number.
+			[Description("Contingência")] sem_nota = CONTINGENCIA,
+			[Description("Pendente")] incompleta = PENDENTE,
+			[Description("Autorizada")] Autorizados = AUTORIZADA,
+			[Description("Cancelada")] Cancelados = CANCELADA,
+			[Description("Inutilizada")] Inutilizados = INUTILIZADA,
+			[Description("Pendente")] Pendentes = PENDENTE,
+			[Description("")] Todos = NENHUMA
 		}
 
         /// <summary>
@@ -499,6 +555,7 @@ namespace Entity
             /// </summary>
             [Description("2")]
             CANCELADO = 2,
+            [Description("1")] Normal = NORMAL
         }
 
         /// <summary>
@@ -546,7 +603,12 @@ namespace Entity
             /// Enviamos a solicitação de cancelamento, mas ainda não recebemos a resposta de confirmação por parte do Município
             /// </summary>
             [Description("CANCELAMENTO_PENDENTE")]
-            CANCELAMENTO_PENDENTE = 7
+            CANCELAMENTO_PENDENTE = 7,
+            [Description("CONCLUIDO")]
+            NfseAutorizado = CONCLUIDO,
+            [Description("CANCELADO")]
+            NfseCancelado = CANCELADO,
+            [Description("CANCELADO")] CANCELADA = CANCELADO
         }
 
         /// <summary>
@@ -618,7 +680,10 @@ namespace Entity
             /// <summary>
             /// Value 9 is the emission type that NFe_Situacao reports as contingency.
             /// </summary>
-            ContingenciaOffLine = 9
+            ContingenciaOffLine = 9,
+            SCAN = ContingenciaSCAN,
+            Contingencia_DPEC = ContingenciaEPEC,
+            Autorizadora = Normal
         }
 
         /// <summary>
@@ -658,6 +723,11 @@ namespace Entity
             DataEmissao = 3,
             [Description("Data da venda")]
             DATA_MOVIMENTO = DATA_VENDA,
+            [Description("Data de emissão")]
+            EMISSAO = DataEmissao,
+            [Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
+            [Description("Data de emissão")] DATA_EMISSAO_NF = DataEmissao,
+            [Description("Data da venda")] DATA_DE_MOVIMENTO = DATA_MOVIMENTO
         }
         #endregion
 

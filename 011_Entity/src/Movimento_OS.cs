@@ -442,7 +442,17 @@ namespace Entity {
             CONCLUSAO = 2,
 
             [Description("Previsão")]
-            PREVISAO = 3
+            PREVISAO = 3,
+            [Description("Cadastro")]
+            Data = CADASTRO,
+            [Description("Conclusão")]
+            DataConclusao = CONCLUSAO,
+            [Description("Previsão")]
+            DataPrevista = PREVISAO,
+            [Description("Previsão")]
+            DataPrevistaConclusao = PREVISAO,
+            [Description("Cadastro")] ABERTURA = CADASTRO,
+            [Description("Previsão")] PREVISTA = PREVISAO
         }
     }
 }

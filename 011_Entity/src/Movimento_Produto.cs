@@ -468,7 +468,69 @@ namespace Entity
             [System.ComponentModel.Description("K")]
             CanceladoConferenciaEntrada = 'K',
             [System.ComponentModel.Description("F")]
-            CanceladoConferenciaSaida = 'F'
+            CanceladoConferenciaSaida = 'F',
+            // Letter codes and the item spellings used by the sale screens.
+            [System.ComponentModel.Description("S")] S = SAIDA,
+            [System.ComponentModel.Description("S")] ITEM = SAIDA,
+            [System.ComponentModel.Description("S")] PRODUCTS = SAIDA,
+            [System.ComponentModel.Description("C")] C = CANCELADO,
+            [System.ComponentModel.Description("S")]
+            VENDA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Venda = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_NORMAL = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_CONSUMIDOR = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_PRODUTO = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Saida = SAIDA,
+            [System.ComponentModel.Description("S")]
+            SAIDA_MERCADORIA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            PRODUTO = SAIDA,
+            [System.ComponentModel.Description("S")]
+            MATERIAL = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Venda_Composicao = SAIDA,
+            [System.ComponentModel.Description("S")]
+            PEDIDO_VENDA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            MEMORIA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            MANUAL_FISCAL = SAIDA,
+            [System.ComponentModel.Description("S")]
+            TRANSFERENCIA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Entrada_Saida = SAIDA,
+            [System.ComponentModel.Description("E")]
+            E = ENTRADA,
+            [System.ComponentModel.Description("E")]
+            Entrada = ENTRADA,
+            [System.ComponentModel.Description("E")]
+            ENTRADA_MERCADORIA_PARA_INDUSTRIALIZACAO_RETORNANDO = ENTRADA,
+            [System.ComponentModel.Description("E")]
+            DEVOLUCAO = ENTRADA,
+            [System.ComponentModel.Description("R")]
+            MedicaoReal = MedicaoEmprestimo,
+            [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("C")] Cancelada = CANCELADO,
+            [System.ComponentModel.Description("C")] ITEM_CANCELADO = CANCELADO,
+            [System.ComponentModel.Description("S")] Itens = SAIDA,
+            [System.ComponentModel.Description("S")] Normal = SAIDA,
+            [System.ComponentModel.Description("A")] A = ADICIONAL,
+            [System.ComponentModel.Description("D")] D = INDUSTRIA_CANCELADO,
+            [System.ComponentModel.Description("K")] K = COMBINADO,
+            [System.ComponentModel.Description("L")] L = INDUSTRIA_MOVIDO,
+            [System.ComponentModel.Description("M")] M = MOVIDO,
+            [System.ComponentModel.Description("N")] N = ADICIONAL_MOVIDO,
+            [System.ComponentModel.Description("O")] O = ADICIONAL_CANCELADO,
+            [System.ComponentModel.Description("Q")] Q = COMBINADO_CANCELADO,
+            [System.ComponentModel.Description("Y")] Y = COMBINADO_MOVIDO,
+            [System.ComponentModel.Description("J")] ITEM_KIT = KIT,
+            [System.ComponentModel.Description("K")] COMBINACAO = COMBINADO,
+            [System.ComponentModel.Description("C")] ORC_CANCELADO = CANCELADO
         }
 
         /// <summary>

@@ -251,7 +251,49 @@ namespace Entity
             [DescriptionAttribute("VND")]
             VENDAS = VENDA,
             [DescriptionAttribute("COM")]
-            COMPRAS = COMPRA
+            COMPRAS = COMPRA,
+            [DescriptionAttribute("DEV")]
+            V_DEVOLUCAO = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("DEV")]
+            DEVOLUCAO = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("DEV")]
+            Devolucao = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("DEV")]
+            DEVOLUCAO_VENDA = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("DEF")]
+            DEVOLUCAO_DE_COMPRA = DEVOLUCAO_FORNECEDOR,
+            [DescriptionAttribute("VND")]
+            Cupom_Fiscal = VENDA,
+            [DescriptionAttribute("VND")]
+            Venda = VENDA,
+            [DescriptionAttribute("VND")]
+            VendaDia = VENDA,
+            [DescriptionAttribute("VND")]
+            VENDA_DE_MERCADORIA = VENDA,
+            [DescriptionAttribute("VND")]
+            LANCAMENTO = VENDA,
+            [DescriptionAttribute("VND")]
+            SAIDA = VENDA,
+            [DescriptionAttribute("VND")]
+            Saída = VENDA,
+            [DescriptionAttribute("COM")]
+            ENTRADA = COMPRA,
+            [DescriptionAttribute("OTS")]
+            SUBTRACAO_DO_ESTOQUE_FISCAL = OUTRAS_SAIDAS,
+            [DescriptionAttribute("TRE")] TransferenciaENTRADA = TRANSFERENCIA_ENTRADA,
+            [DescriptionAttribute("TRS")] TransferenciaSAIDA = TRANSFERENCIA_SAIDA,
+            [DescriptionAttribute("TRS")] Saida_Transferencia = TRANSFERENCIA_SAIDA,
+            [DescriptionAttribute("COM")] ENTRADA_COMPRA = COMPRA,
+            [DescriptionAttribute("COM")] Entrada_Compra = COMPRA,
+            [DescriptionAttribute("VND")] SAIDA_VENDA = VENDA,
+            [DescriptionAttribute("PED")] PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
+            [DescriptionAttribute("PED")] ENTRADA_PEDIDO = PEDIDO_DE_COMPRA,
+            [DescriptionAttribute("DEV")] ENTRADA_DEVOLUCAO = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("COM")] Nota_Fiscal_de_entrada = COMPRA,
+            [DescriptionAttribute("COM")] Compra = COMPRA,
+            [DescriptionAttribute("PED")] Pedido = PEDIDO_DE_COMPRA,
+            [DescriptionAttribute("ENC")] Encomenda = ENCOMENDA,
+            [DescriptionAttribute("RES")] Reserva = RESERVA,
         }
 
 

@@ -14,6 +14,7 @@ namespace Entity
             Write = 1 << 1,
             Delete = 1 << 2,
             Allow = 1 << 3,
+            Nenhuma = None
         }
 
         public Guid Ide { get; set; }

@@ -97,7 +97,11 @@ namespace Entity
             [Description("Despesa")]
             DESPESA = 1, 
             [Description("Receita")]
-            RECEITA = 2 
+            RECEITA = 2,
+            [Description("Receita")]
+            Receita = RECEITA,
+            [Description("Despesa")]
+            Despesa = DESPESA 
         }
 
        

@@ -10,7 +10,9 @@ namespace Entity
     [Serializable]
     public class ProducaoProduto
     {
-        public enum TIPO { [Description("I")]INSUMO = 'I', [Description("P")] PERDA = 'P' }
+        public enum TIPO { [Description("I")]INSUMO = 'I', [Description("P")] PERDA = 'P',
+            [Description("I")] Insumo = INSUMO,
+            [Description("P")] Perda = PERDA }
 
         [Key]
         public Guid Ide { get; set; }

@@ -24,7 +24,13 @@ namespace Entity
             [Description("N")]NORMAL = 'N',
             [Description("G")]GRADE = 'G',
             [Description("R")]SERVICO = 'R',
-            [Description("V")]Variante = 'V'
+            [Description("V")]Variante = 'V',
+            [Description("G")]
+            Grade = GRADE,
+            [Description("R")]
+            Servico = SERVICO,
+            [Description("R")] SERVIÇO = SERVICO,
+            [Description("N")] Produto = NORMAL,
         }
 
         public const string SEM_GETIN = "SEM GTIN";
@@ -380,7 +386,47 @@ namespace Entity
             [Description("Nome")] NOME,
             [Description("Preço")] PRECO,
             [Description("Fracionado")] FRACIONADO,
-            [Description("Balança")] BALANCA
+            [Description("Balança")] BALANCA,
+            [Description("Ativo")] Ativo,
+            [Description("Bloqueado")] Bloqueado,
+            [Description("Desconto")] Desconto,
+            [Description("Controle de Lote")] ControleLote,
+            [Description("Imprimir Etiqueta")] ImprimirEtiqueta,
+            [Description("E-commerce")] ECommerce,
+            [Description("Destaque no E-commerce")] ECommerceDestaque,
+            [Description("WhatsApp E-commerce")] WhatsAppEcommerce,
+            [Description("Visível apenas no Omnibus")] VisivelApenasOmnibus,
+            [Description("Kit Benefício")] KitBeneficio,
+            [Description("Perguntar no PDV")] PerguntarNoPDV,
+            [Description("Vasilhame")] Vasilhame,
+            [Description("Produto Vasilhame")] ProdutoVasilhame,
+            [Description("Quantidade de Vasilhame")] QuantidadeVasilhame,
+            [Description("Composição")] Composicao,
+            [Description("Controlar Estoque")] ControlarEstoque,
+            [Description("Rateio de Despesa")] RateioDespesa,
+            [Description("Grade")] GRADE,
+            [Description("Filiais para atualizar")] FILIAIS_PARA_ATUALIZAR,
+            [Description("Área de Impressão")] AREADEIMPRESSAO = AREA_IMPRESSAO,
+            [Description("Área de Impressão")] AreaImpressao = AREA_IMPRESSAO,
+            [Description("Classe de Imposto")] CLASSEIMPOSTO = CLASSE_IMPOSTO,
+            [Description("Classe de Imposto")] ClasseImposto = CLASSE_IMPOSTO,
+            [Description("Classificação Mercadológica")] CLASSIFICACAOMERCADOLOGICA = CLASSIFICACAO,
+            [Description("Classificação Mercadológica")] ClassificacaoMercadologica = CLASSIFICACAO,
+            [Description("Classe")] Classe = CLASSE,
+            [Description("Subclasse")] Subclasse = SUBCLASSE,
+            [Description("Familia")] Familia = FAMILIA,
+            [Description("Grupo")] Grupo = GRUPO,
+            [Description("Marca")] Marca = MARCA,
+            [Description("Nome")] Nome = NOME,
+            [Description("Preço")] Preco = PRECO,
+            [Description("Unidade de Venda")] UNIDADE = UNIDADE_VENDA,
+            [Description("Unidade de Venda")] UNIDADEVENDA = UNIDADE_VENDA,
+            [Description("Unidade de Venda")] UnidadeVenda = UNIDADE_VENDA,
+            [Description("Balança")] EXPORTAR_BALANCA = BALANCA,
+            [Description("Fracionado")] FRACIONADO_E_QTD_DECIMAIS = FRACIONADO,
+            [Description("Fracionado")] VendaFracionada = FRACIONADO,
+            [Description("")] INVALIDO = NONE,
+            [Description("")] Selecione = NONE
         }
 
         public enum SINCRONIZAR_IFOOD
@@ -406,13 +452,16 @@ namespace Entity
         public enum PRODUTO_ESPECIFICO
         {
             NAO_APLICA = 0,
-            COMBUSTIVEL = 1
+            COMBUSTIVEL = 1,
+            Combustivel = COMBUSTIVEL,
         }
 
         public enum TIPO_CODIGO_EAN
         {
             [Description("EAN 8")] EAN8 = 0,
-            [Description("EAN 13")] EAN13 = 1
+            [Description("EAN 13")] EAN13 = 1,
+            [Description("EAN 13")] EAN_13 = EAN13,
+            [Description("EAN 8")] EAN_8 = EAN8
         }
 
         public enum TIPO_CODIGO_PRODUTO
@@ -421,7 +470,10 @@ namespace Entity
             [Description("Codigo_Fabricante1")] CODIGO_FABRICANTE1 = 1,
             [Description("Codigo_Fabricante2")] CODIGO_FABRICANTE2 = 2,
             [Description("Codigo_EAN")] EAN = 3,
-            [Description("All")] TODOS = 4
+            [Description("All")] TODOS = 4,
+            [Description("Codigo")] Codigo = CODIGO,
+            [Description("Codigo_Fabricante1")] Fabricante1 = CODIGO_FABRICANTE1,
+            [Description("Codigo_Fabricante2")] Fabricante2 = CODIGO_FABRICANTE2
         }
 
         public enum TIPO_DATA_REAJUSTE
@@ -430,7 +482,12 @@ namespace Entity
             [Description("Comprados a partir de...")] COMPRADOS_A_PARTIR = 1,
             [Description("Cadastrados a partir de...")] CADASTRADOS_A_PARTIR = 2,
             [Description("Sem alteração de preço desde...")] SEM_ALTERACAO_PRECO_DESDE = 3,
-            [Description("Com alteração de preço desde...")] ComAlteracaoPrecoDesde = 4
+            [Description("Com alteração de preço desde...")] ComAlteracaoPrecoDesde = 4,
+            [Description("Não filtrar")] ATUAL = NAO_FILTRAR,
+            [Description("Cadastrados a partir de...")] DATACADASTRO = CADASTRADOS_A_PARTIR,
+            [Description("Comprados a partir de...")] ENTRADA = COMPRADOS_A_PARTIR,
+            [Description("Sem alteração de preço desde...")] DATAALTERACAO = SEM_ALTERACAO_PRECO_DESDE,
+            [Description("Com alteração de preço desde...")] ELTALTERACAO = ComAlteracaoPrecoDesde
         }
 
 

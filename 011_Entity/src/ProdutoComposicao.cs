@@ -18,7 +18,9 @@ namespace Entity
             [Description("Fabricação")]
             FABRICACAO = 1,
             [Description("Desagregação")]
-            DESAGREGACAO = 2
+            DESAGREGACAO = 2,
+            [Description("Desagregação")] Desagragacao = DESAGREGACAO,
+            [Description("Fabricação")] NORMAL = FABRICACAO
         }
 
         public enum TIPO_BAIXA
@@ -26,7 +28,11 @@ namespace Entity
             [Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")]
             MULTIPLICA_QUANTIDADE = 0,
             [Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")]
-            NAO_MULTIPLICA_QUANTIDADE = 1
+            NAO_MULTIPLICA_QUANTIDADE = 1,
+            [Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")]
+            AlteraEstoquePai = MULTIPLICA_QUANTIDADE,
+            [Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")]
+            NaoAlteraEstoquePai = NAO_MULTIPLICA_QUANTIDADE,
         }
 
         [Key]

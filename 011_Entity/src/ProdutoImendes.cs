@@ -67,6 +67,8 @@ namespace Entity
             SINCRONIZADOS = 83,
             [Description("P")]
             PENDENTES = 80,
+            [Description("S")] Sincronizados = SINCRONIZADOS,
+            [Description("P")] NaoSincronizados = PENDENTES
         }
 
         /// <summary>

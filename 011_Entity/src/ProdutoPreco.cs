@@ -419,6 +419,8 @@ namespace Entity
         {
             PADRAO = 1,
             MEDIO = 2,
+            CUSTO_EM_REAIS = PADRAO,
+            CUSTO_MEDIO = MEDIO
         }
         #endregion
     }

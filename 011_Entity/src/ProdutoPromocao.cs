@@ -123,6 +123,13 @@ namespace Entity
             ATACAREJO_A_CADA_POR_TEMPO = 6,
             [Description("Leve e pague por tempo")]
             LEVE_PAGUE =7,
+            [Description("Promoção por tempo")]
+            PARCIAL = PROMOCAO_TEMPO,
+            [Description("Atacarejo - a partir de...")]
+            ATACADO = ATACAREJO_A_PARTIR,
+            [Description("Leve e pague por tempo")]
+            LEVEPAGUE = LEVE_PAGUE,
+            SEM_PROMOCAO = NONE,
 
         }
 

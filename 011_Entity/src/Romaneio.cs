@@ -46,7 +46,11 @@ namespace Entity {
             [Description("Concluído")]
             CONCLUIDA = 4,
             [Description("Cancelado")]
-            CANCELADO = 5
+            CANCELADO = 5,
+            [Description("Cancelado")] Cancelado = CANCELADO,
+            [Description("Concluído")] Finalizado = CONCLUIDA,
+            [Description("Em andamento")] Aberto = ANDAMENTO,
+            [Description("None")] Todos = NONE
         }
         public Guid Ide { get; set; }
         public int Id { get; set; }

@@ -10,7 +10,9 @@ namespace Entity {
         public enum TipoTabela {
             None = 0,
             TabelaCusto = 1,
-            TabelaVenda = 2
+            TabelaVenda = 2,
+            Custo = TabelaCusto,
+            Venda = TabelaVenda
         }
 
         public Guid Ide { get; set; }

@@ -229,6 +229,11 @@ namespace Entity
 
             [System.ComponentModel.Description("Cancelada")]
             Cancelada = 5,
+            [System.ComponentModel.Description("Cancelada")] Cancelado = Cancelada,
+            [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA,
+            [System.ComponentModel.Description("Conferência")] Conferencia = CONFERENCIA,
+            [System.ComponentModel.Description("Transporte")] Enviado = TRANSPORTE,
+            [System.ComponentModel.Description("Concluída")] Confirmada = CONCLUIDA
         }
         #endregion Enums
 

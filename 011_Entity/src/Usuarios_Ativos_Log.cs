@@ -126,7 +126,11 @@ namespace Entity
             [Description("P")]
             PENDENTE = 80,
             [Description("I")]
-            INATIVO = 73
+            INATIVO = 73,
+            [Description("A")] Ativo = ATIVO,
+            // A station waiting for its activation to be authorised.
+            [Description("P")] Autorizar = PENDENTE,
+            [Description("I")] Inativo = INATIVO
         }
         #endregion 
     }

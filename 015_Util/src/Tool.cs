@@ -397,6 +397,10 @@ namespace Util
         {
             return ((f.Body as UnaryExpression)?.Operand as MemberExpression ?? f.Body as MemberExpression).Member.Name;
         }
+        public static string GETNAME<T>(Expression<Func<T>> f)
+        {
+            return ((f.Body as UnaryExpression)?.Operand as MemberExpression ?? f.Body as MemberExpression).Member.Name;
+        }
         /// <summary>
         /// Prefixes the member name with the declaring expression's type name, for example
         /// "Cliente.Nome".
@@ -441,7 +445,7 @@ namespace Util
         /// An existing directory is left untouched; rethrowing with "throw ex" resets the stack
         /// trace.
         /// </summary>
-        public static void createDirectory(string path)
+        public static void createDirectory(this string path)
         {
             try
             {
@@ -475,7 +479,7 @@ namespace Util
         /// characters starting at index 4. The value is left-aligned and space-padded, or cut to
         /// the field width.
         /// </summary>
-        public static string inserirString(string linha, int inicial, int final, string valorPreencher)
+        public static string inserirString(this string linha, int inicial, int final, string valorPreencher)
         {
             inicial = inicial - 1;
             var digitos = final - inicial;
@@ -496,7 +500,7 @@ namespace Util
         /// Numbers are right-aligned and zero-padded; right() keeps the last digits, so a value too
         /// large for the field loses its high digits.
         /// </summary>
-        public static string inserirString(string linha, int inicial, int final, int valorPreencher)
+        public static string inserirString(this string linha, int inicial, int final, int valorPreencher)
         {
             inicial = inicial - 1;
             var digitos = final - inicial;
@@ -511,7 +515,7 @@ namespace Util
             return linha;
         }
 
-        public static string inserirString(string linha, int inicial, int final, long valorPreencher)
+        public static string inserirString(this string linha, int inicial, int final, long valorPreencher)
         {
             inicial = inicial - 1;
             var digitos = final - inicial;
@@ -532,7 +536,7 @@ namespace Util
         /// "0001250", or "0012.50" with the point. The result is not truncated, so a value needing
         /// more integer digits makes the line longer.
         /// </summary>
-        public static string inserirString(string linha, int inicial, int final, decimal valorPreencher, int quantCasas, bool utilizarPonto = false)
+        public static string inserirString(this string linha, int inicial, int final, decimal valorPreencher, int quantCasas, bool utilizarPonto = false)
         {
             inicial = inicial - 1;
             string val1, val2;
@@ -564,7 +568,7 @@ namespace Util
         /// A default date fills the field with zeros, or with spaces when retornaVazio is true;
         /// other dates are formatted and cut to the field width.
         /// </summary>
-        public static string inserirString(string linha, int inicial, int final, DateTime valorPreencher, string formato, bool retornaVazio = false)
+        public static string inserirString(this string linha, int inicial, int final, DateTime valorPreencher, string formato, bool retornaVazio = false)
         {
             inicial = inicial - 1;
             var container = final - inicial;

@@ -20,7 +20,7 @@ namespace BLL.Configs
             {
                 // The permission check runs inside the try, so a denial also reaches Rollback
                 // before being rethrown.
-                BLL.CommonBLL.valPermissao(Entity.Tela.ConfigurarBuscaCliFor, Util.Enumerators.Registro.Tipo.Gravar);
+                BLL.CommonBLL.valPermissao(Entity.Tela.ConfigurarBuscaCliFor, Tipo.Gravar);
                 DALCore.Databases.DbHelper.get.BeginTransaction();
                 obj.Fields.ForEach(i =>
                 {
@@ -31,7 +31,7 @@ namespace BLL.Configs
                 });
                 // The log entry is written inside the transaction, so it is rolled back together
                 // with the fields on failure.
-                BLL.LogBLL.save(Util.Enumerators.Registro.Tipo.Gravar, Entity.Tela.ConfigurarBuscaCliFor.logGravou("Gravou configurações da busca de clientes/fornecedores"), Entity.Tela.ConfigurarBuscaCliFor);
+                BLL.LogBLL.save(Tipo.Gravar, Entity.Tela.ConfigurarBuscaCliFor.logGravou("Gravou configurações da busca de clientes/fornecedores"), Entity.Tela.ConfigurarBuscaCliFor);
                 DALCore.Databases.DbHelper.get.Commit();
             }
             catch

@@ -11,7 +11,6 @@ using static Entity.Configuracao;
 using Entity.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using static Entity.Tabela_Preco_Config;
 
 namespace BLL.Configs
 {

@@ -63,7 +63,7 @@ namespace BLL.Configs
         {
             // The permission check runs before the transaction opens, so a denial needs no
             // rollback.
-            BLL.CommonBLL.valPermissao(Entity.Tela.SaidasViewConfig, Util.Enumerators.Registro.Tipo.Gravar);
+            BLL.CommonBLL.valPermissao(Entity.Tela.SaidasViewConfig, Tipo.Gravar);
             try
             {
                 DALCore.Databases.DbHelper.get.BeginTransaction();
@@ -72,7 +72,7 @@ namespace BLL.Configs
                     i.LayoutImpressao__Ide = obj.getIdeDefault();
                     LayoutImpressaoFieldBLL.save(i);
                 });
-                BLL.LogBLL.save(Util.Enumerators.Registro.Tipo.Gravar, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
+                BLL.LogBLL.save(Tipo.Gravar, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
                 DALCore.Databases.DbHelper.get.Commit();
             }
             catch(Exception)

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Util.Extensions;
+using DevExpress.Xpf.Data;
 
 namespace BLL.GridConfig
 {

@@ -122,7 +122,7 @@ namespace BLL.GridConfig
                     // The separator goes in only once sortOrder is non-empty, so the first entry
                     // has no leading comma.
                     String aux = String.IsNullOrEmpty(sortOrder) ? string.Empty : ", ";
-                    sortOrder += (s.Direction == DevExpress.Data.ColumnSortOrder.Ascending ? aux + columnName + " ASC" : aux + columnName + " DESC");
+                    sortOrder += (s.Direction == System.ComponentModel.ListSortDirection.Ascending ? aux + columnName + " ASC" : aux + columnName + " DESC");
                 }
                 return sortOrder;
             }

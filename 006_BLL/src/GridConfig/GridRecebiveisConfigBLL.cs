@@ -15,7 +15,7 @@ namespace BLL.GridConfig
         /// Rebuilds the grid columns from a saved layout. An empty layout leaves the current
         /// columns untouched, because Clear runs only when at least one field exists.
         /// </summary>
-        public static void configureGrid(Configs.MovimentoConfig configFields, GridControl gridControl)
+        public static void configureGrid(Entity.Configs.MovimentoConfig configFields, GridControl gridControl)
         {
             if (configFields.Fields.Any())
             {

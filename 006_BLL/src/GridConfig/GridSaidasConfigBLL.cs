@@ -15,7 +15,7 @@ namespace BLL.GridConfig
         /// Same rebuild as the receivables grid, but driven by sale (Movimento) fields. An empty
         /// layout keeps the existing columns.
         /// </summary>
-        public static void configureGrid(Configs.MovimentoConfig configFields, GridControl gridControl)
+        public static void configureGrid(Entity.Configs.MovimentoConfig configFields, GridControl gridControl)
         {
             if (configFields.Fields.Any())
             {

@@ -8,6 +8,7 @@ using System.Drawing.Imaging;
 using System.Drawing;
 using Util.Extensions;
 using System.Linq;
+using DevExpress.BarCodes;
 
 namespace BLL.Label
 {

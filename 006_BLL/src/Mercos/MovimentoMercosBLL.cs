@@ -16,6 +16,7 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL.Mercos
 {

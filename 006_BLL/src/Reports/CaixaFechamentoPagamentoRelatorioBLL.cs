@@ -2,6 +2,7 @@ using Entity;
 using Entity.Parameters.Reports.Financeiro;
 using System.Collections.Generic;
 using Util.Extensions;
+using CaixaRelatorioParameter = Entity.Parameters.Reports.Financeiro.CaixaRelatorioParameter;
 
 namespace BLL.Reports
 {

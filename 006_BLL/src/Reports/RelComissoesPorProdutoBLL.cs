@@ -15,6 +15,7 @@ using Entity;
 using Entity.Reports;
 using Util.Enumerators;
 using ConstantManager;
+using RelatorioComissaoEnumerators = Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 
 namespace BLL.Reports
 {

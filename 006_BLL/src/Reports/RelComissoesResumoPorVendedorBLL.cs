@@ -24,10 +24,10 @@ namespace BLL.Reports
             db.select = SqlField.get(() => db.tbl.FuncionarioDR.Codigo) + @",
                            " + SqlField.get(() => db.tbl.FuncionarioDR.Nome) + @",
                            " + SqlField.get(() => db.tbl.FuncionarioDR.Ide) + @",
-                           " + SqlFunction.getSum(() => db.tbl.Valor, caseWhenThen: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END") + @",
-                           " + SqlFunction.getSum(() => db.tbl.Comissao, caseWhenThen: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " * - 1 END") + @",
-                           " + SqlFunction.getSum(() => db.tbl.PC, caseWhenThen: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END") + @",
-                           " + SqlFunction.getCount(() => db.tbl.Qtde, functionBefore: "DISTINCT " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Sequencia)) + @"
+                           " + SqlFunction.getSum(() => db.tbl.Valor, field: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END") + @",
+                           " + SqlFunction.getSum(() => db.tbl.Comissao, field: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " * - 1 END") + @",
+                           " + SqlFunction.getSum(() => db.tbl.PC, field: @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END") + @",
+                           " + SqlFunction.getCount(() => db.tbl.Qtde, field: "DISTINCT " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Sequencia)) + @"
                           ";
             #endregion
 

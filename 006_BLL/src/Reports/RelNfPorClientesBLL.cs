@@ -11,6 +11,7 @@ using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using System.Data.SqlClient;
 using Util.Enumerators;
 using System.Linq;
+using UserLogin = Entity.Login;
 namespace BLL.Reports
 {
     public class RelNfPorClientesBLL

@@ -8,6 +8,7 @@ using static Util.Enumerators.Registro;
 using System;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
+using Enumerators = Util.Enumerators;
 
 namespace BLL.Reports
 {

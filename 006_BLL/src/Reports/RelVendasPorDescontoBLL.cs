@@ -31,8 +31,8 @@ namespace BLL.Reports
             db.join = 
                   join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Ide, () => db.tbl.MovimentoProdutoDR.Movimento__Ide, db.tbl.MovimentoDR.TABLE_ALIAS) + @"
                           " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Produto__Codigo, () => db.tbl.ProdutoDR.Codigo) + @"
-                          " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Vendedor__Ide, () => db.tbl.VendedorDR.Ide, fieldAlias:"Vendedor") + @"
-                          " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Operador_CaixaDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Operador__Codigo, () => db.tbl.Operador_CaixaDR.Codigo, fieldAlias:"OperadorCx") + @"
+                          " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Vendedor__Ide, () => db.tbl.VendedorDR.Ide, alias:"Vendedor") + @"
+                          " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Operador_CaixaDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Operador__Codigo, () => db.tbl.Operador_CaixaDR.Codigo, alias:"OperadorCx") + @"
                           " + join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MotivoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.MotivoDescontoAcrescimo__Ide, () => db.tbl.MotivoDR.Ide) + @"
                           ";
 

@@ -12,6 +12,7 @@ using System.Linq;
 using Util;
 using Util.Extensions;
 using static Entity.Parameters.Reports.Comercial.RelVendaParameter;
+using Enumerators = Util.Enumerators;
 
 namespace BLL.Reports
 {
@@ -56,8 +57,8 @@ namespace BLL.Reports
                            {SqlField.get(() => db.tbl.ProdutoDR.Ide)},
                            {SqlField.get(() => db.tbl.Mov_ProdutoDR.ProdutoGrade__Ide)},
 
-                           {SqlFunction.getSum(expression: () => db.tbl.Qtde, expressionCase: () => null, defaultElse: $"CASE {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)} WHEN 'S' THEN {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde)} ELSE {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde)} * - 1 END")},
-                           {SqlFunction.getSum(expression: () => db.tbl.Valor, expressionCase: () => null, defaultElse: $"CASE {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)} WHEN 'S' THEN {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final)} ELSE {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final)} * - 1 END")}";
+                           {SqlFunction.getSum(() => db.tbl.Qtde, field: $"CASE {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)} WHEN 'S' THEN {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde)} ELSE {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde)} * - 1 END")},
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: $"CASE {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)} WHEN 'S' THEN {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final)} ELSE {SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final)} * - 1 END")}";
 
             //join
             db.join = $@" {SqlJoin.join(tipo: SqlJoin.TIPO_JOIN.LEFT, tableNameChild: db.tbl.Mov_ProdutoDR.TABLE_ALIAS, expressionParent: () => db.tbl.MovimentoDR.Ide, expressionChild: () => db.tbl.Mov_ProdutoDR.Movimento__Ide, tableNameParent: db.tbl.MovimentoDR.TABLE_ALIAS)}

@@ -29,9 +29,9 @@ namespace BLL.Reports {
                            " + SqlField.get(() => db.tbl.ProdutoDR.Codigo_EAN_Ordenacao) + @",
                            " + SqlField.get(() => db.tbl.ProdutoDR.Tipo) + @",
                            " + SqlField.get(() => db.tbl.Mov_ProdutoDR.ProdutoGrade__Ide) + @",
-                           " + SqlFunction.getSum(() => db.tbl.Qtde, () => null, null, @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + @" ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + @" * - 1 END", true) + @",
-                           " + SqlFunction.getSum(() => db.tbl.Valor, () => null, null, @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + @" ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + @" * - 1 END", true) + @",
-                           " + SqlFunction.getCount(() => db.tbl.QtdeVendas, () => null, null, SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide));
+                           " + SqlFunction.getSum(() => db.tbl.Qtde, null, null, @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + @" ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + @" * - 1 END", true) + @",
+                           " + SqlFunction.getSum(() => db.tbl.Valor, null, null, @"CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + @" ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + @" * - 1 END", true) + @",
+                           " + SqlFunction.getCount(() => db.tbl.QtdeVendas, null, null, SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide));
 
             // Inner joins drop movements without items and items whose product code has no product
             // row.

@@ -221,7 +221,7 @@ namespace BLL.Reports
             RelVendasPorRecebimento dia = new RelVendasPorRecebimento();
 
             // The invoice date used, by default the issue date, follows tipoDataRelatorio.
-            dia.Total_Diario = MovimentoBLL.listReceb_DiarioNFAut(filial, datain, datafn, modelo, status, tipoDataRelatorio);
+            dia.Total_Diario = DAL.oldMovimentoDAL.listReceb_DiarioNF(filial, datain, datafn, modelo, status, tipoDataRelatorio);
 
             foreach (RelVendasPorRecebimentoDiario i in dia.Total_Diario)
             {

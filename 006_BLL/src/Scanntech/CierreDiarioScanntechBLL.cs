@@ -137,7 +137,7 @@ namespace BLL.Scanntech
                 var idx = 0;
                 foreach (var reenvio in reenvios)
                 {
-                    var cashierCode = reenvio.codigoCaja.isZero() ? string.Empty : $@" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Caixa__Codigo, fieldName: $@"{idx}")}";
+                    var cashierCode = reenvio.codigoCaja.isZero() ? string.Empty : $@" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Caixa__Codigo, IN: $@"{idx}")}";
                     filter += filter.isEmpty() ? $@"({SqlFilter.equalOnlyDate(() => db.tbl.MovimentoDR.Data, fieldName: idx.ToString())} {cashierCode})" : $@" OR ({SqlFilter.equalOnlyDate(() => db.tbl.MovimentoDR.Data, fieldName: idx.ToString())} {cashierCode})";
                     db.param.AddRange(
                         new List<SqlParameter>

@@ -44,7 +44,7 @@ namespace BLL.Scanntech
 
         public static void listPromocoesAceitas()
         {
-            List<InfoPromocionResponse> promocoesAceitas = new PromocionProvider().listNovas(PromocionRequest.fillForListPromocoes(ESTADO_PROMOCION.ACEITA)).results;
+            List<InfoPromocionResponse> promocoesAceitas = new PromocionProvider().listNovas(PromocionRequest.fillForListPromocoes(ESTADO_PROMOCION.ACEPTADA)).results;
             if (promocoesAceitas != null)
             {
                 // Loads every product named by any accepted promotion in a single query, with its
@@ -70,7 +70,7 @@ namespace BLL.Scanntech
                                 {
                                     var produto = produtos.FirstOrDefault(i => i.Codigo_EAN.Equals(articulo.codigoBarras));
 
-                                    if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.LEVE_X_POR_PRECIO))
+                                    if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.PRECIO_FIJO))
                                     {
                                         // A "take X for price" condition with quantity 1 is stored
                                         // as a partial promotion, and larger quantities as
@@ -79,9 +79,9 @@ namespace BLL.Scanntech
                                         if (condicoes.cantidad.Equals(1)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.PARCIAL, 1, 0, calcPercentualPromocaoByValor(produto, condicoes.cantidad, promocaoAceita.detalles.precio.Value));
                                         else cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.ATACADO, condicoes.cantidad, 0, calcPercentualPromocaoByValor(produto, condicoes.cantidad, promocaoAceita.detalles.precio.Value));
                                     }
-                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.DESCUENTO_PORCENTUAL)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.ATACADO, condicoes.cantidad, 0, promocaoAceita.detalles.descuento.Value);
-                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.LEVE_X_PAGUE_Y)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.LEVEPAGUE, condicoes.cantidad, promocaoAceita.detalles.paga.Value);
-                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.DESCUENTO_POR_VALOR)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.ATACADO, condicoes.cantidad, 0, 0, promocaoAceita.detalles.descuento.Value);
+                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.DESCUENTO_VARIABLE)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.ATACADO, condicoes.cantidad, 0, promocaoAceita.detalles.descuento.Value);
+                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.LLEVA_PAGA)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.LEVEPAGUE, condicoes.cantidad, promocaoAceita.detalles.paga.Value);
+                                    else if (promocaoAceita.tipo.Equals(TIPO_PROMOCION.DESCUENTO_FIJO)) cadastraPromocao(produto, promocaoAceita, ProdutoPromocao.TIPO.ATACADO, condicoes.cantidad, 0, 0, promocaoAceita.detalles.descuento.Value);
                                 }
                             }
                         }

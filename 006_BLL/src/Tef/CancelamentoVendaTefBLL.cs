@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using Util.Exceptions;
 using Util.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Tef
 {

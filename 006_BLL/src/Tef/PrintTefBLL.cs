@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Tef
 {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using Entity.Reports;
 using DALCore.Databases;
@@ -13,5 +14,10 @@ namespace DAL.Reports
         public RelModeloP7DAL()
         {
         }  
+
+        /// <summary>
+        /// The grouped join; the GROUP BY clause carries the HAVING condition when one is set.
+        /// </summary>
+        public List<RelModeloP7> listJoinGroupHaving() => listJoinGroupBy();
     }
 }

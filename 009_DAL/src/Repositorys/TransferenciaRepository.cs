@@ -3,6 +3,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using DAL.Interfaces;
 using Entity;
+using Entity.Reports;
 
 namespace DAL.Repositorys
 {
@@ -29,6 +30,24 @@ namespace DAL.Repositorys
             query = query.Where(expression);
 
             return query;
+        }
+
+        /// <summary>
+        /// Received, not reversed transfers dated in the period, totalled per origin branch; the
+        /// filter runs against those totals.
+        /// </summary>
+        public IQueryable<RelTransferenciasPorFilialResumido> listTransferenciasByFilial(Expression<Func<RelTransferenciasPorFilialResumido, bool>> expression, DateTime datain, DateTime datafn)
+        {
+            Context = new dbEntities();
+
+            var query = from t in Context.Transferencia
+                        join f in Context.Filial on t.Filial_Origem equals f.Codigo
+                        join p in Context.Transferencia_Produto on t.Ide equals p.Transferencia__Ide
+                        where t.Recebido && !t.Desefetivado && t.Data >= datain && t.Data <= datafn
+                        group p by f into g
+                        select new RelTransferenciasPorFilialResumido { Filial = g.Key, Qtde_Total = g.Sum(i => i.Qtde), Valor_Total = g.Sum(i => i.Valor_Total) };
+
+            return query.Where(expression);
         }
 
         /// <summary>

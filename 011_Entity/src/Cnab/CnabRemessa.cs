@@ -11,7 +11,8 @@ namespace Entity.Cnab
             /// <summary>
             /// Values are the banks' numeric codes, compared as ints elsewhere through toInt.
             /// </summary>
-            BancoBrasil = 1, Santander = 33, Cef = 104, Bradesco = 237, Itau = 341, SantanderReal = 353, Sicredi = 748, Sicoob = 756
+            BancoBrasil = 1, Santander = 33, Cef = 104, Bradesco = 237, Itau = 341, SantanderReal = 353, Sicredi = 748, Sicoob = 756,
+            SICREDI = Sicredi, SICOOB = Sicoob, Caixa = Cef, CaixaEconomica = Cef, Itaú = Itau, Santander353 = SantanderReal
         }
 
         /// <summary>

@@ -17,7 +17,9 @@ namespace Entity.Configs
         /// </summary>
         public enum ModoSync
         {
-            None = 0, Pdv = 1, MultiLoja = 2, MultiNf = 4, Ifood = 8, Mercos = 16, ScannTech = 32, CcmPedido = 64, Mde = 128, NuvemShop = 256, Imendes = 512
+            None = 0, Pdv = 1, MultiLoja = 2, MultiNf = 4, Ifood = 8, Mercos = 16, ScannTech = 32, CcmPedido = 64, Mde = 128, NuvemShop = 256, Imendes = 512,
+            // A single station (Cliente) and the all-branches sync (Batch).
+            Cliente = Pdv, Batch = MultiLoja
         }
 
         /// <summary>
@@ -33,7 +35,10 @@ namespace Entity.Configs
             Estoque = 2,
 
             [Description("4")]
-            Produto = 4
+            Produto = 4,
+
+            [Description("1")] Todas = Todos,
+            [Description("4")] Produtos = Produto
         }
 
         public int ModoAbertura { get; set; }

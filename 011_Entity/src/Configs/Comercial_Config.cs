@@ -26,6 +26,8 @@ namespace Entity.Configs
             , BUSCA_PRECO = 6
             , CADASTRO_PRODUTO = 7
             , PRODUCAO = 8
+            // BuscaProdutoConfigBLL.get's default: no window named, the default layout.
+            , NAO_DEFINIDO = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }
@@ -262,7 +264,13 @@ namespace Entity.Configs
             , [Description("A")]
             ATUALIZAR_QTDE = 65
             , [Description("I")]
-            INCREMENTAR = 73
+            INCREMENTAR = 73,
+            [Description("N")] Novo = INCLUIR_NOVO,
+            [Description("N")] Inclusao = INCLUIR_NOVO,
+            [Description("N")] ADD_ITEM = INCLUIR_NOVO,
+            [Description("N")] ADICIONAR = INCLUIR_NOVO,
+            [Description("N")] NORMAL = INCLUIR_NOVO,
+            [Description("I")] ACUMULAR_ITEM_EXISTENTE = INCREMENTAR
         }
 
         /// <summary>

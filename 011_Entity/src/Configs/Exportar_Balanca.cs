@@ -22,7 +22,8 @@ namespace Entity.Configs
             FILIZOLA = 1,
 
             [Description("T")]
-            TOLEDO = 2
+            TOLEDO = 2,
+            [Description("T")] TOLETO = TOLEDO
         }
 
         public string TELA = "EXPORTAR_PRODUTO_BALANCA";

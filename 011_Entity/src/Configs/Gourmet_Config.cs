@@ -59,7 +59,8 @@ namespace Entity.Configs
             MAIOR = 1,
 
             [Description("Média dos valores")]
-            MEDIA = 2
+            MEDIA = 2,
+            [Description("Maior valor")] MAIOR_VALOR = MAIOR
         }
 
         public enum COBRANCA_TAXA_ENTREGA
@@ -74,7 +75,10 @@ namespace Entity.Configs
             VARIAVEL = 3,
 
             [Description("Solicitar valor")]
-            SOLICITAR_VALOR = 4
+            SOLICITAR_VALOR = 4,
+            [Description("Fixa")] FIXO = FIXA,
+            [Description("Solicitar valor")] INPUT = SOLICITAR_VALOR,
+            [Description("Variável")] AREA_ENTREGA = VARIAVEL
         }
 
         public enum APOS_EFETIVAR
@@ -112,13 +116,16 @@ namespace Entity.Configs
             ALEATORIA = 1,
 
             [Description("Sequencial (reinicio diário)")]
-            SEQUENCIAL = 2
+            SEQUENCIAL = 2,
+            [Description("Aleatoria")] RANDOM = ALEATORIA
         }
 
         public enum TIPO_INICIA_GOURMET
         {
             CAIXA = 1,
-            LANCAMENTO = 2
+            LANCAMENTO = 2,
+            LANCAMENTO_GOURMET = LANCAMENTO,
+            Terminal_Lancamento = LANCAMENTO
         }
 
         public int FilialPadrao { get; set; }

@@ -9,7 +9,8 @@ namespace Entity.Configs
         public enum TIPO_FIELD
         {
             PEDIDO,
-            PRECO
+            PRECO,
+            FILIAL = PEDIDO
         }
 
         public string TELA = "PEDIDO";

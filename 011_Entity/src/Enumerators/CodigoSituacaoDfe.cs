@@ -35,7 +35,47 @@ namespace Entity.Enumerators {
         RegimeEspecial = 8,
 
         [Description("Documento Fiscal Substiuído")]
-        Substituido = 9
+        Substituido = 9,
+        [Description("Documento cancelado")]
+        CANCELADA = Cancelado,
+        [Description("Documento cancelado")]
+        CANCELADO = Cancelado,
+        [Description("Documento cancelado")]
+        Autorizada_Cancelada = Cancelado,
+        [Description("Documento cancelado")]
+        Emitida_Cancelada = Cancelado,
+        [Description("Documento cancelado")]
+        Denegada_Cancelada = Cancelado,
+        [Description("Escrituração extemporânea de documento cancelado")]
+        CANCELADO_EXTEMPORANEO = CanceladoExtemporaneo,
+        [Description("Escrituração extemporânea de documento cancelado")]
+        CANCELADA_EXTEMPORANEA = CanceladoExtemporaneo,
+        [Description("NF-e, NFC-e ou CT-e - denegado")]
+        DENEGADO = Denegado,
+        [Description("NF-e, NFC-e ou CT-e - denegado")]
+        DENEGADA = Denegado,
+        [Description("NF-e, NFC-e ou CT-e - Numeração inutilizada")]
+        INUTILIZADO = Inutilizado,
+        [Description("NF-e, NFC-e ou CT-e - Numeração inutilizada")]
+        INUTILIZADA = Inutilizado,
+        [Description("Documento regular")]
+        REGULAR = Regular,
+        [Description("Documento regular")]
+        _00_Document_Regular = Regular,
+        [Description("Escrituração extemporânea de documento regular")]
+        RegularExtempestiva = RegularExtemporaneo,
+        [Description("Escrituração extemporânea de documento regular")]
+        _05_Extemporaneo = RegularExtemporaneo,
+        [Description("Documento cancelado")]
+        Cancelada = Cancelado,
+        [Description("NF-e, NFC-e ou CT-e - denegado")]
+        _02_Denegados = Denegado,
+        [Description("NF-e, NFC-e ou CT-e - denegado")]
+        DenegadaDentroPerioPermitidoEntrega = Denegado,
+        [Description("NF-e, NFC-e ou CT-e - denegado")]
+        DenegadaForaPerioPermitidoEntrega = Denegado,
+        [Description("NF-e, NFC-e ou CT-e - Numeração inutilizada")]
+        Inutilizada = Inutilizado,
 
        
     }

@@ -8,6 +8,11 @@ namespace Entity.Enumerators {
         [Description("GERTEC")]
         Gertec = 1,
         [Description("SWEDA")]
-        Sweda = 2
+        Sweda = 2,
+        // CommonBLL's "-m" start argument: the first and the last brand.
+        [Description("GERTEC")]
+        Minimo = Gertec,
+        [Description("SWEDA")]
+        Maximo = Sweda
     }
 }

@@ -23,6 +23,8 @@ namespace Entity.Enumerators {
         [Description("Kit")]
         Kit,
         [Description("Busca de produtos a desagregar")]
-        ProdutoDesagregar
+        ProdutoDesagregar,
+        [Description("Produto")] PRODUTOS = Produto,
+        [Description("Serviço")] SERVICOS = Servico
     }
 }

@@ -10,6 +10,8 @@ namespace Entity.Enumerators {
         [Description("Ao incluir o item")]
         AoIncluirItem = 2,
         [Description("Ao fechar pedido ou sair da mesa")]
-        AoFecharPedido = 3
+        AoFecharPedido = 3,
+        [Description("Ao incluir o item")] LANCAMENTO = AoIncluirItem,
+        [Description("Ao fechar pedido ou sair da mesa")] SAIDAMESA = AoFecharPedido
     }
 }

@@ -12,7 +12,13 @@ namespace Entity.Reports {
 			[Description("Positivas")]
 			Positivas,
 			[Description("Negativas")]
-			Negativas
+			Negativas,
+			[Description("Todas")]
+			Diferente = Todas,
+			[Description("Positivas")]
+			Mais = Positivas,
+			[Description("Negativas")]
+			Menos = Negativas,
 		}
 
 		public Filial Filial { get; set; }
@@ -33,6 +39,8 @@ namespace Entity.Reports {
 			EMISSAO = 1,
 			[Description("Recebimento")]
 			RECEBIMENTO = 2,
+			[Description("Emissão")]
+			SAIDA = EMISSAO,
 		}
 
 		/// <summary>

@@ -71,7 +71,9 @@ namespace Entity.Reports
             [Description("Parcelado")]
             PARCELADO,
             [Description("Outros")]
-            OUTROS
+            OUTROS,
+            [Description("Cartão de Crédito")]
+            CARTAO = CARTAO_CREDITO,
         }
 
         /// <summary>

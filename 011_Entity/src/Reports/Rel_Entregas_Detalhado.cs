@@ -20,7 +20,11 @@ namespace Entity.Reports {
             [Description("Data")]
             DATA = 0,
             [Description("Data e Hora")]
-            DATA_HORA = 1
+            DATA_HORA = 1,
+            [Description("Data")]
+            DATA_MOVIMENTO = DATA,
+            [Description("Data e Hora")]
+            DATA_E_HORA_ENTREGA = DATA_HORA,
         }
     }
 }

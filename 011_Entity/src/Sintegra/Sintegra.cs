@@ -39,6 +39,8 @@ namespace Entity.Sintegra
             DENEGADA = 5, 
             [Description("4")]
             INUTILIZADA = 6,
+            [Description("2")] DENEGADO = DENEGADA,
+            [Description("4")] INUTILIZADO = INUTILIZADA
         }
 
         public Sintegra()

@@ -32,5 +32,14 @@ namespace Util.Collections
             if (this.StartDate > this.EndDate)
                 throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
         }
+
+        /// <summary>
+        /// An unset end date passes; a set one must not come before the start.
+        /// </summary>
+        public void isValidRangeIfEndDateIsvalid()
+        {
+            if (this.EndDate != default(DateTime) && this.StartDate > this.EndDate)
+                throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
+        }
     }
 }

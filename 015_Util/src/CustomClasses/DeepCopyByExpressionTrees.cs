@@ -12,7 +12,7 @@ namespace Util.CustomClasses
     /// </summary>
     public static class DeepCopyByExpressionTrees
     {
-        public static T deepCloneByExpressionTree<T>(T original, Dictionary<object, object> copiedReferencesDict = null)
+        public static T deepCloneByExpressionTree<T>(this T original, Dictionary<object, object> copiedReferencesDict = null)
             => (T)copy(original, copiedReferencesDict ?? new Dictionary<object, object>(ReferenceComparer.Instance));
 
         private static object copy(object original, Dictionary<object, object> copied)

@@ -21,8 +21,32 @@ namespace Util.Enumerators
             Modificado = Alterado,
             APAGADO = Apagado, apagado = Apagado, Excluido = Apagado, EXCLUIDO = Apagado, Deletado = Apagado, DELETADO = Apagado,
             Removido = Apagado, Registro_Removido = Apagado, Apagar = Apagado, APagar = Apagado, Inativo = Apagado,
+            // Spellings the BLL delete paths write and filter out.
+            Deleted = Apagado, DELETED = Apagado, DELETE = Apagado, Dellete = Apagado, Desativado = Apagado, DESATIVADO = Apagado,
+            Desativo = Apagado, INATIVO = Apagado, OFF = Apagado, Bridge_Apagado = Apagado, CopiaVB = Apagado, NaoInformado = Apagado,
+            ExclusaoPedente = Apagado, _removed = Apagado, Excluded = Apagado,
+            REMOVIDO = Apagado, RegistroExcluido = Apagado, CANCELADO = Apagado, AUTORIZADO = Apagado,
+            // Report filters written as "Status <> X" with X a state no row holds: every row is kept.
+            Any = TODOS, NONE = TODOS, Nenhum = TODOS, NENHUM = TODOS, NENHUM_HABILITADO = TODOS, NAO_SELECIONADO = TODOS,
+            INDEFINIDO = TODOS, _INDEFINIDO = TODOS, NULL = TODOS, DESCONHECIDO = TODOS, Desconhecido = TODOS, INVALIDO = TODOS,
+            LIBERADO_INTEGRACAO = Integrado,
+            Normal = Ativo, NOVO = Ativo, CREATE = Ativo,
+            ALL = TODOS, All = TODOS, all = TODOS, Todos = TODOS,
+            // Bridge: an entry the server has handed over to another station.
+            Transferido = 6,
             // No row holds it: a "Status <> TODOS" filter keeps every row.
-            TODOS = -1
+            TODOS = -1,
+            Excluído = Excluido,
+            excluido = Excluido,
+            x = Apagado,
+            NoAny = Apagado,
+            trash = Apagado,
+            Nulo = Apagado,
+            ExcluidoPeloBridge = Apagado,
+            UtilizadoSistema = Apagado,
+            Remover = Apagado,
+            Ignorado = Apagado,
+            CADASTRADO = Ativo
         }
     }
 }

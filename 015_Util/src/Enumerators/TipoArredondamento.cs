@@ -13,6 +13,8 @@ namespace Util.Enumerators
         // last digit as it is (FormaPagamento puts the leftover on the first instalment).
         PADRAO = Padrao, Metade = Padrao, PorValorFinal = Padrao,
         SEMPRE_PARA_CIMA = ParaCima, Sempre = ParaCima,
-        Baixo = ParaBaixoOuTruncar, ARREDONDAMENTO_DUAS_CASAS_DECIMAIS_ULTIMO_NUMERO_MANTENDO_IGUAL = ParaBaixoOuTruncar
+        Baixo = ParaBaixoOuTruncar, ARREDONDAMENTO_DUAS_CASAS_DECIMAIS_ULTIMO_NUMERO_MANTENDO_IGUAL = ParaBaixoOuTruncar,
+        Automatico = Padrao,
+        Normal = Padrao
     }
 }

@@ -94,6 +94,8 @@ namespace Util.Enumerators
         [Description("Data de saída")]
         Data_e_Hora = 2,
         [Description("Data de saída")]
-        tdDataHora = 2
+        tdDataHora = 2,
+        [Description("Emissão")]
+        SYSTEM = EMISSAO,
     }
 }

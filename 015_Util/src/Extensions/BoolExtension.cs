@@ -14,5 +14,11 @@ namespace Util.Extensions
             // Null counts as false.
             return val.HasValue ? val.Value : false;
         }
+
+        public static bool IsFalse(this bool value) => !value;
+
+        public static bool isFalse(this bool value) => !value;
+
+        public static bool isTrue(this bool value) => value;
     }
 }

@@ -20,11 +20,22 @@ namespace Util.Extensions
             return status != (int)Registro.Status.Apagado;
         }
 
+        public static bool isApagado(this int status)
+        {
+            return status == (int)Registro.Status.Apagado;
+        }
+
         public static bool isNotZero(this int value) => value != 0;
 
         public static bool isGreaterThanZero(this int value) => value > 0;
 
         public static bool isLessThanEqualToZero(this int value) => value <= 0;
+
+        public static bool isGreaterThanEqualToZero(this int value) => value >= 0;
+
+        public static bool isLessThanZero(this int value) => value < 0;
+
+        public static bool IsNotEqual(this int value, int other) => value != other;
 
         public static decimal toDecimal(this int value) => value;
 

@@ -17,6 +17,11 @@ namespace Util.Extensions
             return value == null || value is DBNull ? (short)0 : Convert.ToInt16(value);
         }
 
+        public static string getObjectTypeName(this object value)
+        {
+            return value.GetType().Name;
+        }
+
         /// <summary>
         /// Null and DBNull give Guid.Empty; other values are read from their text.
         /// </summary>

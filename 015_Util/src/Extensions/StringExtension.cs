@@ -7,6 +7,37 @@ namespace Util.Extensions
 {
     public static class StringExtension
     {
+        public static bool isNotNull(this string value)
+        {
+            return value != null;
+        }
+
+        /// <summary>
+        /// Null gives an empty string; any other text is returned as it is.
+        /// </summary>
+        public static string emptyForNull(this string value)
+        {
+            return value ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The text with every occurrence of each of the given strings taken out.
+        /// </summary>
+        public static string removeChars(this string value, System.Collections.Generic.IEnumerable<string> chars)
+        {
+            foreach (string c in chars)
+                value = value.Replace(c, string.Empty);
+            return value;
+        }
+
+        /// <summary>
+        /// Decimal point to comma, as Brazilian number text writes it.
+        /// </summary>
+        public static string replacePontoPorVirgula(this string value)
+        {
+            return value.Replace(".", ",");
+        }
+
         public static bool isEmpty(this string value)
         {
             return string.IsNullOrWhiteSpace(value);
@@ -15,6 +46,11 @@ namespace Util.Extensions
         public static bool isNotEmpty(this string value)
         {
             return !value.isEmpty();
+        }
+
+        public static string insertNewLine(this string value, string line)
+        {
+            return value + Environment.NewLine + line;
         }
 
         /// <summary>
@@ -58,6 +94,26 @@ namespace Util.Extensions
         }
 
         /// <summary>
+        /// At most maxLenght characters from position start; empty when start is past the end.
+        /// </summary>
+        public static string formatMaxLenght(this string value, int start, int maxLenght)
+        {
+            return start >= value.Length ? string.Empty : value.Substring(start).formatMaxLenght(maxLenght);
+        }
+
+        /// <summary>
+        /// Fixed-width field of a text file: padded with padChar to length, on the left unless
+        /// padRight (text columns), and cut to length unless truncate is false. Null gives padding only.
+        /// </summary>
+        public static string formatString(this string value, int length, char padChar, bool padRight = false, bool truncate = true)
+        {
+            value = value ?? string.Empty;
+            if (truncate && value.Length > length)
+                value = value.Substring(0, length);
+            return padRight ? value.PadRight(length, padChar) : value.PadLeft(length, padChar);
+        }
+
+        /// <summary>
         /// The last length characters, or the whole text when it is shorter.
         /// </summary>
         public static string right(this string value, int length)
@@ -88,6 +144,14 @@ namespace Util.Extensions
         public static string removeCaracteresEspeciais(this string value)
         {
             return new string((value ?? string.Empty).removeAccents().Where(c => char.IsLetterOrDigit(c) || c == ' ').ToArray());
+        }
+
+        /// <summary>
+        /// As removeCaracteresEspeciais, keeping the points.
+        /// </summary>
+        public static string removeCaracteresEspeciaisExcetoPonto(this string value)
+        {
+            return new string((value ?? string.Empty).removeAccents().Where(c => char.IsLetterOrDigit(c) || c == ' ' || c == '.').ToArray());
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Text;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
 using Util.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
@@ -208,7 +209,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 {
                     StringBuilder line = new StringBuilder();
 
-                    line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                    line.writeSPEDField(reg.REG_001, true, 4);
                     line.writeSPEDField(reg.IND_MOV_002);
 
                     file.WriteLine(line);
@@ -229,7 +230,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     {
                         StringBuilder line = new StringBuilder();
 
-                        line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                        line.writeSPEDField(reg.REG_001, true, 4);
                         line.writeSPEDField(reg.NUM_PROC_002);
                         line.writeSPEDField(reg.ID_SEC_JUD_003);
                         line.writeSPEDField(reg.ID_VARA_004);
@@ -259,7 +260,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     {
                         StringBuilder line = new StringBuilder();
 
-                        line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                        line.writeSPEDField(reg.REG_001, true, 4);
                         line.writeSPEDField(reg.REG_REF_002);
                         line.writeSPEDField(reg.CHAVE_DOC_003);
                         line.writeSPEDField(reg.COD_PART_004);
@@ -304,7 +305,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     {
                         StringBuilder line = new StringBuilder();
 
-                        line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                        line.writeSPEDField(reg.REG_001, true, 4);
                         line.writeSPEDField(reg.DT_REF_002);
                         line.writeSPEDField(reg.IND_AJ_BC_003);
                         line.writeSPEDField(reg.CNPJ_004);
@@ -342,7 +343,7 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                     // QTD_LIN_1_002 is written exactly as computed at load time. Adding lines to
                     // the block after loading would make this count stale.
-                    line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                    line.writeSPEDField(reg.REG_001, true, 4);
                     line.writeSPEDField(reg.QTD_LIN_1_002);
 
                     file.WriteLine(line);

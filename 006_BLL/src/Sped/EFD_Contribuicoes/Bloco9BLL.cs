@@ -6,6 +6,7 @@ using System.Text;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
 using Util.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {

@@ -14,6 +14,7 @@ using static Entity.Sped.EFD_ICMS_IPI.BlocoC;
 using static Entity.Sped.EFD_Contribuicoes.RegistroC010;
 using static Entity.Sped.EFD_Contribuicoes.Registro0000;
 using static BLL.Sped.SpedBLL;
+using TIPO_EMISSAO = Entity.Movimento.TIPO_EMISSAO;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {

@@ -6,6 +6,7 @@ using Util;
 using Util.Extensions;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
@@ -108,7 +109,7 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                     // The record code goes first and is flagged as required with a minimum length
                     // of 4, matching four-character codes such as "F001".
-                    line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                    line.writeSPEDField(reg.REG_001, true, 4);
                     line.writeSPEDField(reg.IND_MOV_002);
 
                     file.WriteLine(line);
@@ -129,7 +130,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 {
                     StringBuilder line = new StringBuilder();
 
-                    line.writeSPEDField(reg.REG_001, r_Field: true, r_minLength: 4);
+                    line.writeSPEDField(reg.REG_001, true, 4);
                     line.writeSPEDField(reg.QTD_LIN_1_002);
 
                     file.WriteLine(line);

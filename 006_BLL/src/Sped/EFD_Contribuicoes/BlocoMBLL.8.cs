@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Entity.Sped.EFD_Contribuicoes;
 using System.IO;
 using System.Text;
+using Entity;
 using Util.Extensions;
 namespace BLL.Sped.EFD_Contribuicoes
 {

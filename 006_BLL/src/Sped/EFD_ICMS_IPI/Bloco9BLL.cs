@@ -726,8 +726,8 @@ namespace BLL.Sped.EFD_ICMS_IPI
             {
                 System.Text.StringBuilder linha = new System.Text.StringBuilder();
 
-                writeSPEDField(linha, reg.REG_001, true, 4);
-                writeSPEDField(linha, reg.IND_MOV_002, 1);
+                linha.writeSPEDField(reg.REG_001, true, 4);
+                linha.writeSPEDField(reg.IND_MOV_002, 1);
 
                 file.WriteLine(linha);
             }
@@ -748,9 +748,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 {
                     System.Text.StringBuilder linha = new System.Text.StringBuilder();
 
-                    writeSPEDField(linha, reg.REG_001, true, 4);
-                    writeSPEDField(linha, reg.REG_BLC_002, false, 4);
-                    writeSPEDField(linha, reg.QTD_REG_BLC_003, 0);
+                    linha.writeSPEDField(reg.REG_001, true, 4);
+                    linha.writeSPEDField(reg.REG_BLC_002, false, 4);
+                    linha.writeSPEDField(reg.QTD_REG_BLC_003, 0);
 
                     file.WriteLine(linha);
                 }
@@ -768,10 +768,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
             {
                 System.Text.StringBuilder linha = new System.Text.StringBuilder();
 
-                writeSPEDField(linha, sped.Bloco9.R9990.REG_001, true, 4);
+                linha.writeSPEDField(sped.Bloco9.R9990.REG_001, true, 4);
                 // The 9990 line writes Bloco9.QuantRegistros, read at write time rather than from
                 // the stored QTD_LIN_9_002.
-                writeSPEDField(linha, sped.Bloco9.QuantRegistros, 0);
+                linha.writeSPEDField(sped.Bloco9.QuantRegistros, 0);
 
                 file.WriteLine(linha);
             }
@@ -788,10 +788,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
             {
                 System.Text.StringBuilder linha = new System.Text.StringBuilder();
 
-                writeSPEDField(linha, sped.Bloco9.R9999.REG_001, true, 4);
+                linha.writeSPEDField(sped.Bloco9.R9999.REG_001, true, 4);
                 // The 9999 line writes sped.QuantRegistros, read at write time, so it reflects the
                 // whole file as loaded.
-                writeSPEDField(linha, sped.QuantRegistros, 0);
+                linha.writeSPEDField(sped.QuantRegistros, 0);
 
                 file.WriteLine(linha);
             }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Util;
+using Util.Extensions;
 
 namespace BLL.Sped.EFD_ICMS_IPI
 {

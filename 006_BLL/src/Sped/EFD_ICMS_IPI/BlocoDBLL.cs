@@ -38,15 +38,15 @@ namespace BLL.Sped.EFD_ICMS_IPI
         {
             try
             {
-                blocoD.Header = new RegistroD001
+                blocoD.d001 = new RegistroD001
                 {
                     REG_001 = "D001",
-                    IND_MOV_002 = blocoD.Documents.Count > 0 ? IndicadorMovimento.BlocoComDadosInformado.toInt() : IndicadorMovimento.BlocoSemDadosInformado.toInt()
+                    IND_MOV_002 = blocoD.d100.Count > 0 ? IndicadorMovimento.BlocoComDadosInformado.toInt() : IndicadorMovimento.BlocoSemDadosInformado.toInt()
                 };
             }
             catch (Exception e)
             {
-                SpedBLL.customException(blocoD.Header, e);
+                SpedBLL.customException(blocoD.d001, e);
             }
         }
 
@@ -54,24 +54,24 @@ namespace BLL.Sped.EFD_ICMS_IPI
         {
             try
             {
-                blocoD.Trailer = new RegistroD990
+                blocoD.d990 = new RegistroD990
                 {
                     REG_001 = "D990"
                 };
 
                 // Taken after the trailer is set, so D990 counts itself.
-                blocoD.Trailer.LineCount = blocoD.QuantRegistros;
+                blocoD.d990.LineCount = blocoD.QuantRegistros;
             }
             catch (Exception e)
             {
-                SpedBLL.customException(blocoD.Trailer, e);
+                SpedBLL.customException(blocoD.d990, e);
             }
         }
 
         public static StreamWriter writeBlocoD(StreamWriter file, BlocoD blocoD)
         {
-            writeRegistroD001(file, blocoD.Header);
-            writeRegistroD990(file, blocoD.Trailer);
+            writeRegistroD001(file, blocoD.d001);
+            writeRegistroD990(file, blocoD.d990);
             return file;
         }
 

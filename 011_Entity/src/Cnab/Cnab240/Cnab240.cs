@@ -215,7 +215,12 @@ namespace Entity.Cnab.Cnab240
             /// </summary>
             FrenteBloqueto = 1,
             VersoBloqueto = 2,
-            CorpoInstrucoesBloqueto = 3
+            CorpoInstrucoesBloqueto = 3,
+            // The banks' remittance writers: 1 and 2 carry a message line, 3 the information blocks.
+            MENSAGEM_1 = FrenteBloqueto, MENSAGEM_2 = VersoBloqueto,
+            SegmentoMensagem = FrenteBloqueto, BBTornaMaisSimples = VersoBloqueto,
+            Simples = FrenteBloqueto, TooFolha = VersoBloqueto,
+            BeneficiarioComptador = CorpoInstrucoesBloqueto
         }
     }
 }

@@ -159,7 +159,8 @@ namespace Entity.Cnab.Cnab400
         public enum INFO_MULTA_BRADESCO
         {
             SEM_MULTA = 0,
-            COBRAR_MULTA = 2
+            COBRAR_MULTA = 2,
+            SemMulta = SEM_MULTA, PercentualMulta = COBRAR_MULTA
         }
 
         /// <summary>
@@ -168,7 +169,9 @@ namespace Entity.Cnab.Cnab400
         public enum INFO_MULTA_SANTANDER
         {
             [Description("0")] SEM_MULTA = 0,
-            [Description("4")] COBRAR_MULTA = 4
+            [Description("4")] COBRAR_MULTA = 4,
+            [Description("0")] SemMulta = SEM_MULTA,
+            [Description("4")] ComMulta = COBRAR_MULTA
         }
         #endregion
     }

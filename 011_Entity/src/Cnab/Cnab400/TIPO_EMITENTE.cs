@@ -11,5 +11,6 @@ namespace Entity.Cnab.Cnab400 {
         /// Cedente (sem registro)
         /// </summary>
         CLIENTE = 2,
+        Cliente = CLIENTE,
     }
 }

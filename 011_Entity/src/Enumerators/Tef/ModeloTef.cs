@@ -18,6 +18,8 @@ namespace Entity.Enumerators.Tef {
         PayGoApi,
         // Other spelling of PayGoApi.
         [System.ComponentModel.Description("PayGo Api")]
-        ApiPayGo = PayGoApi
+        ApiPayGo = PayGoApi,
+        [System.ComponentModel.Description("PayGo Api")]
+        PAY_E_GO_API = PayGoApi,
     }
 }

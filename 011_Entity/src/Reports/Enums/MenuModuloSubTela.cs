@@ -94,5 +94,6 @@ namespace Entity.Reports.Enums {
         OutrosSintegra = 38,
         [Description("Gourmet Droid")]
         OutrosGourmetDroid = 39,
+        [Description("Nenhum")] none = Nenhum
     }
 }

@@ -26,6 +26,9 @@ namespace Entity.Reports.Enums {
         [Description("Relatórios")]
         Relatorios,
         [Description("Outros")]
-        Outros
+        Outros,
+        [Description("Financeiro")] financeiro = Financeiro,
+        [Description("Relatórios")] relatorios = Relatorios,
+        [Description("Nenhum")] none = Nenhum
     }
 }

@@ -11,21 +11,21 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// These field initializers run and the constructor then assigns fresh instances again, so
         /// the first objects are discarded.
         /// </summary>
-        public Registro9001 OpeningRecord = new Registro9001();
+        public Registro9001 R9001 = new Registro9001();
         /// <summary>
         /// Public fields, not properties, unlike the other blocks; they can be replaced with null,
         /// which would make QuantRegistros throw.
         /// </summary>
-        public List<Registro9900> RecordCounts = new List<Registro9900>();
-        public Registro9990 BlockNineClosingRecord = new Registro9990();
-        public Registro9999 FileClosingRecord = new Registro9999();
+        public List<Registro9900> R9900 = new List<Registro9900>();
+        public Registro9990 R9990 = new Registro9990();
+        public Registro9999 R9999 = new Registro9999();
 
         public Bloco9()
         {
-            OpeningRecord = new Registro9001();
-            RecordCounts = new List<Registro9900>();
-            BlockNineClosingRecord = new Registro9990();
-            FileClosingRecord = new Registro9999();
+            R9001 = new Registro9001();
+            R9900 = new List<Registro9900>();
+            R9990 = new Registro9990();
+            R9999 = new Registro9999();
         }
 
         /// <summary>
@@ -33,40 +33,40 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// record.
         /// </summary>
         public int QuantRegistros=>
-            OpeningRecord.QuantRegistros + RecordCounts.Sum(i=>i.QuantRegistros)+ BlockNineClosingRecord.QuantRegistros + FileClosingRecord.QuantRegistros;
+            R9001.QuantRegistros + R9900.Sum(i=>i.QuantRegistros)+ R9990.QuantRegistros + R9999.QuantRegistros;
     }
 
     public class Registro9001
     {
-            public string RecordType { get; set; }
-            public int MovementIndicator { get; set; }
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+            public string REG_001 { get; set; }
+            public int IND_MOV_002 { get; set; }
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 
     public class Registro9900
     {
-        public string RecordType { get; set; }
+        public string REG_001 { get; set; }
         public string REG_BLC_002 { get; set; }
         public int QTD_REG_BLC_003 { get; set; }
 
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 
 
     public class Registro9990
     {
-        public string RecordType { get; set; }
-        public int BlockNineLineCount { get; set; }
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+        public string REG_001 { get; set; }
+        public int QTD_LIN_9_002 { get; set; }
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 
     public class Registro9999
     {
-        public string RecordType { get; set; }
+        public string REG_001 { get; set; }
         /// <summary>
         /// Stored value only; nothing here sums the blocks into it.
         /// </summary>
-        public int FileLineCount { get; set; }
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+        public int QTD_LIN_002 { get; set; }
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 }

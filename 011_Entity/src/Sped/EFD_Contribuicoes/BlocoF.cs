@@ -8,32 +8,32 @@ namespace Entity.Sped.EFD_Contribuicoes
     /// </summary>
     public class BlocoF
     {
-        public RegistroF001 OpeningRecord { get; set; }
-        public RegistroF990 ClosingRecord { get; set; }
+        public RegistroF001 F001 { get; set; }
+        public RegistroF990 F990 { get; set; }
 
         public BlocoF()
         {
-            OpeningRecord = new RegistroF001();
-            ClosingRecord = new RegistroF990();
+            F001 = new RegistroF001();
+            F990 = new RegistroF990();
         }
 
-        public int QuantRegistros => OpeningRecord.QuantRegistros + ClosingRecord.QuantRegistros;
+        public int QuantRegistros => F001.QuantRegistros + F990.QuantRegistros;
     }
 
     public class RegistroF001
     {
-        public string RecordType { get; set; }
-        public int MovementIndicator { get; set; }
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+        public string REG_001 { get; set; }
+        public int IND_MOV_002 { get; set; }
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 
     public class RegistroF990
     {
-        public string RecordType { get; set; }
+        public string REG_001 { get; set; }
         /// <summary>
         /// Stored value, not kept in step with BlocoF.QuantRegistros.
         /// </summary>
-        public int BlockFLineCount { get; set; }
-        public int QuantRegistros => RecordType.isEmpty() ? 0 : 1;
+        public int QTD_LIN_1_002 { get; set; }
+        public int QuantRegistros => REG_001.isEmpty() ? 0 : 1;
     }
 }

@@ -13,41 +13,41 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Registro]
 
-        public Registro0000 OpeningRecord { get; set; }
-        public Registro0001 MovementRecord { get; set; }
+        public Registro0000 R0000 { get; set; }
+        public Registro0001 R0001 { get; set; }
 
-        public List<Registro0035> Scps { get; set; }
-        public List<Registro0100> Accountants { get; set; }
-        public Registro0110 TaxRegimeRecord { get; set; }
-        public List<Registro0120> ReferenceMonths { get; set; }
+        public List<Registro0035> R0035 { get; set; }
+        public List<Registro0100> R0100 { get; set; }
+        public Registro0110 R0110 { get; set; }
+        public List<Registro0120> R0120 { get; set; }
 
-        public List<Registro0140> Establishments { get; set; }
+        public List<Registro0140> R0140 { get; set; }
 
-        public List<Registro0500> ChartOfAccounts { get; set; }
-        public List<Registro0600> CostCenters { get; set; }
+        public List<Registro0500> R0500 { get; set; }
+        public List<Registro0600> R0600 { get; set; }
 
-        public Registro0900 ReceiptTotals { get; set; }
-        public Registro0990 ClosingRecord { get; set; }
+        public Registro0900 R0900 { get; set; }
+        public Registro0990 R0990 { get; set; }
 
         #endregion
 
         public Bloco0()
         {
-            OpeningRecord = new Registro0000();
-            MovementRecord = new Registro0001();
+            R0000 = new Registro0000();
+            R0001 = new Registro0001();
 
-            Scps = new List<Registro0035>();
-            Accountants = new List<Registro0100>();
-            TaxRegimeRecord = new Registro0110();
-            ReferenceMonths = new List<Registro0120>();
+            R0035 = new List<Registro0035>();
+            R0100 = new List<Registro0100>();
+            R0110 = new Registro0110();
+            R0120 = new List<Registro0120>();
 
-            Establishments = new List<Registro0140>();
+            R0140 = new List<Registro0140>();
 
-            ChartOfAccounts = new List<Registro0500>();
-            CostCenters = new List<Registro0600>();
+            R0500 = new List<Registro0500>();
+            R0600 = new List<Registro0600>();
 
-            ReceiptTotals = new Registro0900();
-            ClosingRecord = new Registro0990();
+            R0900 = new Registro0900();
+            R0990 = new Registro0990();
         }
 
         public int QuantRegistros
@@ -57,7 +57,7 @@ namespace Entity.Sped.EFD_Contribuicoes
                 // Every member is added with no null checks, so the constructor's instances and
                 // lists must not be replaced with null. With no codes set and all lists empty, the
                 // block counts 0.
-                return OpeningRecord.QuantRegistros + MovementRecord.QuantRegistros + Scps.Sum(i => i.QuantRegistros) + Accountants.Sum(i => i.QuantRegistros) + TaxRegimeRecord.QuantRegistros + ReferenceMonths.Sum(i => i.QuantRegistros) + Establishments.Sum(i => i.QuantRegistros) + ChartOfAccounts.Sum(i => i.QuantRegistros) + CostCenters.Sum(i => i.QuantRegistros) + ReceiptTotals.QuantRegistros + ClosingRecord.QuantRegistros;
+                return R0000.QuantRegistros + R0001.QuantRegistros + R0035.Sum(i => i.QuantRegistros) + R0100.Sum(i => i.QuantRegistros) + R0110.QuantRegistros + R0120.Sum(i => i.QuantRegistros) + R0140.Sum(i => i.QuantRegistros) + R0500.Sum(i => i.QuantRegistros) + R0600.Sum(i => i.QuantRegistros) + R0900.QuantRegistros + R0990.QuantRegistros;
             }
         }
     }
@@ -66,19 +66,19 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
-        public int VersionCode { get; set; }
+        public string REG_001 { get; set; }
+        public int COD_VER_002 { get; set; }
         public int TIPO_ESCRIT_003 { get; set; }
-        public int SpecialSituationIndicator { get; set; }
+        public int IND_SIT_ESP_004 { get; set; }
         public string NUM_REC_ANTERIOR_005 { get; set; }
-        public System.DateTime StartDate { get; set; }
-        public System.DateTime EndDate { get; set; }
-        public string Name { get; set; }
-        public string CompanyTaxId { get; set; }
-        public string State { get; set; }
-        public int MunicipalityCode { get; set; }
-        public string SufRamaCode { get; set; }
-        public int LegalEntityNatureIndicator { get; set; }
+        public System.DateTime DT_INI_006 { get; set; }
+        public System.DateTime DT_FIN_007 { get; set; }
+        public string NOME_008 { get; set; }
+        public string CNPJ_009 { get; set; }
+        public string UF_010 { get; set; }
+        public int COD_MUN_011 { get; set; }
+        public string SUFRAMA_012 { get; set; }
+        public int IND_NAT_PJ_013 { get; set; }
         public int IND_ATIV_014 { get; set; }
 
         #endregion
@@ -89,7 +89,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -104,7 +104,14 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             VERSAO_4 = 4,
             VERSAO_5 = 5,
-            VERSAO_6 = 6
+            VERSAO_6 = 6,
+            _004 = VERSAO_4,
+            _005 = VERSAO_5,
+            VERSAO_005 = VERSAO_5,
+            VERSAO005 = VERSAO_5,
+            _006 = VERSAO_6,
+            CODIGO_006 = VERSAO_6,
+            V006 = VERSAO_6,
         }
 
         /// <summary>
@@ -137,7 +144,9 @@ namespace Entity.Sped.EFD_Contribuicoes
             /// 4 - Encerramento
             /// </summary>
             [Description("Encerramento")]
-            ENCERRAMENTO
+            ENCERRAMENTO,
+            [Description("Nenhuma situação especial")]
+            NENHUMA_SITUACAO_ESPECIAL
         }
 
         /// <summary>
@@ -155,7 +164,9 @@ namespace Entity.Sped.EFD_Contribuicoes
             /// 1 - Retificadora
             /// </summary>
             [Description("Retificadora")]
-            ESCRITURACAO_RETIFICADORA
+            ESCRITURACAO_RETIFICADORA,
+            [Description("Original")]
+            ORIGINAL = ESCRITURACAO_ORIGINAL,
         }
 
         #endregion
@@ -165,9 +176,9 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public int MovementIndicator { get; set; }
+        public int IND_MOV_002 { get; set; }
 
         #endregion
 
@@ -177,7 +188,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -188,9 +199,9 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public int ScpCode { get; set; }
+        public int COD_SCP_002 { get; set; }
 
         public string DESC_SCP_003 { get; set; }
 
@@ -204,7 +215,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -215,33 +226,33 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public string Name { get; set; }
+        public string NOME_002 { get; set; }
 
-        public string PersonalTaxId { get; set; }
+        public string CPF_003 { get; set; }
 
-        public string AccountantRegistration { get; set; }
+        public string CRC_004 { get; set; }
 
-        public string CompanyTaxId { get; set; }
+        public string CNPJ_005 { get; set; }
 
-        public int PostalCode { get; set; }
+        public int CEP_006 { get; set; }
 
-        public string Address { get; set; }
+        public string END_007 { get; set; }
 
-        public string Number { get; set; }
+        public string NUM_008 { get; set; }
 
-        public string Complement { get; set; }
+        public string COMPL_009 { get; set; }
 
-        public string Neighborhood { get; set; }
+        public string BAIRRO_010 { get; set; }
 
-        public string Phone { get; set; }
+        public string FONE_011 { get; set; }
 
-        public string Fax { get; set; }
+        public string FAX_012 { get; set; }
 
-        public string Email { get; set; }
+        public string EMAIL_013 { get; set; }
 
-        public int MunicipalityCode { get; set; }
+        public int COD_MUN_014 { get; set; }
 
         #endregion
 
@@ -251,7 +262,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -262,7 +273,7 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public int COD_INC_TRIB_002 { get; set; }
 
@@ -272,7 +283,7 @@ namespace Entity.Sped.EFD_Contribuicoes
 
         public int? IND_REG_CUM_005 { get; set; }
 
-        public Registro0111 RevenueDetails { get; set; }
+        public Registro0111 R0111 { get; set; }
 
         #endregion
 
@@ -282,7 +293,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// </summary>
         public Registro0110()
         { 
-            RevenueDetails = new Registro0111();
+            R0111 = new Registro0111();
         }
 
         #region [Calculados]
@@ -293,7 +304,7 @@ namespace Entity.Sped.EFD_Contribuicoes
             {
                 // One line for 0110, plus 0111 if that has a code. When 0110's own code is empty,
                 // the 0111 is not counted even if it has a code.
-                return RecordCode.isEmpty() ? 0 : 1 + RevenueDetails.QuantRegistros;
+                return REG_001.isEmpty() ? 0 : 1 + R0111.QuantRegistros;
             }
         }
 
@@ -301,7 +312,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -312,7 +323,7 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public int REC_BRU_NCUM_TRIB_MI_002 { get; set; }
 
@@ -332,7 +343,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -343,7 +354,7 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
         
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public string MES_REFER_002 { get; set; }
 
@@ -357,7 +368,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -368,32 +379,32 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public int EstablishmentCode { get; set; }
+        public int COD_EST_002 { get; set; }
 
-        public string Name { get; set; }
+        public string NOME_003 { get; set; }
 
-        public string CompanyTaxId { get; set; }
+        public string CNPJ_004 { get; set; }
 
-        public string State { get; set; }
+        public string UF_005 { get; set; }
 
-        public string StateRegistration { get; set; }
+        public string IE_006 { get; set; }
 
-        public int MunicipalityCode { get; set; }
+        public int COD_MUN_007 { get; set; }
 
-        public string MunicipalRegistration { get; set; }
+        public string IM_008 { get; set; }
 
-        public string SufRamaCode { get; set; }
+        public string SUFRAMA_009 { get; set; }
 
         #endregion
 
-        public Registro0145 TaxInclusionDetails { get; set; }
-        public List<Registro0150> Participants { get; set; }
-        public List<Registro0190> Units { get; set; }
-        public List<Registro0200> Products { get; set; }
-        public List<Registro0400> NaturesOfOperation { get; set; }
-        public List<Registro0450> Notices { get; set; }
+        public Registro0145 R0145 { get; set; }
+        public List<Registro0150> R0150 { get; set; }
+        public List<Registro0190> R0190 { get; set; }
+        public List<Registro0200> R0200 { get; set; }
+        public List<Registro0400> R0400 { get; set; }
+        public List<Registro0450> R0450 { get; set; }
 
         /// <summary>
         /// The children start as an empty record and empty lists, so the Sum calls in
@@ -401,12 +412,12 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// </summary>
         public Registro0140()
         {
-            TaxInclusionDetails = new Registro0145();
-            Participants = new List<Registro0150>();
-            Units = new List<Registro0190>();
-            Products = new List<Registro0200>();
-            NaturesOfOperation = new List<Registro0400>();
-            Notices = new List<Registro0450>();
+            R0145 = new Registro0145();
+            R0150 = new List<Registro0150>();
+            R0190 = new List<Registro0190>();
+            R0200 = new List<Registro0200>();
+            R0400 = new List<Registro0400>();
+            R0450 = new List<Registro0450>();
         }
 
         #region [Calculados]
@@ -419,7 +430,7 @@ namespace Entity.Sped.EFD_Contribuicoes
                 // unit, product, nature of operation and notice under this establishment. An
                 // establishment with an empty code hides all of them, even ones that have codes.
                 // Example: a code with 2 participants and 3 products gives 1 + 0 + 2 + 3 = 6.
-                return RecordCode.isEmpty() ? 0 : 1 + TaxInclusionDetails.QuantRegistros + Participants.Sum(i => i.QuantRegistros) + Units.Sum(i => i.QuantRegistros) + Products.Sum(i => i.QuantRegistros) + NaturesOfOperation.Sum(i => i.QuantRegistros) + Notices.Sum(i => i.QuantRegistros);
+                return REG_001.isEmpty() ? 0 : 1 + R0145.QuantRegistros + R0150.Sum(i => i.QuantRegistros) + R0190.Sum(i => i.QuantRegistros) + R0200.Sum(i => i.QuantRegistros) + R0400.Sum(i => i.QuantRegistros) + R0450.Sum(i => i.QuantRegistros);
             }
         }
 
@@ -427,7 +438,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -438,7 +449,7 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public int COD_INC_TRIB_002 { get; set; }
 
@@ -462,7 +473,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -473,31 +484,31 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public string COD_PART_002 { get; set; }
 
-        public string Name { get; set; }
+        public string NOME_003 { get; set; }
 
         public string COD_PAIS_004 { get; set; }
 
-        public string CompanyTaxId { get; set; }
+        public string CNPJ_005 { get; set; }
 
-        public string PersonalTaxId { get; set; }
+        public string CPF_006 { get; set; }
 
-        public string StateRegistration { get; set; }
+        public string IE_007 { get; set; }
 
-        public int MunicipalityCode { get; set; }
+        public int COD_MUN_008 { get; set; }
 
-        public string SufRamaCode { get; set; }
+        public string SUFRAMA_009 { get; set; }
 
-        public string Address { get; set; }
+        public string END_010 { get; set; }
 
-        public string Number { get; set; }
+        public string NUM_011 { get; set; }
 
-        public string Complement { get; set; }
+        public string COMPL_012 { get; set; }
 
-        public string Neighborhood { get; set; }
+        public string BAIRRO_013 { get; set; }
 
         #endregion
 
@@ -507,7 +518,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -518,11 +529,11 @@ namespace Entity.Sped.EFD_Contribuicoes
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public string Unit { get; set; }
+        public string UNID_002 { get; set; }
 
-        public string Description { get; set; }
+        public string DESCR_003 { get; set; }
 
         #endregion
 
@@ -532,7 +543,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 

@@ -135,6 +135,8 @@ namespace Entity.Sped.EFD_Contribuicoes
             CONSOLIDADO,
             [Description("2")]
             INDIVIDUALIZADO,
+            [Description("1")]
+            EscrituracaoConsolidadaNivelPJJuridica = CONSOLIDADO,
         }
 
     }

@@ -9,27 +9,27 @@ namespace Entity.Sped.EFD_ICMS_IPI
     public class Bloco0
     {
         #region 0 - ABERTURA, IDENTIFICACAO E REFERENCIAS
-        public Registro0000 Abertura { get; set; }
-        public Registro0001 AberturaBloco { get; set; }
-        public Registro0002 ClassificacaoEstabelecimento { get; set; }
-        public Registro0005 DadosComplementares { get; set; }
-        public List<Registro0015> ContribuinteSubstituto { get; set; }
+        public Registro0000 b0000 { get; set; }
+        public Registro0001 b0001 { get; set; }
+        public Registro0002 b0002 { get; set; }
+        public Registro0005 b0005 { get; set; }
+        public List<Registro0015> b0015 { get; set; }
         #endregion 0 - ABERTURA, IDENTIFICACAO E REFERENCIAS
 
         #region 1 - ABERTURA DO ARQUIVO DIGITAL E IDENTIFICACAO DO CONTADOR
-        public Registro0100 Contabilista { get; set; }
-        public List<Registro0150> Participantes { get; set; }
-        public List<Registro0190> UnidadesMedida { get; set; }
-        public List<Registro0200> ItensIdentificacao { get; set; }
-        public List<Registro0300> Armazenagens { get; set; }
-        public List<Registro0400> NaturezasOperacao { get; set; }
-        public List<Registro0450> InformacoesComplementares { get; set; }
-        public List<Registro0460> ObservacoesLancamento { get; set; }
-        public List<Registro0500> PlanoContas { get; set; }
-        public List<Registro0600> CentrosCusto { get; set; }
+        public Registro0100 b0100 { get; set; }
+        public List<Registro0150> b0150 { get; set; }
+        public List<Registro0190> b0190 { get; set; }
+        public List<Registro0200> b0200 { get; set; }
+        public List<Registro0300> b0300 { get; set; }
+        public List<Registro0400> b0400 { get; set; }
+        public List<Registro0450> b0450 { get; set; }
+        public List<Registro0460> b0460 { get; set; }
+        public List<Registro0500> b0500 { get; set; }
+        public List<Registro0600> b0600 { get; set; }
         #endregion 1 - ABERTURA DO ARQUIVO DIGITAL E IDENTIFICACAO DO CONTADOR
 
-        public Registro0990 EncerramentoBloco0 { get; set; }
+        public Registro0990 b0990 { get; set; }
 
         /// <summary>
         /// Adds each record's own count plus every list entry's count; an empty list adds 0. Any
@@ -39,22 +39,22 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return Abertura.QuantRegistros +
-                       AberturaBloco.QuantRegistros +
-                       ClassificacaoEstabelecimento.QuantRegistros +
-                       DadosComplementares.QuantRegistros +
-                       ContribuinteSubstituto.Sum(i => i.QuantRegistros) +
-                       Contabilista.QuantRegistros +
-                       Participantes.Sum(i => i.QuantRegistros) +
-                       UnidadesMedida.Sum(i => i.QuantRegistros) +
-                       ItensIdentificacao.Sum(i => i.QuantRegistros) +
-                       Armazenagens.Sum(i => i.QuantRegistros) +
-                       NaturezasOperacao.Sum(i => i.QuantRegistros) +
-                       InformacoesComplementares.Sum(i => i.QuantRegistros) +
-                       ObservacoesLancamento.Sum(i => i.QuantRegistros) +
-                       PlanoContas.Sum(i => i.QuantRegistros) +
-                       CentrosCusto.Sum(i => i.QuantRegistros) +
-                       EncerramentoBloco0.QuantRegistros;
+                return b0000.QuantRegistros +
+                       b0001.QuantRegistros +
+                       b0002.QuantRegistros +
+                       b0005.QuantRegistros +
+                       b0015.Sum(i => i.QuantRegistros) +
+                       b0100.QuantRegistros +
+                       b0150.Sum(i => i.QuantRegistros) +
+                       b0190.Sum(i => i.QuantRegistros) +
+                       b0200.Sum(i => i.QuantRegistros) +
+                       b0300.Sum(i => i.QuantRegistros) +
+                       b0400.Sum(i => i.QuantRegistros) +
+                       b0450.Sum(i => i.QuantRegistros) +
+                       b0460.Sum(i => i.QuantRegistros) +
+                       b0500.Sum(i => i.QuantRegistros) +
+                       b0600.Sum(i => i.QuantRegistros) +
+                       b0990.QuantRegistros;
             }
         }
 
@@ -63,22 +63,22 @@ namespace Entity.Sped.EFD_ICMS_IPI
         /// </summary>
         public Bloco0()
         {
-            Abertura = new Registro0000();
-            AberturaBloco = new Registro0001();
-            ClassificacaoEstabelecimento = new Registro0002();
-            DadosComplementares = new Registro0005();
-            ContribuinteSubstituto = new List<Registro0015>();
-            Contabilista = new Registro0100();
-            Participantes = new List<Registro0150>();
-            UnidadesMedida = new List<Registro0190>();
-            ItensIdentificacao = new List<Registro0200>();
-            Armazenagens = new List<Registro0300>();
-            NaturezasOperacao = new List<Registro0400>();
-            InformacoesComplementares = new List<Registro0450>();
-            ObservacoesLancamento = new List<Registro0460>();
-            PlanoContas = new List<Registro0500>();
-            CentrosCusto = new List<Registro0600>();
-            EncerramentoBloco0 = new Registro0990();
+            b0000 = new Registro0000();
+            b0001 = new Registro0001();
+            b0002 = new Registro0002();
+            b0005 = new Registro0005();
+            b0015 = new List<Registro0015>();
+            b0100 = new Registro0100();
+            b0150 = new List<Registro0150>();
+            b0190 = new List<Registro0190>();
+            b0200 = new List<Registro0200>();
+            b0300 = new List<Registro0300>();
+            b0400 = new List<Registro0400>();
+            b0450 = new List<Registro0450>();
+            b0460 = new List<Registro0460>();
+            b0500 = new List<Registro0500>();
+            b0600 = new List<Registro0600>();
+            b0990 = new Registro0990();
         }
     }
 }

@@ -9,19 +9,19 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class Bloco1
     {
-        public Registro1001 Header { get; set; }
-        public Registro1010 ObligationIndicators { get; set; }
-        public List<Registro1600> CardTotals { get; set; }
+        public Registro1001 R1001 { get; set; }
+        public Registro1010 R1010 { get; set; }
+        public List<Registro1600> R1600 { get; set; }
         public List<Registro1700> DocumentBooklets { get; set; }
-        public Registro1990 Trailer { get; set; }
+        public Registro1990 R1990 { get; set; }
 
         public Bloco1()
         {
-            Header = new Registro1001();
-            ObligationIndicators = new Registro1010();
-            CardTotals = new List<Registro1600>();
+            R1001 = new Registro1001();
+            R1010 = new Registro1010();
+            R1600 = new List<Registro1600>();
             DocumentBooklets = new List<Registro1700>();
-            Trailer = new Registro1990();
+            R1990 = new Registro1990();
         }
 
         public int QuantRegistros
@@ -30,11 +30,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // The trailer is included, so a total copied into QTD_LIN_1_002 counts the trailer
                 // line too.
-                return Header.QuantRegistros +
-                       ObligationIndicators.QuantRegistros +
-                       CardTotals.Sum(i => i.QuantRegistros) +
+                return R1001.QuantRegistros +
+                       R1010.QuantRegistros +
+                       R1600.Sum(i => i.QuantRegistros) +
                        DocumentBooklets.Sum(i => i.QuantRegistros) +
-                       Trailer.QuantRegistros;
+                       R1990.QuantRegistros;
             }
         }
     }

@@ -9,29 +9,29 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class BlocoB
     {
-        public RegistroB001 Header { get; set; }
-        public List<RegistroB020> ServiceNotes { get; set; }
-        public List<RegistroB030> ServiceDocumentSeries { get; set; }
-        public List<RegistroB350> CostCenterEntries { get; set; }
-        public List<RegistroB420> ServiceRevenues { get; set; }
-        public List<RegistroB440> RetainedIssTotals { get; set; }
-        public List<RegistroB460> Deductions { get; set; }
-        public RegistroB470 IssSummary { get; set; }
-        public RegistroB500 ProfessionalSummary { get; set; }
-        public RegistroB990 BlockTrailer { get; set; }
+        public RegistroB001 b001 { get; set; }
+        public List<RegistroB020> b020 { get; set; }
+        public List<RegistroB030> b030 { get; set; }
+        public List<RegistroB350> b350 { get; set; }
+        public List<RegistroB420> b420 { get; set; }
+        public List<RegistroB440> b440 { get; set; }
+        public List<RegistroB460> b460 { get; set; }
+        public RegistroB470 b470 { get; set; }
+        public RegistroB500 b500 { get; set; }
+        public RegistroB990 b990 { get; set; }
 
         public BlocoB()
         {
-            Header = new RegistroB001();
-            ServiceNotes = new List<RegistroB020>();
-            ServiceDocumentSeries = new List<RegistroB030>();
-            CostCenterEntries = new List<RegistroB350>();
-            ServiceRevenues = new List<RegistroB420>();
-            RetainedIssTotals = new List<RegistroB440>();
-            Deductions = new List<RegistroB460>();
-            IssSummary = new RegistroB470();
-            ProfessionalSummary = new RegistroB500();
-            BlockTrailer = new RegistroB990();
+            b001 = new RegistroB001();
+            b020 = new List<RegistroB020>();
+            b030 = new List<RegistroB030>();
+            b350 = new List<RegistroB350>();
+            b420 = new List<RegistroB420>();
+            b440 = new List<RegistroB440>();
+            b460 = new List<RegistroB460>();
+            b470 = new RegistroB470();
+            b500 = new RegistroB500();
+            b990 = new RegistroB990();
         }
 
         public int QuantRegistros
@@ -41,16 +41,16 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 // Child lines come in through each parent's own count: B025 through B020, B035
                 // through B030, B510 through B500. None is added here on its own, so nothing is
                 // counted twice. The trailer's own line is part of the total.
-                return Header.QuantRegistros
-                    + ServiceNotes.Sum(i => i.QuantRegistros)
-                    + ServiceDocumentSeries.Sum(i => i.QuantRegistros)
-                    + CostCenterEntries.Sum(i => i.QuantRegistros)
-                    + ServiceRevenues.Sum(i => i.QuantRegistros)
-                    + RetainedIssTotals.Sum(i => i.QuantRegistros)
-                    + Deductions.Sum(i => i.QuantRegistros)
-                    + IssSummary.QuantRegistros
-                    + ProfessionalSummary.QuantRegistros
-                    + BlockTrailer.QuantRegistros;
+                return b001.QuantRegistros
+                    + b020.Sum(i => i.QuantRegistros)
+                    + b030.Sum(i => i.QuantRegistros)
+                    + b350.Sum(i => i.QuantRegistros)
+                    + b420.Sum(i => i.QuantRegistros)
+                    + b440.Sum(i => i.QuantRegistros)
+                    + b460.Sum(i => i.QuantRegistros)
+                    + b470.QuantRegistros
+                    + b500.QuantRegistros
+                    + b990.QuantRegistros;
             }
         }
     }

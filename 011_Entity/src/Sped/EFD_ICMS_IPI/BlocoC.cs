@@ -69,6 +69,14 @@ namespace Entity.Sped.EFD_ICMS_IPI
             ENTRADA = 0,
             [Description("Saida")]
             SAIDA = 1,
+            [Description("Entrada")]
+            Entrada = ENTRADA,
+            [Description("Entrada")]
+            EntradaTerceirosEmitidosContribuinte = ENTRADA,
+            [Description("Saida")]
+            Saida = SAIDA,
+            [Description("Saida")]
+            SaidaPrestacaoServicoMercadoria = SAIDA,
         }
 
         /// <summary>
@@ -80,6 +88,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             PROPRIA = 0,
             [Description("Terceiros")]
             TERCEIROS = 1,
+            [Description("Própria")]
+            EMissao_PROPRIA = PROPRIA,
         }
         #endregion
     }
@@ -101,6 +111,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             COM_DADOS = 0,
             [Description("Sem dados informados")]
             SEM_DADOS = 1,
+            [Description("Com dados informados")]
+            Com_Dados_de_Bloco = COM_DADOS,
         }
     }
 }

@@ -10,27 +10,27 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class BlocoD
     {
-        public RegistroD001 Header { get; set; }
-        public List<RegistroD100> Documents { get; set; }
-        public List<RegistroD300> DailyServices { get; set; }
-        public List<RegistroD350> FiscalCashRecords { get; set; }
-        public List<RegistroD400> StateRevenues { get; set; }
-        public List<RegistroD500> CommunicationServices { get; set; }
-        public List<RegistroD600> UtilityServices { get; set; }
-        public List<RegistroD695> ConsolidatedInvoices { get; set; }
-        public RegistroD990 Trailer { get; set; }
+        public RegistroD001 d001 { get; set; }
+        public List<RegistroD100> d100 { get; set; }
+        public List<RegistroD300> d300 { get; set; }
+        public List<RegistroD350> d350 { get; set; }
+        public List<RegistroD400> d400 { get; set; }
+        public List<RegistroD500> d500 { get; set; }
+        public List<RegistroD600> d600 { get; set; }
+        public List<RegistroD695> d695 { get; set; }
+        public RegistroD990 d990 { get; set; }
 
         public BlocoD()
         {
-            Header = new RegistroD001();
-            Documents = new List<RegistroD100>();
-            DailyServices = new List<RegistroD300>();
-            FiscalCashRecords = new List<RegistroD350>();
-            StateRevenues = new List<RegistroD400>();
-            CommunicationServices = new List<RegistroD500>();
-            UtilityServices = new List<RegistroD600>();
-            ConsolidatedInvoices = new List<RegistroD695>();
-            Trailer = new RegistroD990();
+            d001 = new RegistroD001();
+            d100 = new List<RegistroD100>();
+            d300 = new List<RegistroD300>();
+            d350 = new List<RegistroD350>();
+            d400 = new List<RegistroD400>();
+            d500 = new List<RegistroD500>();
+            d600 = new List<RegistroD600>();
+            d695 = new List<RegistroD695>();
+            d990 = new RegistroD990();
         }
 
         public int QuantRegistros
@@ -39,15 +39,15 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // The trailer's line is in the total, so the value for the trailer's count field
                 // must be taken after it is filled.
-                return Header.QuantRegistros
-                        + Documents.Sum(i => i.QuantRegistros)
-                        + DailyServices.Sum(i => i.QuantRegistros)
-                        + FiscalCashRecords.Sum(i => i.QuantRegistros)
-                        + StateRevenues.Sum(i => i.QuantRegistros)
-                        + CommunicationServices.Sum(i => i.QuantRegistros)
-                        + UtilityServices.Sum(i => i.QuantRegistros)
-                        + ConsolidatedInvoices.Sum(i => i.QuantRegistros)
-                        + Trailer.QuantRegistros;
+                return d001.QuantRegistros
+                        + d100.Sum(i => i.QuantRegistros)
+                        + d300.Sum(i => i.QuantRegistros)
+                        + d350.Sum(i => i.QuantRegistros)
+                        + d400.Sum(i => i.QuantRegistros)
+                        + d500.Sum(i => i.QuantRegistros)
+                        + d600.Sum(i => i.QuantRegistros)
+                        + d695.Sum(i => i.QuantRegistros)
+                        + d990.QuantRegistros;
             }
         }
 

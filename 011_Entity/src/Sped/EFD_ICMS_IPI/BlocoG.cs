@@ -5,13 +5,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class BlocoG
     {
-        public RegistroG001 Header { get; set; }
-        public RegistroG990 Trailer { get; set; }
+        public RegistroG001 g001 { get; set; }
+        public RegistroG990 g990 { get; set; }
 
         public BlocoG()
         {
-            Header = new RegistroG001();
-            Trailer = new RegistroG990();
+            g001 = new RegistroG001();
+            g990 = new RegistroG990();
         }
 
         public int QuantRegistros
@@ -19,8 +19,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             get
             {
                 // Each part adds 0 or 1, so the total runs from 0 to 2.
-                return Header.QuantRegistroUnico
-                    + Trailer.QuantRegistroUnico;
+                return g001.QuantRegistroUnico
+                    + g990.QuantRegistroUnico;
             }
         }
     }

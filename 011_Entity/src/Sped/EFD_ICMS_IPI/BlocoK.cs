@@ -5,13 +5,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class BlocoK
     {
-        public RegistroK001 Header { get; set; }
-        public RegistroK990 Trailer { get; set; }
+        public RegistroK001 k001 { get; set; }
+        public RegistroK990 k990 { get; set; }
 
         public BlocoK()
         {
-            Header = new RegistroK001();
-            Trailer = new RegistroK990();
+            k001 = new RegistroK001();
+            k990 = new RegistroK990();
         }
 
         public int QuantRegistros
@@ -20,8 +20,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // Uses QuantRegistroUnico, the only count these records have. A block left unset
                 // adds 0.
-                return Header.QuantRegistroUnico
-                    + Trailer.QuantRegistroUnico;
+                return k001.QuantRegistroUnico
+                    + k990.QuantRegistroUnico;
             }
         }
     }

@@ -54,6 +54,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
             VERSAO_13 = 13,
             VERSAO_14 = 14,
             VERSAO_15 = 15,
+            VERSAO_013 = VERSAO_13,
+            VERSAO_014 = VERSAO_14,
+            V014 = VERSAO_14,
+            _201 = VERSAO_14,
+            VERSAO_015 = VERSAO_15,
         }
 
         public enum FINALIDADE_ARQUIVO
@@ -62,6 +67,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             REMESSA_ORIGINAL = 0,
             [Description("Remessa do arquivo substituto")]
             REMESSA_SUBSTITUTA = 1,
+            [Description("Remessa do arquivo original")]
+            REMESSA_ARQUIVO_ORIGINAL = REMESSA_ORIGINAL,
         }
 
         /// <summary>

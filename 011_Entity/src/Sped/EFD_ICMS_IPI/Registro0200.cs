@@ -83,6 +83,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             SERVIÇOS = 09,
             OUTROS_INSUMOS = 10,
             OUTRAS = 99,
+            MERCADO_INTERNO = MERCADORIA_PARA_REVENDA,
         }
         #endregion
     }

@@ -30,6 +30,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
             COM_DADOS,
             [Description("Sem dados informados")]
             SEM_DADOS,
+            [Description("Sem dados informados")]
+            Sem_Dados = SEM_DADOS,
         }
     }
 }

@@ -31,11 +31,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string VL_ISS_020 { get; set; }
         public string COD_INF_OBS_021 { get; set; }
 
-        public List<RegistroB025> ServiceItems { get; set; }
+        public List<RegistroB025> b025 { get; set; }
 
         public RegistroB020()
         {
-            ServiceItems = new List<RegistroB025>();
+            b025 = new List<RegistroB025>();
         }
 
         public int QuantRegistros
@@ -47,7 +47,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
                 // Example: a note with two items writes 3 lines. Items under a note with an empty
                 // REG_001 are not counted.
-                return 1 + ServiceItems.Sum(i => i.QuantRegistros);
+                return 1 + b025.Sum(i => i.QuantRegistros);
             }
         }
     }

@@ -21,11 +21,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string VL_ISS_011 { get; set; }
         public string COD_INF_OBS_012 { get; set; }
 
-        public List<RegistroB035> ServiceItemDetails { get; set; }
+        public List<RegistroB035> b035 { get; set; }
 
         public RegistroB030()
         {
-            ServiceItemDetails = new List<RegistroB035>();
+            b035 = new List<RegistroB035>();
         }
 
         public int QuantRegistros
@@ -36,7 +36,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                     return 0;
 
                 // Details under a series with an empty REG_001 are not counted.
-                return 1 + ServiceItemDetails.Sum(i => i.QuantRegistros);
+                return 1 + b035.Sum(i => i.QuantRegistros);
             }
         }
     }

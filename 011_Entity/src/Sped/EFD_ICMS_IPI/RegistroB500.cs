@@ -14,11 +14,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string QTD_PROF_003 { get; set; }
         public string VL_OR_004 { get; set; }
 
-        public List<RegistroB510> Professionals { get; set; }
+        public List<RegistroB510> b510 { get; set; }
 
         public RegistroB500()
         {
-            Professionals = new List<RegistroB510>();
+            b510 = new List<RegistroB510>();
         }
 
         public int QuantRegistros
@@ -28,7 +28,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 if (REG_001.isEmpty())
                     return 0;
 
-                return 1 + Professionals.Sum(i => i.QuantRegistros);
+                return 1 + b510.Sum(i => i.QuantRegistros);
             }
         }
     }

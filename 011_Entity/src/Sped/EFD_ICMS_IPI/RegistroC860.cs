@@ -19,13 +19,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public Int32 DOC_INI_005 { get; set; }
         public Int32 DOC_FIM_006 { get; set; }
 
-        public List<RegistroC870> Items { get; set; }
-        public List<RegistroC890> TaxSummaries { get; set; }
+        public List<RegistroC870> C870 { get; set; }
+        public List<RegistroC890> C890 { get; set; }
 
         public RegistroC860()
         {
-            Items = new List<RegistroC870>();
-            TaxSummaries = new List<RegistroC890>();
+            C870 = new List<RegistroC870>();
+            C890 = new List<RegistroC890>();
         }
 
         public int QuantRegistros
@@ -37,7 +37,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
                 // Worked example: two items with conversions and one summary give 1 + (2 + 2) + 1
                 // = 6.
-                return 1 + Items.Sum(i => i.QuantRegistros) + TaxSummaries.Sum(i => i.QuantRegistros);
+                return 1 + C870.Sum(i => i.QuantRegistros) + C890.Sum(i => i.QuantRegistros);
             }
         }
 

@@ -15,13 +15,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string CST_ICMS_005 { get; set; }
         public Int32 CFOP_006 { get; set; }
 
-        public RegistroC880 Conversion { get; set; }
+        public RegistroC880 C880 { get; set; }
 
         public RegistroC870()
         {
             // Created here so the count never meets a null. It adds nothing until its own REG_001
             // is set.
-            Conversion = new RegistroC880();
+            C880 = new RegistroC880();
         }
 
         public int QuantRegistros
@@ -32,7 +32,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                     return 0;
 
                 // Adds 0 or 1 for the conversion. An item with a filled C880 writes 2 lines.
-                return 1 + Conversion.QuantRegistros;
+                return 1 + C880.QuantRegistros;
             }
         }
 

@@ -24,7 +24,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - TEXTO FIXO CONTENDO “D100”
+        public string REG_001 { get; set; } // R - TEXTO FIXO CONTENDO “D100”
 
         // 002 IND_OPER C
         public int IND_OPER_002 { get; set; } //R - 0- Aquisição 1- Prestação
@@ -108,63 +108,63 @@ namespace Entity.Sped.EFD_ICMS_IPI
         // 025 COD_MUN_DEST N
         public int COD_MUN_DEST_025 { get; set; } // R - Código do município de destino do CTRC conforme a Tabela IBGE, Anexo I.
         // Preencher com "99999"  em operações de exterior (Exterior do País).
-        public RegistroD101 InterstateIcmsInfo { get; set; } // **(D101)
+        public RegistroD101 d101 { get; set; } // **(D101)
 
         /// <summary>
         /// The constructor sets this to an empty list. The count can then sum it straight away.
         /// Assigning null instead makes Enumerable.Sum throw ArgumentNullException when
         /// QuantRegistros is read.
         /// </summary>
-        public List<RegistroD110> ServiceItems { get; set; } // **(D110)
+        public List<RegistroD110> d110 { get; set; } // **(D110)
 
         /// <summary>
         /// Starts as an empty list. Every element adds its own QuantRegistros to the D100 total, so
         /// an element whose Reg is empty adds nothing.
         /// </summary>
-        public List<RegistroD130> CarrierInfos { get; set; } // **(D130)
+        public List<RegistroD130> d130 { get; set; } // **(D130)
 
         /// <summary>
         /// This holds a single D140, not a list, so a D100 can carry at most one D140 line. The
         /// constructor always creates the instance, so a missing D140 is shown by leaving its Reg
         /// empty, not by null.
         /// </summary>
-        public RegistroD140 WaterTransport { get; set; } // **(D140)
+        public RegistroD140 d140 { get; set; } // **(D140)
 
         /// <summary>
         /// Single D150 instance, created by the constructor. It adds a line only once its Reg is
         /// filled in.
         /// </summary>
-        public RegistroD150 PassengerTransport { get; set; } // **(D150)
+        public RegistroD150 d150 { get; set; } // **(D150)
 
         /// <summary>
         /// Each D160 counts its own line plus its D161 and D162 lines, so the whole cargo subtree
         /// flows into the D100 total.
         /// </summary>
-        public List<RegistroD160> CargoDeliveries { get; set; } // **(D160)
+        public List<RegistroD160> d160 { get; set; } // **(D160)
 
         /// <summary>
         /// Single D170 instance, created empty by the constructor. It adds 0 lines until Reg is
         /// set.
         /// </summary>
-        public RegistroD170 IntermediaryRedispatch { get; set; } // **(D170)
+        public RegistroD170 d170 { get; set; } // **(D170)
 
         /// <summary>
         /// Starts as an empty list. An empty list adds 0 lines, because Sum of an empty sequence is
         /// 0.
         /// </summary>
-        public List<RegistroD180> ThirdPartyInvoices { get; set; } // **(D180)
+        public List<RegistroD180> d180 { get; set; } // **(D180)
 
         /// <summary>
         /// Starts as an empty list. Each D190 adds exactly one line, because D190 has no children
         /// in this model.
         /// </summary>
-        public List<RegistroD190> TaxSummaries { get; set; } // **(D190)
+        public List<RegistroD190> d190 { get; set; } // **(D190)
 
         /// <summary>
         /// Each D195 adds its own line plus one line for each of its D197 adjustments whose Reg is
         /// filled in.
         /// </summary>
-        public List<RegistroD195> FiscalObservations { get; set; } // **(D195)
+        public List<RegistroD195> d195 { get; set; } // **(D195)
         /// <summary>
         /// CST_ICMS and CFOP have no numbered field tag, unlike the other properties. They have no
         /// part in QuantRegistros.
@@ -181,24 +181,24 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Single-instance child. It is counted only through its Reg, so creating it here adds
             // no line by itself.
-            InterstateIcmsInfo = new RegistroD101();
+            d101 = new RegistroD101();
             // The lists start empty, so a freshly built D100 with Reg "D100" counts exactly 1
             // line.
-            ServiceItems = new List<RegistroD110>();
-            CarrierInfos = new List<RegistroD130>();
+            d110 = new List<RegistroD110>();
+            d130 = new List<RegistroD130>();
             // Created like D101. The caller marks it present by setting Reg, not by replacing the
             // instance.
-            WaterTransport = new RegistroD140();
-            PassengerTransport = new RegistroD150();
+            d140 = new RegistroD140();
+            d150 = new RegistroD150();
             // Lists are never null after construction unless a caller assigns null. A null list
             // would make the Sum in QuantRegistros throw.
-            CargoDeliveries = new List<RegistroD160>();
-            IntermediaryRedispatch = new RegistroD170();
-            ThirdPartyInvoices = new List<RegistroD180>();
-            TaxSummaries = new List<RegistroD190>();
+            d160 = new List<RegistroD160>();
+            d170 = new RegistroD170();
+            d180 = new List<RegistroD180>();
+            d190 = new List<RegistroD190>();
             // Last of the eagerly created children. The order here does not matter to the count,
             // because the count only adds terms together.
-            FiscalObservations = new List<RegistroD195>();
+            d195 = new List<RegistroD195>();
         }
 
         /*
@@ -210,9 +210,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
             // are counted even when this record's own Reg is empty. Example: Reg "D100", two D110
             // each holding one D120, and one D190, with the other children left unset. That gives
             // 1 + 0 + (2 + 2) + 0 + 0 + 0 + 0 + 0 + 0 + 1 + 0 = 6 lines.
-            get => (Reg.isEmpty() ? 0 : 1) + InterstateIcmsInfo.QuantRegistros + ServiceItems.Sum(i => i.QuantRegistros) + CarrierInfos.Sum(i => i.QuantRegistros) +
-                WaterTransport.QuantRegistros + PassengerTransport.QuantRegistros + CargoDeliveries.Sum(i => i.QuantRegistros) +
-                IntermediaryRedispatch.QuantRegistros + ThirdPartyInvoices.Sum(i => i.QuantRegistros) + TaxSummaries.Sum(i => i.QuantRegistros) + FiscalObservations.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d101.QuantRegistros + d110.Sum(i => i.QuantRegistros) + d130.Sum(i => i.QuantRegistros) +
+                d140.QuantRegistros + d150.QuantRegistros + d160.Sum(i => i.QuantRegistros) +
+                d170.QuantRegistros + d180.Sum(i => i.QuantRegistros) + d190.Sum(i => i.QuantRegistros) + d195.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -230,7 +230,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D101"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D101"
 
         // 002 VL_FCP_UF_DEST N
         public string VL_FCP_UF_DEST_002 { get; set; } // R - Valor total do ICMS Fundo de Combate à Pobreza (FCP) da UF de destino
@@ -247,7 +247,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // A leaf record: one line when Reg is filled, none otherwise. The other fields are not
             // checked, so a D101 whose Reg is set still counts even if every value is empty.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -264,7 +264,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D110”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D110”
 
         // 002 NUM_ITEM C
         public string NUM_ITEM_002 { get; set; } // R - Número seqüencial do item na NF de transporte e do respectivo documento fiscal. Corresponde a cada item/tipo do serviço
@@ -281,7 +281,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         //  - (Valor da somatória de todas as outras despesas, mas não tributadas pelo ICMS)
 
         // filho
-        public List<RegistroD120> Municipalities { get; set; } //** (D120)
+        public List<RegistroD120> d120 { get; set; } //** (D120)
 
         /// <summary>
         /// Builds the D120 list up front so QuantRegistros can always sum it.
@@ -289,7 +289,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD110()
         {
             // Starts empty. A D110 with no municipalities counts just its own line.
-            Municipalities = new List<RegistroD120>();
+            d120 = new List<RegistroD120>();
         }
 
         /*
@@ -300,7 +300,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             // Own line plus one line for each D120 whose Reg is set. Example: Reg "D110" with
             // three D120 entries gives 1 + 3 = 4. D120 lines are still counted when this Reg is
             // empty.
-            get => (Reg.isEmpty() ? 0 : 1) + Municipalities.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d120.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -316,7 +316,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D120"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D120"
 
         // 002 COD_MUN_ORIG C
         public string COD_MUN_ORIG_002 { get; set; } // R - Código do município de origem do CTRC conforme a tabela IBGE, Anexo I.
@@ -338,7 +338,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in. The field values play no part.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -355,7 +355,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D130”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D130”
 
         // 002 COD_PART_CONSG C
         public string COD_PART_CONSG_002 { get; set; } // R - Código do participante Consignatário (campo 02 do Registro 0150)
@@ -406,7 +406,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in. The other fields are not read here.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -423,7 +423,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D140”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D140”
 
         // 002 COD_PART_CONSG C
         public string COD_PART_CONSG_002 { get; set; } // R - Código do participante Consignatário (campo 02 do Registro 0150)
@@ -475,7 +475,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Counts 1 only when Reg is filled in. The D140 stays in the D100 total as 0 until
             // then.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -491,7 +491,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D150”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D150”
 
         // 002 COD_MUN_ORIG C
         public string COD_MUN_ORIG_002 { get; set; } // R - Código do município de origem do CTRC conforme a tabela IBGE, Anexo I.
@@ -534,7 +534,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -550,7 +550,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D160"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D160"
 
         // 002 DESPACHO C
         public string Despacho { get; set; } // R – Número do despacho
@@ -576,12 +576,12 @@ namespace Entity.Sped.EFD_ICMS_IPI
         // Preencher com "99999" em uma das seguintes situações: - exterior (Exterior do País)
 
         // obsFilhos
-        public RegistroD161 CargoCollection { get; set; } // **(D161)
+        public RegistroD161 d161 { get; set; } // **(D161)
 
         /// <summary>
         /// Starts as an empty list. Each D162 adds one line when its Reg is set.
         /// </summary>
-        public List<RegistroD162> CargoInvoices { get; set; } // **(D162)
+        public List<RegistroD162> d162 { get; set; } // **(D162)
 
         /// <summary>
         /// Creates the D161 with Reg unset and an empty D162 list. A new D160 with Reg set
@@ -590,9 +590,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD160()
         {
             // A single child, so at most one D161 line per D160.
-            CargoCollection = new RegistroD161();
+            d161 = new RegistroD161();
             // Kept non-null so the Sum in QuantRegistros cannot fail on a fresh object.
-            CargoInvoices = new List<RegistroD162>();
+            d162 = new List<RegistroD162>();
         }
 
         /*
@@ -602,7 +602,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus 0 or 1 for D161 plus one for each filled D162. Example: Reg "D160",
             // D161 Reg set and two D162 gives 1 + 1 + 2 = 4.
-            get => (Reg.isEmpty() ? 0 : 1) + CargoCollection.QuantRegistros + CargoInvoices.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d161.QuantRegistros + d162.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -617,7 +617,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D161"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D161"
 
         // 002 IND_CARGA C
         public string IND_CARGA_002 { get; set; } // R - Indicador do tipo de carga registrada em CT-e:
@@ -650,7 +650,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -665,7 +665,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D162"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D162"
 
         // 002 COD_MOD C
         public string COD_MOD_002 { get; set; } // R - Código do tipo de Documento Fiscal, conforme a Tabela indicada no item 4.1.1
@@ -703,7 +703,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -719,7 +719,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D170”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D170”
 
         // 002 COD_PART_CONSG C
         public string COD_PART_CONSG_002 { get; set; } // R - Código do participante Consignatário (campo 02 do Registro 0150)
@@ -770,7 +770,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -786,7 +786,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D180”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D180”
 
         // 002 NUM_SEQ C
         public string NUM_SEQ_002 { get; set; } // R - Número seqüencial do período em que o viajante permaneceu à bordo
@@ -850,7 +850,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -867,7 +867,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R – Texto fixo contendo “D190”
+        public string REG_001 { get; set; } // R – Texto fixo contendo “D190”
 
         // 002 CST_ICMS C
         public int CST_ICMS_002 { get; set; } // R – Preencher com os dados do campo 07 do registro analítico
@@ -900,7 +900,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Counts 1 only when Reg is filled in. The numeric fields do not affect the count,
             // even when all of them are zero.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -915,7 +915,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R – Texto fixo contendo “D195”
+        public string REG_001 { get; set; } // R – Texto fixo contendo “D195”
 
         // 002 COD_OBS C
         public string CodObs { get; set; } // R – Preencher com o código da observação do lançamento fiscal (campo 02 do Registro 0460)
@@ -924,7 +924,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string TXT_COMPL_003 { get; set; } // (A) – Texto complementar do documento fiscal
 
         // filho
-        public List<RegistroD197> Adjustments { get; set; } // **(D197)
+        public List<RegistroD197> d197 { get; set; } // **(D197)
 
 
         /// <summary>
@@ -933,7 +933,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD195()
         {
             // Starts empty. A D195 without adjustments counts only its own line.
-            Adjustments = new List<RegistroD197>();
+            d197 = new List<RegistroD197>();
         }
 
         /*
@@ -943,7 +943,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus one line for each D197 whose Reg is set. Example: Reg "D195" with two
             // D197 gives 1 + 2 = 3.
-            get => (Reg.isEmpty() ? 0 : 1) + Adjustments.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d197.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -960,7 +960,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D197"
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D197"
 
         // 002 COD_AJ C
         public string CodAj { get; set; } // R - Código do ajuste da apuração do ICMS, de acordo com o preenchimento do Registro E111,
@@ -994,7 +994,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “"D300"
+        public string REG_001 { get; set; } // R - Texto fixo contendo “"D300"
 
         // 002 COD_MOD C
         public string COD_MOD_002 { get; set; } // R - Código do modelo do documento fiscal, conforme a Tabela 4.1.1- Tabela de Documentos Fiscais
@@ -80,10 +80,10 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string CodCta { get; set; } // R - Código da conta analítica contábil debitada/creditada
 
         // filho
-        public List<RegistroD301> CancelledDocuments { get; set; } //** (D301)
+        public List<RegistroD301> d301 { get; set; } //** (D301)
 
         // filho
-        public List<RegistroD310> MunicipalServices { get; set; } //** (D310)
+        public List<RegistroD310> d310 { get; set; } //** (D310)
 
         /// <summary>
         /// Both child lists are created here so the Sum calls in QuantRegistros work on a new
@@ -92,9 +92,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD300()
         {
             // Starts empty. Each D301 adds one line when its Reg is set.
-            CancelledDocuments = new List<RegistroD301>();
+            d301 = new List<RegistroD301>();
             // Starts empty. Each D310 adds one line when its Reg is set.
-            MunicipalServices = new List<RegistroD310>();
+            d310 = new List<RegistroD310>();
         }
 
         /*
@@ -104,7 +104,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus the D301 and D310 lines. Example: Reg "D300", two D301 and one D310
             // gives 1 + 2 + 1 = 4. The children are counted even when this record's Reg is empty.
-            get => (Reg.isEmpty() ? 0 : 1) + CancelledDocuments.Sum(i => i.QuantRegistros) + MunicipalServices.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d301.Sum(i => i.QuantRegistros) + d310.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -120,7 +120,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo "D301"
+        public string REG_001 { get; set; } // R - Texto fixo contendo "D301"
 
         // 002 NUM_DOC_CANC C
         public string NUM_DOC_CANC_002 { get; set; } // R- Número do documento fiscal cancelado
@@ -131,7 +131,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -147,7 +147,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo " D310"
+        public string REG_001 { get; set; } // R - Texto fixo contendo " D310"
 
         // 002 COD_MUN_ORIG C
         public string COD_MUN_ORIG_002 { get; set; } // R - Código do Município de início da prestação
@@ -167,7 +167,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D350”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D350”
 
         // 002 COD_MOD C
         public string COD_MOD_002 { get; set; } // R - Código do modelo do documento fiscal, conforme a Tabela _4.1.1 - 06 – NF/ECF, 13 - 2D, 14 - 2E, 15 - 2F e 16 – 2G
@@ -37,7 +37,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         // Registro P012 – GRANDE BELÉM – 139_141; Registro P013 – ECF – 181_183
 
         // obsFilhos
-        public List<RegistroD355> DailySales { get; set; } // **(D355)
+        public List<RegistroD355> d355 { get; set; } // **(D355)
 
         /// <summary>
         /// Creates the D355 list so the Sum in QuantRegistros always has a sequence to add up.
@@ -45,7 +45,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD350()
         {
             // Starts empty, so a new D350 with Reg set counts 1 line.
-            DailySales = new List<RegistroD355>();
+            d355 = new List<RegistroD355>();
         }
 
         /*
@@ -55,7 +55,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus each D355 subtree. Example: Reg "D350" and one D355 holding a D360 and
             // one D390 gives 1 + (1 + 1 + 0 + 1) = 4.
-            get => (Reg.isEmpty() ? 0 : 1) + DailySales.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d355.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -72,7 +72,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D355”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D355”
 
         // 002 DT_DOC C
         public string DT_DOC_002 { get; set; } // R - Data de redução de “Z” do ECF relativa ao movimento objeto da apuração
@@ -96,17 +96,17 @@ namespace Entity.Sped.EFD_ICMS_IPI
         //  desconto, se esse for efetuado no final do cupom
 
         // obsFilhos
-        public RegistroD360 PisCofinsTotals { get; set; } // **(D360)
+        public RegistroD360 d360 { get; set; } // **(D360)
 
         /// <summary>
         /// Each D365 carries its own D370 children, so this list adds the lines of two levels.
         /// </summary>
-        public List<RegistroD365> ProductTotals { get; set; } // **(D365)
+        public List<RegistroD365> d365 { get; set; } // **(D365)
 
         /// <summary>
         /// Each D390 is a leaf record and adds 0 or 1 line.
         /// </summary>
-        public List<RegistroD390> TaxBreakdowns { get; set; } // **(D390)
+        public List<RegistroD390> d390 { get; set; } // **(D390)
 
         /// <summary>
         /// Creates the D360 with Reg unset and two empty lists. The D360 therefore adds no line
@@ -115,11 +115,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD355()
         {
             // A single child, so at most one D360 line per D355.
-            PisCofinsTotals = new RegistroD360();
+            d360 = new RegistroD360();
             // Kept non-null for the Sum in QuantRegistros.
-            ProductTotals = new List<RegistroD365>();
+            d365 = new List<RegistroD365>();
             // Kept non-null for the Sum in QuantRegistros.
-            TaxBreakdowns = new List<RegistroD390>();
+            d390 = new List<RegistroD390>();
         }
 
         /*
@@ -130,7 +130,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             // Own line plus 0 or 1 for D360 plus the D365 subtrees plus the D390 lines. Example:
             // Reg set, D360 Reg set, one D365 with two D370 and three D390 gives 1 + 1 + (1 + 2) +
             // 3 = 8.
-            get => (Reg.isEmpty() ? 0 : 1) + PisCofinsTotals.QuantRegistros + ProductTotals.Sum(i => i.QuantRegistros) + TaxBreakdowns.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d360.QuantRegistros + d365.Sum(i => i.QuantRegistros) + d390.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -146,7 +146,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D360”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D360”
 
         // 002 VL_PIS N
         public string VlPis { get; set; } // R - Soma do valor de PIS
@@ -161,7 +161,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Counts 1 only when Reg is filled in. The D355 creates it empty, so by default it
             // counts 0.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -176,7 +176,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D365”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D365”
 
         // 002 COD_TOT_PAR C
         public string CodTotPar { get; set; } // R - Código totalizador parcial do equipamento ECF, conforme o Convênio ICMS 57/95.
@@ -193,7 +193,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string DESCR_NR_TOT_005 { get; set; } // R – Descrição do totalizador. A imprimir no corpo do documento fiscal.
 
         // obsFilhos
-        public List<RegistroD370> TicketBreakdowns { get; set; } // **(D370)
+        public List<RegistroD370> d370 { get; set; } // **(D370)
 
         /// <summary>
         /// Creates the D370 list so the count never meets a null list on a new object.
@@ -201,7 +201,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD365()
         {
             // Starts empty. A D365 with no complements counts only its own line.
-            TicketBreakdowns = new List<RegistroD370>();
+            d370 = new List<RegistroD370>();
         }
 
         /*
@@ -211,7 +211,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus one line for each D370 whose Reg is set. Example: Reg "D365" with two
             // D370 gives 1 + 2 = 3.
-            get => (Reg.isEmpty() ? 0 : 1) + TicketBreakdowns.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d370.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -227,7 +227,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D370”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D370”
 
         // 002 COD_MUN_ORIG C
         public string COD_MUN_ORIG_002 { get; set; } // (A) - Município de origem da prestação
@@ -255,7 +255,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -270,7 +270,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D390”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D390”
 
         // 002 CST_ICMS C
         public string CST_ICMS_002 { get; set; } // R - Código da Situação Tributária.
@@ -319,7 +319,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -336,7 +336,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D400”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D400”
 
         // 002 COD_PART C
         public string COD_PART_002 { get; set; } // (C) - Código do participante (campo 02 do Registro 0150)
@@ -385,12 +385,12 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string CodCta { get; set; } // R - Código da conta analítica contábil debitada/creditada
 
         // obsFilhos
-        public List<RegistroD410> Shipments { get; set; } // **(D410)
+        public List<RegistroD410> d410 { get; set; } // **(D410)
 
         /// <summary>
         /// Starts empty. Each D420 is a leaf record that adds 0 or 1 line.
         /// </summary>
-        public List<RegistroD420> MunicipalTransports { get; set; } // **(D420)
+        public List<RegistroD420> d420 { get; set; } // **(D420)
 
         /// <summary>
         /// Creates both child lists so the Sum calls in QuantRegistros work on a new object.
@@ -398,9 +398,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD400()
         {
             // Each D410 adds its own line plus its D411 lines.
-            Shipments = new List<RegistroD410>();
+            d410 = new List<RegistroD410>();
             // Kept non-null for the Sum in QuantRegistros.
-            MunicipalTransports = new List<RegistroD420>();
+            d420 = new List<RegistroD420>();
         }
 
         /*
@@ -410,7 +410,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus the D410 subtrees plus the D420 lines. Example: Reg "D400", one D410
             // holding two D411, and one D420 gives 1 + (1 + 2) + 1 = 5.
-            get => (Reg.isEmpty() ? 0 : 1) + Shipments.Sum(i => i.QuantRegistros) + MunicipalTransports.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d410.Sum(i => i.QuantRegistros) + d420.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -424,7 +424,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
          */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D410”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D410”
 
         // 002 COD_MOD C
         public string COD_MOD_002 { get; set; } // R - Código do modelo do documento fiscal, conforme a Tabela_4.1.1
@@ -477,7 +477,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         // Este campo é calculado conforme LEGENDA (LEG_T01) designado no Registro 0460.
 
         // obsFilhos
-        public List<RegistroD411> CancelledTransportDocs { get; set; } // **(D411)
+        public List<RegistroD411> d411 { get; set; } // **(D411)
 
         /// <summary>
         /// Creates the D411 list so the count can always sum it.
@@ -485,7 +485,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public RegistroD410()
         {
             // Starts empty, so a D410 with Reg set counts 1 line.
-            CancelledTransportDocs = new List<RegistroD411>();
+            d411 = new List<RegistroD411>();
         }
 
         /*
@@ -495,7 +495,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             // Own line plus one line for each D411 whose Reg is set. Example: Reg "D410" with
             // three D411 gives 1 + 3 = 4.
-            get => (Reg.isEmpty() ? 0 : 1) + CancelledTransportDocs.Sum(i => i.QuantRegistros);
+            get => (REG_001.isEmpty() ? 0 : 1) + d411.Sum(i => i.QuantRegistros);
         }
     }
 
@@ -510,7 +510,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D411”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D411”
 
         // 002 NUM_DOC C
         public string NUM_DOC_CANC_002 { get; set; } // R - Número do documento fiscal cancelado.
@@ -521,7 +521,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 
@@ -536,7 +536,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         */
 
         // 001 REG C
-        public string Reg { get; set; } // R - Texto fixo contendo “D420”
+        public string REG_001 { get; set; } // R - Texto fixo contendo “D420”
 
         // 002 COD_MUN_ORIG C
         public string COD_MUN_ORIG_002 { get; set; } // R - Código do Município de inicio da prestação
@@ -556,7 +556,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public int QuantRegistros
         {
             // Counts 1 only when Reg is filled in.
-            get => Reg.isEmpty() ? 0 : 1;
+            get => REG_001.isEmpty() ? 0 : 1;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class RegistroE310
     {
-        public string RecordCode { get { return "E310"; } }
+        public string REG_001 { get { return "E310"; } }
         public int IND_MOV_FCP_DIFAL_002 { get; set; }
         public decimal VL_SLD_CRED_ANT_DIFAL_003 { get; set; }
         public decimal VL_TOT_DEBITOS_DIFAL_004 { get; set; }
@@ -23,7 +23,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public decimal VL_SLD_CRED_TRANSPORTAR_DIFAL_011 { get; set; }
         public decimal DEB_ESP_DIFAL_012 { get; set; }
         public decimal VL_SLD_CRED_ANT_FCP_013 { get; set; }
-        public decimal TotalFcpDebits { get; set; }
+        public decimal VL_TOT_DEB_FCP_014 { get; set; }
         public decimal VL_OUT_DEB_FCP_015 { get; set; }
         public decimal VL_TOT_CRED_FCP_016 { get; set; }
         public decimal VL_OUT_CRED_FCP_017 { get; set; }
@@ -31,10 +31,10 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public decimal VL_DEDUCOES_FCP_019 { get; set; }
         public decimal VL_RECOL_FCP_020 { get; set; }
         public decimal VL_SLD_CRED_TRANSPORTAR_FCP_021 { get; set; }
-        public decimal SpecialFcpDebit { get; set; }
+        public decimal DEB_ESP_FCP_022 { get; set; }
 
-        public List<RegistroE311> Adjustments { get; set; }
-        public List<RegistroE316> Obligations { get; set; }
+        public List<RegistroE311> e311 { get; set; }
+        public List<RegistroE316> e316 { get; set; }
 
         public int QuantRegistros
         {
@@ -44,7 +44,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 // subtree, and each E316 adds exactly one line. RecordCode is a constant here, so
                 // the zero branch never applies. Two E311, each with one E312, plus one E316 gives
                 // 1 + 2 + 2 + 1 = 6.
-                return RecordCode.isEmpty() ? 0 : 1 + Adjustments.Sum(i => i.QuantRegistros) + Obligations.Sum(i => i.QuantRegistroUnico);
+                return REG_001.isEmpty() ? 0 : 1 + e311.Sum(i => i.QuantRegistros) + e316.Sum(i => i.QuantRegistroUnico);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -62,8 +62,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
         /// </summary>
         public RegistroE310()
         {
-            Adjustments = new List<RegistroE311>();
-            Obligations = new List<RegistroE316>();
+            e311 = new List<RegistroE311>();
+            e316 = new List<RegistroE316>();
         }
     }
 
@@ -73,13 +73,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
     /// </summary>
     public class RegistroE311
     {
-        public string RecordCode { get { return "E311"; } }
+        public string REG_001 { get { return "E311"; } }
         public string COD_AJ_APUR_002 { get; set; }
         public string DESCR_COMPL_AJ_003 { get; set; }
         public decimal VL_AJ_APUR_004 { get; set; }
 
-        public List<RegistroE312> Documents { get; set; }
-        public List<RegistroE313> ItemAdjustments { get; set; }
+        public List<RegistroE312> e312 { get; set; }
+        public List<RegistroE313> e313 { get; set; }
 
         public int QuantRegistros
         {
@@ -88,7 +88,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 // Counts one line for this E311, plus one per E312 and one per E313. Those
                 // children have no children of their own. One E311 with three E312 and no E313
                 // gives 4.
-                return RecordCode.isEmpty() ? 0 : 1 + Documents.Sum(i => i.QuantRegistroUnico) + ItemAdjustments.Sum(i => i.QuantRegistroUnico);
+                return REG_001.isEmpty() ? 0 : 1 + e312.Sum(i => i.QuantRegistroUnico) + e313.Sum(i => i.QuantRegistroUnico);
             }
         }
 
@@ -96,46 +96,46 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
         public RegistroE311()
         {
-            Documents = new List<RegistroE312>();
-            ItemAdjustments = new List<RegistroE313>();
+            e312 = new List<RegistroE312>();
+            e313 = new List<RegistroE313>();
         }
     }
 
     public class RegistroE312
     {
-        public string RecordCode { get { return "E312"; } }
+        public string REG_001 { get { return "E312"; } }
         public string NUM_DA_002 { get; set; }
         public string NUM_PROC_003 { get; set; }
 
         public int IND_PROC_004 { get; set; }
 
-        public string Process { get; set; }
+        public string PROC_005 { get; set; }
         public string TXT_COMPL_006 { get; set; }
 
         public int QuantRegistroUnico
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
 
     public class RegistroE313
     {
-        public string RecordCode { get { return "E313"; } }
+        public string REG_001 { get { return "E313"; } }
         public string COD_PART_002 { get; set; }
         public string COD_MOD_003 { get; set; }
-        public string Series { get; set; }
-        public int SubSeries { get; set; }
+        public string SER_004 { get; set; }
+        public int SUB_005 { get; set; }
         public int NUM_DOC_006 { get; set; }
-        public string DocumentKey { get; set; }
+        public string CHV_DOCe_007 { get; set; }
         public System.DateTime DT_DOC_008 { get; set; }
         public string COD_ITEM_009 { get; set; }
         public decimal VL_AJ_ITEM_010 { get; set; }
@@ -144,21 +144,21 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
 
     public class RegistroE316
     {
-        public string RecordCode { get { return "E316"; } }
-        public string ObligationCode { get; set; }
-        public decimal ObligationValue { get; set; }
+        public string REG_001 { get { return "E316"; } }
+        public string COD_OR_002 { get; set; }
+        public decimal VL_OR_003 { get; set; }
         public System.DateTime DT_VCTO_004 { get; set; }
         public string COD_REC_005 { get; set; }
         public string NUM_PROC_006 { get; set; }
         public string IND_PROC_007 { get; set; }
-        public string Process { get; set; }
+        public string PROC_008 { get; set; }
         public string TXT_COMPL_009 { get; set; }
         public string MES_REF_010 { get; set; }
 
@@ -166,24 +166,24 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
 
     public class RegistroE500
     {
-        public string RecordCode { get { return "E500"; } }
+        public string REG_001 { get { return "E500"; } }
 
         public string IND_APUR_002 { get; set; }
 
-        public System.DateTime StartDate { get; set; }
+        public System.DateTime DT_INI_003 { get; set; }
 
-        public System.DateTime EndDate { get; set; }
+        public System.DateTime DT_FIN_004 { get; set; }
 
-        public List<RegistroE510> IpiEntries { get; set; }
+        public List<RegistroE510> e510 { get; set; }
 
-        public RegistroE520 IpiApuration { get; set; }
+        public RegistroE520 e520 { get; set; }
 
         public int QuantRegistros
         {
@@ -192,7 +192,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 // Counts one line for E500, plus one per E510, plus the whole E520 subtree.
                 // IpiApuration is always added. It is built in the constructor, and because its
                 // RecordCode is fixed, it always adds at least 1 line.
-                return RecordCode.isEmpty() ? 0 : 1 + IpiEntries.Sum(i => i.QuantRegistroUnico) + IpiApuration.QuantRegistros;
+                return REG_001.isEmpty() ? 0 : 1 + e510.Sum(i => i.QuantRegistroUnico) + e520.QuantRegistros;
             }
         }
 
@@ -200,7 +200,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -210,8 +210,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
         /// </summary>
         public RegistroE500()
         {
-            IpiEntries = new List<RegistroE510>();
-            IpiApuration = new RegistroE520();
+            e510 = new List<RegistroE510>();
+            e520 = new RegistroE520();
         }
 
         /// <summary>
@@ -220,52 +220,53 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public enum PERIODO_IPI
         {
             MENSAL,
-            DECENDIAL
+            DECENDIAL,
+            Mensal = MENSAL,
         }
     }
 
     public class RegistroE510
     {
-        public string RecordCode { get { return "E510"; } }
+        public string REG_001 { get { return "E510"; } }
 
-        public int CfopCode { get; set; }
+        public int CFOP_002 { get; set; }
 
-        public string IpiTaxSituationCode { get; set; }
+        public string CST_IPI_003 { get; set; }
 
         public decimal VL_CONT_IPI_004 { get; set; }
 
-        public decimal IpiTaxBase { get; set; }
+        public decimal VL_BC_IPI_005 { get; set; }
 
-        public decimal IpiValue { get; set; }
+        public decimal VL_IPI_006 { get; set; }
 
         public int QuantRegistroUnico
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
 
     public class RegistroE520
     {
-        public string RecordCode { get { return "E520"; } }
+        public string REG_001 { get { return "E520"; } }
 
-        public decimal PreviousIpiBalance { get; set; }
+        public decimal VL_SD_ANT_IPI_002 { get; set; }
 
-        public decimal IpiDebits { get; set; }
+        public decimal VL_DEB_IPI_003 { get; set; }
 
         public decimal VL_CRED_IPI_004 { get; set; }
 
-        public decimal OtherIpiDebits { get; set; }
+        public decimal VL_OD_IPI_005 { get; set; }
 
-        public decimal OtherIpiCredits { get; set; }
+        public decimal VL_OC_IPI_006 { get; set; }
 
-        public decimal IpiCreditsCarriedOver { get; set; }
+        public decimal VL_SC_IPI_007 { get; set; }
 
-        public decimal IpiBalanceDue { get; set; }
+        public decimal VL_SD_IPI_008 { get; set; }
 
-        public List<RegistroE530> IpiAdjustments { get; set; }
+        public List<RegistroE530> e530 { get; set; }
 
         public int QuantRegistros
         {
@@ -273,7 +274,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // One line for E520, plus each E530 with its E531 documents. Two E530 with one
                 // E531 each gives 1 + 2 + 2 = 5.
-                return RecordCode.isEmpty() ? 0 : 1 + IpiAdjustments.Sum(i => i.QuantRegistros);
+                return REG_001.isEmpty() ? 0 : 1 + e530.Sum(i => i.QuantRegistros);
             }
         }
 
@@ -281,25 +282,25 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
         public RegistroE520()
         {
-            IpiAdjustments = new List<RegistroE530>();
+            e530 = new List<RegistroE530>();
         }
     }
 
     public class RegistroE530
     {
-        public string RecordCode { get { return "E530"; } }
+        public string REG_001 { get { return "E530"; } }
 
-        public int AdjustmentIndicator { get; set; }
+        public int IND_AJ_002 { get; set; }
 
-        public decimal AdjustmentValue { get; set; }
+        public decimal VL_AJ_003 { get; set; }
 
-        public string AdjustmentCode { get; set; }
+        public string COD_AJ_004 { get; set; }
 
         public string IND_DOC_005 { get; set; }
 
@@ -307,14 +308,14 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
         public string DESCR_AJ_007 { get; set; }
 
-        public List<RegistroE531> Documents { get; set; }
+        public List<RegistroE531> e531 { get; set; }
 
         public int QuantRegistros
         {
             get
             {
                 // One line for this E530, plus one per E531 under it.
-                return RecordCode.isEmpty() ? 0 : 1 + Documents.Sum(i => i.QuantRegistroUnico);
+                return REG_001.isEmpty() ? 0 : 1 + e531.Sum(i => i.QuantRegistroUnico);
             }
         }
 
@@ -322,27 +323,27 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
         public RegistroE530()
         {
-            Documents = new List<RegistroE531>();
+            e531 = new List<RegistroE531>();
         }
     }
 
     public class RegistroE531
     {
-        public string RecordCode { get { return "E531"; } }
+        public string REG_001 { get { return "E531"; } }
 
         public string COD_PART_002 { get; set; }
 
         public string COD_MOD_003 { get; set; }
 
-        public string Series { get; set; }
+        public string SER_004 { get; set; }
 
-        public int SubSeries { get; set; }
+        public int SUB_005 { get; set; }
 
         public int NUM_DOC_006 { get; set; }
 
@@ -352,31 +353,31 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
         public decimal VL_AJ_ITEM_009 { get; set; }
 
-        public long ElectronicInvoiceKey { get; set; }
+        public long CHV_NFE_010 { get; set; }
 
         public int QuantRegistroUnico
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
 
     public class RegistroE990
     {
-        public string RecordCode { get { return "E990"; } }
+        public string REG_001 { get { return "E990"; } }
 
         /// <summary>
         /// Set by the caller. Nothing in this class derives it from the block's contents.
         /// </summary>
-        public int LineCount { get; set; }
+        public int QTD_LIN_E_002 { get; set; }
 
         public int QuantRegistroUnico
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
     }
@@ -389,17 +390,17 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Registros]
 
-        public RegistroH001 OpeningRecord { get; set; }
-        public List<RegistroH005> Inventories { get; set; }
-        public RegistroH990 ClosingRecord { get; set; }
+        public RegistroH001 H001 { get; set; }
+        public List<RegistroH005> H005 { get; set; }
+        public RegistroH990 H990 { get; set; }
 
         #endregion
 
         public BlocoH()
         {
-            OpeningRecord = new RegistroH001();
-            Inventories = new List<RegistroH005>();
-            ClosingRecord = new RegistroH990();
+            H001 = new RegistroH001();
+            H005 = new List<RegistroH005>();
+            H990 = new RegistroH990();
         }
 
         public int QuantRegistros
@@ -408,7 +409,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // Adds the opening record, every inventory subtree and the closing record. If the
                 // opening and closing codes stay unset, a block with no inventories counts 0.
-                return OpeningRecord.QuantRegistros + Inventories.Sum(i => i.QuantRegistros) + ClosingRecord.QuantRegistros;
+                return H001.QuantRegistros + H005.Sum(i => i.QuantRegistros) + H990.QuantRegistros;
             }
         }
     }
@@ -417,9 +418,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
-        public int MovementIndicator { get; set; }
+        public int IND_MOV_002 { get; set; }
 
         #endregion
 
@@ -429,7 +430,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -440,7 +441,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
         
         public System.DateTime DT_INV_002 { get; set; }
         
@@ -450,11 +451,11 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
         #endregion
 
-        public List<RegistroH010> InventoryItems { get; set; }
+        public List<RegistroH010> H010 { get; set; }
 
         public RegistroH005()
         {
-            InventoryItems = new List<RegistroH010>();
+            H010 = new List<RegistroH010>();
         }
 
         #region [Calculados]
@@ -466,7 +467,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
                 // The parentheses matter. Here an inventory with no code still counts its H010
                 // items. The E-series records use the form without parentheses, where an empty
                 // code hides the whole subtree.
-                return (RecordCode.isEmpty() ? 0 : 1) + InventoryItems.Sum(i => i.QuantRegistros);
+                return (REG_001.isEmpty() ? 0 : 1) + H010.Sum(i => i.QuantRegistros);
             }
         }
 
@@ -474,7 +475,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -510,7 +511,12 @@ namespace Entity.Sped.EFD_ICMS_IPI
             /// <summary>
             /// 06- Por Ocasião do Controle de Substituição Tributária
             /// </summary>
-            CONTROLE_SUBSTITUICAO_TRIBUTARIA
+            CONTROLE_SUBSTITUICAO_TRIBUTARIA,
+            SAIDA = MUDANCA_TRIBUTACAO,
+            PROPRIEDADE = BAIXA_CADASTRAL,
+            FIMATIVIDADE = BAIXA_CADASTRAL,
+            REGIME = ALTERACAO_REGIME,
+            POSSE = POR_FISCOS,
         }
 
         #endregion
@@ -520,13 +526,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
         
         public string COD_ITEM_002 { get; set; }
         
-        public string Unit { get; set; }
+        public string UNID_003 { get; set; }
         
-        public decimal Quantity { get; set; }
+        public decimal QTD_004 { get; set; }
         
         public decimal VL_UNIT_005 { get; set; }
         
@@ -538,7 +544,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         
         public string TXT_COMP_009 { get; set; }
         
-        public string AccountCode { get; set; }
+        public string COD_CTA_010 { get; set; }
         
         public decimal VL_ITEM_IR_011 { get; set; }
 
@@ -555,14 +561,14 @@ namespace Entity.Sped.EFD_ICMS_IPI
             TERCEIRO_COM_INFORMANTE
         }
 
-        public List<RegistroH020> TaxDetails { get; set; }
+        public List<RegistroH020> H020 { get; set; }
 
-        public RegistroH030 IcmsStDetails { get; set; }
+        public RegistroH030 H030 { get; set; }
 
         public RegistroH010()
         {
-            TaxDetails = new List<RegistroH020>();
-            IcmsStDetails = new RegistroH030();
+            H020 = new List<RegistroH020>();
+            H030 = new RegistroH030();
         }
 
         #region [Calculados]
@@ -573,7 +579,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             {
                 // An H030 is always present from the constructor. It adds a line only once its
                 // RecordCode is set.
-                return (RecordCode.isEmpty() ? 0 : 1) + TaxDetails.Sum(i => i.QuantRegistros) + IcmsStDetails.QuantRegistros;
+                return (REG_001.isEmpty() ? 0 : 1) + H020.Sum(i => i.QuantRegistros) + H030.QuantRegistros;
             }
         }
 
@@ -581,7 +587,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -592,7 +598,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
         
         public string CST_ICMS_002 { get; set; }
         
@@ -608,7 +614,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -619,7 +625,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         public decimal VL_ICMS_OP_002 { get; set; }
         
@@ -627,7 +633,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         
         public decimal VL_ICMS_ST_004 { get; set; }
         
-        public decimal FcpValue { get; set; }
+        public decimal VL_FCP_005 { get; set; }
 
         #endregion
 
@@ -637,7 +643,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 
@@ -648,12 +654,12 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         #region [Campos]
 
-        public string RecordCode { get; set; }
+        public string REG_001 { get; set; }
 
         /// <summary>
         /// Assigned by the caller, not worked out from the block.
         /// </summary>
-        public int LineCount { get; set; }
+        public int QTD_LIN_H_002 { get; set; }
 
         #endregion
 
@@ -663,7 +669,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             get
             {
-                return RecordCode.isEmpty() ? 0 : 1;
+                return REG_001.isEmpty() ? 0 : 1;
             }
         }
 

@@ -8,7 +8,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	#region Bloco D
 	public class RegistroD500 {
 		#region Atributes
-		public string RecordType { get; set; } 
+		public string REG_001 { get; set; } 
 		public string IND_OPER_002 { get; set; } 
 		public string IND_EMIT_003 { get; set; } 
 		public string COD_PART_004 { get; set; } 
@@ -35,9 +35,9 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroD510> Items { get; set; }
-		public List<RegistroD530> Provisions { get; set; }
-		public List<RegistroD590> TaxSummaries { get; set; }
+		public List<RegistroD510> d510 { get; set; }
+		public List<RegistroD530> d530 { get; set; }
+		public List<RegistroD590> d590 { get; set; }
 		#endregion
 
 		#region Construtor
@@ -46,9 +46,9 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Assigning null to one of them afterwards makes QuantRegistros throw.
 		/// </summary>
 		public RegistroD500() {
-			Items = new List<RegistroD510>();
-			Provisions = new List<RegistroD530>();
-			TaxSummaries = new List<RegistroD590>();
+			d510 = new List<RegistroD510>();
+			d530 = new List<RegistroD530>();
+			d590 = new List<RegistroD590>();
 		}
 		#endregion
 
@@ -63,11 +63,11 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 				int i = 0;
 				// A D500 whose type field is left empty is not counted, but its children still
 				// are. Nested records can therefore be counted without a parent line.
-				if (!RecordType.isEmpty())
+				if (!REG_001.isEmpty())
 					i++;
-				i += Items.Sum(x => x.QuantRegistros);
-				i += Provisions.Sum(x => x.QuantRegistros);
-				i += TaxSummaries.Sum(x => x.QuantRegistros);
+				i += d510.Sum(x => x.QuantRegistros);
+				i += d530.Sum(x => x.QuantRegistros);
+				i += d590.Sum(x => x.QuantRegistros);
 
 				return i;
 			}
@@ -191,8 +191,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroD610> Items { get; set; }
-		public List<RegistroD690> TaxSummaries { get; set; }
+		public List<RegistroD610> d610 { get; set; }
+		public List<RegistroD690> d690 { get; set; }
 		#endregion
 
 		#region Construtor
@@ -200,8 +200,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Starting with empty lists lets QuantRegistros sum them without null checks.
 		/// </summary>
 		public RegistroD600() {
-			Items = new List<RegistroD610>();
-			TaxSummaries = new List<RegistroD690>();
+			d610 = new List<RegistroD610>();
+			d690 = new List<RegistroD690>();
 		}
 		#endregion
 
@@ -214,8 +214,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 				int i = 0;
 				if (!REG_001.isEmpty())
 					i++;
-				i += Items.Sum(x => x.QuantRegistros);
-				i += TaxSummaries.Sum(x => x.QuantRegistros);
+				i += d610.Sum(x => x.QuantRegistros);
+				i += d690.Sum(x => x.QuantRegistros);
 
 				return i;
 			}
@@ -301,12 +301,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroD696> TaxSummaries { get; set; }
+		public List<RegistroD696> d696 { get; set; }
 		#endregion
 
 		#region Construtor
 		public RegistroD695() {
-			TaxSummaries = new List<RegistroD696>();
+			d696 = new List<RegistroD696>();
 		}
 		#endregion
 
@@ -319,7 +319,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 				int i = 0;
 				if (!REG_001.isEmpty())
 					i++;
-				i += TaxSummaries.Sum(x => x.QuantRegistros);
+				i += d696.Sum(x => x.QuantRegistros);
 
 				return i;
 			}
@@ -344,12 +344,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroD697> StateTaxes { get; set; }
+		public List<RegistroD697> d697 { get; set; }
 		#endregion
 
 		#region Construtor
 		public RegistroD696() {
-			StateTaxes = new List<RegistroD697>();
+			d697 = new List<RegistroD697>();
 		}
 		#endregion
 
@@ -362,7 +362,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 				int i = 0;
 				if (!REG_001.isEmpty())
 					i++;
-				i += StateTaxes.Sum(x => x.QuantRegistros);
+				i += d697.Sum(x => x.QuantRegistros);
 
 				return i;
 			}
@@ -419,12 +419,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	#region Bloco E
 	public class BlocoE {
 		#region List
-		public RegistroE001 Opening { get; set; }
-		public List<RegistroE100> Periods { get; set; }
-		public List<RegistroE200> StPeriods { get; set; }
-		public List<RegistroE300> FcpPeriods { get; set; }
-		public List<RegistroE500> InterstatePeriods { get; set; }
-		public RegistroE990 Trailer { get; set; }
+		public RegistroE001 e001 { get; set; }
+		public List<RegistroE100> e100 { get; set; }
+		public List<RegistroE200> e200 { get; set; }
+		public List<RegistroE300> e300 { get; set; }
+		public List<RegistroE500> e500 { get; set; }
+		public RegistroE990 e990 { get; set; }
 		#endregion
 
 		#region Construtor
@@ -433,12 +433,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// sum the lists without null checks.
 		/// </summary>
 		public BlocoE() {
-			Opening = new RegistroE001();
-			Periods = new List<RegistroE100>();
-			StPeriods = new List<RegistroE200>();
-			FcpPeriods = new List<RegistroE300>();
-			InterstatePeriods = new List<RegistroE500>();
-			Trailer = new RegistroE990();
+			e001 = new RegistroE001();
+			e100 = new List<RegistroE100>();
+			e200 = new List<RegistroE200>();
+			e300 = new List<RegistroE300>();
+			e500 = new List<RegistroE500>();
+			e990 = new RegistroE990();
 		}
 		#endregion
 
@@ -451,12 +451,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public int QuantRegistros {
 			get {
 				return 
-				Opening.QuantRegistroUnico +
-				Periods.Sum(i => i.QuantRegistros) +
-				StPeriods.Sum(i => i.QuantRegistros) +
-				FcpPeriods.Sum(i => i.QuantRegistros) +
-				InterstatePeriods.Sum(i => i.QuantRegistros) +
-				Trailer.QuantRegistroUnico;
+				e001.QuantRegistroUnico +
+				e100.Sum(i => i.QuantRegistros) +
+				e200.Sum(i => i.QuantRegistros) +
+				e300.Sum(i => i.QuantRegistros) +
+				e500.Sum(i => i.QuantRegistros) +
+				e990.QuantRegistroUnico;
 			}
 		}
 		#endregion
@@ -466,7 +466,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#region Atributtes
 
 		public string REG_001 { get { return "E001"; } }
-		public int MovementIndicator { get; set; }
+		public int IND_MOV_002 { get; set; }
 
 		#endregion
 
@@ -482,12 +482,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	public class RegistroE100 {
 		#region Atributes
 		public string REG_001 {get { return "E100"; }}
-		public DateTime PeriodStart{get;set;}
-		public DateTime PeriodEnd{get;set;}
+		public DateTime DT_INI_002{get;set;}
+		public DateTime DT_FIN_003{get;set;}
 		#endregion
 
 		#region List
-		public RegistroE110 Summary{get;set;}
+		public RegistroE110 e110{get;set;}
 		#endregion
 		
 		#region Construtor
@@ -495,7 +495,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Summary is always present. A period without it would throw when counted.
 		/// </summary>
 		public RegistroE100(){
-        	Summary = new RegistroE110();
+        	e110 = new RegistroE110();
 		}
 		#endregion
 
@@ -505,7 +505,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// E110 count"; because REG_001 is a constant, the result is always 1 plus
 		 /// Summary.QuantRegistros.
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Summary.QuantRegistros; } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e110.QuantRegistros; } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -526,16 +526,16 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public decimal VL_ESTORNOS_DEB_009{get;set;}
 		public decimal VL_SLD_CREDOR_ANT_010{get;set;}
 		public decimal VL_SLD_APURADO_011{get;set;}
-		public decimal TotalDeductions{get;set;}
+		public decimal VL_TOT_DED_012{get;set;}
 		public decimal VL_ICMS_RECOLHER_013{get;set;}
 		public decimal VL_SLD_CREDOR_TRANSPORTAR_014{get;set;}
-		public decimal SpecialDebit{get;set;}
+		public decimal DEB_ESP_015{get;set;}
 		#endregion
 
 		#region List
-		public List<RegistroE111> Adjustments{get;set;}
-		public List<RegistroE115> AdjustmentInfos{get;set;}
-		public List<RegistroE116> ObligationPayments{get;set;}
+		public List<RegistroE111> e111{get;set;}
+		public List<RegistroE115> e115{get;set;}
+		public List<RegistroE116> e116{get;set;}
 		#endregion
 
 		#region Construtor
@@ -543,9 +543,9 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Empty lists keep the counting expression free of null checks.
 		/// </summary>
 		public RegistroE110(){
-        	Adjustments = new List<RegistroE111>();
-        	AdjustmentInfos = new List<RegistroE115>();
-        	ObligationPayments = new List<RegistroE116>();
+        	e111 = new List<RegistroE111>();
+        	e115 = new List<RegistroE115>();
+        	e116 = new List<RegistroE116>();
 		}
 		#endregion
 
@@ -556,7 +556,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// QuantRegistroUnico already gives each one's full count. For example, one E111 holding
 		 /// two E112 and one E113, plus one E116, gives 1 + (1 + 2 + 1) + 1 = 6.
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Adjustments.Sum(i => i.QuantRegistros) + AdjustmentInfos.Sum(i => i.QuantRegistroUnico) + ObligationPayments.Sum(i => i.QuantRegistroUnico); } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e111.Sum(i => i.QuantRegistros) + e115.Sum(i => i.QuantRegistroUnico) + e116.Sum(i => i.QuantRegistroUnico); } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -573,8 +573,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroE112> Documents{get;set;}
-		public List<RegistroE113> DocumentItems{get;set;}
+		public List<RegistroE112> e112{get;set;}
+		public List<RegistroE113> e113{get;set;}
 		#endregion
 
 		#region Construtor
@@ -582,8 +582,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// The same applies here: empty lists allow Sum with no guard.
 		/// </summary>
 		public RegistroE111(){
-        	Documents = new List<RegistroE112>();
-        	DocumentItems = new List<RegistroE113>();
+        	e112 = new List<RegistroE112>();
+        	e113 = new List<RegistroE113>();
 		}
 		#endregion
 
@@ -592,7 +592,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// E112 and E113 have no nested lists, so counting each as one gives the full subtree. The
 		 /// total is 1 plus one for every document and every document item.
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Documents.Sum(i => i.QuantRegistroUnico) + DocumentItems.Sum(i => i.QuantRegistroUnico); } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e112.Sum(i => i.QuantRegistroUnico) + e113.Sum(i => i.QuantRegistroUnico); } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -606,7 +606,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public string NUM_DA_002{get;set;}
 		public string NUM_PROC_003{get;set;}
 		public string IND_PROC_004{get;set;}
-		public string ProcessName{get;set;}
+		public string PROC_005{get;set;}
 		public string TXT_COMPL_006{get;set;}
 		#endregion
 
@@ -620,13 +620,13 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public string REG_001 {get { return "E113"; }}
 		public string COD_PART_002{get;set;}
 		public string COD_MOD_003{get;set;}
-		public string Series{get;set;}
-		public int SubSeries{get;set;}
+		public string SER_004{get;set;}
+		public int SUB_005{get;set;}
 		public int NUM_DOC_006{get;set;}
 		public DateTime DT_DOC_007{get;set;}
 		public string COD_ITEM_008{get;set;}
 		public decimal VL_AJ_ITEM_009{get;set;}
-		public long DocumentKey{get;set;}
+		public long CHV_DOCe_010{get;set;}
 		#endregion
 
 		#region QuantRegistroUnico
@@ -668,18 +668,24 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	   			[Description("006")]	FcpContribution = 6,
 	   			[Description("090")]	OUTRAS_OBRIGACIOES = 7,
 	   			[Description("999")]	ST_SAIDAS_OUTRO_ESTADO = 8,
+	   			[Description("000")]
+	   			ICMS_OPERACOES_PROPRIOS = RECOLHER,
+	   			[Description("002")]
+	   			ICMS_ST_SAIDA_UF_ORIGEM_DESTINO = ST_SAIDAS_NO_ESTADO,
+	   			[Description("999")]
+	   			ICMS_ST_SAIDA_OUTRA_UF = ST_SAIDAS_OUTRO_ESTADO,
 	   		}
 	   #endregion
 
 		#region Atributes
 		public string REG_001 {get { return "E116"; }}
-		public string PaymentCode{get;set;}
-		public decimal PaymentAmount{get;set;}
+		public string COD_OR_002{get;set;}
+		public decimal VL_OR_003{get;set;}
 		public DateTime DT_VCTO_004{get;set;}
 		public string COD_REC_005{get;set;}
 		public string NUM_PROC_006{get;set;}
 		public string IND_PROC_007{get;set;}
-		public string ProcessName{get;set;}
+		public string PROC_008{get;set;}
 		public string TXT_COMPL_009{get;set;}
 		public string MES_REF_010 { get; set; }
 		#endregion
@@ -692,13 +698,13 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	public class RegistroE200 {
 		#region Atributes
 		public string REG_001 {get { return "E200"; }}
-		public string StateCode{get;set;}
-		public DateTime PeriodStart{get;set;}
-		public DateTime PeriodEnd{get;set;}
+		public string UF_002{get;set;}
+		public DateTime DT_INI_003{get;set;}
+		public DateTime DT_FIN_004{get;set;}
 		#endregion
 
 		#region List
-		public RegistroE210 Summary{get;set;}
+		public RegistroE210 e210{get;set;}
 		#endregion
 		
 		#region Construtor
@@ -706,7 +712,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Summary is required for counting, just as in E100.
 		/// </summary>
 		public RegistroE200(){
-        	Summary = new RegistroE210();
+        	e210 = new RegistroE210();
 		}
 		#endregion
 
@@ -714,7 +720,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// <summary>
 		 /// The result is always 1 plus the E210 subtree, since REG_001 is fixed to "E200".
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Summary.QuantRegistros; } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e210.QuantRegistros; } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -725,7 +731,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	public class RegistroE210 {
 		#region Atributes
 		public string REG_001 {get { return "E210"; }}
-		public int StMovementIndicator{get;set;}
+		public int IND_MOV_ST_002{get;set;}
 		public decimal VL_SLD_CRED_ANT_ST_003{get;set;}
 		public decimal VL_DEVOL_ST_004{get;set;}
 		public decimal VL_RESSARC_ST_005{get;set;}
@@ -738,12 +744,12 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public decimal VL_DEDUÇÕES_ST_012{get;set;}
 		public decimal VL_ICMS_RECOL_ST_013{get;set;}
 		public decimal VL_SLD_CRED_ST_TRANSPORTAR_014{get;set;}
-		public decimal StSpecialDebit{get;set;}
+		public decimal DEB_ESP_ST_015{get;set;}
 		#endregion
 
 		#region List
-		public List<RegistroE220> Adjustments{get;set;}
-		public List<RegistroE250> ObligationPayments{get;set;}
+		public List<RegistroE220> e220{get;set;}
+		public List<RegistroE250> e250{get;set;}
 		#endregion
 
 		#region Construtor
@@ -751,8 +757,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Empty lists allow QuantRegistros to sum without null checks.
 		/// </summary>
 		public RegistroE210(){
-        	Adjustments = new List<RegistroE220>();
-        	ObligationPayments = new List<RegistroE250>();
+        	e220 = new List<RegistroE220>();
+        	e250 = new List<RegistroE250>();
 		}
 		#endregion
 
@@ -761,7 +767,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// The result is 1 plus the adjustment subtrees plus one per E250. E220 must use
 		 /// QuantRegistros so that its E230 and E240 children are counted.
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Adjustments.Sum(i => i.QuantRegistros) + ObligationPayments.Sum(i => i.QuantRegistroUnico); } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e220.Sum(i => i.QuantRegistros) + e250.Sum(i => i.QuantRegistroUnico); } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -778,8 +784,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		#endregion
 
 		#region List
-		public List<RegistroE230> Documents{get;set;}
-		public List<RegistroE240> DocumentItems{get;set;}
+		public List<RegistroE230> e230{get;set;}
+		public List<RegistroE240> e240{get;set;}
 		#endregion
 
 		#region Construtor
@@ -787,8 +793,8 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Empty lists allow QuantRegistros to sum without null checks.
 		/// </summary>
 		public RegistroE220(){
-        	Documents = new List<RegistroE230>();
-        	DocumentItems = new List<RegistroE240>();
+        	e230 = new List<RegistroE230>();
+        	e240 = new List<RegistroE240>();
 		}
 		#endregion
 
@@ -797,7 +803,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// E230 counts the same through QuantRegistros and QuantRegistroUnico, so either member
 		 /// gives the same total here.
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Documents.Sum(i => i.QuantRegistros) + DocumentItems.Sum(i => i.QuantRegistroUnico); } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e230.Sum(i => i.QuantRegistros) + e240.Sum(i => i.QuantRegistroUnico); } }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -811,7 +817,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public string NUM_DA_002{get;set;}
 		public string NUM_PROC_003{get;set;}
 		public int IND_PROC_004{get;set;}
-		public string ProcessName{get;set;}
+		public string PROC_005{get;set;}
 		public string TXT_COMPL_006{get;set;}
 		#endregion
 
@@ -833,13 +839,13 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public string REG_001 {get { return "E240"; }}
 		public string COD_PART_002{get;set;}
 		public string COD_MOD_003{get;set;}
-		public string Series{get;set;}
-		public int SubSeries{get;set;}
+		public string SER_004{get;set;}
+		public int SUB_005{get;set;}
 		public int NUM_DOC_006{get;set;}
 		public DateTime DT_DOC_007{get;set;}
 		public string COD_ITEM_008{get;set;}
 		public decimal VL_AJ_ITEM_009{get;set;}
-		public string DocumentKey { get; set; }
+		public string CHV_DOCe_010 { get; set; }
 		#endregion
 
 		#region QuantRegistroUnico
@@ -850,13 +856,13 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	public class RegistroE250 {
 		#region Atributes
 		public string REG_001 {get { return "E250"; }}
-		public string PaymentCode{get;set;}
-		public decimal PaymentAmount{get;set;}
+		public string COD_OR_002{get;set;}
+		public decimal VL_OR_003{get;set;}
 		public DateTime DT_VCTO_004{get;set;}
 		public string COD_REC_005{get;set;}
 		public string NUM_PROC_006{get;set;}
 		public string IND_PROC_007{get;set;}
-		public string ProcessName{get;set;}
+		public string PROC_008{get;set;}
 		public string TXT_COMPL_009{get;set;}
 		public string MES_REF_010 { get; set; }
 		#endregion
@@ -869,13 +875,13 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 	public class RegistroE300 {
 		#region Atributes
 		public string REG_001 {get { return "E300"; }}
-		public string StateCode{get;set;}
-		public DateTime PeriodStart{get;set;}
-		public DateTime PeriodEnd{get;set;}
+		public string UF_002{get;set;}
+		public DateTime DT_INI_003{get;set;}
+		public DateTime DT_FIN_004{get;set;}
 		#endregion
 
 		#region List
-		public RegistroE310 Summary{get;set;}
+		public RegistroE310 e310{get;set;}
 		#endregion
 		
 		#region Construtor
@@ -883,7 +889,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		/// Summary is created here because QuantRegistros reads it unconditionally.
 		/// </summary>
 		public RegistroE300(){
-        	Summary = new RegistroE310();
+        	e310 = new RegistroE310();
 		}
 		#endregion
 
@@ -891,7 +897,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		 /// <summary>
 		 /// The result is always 1 plus the E310 subtree, since REG_001 is fixed to "E300".
 		 /// </summary>
-		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + Summary.QuantRegistros; } }
+		 public int QuantRegistros { get { return REG_001.isEmpty()?0:1 + e310.QuantRegistros; } }
 		#endregion
 
 		#region QuantRegistroUnico

@@ -73,5 +73,26 @@ namespace BLL.NFe.SOAP.NFSe
             base.CancelAsync(userState);
         }
     }
+    public delegate void CancelarNfseCompletedEventHandler(object sender, CancelarNfseCompletedEventArgs e);
+
+    public class CancelarNfseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    {
+        private object[] results;
+
+        internal CancelarNfseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+            base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
+
+        public System.Xml.XmlNode Result
+        {
+            get
+            {
+                this.RaiseExceptionIfNecessary();
+                return ((System.Xml.XmlNode)(this.results[0]));
+            }
+        }
+    }
 }
 #pragma warning restore 1591

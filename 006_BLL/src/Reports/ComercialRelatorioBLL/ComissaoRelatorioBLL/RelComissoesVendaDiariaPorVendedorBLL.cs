@@ -30,9 +30,9 @@ namespace BLL.Reports.ComercialRelatorioBLL.ComissaoRelatorioBLL
                                " + SqlField.get(() => db.tbl.VendedorDR.Nome) + @",
                                " + SqlField.get(() => db.tbl.ClienteDR.Nome) + @",
                                " + SqlField.get(() => db.tbl.ClienteDR.Codigo) + @",
-                               " + SqlFunction.getSum(() => db.tbl.Valor_Final, () => null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END") + @", 
-                               " + SqlFunction.getSum(() => db.tbl.Comissao_Final, () => null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " * - 1 END") + @",
-                               " + SqlFunction.getCount(() => db.tbl.ClientesAtendidos, () => null, null, "DISTINCT " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)) + @" ";
+                               " + SqlFunction.getSum(() => db.tbl.Valor_Final, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END") + @", 
+                               " + SqlFunction.getSum(() => db.tbl.Comissao_Final, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Comissao) + " * - 1 END") + @",
+                               " + SqlFunction.getCount(() => db.tbl.ClientesAtendidos, null, null, "DISTINCT " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)) + @" ";
             // The salesperson join is a LEFT JOIN, so lines with no salesperson are kept and
             // grouped under a null salesperson, unless the salesperson filter removes them.
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS) + @"

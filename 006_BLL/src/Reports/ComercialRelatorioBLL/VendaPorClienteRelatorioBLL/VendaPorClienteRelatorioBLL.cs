@@ -30,8 +30,8 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL
                            " + SqlField.get(() => db.tbl.MovimentoProdutoDR.ProdutoGrade__Ide) + @", 
                            " + SqlField.get(() => db.tbl.Cli_ForDR.Nome) + @", 
                            " + SqlField.get(() => db.tbl.Cli_ForDR.Codigo) + @",  
-                           " + SqlFunction.getSum(() => db.tbl.Qtde, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN '" + Movimento.TIPO_MOVIMENTO.NF.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde) + @" ELSE  " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde) + @" * - 1 END", notNulo: true) + @",
-                           " + SqlFunction.getSum(() => db.tbl.ValorTotal, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN '" + Movimento.TIPO_MOVIMENTO.NF.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final) + @" ELSE  " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final) + @" * - 1 END", notNulo: true) + @"
+                           " + SqlFunction.getSum(() => db.tbl.Qtde, field: "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN '" + Movimento.TIPO_MOVIMENTO.NF.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde) + @" ELSE  " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde) + @" * - 1 END", insertNullValidation: true) + @",
+                           " + SqlFunction.getSum(() => db.tbl.ValorTotal, field: "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + @" WHEN '" + Movimento.TIPO_MOVIMENTO.NF.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final) + @" ELSE  " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final) + @" * - 1 END", insertNullValidation: true) + @"
                            ";
 
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.MovimentoDR.TABLE_ALIAS) + @"
@@ -42,7 +42,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL
             // use IN and FN. The names in the parameter list below must match the names generated
             // here, or the query cannot bind them.
             db.where =  SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + @" AND
-                          " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Data, connector: "IN") + @" AND
+                          " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Data, IN: "IN") + @" AND
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado) + @" AND
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado) + @" AND
                           " + SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status) + @" AND
@@ -55,8 +55,8 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, connector: "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, connector: "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, IN: "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, IN: "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Int, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Int, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Status.EXCLUIDO.toInt())
@@ -154,7 +154,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL
                 var ll = l.Where(i => i.ProdutoGrade__Ide.isNotEmpty()).ToList();
                 // Each distinct grade Ide is fetched once in a single call, rather than once per
                 // row, since many rows can share a grade.
-                var grades = BLL.ProdutoGradeBLL.ProdutoGradeBLL.listByIde(ll.GroupBy(i => i.ProdutoGrade__Ide).Select(i => i.First().ProdutoGrade__Ide).ToList());
+                var grades = BLL.ProdutoGradeBLL.listByIde(ll.GroupBy(i => i.ProdutoGrade__Ide).Select(i => i.First().ProdutoGrade__Ide).ToList());
                 foreach (var relatorioItem in ll)
                     relatorioItem.Produto.SelectedGrade = grades.FirstOrDefault(i => i.Ide.Equals(relatorioItem.ProdutoGrade__Ide)) ?? new ProdutoGrade();
             }

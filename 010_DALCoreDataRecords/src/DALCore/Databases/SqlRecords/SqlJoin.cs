@@ -33,6 +33,7 @@ namespace DALCore.Databases.SqlRecords
             [Description("LEFT")] Left_Join = LEFT,
             [Description("LEFT")] JOIN_LEFT = LEFT,
             [Description("LEFT")] LEFT_OUTER = LEFT,
+            [Description("LEFT")] LEFT_INNER = LEFT,
             [Description("LEFT")] LEFT_OUTER_JOIN = LEFT,
             [Description("RIGHT")] RIGHT_JOIN = RIGHT,
             [Description("RIGHT")] Right = RIGHT,

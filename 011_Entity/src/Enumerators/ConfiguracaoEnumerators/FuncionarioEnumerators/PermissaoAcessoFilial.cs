@@ -4,6 +4,9 @@ namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators {
     /// </summary>
     public enum PermissaoAcessoFilial {
         Acessar = 0,
-        Relatorio = 1
-    }
+        Relatorio = 1,
+        FILIAL_REL = Relatorio,
+        Venda = Relatorio,
+            TodosMarcadosSemApenasRelatorio = Acessar,
+        }
 }

@@ -69,7 +69,25 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators {
         [System.ComponentModel.Description("Departamento")]
         Departamento,
         [System.ComponentModel.Description("Origem")]
-        Origem
+        Origem,
+        [System.ComponentModel.Description("CEST")] CEST = Cest,
+        [System.ComponentModel.Description("EAN")] EAN = Ean,
+        [System.ComponentModel.Description("NCM")] NCM = Ncm,
+        [System.ComponentModel.Description("Código fabricante 1")] CodigoFabricante1 = Fab1,
+        [System.ComponentModel.Description("Código fabricante 2")] CodigoFabricante2 = Fab2,
+        [System.ComponentModel.Description("Código")] CodigoProduto = Codigo,
+        [System.ComponentModel.Description("Nome")] Descricao = Nome,
+        [System.ComponentModel.Description("Estoque")] EstoqueAtualFilialDefault = Estoque,
+        [System.ComponentModel.Description("Balança")] ExportarBalanca = Balanca,
+        [System.ComponentModel.Description("Código ABC Farma")] MedABC = CodigoAbc,
+        [System.ComponentModel.Description("Código Anvisa")] MedCodigoAnvisa = Anvisa,
+        [System.ComponentModel.Description("Lista negativa positiva")] MedNegPos = NegativaPositiva,
+        [System.ComponentModel.Description("Preço máximo ao consumidor")] MedPrecoMaximoConsumidor = PrecoMaximo,
+        [System.ComponentModel.Description("Princípio ativo")] MedPrincipioAtivo = PrincipioAtivo,
+        [System.ComponentModel.Description("Origem")] Origem_Mercadoria = Origem,
+        [System.ComponentModel.Description("Venda")] PrecoVenda = Venda,
+        [System.ComponentModel.Description("Tipo")] TipoProduto = Tipo,
+        [System.ComponentModel.Description("Unidade de venda")] Unidade = UnidadeVenda
     }
 
 }

@@ -17,7 +17,9 @@ namespace Entity.Parameters.Reports.Comercial
             CODIGO,
             NOME,
             TOTAL,
-            SEQUENCIA
+            SEQUENCIA,
+            ALFABETICA = NOME,
+            NUMERICA = CODIGO,
         }
 
         public ClassificacaoCollection Classificacao { get; set; }

@@ -26,7 +26,15 @@ namespace Entity.Parameters.Reports.Comercial
     /// </summary>
     public class RelComissaoParameter : ParameterReportBase
     {
-        public enum ORDEM { RANKING_VALOR = 1, RANKING_QTDE = 2, CODIGO = 3, NOME = 4 };
+        public enum ORDEM { RANKING_VALOR = 1, RANKING_QTDE = 2, CODIGO = 3, NOME = 4,
+ CODIGO_CRESCENTE = CODIGO,
+ CODIGO_DO_VENDEDOR = CODIGO,
+ NOME_CRESCENTE = NOME,
+ NOME_DO_VENDEDOR = NOME,
+ QUANTIDADE = RANKING_QTDE,
+ VALOR_DECRESCENTE = RANKING_VALOR,
+ VALOR_TOTAL = RANKING_VALOR,
+ VALOR = RANKING_VALOR, };
 
         public ClassificacaoCollection Classificacao { get; set; }
         public Funcionario Vendedor { get; set; }

@@ -17,6 +17,9 @@ namespace Entity.Parameters.Reports.Comercial
             AUTORIZADA,
             CONTIGENCIA,
             PENDENTE,
+            SoAutorizadas = AUTORIZADA,
+            SoAutorizadasREJeitadasEOutroTipoEmissao = PENDENTE,
+            SomenteOutroTipoEmissao = CONTIGENCIA,
         }
         public Movimento.TIPO_MOVIMENTO TipoMovimento { get; set; }
         public Movimento_NFe.MODELO ModeloDfe { get; set; }
@@ -31,7 +34,9 @@ namespace Entity.Parameters.Reports.Comercial
             [Description("Data")]
             DATA,
             [Description("Número NFe")]
-            NUM_NFE
+            NUM_NFE,
+            [Description("Data")] DATA_DE_MOVIMENTO = DATA,
+            [Description("Número NFe")] NUMERO_DE_IDENTIFICACAO = NUM_NFE
         }
 
         /// <summary>

@@ -19,7 +19,15 @@ namespace Entity.Parameters.Reports.Comercial
             [Description("Código")]
             CODIGO = 3,
             [Description("Nome")]
-            NOME = 4
+            NOME = 4,
+            [Description("Ranking Qtde")]
+            Quantidade = QTDE,
+            [Description("Ranking Valor")]
+            NroVendas = VALOR,
+            [Description("Código")]
+            Codigo = CODIGO,
+            [Description("Nome")]
+            Produto = NOME,
         }
 
         public ClassificacaoCollection Classificacao { get; set; }

@@ -19,7 +19,27 @@ namespace Entity.Parameters.Reports.Comercial
             [Description("Código")]
             CODIGO = 3,
             [Description("Nome")]
-            NOME = 4
+            NOME = 4,
+            [Description("Código")]
+            Codigo = CODIGO,
+            [Description("Nome")]
+            Nome = NOME,
+            [Description("Nome")]
+            DESCRICAO = NOME,
+            [Description("Ranking Qtde")]
+            MAIOR_QUANTIDADE = QTDE,
+            [Description("Ranking Qtde")]
+            QTD_VENDIDA = QTDE,
+            [Description("Ranking Qtde")]
+            QUANTIDADE = QTDE,
+            [Description("Ranking Qtde")]
+            Quantidade = QTDE,
+            [Description("Ranking Valor")]
+            MAIOR_VALOR = VALOR,
+            [Description("Ranking Valor")]
+            TOTAL = VALOR,
+            [Description("Ranking Valor")]
+            Valor = VALOR,
         }
 
         /// <summary>
@@ -37,7 +57,13 @@ namespace Entity.Parameters.Reports.Comercial
             [Description("Nome")]
             NOME = 4,
             [Description("Qtde Venda")]
-            QTDE_VENDA = 5
+            QTDE_VENDA = 5,
+            [Description("Ranking Qtde")]
+            QTDE_PRODUTOS = QTDE,
+            [Description("Qtde Venda")]
+            QTDE_VENDAS = QTDE_VENDA,
+            [Description("Ranking Valor")]
+            VALOR_TOTAL = VALOR,
         }
 
         public ClassificacaoCollection Classificacao { get; set; }

@@ -21,7 +21,21 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("Nome")]
             NOME = 2,
             [Description("Data")]
-            DATA_ALTERACAO = 3
+            DATA_ALTERACAO = 3,
+            [Description("Código")]
+            Codigo = CODIGO,
+            [Description("Código")]
+            Referencia = CODIGO,
+            [Description("Código")]
+            PADRAO = CODIGO,
+            [Description("Nome")]
+            Nome = NOME,
+            [Description("Nome")]
+            DESCRICAO = NOME,
+            [Description("Data")]
+            DataPromocao = DATA_ALTERACAO,
+            [Description("Data")]
+            DataReajuste = DATA_ALTERACAO,
         }
 
         public DateRange Data

@@ -32,7 +32,19 @@ namespace Entity.Parameters.Reports.Estoque
            [Description("Total de Custo")]
             TOTAL_CUSTO = 6,
            [Description("Total de Venda")]
-            TOTAL_VENDA = 7
+            TOTAL_VENDA = 7,
+            [Description("Qtde Compra")]
+            COMPRABQTDE = QTDE_COMPRA,
+            [Description("Total de Custo")]
+            COMPRABVALOR = TOTAL_CUSTO,
+            [Description("Nome")]
+            DESCRICAO = NOME,
+            [Description("Qtde Venda")]
+            SAIDABQTDE = QTDE_VENDA,
+            [Description("Total de Venda")]
+            SAIDABVALOR = TOTAL_VENDA,
+            [Description("Qtde Estoque")]
+            SALDOATUAL = QTDE_ESTOQUE,
         }
 
         public enum TIPO_DATA
@@ -42,7 +54,9 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("Emissão da nota")]
             EMISSAO = 1,
             [Description("Recebimento da nota")]
-            RECEBIMENTO = 2
+            RECEBIMENTO = 2,
+            [Description("Entradas")]
+            MOVIMENTO = ENTRADA,
         }
 
         public int Sequencia

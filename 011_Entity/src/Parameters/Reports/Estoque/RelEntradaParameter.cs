@@ -28,7 +28,19 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("Data da nota")]
             DATA_NOTA = 5,
             [Description("Fornecedor")]
-            FORNECEDOR = 6
+            FORNECEDOR = 6,
+            [Description("Fornecedor")]
+            NOME_FORNECEDOR = FORNECEDOR,
+            [Description("Código")]
+            CODIGO_FORNECEDOR = CODIGO,
+            [Description("Item")]
+            LINHA_ITEM = ITEM,
+            [Description("Nome")]
+            NOME_PRODUTO = NOME,
+            [Description("Data de lançamento")]
+            DATA = DATA_LANCAMENTO,
+            [Description("Data da nota")]
+            DATA_EMISSAO = DATA_NOTA,
         }
 
         public Cli_For Fornecedor

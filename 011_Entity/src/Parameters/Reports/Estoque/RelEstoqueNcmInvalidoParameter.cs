@@ -16,7 +16,8 @@ namespace Entity.Parameters.Reports.Estoque
         public enum ORDEM_REL_PRODUTO_NCM_INVALIDO
         {
             CODIGO = 1,
-            NOME = 2
+            NOME = 2,
+            codigo = CODIGO
         }
 
         public DateTime NcmFimVigencia

@@ -17,14 +17,26 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("Codigo")]
             CODIGO = 2,
             [Description("Nome")]
-            NOME = 3
+            NOME = 3,
+            [Description("Codigo")]
+            CODIGO_CRESCENTE = CODIGO,
+            [Description("Codigo")]
+            POR_CODIGO = CODIGO,
+            [Description("Qtde")]
+            ESTOQUE_DECRESCENTE = QTDE,
+            [Description("Qtde")]
+            POR_QTDE = QTDE,
+            [Description("Nome")]
+            POR_DESCRICAO = NOME,
         }
 
         public enum ORDEM_REL_PRODUTO_VENCER
         {
             VALIDADE = 1,
             CODIGO = 2,
-            NOME = 3
+            NOME = 3,
+            DATA_ASC = VALIDADE,
+            DESCRICAO = NOME,
         }
 
         public Filial Filial

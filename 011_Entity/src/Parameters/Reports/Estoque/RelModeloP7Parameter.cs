@@ -14,7 +14,10 @@ namespace Entity.Parameters.Reports.Estoque
         {
             QTDE = 1,
             CODIGO = 2,
-            NOME = 3
+            NOME = 3,
+            Codigo = CODIGO,
+            Descricao = NOME,
+            Estoque = QTDE,
         }
 
         public Filial Filial

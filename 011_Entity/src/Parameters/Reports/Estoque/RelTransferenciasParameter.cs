@@ -22,7 +22,15 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("2")]
             NaoEfetivada = 2,
             [Description("3")]
-            Desefetivada = 3
+            Desefetivada = 3,
+            [Description("0")]
+            TODAS = TODOS,
+            [Description("1")]
+            NUM_ENTRADAS = EFETIVADAS,
+            [Description("2")]
+            EM_TRANSITO = NaoEfetivada,
+            [Description("3")]
+            CANCELADAS = Desefetivada,
         }
 
         public STATUS_TRANSFERENCIA Status

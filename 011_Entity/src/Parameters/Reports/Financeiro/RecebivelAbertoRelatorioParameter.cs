@@ -24,7 +24,17 @@ namespace Entity.Parameters.Reports.Financeiro
             [Description("Código")]
             CODIGO,
             [Description("Nome")]
-            NOME
+            NOME,
+            [Description("Código")]
+            ORDEM_COD_CLIENTE = CODIGO,
+            [Description("Data de emissão")]
+            ORDEM_EMISSAO = DATA_EMISSAO,
+            [Description("Nome")]
+            ORDEM_NOME_CLIENTE = NOME,
+            [Description("Nota")]
+            ORDEM_NOTA_FISCAL = NOTA,
+            [Description("Data de vencimento")]
+            ORDEM_VENCIMENTO = DATA_VENCIMENTO,
         }
 
         /// <summary>
@@ -38,7 +48,8 @@ namespace Entity.Parameters.Reports.Financeiro
             POR_CLIENTE_RESUMIDO,
             POR_DIA_BASE,
             POR_VENDEDOR,
-            POR_PLANO_CONTAS
+            POR_PLANO_CONTAS,
+            VENCIMENTO = POR_VENCIMENTO,
         }
 
         public string Tipo { get; set; }

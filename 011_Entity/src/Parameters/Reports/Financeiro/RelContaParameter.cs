@@ -75,7 +75,9 @@ namespace Entity.Parameters.Reports.Financeiro
             [Description("Não entregue")]
                 NaoEntregue = 1,
             [Description("Entregue")]
-                Entregue = 2
+                Entregue = 2,
+            [Description("Entregue")]
+            EntreguesNaoCobradas = Entregue,
         }
         public EntregueNaoEntregue SituacaoEntrega
         {
@@ -130,7 +132,11 @@ namespace Entity.Parameters.Reports.Financeiro
             QUITACAO = 2,
             VENCIMENTO = 3,
             DIA_BASE = 4,
-            COMPETENCIA = 5
+            COMPETENCIA = 5,
+            Competencia = COMPETENCIA,
+            DiaBaseCredito = DIA_BASE,
+            Pagamento = QUITACAO,
+            Vencimento = VENCIMENTO,
 
         }
 

@@ -13,7 +13,8 @@ namespace Entity.Parameters.Reports.Financeiro
         {
             NOME,
             CODIGO,
-            SALDO
+            SALDO,
+            VALOR = SALDO,
         }
 
         public Util.Collections.DateRange Data { get; set; }

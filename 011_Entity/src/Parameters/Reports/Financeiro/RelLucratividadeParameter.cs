@@ -15,7 +15,13 @@ namespace Entity.Parameters.Reports.Financeiro
             LUCRO,
             NOME,
             QTDE,
-            VALOR
+            VALOR,
+            ALFABETICO = NOME,
+            NOME_PRODUTO = NOME,
+            FATURAMENTO = VALOR,
+            VALOR_LIQUIDO = VALOR,
+            VENDAS = QTDE,
+            VENDIDOS = QTDE,
         }
 
         public ORDER_BY orderBy { get; set; }

@@ -16,7 +16,8 @@ namespace Entity.Parameters.Reports.Financeiro
         public enum MOSTRAR_SALDO
         {
             NAO,
-            SIM
+            SIM,
+            COM_SALDO_ANTERIOR = SIM,
         }
 
         public ContaBancaria ContaBancaria { get; set; }

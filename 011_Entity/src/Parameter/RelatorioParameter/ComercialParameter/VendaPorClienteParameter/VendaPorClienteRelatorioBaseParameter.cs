@@ -15,6 +15,10 @@ namespace Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorCliente
             [Description("Ranking Valor")] VALOR = 2,
             [Description("Código")] CODIGO = 3,
             [Description("Nome")] NOME = 4,
+            [Description("Código")]
+            RANKING_FORNECEDOR = CODIGO,
+            [Description("Nome")]
+            RANKING_FORNECEDOR_RAZAO = NOME,
         }
 
         /// <summary>

@@ -20,7 +20,9 @@ namespace Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProduto
             [Description("Ranking Qtde")] Qtde = 1,
             [Description("Ranking Valor")] Valor = 2,
             [Description("Ranking Lucro")] Lucro = 3,
-            [Description("Ranking Custo")] Custo = 4
+            [Description("Ranking Custo")] Custo = 4,
+            [Description("Ranking Qtde")]
+            Quantidade = Qtde,
         }
 
 

@@ -21,7 +21,13 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
             [Description("Dia nascimento")] DIA_NASCIMENTO = 3,
             [Description("Bairro")] BAIRRO = 4,
             [Description("Total")] TOTAL = 5,
-            [Description("Lembrete")] LEMBRETE = 6
+            [Description("Lembrete")] LEMBRETE = 6,
+            [Description("Bairro")]
+            CIDADE_BAIRRO = BAIRRO,
+            [Description("Dia nascimento")]
+            DIA = DIA_NASCIMENTO,
+            [Description("Lembrete")]
+            LEMBRETE_DATA = LEMBRETE,
         }
         public Cli_For.TIPO TipoCliente { get; set; }
         public DateTime DataNascimento { get; set; }

@@ -20,6 +20,8 @@ namespace Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter
             [Description("")] NONE = 0,
             [Description("Codigo")] CODIGO = 1,
             [Description("Nome")] NOME = 2,
+            [Description("Nome")]
+            PRODUTO = NOME,
         }
         /// <summary>
         /// The classeImposto argument is not stored here; subclasses that need it keep their own

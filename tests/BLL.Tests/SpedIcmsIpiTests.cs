@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BLL.Sped;
+using BLL.Sped.EFD_ICMS_IPI;
+using Entity;
+using Entity.Sped.EFD_ICMS_IPI;
+using Xunit;
+
+namespace BLL.Tests
+{
+    public class SpedIcmsIpiTests
+    {
+        static string[] write(System.Action<StreamWriter> w)
+        {
+            var ms = new MemoryStream();
+            var file = new StreamWriter(ms, new UTF8Encoding(false));
+            w(file);
+            file.Flush();
+            return Encoding.UTF8.GetString(ms.ToArray()).Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        static SpedEFD emptySped() => new SpedEFD
+        {
+            Bloco0 = new Bloco0(), BlocoB = new BlocoB(), BlocoC = new BlocoC(), BlocoD = new BlocoD(), BlocoE = new BlocoE(),
+            BlocoG = new BlocoG(), BlocoH = new BlocoH(), BlocoK = new BlocoK(), Bloco1 = new Bloco1(), Bloco9 = new Bloco9()
+        };
+
+        [Fact]
+        public void BlockDWithoutTransportDocumentsOpensWithoutDataAndCountsItsTwoLines()
+        {
+            var sped = emptySped();
+            BlocoDBLL.loadBlocoD(sped, new List<Financeiro_Conta>());
+
+            var lines = write(f => BlocoDBLL.writeBlocoD(f, sped.BlocoD));
+
+            Assert.Equal(new[] { "|D001|1|", "|D990|2|" }, lines);
+        }
+
+        [Fact]
+        public void Block9CountsEveryRecordTypeAndTheFileTotal()
+        {
+            var sped = emptySped();
+            sped.Bloco0.b0000.REG_001 = "0000";
+            BlocoDBLL.loadBlocoD(sped, new List<Financeiro_Conta>());
+
+            Bloco9BLL.loadBloco9(sped);
+            var lines = write(f => Bloco9BLL.writeBloco9(f, sped));
+
+            Assert.Equal("|9001|0|", lines.First());
+            Assert.Contains("|9900|0000|1|", lines);
+            Assert.Contains("|9900|D001|1|", lines);
+            Assert.Contains("|9900|D990|1|", lines);
+            Assert.Contains($"|9900|9900|{lines.Count(i => i.StartsWith("|9900|"))}|", lines);
+            Assert.Equal($"|9990|{lines.Length}|", lines[lines.Length - 2]);
+            // The file total is the sum of the counts of every record type.
+            var total = lines.Where(i => i.StartsWith("|9900|")).Sum(i => int.Parse(i.Split('|')[3]));
+            Assert.Equal($"|9999|{total}|", lines.Last());
+        }
+
+        [Fact]
+        public void DocumentSituationCodeFollowsTheNFeStatus()
+        {
+            var denegada = new Movimento_NFe { Modelo = 55, Codigo_Status = Movimento_NFe.listStatusDenegada.First(), Protocolo_Autorizacao = "141240000000001" };
+            var semProtocolo = new Movimento_NFe { Modelo = 55, Codigo_Status = 100, Protocolo_Autorizacao = "" };
+            var nfceSemProtocolo = new Movimento_NFe { Modelo = 65, Codigo_Status = 100, Protocolo_Autorizacao = "" };
+
+            Assert.Equal(4, SpedBLL.sitNFe(denegada));
+            Assert.Equal(1, SpedBLL.sitNFe(semProtocolo));
+            Assert.Equal(0, SpedBLL.sitNFe(nfceSemProtocolo));
+        }
+
+        [Fact]
+        public void AFailingRecordIsLoggedAndTheFileGoesOn()
+        {
+            SpedBLL.errorHistory.Clear();
+            var sped = emptySped();
+            sped.Bloco9 = null;
+
+            var lines = write(f => Bloco9BLL.writeBloco9(f, sped));
+
+            Assert.Empty(lines);
+            Assert.Single(SpedBLL.errorHistory);
+            Assert.StartsWith("Bloco9: ", SpedBLL.errorHistory[0]);
+        }
+    }
+}
