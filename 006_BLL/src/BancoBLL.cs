@@ -100,7 +100,7 @@ namespace BLL
                     exprLike = e => e.Nome.StartsWith(search_criteria);
                 // Combines the code-0 exclusion with the name match by And; the code match is then
                 // joined by Or at line 101, so the code-0 exclusion only limits the name branch.
-                compExpr = com.Ixriza.Framework.Utilities.Expressions.LinqKit.Utility.And(compExpr, exprLike);
+                compExpr = Utility.And(compExpr, exprLike);
             }
             if (!String.IsNullOrEmpty(search_criteria))
             {
@@ -110,7 +110,7 @@ namespace BLL
                 if (compExpr == null)
                     compExpr = exprLike;
                 else
-                    compExpr = com.Ixriza.Framework.Utilities.Expressions.LinqKit.Utility.Or(compExpr, exprLike);
+                    compExpr = Utility.Or(compExpr, exprLike);
             }
             return db.Get(compExpr).OrderByDescending(e => e.Codigo);
         }

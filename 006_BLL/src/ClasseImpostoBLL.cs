@@ -377,7 +377,7 @@ namespace BLL
             db.select = $" {db.tbl.allFields()}";
             // This first unprefixed join only requires at least one operation; the per-UF joins
             // below do the actual matching.
-            db.join = $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, db.tbl.Ide, dboperacao.tbl.ClasseImposto__Ide, db.tbl.TABLE_ALIAS)}";
+            db.join = $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, () => db.tbl.Ide, () => dboperacao.tbl.ClasseImposto__Ide, db.tbl.TABLE_ALIAS)}";
             db.where = $" {SqlFilter.notEqual(() => db.tbl.Status)} ";
             db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.NAO_DEFINIDO.toInt()) };
             // Each UF adds its own pair of INNER JOINs under a distinct alias prefix ("venda"+uf,
@@ -395,8 +395,8 @@ namespace BLL
                 if (operacaoVenda.Codigo.isNotZero())
                 {
                     prefix = "venda" + uf;
-                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, db.tbl.Ide, dboperacao.tbl.ClasseImposto__Ide, "", null, prefix)}";
-                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, dboperacao.tbl.Ide, dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
+                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, () => db.tbl.Ide, () => dboperacao.tbl.ClasseImposto__Ide, "", null, prefix)}";
+                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, () => dboperacao.tbl.Ide, () => dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
                     // A UF row with a null Uf is accepted as well as one equal to this UF, so a
                     // rule stored without a specific state matches any state.
                     db.where += $" AND ({SqlFilter.isNull(() => dbuf.tbl.Uf, prefix)} OR {SqlFilter.equal(() => dbuf.tbl.Uf, prefix)})";
@@ -451,8 +451,8 @@ namespace BLL
                 if (operacaoCompra.Codigo.isNotZero())
                 {
                     prefix = "compra" + uf;
-                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, db.tbl.Ide, dboperacao.tbl.ClasseImposto__Ide, "", null, prefix)}";
-                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, dboperacao.tbl.Ide, dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
+                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dboperacao.tbl.TABLE_ALIAS, () => db.tbl.Ide, () => dboperacao.tbl.ClasseImposto__Ide, "", null, prefix)}";
+                    db.join += $" {SqlJoin.join(TIPO_JOIN.INNER, dbuf.tbl.TABLE_ALIAS, () => dboperacao.tbl.Ide, () => dbuf.tbl.ClasseImpostoOperacao__Ide, "", prefix, prefix)}";
                     db.where += $" AND ({SqlFilter.isNull(() => dbuf.tbl.Uf, prefix)} OR ";
                     db.where += $"{SqlFilter.equal(() => dbuf.tbl.Uf, prefix)})";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => dbuf.tbl.Uf, prefix), System.Data.SqlDbType.VarChar, uf));

@@ -118,14 +118,14 @@ namespace BLL
                           (" + SqlFilter.notEqual(()=> db.tbl.Status) + @") AND 
                           (" + SqlFilter.equal(()=> cioDR.Operacao__Codigo) + @") AND 
                           (" + SqlFilter.equal(()=> cioDR.ClasseImposto__Ide) + ")";
-            return db.setParam(new List<SqlParameter>
+            return ((ClasseImpostoOperacaoUfDAL)db.setParam(new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ClasseImpostoOperacao__Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Uf), System.Data.SqlDbType.VarChar, uf),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Todos.toInt()),
                 SqlDbParameter.create(SqlFilter.get(()=> cioDR.Operacao__Codigo), System.Data.SqlDbType.Int, obj.Operacao__Codigo),
                 SqlDbParameter.create(SqlFilter.get(()=> cioDR.ClasseImposto__Ide), System.Data.SqlDbType.UniqueIdentifier, obj.ClasseImposto__Ide)
-            }).notExistsJoin();
+            })).notExistsJoin();
         }
         #endregion
 

@@ -52,7 +52,7 @@ namespace BLL
         {
             DeliveryDAL db = new DeliveryDAL();
             db.where = @"(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
-            return db.param(
+            return db.xparam(
                 SqlDbParameter.create(() => db.tbl.Ide, SqlDbType.UniqueIdentifier, obj.Ide)
                 ).notExists();
         }
@@ -239,7 +239,7 @@ namespace BLL
             DeliveryDAL db = new DeliveryDAL();
             db.field = SqlFilter.equalOnlyField(() => db.tbl.Responsavel__Ide) ?? "";
             db.where = @"(" + SqlFilter.equalOnlyField(() => db.tbl.Responsavel__Ide, "old") + @")";
-            db.param(
+            db.xparam(
                 SqlDbParameter.create(() => db.tbl.Responsavel__Ide, SqlDbType.UniqueIdentifier, ideNovo),              
                 SqlDbParameter.create(() => db.tbl.Responsavel__Ide, "old", SqlDbType.UniqueIdentifier, ideAntigo)
             ).updateField();
@@ -250,7 +250,7 @@ namespace BLL
             DeliveryDAL db = new DeliveryDAL();
             db.field = SqlFilter.equalOnlyField(() => db.tbl.Entregador__Ide) ?? "";
             db.where = @"(" + SqlFilter.equalOnlyField(() => db.tbl.Entregador__Ide, "old") + @")";
-            db.param(
+            db.xparam(
                 SqlDbParameter.create(() => db.tbl.Entregador__Ide, SqlDbType.UniqueIdentifier, ideNovo),                
                 SqlDbParameter.create(() => db.tbl.Entregador__Ide, "old", SqlDbType.UniqueIdentifier, ideAntigo)
             ).updateField();
@@ -264,7 +264,7 @@ namespace BLL
                 db.select = db.tbl.selectJoinEntregador();
                 db.join = db.tbl.joinEntregador();
                 db.where = @"(" + SqlFilter.equal(() => db.tbl.Ide) + @")";
-                return db.param(
+                return db.xparam(
                     SqlDbParameter.create(() => db.tbl.Ide, SqlDbType.UniqueIdentifier, ide)
                 ).getJoin();
             }
@@ -284,7 +284,7 @@ namespace BLL
                          {SqlFilter.equal(() => db.tbl.Retorno_Por__Ide)} AND 
                          {SqlFilter.notEqual(() => db.tbl.Status)}
                          ";
-            return db.param(
+            return db.xparam(
                 SqlDbParameter.create(() => db.tbl.Entregador__Ide, SqlDbType.UniqueIdentifier, entregador.Ide),
                 SqlDbParameter.create(() => db.tbl.Retorno_Por__Ide, SqlDbType.UniqueIdentifier, Guid.Empty),
                 SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())

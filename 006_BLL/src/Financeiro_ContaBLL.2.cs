@@ -121,7 +121,7 @@ namespace BLL
             // select
             db.select = $"{db.tbl.allFields()}, {db.tbl.ClienteDR.allFields()}, {db.tbl.ClienteDR.CidadesDR.allFields()}, {db.tbl.ClienteDR.PaisDR.allFields()}, {db.tbl.AdministradoraCartaoDR.allFields()}";
             db.join = $@"{join(TIPO_JOIN.LEFT, db.tbl.ClienteDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.ClienteDR.Ide, db.tbl.TABLE_ALIAS)} 
-                         {join(TIPO_JOIN.LEFT, db.tbl.ClienteDR.CidadesDR.TABLE_ALIAS, new() { () => db.tbl.ClienteDR.UF, () => db.tbl.ClienteDR.Cidade }, new() { () => db.tbl.ClienteDR.CidadesDR.UF, () => db.tbl.ClienteDR.CidadesDR.Cidade })}
+                         {join(TIPO_JOIN.LEFT, db.tbl.ClienteDR.CidadesDR.TABLE_ALIAS, new List<System.Linq.Expressions.Expression<Func<int>>> { () => db.tbl.ClienteDR.UF, () => db.tbl.ClienteDR.Cidade }, new List<System.Linq.Expressions.Expression<Func<int>>> { () => db.tbl.ClienteDR.CidadesDR.UF, () => db.tbl.ClienteDR.CidadesDR.Cidade })}
                          {join(TIPO_JOIN.LEFT, db.tbl.ClienteDR.PaisDR.TABLE_ALIAS, () => db.tbl.ClienteDR.Pais__Ide, () => db.tbl.ClienteDR.PaisDR.Ide)}
                          {join(TIPO_JOIN.LEFT, db.tbl.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.AdministradoraCartao__Codigo, () => db.tbl.AdministradoraCartaoDR.Codigo)}";
 

@@ -98,11 +98,11 @@ namespace BLL
                     // enough. With freight, the whole record is saved so the redistributed freight
                     // on every item is stored.
                     if (selObject.Valor_Frete.isZero())
-                        saveLight(selObject, selMov_Prod, checkValorZerado: validaValor);
+                        saveLight(selObject, selMov_Prod, validaValor);
                     else
                     {
                         calcFreteItens(selObject, false, false);
-                        save(selObject, true, false, checkValorZerado: validaValor, liberarMovimento: Movimento.LIBERAR_MOVIMENTO.COM_BROKEN_RULES, verificarEstoque: true, verificarConsistenciaItens: false, checkOperacaoAlterada: true);
+                        save(selObject, true, false, validaValor, Movimento.LIBERAR_MOVIMENTO.COM_BROKEN_RULES, true);
                     }
                 }
 
@@ -163,7 +163,7 @@ namespace BLL
             obj.calcTotais();
             // The new operation type is validated and applied to every entry or exit item, and the
             // record is saved only when salvarMovRallenormente is set.
-            if (salvarMovRallenormente) save(obj, true, false, checkValorZerado:false, liberarMovimento: Movimento.LIBERAR_MOVIMENTO.COM_BROKEN_RULES, verificarEstoque:verificarEstoque, verificarConsistenciaItens:false, checkOperacaoAlterada: true);
+            if (salvarMovRallenormente) save(obj, true, false, false, Movimento.LIBERAR_MOVIMENTO.COM_BROKEN_RULES, verificarEstoque);
         }
         public static void changeOrcamentoToVenda(Movimento obj, Operacao novaOperacao)
         {

@@ -105,7 +105,7 @@ namespace BLL
                 }
 
                 //Salva log de permitiu
-                if (tipo.Equals(Movimento_Produto.TIPO.C) && tela != null) LogBLL.save(Entity.Log.Tipo.Permitir, tela.logPermitiu($"Cancelou Item {selMov_Prod.Ide} + Filial {Entity.Login.get.Filial.Codigo.ToString()} Ide {selObject.Ide}"), tela, func, selObject.Ide, unitOfWork);
+                if (tipo.Equals(Movimento_Produto.TIPO.C) && tela != null) LogBLL.save(BLL.Tipo.Permitir, tela.logPermitiu($"Cancelou Item {selMov_Prod.Ide} + Filial {Entity.Login.get.Filial.Codigo.ToString()} Ide {selObject.Ide}"), tela, func, selObject.Ide, unitOfWork);
 
                 //Caso o elemento tenha entrado apenas para cancelar os dados do mesmo.
                 //Se entro pelo processo superior a sua responsabilidade de comercializar dar um commit ou rollback

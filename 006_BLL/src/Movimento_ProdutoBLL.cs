@@ -469,5 +469,93 @@ namespace BLL
                 mp.Efetivado_Estoque_Versao = Login.get.AppVersion;
             }
         }
+
+        /// <summary>
+        /// Marks the item's stock as moved (or, with estorno, as moved back) after its stock row was
+        /// adjusted, and writes the effectivation columns when updateItemDB is set. Nothing is
+        /// stamped when the adjustment neither effects nor reverses.
+        /// </summary>
+        public static void efetivarMovimento_Produto(Movimento_Produto mp, bool saida, bool efetivar, bool estorno, bool updateItemDB)
+        {
+            if (efetivar || estorno)
+                setaDadosDeEfetivacao(mp, false, estorno);
+
+            if (updateItemDB)
+                updateEfetivacao(mp);
+        }
+
+        public static void old_efetivarMovimento_Produto(Movimento_Produto mp, bool saida, bool efetivar, bool estorno, UnitOfWork unitOfWork, bool updateItemDB)
+        {
+            efetivarMovimento_Produto(mp, saida, efetivar, estorno, updateItemDB);
+        }
+
+        /// <summary>
+        /// Bridge sync: the station's item takes over the server's effectivation, so both bridge
+        /// flags follow the stock flags and the columns are written.
+        /// </summary>
+        public static void upEfetivacaoBridge(Movimento_Produto mp)
+        {
+            mp.Efetivado_Estoque_Bridge = mp.Efetivado_Estoque;
+            mp.Desefetivado_Estoque_Bridge = mp.Desefetivado_Estoque;
+            updateEfetivacao(mp);
+        }
+
+        private static void updateEfetivacao(Movimento_Produto mp)
+        {
+            DAL.Movimento_ProdutoDAL db = new DAL.Movimento_ProdutoDAL();
+            db.field = string.Join(", ", new List<string>
+            {
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Data),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Por),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Machine_Mac),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Machine_Name),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Versao),
+                SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Bridge),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Data),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Por),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Machine_Mac),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Machine_Name),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Versao),
+                SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Estoque_Bridge)
+            });
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, mp.Efetivado_Estoque),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, mp.Efetivado_Estoque_Data),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Por), SqlDbType.UniqueIdentifier, mp.Efetivado_Estoque_Por),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Machine_Mac), SqlDbType.VarChar, mp.Efetivado_Estoque_Machine_Mac ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Machine_Name), SqlDbType.VarChar, mp.Efetivado_Estoque_Machine_Name ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Versao), SqlDbType.VarChar, mp.Efetivado_Estoque_Versao ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Bridge), SqlDbType.Bit, mp.Efetivado_Estoque_Bridge),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque), SqlDbType.Bit, mp.Desefetivado_Estoque),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Data), SqlDbType.DateTime, mp.Desefetivado_Estoque_Data),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Por), SqlDbType.UniqueIdentifier, mp.Desefetivado_Estoque_Por),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Machine_Mac), SqlDbType.VarChar, mp.Desefetivado_Estoque_Machine_Mac ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Machine_Name), SqlDbType.VarChar, mp.Desefetivado_Estoque_Machine_Name ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Versao), SqlDbType.VarChar, mp.Desefetivado_Estoque_Versao ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Bridge), SqlDbType.Bit, mp.Desefetivado_Estoque_Bridge),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, mp.Ide)
+            };
+            db.updateField();
+        }
+
+        /// <summary>
+        /// Loads the items of each movement in one query and hands each movement its own lines,
+        /// in line order.
+        /// </summary>
+        public static void fillMovimentoProdutoInMovimento(List<Movimento> movimentos)
+        {
+            if (!movimentos.Any()) return;
+            var db = new DAL.Movimento_ProdutoDAL();
+            db.where = $"({SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, movimentos.Select(i => i.Ide).Distinct())}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Linha) ?? "";
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            List<Movimento_Produto> itens = db.listOrderBy();
+            foreach (Movimento movimento in movimentos)
+                movimento.Produtos = itens.Where(i => i.Movimento__Ide.Equals(movimento.Ide)).ToList();
+        }
     }
 }

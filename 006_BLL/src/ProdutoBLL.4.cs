@@ -55,11 +55,11 @@ namespace BLL
                 {
                     var listAll = nome.ToUpper().Substring(1).Split('*').ToList();
                     var fieldConcat = $@"CONCAT({SqlField.tableAndField(() => db.tbl.Nome)},{SqlField.tableAndField(() => db.tbl.Codigo)})";
-                    db.where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, listAll, true, field: fieldConcat)}))";
+                    db.where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, listAll, true, customField: fieldConcat)}))";
                 }
                 else
                 {
-                    db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome, addWildcard: true)}) OR ({SqlFilter.like(() => db.tbl.Codigo, addWildcard: true)}))";
+                    db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)}) OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
                 }
 
                 // These parameters are added in both branches and carry a trailing wildcard,

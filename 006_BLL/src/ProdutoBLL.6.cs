@@ -269,7 +269,7 @@ namespace BLL
                         else
                             s_fields = (s_fields.formatMaxLenght(s_fields.Length - 1) ?? "");
 
-                        sqlWhere += $@"{ SqlFilter.likeAll(()=> db.tbl.Nome, list_nome, true, field: s_fields)}";
+                        sqlWhere += $@"{ SqlFilter.likeAll(()=> db.tbl.Nome, list_nome, true, customField: s_fields)}";
                     }
 
 
@@ -360,7 +360,7 @@ namespace BLL
                     if (fieldsForSearches.Contains(FieldsForSearch.CodigoAdicional))
                     {
                         sqlWhere += sqlWhere.isEmpty() ? string.Empty : and;
-                        sqlWhere += $@" ({SqlFilter.likeAll(()=> db.tbl.CodigoAdicionalDR.CodigoAdicional, list_nome, true, field: SqlField.onlyAlias(()=> db.tbl.CodigoAdicionalDR.CodigoAdicional))})";
+                        sqlWhere += $@" ({SqlFilter.likeAll(()=> db.tbl.CodigoAdicionalDR.CodigoAdicional, list_nome, true, customField: SqlField.onlyAlias(()=> db.tbl.CodigoAdicionalDR.CodigoAdicional))})";
                         db.join += string.Format(@" OUTER APPLY (
                                         SELECT TOP 1 {0} 
                                         FROM {1}  

@@ -65,7 +65,7 @@ namespace BLL
             {
                 db.p(() => db.tbl.Ide, obj.Ide),
                 db.p(() => db.tbl.Status, Status.all.toInt()),
-                db.p(() => db.tbl.Nome, obj.Nome.ToString(), SqlDbType.VarChar),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, obj.Nome.ToString()),
             };
 
             return db.exists();

@@ -418,7 +418,7 @@ namespace BLL
 
         private static void printDefault(string value, LayoutImpressaoField field, float recuo = 1)
         {
-            printDefault(value, new Font(field.FontFamily.toStringDescription(), field.FontSize, field.FontStyle), recuo);
+            printDefault(value, new Font(((LayoutImpressaoField.FONT_FAMILY)field.FontFamily).toStringDescription(), field.FontSize, (FontStyle)field.FontStyle), recuo);
         }
 
         private static void printDefault(string value, FontStyle fontStyle = FontStyle.Bold, float recuo = 1)

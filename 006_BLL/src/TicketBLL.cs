@@ -312,7 +312,7 @@ namespace BLL
                 if (field.Nome.Equals(CUSTOM_FIELDS.DataHora.ToString()))
                     printDataImpressao(field);
                 else if (field.Nome.Equals(CUSTOM_FIELDS.VrSystemLogo.ToString()))
-                    printVrSystemLogo();
+                    printMelleTiaLogo();
                 else if (field.Nome.Equals(CUSTOM_FIELDS.FilialLogo.ToString()))
                     printFilialLogo(selObj.Filial.Codigo);
                 else if (field.Nome.Equals(CUSTOM_FIELDS.FilialLimiteCreditoDisponivel.ToString()))

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
+using DALCore.Databases.SqlRecords;
 using DAL;
 using DAL.Repositorys;
 using System.Net;

@@ -10,6 +10,11 @@ namespace DAL
     public class EtiquetaDAL : DbRepository<Etiqueta, EtiquetaDR>
     {
         /// <summary>
+        /// execScalarJoin's value (field over join and where) as a whole number.
+        /// </summary>
+        public int execScalarIntJoin() => (int)execScalarJoin();
+
+        /// <summary>
         /// The ORDER BY must be set because paging with skip and take on unordered rows can repeat
         /// or drop rows between pages. For example, skip 20 and take 10 returns rows 21 to 30 of
         /// that order.

@@ -64,7 +64,13 @@ namespace Entity
             [Description("Sem")] SEM = 2,
             [Description("Quantidade")] Quantidade = 3,
             [Description("Adicionais")] ADICIONAIS = 4,
-            [Description("Venda direta")] VENDA_DIRETA = 5
+            [Description("Venda direta")] VENDA_DIRETA = 5,
+            [Description("Adicionais")] OPCIONAL = ADICIONAIS,
+            // AdicionalBLL: a single-choice add-on, which may not be auto-included.
+            [Description("Único")] UNICO = 6,
+            [Description("Adicionais")] ADICIONAL = ADICIONAIS,
+            [Description("Com/Sem")] INGREDIENTE = COM_SEM,
+            [Description("Sem")] ADICIONAL_ELIMINADO = SEM
         }
 
         //---------------------PONTE DE PRODUTO

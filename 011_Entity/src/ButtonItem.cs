@@ -7,6 +7,9 @@ namespace Entity
 	[Serializable]
 	public class ButtonItem
 	{
+		/// <summary>A copy of this button that can be changed without touching the shared instance.</summary>
+		public ButtonItem Clone() => (ButtonItem)MemberwiseClone();
+
 		public int Codigo { get; set; }	
 		public String Descricao { get; set; }
 		public String Shortcut { get; set; }

@@ -78,7 +78,9 @@ namespace Entity
             XML,
             MOVIMENTO,
             CLIENTE,
-            NF
+            NF,
+            NFE = NF,
+            CB = CLIENTE,
         }
 
         public enum SERVICO

@@ -172,6 +172,8 @@ namespace Entity
             Principal = PRINCIPAL,
             [Description("Todos")]
             TODOS = -1,
+            [Description("Outros")]
+            OUTROS = 4,
         }
     }
 }

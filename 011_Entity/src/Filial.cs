@@ -88,7 +88,8 @@ namespace Entity
             PERSONALIZADO,
             TICKET = PERSONALIZADO,
             // FilialBLL: the model printed from a layout.
-            CFE_NORMAL_RESUMIDO_HTML = PERSONALIZADO
+            CFE_NORMAL_RESUMIDO_HTML = PERSONALIZADO,
+            Menor = RESUMIDO,
         }
 
         public enum MODELO_IMPRESSAO_NFCE
@@ -97,7 +98,9 @@ namespace Entity
             PADRAO,
             [Description("Personalizado")]
             PERSONALIZADO,
-            [Description("Personalizado")] TICKET = PERSONALIZADO,
+            // The standard ticket, or the one laid out by the user with one line per product description.
+            [Description("Padrão")] TICKET = PADRAO,
+            [Description("Personalizado")] TICKET_PRODUTO_DESCRICAO_MULTIPLA_LINHAS = PERSONALIZADO,
             [Description("Personalizado")] DANFCE_HTML = PERSONALIZADO
         }
 

@@ -113,6 +113,7 @@ namespace Entity
             [Description("P")] Conta_A_Receber = PARCELAMENTO,
             [Description("D")] Entrada_Dinheiro = DINHEIRO,
             [Description("G")] Conta_A_Pagar = CONTA_PAGAR,
+            [Description("P")] CLIENTE = Conta_A_Receber
         }
 
         public enum PAGAR_RECEBER

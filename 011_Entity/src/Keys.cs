@@ -110,7 +110,8 @@ namespace Entity
             return obj.Tipo__Nome;
         }
 
-        public enum TIPO_SERIAL { MIBEVIO = 0, NFE = 7 }
+        public enum TIPO_SERIAL { MIBEVIO = 0, NFE = 7,
+            MODULO_NFE_PAF_ECF = NFE }
         
 
         /// <summary>

@@ -29,7 +29,12 @@ namespace Entity
             COZINHA_CANCELAMENTO,
             GERAL_AND_COZINHA,
             Normal = GERAL, Todos = GERAL, Nfce = NFCE, Fiscal = NFCE, Cfe = CFE, OS = ORDEM_SERVICO,
-            FormaPagamento = FORMA_PAGAMENTO, Cozinha = COZINHA, CozinhaCancelamento = COZINHA_CANCELAMENTO
+            FormaPagamento = FORMA_PAGAMENTO, Cozinha = COZINHA, CozinhaCancelamento = COZINHA_CANCELAMENTO,
+            TICKET_DOCUMENTO_FINANCEIRO = NFCE,
+            TICKET_DOCUMENTO_FINANCEIRO_CFE = CFE,
+            QUADRO_PRODUTOS_GERADOS = COZINHA,
+            QUADRO_PRODUTOS_CANCELADOS = COZINHA_CANCELAMENTO,
+            NAO_FISCAL = GERAL
         }
 
 

@@ -57,6 +57,8 @@ namespace Entity {
             MESAS_E_COMADAS = MESA_E_COMANDA,
             TODAS_MESAS = MESA_E_COMANDA,
             SOMENTE_COMANDAS = COMANDA,
+            MESAS = MESA,
+            COMANDAS = COMANDA
         }
         public enum TIPO_CADASTRO {
             [Description("Individual")]

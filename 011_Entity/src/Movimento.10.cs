@@ -184,7 +184,9 @@ namespace Entity {
             POR_ITEM = EMITENTE,
             SemOcorrenciaTransporte = SEM_FRETE,
             CIF = EMITENTE,
-            NAO_INFORMADO = SEM_FRETE
+            NAO_INFORMADO = SEM_FRETE,
+            // Freight by a carrier with its own transport document.
+            CTe = TERCEIROS,
         }
         public enum LIBERAR_MOVIMENTO {
             INATIVO = 0,

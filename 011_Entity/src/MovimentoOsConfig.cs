@@ -53,6 +53,16 @@ namespace Entity
             CAMPO_9 = 9,
             [System.ComponentModel.Description("Campo 10")]
             CAMPO_10 = 10,
+            [System.ComponentModel.Description("Campo 1")] CAMPO1 = CAMPO_1,
+            [System.ComponentModel.Description("Campo 2")] CAMPO2 = CAMPO_2,
+            [System.ComponentModel.Description("Campo 3")] CAMPO3 = CAMPO_3,
+            [System.ComponentModel.Description("Campo 4")] CAMPO4 = CAMPO_4,
+            [System.ComponentModel.Description("Campo 5")] CAMPO5 = CAMPO_5,
+            [System.ComponentModel.Description("Campo 6")] CAMPO6 = CAMPO_6,
+            [System.ComponentModel.Description("Campo 7")] CAMPO7 = CAMPO_7,
+            [System.ComponentModel.Description("Campo 8")] CAMPO8 = CAMPO_8,
+            [System.ComponentModel.Description("Campo 9")] CAMPO9 = CAMPO_9,
+            [System.ComponentModel.Description("Campo 10")] CAMPO10 = CAMPO_10,
         }
 
         #endregion

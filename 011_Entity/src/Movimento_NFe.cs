@@ -726,7 +726,7 @@ namespace Entity
             [Description("Data de emissão")]
             EMISSAO = DataEmissao,
             [Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
-            [Description("Data de emissão")] DATA_EMISSAO_NF = DataEmissao,
+            [Description("Data da venda")] DATA_EMISSAO_NF = DATA_VENDA,
             [Description("Data da venda")] DATA_DE_MOVIMENTO = DATA_MOVIMENTO
         }
         #endregion

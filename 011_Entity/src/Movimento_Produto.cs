@@ -530,7 +530,22 @@ namespace Entity
             [System.ComponentModel.Description("Y")] Y = COMBINADO_MOVIDO,
             [System.ComponentModel.Description("J")] ITEM_KIT = KIT,
             [System.ComponentModel.Description("K")] COMBINACAO = COMBINADO,
-            [System.ComponentModel.Description("C")] ORC_CANCELADO = CANCELADO
+            [System.ComponentModel.Description("C")] ORC_CANCELADO = CANCELADO,
+            // No system bonus or discount lines in this model: they are plain sale lines, cancelled or returned ones cancelled lines.
+            [System.ComponentModel.Description("C")] CANCELAMENTO = CANCELADO,
+            [System.ComponentModel.Description("C")] DEVOLVIDO = CANCELADO,
+            [System.ComponentModel.Description("S")] ATIVO = SAIDA,
+            [System.ComponentModel.Description("S")] BONIFICACAO_SISTEMA = SAIDA,
+            [System.ComponentModel.Description("S")] DESCONTO_SISTEMA = SAIDA,
+            [System.ComponentModel.Description("S")] BONIFICACAO_DIGITADA = SAIDA,
+            [System.ComponentModel.Description("C")] BONIFICACAO_SISTEMA_CANCELADO = CANCELADO,
+            [System.ComponentModel.Description("C")] BONIFICACAO_SISTEMA_DEVOLVIDO = CANCELADO,
+            [System.ComponentModel.Description("C")] DESCONTO_SISTEMA_CANCELADO = CANCELADO,
+            [System.ComponentModel.Description("C")] DESCONTO_SISTEMA_DEVOLVIDO = CANCELADO,
+            [System.ComponentModel.Description("K")] ITEM_INSUMO_COMBINADO = COMBINADO,
+            [System.ComponentModel.Description("S")] ITEM_INSUMO = SAIDA,
+            [System.ComponentModel.Description("S")] Produto = PRODUTO,
+            [System.ComponentModel.Description("I")] PRODUCAO = INDUSTRIA
         }
 
         /// <summary>

@@ -92,7 +92,11 @@ namespace Entity
             StatusServicoNFeContingencia = 31,
             RecepcaoEventoNFeContingencia = 32,
             AutorizacaoNFeContingencia = 33,
-            RetAutorizacaoNFeContingencia = 34
+            RetAutorizacaoNFeContingencia = 34,
+            ConsultaChavNFe = ChaveURL,
+            QrCode = QRcodeURL,
+            _CONSULTAR_CHAVE_NFCE = ChaveURL,
+            _CONSULTA_QR_CODE = QRcodeURL
         }
         #endregion Enums
     }

@@ -503,7 +503,10 @@ namespace Entity
             [DescriptionAttribute("Ao receber")]
             AO_RECEBER,
             [DescriptionAttribute("Ao efetivar")]
-            AoEfetivar
+            AoEfetivar,
+            // Stock moved only when someone confirms it by hand.
+            [DescriptionAttribute("Confirmar manual")]
+            CONFIRMAR_MANUAL
         }
 
     }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using Util;
+using Util.Extensions;
 
 namespace BLL.GridConfig
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Util;
+using Util.Extensions;
 
 namespace BLL.GridConfig
 {

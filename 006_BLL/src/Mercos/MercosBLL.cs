@@ -171,7 +171,7 @@ namespace BLL.Mercos
             step++;
         }
 
-        private static void fillToken() => ConnectionMercosCore.get.CompanyToken = Login.get.Filial.CompanyTokenMercos;
+        private static void fillToken() => ConnectionMercosCore.get.CompanyToken = Login.get.Filial.CompanyTokenMercos.ToString();
 
         public static void setDateRange(DateTime startDate) => DateRangeToSync = new DateRange(startDate, DateTime.Now);
 

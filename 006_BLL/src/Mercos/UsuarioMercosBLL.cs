@@ -2,6 +2,7 @@ using ApiMercos.Providers;
 using ApiMercos.Responses;
 using DAL;
 using DALCore.Databases.SqlRecords;
+using Util.Extensions;
 using Entity;
 using System;
 using System.Collections.Generic;

@@ -285,7 +285,7 @@ namespace BLL.WS
             BLL.Configs.Gourmet_ConfigBLL.validConfigImprimeItemAuto();
             BLL.Configs.Gourmet_ConfigBLL.validUserLogado();
             // The movimento is loaded with its linked table data for the leave-table print check.
-            Movimento movimento = MovimentoBLL.getAndValidMovimento(ideMovimento, withMovMesaAssoc: true);
+            Movimento movimento = MovimentoBLL.getAndValidMovimento(ideMovimento, complete: true);
             MovimentoBLL.verificaNecessidadeDeImpressaoAoSairDaMesa(movimento);
             return new ApiWs.Responses.MovimentoResponseWs(paramWS.Token);
         }

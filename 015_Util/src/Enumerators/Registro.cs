@@ -31,7 +31,7 @@ namespace Util.Enumerators
             INDEFINIDO = TODOS, _INDEFINIDO = TODOS, NULL = TODOS, DESCONHECIDO = TODOS, Desconhecido = TODOS, INVALIDO = TODOS,
             LIBERADO_INTEGRACAO = Integrado,
             Normal = Ativo, NOVO = Ativo, CREATE = Ativo,
-            ALL = TODOS, All = TODOS, all = TODOS, Todos = TODOS,
+            ALL = TODOS, All = TODOS, all = TODOS, Todos = TODOS, NAO_DEFINIDO = TODOS,
             // Bridge: an entry the server has handed over to another station.
             Transferido = 6,
             // No row holds it: a "Status <> TODOS" filter keeps every row.

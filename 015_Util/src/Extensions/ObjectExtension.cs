@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Util.Extensions
 {
@@ -34,5 +36,9 @@ namespace Util.Extensions
         /// Copy that shares no object with the source (see CustomClasses.Converter.Clone).
         /// </summary>
         public static T deepClone<T>(this T value) => CustomClasses.Converter.deepClone(value);
+
+        public static bool isNull(this object value) => value == null;
+
+        public static bool In<T>(this T value, IEnumerable<T> values) => values.Contains(value);
     }
 }

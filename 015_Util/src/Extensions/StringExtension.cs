@@ -201,12 +201,12 @@ namespace Util.Extensions
         /// <summary>
         /// The text cut into pieces of size characters, the last one shorter when needed.
         /// </summary>
-        public static string[] splitString(string value, int size)
+        public static System.Collections.Generic.List<string> splitString(this string value, int size)
         {
             var pieces = new string[(value.Length + size - 1) / size];
             for (int i = 0; i < pieces.Length; i++)
                 pieces[i] = value.Substring(i * size, Math.Min(size, value.Length - i * size));
-            return pieces;
+            return pieces.ToList();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace BLL.Ifood.Order {
         public static void parseCustomerToCliFor(Movimento movimento, OrderCustomer customer, OrderAddress deliveryAddress) {
             // An existing customer is looked up by marketplace uuid and tax id; an empty Ide means
             // none was found, so a new one is built.
-            movimento.Cli_For = Cli_ForBLL.getClientIfood(customer.uuid, customer.taxPayerIdentificationNumber);
+            movimento.Cli_For = Cli_ForBLL.getClientIfood(customer.uuid, customer.taxPayerIdentificationNumber.toLong());
             if (movimento.Cli_For.Ide.isEmpty()) {
                 movimento.Cli_For = new Cli_For() {
                     Ide = Guid.NewGuid(),

@@ -29,6 +29,11 @@ namespace Entity.Reports.Enums {
         Outros,
         [Description("Financeiro")] financeiro = Financeiro,
         [Description("Relatórios")] relatorios = Relatorios,
-        [Description("Nenhum")] none = Nenhum
+        [Description("Nenhum")] none = Nenhum,
+        [Description("Configurações")] cadastro = Configurações,
+        [Description("Estoque")] produtos = Estoque,
+        [Description("Comercial")] venda = Comercial,
+        [Description("Outros")] producao = Outros,
+        [Description("Inicio")] indicadores = Inicio
     }
 }
