@@ -416,7 +416,7 @@ namespace BLL
                 MovimentoBLL.setTaxaDelivery(movimento, COBRANCA_TAXA_ENTREGA.IMPOSTO_EM_DINHEIRO, valorDelivery);
                 MovimentoBLL.updateDeliveryStatus(movimento, DELIVERY_STATUS.PRONTO_PARA_ENTREGA, false);
 
-                MovimentoBLL.efetivarSaida(movimento, TIPO.DELIVERY, false);
+                MovimentoBLL.efetivarSaida(movimento, Movimento_Financeiro.TIPO.DELIVERY, false);
 
                 DbHelper.get.Commit();
             }

@@ -735,31 +735,5 @@ namespace BLL
                 throw ex;
             }
         }
-
-        /// <summary>
-        /// True when the ticket of this sale may not be printed for the first time: the user lacks
-        /// the ticket printing permission.
-        /// </summary>
-        public static bool validPermitePrimeiraImpressaoTicket(Movimento movimento)
-        {
-            return !movimento.TicketImpresso && !CommonBLL.valPermissaoBool(Tela.ImpressaoTicket, Tipo.Acessar);
-        }
-
-        /// <summary>
-        /// True when the sale is not effected yet and the user's group must effect a sale before
-        /// printing its ticket.
-        /// </summary>
-        public static bool validPermiteImprimirTicketDeVendaNaoEfetivado(Movimento movimento)
-        {
-            return !movimento.Efetivado && CommonBLL.valPermissaoObrigatoriedadeBool(Tela.ExigirEfetivacaoImpressaoTicketVenda, Tipo.Permitir);
-        }
-
-        /// <summary>
-        /// True when the ticket was already printed and the user's group may not print it again.
-        /// </summary>
-        public static bool validPermiteReimpressaoTicket(Movimento movimento)
-        {
-            return movimento.TicketImpresso && CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteReimpressaoTicket, Tipo.Permitir);
-        }
     }
 }

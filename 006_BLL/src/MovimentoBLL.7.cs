@@ -30,6 +30,54 @@ namespace BLL
             }
             return obj;
         }
+        /// <summary>
+        /// The movement header alone, enough to add an item to it from the mobile app; a deleted
+        /// movement comes back empty.
+        /// </summary>
+        public static Entity.Movimento getToAddiItemDroid(Guid ide)
+        {
+            var db = new MovimentoDAL();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Ide)}) AND
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            return db.get() ?? new Entity.Movimento();
+        }
+        /// <summary>
+        /// The movement of this iFood order loaded in full (items, payments, table), or an empty
+        /// movement when there is none.
+        /// </summary>
+        public static Entity.Movimento getByReferenceIfoodWithFill(string referenceIfood)
+        {
+            return fill(getByReferenceIfood(referenceIfood) ?? new Entity.Movimento());
+        }
+
+        /// <summary>
+        /// Open (not effected, not deleted) movements of one kind in the logged branch, for the
+        /// home screen cards.
+        /// </summary>
+        private static int countEmAbertoByTipo(TIPO_MOVIMENTO tipo)
+        {
+            var db = new MovimentoDAL();
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Tipo)}) AND ({_DALFilter.equal(() => db.tbl.Efetivado)}) AND
+                          ({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, false),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            return db.count();
+        }
+
+        public static int countTotalVendasEmAberto() => countEmAbertoByTipo(TIPO_MOVIMENTO.SAIDA);
+
+        public static int countContagemEmAberto() => countEmAbertoByTipo(TIPO_MOVIMENTO.CONTAGEM);
+
         public static Entity.Movimento getAndValidMovimento(Guid ide, bool complete = false)
         {
             var obj = complete ? MovimentoBLL.get(ide) : MovimentoBLL.getToAddiItemDroid(ide);

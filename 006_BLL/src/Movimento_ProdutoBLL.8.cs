@@ -76,7 +76,7 @@ namespace BLL
                     // Gourmet settings, then the PDV settings, then false when neither exists.
                     movimento = Movimento_MesaBLL.abrirMovimentoMesa(mesa, Login.get.Filial, movimento, qtdePessoasNaMesa, isReserva: !(Login.get.Gourmet?.ProdSemEstoque ?? Login.get.PDV?.ProdSemEstoque ?? false));
                 }
-                Movimento_Produto movimento_produto = incluirCombinadoOuKit(movimento, movimentoProdutoPrincipal, movimentoProdutoCombinadoOuKit, isCombinadoPromocao: false, isKit, isManual: true);
+                Movimento_Produto movimento_produto = incluirCombinadoOuKit(movimento, movimentoProdutoPrincipal, movimentoProdutoCombinadoOuKit, false, isKit);
                 DbHelper.get.Commit();
                 return movimento_produto;
             }

@@ -557,5 +557,36 @@ namespace BLL
             foreach (Movimento movimento in movimentos)
                 movimento.Produtos = itens.Where(i => i.Movimento__Ide.Equals(movimento.Ide)).ToList();
         }
+
+        /// <summary>
+        /// Items of each movement loaded into it (see fillMovimentoProdutoInMovimento); the same list
+        /// comes back.
+        /// </summary>
+        public static List<Movimento> fillMovimentoProdutoJoinInMovimento(List<Movimento> movimentos)
+        {
+            fillMovimentoProdutoInMovimento(movimentos);
+            return movimentos;
+        }
+
+        /// <summary>
+        /// Writes the item's line number, after the lines of its movement were renumbered.
+        /// </summary>
+        public static void atualizaLinhaDb(Movimento_Produto mp)
+        {
+            DAL.Movimento_ProdutoDAL db = new DAL.Movimento_ProdutoDAL();
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Linha);
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Linha), SqlDbType.Int, mp.Linha),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, mp.Ide)
+            };
+            db.updateField();
+        }
+
+        public static void old_atualizaLinhasDB(Movimento_Produto mp, UnitOfWork unitOfWork)
+        {
+            atualizaLinhaDb(mp);
+        }
     }
 }

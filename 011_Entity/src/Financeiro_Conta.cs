@@ -113,7 +113,8 @@ namespace Entity
             [Description("P")] Conta_A_Receber = PARCELAMENTO,
             [Description("D")] Entrada_Dinheiro = DINHEIRO,
             [Description("G")] Conta_A_Pagar = CONTA_PAGAR,
-            [Description("P")] CLIENTE = Conta_A_Receber
+            [Description("P")] CLIENTE = Conta_A_Receber,
+            [Description("L")] RECEBER_CREDITO = CREDITO_CLIENTE
         }
 
         public enum PAGAR_RECEBER

@@ -145,7 +145,8 @@ namespace Entity {
             [Description("A")]
             ATUALIZAR = 'A',
             [Description("I")]
-            INCREMENTAR = 'I'
+            INCREMENTAR = 'I',
+            [Description("A")] NUMERICO = ATUALIZAR
         }
         public enum INDICADOR_PRESENCIAL {
             NAO_APLICA = 0,
@@ -249,6 +250,10 @@ namespace Entity {
             ORCAMENTO_VENDA = SAIDA,
             [Description("S")]
             entrada_saida = SAIDA,
+            [Description("S")] NFCe = SAIDA,
+            // Conditional sale (goods on approval): nothing here creates one, so no stored row holds it.
+            [Description("D")] CONDICIONAL = 'D',
+            [Description("S")] MOVIMENTO = SAIDA
         }
         public enum LOCAL_DESTINO {
             INTERNA = 1,

@@ -545,7 +545,8 @@ namespace Entity
             [System.ComponentModel.Description("K")] ITEM_INSUMO_COMBINADO = COMBINADO,
             [System.ComponentModel.Description("S")] ITEM_INSUMO = SAIDA,
             [System.ComponentModel.Description("S")] Produto = PRODUTO,
-            [System.ComponentModel.Description("I")] PRODUCAO = INDUSTRIA
+            [System.ComponentModel.Description("I")] PRODUCAO = INDUSTRIA,
+            [System.ComponentModel.Description("S")] SERVICO = SAIDA
         }
 
         /// <summary>

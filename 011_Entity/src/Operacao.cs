@@ -294,6 +294,9 @@ namespace Entity
             [DescriptionAttribute("PED")] Pedido = PEDIDO_DE_COMPRA,
             [DescriptionAttribute("ENC")] Encomenda = ENCOMENDA,
             [DescriptionAttribute("RES")] Reserva = RESERVA,
+            [DescriptionAttribute("VND")] Venda_de_Importação = VENDA,
+            [DescriptionAttribute("EMS")] EMPRESTAR_PRODUTO = EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("EME")] DEVOLVER_PRODUTO = EMPRESTIMO_ENTRADA
         }
 
 

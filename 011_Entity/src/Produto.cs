@@ -31,6 +31,9 @@ namespace Entity
             Servico = SERVICO,
             [Description("R")] SERVIÇO = SERVICO,
             [Description("N")] Produto = NORMAL,
+            [Description("T")] Todos = NONE,
+            [Description("N")] Unidade = NORMAL,
+            [Description("N")] FINAL = NORMAL
         }
 
         public const string SEM_GETIN = "SEM GTIN";
@@ -473,7 +476,8 @@ namespace Entity
             [Description("All")] TODOS = 4,
             [Description("Codigo")] Codigo = CODIGO,
             [Description("Codigo_Fabricante1")] Fabricante1 = CODIGO_FABRICANTE1,
-            [Description("Codigo_Fabricante2")] Fabricante2 = CODIGO_FABRICANTE2
+            [Description("Codigo_Fabricante2")] Fabricante2 = CODIGO_FABRICANTE2,
+            [Description("All")] Outro = TODOS
         }
 
         public enum TIPO_DATA_REAJUSTE

@@ -331,7 +331,9 @@ namespace Entity.Configs
             [Description("Retornar para abastecimentos")]
             ABASTECIMENTO
             ,[Description("Envio automático de CF-e")]
-            CFE
+            CFE,
+            [Description("Retornar para abastecimentos")] Limpar_Retornar_Venda_Abastecimento = ABASTECIMENTO,
+            [Description("Manter estado da tela")] Nenhum_Painel_Venda = MANTER,
         }
         public int AposEfetivar { get; set; }
         public bool PrintChaveAcesso { get; set; }
@@ -552,6 +554,8 @@ namespace Entity.Configs
             NENHUM = 0,
             [Description("Control iD")]
             CONTROLID = 1,
+            [Description("Nenhum")] Nenhum = NENHUM,
+            [Description("Control iD")] IDBIO = CONTROLID,
         }
 
         public bool ExigeSenhaFechar { get; set; }

@@ -66,7 +66,20 @@ namespace Entity.Designer
             TOTAL_VENDA_VALOR = 15,
 
             [Description("Ranking")]
-            RANKING_VENDA = 16
+            RANKING_VENDA = 16,
+
+            // Cards of the product screen (ProdutoBLL.cardGraficoProduto).
+            [Description("Última venda do produto")]
+            ProdutoUltimaVenda = 17,
+
+            [Description("Última nota de compra do produto")]
+            ProdutoUltimaNota = 18,
+
+            [Description("Maior venda do produto")]
+            ProdutoMaiorVenda = 19,
+
+            [Description("Vezes da maior venda")]
+            ProdutoVezesMaiorVenda = 20
         };
 
         /// <summary>
