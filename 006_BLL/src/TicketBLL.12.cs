@@ -85,10 +85,6 @@ namespace BLL {
             marginLeft = 0;
         }
 
-        private enum MODO {
-            IMPRESSAO,
-            ENUMERATOR,
-        }
 
         public static void printItens( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado ) {
             IEnumerator<Tuple<string, string>> enumerator = printItensCommon( movimentado, itens, printerOverride, cancelado, MODO.IMPRESSAO );
