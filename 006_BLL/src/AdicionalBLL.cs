@@ -748,6 +748,12 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// Every add-on of the product, of each model in turn (a clone copies them all).
+        /// </summary>
+        public static List<Adc> listJoinByProdutoCodigo(string codProduto) =>
+            Enum.GetValues(typeof(Adc.MODELO_ADICIONAL)).Cast<Adc.MODELO_ADICIONAL>().Distinct().SelectMany(tipoadc => listJoinByProdutoCodigo(codProduto, tipoadc)).ToList();
+
         public static List<Adc> listJoinByProdutoCodigo(string codProduto, Adc.MODELO_ADICIONAL tipoadc)
         {
             AdicionalDAL db = new AdicionalDAL();

@@ -323,7 +323,7 @@ namespace BLL
         {
             var firstDayLastMonth = DateTimeExtension.startLastMonth(DateTime.Now);
 
-            if (Login.get.Filial.Bot_Periodo.Equals((int)Filial.BOT_PERIODO.Mensal))
+            if (Login.get.Filial.Bot_Periodo.Equals((int)Entity.Filial.BOT_PERIODO.Mensal))
                 return firstDayLastMonth;
 
             // The stored value is the day after the previous export's end date, set by
@@ -345,7 +345,7 @@ namespace BLL
             // A monthly period, or a start date in another month than today, always ends at that
             // month's last day. Otherwise the period ends yesterday, so today's notes still being
             // issued are left out.
-            if (Login.get.Filial.Bot_Periodo.Equals((int)Filial.BOT_PERIODO.Mensal) || DateTime.Today.Month != datain.Month || DateTime.Today.Year != datain.Year)
+            if (Login.get.Filial.Bot_Periodo.Equals((int)Entity.Filial.BOT_PERIODO.Mensal) || DateTime.Today.Month != datain.Month || DateTime.Today.Year != datain.Year)
                 return DateTimeExtension.endOfMonth(datain);
             else
                 return DateTime.Today.AddDays(-1).Date;
@@ -403,7 +403,7 @@ namespace BLL
 
             // Inside the same month only a non-monthly period can trigger an export, once at least
             // Bot_Periodo days have passed.
-            if (!Login.get.Filial.Bot_Periodo.Equals((int)Filial.BOT_PERIODO.Mensal))
+            if (!Login.get.Filial.Bot_Periodo.Equals((int)Entity.Filial.BOT_PERIODO.Mensal))
             {
                 TimeSpan ts = DateTime.Today.Date - LastUpload;
                 return ts.TotalDays >= Login.get.Filial.Bot_Periodo;
@@ -441,7 +441,7 @@ namespace BLL
             }
 
             DateTime dateIn;
-            if (!Login.get.Filial.Bot_Periodo.Equals((int)Filial.BOT_PERIODO.Mensal))
+            if (!Login.get.Filial.Bot_Periodo.Equals((int)Entity.Filial.BOT_PERIODO.Mensal))
                 dateIn = LastUploadXml.AddDays(Login.get.Filial.Bot_Periodo).Date;
             else
                 dateIn = new DateTime(LastUploadXml.AddMonths(1).Year, LastUploadXml.AddMonths(1).Month, 1);

@@ -291,7 +291,7 @@ namespace BLL
             Movimento_ProdutoBLL.setaDadosDeEfetivacao(mp, isTransferencia: true, estorno: false);
 
             //--
-            Movimento_ProdutoBLL.save(mp, validEstoque: false, execEstoque: false, validEfetivado: false, fromMovimento: false, efetivarItem: true);
+            Movimento_ProdutoBLL.save(mp);
 
             // The stock is only saved after the movement line has been saved. A failure there
             // leaves the quantity unchanged.
@@ -347,7 +347,7 @@ namespace BLL
                 Estoque_AtualBLL.save(estoque, unitOfWork);
 
                 Movimento_ProdutoBLL.setaDadosDeEfetivacao(mp, isTransferencia: true, estorno: false);
-                Movimento_ProdutoBLL.old_save(mp, unitOfWork, ignorarVal: true);
+                Movimento_ProdutoBLL.old_save(mp, unitOfWork, skipValidPreco: true);
 
             }
             catch
@@ -497,7 +497,7 @@ namespace BLL
         /// <param name="saida">Apenas baixa estoque de saida, descartando pedido, orçamento(isso tudo em outra rotina), func - oper.S_E == "S"</param>
         /// <param name="efetivar">Efetiva ou desefetiva movimento (somente item em questão) no estoque</param>
         /// <remarks>Caso seja falso estamos desefetivando o produto</remarks>
-        public static void inventoryAdjustment(Movimento obj, Movimento_Produto mp, bool verificarEstoque, bool saida, bool efetivar, bool estorno = false, bool skipValidation = false, bool updateItemDB = true, bool skipDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false)
+        public static void inventoryAdjustment(Movimento obj, Movimento_Produto mp, bool verificarEstoque, bool saida, bool efetivar = true, bool estorno = false, bool skipValidation = false, bool updateItemDB = true, bool skipDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false)
         {
             int fator = saida ? 1 : -1;
 

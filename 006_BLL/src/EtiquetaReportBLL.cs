@@ -1,6 +1,7 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DevExpress.XtraReports.UI;
+using Entity;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DAL;
 using DALCore.Databases;
 using Entity;
+using Util;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
@@ -163,10 +164,10 @@ namespace BLL
             // A row matches only when today's weekday bit and the module bit are both set in its
             // flags. Both time bounds are inclusive, so a module may still run at exactly the
             // closing time.
-            db.where = $@"{db.tbl.DiaSemana.checkBitwise()} AND
-                          {db.tbl.Modulo.checkBitwise()} AND
-                          {db.tbl.HorarioAbertura.lessEqualOnlyTime()} AND
-                          {db.tbl.HorarioFechamento.greaterEqualOnlyTime()} AND
+            db.where = $@"{SqlFilter.checkBitwise(() => db.tbl.DiaSemana)} AND
+                          {SqlFilter.checkBitwise(() => db.tbl.Modulo)} AND
+                          {SqlFilter.lessEqualOnlyTime(() => db.tbl.HorarioAbertura)} AND
+                          {SqlFilter.greaterEqualOnlyTime(() => db.tbl.HorarioFechamento)} AND
                           {SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)}";
             // The weekday is sent as a flag value so it can be tested bitwise against DiaSemana,
@@ -194,7 +195,7 @@ namespace BLL
             var db = new HorarioFuncionamentoDAL();
             // There is no weekday or time filter here. Any non-deleted row for the module counts,
             // even one for another day.
-            db.where = $@"{db.tbl.Modulo.checkBitwise()} AND
+            db.where = $@"{SqlFilter.checkBitwise(() => db.tbl.Modulo)} AND
                           {SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modulo), System.Data.SqlDbType.Int, modulo.toInt()));

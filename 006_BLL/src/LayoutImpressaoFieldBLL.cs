@@ -10,6 +10,7 @@ using Util.Exceptions;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using System.Data;
+using Cliente = Entity.Cli_For;
 
 namespace BLL
 {
@@ -224,31 +225,31 @@ namespace BLL
                 return "Estoque";
             else if (obj.Nome.Equals(nameof(Produto.getStrEstoqueComposicao)))
                 return "Estoque";
-            else if (obj.Nome.StartsWith(nameof(Produto.Estoque) + "."))
+            else if (obj.Nome.StartsWith("Estoque."))
                 return "E-" + obj.Nome.Substring(obj.Nome.IndexOf(".") + 1);
-            else if (obj.Nome.StartsWith(nameof(Produto.Pedido) + "."))
+            else if (obj.Nome.StartsWith("Pedido."))
                 return "P-" + obj.Nome.Substring(obj.Nome.IndexOf(".") + 1);
-            else if (obj.Nome.StartsWith(nameof(Produto.Compra) + "."))
+            else if (obj.Nome.StartsWith("Compra."))
                 return "C-" + obj.Nome.Substring(obj.Nome.IndexOf(".") + 1);
-            else if (obj.Nome.StartsWith(nameof(Produto.Venda) + "."))
+            else if (obj.Nome.StartsWith("Venda."))
                 return "V-" + obj.Nome.Substring(obj.Nome.IndexOf(".") + 1);
-            else if (obj.Nome.Equals(nameof(Produto.Estoque_Total)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Estoque_Total)))
                 return "E-T";
-            else if (obj.Nome.Equals(nameof(Produto.Pedido_Total)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Pedido_Total)))
                 return "P-T";
-            else if (obj.Nome.Equals(nameof(Produto.Venda_Total)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Venda_Total)))
                 return "V-T";
-            else if (obj.Nome.Equals(nameof(Produto.Compra_Total)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Compra_Total)))
                 return "C-T";
-            else if (obj.Nome.Equals(nameof(Produto.Sparkline_Venda)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Sparkline_Venda)))
                 return "Vendas";
-            else if (obj.Nome.Equals(nameof(Produto.Sparkline_Compra)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Sparkline_Compra)))
                 return "Compras";
-            else if (obj.Nome.Equals(nameof(Produto.Media_Mensal)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Media_Mensal)))
                 return "MM";
-            else if (obj.Nome.Equals(nameof(Produto.Demanda_Mensal)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Demanda_Mensal)))
                 return "DM";
-            else if (obj.Nome.Equals(nameof(Produto.Sugestao_Compra)))
+            else if (obj.Nome.Equals(nameof(MovimentoPedidoWrapper.Sugestao_Compra)))
                 return "SC";
             else if (obj.Nome.Equals(nameof(Produto) + "." + nameof(Produto.getObs)))
                 return "Obs";

@@ -110,5 +110,24 @@ namespace BLL
             relnfeParameter.ForBot = forBot;
             return listNFeBySituacao(relnfeParameter);
         }
+
+        /// <summary>
+        /// Movements of the branch whose fiscal document still waits to be sent by Multi-NF (marked
+        /// pending and with no authorization protocol).
+        /// </summary>
+        public static List<Guid> listIdeForMultiNf(int filial)
+        {
+            var db = new DAL.MovimentoNFeDAL();
+            db.where = $@"({DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.PendenteMultiNf)}) AND
+                          ({DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Protocolo_Autorizacao)}) AND
+                          ({DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Filial)})";
+            db.param = new List<System.Data.SqlClient.SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.PendenteMultiNf), System.Data.SqlDbType.Bit, true),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Protocolo_Autorizacao), System.Data.SqlDbType.VarChar, string.Empty),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial), System.Data.SqlDbType.Int, filial)
+            };
+            return db.list().Select(i => i.Movimento__Ide).Distinct().ToList();
+        }
     }
 }

@@ -23,9 +23,9 @@ namespace BLL
             // entry covers a report with no status filter.
             List<int> statusToIgnore = new List<int>() { 
                 0,
-                (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_INUTILIZADAS,
-                (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_EXCETO_CAN,
-                (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_CAN_NO_MES,
+                (int)RelNfeParameter.STATUS_NFE.NOTAS_INUTILIZADAS,
+                (int)RelNfeParameter.STATUS_NFE.NOTAS_EXCETO_CAN,
+                (int)RelNfeParameter.STATUS_NFE.NOTAS_CAN_NO_MES,
             };
 
             // The select, join, where, param and orderby fields are built as text here and only
@@ -164,23 +164,23 @@ namespace BLL
                 // A Status with no matching case adds no status filter.
                 switch (parameter.Status)
                 {
-                    case (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_CANCELADAS:
+                    case (int)RelNfeParameter.STATUS_NFE.NOTAS_CANCELADAS:
                         // Cancelled alone; the status code is not checked here.
                         db.where += $" AND ({SqlFilter.equal(() => db.tbl.NFeDR.Cancelado)})";
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado), System.Data.SqlDbType.Bit, "True"));
                         break;
-                    case (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_INUTILIZADAS:
+                    case (int)RelNfeParameter.STATUS_NFE.NOTAS_INUTILIZADAS:
                         db.where += $" AND ({SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada)})";
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, "True"));
                         break;
-                    case (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_AUTORIZADAS:
+                    case (int)RelNfeParameter.STATUS_NFE.NOTAS_AUTORIZADAS:
                         // Authorized means a status code in statusInCfe and not cancelled. The IN
                         // list is written into the SQL text, so only Cancelado needs a parameter.
                         db.where += $@" AND (({SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, statusInCfe)}) 
                                         AND {SqlFilter.equal(() => db.tbl.NFeDR.Cancelado)})";
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado), System.Data.SqlDbType.Bit, "False"));
                         break;
-                    case (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_EXCETO_CAN:
+                    case (int)RelNfeParameter.STATUS_NFE.NOTAS_EXCETO_CAN:
                         // Rows with emission type 9, a status code outside statusInCfe and not
                         // voided.
                         db.where += $@" AND ({SqlFilter.equal(() => db.tbl.NFeDR.Tipo_Emissao)} 
@@ -190,7 +190,7 @@ namespace BLL
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, 9));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, "False"));
                         break;
-                    case (int)RelNfeParameter.TIPO_STATUS_REPORT.NOTAS_CAN_NO_MES:
+                    case (int)RelNfeParameter.STATUS_NFE.NOTAS_CAN_NO_MES:
                         // Rows with status code 0, emission type other than 9 and not voided.
                         db.where += $@" AND ({SqlFilter.equal(() => db.tbl.NFeDR.Codigo_Status)} 
                                         AND {SqlFilter.notEqual(() => db.tbl.NFeDR.Tipo_Emissao)} 

@@ -150,5 +150,28 @@ namespace BLL {
             // synchronous listing runs on a thread-pool thread.
             return Task.Run(() => listPedidosEmEspera(status, !hideRecebimentos, autoConfirmIntegracoes));
         }
+
+        /// <summary>
+        /// Attaches a referenced document to the movement; it is written with the movement on the
+        /// next save.
+        /// </summary>
+        public static void addDocumentoReferenciado(Movimento movimento, MovimentoDocumentoReferenciado documento)
+        {
+            MovimentoDocumentoReferenciadoBLL.isValidAdd(documento);
+            documento.Ide = documento.Ide.genGuidIfEmpty();
+            documento.Movimento__Ide = movimento.Ide;
+            movimento.DocumentosReferenciados.Add(documento);
+        }
+
+        /// <summary>
+        /// Marks a referenced document of the movement as deleted; the next save writes it so.
+        /// </summary>
+        public static void removeDocumentoReferenciado(Movimento movimento, Guid ideDocumento)
+        {
+            var documento = movimento.DocumentosReferenciadosOnlyAtivos.FirstOrDefault(i => i.Ide.Equals(ideDocumento));
+            if (documento == null)
+                throw new Util.Exceptions.ExceptionFP("Selecione um documento referenciado.");
+            documento.Status = Util.Enumerators.Registro.Status.Excluido.toInt();
+        }
     }
 }

@@ -129,6 +129,39 @@ namespace BLL
         }
 
         /// <summary>
+        /// Deliveries of the given drivers in the logged-in branch, with their delivery and driver
+        /// loaded; with somenteDoDia only those dispatched from today on.
+        /// </summary>
+        public static List<Entity.Movimento> listMovimentosByEntregador(List<Guid> idesEntregador, bool somenteDoDia)
+        {
+            DAL.MovimentoDAL db = new DAL.MovimentoDAL();
+            db.select = db.tbl.allFields() + ", " +
+                db.tbl.Movimento_MesaDR.allFields() + ", " +
+                db.tbl.Cli_ForDR.allFields() + ", " +
+                db.tbl.DeliveryDR.allFields() + ", " +
+                db.tbl.DeliveryDR.EntregadorDR.allFields() + ", " +
+                db.tbl.OperacaoDR.allFields();
+            db.join = DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, db.tbl.DeliveryDR.TABLE_ALIAS, () => db.tbl.Delivery__Ide, () => db.tbl.DeliveryDR.Ide, "") + @"
+                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.EntregadorDR.TABLE_ALIAS, () => db.tbl.DeliveryDR.Entregador__Ide, () => db.tbl.DeliveryDR.EntregadorDR.Ide, "") + @"
+                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide, "") + @"
+                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo, () => db.tbl.OperacaoDR.Codigo, "");
+            db.where = DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status) + " AND " +
+                DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " +
+                DALCore.Databases.SqlRecords.SqlFilter.inForGuid(() => db.tbl.DeliveryDR.Entregador__Ide, idesEntregador);
+            db.param = new List<SqlParameter> {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.DELETED.toInt()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Entity.Login.get.Filial.Codigo) };
+            if (somenteDoDia)
+            {
+                db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.greaterEqualOnlyDate(() => db.tbl.DeliveryDR.Data);
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.DeliveryDR.Data), SqlDbType.Date, DateTime.Now.Date));
+            }
+            db.orderby = DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Data) ?? "";
+            return db.listJoinForPedidosEmEspera();
+        }
+
+        /// <summary>
         /// Lists non-deleted orders still flagged as pending for the external ordering service, in
         /// CONFIRMADO, ENCAMINHADA_DELIVERY, EM_PREPARO or PRONTO, oldest first. No joins are
         /// loaded here.

@@ -424,7 +424,7 @@ namespace BLL {
                                 // The quantity passed is qtde * insumos.Qtde, using the local
                                 // qtde, which the by-price branch may have recomputed.
                                 validAddOutgoingItem(insumos.Produto, movimento, vendedor, pTotalInsumo, permiteSaidaSemEstoque, false, qtde * insumos.Qtde,
-                                    estoqueAtualInsumo, composicao, insumo: insumos, permiteInsumo: true);
+                                    estoqueAtualInsumo, composicao, insumo: insumos, permiteVendaInsumo: true);
                             }
                             var mpInsumo = new Movimento_Produto() {
                                 Ide = Guid.NewGuid(),

@@ -36,7 +36,7 @@ namespace BLL
             if (movimento.ModoTroca)
             {
                 tipo = Movimento_Produto.TIPO.E;
-                tipoLancamento = Configs.Saida_Config.TIPO_LANCA_ITEM.ENTRADA.toStringDescription();
+                tipoLancamento = Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.ENTRADA.toStringDescription();
             }
 
             // A zero unit price means "use the price table"; a caller that really wants a zero

@@ -154,7 +154,7 @@ namespace BLL
                     // Stock is adjusted one item at a time. An exception stops the loop after some
                     // items have already been adjusted, and in that case the count is not marked
                     // as posted.
-                    Estoque_AtualBLL.ajustarEstoqueTransaction(obj, iProd);
+                    Estoque_AtualBLL.ajustarEstoqueTransaction(obj, iProd, false, false, true);
                 }
 
                 obj.Efetivado = true;

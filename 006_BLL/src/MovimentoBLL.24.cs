@@ -338,5 +338,203 @@ namespace BLL
                 }
             }
         }
+
+        /// <summary>
+        /// Joins the movements to the till rows of the given cash sessions and keeps only sales
+        /// that are effective and not reversed (the filter every till summary below shares).
+        /// </summary>
+        private static void setFiltroVendasByCaixaMov(MovimentoDAL db, Financeiro_CaixaDR Financeiro_CaixaDR, List<Guid> idecaixamov, bool desefetivados = false)
+        {
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.TABLE_ALIAS, () => Financeiro_CaixaDR.Movimento__Ide, () => db.tbl.Ide, Financeiro_CaixaDR.TABLE_ALIAS);
+
+            db.where = @" (" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @")
+                           AND (" + SqlFilter.@equal(() => db.tbl.Efetivado) + @") 
+                           AND (" + SqlFilter.@equal(() => db.tbl.Desefetivado) + @")
+                           AND (" + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")";
+
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, "True"),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, desefetivados ? "True" : "False"),
+                SqlDbParameter.create(SqlFilter.get(() => Financeiro_CaixaDR.Tipo_Movimentacao), SqlDbType.VarChar, Financeiro_Caixa.TIPO_MOVIMENTACAO.VENDA.toStringDescription())
+            };
+        }
+
+        /// <summary>
+        /// Sold value and commission of the given cash sessions per seller of the items, by seller
+        /// name.
+        /// </summary>
+        public static List<Movimento> listResumoVendedorByCaixaMov(List<Guid> idecaixamov)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+            db.tbl.Movimento_ProdutoDR = new Movimento_ProdutoDR();
+
+            setFiltroVendasByCaixaMov(db, Financeiro_CaixaDR, idecaixamov);
+
+            db.select = SqlField.get(() => db.tbl.VendedorDR.Ide) + ", " + SqlField.get(() => db.tbl.VendedorDR.Apelido) + @",
+                           " + SqlFunction.getSum(() => db.tbl.Movimento_ProdutoDR.Valor_Final, () => db.tbl.Movimento_ProdutoDR.Valor_Final) + @",
+                           " + SqlFunction.getSum(() => db.tbl.Movimento_ProdutoDR.Comissao, () => db.tbl.Movimento_ProdutoDR.Comissao);
+
+            db.join += @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Vendedor__Ide, () => db.tbl.VendedorDR.Ide, "");
+
+            db.where += " AND (" + SqlFilter.@equal(() => db.tbl.Movimento_ProdutoDR.Tipo) + ")";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()));
+
+            db.groupby = SqlField.tableAndField(() => db.tbl.VendedorDR.Ide) + ", " + SqlField.tableAndField(() => db.tbl.VendedorDR.Apelido);
+            db.orderby = SqlField.tableAndField(() => db.tbl.VendedorDR.Apelido);
+
+            return db.listResumoVendedorByCaixaMov();
+        }
+
+        /// <summary>
+        /// Sales of the given cash sessions summed per consumption mode (table, delivery or
+        /// counter).
+        /// </summary>
+        public static List<Movimento> listResumoModoConsumoByCaixaMov(List<Guid> idecaixamov)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+
+            setFiltroVendasByCaixaMov(db, Financeiro_CaixaDR, idecaixamov);
+
+            db.select = SqlField.get(() => db.tbl.Movimento_MesaDR.MesaDR.Ide) + ", " + SqlField.get(() => db.tbl.Delivery_Status) + ", " +
+                        SqlField.get(() => db.tbl.Total_Final) + ", " + SqlField.get(() => db.tbl.Total_Comissao);
+
+            db.join += @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Movimento_MesaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Movimento_MesaDR.MesaDR.Ide, "");
+
+            return agruparByModoConsumo(db.listResumoModoConsumoByCaixaMov());
+        }
+
+        /// <summary>
+        /// Movements still open (neither effective nor reversed) on the tills of the given cash
+        /// sessions, summed per consumption mode.
+        /// </summary>
+        public static List<Movimento> listResumoMovAbertoByCaixaMov(List<Financeiro_Caixa_Mov> caixasMov)
+        {
+            // Sessions of the same till overlap in time, so a movement is counted once.
+            var movimentos = caixasMov.SelectMany(caixaMov => new DAL.Repositorys.Financeiro_CaixaRepository().listResumoMovAbertoByCaixaMov(caixaMov))
+                                      .Select(i => i.Mov)
+                                      .GroupBy(i => i.Ide)
+                                      .Select(i => i.First())
+                                      .ToList();
+            return agruparByModoConsumo(movimentos);
+        }
+
+        private static List<Movimento> agruparByModoConsumo(List<Movimento> movimentos)
+        {
+            return movimentos.GroupBy(i => i.getModo_Consumo)
+                             .Select(i => new Movimento
+                             {
+                                 Modo_Consumo = i.Key,
+                                 ValorTotalVenda = i.Sum(g => g.Total_Final),
+                                 ValorTotalComissao = i.Sum(g => g.Total_Comissao),
+                                 Total_Comissao = i.Sum(g => g.Total_Comissao)
+                             }).ToList();
+        }
+
+        /// <summary>
+        /// Sales of the given cash sessions that were reversed, with table, sequence, when, by whom
+        /// and the value.
+        /// </summary>
+        public static List<Movimento> listResumoMovCanceladosByCaixaMov(List<Guid> idecaixamov)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+
+            setFiltroVendasByCaixaMov(db, Financeiro_CaixaDR, idecaixamov, true);
+
+            db.select = SqlField.get(() => db.tbl.Movimento_MesaDR.MesaDR.Ide) + ", " + SqlField.get(() => db.tbl.Sequencia) + ", " + SqlField.get(() => db.tbl.Movimento_MesaDR.MesaDR.Numero) + @", 
+                           " + SqlField.get(() => db.tbl.Desefetivado_Data) + ", " + SqlField.get(() => db.tbl.Funcionario_DesefetivacaoDR.Apelido) + ", " + SqlField.get(() => db.tbl.Total_Final);
+
+            db.join += @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Movimento_MesaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Movimento_MesaDR.MesaDR.Ide, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Funcionario_DesefetivacaoDR.TABLE_ALIAS, () => db.tbl.Desefetivado_Por__Ide, () => db.tbl.Funcionario_DesefetivacaoDR.Ide, "");
+
+            // One row per reversed sale, however many till rows it has.
+            db.groupby = SqlField.tableAndField(() => db.tbl.Ide) + ", " + SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.MesaDR.Ide) + ", " + SqlField.tableAndField(() => db.tbl.Sequencia) + ", " +
+                         SqlField.tableAndField(() => db.tbl.Movimento_MesaDR.MesaDR.Numero) + ", " + SqlField.tableAndField(() => db.tbl.Desefetivado_Data) + ", " +
+                         SqlField.tableAndField(() => db.tbl.Funcionario_DesefetivacaoDR.Apelido) + ", " + SqlField.tableAndField(() => db.tbl.Total_Final);
+
+            return db.listResumoMovCanceladosByCaixaMov();
+        }
+
+        /// <summary>
+        /// Products sold in the given cash sessions, quantity and final value summed per product,
+        /// with the product class.
+        /// </summary>
+        public static List<Movimento_Produto> listResumoProdutosVendidosByCaixaMov(List<Guid> idecaixamov)
+        {
+            Movimento_ProdutoDAL db = new Movimento_ProdutoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+
+            db.select = SqlField.get(() => db.tbl.ProdutoDR.Codigo) + ", " + SqlField.get(() => db.tbl.ProdutoDR.Nome) + @",
+                           " + SqlFunction.getSum(() => db.tbl.Valor_Final, () => db.tbl.Valor_Final) + ", " + SqlFunction.getSum(() => db.tbl.Qtde, () => db.tbl.Qtde) + @",
+                           " + SqlField.get(() => db.tbl.ProdutoDR.ClasseDR.Codigo) + ", " + SqlField.get(() => db.tbl.ProdutoDR.ClasseDR.Nome);
+
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => Financeiro_CaixaDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, Financeiro_CaixaDR.TABLE_ALIAS) + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.TABLE_ALIAS, () => db.tbl.MovimentoDR.Ide, () => db.tbl.Movimento__Ide, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Codigo, () => db.tbl.ProdutoDR.Codigo, "") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ProdutoDR.ClasseDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classe, () => db.tbl.ProdutoDR.ClasseDR.Codigo, "");
+
+            db.where = @" (" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @")
+                           AND (" + SqlFilter.@equal(() => db.tbl.MovimentoDR.Efetivado) + @") 
+                           AND (" + SqlFilter.@equal(() => db.tbl.MovimentoDR.Desefetivado) + @")
+                           AND (" + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")
+                           AND (" + SqlFilter.@equal(() => db.tbl.Tipo) + @")";
+
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, "True"),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, "False"),
+                SqlDbParameter.create(SqlFilter.get(() => Financeiro_CaixaDR.Tipo_Movimentacao), SqlDbType.VarChar, Financeiro_Caixa.TIPO_MOVIMENTACAO.VENDA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription())
+            };
+
+            db.groupby = SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo) + ", " + SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome) + ", " +
+                         SqlField.tableAndField(() => db.tbl.ProdutoDR.ClasseDR.Codigo) + ", " + SqlField.tableAndField(() => db.tbl.ProdutoDR.ClasseDR.Nome);
+            db.orderby = SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome);
+
+            return db.listResumoProdutosVendidosByCaixaMov();
+        }
+
+        /// <summary>
+        /// Delivery fees (the freight of delivery sales) of the given cash sessions.
+        /// </summary>
+        public static decimal getTotalDeliveryByCaixaMov(List<Guid> idecaixamov)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+
+            setFiltroVendasByCaixaMov(db, Financeiro_CaixaDR, idecaixamov);
+
+            db.field = "ISNULL(SUM(" + SqlField.tableAndField(() => db.tbl.Valor_Frete) + "), 0)";
+            db.where += " AND (" + SqlFilter.notEqual(() => db.tbl.Delivery_Status) + ")";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Delivery_Status), SqlDbType.Int, Movimento_Delivery_Status.DELIVERY_STATUS.SEM_DELIVERY.toInt()));
+
+            return db.execScalarJoin();
+        }
+
+        /// <summary>
+        /// Total of the iFood orders (sales carrying an iFood reference) of the given cash sessions.
+        /// </summary>
+        public static decimal getTotalVendasIfood(List<Guid> idecaixamov)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            Financeiro_CaixaDR Financeiro_CaixaDR = new Financeiro_CaixaDR();
+
+            setFiltroVendasByCaixaMov(db, Financeiro_CaixaDR, idecaixamov);
+
+            db.field = "ISNULL(SUM(" + SqlField.tableAndField(() => db.tbl.Total_Final) + "), 0)";
+            db.where += " AND (" + SqlFilter.notEqual(() => db.tbl.ReferenceIfood) + ")";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ReferenceIfood), SqlDbType.VarChar, string.Empty));
+
+            return db.execScalarJoin();
+        }
     }
 }

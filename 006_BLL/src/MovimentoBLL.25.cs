@@ -79,7 +79,7 @@ namespace BLL
             movimento.calcTotais();
 
             if (saveMovimento)
-                saveTransaction(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verificaEstoque: verificaEstoque, honorarConfigRapida: true);
+                saveTransaction(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verifEstoque: verificaEstoque);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace BLL
             // item; otherwise the changes stay in memory only.
             if (saveMovimento)
                 if (movimento.Ide.isNotEmpty() && movimento.ProdutosOnlyEntradaSaida.Any())
-                    saveTransaction(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verificaEstoque: true, updateComissaoVendedorProduto: false);
+                    saveTransaction(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verifEstoque: true);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace BLL
                 calcTotais(true, movimento);
 
                 if (saveMovimento)
-                    save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verificaEstoque: true, updateComissaoVendedorProduto: false);
+                    save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, verifEstoque: true);
             }
             else
                 movimento.Cli_For = novoCliente;
@@ -196,7 +196,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial.Codigo),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Movimento.STATUS.INVALIDO)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Util.Enumerators.Registro.Status.INVALIDO)
             };
 
             return db.getLastDateTime();
@@ -493,6 +493,21 @@ namespace BLL
             newMov.calcTotais();
 
             return newMov;
+        }
+
+        /// <summary>
+        /// True when a movement that is not deleted was generated from the given one (its
+        /// MovimentoRelacionadoPai__Ide points at it).
+        /// </summary>
+        public static bool hasMovimentoFilho(Guid ide)
+        {
+            var db = new DAL.MovimentoDAL();
+            db.where = $"({SqlFilter.equal(() => db.tbl.MovimentoRelacionadoPai__Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>() {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoRelacionadoPai__Ide), SqlDbType.UniqueIdentifier, ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            return db.exists();
         }
     }
 }

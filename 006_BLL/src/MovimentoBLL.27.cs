@@ -269,6 +269,27 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// Writes only the ticket printing columns of one movement, matched by Ide.
+        /// </summary>
+        public static void updateDadosImpressao(Entity.Movimento obj)
+        {
+            var db = new MovimentoDAL();
+            db.field = $@"{SqlFilter.equalOnlyField(() => db.tbl.TicketImpressoData)},
+                          {SqlFilter.equalOnlyField(() => db.tbl.TicketImpressoPor__Ide)},
+                          {SqlFilter.equalOnlyField(() => db.tbl.TicketImpresso)},
+                          {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)}";
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter>() {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TicketImpressoData), SqlDbType.DateTime, obj.TicketImpressoData),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TicketImpressoPor__Ide), SqlDbType.UniqueIdentifier, obj.TicketImpressoPor__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TicketImpresso), SqlDbType.Bit, obj.TicketImpresso),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, obj.Data_Alteracao),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
+            };
+            db.updateField();
+        }
+
         public static bool hasAnyByEntregaEndereco__Ide(Guid ide)
         {
             var db = new MovimentoDAL();

@@ -147,7 +147,7 @@ namespace BLL
                     // has a reversal still pending there. In both cases the record must not be
                     // NAOLIBERADO, and its stored copy must not be desefetivado.
                     if (((item.Efetivado_Estoque && !item.Efetivado_Estoque_Bridge && !item.Desefetivado_Estoque) || (item.Efetivado_Estoque_Bridge && item.Desefetivado_Estoque && !item.Desefetivado_Estoque_Bridge)) && !mov.Liberar_Movimento.Equals((int)LIBERAR_MOVIMENTO.NAOLIBERADO) && !onlyNoMemoria.Desefetivado)
-                        Movimento_ProdutoBLL.ajustaEstoqueProduto(mov, item, false, isSaidaByValueMemory, updateEstoqueProduto: true, TabelaPreco: false, atualizarEmpresasRelacionadas: true);
+                        Estoque_AtualBLL.inventoryAdjustment(mov, item, false, isSaidaByValueMemory, false, skipValidation: true, updateItemDB: false);
 
                     // The pending-reversal test here reads the record's bridge flag, while the
                     // inner test reads the item's flag. The bridge flags are set after the
@@ -203,7 +203,7 @@ namespace BLL
                 // The cost is scaled by both the input quantity and the parent item quantity.
                 // Example: cost 2.50, input quantity 3, parent quantity 2 gives 15.00.
                 itemInsumo.Total_Custo = i.Produto.Custo1 * i.Qtde * o.Qtde;
-                addItem(movimento, itemInsumo);
+                addItem(movimento, itemInsumo, Saida_Config.TIPO_LANCA_ITEM.ADD_ITEM.toStringDescription(), permiteInsumo: true);
             }
         }
 
@@ -442,7 +442,7 @@ namespace BLL
                 // Records that are already finalized still get the open cash register assigned,
                 // but they are not posted again.
                 if (!movimento.Efetivado)
-                    efetivarSaida(movimento, Movimento_Financeiro.TIPO.TROCO);
+                    efetivarSaida(movimento, Movimento_Financeiro.TIPO.TROCO, false);
             });
 
             return listAtualizada;

@@ -392,5 +392,170 @@ namespace BLL
             };
             db.updateField();
         }
+
+        /// <summary>
+        /// Undoes a finalized sale in one transaction. On failure the database is rolled back and
+        /// the in-memory movement is restored from a snapshot taken before the work started.
+        /// </summary>
+        public static void desefetivarSaidaTransaction(Movimento movimento, Tela tela, bool validarDesefetivacao = true)
+        {
+            Movimento clone = movimento.deepCloneByExpressionTree();
+            try
+            {
+                DbHelper.get.BeginTransaction();
+                desefetivarSaida(movimento, tela, validarDesefetivacao);
+                DbHelper.get.Commit();
+            }
+            catch (Exception)
+            {
+                DbHelper.get.Rollback();
+                revertEfetivarMovimento(movimento, clone);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Undoes a finalized sale: the stock of its posted items comes back, the accounts it
+        /// generated are removed, the till gets the opposite entry and the movement is marked
+        /// desefetivado.
+        /// </summary>
+        public static void desefetivarSaida(Movimento movimento, Tela tela, bool validarDesefetivacao = true)
+        {
+            desefetivar(movimento, tela, validarDesefetivacao, true);
+        }
+
+        /// <summary>
+        /// Undoes a finalized entry the same way as desefetivarSaida; the stock that came in goes
+        /// out again.
+        /// </summary>
+        public static void desefetivarEntrada(Movimento movimento, Tela tela = null, bool validarDesefetivacao = true)
+        {
+            desefetivar(movimento, tela ?? Tela.Entrada, validarDesefetivacao, false);
+        }
+
+        private static void desefetivar(Movimento movimento, Tela tela, bool validarDesefetivacao, bool saida)
+        {
+            if (validarDesefetivacao)
+                isValidDesefetivar(movimento);
+
+            movimento.setDefectProperties();
+
+            // Only items whose stock was posted and not yet taken back are reversed, in the
+            // opposite direction of the original posting.
+            if (movimento.Operacao.Estoque)
+                foreach (var movProd in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque).ToList())
+                    Estoque_AtualBLL.inventoryAdjustment(movimento, movProd, false, !saida, false, estorno: true);
+
+            if (movimento.Operacao.Financeiro)
+            {
+                foreach (var conta in Financeiro_ContaBLL.listByMovimentoOrigem(movimento.Ide))
+                {
+                    conta.Status = Util.Enumerators.Registro.Status.Excluido.toInt();
+                    Financeiro_ContaBLL.save(conta, false);
+                }
+
+                Financeiro_Caixa financeiro_Caixa = new Financeiro_Caixa
+                {
+                    Ide = Guid.NewGuid(),
+                    Filial = movimento.Filial,
+                    Caixa = movimento.Caixa,
+                    Usuario_Caixa = Login.get.copyUser,
+                    Movimento__Ide = movimento.Ide,
+                    Tipo_Movimentacao = movimento.Operacao.Tipo,
+                    Data = DateTime.Now,
+                    Descricao = (saida ? "Desefetivação Saída " : "Desefetivação Entrada ") + movimento.getSeqOrIde,
+                    Caixa_MovIde = Login.get.CaixaMov.Ide.isEmpty() ? movimento.Caixa_MovIde : Login.get.CaixaMov.Ide
+                };
+
+                foreach (Movimento_Financeiro fin in movimento.FinanceiroOnlyAtivos)
+                    Financeiro_CaixaBLL.fillValoresCaixaByMovimentoFinanceiro(financeiro_Caixa, fin, movimento, true);
+
+                // A sale put these values into the till, so taking it back subtracts them; an
+                // entry had subtracted them, so they come back as they are.
+                if (saida)
+                {
+                    financeiro_Caixa.Dinheiro = financeiro_Caixa.Dinheiro * -1;
+                    financeiro_Caixa.Cheque = financeiro_Caixa.Cheque * -1;
+                    financeiro_Caixa.Cartao = financeiro_Caixa.Cartao * -1;
+                    financeiro_Caixa.Cartao_Credito = financeiro_Caixa.Cartao_Credito * -1;
+                    financeiro_Caixa.Cartao_Debito = financeiro_Caixa.Cartao_Debito * -1;
+                    financeiro_Caixa.Parcelamento_Boleto = financeiro_Caixa.Parcelamento_Boleto * -1;
+                    financeiro_Caixa.Parcelamento_Carne = financeiro_Caixa.Parcelamento_Carne * -1;
+                    financeiro_Caixa.Parcelamento_Carteira = financeiro_Caixa.Parcelamento_Carteira * -1;
+                    financeiro_Caixa.Outros = financeiro_Caixa.Outros * -1;
+                }
+
+                Financeiro_CaixaBLL.save(financeiro_Caixa);
+            }
+
+            movimento.Data_Alteracao = DateTime.Now;
+            movimento.Desefetivado = true;
+            movimento.Desefetivado_Data = DateTime.Now;
+            movimento.Funcionario_Desefetivacao = Login.get.copyUser;
+
+            updateDesefetivar(movimento);
+
+            LogBLL.save(Tipo.Gravar, tela.logPermitiu($"Desefetivou {(saida ? "Saída" : "Entrada")} {movimento.getSeqOrIde} Filial {movimento.Filial.Codigo}"), tela, movimento.Ide);
+        }
+
+        /// <summary>
+        /// Writes only the reversal columns of one movement, matched by Ide.
+        /// </summary>
+        private static void updateDesefetivar(Movimento obj)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            db.field = $@"
+                         {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Data)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Por)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Por__Ide)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Machine_Name)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Versao)},
+                         {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Machine_Mac)}
+                         ";
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter> {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, obj.Data_Alteracao),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, obj.Desefetivado),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Data), SqlDbType.DateTime, obj.Desefetivado_Data),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Por), SqlDbType.Int, obj.Desefetivado_Por),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Por__Ide), SqlDbType.UniqueIdentifier, obj.Desefetivado_Por__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Machine_Name), SqlDbType.VarChar, obj.Desefetivado_Machine_Name ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Versao), SqlDbType.VarChar, obj.Desefetivado_Versao ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Machine_Mac), SqlDbType.VarChar, obj.Desefetivado_Machine_Mac ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
+            };
+            db.updateField();
+        }
+
+        /// <summary>
+        /// Puts back on the movement every value held by the snapshot taken before a finalization
+        /// that failed, so the caller keeps working with the state it had.
+        /// </summary>
+        public static void revertEfetivarMovimento(Movimento movimento, Movimento clone)
+        {
+            foreach (System.Reflection.PropertyInfo propriedade in typeof(Movimento).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+                                                                  .Where(i => i.CanRead && i.CanWrite && !i.GetIndexParameters().Any()))
+                propriedade.SetValue(movimento, propriedade.GetValue(clone));
+        }
+
+        [Obsolete("Migrado para o efetivarEntrada sem unitOfWork")]
+        public static void old_efetivarEntrada(Movimento movimento, UnitOfWork unitOfWork)
+        {
+            efetivarEntrada(movimento);
+        }
+
+        [Obsolete("Migrado para o inventoryAdjustmentProdutos sem unitOfWork")]
+        public static void old_ajustaEstoqueProdutos(Movimento obj, bool verificarEstoque, UnitOfWork unitOfWork, bool saida, bool efetivar)
+        {
+            if (!obj.Operacao.Estoque)
+                return;
+
+            var movProds = (efetivar ? obj.ProdutosOnlyEntradaSaida.Where(i => !i.Efetivado_Estoque) : obj.ProdutosOnlyEntradaSaida.Where(i => !i.Desefetivado_Estoque)).ToList();
+
+            foreach (var movProd in movProds)
+                Estoque_AtualBLL.old_ajustarEstoque(obj, movProd, verificarEstoque, saida, efetivar, unitOfWork);
+        }
     }
 }

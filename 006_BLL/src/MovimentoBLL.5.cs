@@ -23,7 +23,7 @@ namespace BLL
         /// Posts or reverses stock for each entry/exit item of the movement. It stops early when
         /// the operation does not affect stock.
         /// </summary>
-        public static void inventoryAdjustmentProdutos(Movimento obj, bool verificarEstoque, bool saida, bool efetivar,
+        public static void inventoryAdjustmentProdutos(Movimento obj, bool verificarEstoque, bool saida = true, bool efetivar = true,
             bool skipDescontoAndCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false)
         {
             // Operations that do not move stock return before any item is touched.
@@ -37,7 +37,7 @@ namespace BLL
 
             foreach (var movProd in movProds)
             {
-                Estoque_AtualBLL.inventoryAdjustment(obj, movProd, verificarEstoque, saida, efetivar, skipDescontoAndCusto: skipDescontoAndCusto,
+                Estoque_AtualBLL.inventoryAdjustment(obj, movProd, verificarEstoque, saida, efetivar, skipDescontoCusto: skipDescontoAndCusto,
                     adicionarDifalAntecipacaoIcmsCusto: adicionarDifalAntecipacaoIcmsCusto);
             }
         }

@@ -22,5 +22,14 @@ namespace BLL
         {
             Movimento_MesaBLL.setaMesaEmConferenciaTansaction(movimento.Movimento_Mesa, funcionario, true, movimento.Movimento_Mesa.Mesa_Associada__Ide.isEmpty());
         }
+
+        /// <summary>
+        /// Operations on a table whose current session has tabs associated are refused.
+        /// </summary>
+        public static void isValidOperacaoMesaComAssociacao(Movimento movimento)
+        {
+            if (movimento.Movimento_Mesa.Mesa.isMesa() && Movimento_MesaBLL.returnMesaIfAssociada(movimento.Movimento_Mesa.Mesa).HasComandasAssociadas)
+                throw new ExceptionFP("Operação inválida para mesas com associação.");
+        }
     }
 }

@@ -218,7 +218,7 @@ namespace BLL
         
         [Obsolete("Migrado para isValidCancelaItem")]
         public static void old_isValidCancelaItem(Movimento selObject, Movimento_Produto selMov_Prod, UnitOfWork unitOfWork = null) {
-            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Mesa.STATUS.Mesclada)) throw new ExceptionFP("Movimento mesclado para outra mesa/comanda. Não é possível alterar");
+            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.MESCLADA)) throw new ExceptionFP("Movimento mesclado para outra mesa/comanda. Não é possível alterar");
             if (selMov_Prod.Produto__Codigo.Equals(String.Empty)) throw new ExceptionFP("Selecione um item para o cancelamento");
             if (selMov_Prod.Tipo.Equals(((char)Movimento_Produto.TIPO.Cancelada).ToString())) throw new ExceptionFP("O item já se encontra cancelado");
             // Cancelling requires every item to be loaded, so the movement is checked against its
@@ -229,7 +229,7 @@ namespace BLL
         }
         
         public static void isValidCancelaItem(Movimento selObject, Movimento_Produto selMov_Prod) {
-            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Mesa.STATUS.Mesclada)) throw new ExceptionFP("Movimento mesclado para outra mesa/comanda. Não é possível alterar");
+            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.MESCLADA)) throw new ExceptionFP("Movimento mesclado para outra mesa/comanda. Não é possível alterar");
             if (selMov_Prod.Produto__Codigo.Equals(String.Empty)) throw new ExceptionFP("Selecione um item para o cancelamento");
             if (selMov_Prod.Tipo.Equals(((char)Movimento_Produto.TIPO.Cancelada).ToString())) throw new ExceptionFP("O item já se encontra cancelado");
             if (!selObject.Items_Carregados) throw new ExceptionFP("Carregue todos os itens para cancelar.");
@@ -290,6 +290,19 @@ namespace BLL
         public static bool valExisteMovByOperacao(int codigo) {
             var dao = new MovimentoRepository();
             return dao.Get(i => i.Operacao__Codigo == codigo).Any();
+        }
+
+        /// <summary>
+        /// True when a movement that is not deleted belongs to the given delivery run (romaneio).
+        /// </summary>
+        public static bool valExistsRomaneio(Guid ideRomaneio) {
+            var db = new DAL.MovimentoDAL();
+            db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Romaneio__Ide)}) AND ({DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<System.Data.SqlClient.SqlParameter>() {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Romaneio__Ide), System.Data.SqlDbType.UniqueIdentifier, ideRomaneio),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.exists();
         }
 
         public static bool valExisteMovByFuncionario(Funcionario func) {
@@ -355,7 +368,7 @@ namespace BLL
             if (objOriginal.Operacao.Estoque.IsFalse() && objOriginal.Operacao.Financeiro.IsFalse()) throw new ExceptionFP("Operação para troca precisa de Financeiro e Estoque.");
         }
 
-        private static void isValidRecebCredito(Movimento mov, decimal valorCredito) {
+        internal static void isValidRecebCredito(Movimento mov, decimal valorCredito) {
             if (mov.Operacao.Financeiro.IsFalse()) throw new ExceptionFP("Operação selecionada não permite movimentação financeira");
             if (valorCredito <= 0) throw new ExceptionFP("Valor de crédito inválido");
             // Client code 1 skips the balance check.

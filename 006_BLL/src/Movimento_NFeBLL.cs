@@ -74,7 +74,7 @@ public class Movimento_NFeBLL
         var ctx = new Movimento_NFeDAL();
         // When this machine syncs through the bridge, a record queued to send is marked as sending
         // before the compare, so the stored state shows it is in flight.
-        if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals((int)Movimento.LIBERACAO.TOSEND)) o.Liberar_Movimento = (int)Movimento.LIBERACAO.SENDING;
+        if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals((int)Movimento.LIBERAR_MOVIMENTO.TOSEND)) o.Liberar_Movimento = (int)Movimento.LIBERAR_MOVIMENTO.SENDING;
         var oServer = get(o.Ide);
         // An empty Ide on the fetched record means the server has no row yet, so it is inserted as
         // is.

@@ -274,7 +274,7 @@ namespace BLL
             var movimentoOs = movimento.Movimento_OS;
             // The permission check comes before any lookup or validation, so a user without
             // permission gets the permission error even for invalid input.
-            CommonBLL.valPermissao(Entity.Tela.Fechar_OS, Entity.PerFun.Permissao.Tipo.Permitir);
+            CommonBLL.valPermissao(Entity.Tela.Fechar_OS, Tipo.Permitir);
             var fechamento = OS_SituacaoBLL.get(ideSituacaoFechamento);
             validFecharOS(movimento, fechamento.Ide, dataFechamento);
             
@@ -285,7 +285,7 @@ namespace BLL
             // Writes only Fechada, Data_Conclusao and the situation, leaving the other columns and
             // the change metadata untouched; the log is written only after this update succeeds.
             updateOsFecharOuReabrir(movimento);
-            LogBLL.save(Entity.Logo.Tipo.Gravar, string.Format("Fechou O.S. {0} da sequência {1}", movimentoOs.Codigo_OS, movimento.Sequencia), Entity.Tela.Fechar_OS, Entity.Login.get.User, movimentoOs.Ide);
+            LogBLL.save(Tipo.Gravar, string.Format("Fechou O.S. {0} da sequência {1}", movimentoOs.Codigo_OS, movimento.Sequencia), Entity.Tela.Fechar_OS, Entity.Login.get.User, movimentoOs.Ide);
         }
 
         private static void updateOsFecharOuReabrir(Entity.Movimento movimento)
@@ -307,7 +307,7 @@ namespace BLL
         public static void reabrir(Entity.Movimento movimento, Guid ideSituacaoReabertura)
         {
             var movimentoOs = movimento.Movimento_OS;
-            CommonBLL.valPermissao(Entity.Tela.Reabrir_OS, Entity.PerFun.Permissao.Tipo.Permitir);
+            CommonBLL.valPermissao(Entity.Tela.Reabrir_OS, Tipo.Permitir);
             var situacaoReabertura = OS_SituacaoBLL.get(ideSituacaoReabertura);
             validReaberturaOS(movimento, situacaoReabertura.Ide);
 
@@ -318,7 +318,7 @@ namespace BLL
             movimentoOs.OS_Situacao = situacaoReabertura;
 
             updateOsFecharOuReabrir(movimento);
-            LogBLL.save(Entity.Logo.Tipo.Gravar, string.Format("Reabriu O.S. {0} da sequência {1}", movimentoOs.Codigo_OS, movimento.Sequencia), Entity.Tela.Reabrir_OS, Entity.Login.get.User, movimentoOs.Ide);
+            LogBLL.save(Tipo.Gravar, string.Format("Reabriu O.S. {0} da sequência {1}", movimentoOs.Codigo_OS, movimento.Sequencia), Entity.Tela.Reabrir_OS, Entity.Login.get.User, movimentoOs.Ide);
         }
 
         //===================================

@@ -121,9 +121,9 @@ namespace BLL
             if (!list.Any()) throw new ExceptionFP("Não foram encontrados pedidos antigos do cliente atual");
 
             List<string> produtosIdes = list.Select(i => i.Movimento_Produto.Produto__Codigo).ToList();
-            // A null main supplier becomes an empty string so the list holds no nulls when passed
-            // to the price lookup.
-            List<string> fornecedoresIdes = list.Select(i => i.Produto.Fornecedor_Principal__Ide ?? "").ToList();
+            // The price lookup takes product codes; a null code becomes an empty string so the
+            // list holds no nulls.
+            List<string> fornecedoresIdes = list.Select(i => i.Movimento_Produto.Produto__Codigo ?? "").ToList();
 
             List<Guid> produtoIdes = list.Select(i => i.Movimento_Produto.Produto__Ide).ToList();
             List<ProdutoPromocao> listProdutoPromocao = ProdutoPromocaoBLL.listByProdutosIdes(produtoIdes);
@@ -132,12 +132,12 @@ namespace BLL
             List<Movimento_ProdutoWrapper> relacionados =  listRelacionadosForHistoricoCliente(produtosIdes);
             List<string> moviRelacionadosProdutosIdes = relacionados.Select(i => i.Movimento_Produto.Produto__Codigo).ToList();
 
-            List<CEST> listCEST = CESTBLL.listByIde(list.Select(i => i.Produto.CEST__Ide ?? Guid.Empty).ToList());
+            List<CEST> listCEST = CESTBLL.listByIde(list.Select(i => i.Produto.CEST).ToList());
 
             // Both unit and taxable unit ids go into one list; GroupBy removes duplicates so each
             // unit is fetched once, and a missing id becomes Guid.Empty.
-            List<Guid> unidadeIdes = list.Select(i => i.Produto.Unidade__Ide ?? Guid.Empty).ToList();
-            unidadeIdes.AddRange(list.Select(i => i.Produto.UnidadeTributavel__Ide ?? Guid.Empty).ToList());     
+            List<Guid> unidadeIdes = list.Select(i => i.Produto.Unidade_Venda__Ide).ToList();
+            unidadeIdes.AddRange(list.Select(i => i.Produto.UnidadeTributavel__Ide).ToList());     
             List<Unidades> listUnidades = UnidadeBLL.listByIde(unidadeIdes.GroupBy(i => i).Select(i => i.Key).ToList());
 
             // Price lookups are skipped when there are no ids, leaving the empty lists created
@@ -151,12 +151,12 @@ namespace BLL
                 item.Produto.Promocao.AddRange(listProdutoPromocao.Where(i => i.Produto__Ide == item.Movimento_Produto.Produto__Ide));
                 // A missing CEST or unit is replaced by an empty object, so later code can read
                 // its members without a null check.
-                item.Produto.CESTobj = listCEST.FirstOrDefault(i => i.Ide == item.Produto.CEST__Ide) ?? new CEST();
-                item.Produto.Unidade = listUnidades.FirstOrDefault(u => u.Ide == item.Produto.Unidade__Ide) ?? new Unidades();
+                item.Produto.CESTobj = listCEST.FirstOrDefault(i => i.Ide == item.Produto.CEST) ?? new CEST();
+                item.Produto.Unidade = listUnidades.FirstOrDefault(u => u.Ide == item.Produto.Unidade_Venda__Ide) ?? new Unidades();
                 item.Produto.UnidadeTributavel = listUnidades.FirstOrDefault(u => u.Ide == item.Produto.UnidadeTributavel__Ide) ?? new Unidades();
 
                 // Attaches every related line whose movement is the one this line points to.
-                foreach (var v in relacionados.Where(i => i.Movimento_Produto.Movimento.Ide == item.Movimento_Produto.Relacionado__Ide))
+                foreach (var v in relacionados.Where(i => i.Movimento_Produto.Movimento__Ide == item.Movimento_Produto.Relacionado__Ide))
                 {
                     // For a combined line, the count is the number of related lines sharing its
                     // Relacionado__Ide; e.g. three such lines give Qtd_Combinacoes_Atual 3.

@@ -489,7 +489,7 @@ namespace BLL
 
                 new Movimento_ProdutoBLL().calcularTotais(movimento, movProdAdicional);
 
-                if (!desmembraItem && movProdAdicional.Adicional__Tipo.Equals((int)Movimento_Produto.ADICIONAL_TIPO.COM))
+                if (!desmembraItem && movProdAdicional.Adicional__Tipo.Equals((int)Adicional.TIPO_ADICIONAL.COM))
                 {
                     // mpCombinacao is null only for plain items, which receive the extra's value
                     // directly.
@@ -583,7 +583,7 @@ namespace BLL
                 mpAdicCancel.setCancelar(get.User, TIPO.EXCLUIDO_MANUALMENTE);
                 new Movimento_ProdutoBLL().calcularTotais(movimento, movProdAdicional);
 
-                if (movProdAdicional.Adicional__Tipo.Equals((int)Movimento_Produto.ADICIONAL_TIPO.COM))
+                if (movProdAdicional.Adicional__Tipo.Equals((int)Adicional.TIPO_ADICIONAL.COM))
                 {
                     if (mpCombinacao == null)
                         movProd.Valor_Unit -= movProdAdicional.Valor_Final;
@@ -619,6 +619,49 @@ namespace BLL
                 throw;
             }
 
+        }
+
+        /// <summary>
+        /// Cancels one combination of a combo item, reprices the combo from the combinations left
+        /// and saves both lines in one transaction.
+        /// </summary>
+        public static Movimento_Produto removeCombinado(Movimento movimento, Movimento_Produto movProd, Movimento_Produto movProdCombinado)
+        {
+            MovimentoBLL.isEfetivado(movimento, false);
+            validItemCancelado(movProd);
+
+            Movimento_Produto combinacao = movProd.CombinacoesNaoCanceladas.FirstOrDefault(i => i.Ide.Equals(movProdCombinado.Ide)) ?? new Movimento_Produto();
+            if (combinacao.Ide.isEmpty())
+                throw new ExceptionFP("Selecione uma combinação lançada para removê-la");
+
+            try
+            {
+                DbHelper.get.BeginTransaction();
+
+                combinacao.setCancelar(Login.get.User, Movimento_Produto.TIPO.COMBINADO_CANCELADO);
+
+                if (movProd.CombinacoesNaoCanceladas.Any())
+                    recalculaValorCombinado(movProd);
+
+                new Movimento_ProdutoBLL().calcularTotais(movimento, movProd);
+                movimento.calcTotais();
+
+                MovimentoBLL.saveLight(movimento, movProd, true, Movimento.LIBERAR_MOVIMENTO.NAO, combinacao);
+
+                DbHelper.get.Commit();
+                return movProd;
+            }
+            catch
+            {
+                DbHelper.get.Rollback();
+                throw;
+            }
+        }
+
+        [Obsolete("Migrado para o incluirCombinadoOuKit sem unitOfWork")]
+        public static Movimento_Produto old_incluiCombinadoOuKit(Movimento movimento, Movimento_Produto movProd, Movimento_Produto movProdCombinado, UnitOfWork unitExterno, bool desmembraItem = false, bool isKit = false)
+        {
+            return incluirCombinadoOuKit(movimento, movProd, movProdCombinado, desmembraItem, isKit);
         }
 
         static void validRemoverAdicional(Movimento mov, Movimento_Produto movProd, Movimento_Produto movProdAdicional)

@@ -329,7 +329,7 @@ namespace BLL
                         var movProdKitPrinci = movimento.Produtos.Where(i => i.Ide.Equals(movProd.Relacionado__Ide)).FirstOrDefault() ?? new Movimento_Produto();
                         recalculaValorKit(movimento, movProdKitPrinci);
                         if (saveMovimento)
-                            MovimentoBLL.saveLight(movimento, movProdKitPrinci, isSaveItemLightContext:true);
+                            MovimentoBLL.saveLight(movimento, movProdKitPrinci);
                     }
                 }
                 else if (movProdCombinado.Tipo.Equals(Movimento_Produto.TIPO.COMBINADO.toStringDescription()) & desmembraItem)

@@ -588,5 +588,253 @@ namespace BLL
         {
             atualizaLinhaDb(mp);
         }
+
+        /// <summary>
+        /// Direction of the item's stock: a transfer moves out only on its exit movement, any
+        /// other movement by the item type.
+        /// </summary>
+        public static bool isSaida(Movimento movimento, Movimento_Produto item)
+        {
+            if (movimento.Tipo.Equals('T'.ToString()))
+                return movimento.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_SAIDA.toStringDescription());
+            return item.isSaida();
+        }
+
+        /// <summary>
+        /// Sets the item's discount. With validarDesconto the product's and the user's maximum
+        /// discount apply, as when the item is added.
+        /// </summary>
+        public static void aplicarDesconto(Movimento movimento, Movimento_Produto item, decimal desconto, bool validarDesconto, bool calcularTotais = true)
+        {
+            if (desconto.isLessThanZero())
+                throw new ExceptionFP("O valor de desconto não pode ser negativo.");
+
+            if (validarDesconto && desconto.isGreaterThanZero())
+            {
+                if (item.Produto.Desconto_Maximo_Perc > 0 && desconto.calcPercByValor(item.Valor_Total) > item.Produto.Desconto_Maximo_Perc)
+                    throw new ExceptionFP("Desconto superior ao permitido pelo cadastro do produto.");
+
+                if (desconto.calcPercByValor(item.Valor_Total) > Login.get.User.DescontoMaximo)
+                    throw new ExceptionFP("Desconto superior ao permitido pelo cadastro do funcionário.");
+            }
+
+            item.Desc_Valor = desconto;
+
+            if (calcularTotais)
+                new Movimento_ProdutoBLL().calcularTotais(movimento, item, true, false, false);
+        }
+
+        /// <summary>
+        /// Lines of a stock count with product and grid, in line order; take 0 lists them all.
+        /// </summary>
+        public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, int skip = 0, int take = 0)
+        {
+            var db = new DAL.Movimento_ProdutoDAL();
+            db.select = db.tbl.selectJoinProdutoAndGrade();
+            db.join = db.tbl.joinProdutoAndGrade();
+            db.where = $"({SqlFilter.equal(() => db.tbl.Movimento__Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ideMovimento),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            db.orderby = SqlField.tableAndField(() => db.tbl.Linha);
+            db.skip = skip;
+            db.take = take;
+            return db.listByMovimentoForContagem();
+        }
+
+        /// <summary>
+        /// Writes only the ISS values of a service line, after the rounding adjustment before the
+        /// NFS-e is sent.
+        /// </summary>
+        public static void updateIssImpostosParaAjuste(Movimento_Produto mp)
+        {
+            DAL.Movimento_ProdutoDAL db = new DAL.Movimento_ProdutoDAL();
+            db.field = string.Join(", ", new List<string>
+            {
+                SqlFilter.equalOnlyField(() => db.tbl.IssValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssPisValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssCofinsValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssInssValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssIrValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssCsllValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssOutrasValor),
+                SqlFilter.equalOnlyField(() => db.tbl.IssCppValor)
+            });
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssValor), SqlDbType.Decimal, mp.IssValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssPisValor), SqlDbType.Decimal, mp.IssPisValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssCofinsValor), SqlDbType.Decimal, mp.IssCofinsValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssInssValor), SqlDbType.Decimal, mp.IssInssValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssIrValor), SqlDbType.Decimal, mp.IssIrValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssCsllValor), SqlDbType.Decimal, mp.IssCsllValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssOutrasValor), SqlDbType.Decimal, mp.IssOutrasValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.IssCppValor), SqlDbType.Decimal, mp.IssCppValor),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, mp.Ide)
+            };
+            db.updateField();
+        }
+
+        /// <summary>
+        /// Writes only the item's note (complemento).
+        /// </summary>
+        public static void updateComplemento(Movimento movimento, Movimento_Produto mp)
+        {
+            DAL.Movimento_ProdutoDAL db = new DAL.Movimento_ProdutoDAL();
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Complemento);
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Ide)}) AND ({SqlFilter.equalOnlyField(() => db.tbl.Movimento__Ide)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Complemento), SqlDbType.VarChar, mp.Complemento ?? string.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, mp.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide)
+            };
+            db.updateField();
+        }
+
+        /// <summary>
+        /// True when the stored line has its stock posted.
+        /// </summary>
+        public static bool isEfetivadoEstoqueDb(Movimento_Produto mp)
+        {
+            return (getOnlyMovimentoProduto(mp) ?? new Movimento_Produto()).Efetivado_Estoque;
+        }
+
+        [Obsolete("Migrado para o isEfetivadoEstoqueDb que está em SQL")]
+        public static bool old_isEfetivadoEstoqueDB(Movimento_Produto mp, UnitOfWork unitOfWork)
+        {
+            return isEfetivadoEstoqueDb(mp);
+        }
+
+        /// <summary>
+        /// Refuses a cancelled line.
+        /// </summary>
+        public static void validItemCancelado(Movimento_Produto mp)
+        {
+            if (Movimento_Produto.listTiposCancelados().Contains(mp.Tipo))
+                throw new ExceptionFP("O item já se encontra cancelado");
+        }
+
+        /// <summary>
+        /// Loads the class, subclass, group, family and brand of a product that carries only their
+        /// codes.
+        /// </summary>
+        public static void carregaObjsProdutos(Produto produto)
+        {
+            fillClassificacoesItens(new List<Movimento_Produto> { new Movimento_Produto { Produto = produto } });
+        }
+
+        /// <summary>
+        /// A DAL preset with the select, joins and ordering of a complete item (product, seller,
+        /// units, classifications, grid, composition); the caller supplies the filter.
+        /// </summary>
+        public static DAL.Movimento_ProdutoDAL createDalForMovimentoProdutoComplete()
+        {
+            DAL.Movimento_ProdutoDAL db = new DAL.Movimento_ProdutoDAL();
+            db.select = db.tbl.selectForMovimentoProdutoComplete();
+            db.join = db.tbl.joinForMovimentoProdutoComplete();
+            db.orderby = db.tbl.orderByForMovimentoProdutoComplete();
+            return db;
+        }
+
+        /// <summary>
+        /// One item with its add-ons, combinations, kit items and the add-ons of those, read from
+        /// the database; an item that is not found comes back with an empty Ide.
+        /// </summary>
+        public static Movimento_Produto getWithListAdicionaisECombinados(Guid ide)
+        {
+            var mp = getOnlyMovimentoProduto(new Movimento_Produto { Ide = ide }) ?? new Movimento_Produto();
+            if (mp.Ide.isEmpty())
+                return mp;
+
+            fill(mp);
+            var relacionados = listRelacionados(new List<Guid> { mp.Ide });
+            relacionados.AddRange(listRelacionados(relacionados.Select(i => i.Ide).ToList()));
+
+            var movimento = new Movimento();
+            movimento.Produtos.Add(mp);
+            movimento.Produtos.AddRange(relacionados);
+            fillRelacionados(movimento, mp);
+            return mp;
+        }
+
+        /// <summary>
+        /// The lines hanging directly from the given line (kit items, combinations, add-ons), with
+        /// product.
+        /// </summary>
+        public List<Movimento_Produto> getMovimentoProdutoKitCombinadoModificador(Guid ide)
+        {
+            return listRelacionados(new List<Guid> { ide });
+        }
+
+        /// <summary>
+        /// The lines hanging directly from any of the given lines, read in one query.
+        /// </summary>
+        public List<Movimento_Produto> getMovimentoProdutoKitCombinadoModificador(List<Movimento_Produto> itens)
+        {
+            return listRelacionados(itens.Select(i => i.Ide).Distinct().ToList());
+        }
+
+        private static List<Movimento_Produto> listRelacionados(List<Guid> ides)
+        {
+            if (!ides.Any()) return new List<Movimento_Produto>();
+            var db = new DAL.Movimento_ProdutoDAL();
+            db.where = $"({SqlFilter.inForGuid(() => db.tbl.Relacionado__Ide, ides)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Linha) ?? "";
+            return fillList(db.listOrderBy());
+        }
+
+        /// <summary>
+        /// Hands each line related to another (an input of a manufactured item, a kit item) its
+        /// parent line.
+        /// </summary>
+        public static void fillRelacionadosProducao(List<Movimento_ProdutoWrapper> lista)
+        {
+            var idesPai = lista.Where(i => i.Movimento_Produto.Relacionado__Ide.isNotEmpty()).Select(i => i.Movimento_Produto.Relacionado__Ide).Distinct().ToList();
+            if (!idesPai.Any()) return;
+
+            var pais = listOnlyMovimentoProdutoByIdes(idesPai);
+            foreach (var item in lista.Where(i => i.Movimento_Produto.Relacionado__Ide.isNotEmpty()))
+                item.Movimento_Produto_Relacionado_Pai = pais.FirstOrDefault(i => i.Ide.Equals(item.Movimento_Produto.Relacionado__Ide)) ?? new Movimento_Produto();
+        }
+
+        /// <summary>
+        /// Effective purchases and sales of the given products in the period, quantity summed per
+        /// branch, day, operation and product.
+        /// </summary>
+        public static List<MovimentoPedidoCompraVendaWrapper> listByCodigoProduto(List<Guid> ideProdutos, Util.Collections.DateRange periodo)
+        {
+            var db = new DAL.Movimento_ProdutoDAL();
+            db.select = SqlField.get(() => db.tbl.MovimentoDR.Filial__Codigo) + ", " +
+                        SqlField.get(() => db.tbl.MovimentoDR.Efetivado_Data) + ", " +
+                        SqlField.get(() => db.tbl.MovimentoDR.Tipo_Operacao) + ", " +
+                        SqlField.get(() => db.tbl.Produto__Ide) + ", " +
+                        SqlFunction.getSum(() => db.tbl.Qtde, () => db.tbl.Qtde);
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.TABLE_ALIAS);
+            db.where = $@"({SqlFilter.inForGuid(() => db.tbl.Produto__Ide, ideProdutos)}) AND
+                          ({SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)}) AND
+                          ({SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)}) AND
+                          ({SqlFilter.between(() => db.tbl.MovimentoDR.Efetivado_Data, "IN", "FN")}) AND
+                          ({SqlFilter.inForString(() => db.tbl.MovimentoDR.Tipo_Operacao, new List<string> { Operacao.TIPO.ENTRADA_COMPRA.toStringDescription(), Operacao.TIPO.SAIDA_VENDA.toStringDescription() })}) AND
+                          ({SqlFilter.notInForString(() => db.tbl.Tipo, Movimento_Produto.listTiposCancelados())})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "IN"), SqlDbType.DateTime, periodo.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "FN"), SqlDbType.DateTime, periodo.EndDate)
+            };
+            db.groupby = SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo) + ", " +
+                         SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data) + ", " +
+                         SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao) + ", " +
+                         SqlField.tableAndField(() => db.tbl.Produto__Ide);
+            return db.listByCodigoProdutoJoinMovimento();
+        }
     }
 }

@@ -30,23 +30,28 @@ namespace BLL {
         #endregion
         #region RecoverObject
         public static NFe_WebService get(string uf, int ambiente, NFe_WebService.Servico_ID servico) {
-            string strServico = servico.ToString();
+            List<string> strServico = nomesServico(servico);
             // Newest Versao wins when several endpoints match; with no match an empty object is
             // returned instead of null, so callers must check its fields.
             return db.Get(e => e.UF.Equals(uf) && 
                                e.Ambiente      == ambiente && 
-                               e.Servico.Equals(strServico)).OrderByDescending(i => i.Versao).Take(1).FirstOrDefault() ?? new NFe_WebService();
+                               strServico.Contains(e.Servico)).OrderByDescending(i => i.Versao).Take(1).FirstOrDefault() ?? new NFe_WebService();
         }
         /// <summary>
         /// Same lookup narrowed by city code, for services registered per municipality.
         /// </summary>
         public static NFe_WebService get(string uf, int codCidade, int ambiente, NFe_WebService.Servico_ID servico) {
-            string strServico = servico.ToString();
+            List<string> strServico = nomesServico(servico);
             return db.Get(e => e.UF.Equals(uf) && 
                                e.CodCidade.Equals(codCidade) && 
                                e.Ambiente == ambiente && 
-                               e.Servico.Equals(strServico)).OrderByDescending(i => i.Versao).Take(1).FirstOrDefault() ?? new NFe_WebService();
+                               strServico.Contains(e.Servico)).OrderByDescending(i => i.Versao).Take(1).FirstOrDefault() ?? new NFe_WebService();
         }
+        /// <summary>
+        /// A row names its service by any spelling of it (ToString of a value with several names gives just one of them).
+        /// </summary>
+        private static List<string> nomesServico(NFe_WebService.Servico_ID servico) =>
+            Enum.GetNames(typeof(NFe_WebService.Servico_ID)).Where(n => Enum.Parse(typeof(NFe_WebService.Servico_ID), n).Equals(servico)).ToList();
         #endregion
         #region Listar
         public static List<NFe_WebService>listAllBridge() {

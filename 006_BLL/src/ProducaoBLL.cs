@@ -661,14 +661,11 @@ namespace BLL
                                              obj.Qtde,
                                              tabelaPrecoCustoPadrao,
                                              Saida_Config.TIPO_LANCA_ITEM.Vazio.toStringDescription(),
-                                             ivaPercentApurado: 0,
-                                             onObjAddValues: true,
-                                             atualizaPreco: true,
-                                             aplicarImp_Desc_Acres: false,
-                                             aplicarFrete: 0,
-                                             Movimento_Produto.TIPO.Itens,
-                                             null,
-                                             "");
+                                             0,
+                                             permiteSaidaSemEstoque: true,
+                                             tipo: Movimento_Produto.TIPO.Itens,
+                                             composicao: null,
+                                             complemento: "");
 
                 // Totals must be calculated after all items are added and before saving, otherwise
                 // the movement is saved with totals that leave out its items.
@@ -711,14 +708,11 @@ namespace BLL
                                                  item.getQtdeProdutoFinal,
                                                  TabelaPrecoBLL.get(Login.Get.TabelaPrecoCustoPadrao__Ide),
                                                  Saida_Config.TIPO_LANCA_ITEM.Vazio.toStringDescription(),
-                                                 ivaPercentApurado: 0,
-                                                 onObjAddValues: true,
-                                                 atualizaPreco: true,
-                                                 aplicarImp_Desc_Acres: false,
-                                                 aplicarFrete: 0,
-                                                 Movimento_Produto.TIPO.Itens,
-                                                 null,
-                                                 "");
+                                                 0,
+                                                 permiteSaidaSemEstoque: true,
+                                                 tipo: Movimento_Produto.TIPO.Itens,
+                                                 composicao: null,
+                                                 complemento: "");
 
                 movPerda.calcTotais();
                 MovimentoBLL.save(movPerda, true, false, true);

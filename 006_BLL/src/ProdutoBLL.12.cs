@@ -95,7 +95,7 @@ namespace BLL {
             // The branch's priority-code setting picks which code must be unique. Each branch
             // skips the product itself (same Codigo) and deleted records, so a product is not
             // reported as clashing with itself.
-            switch (get.Filial.PriorizarCodigo) {
+            switch (Login.get.Filial.PriorizarCodigo) {
                 case "Codigo_Fabricante1":
                     jwt = e => e.Codigo_Fabricante1.Equals(obj.Codigo_Fabricante1)
                        && !e.Codigo.Equals(obj.Codigo)

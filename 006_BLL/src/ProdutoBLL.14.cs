@@ -145,7 +145,7 @@ namespace BLL
 
             // The product must be saved before add-ons, composition and variants, because those
             // rows are saved afterwards with the new Codigo and Ide and reference the product.
-            saveTransaction(produto, manterCodigo: false, validarEAN: produtoConfig.ValidarEan, bloquearEAN: produtoConfig.BloquearEan, ignorarUniqueKeyGradeWebDelphi: true);
+            saveTransaction(produto, exceptCodigo: false, validEan: produtoConfig.ValidarEan, bloqueiaEan: produtoConfig.BloquearEan, saveFull: true);
 
             foreach (Adicional item in produto.Adicionais)
             {
@@ -169,7 +169,7 @@ namespace BLL
                     insumo.Ide = Guid.NewGuid();
                     insumo.ProdutoComposicao__Ide = composicaoClone.Ide;                    
                 }
-                ProdutoComposicaoBLL.saveOnlyComposicao(composicaoClone, manterLog: false);
+                ProdutoComposicaoBLL.saveOnlyComposicao(composicaoClone, skipValInsumos: false);
             }
 
             foreach (ProdutoGrade item in grade)
@@ -212,7 +212,7 @@ namespace BLL
 
             produto.CESTobj = CESTBLL.get(produto.CEST_XML, false);
 
-            produto.Unidade = Movimento_ProdutoBLL.ajusteUnidade_ImportXML(produto.Unidade_XML);
+            produto.Unidade = UnidadeBLL.checkPossibilidadesUNs(produto.Unidade_XML);
             produto.objClasse = mov.Cli_For.ClasseObj;
             produto.objSubclasse = mov.Cli_For.SubclasseObj;
             produto.objGrupo = mov.Cli_For.GrupoObj;
@@ -248,7 +248,7 @@ namespace BLL
             // The cost comes from the default cost price table. If the product has no active price
             // there, a new price for that table is created and appended below.
             ProdutoPreco precoCusto = produto.PrecosOnlyAtivo.FirstOrDefault(i => i.TabelaPreco.Ide.Equals(Login.get.TabelaPrecoCustoPadrao__Ide)) ?? new ProdutoPreco { TabelaPreco = TabelaPrecoBLL.get(Login.get.TabelaPrecoCustoPadrao__Ide) };
-            precoCusto.Preco = movProd.getValor_Unit_Final(ignoraDescontoCustoProduto: ignoraDescontoCustoProduto, adicionarDifalAntecipacaoIcmsCusto: adicionarDifalAntecipacaoIcmsCusto);
+            precoCusto.Preco = movProd.getValor_Unit_Final(ignoraDescontoCustoProduto, adicionarDifalAntecipacaoIcmsCusto);
             precoCusto.DataAlteracao = DateTime.Now;
             precoCusto.PrecoAlterado = true;
 

@@ -33,8 +33,6 @@ namespace BLL
         private static int recuoDireita = 0;
         private static MODO Mode = MODO.IMPRESSAO;
 
-        // Also declared in TicketBLL.12.cs, which waits in the exclusion list; one of the two goes
-        // when that piece builds.
         private enum MODO {
             IMPRESSAO,
             ENUMERATOR,

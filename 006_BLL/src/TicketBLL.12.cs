@@ -1,5 +1,6 @@
 using DAL.Repositorys;
 using Entity;
+using Util.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -13,11 +14,14 @@ using Zen.Barcode;
 namespace BLL {
     public partial class TicketBLL : PrintDocument {
 
+        // Reads the kit, combo and modifier rows of the items that the area tickets print.
+        private static readonly Movimento_ProdutoBLL _Movimento_Produto = new Movimento_ProdutoBLL();
+
         #region - Impressao -
 
         public static void printCancelamentoItens( Movimento movimento, List<Movimento_Produto> produtos, List<Movimento_Produto> insumos, Entity.Configs.AreaImpressaoSaidaConfig printer, bool cancelamento = true )
         {
-            PrintController printController = new StandardPrintController();
+            TicketPrintController printController = new TicketPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
                 e.SetGraphics( pd.DefaultPageSettings );
                 return Graphics.FromImage( new Bitmap( 10, 10 ) );
@@ -109,7 +113,7 @@ namespace BLL {
             // This hook supplies the Graphics each page draws on: the event args get the
             // document's default page settings, and the returned Graphics comes from a 10x10
             // bitmap. Every print method in this class sets up its controller the same way.
-            PrintController printController = new StandardPrintController();
+            TicketPrintController printController = new TicketPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
                 e.SetGraphics( pd.DefaultPageSettings );
                 return Graphics.FromImage( new Bitmap( 10, 10 ) );
@@ -118,14 +122,11 @@ namespace BLL {
             List<Tuple<string, string>> returnPrintTuples = new List<Tuple<string, string>>();
 
             List<Entity.Configs.AreaImpressaoSaidaConfig> printers = new List<Entity.Configs.AreaImpressaoSaidaConfig>();
-            // A DAL_DB context is opened only in enumerator mode, and getByProduto receives null
-            // otherwise. A using block over a null reference is allowed and simply disposes
-            // nothing.
-            if( printerOverride == null ) using( DAL_DB db = (modo == MODO.ENUMERATOR) ? new DAL_DB() : null ) {
+            if( printerOverride == null ) {
                     // Modifier rows never choose a printer; their areas come in through the parent
                     // product.
                     foreach( Movimento_Produto item in list.Where( x => !x.Tipo.Equals( "modificador" ) ).toList() ) {
-                        using( List<Entity.Configs.AreaImpressaoSaidaConfig>.Enumerator enumerator2 = Entity.Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto, db ).GetEnumerator() ) {
+                        using( List<Entity.Configs.AreaImpressaoSaidaConfig>.Enumerator enumerator2 = Entity.Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto ).GetEnumerator() ) {
                             while( enumerator2.MoveNext() ) {
                                 Entity.Configs.AreaImpressaoSaidaConfig i = enumerator2.Current;
                                 // Output configs are kept unique by Area, so an area reached by
@@ -206,7 +207,7 @@ namespace BLL {
                             : "";
                         // A comanda shows only its number. Any other table type shows the
                         // table/sequence text.
-                        string mesa_comanda = ( mov.Movimento_Mesa.Mesa.Tipo == Mesa.TIPO_MESA_COMANDA )
+                        string mesa_comanda = ( mov.Movimento_Mesa.Mesa.Tipo == (int)Mesa.TIPO_MESA.COMANDA )
                             ? mov.Movimento_Mesa.Mesa.Numero.ToString()
                             : correcao;
 
@@ -361,13 +362,41 @@ namespace BLL {
             }
         }
 
+        /// <summary>
+        /// Prints one row for the printer's area as the area tickets print it: the product with its
+        /// supplies, kit items, combinations and extras.
+        /// </summary>
+        private static void printCommonMovimento_Produto( Movimento mov, Movimento_Produto item, int tipoImpressora, bool? cancelado, Entity.Configs.AreaImpressaoSaidaConfig printer )
+        {
+            setupPrintItensNasAreaImpressao( mov, item, tipoImpressora, cancelado == true, printer );
+        }
+
+        /// <summary>
+        /// The rows a reversal's cancellation ticket lists: the reversed item with its kit and combo
+        /// rows, while the item stands cancelled; none otherwise.
+        /// </summary>
+        private static List<Movimento_Produto> onlyPrintCancel( List<Movimento_Produto> listProduto, Movimento_Produto_Estorno estorno )
+        {
+            if( !estorno.Mov_Produto.isCancelado() ) return new List<Movimento_Produto>();
+            return new List<Movimento_Produto> { estorno.Mov_Produto }.Concat( listProduto ).ToList();
+        }
+
+        /// <summary>
+        /// Prints value on the left and valueRight right-aligned in the last maxRight characters of
+        /// the same line.
+        /// </summary>
+        private static void printDefaultLeft( string value, string valueRight, int maxRight, int tipoImpressora )
+        {
+            printDefault( formatStringPrint( value, width - maxRight, true ) + formatStringPrint( valueRight, maxRight ), tipoImpressora );
+        }
+
         #endregion
 
         #region - Fluxo do Caixa -
 
         public static void printRetiradaCaixa( decimal dinheiro, Financeiro_Caixa_Mov obj, Funcionario func, Cli_For fornecedor = null, PlanoConta1 planoConta = null, string descricao = "" )
         {
-            PrintController printController = new StandardPrintController();
+            TicketPrintController printController = new TicketPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
                 e.SetGraphics( pd.DefaultPageSettings );
                 return System.Drawing.Graphics.FromImage( new System.Drawing.Bitmap( 10, 10 ) );
@@ -423,7 +452,7 @@ namespace BLL {
         }
 
         public static void printEntradaCaixa(decimal dinheiro, Financeiro_Caixa_Mov obj, Funcionario func, string descricao = "" ) {
-            PrintController printController = new StandardPrintController();
+            TicketPrintController printController = new TicketPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
                 e.SetGraphics( pd.DefaultPageSettings );
                 return System.Drawing.Graphics.FromImage( new System.Drawing.Bitmap( 10, 10 ) );
@@ -468,7 +497,7 @@ namespace BLL {
         }
 
         public static void printCreditoCliente( Financeiro_Conta conta, DAL.Repositorys.UnitOfWork unitOfWork, Financeiro_Caixa_Mov movCaixa, string descricao = "" ) {
-            PrintController printController = new StandardPrintController();
+            TicketPrintController printController = new TicketPrintController();
             printController.OnStartPage = delegate ( System.Drawing.Printing.PrintDocument pd, PrintPageEventArgs e ) {
                 e.SetGraphics( pd.DefaultPageSettings );
                 return System.Drawing.Graphics.FromImage( new System.Drawing.Bitmap( 10, 10 ) );

@@ -52,7 +52,9 @@ namespace Entity
             [Description("Adicional")] ADICIONAL = 0,
             [Description("Kit")] KIT = 1,
             [Description("Adicional")] AdicionalComplemento = ADICIONAL,
-            [Description("Adicional")] ModeloAdicional = ADICIONAL
+            [Description("Adicional")] ModeloAdicional = ADICIONAL,
+            // The add-ons a classification holds are saved with the default model.
+            [Description("Adicional")] UM_REGISTRO = ADICIONAL
         }
         /// <summary>
         /// Stored in Tipo as its integer value; getStringTipo shows the Description text.
@@ -70,7 +72,10 @@ namespace Entity
             [Description("Único")] UNICO = 6,
             [Description("Adicionais")] ADICIONAL = ADICIONAIS,
             [Description("Com/Sem")] INGREDIENTE = COM_SEM,
-            [Description("Sem")] ADICIONAL_ELIMINADO = SEM
+            [Description("Sem")] ADICIONAL_ELIMINADO = SEM,
+            [Description("Quantidade")] QUANTIDADE = Quantidade,
+            // An add-on whose price enters the item's final value (the sum of the Com add-ons).
+            [Description("Com")] VALOR_FINAL = COM
         }
 
         //---------------------PONTE DE PRODUTO

@@ -31,7 +31,9 @@ namespace Entity
         public enum TIPO
         {
             BUTTON,
-            FORMA_PAGAMENTO
+            FORMA_PAGAMENTO,
+            // The PDV's function keys call a payment button PAGAMENTO.
+            PAGAMENTO = FORMA_PAGAMENTO
         }
 
         public ButtonItem()

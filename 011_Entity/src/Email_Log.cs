@@ -81,6 +81,8 @@ namespace Entity
             NF,
             NFE = NF,
             CB = CLIENTE,
+            // The XML bot's mails to the accountant.
+            Partner = XML,
         }
 
         public enum SERVICO

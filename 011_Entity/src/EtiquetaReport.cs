@@ -73,6 +73,7 @@ namespace Entity
             ENTREGA = 2,
             NFe = 3,
             Carne = 4,
+            PADRAO = NONE,
         }
     }
 }

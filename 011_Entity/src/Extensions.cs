@@ -171,7 +171,7 @@ namespace Entity {
         }
 
         public static void fillFrom_APOS_EFETIVAR_ToPdv(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Saida_Config.APOS_EFETIVAR[])Enum.GetValues(typeof(Entity.Configs.Saida_Config.APOS_EFETIVAR))) {
+            foreach (var a in ((Entity.Configs.Saida_Config.APOS_EFETIVAR[])Enum.GetValues(typeof(Entity.Configs.Saida_Config.APOS_EFETIVAR))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -180,7 +180,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_DATA_REAJUSTE(this ComboBoxEdit cbe) {
-            foreach (var a in (Produto.TIPO_DATA_REAJUSTE[])Enum.GetValues(typeof(Produto.TIPO_DATA_REAJUSTE))) {
+            foreach (var a in ((Produto.TIPO_DATA_REAJUSTE[])Enum.GetValues(typeof(Produto.TIPO_DATA_REAJUSTE))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -189,7 +189,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_IMPRESSAO_AUTO_ITEM(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Enumerators.TipoImpressaoRallenorItem[])Enum.GetValues(typeof(Entity.Enumerators.TipoImpressaoRallenorItem))) {
+            foreach (var a in ((Entity.Enumerators.TipoImpressaoRallenorItem[])Enum.GetValues(typeof(Entity.Enumerators.TipoImpressaoRallenorItem))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -240,7 +240,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_ADICIONAL(this ComboBoxEdit cbe) {
-            foreach (var a in (Adicional.TIPO_ADICIONAL[])Enum.GetValues(typeof(Adicional.TIPO_ADICIONAL))) {
+            foreach (var a in ((Adicional.TIPO_ADICIONAL[])Enum.GetValues(typeof(Adicional.TIPO_ADICIONAL))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -263,7 +263,7 @@ namespace Entity {
         }
 
         public static void fillFrom_COBRANCA_TAXA_ENTREGA(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -329,7 +329,7 @@ namespace Entity {
         }
 
         public static void fillFrom_PERFIL_SPED(this ComboBoxEdit cbe) {
-            foreach (var a in (Filial.PERFIL_APRESENTACAO_SPED[])Enum.GetValues(typeof(Filial.PERFIL_APRESENTACAO_SPED))) {
+            foreach (var a in ((Filial.PERFIL_APRESENTACAO_SPED[])Enum.GetValues(typeof(Filial.PERFIL_APRESENTACAO_SPED))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -338,7 +338,7 @@ namespace Entity {
         }
 
         public static void fillFrom_INDICADOR_ATIVIDADE_SPED(this ComboBoxEdit cbe) {
-            foreach (var a in (Filial.INDICADOR_ATIVIDADE_SPED[])Enum.GetValues(typeof(Filial.INDICADOR_ATIVIDADE_SPED))) {
+            foreach (var a in ((Filial.INDICADOR_ATIVIDADE_SPED[])Enum.GetValues(typeof(Filial.INDICADOR_ATIVIDADE_SPED))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -347,7 +347,7 @@ namespace Entity {
         }
 
         public static void fillFrom_REGIME_INCIDENCIA_TRIBUTARIA(this ComboBoxEdit cbe) {
-            foreach (var a in (Filial.REGIME_INCIDENCIA_TRIBUTARIA[])Enum.GetValues(typeof(Filial.REGIME_INCIDENCIA_TRIBUTARIA))) {
+            foreach (var a in ((Filial.REGIME_INCIDENCIA_TRIBUTARIA[])Enum.GetValues(typeof(Filial.REGIME_INCIDENCIA_TRIBUTARIA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -396,7 +396,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_DATA_OS(this ComboBoxEdit cbe) {
-            foreach (var a in (Movimento_OS.TIPO_DATA_OS[])Enum.GetValues(typeof(Movimento_OS.TIPO_DATA_OS))) {
+            foreach (var a in ((Movimento_OS.TIPO_DATA_OS[])Enum.GetValues(typeof(Movimento_OS.TIPO_DATA_OS))).Distinct()) {
                 var item = new ItemCombobox {
                     Text = EnumExtension.toStringDescription(a),
                     Value = EnumExtension.toInt(a).ToString()
@@ -417,7 +417,7 @@ namespace Entity {
         }
 
         public static void fillFrom_PRECO_CALCULO_COMBINACOES(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -486,7 +486,7 @@ namespace Entity {
 
         public static void fillFrom_TIPO_BUSCA_MOVIMENTO(this ComboBoxEdit cbe) {
             cbe.Items.Clear();
-            foreach (var a in (Movimento.TIPO_BUSCA_MOVIMENTO[])Enum.GetValues(typeof(Movimento.TIPO_BUSCA_MOVIMENTO))) {
+            foreach (var a in ((Movimento.TIPO_BUSCA_MOVIMENTO[])Enum.GetValues(typeof(Movimento.TIPO_BUSCA_MOVIMENTO))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -496,7 +496,7 @@ namespace Entity {
         }
 
         public static void fillFrom_MODELO_SAT(this ComboBoxEdit cbe) {
-            foreach (var a in (Filial.MODELO_SAT[])Enum.GetValues(typeof(Filial.MODELO_SAT))) {
+            foreach (var a in ((Filial.MODELO_SAT[])Enum.GetValues(typeof(Filial.MODELO_SAT))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -514,7 +514,7 @@ namespace Entity {
         }
 
         public static void fillFrom_SITUACAO_BUSCA_VENDA(this ComboBoxEdit cbe) {
-            foreach (var a in (Movimento_NFe.SITUACAO_BUSCA_VENDA[])Enum.GetValues(typeof(Movimento_NFe.SITUACAO_BUSCA_VENDA))) {
+            foreach (var a in ((Movimento_NFe.SITUACAO_BUSCA_VENDA[])Enum.GetValues(typeof(Movimento_NFe.SITUACAO_BUSCA_VENDA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -534,7 +534,7 @@ namespace Entity {
 
         public static void fillFrom_TIPO_DATA_RELATORIO(this ComboBoxEdit cbe) {
             cbe.Items.Clear();
-            foreach (var a in (Movimento_NFe.TIPO_DATA_RELATORIO[])Enum.GetValues(typeof(Movimento_NFe.TIPO_DATA_RELATORIO))) {
+            foreach (var a in ((Movimento_NFe.TIPO_DATA_RELATORIO[])Enum.GetValues(typeof(Movimento_NFe.TIPO_DATA_RELATORIO))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -545,7 +545,7 @@ namespace Entity {
 
         public static void fillFrom_filtroCartao(this ComboBoxEdit cbe) {
             cbe.Items.Clear();
-            foreach (var a in (Financeiro_Conta.FILTRO_CARTAO[])Enum.GetValues(typeof(Financeiro_Conta.FILTRO_CARTAO))) {
+            foreach (var a in ((Financeiro_Conta.FILTRO_CARTAO[])Enum.GetValues(typeof(Financeiro_Conta.FILTRO_CARTAO))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -576,7 +576,7 @@ namespace Entity {
 
         public static void fillFrom_ModeloImpressaoNfce(this ComboBoxEdit cbe) {
             cbe.Items.Clear();
-            foreach (var a in (Filial.MODELO_IMPRESSAO_NFCE[])Enum.GetValues(typeof(Filial.MODELO_IMPRESSAO_NFCE))) {
+            foreach (var a in ((Filial.MODELO_IMPRESSAO_NFCE[])Enum.GetValues(typeof(Filial.MODELO_IMPRESSAO_NFCE))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -588,7 +588,7 @@ namespace Entity {
         public static void fillFrom_TIPO_NATUREZA_OPERACAO(this ComboBoxEdit cbe) {
             insertEmptyValue(cbe);
 
-            foreach (var a in (Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO[])Enum.GetValues(typeof(Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO))) {
+            foreach (var a in ((Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO[])Enum.GetValues(typeof(Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = ((int)a).ToString();

@@ -31,6 +31,20 @@ namespace Entity
             RecebiveisView,
             [Display(Name = "Conta a pagar")]
             ContaPagarView,
+            [Display(Name = "Lucre")]
+            LUCRE,
+            [Display(Name = "Estoque")]
+            ESTOQUE,
+            [Display(Name = "Numeração")]
+            NUMERACAO,
+            [Display(Name = "Movimento")]
+            MOVIMENTO,
+            [Display(Name = "Movimento cabeçalho")]
+            MOVIMENTO_CABECALHO,
+            [Display(Name = "SPED registro 0150")]
+            SPED_REGISTRO_0150,
+            [Display(Name = "SPED registro 0190")]
+            SPED_REGISTRO_0190,
         }
 
         /// <summary>

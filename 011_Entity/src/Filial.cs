@@ -32,7 +32,9 @@ namespace Entity
         {
             INICIO_MES,
             A_CADA_X_DIA,
-            todo_inicio_do_mes = INICIO_MES
+            todo_inicio_do_mes = INICIO_MES,
+            // BotXmlBLL: "Bot_Periodo = 0 então é mensal".
+            Mensal = INICIO_MES
         }
 
         public enum INDICADOR_ATIVIDADE_SPED

@@ -82,7 +82,16 @@ namespace Entity
             [Description("FAMILIA")]
             Familia,
             [Description("MARCA")]
-            Marca
+            Marca,
+            [Description("COMBOBOX")]
+            ComboBox,
+            [Description("SEARCHCONTROL")]
+            SearchControl,
+            String = Texto,
+            [Description("DATA")]
+            Date = Data,
+            [Description("DATAHORA")]
+            DateTime = DataHora
         }
         public bool Obrigatorio { get; set; }
         public string Nome { get; set; }

@@ -193,6 +193,8 @@ namespace Entity
             [Description("TRS")] TransporteDeafaka = TRANSFERENCIA_SAIDA,
             [Description("TRE")] EntradaTransporteDeafaka = TRANSFERENCIA_ENTRADA,
             [Description("TRE")] TransferenciaCaixa = TRANSFERENCIA_ENTRADA,
+            // The day's opening row of a continuous register, which carries its balance.
+            [Description("ABR")] Continuo = ABERTURA_CAIXA,
         }
         #region COMPUTADOS
         public Decimal Saldo_Final { get; set; }      

@@ -224,6 +224,11 @@ namespace Entity
             Entrada = 3,
             TransferenciaCaixa = EnviarCxDestino,
             Credito = Entrada,
+            // The PDV's cash movement window and its caller name the same four movements so.
+            Retirada_Caixa_Destino = EnviarCxDestino, SangriaCaixa = EnviarCxDestino,
+            Retirada_Com_Contas = GerarConta, RetiradaComContaPaga = GerarConta,
+            Gerar_Credito_Cliente = GerarCredito, CreditarCliente = GerarCredito,
+            Entrada_Original = Entrada, SuprimentoCaixa = Entrada,
         }
     }
 }

@@ -37,6 +37,11 @@ namespace Entity
             [Description("A")] ABERTO = ABERTA,
             [Description("A")] EM_ABERTO = ABERTA,
             [Description("A")] aberta = ABERTA,
+            // A card instalment or payable waiting to be settled is open; a change or return line, and a bank debit booked as paid, are settled.
+            [Description("A")] PENDENTE = ABERTA,
+            [Description("A")] Pendente = ABERTA,
+            [Description("Q")] FECHADA = QUITADA,
+            [Description("Q")] TITULO = QUITADA,
         }
 
         public enum STATUS_VENCIMENTO
@@ -114,7 +119,11 @@ namespace Entity
             [Description("D")] Entrada_Dinheiro = DINHEIRO,
             [Description("G")] Conta_A_Pagar = CONTA_PAGAR,
             [Description("P")] CLIENTE = Conta_A_Receber,
-            [Description("L")] RECEBER_CREDITO = CREDITO_CLIENTE
+            [Description("L")] RECEBER_CREDITO = CREDITO_CLIENTE,
+            [Description("L")] Credito_Usado_Em_Movimento = CREDITO_CLIENTE,
+            [Description("I")] Conta_Bancaria_Credito = CONTA_BANCARIA,
+            // Receivables entered in the financial screens (the ones the Mercos sync sends).
+            [Description("P")] financeiro = PARCELAMENTO
         }
 
         public enum PAGAR_RECEBER
@@ -146,7 +155,14 @@ namespace Entity
             PARCELADO,
             CH_DEVOL,
             TROCO,
-            RECEB_VARIAS_CONTAS
+            RECEB_VARIAS_CONTAS,
+            // The payment handlers' default accounts: cash and bank credit are paid at once, a card goes to CARTAO,
+            // instalments to PARCELADO, a payable or bank debit of an entry to COMPRAS.
+            ENTRADA_DE_MERCADORIA = AVISTA,
+            RECEITA_PADRAO = CARTAO,
+            VENDA_DE_MERCADORIA = PARCELADO,
+            ENTRADA_EM_CONTA = COMPRAS,
+            IMPORTACAO_DE_EXTRATO = COMPRAS
         }
 
         public enum TIPO_RETIRADA_CHEQUE { TOTAL, PARCIAL };
@@ -180,6 +196,10 @@ namespace Entity
             // A bill paid through a bank account, as TIPO.CONTA_BANCARIA.
             [Description("I")] Banco = 'I',
             [Description("B")] BOLETO = BOLETA,
+            [Description("I")] Conta_Bancaria = Banco,
+            [Description("I")] DEBITO_EM_CONTA_BANCARIA = Banco,
+            // Store credit used in a movement, with the letter of TIPO.CREDITO_CLIENTE as Banco has that of TIPO.CONTA_BANCARIA.
+            [Description("L")] Credito_do_Cliente = 'L',
         }
 
         public enum MODELO_DFE
@@ -210,7 +230,10 @@ namespace Entity
             [Description("FOB")]
             FOB = 2,
             [Description("Outros")]
-            OUTROS = 3
+            OUTROS = 3,
+            // Written as 0 (others) in Sintegra's type 70 record.
+            [Description("Outros")]
+            SEM_OCORRENCIA_TRANSPORTE = OUTROS
         }
 
         public enum TELA_LINK
@@ -228,6 +251,7 @@ namespace Entity
             ContaBancariaMov = CONTA_BANCARIA_MOV,
             Financeiro_Caixa = Caixa,
             FINANCEIRO_CAIXA = Caixa,
+            Conta_Bancaria = CONTA_BANCARIA_MOV,
         }
 
         public enum FILTRO_CARTAO

@@ -15,7 +15,10 @@ namespace Entity
         public enum COMPORTAMENTO
         {
             FIXA = 0,
-            VARIAVEL = 1
+            VARIAVEL = 1,
+            // The plain behaviour, and the one that repeats the fixed count of the billing days (DividirEm).
+            Normal = FIXA,
+            REPETIR_DIAS_FATURAMENTO = FIXA
         }
 
         public enum TIPO_FORMA_PAGAMENTO

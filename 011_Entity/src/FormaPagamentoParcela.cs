@@ -26,7 +26,14 @@ namespace Entity
 			[Description("Juros simples")]
 			SIMPLES,
 			[Description("Desconto")]
-			DESCONTO
+			DESCONTO,
+			// An instalment in cash, with no interest or discount type chosen; the discount is a percentage.
+			[Description("")]
+			DINHEIRO = NONE,
+			[Description("")]
+			VALOR = NONE,
+			[Description("Desconto")]
+			DESCONTO_PERCENTUAL = DESCONTO
 		}
 
 		public Guid Ide { get; set; }
@@ -84,7 +91,7 @@ namespace Entity
 		/// Shows the raw number, not the name, and the setter parses it back to an int.
 		/// </summary>
 		public string getJurosTipoStr { get => JurosTipo.ToString(); set => JurosTipo = value.toInt(); }
-		public static List<ItemCombobox> createEnumTipoJuros() => System.Enum.GetValues(typeof(JUROS_TIPO)).OfType<JUROS_TIPO>().Select(i =>
+		public static List<ItemCombobox> createEnumTipoJuros() => System.Enum.GetValues(typeof(JUROS_TIPO)).OfType<JUROS_TIPO>().Distinct().Select(i =>
 			new ItemCombobox() { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToList();
 
 		/// <summary>

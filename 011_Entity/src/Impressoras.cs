@@ -82,6 +82,15 @@ namespace Entity
             private set { }
         }
 
+        /// <summary>
+        /// Whether the printer is the ticket printer (first line of Prints.txt), the one that cuts
+        /// the paper; any other printer prints plain 47-column pages.
+        /// </summary>
+        public static bool isCorta(string printerName)
+        {
+            return !String.IsNullOrEmpty(printerName) && printerName.Equals(printTicket);
+        }
+
         public static String printNFCe
         {
             get

@@ -34,7 +34,10 @@ namespace Entity
             TICKET_DOCUMENTO_FINANCEIRO_CFE = CFE,
             QUADRO_PRODUTOS_GERADOS = COZINHA,
             QUADRO_PRODUTOS_CANCELADOS = COZINHA_CANCELAMENTO,
-            NAO_FISCAL = GERAL
+            NAO_FISCAL = GERAL,
+            CONFERENCIA = GERAL,
+            // The PDV's sale ticket is the general layout.
+            PADRAO = GERAL, TICKET_VENDA = GERAL
         }
 
 
@@ -367,6 +370,8 @@ namespace Entity
             RECEBIVEL_TROCO,
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
+            PlacaVeiculo,
+            Custom = TEXTO_PERSONALIZADO,
             CaixaMovIde = CAIXA_MOV_IDE,
             FilialLogo = FILIAL_LOGO,
             VrSystemLogo = VR_SYSTEM_LOGO,

@@ -67,6 +67,12 @@ namespace Entity
         public string Property_Name => Nome.Substring(Nome.LastIndexOf('.') + 1);
 
         /// <summary>
+        /// Whether the field reads the movement's payments (the Recebido_ totals of Movimento), so a
+        /// search showing it must load them.
+        /// </summary>
+        public bool HasMovimentoFinanceiro => Property_Name.StartsWith("Recebido_");
+
+        /// <summary>
         /// Defaults for a new field: active status, Courier, bold, size 8, with no width and no
         /// position. Validation rejects these until Linha, Posicao, Grupo, Ide and Nome are filled
         /// in.

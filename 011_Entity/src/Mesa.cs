@@ -58,7 +58,8 @@ namespace Entity {
             TODAS_MESAS = MESA_E_COMANDA,
             SOMENTE_COMANDAS = COMANDA,
             MESAS = MESA,
-            COMANDAS = COMANDA
+            COMANDAS = COMANDA,
+            MESA_COMANDA = MESA_E_COMANDA
         }
         public enum TIPO_CADASTRO {
             [Description("Individual")]

@@ -37,7 +37,19 @@ namespace Entity
             CANCELAMENTO_MOVIMENTO = 2,
             NONE = 3,
             DescontoItem = 4,
-            DescontoMovimento = 5
+            DescontoMovimento = 5,
+            // updateMotivoMovimento/updateMotivoItem: the movement's cancel and discount reasons, the item's cancel and discount reasons.
+            PEDIDO = CANCELAMENTO_MOVIMENTO,
+            PROMOCAO_PROGRESSIVA = DescontoMovimento,
+            ORCAMENTO = CANCELAMENTO_ITEM,
+            PROMOCAO_REGRESSIVA = DescontoItem,
+            // Search option: every type.
+            GERAL = 0,
+            // The PDV's names: the sale, NFC-e and NFS-e cancel reasons are the movement's; PDV picks an item with no reason asked.
+            MOVIMENTO = CANCELAMENTO_MOVIMENTO, NFCE = CANCELAMENTO_MOVIMENTO, Nota_Servico = CANCELAMENTO_MOVIMENTO,
+            ITEM = CANCELAMENTO_ITEM, Item = CANCELAMENTO_ITEM,
+            DESCONTO_ITEM = DescontoItem, DESCONTO_MOVIMENTO = DescontoMovimento, DESCONTO_ACRESCIMO_MOVIMENTO = DescontoMovimento,
+            PDV = NONE
         }
 
         #endregion

@@ -46,7 +46,15 @@ namespace Entity {
             [Description("Efetivado")] Efetivados = EFETIVADOS,
             [Description("Desefetivado")] Desefetivados = DESEFETIVADOS,
             [Description("Desefetivado")] DESEFETIVADO = DESEFETIVADOS,
-            [Description("Efetivado")] EFETIVADA = EFETIVADO
+            [Description("Efetivado")] EFETIVADA = EFETIVADO,
+            // Spellings of the OS, table and effective/reversed filters (ATIVO: effective and not reversed; INATIVO, EM_ABERTO, Aguardando: not effective;
+            // CANCELADA: reversed; FINALIZADA, like TODOS, filters nothing).
+            [Description("Efetivado")] ATIVO = EFETIVADOS,
+            [Description("Não efetivado")] INATIVO = NAO_EFETIVADOS,
+            [Description("Não efetivado")] EM_ABERTO = NAO_EFETIVADOS,
+            [Description("Não efetivado")] Aguardando = NAO_EFETIVADOS,
+            [Description("Desefetivado")] CANCELADA = DESEFETIVADOS,
+            [Description("Todos não apagados")] FINALIZADA = TODOS
         }
         public enum TIPO_EMISSAO {
             [Description("Emissão própria")]
@@ -65,7 +73,9 @@ namespace Entity {
             EmissaoNota = 2,
             AutorizacaoRecebimento = 3,
             Emissao = EmissaoNota, Recebimento = AutorizacaoRecebimento,
-            DataEmissao = Emissao
+            DataEmissao = Emissao,
+            // The SPED/Sintegra settings' spellings: entry/exit is the receipt or authorisation date, competence the movement's own date.
+            DATA_EMISSAO = EmissaoNota, DATA_ENTRADA_SAIDA = AutorizacaoRecebimento, COMPETENCIA = Gravacao
         }
         /// <summary>
         /// Values are character codes, so the stored int is the code of 'C' or 'X'; the Description
@@ -121,7 +131,10 @@ namespace Entity {
             INTEGRADO = 13,
             [Description("Conferindo")]
             Conferindo = 14,
-            [Description("Não informado")] NENHUMA = NONE
+            [Description("Não informado")] NENHUMA = NONE,
+            // Stock conference: started and finished.
+            [Description("Conferindo")] EmConferencia = Conferindo,
+            [Description("Conferido")] Conferido = CONFERIDO
         }
         public enum TIPO_TRATAMENTO_MOVIMENTO {
             SAIDAS = 1,
@@ -137,7 +150,9 @@ namespace Entity {
         /// </summary>
         public enum TIPO_CONTAGEM {
             ATUALIZAR = (int)TIPO_ATUALIZACAO_ITEM.ATUALIZAR,
-            INCREMENTAR = (int)TIPO_ATUALIZACAO_ITEM.INCREMENTAR
+            INCREMENTAR = (int)TIPO_ATUALIZACAO_ITEM.INCREMENTAR,
+            // A blind count takes the typed quantity as the new stock, as ATUALIZAR does.
+            CEGA = ATUALIZAR
         }
         public enum TIPO_ATUALIZACAO_ITEM {
             [Description("0")]
@@ -146,7 +161,10 @@ namespace Entity {
             ATUALIZAR = 'A',
             [Description("I")]
             INCREMENTAR = 'I',
-            [Description("A")] NUMERICO = ATUALIZAR
+            [Description("A")] NUMERICO = ATUALIZAR,
+            // A CSV import sets the stock to the file's value; POR_ABA_DADOS means none was chosen on the item.
+            [Description("A")] CSV_PRODUTO = ATUALIZAR,
+            [Description("0")] POR_ABA_DADOS = NONE
         }
         public enum INDICADOR_PRESENCIAL {
             NAO_APLICA = 0,
@@ -202,7 +220,13 @@ namespace Entity {
             NAO = INATIVO, Nao = INATIVO, NÃO = INATIVO, NENHUM = INATIVO, SEMSTATUS = INATIVO,
             AMBOS = INATIVO,
             COM_BROKEN_RULES = INATIVO,
-            STAND_BY = INATIVO
+            STAND_BY = INATIVO,
+            // Not released: blocked until the server releases it.
+            NAOLIBERADO = BLOQUEADO,
+            // Sync of the NF-e record: one queued with state 3 is stored as 1 while in flight, as the movement's save does.
+            TOSEND = CANCELADO_LIBERACAO, SENDING = BLOQUEADO,
+            // The sale screens: a movement released to the server (read-only on the station), and saves that keep the stored value.
+            LIBERADO_SERVIDOR = LIBERADO, LIBERADO_READONLY = LIBERADO, Nenhum = INATIVO, NORMAL = INATIVO
         }
         /// <summary>
         /// Stored as the letter's character code; the Description gives the same letter for text
@@ -253,7 +277,11 @@ namespace Entity {
             [Description("S")] NFCe = SAIDA,
             // Conditional sale (goods on approval): nothing here creates one, so no stored row holds it.
             [Description("D")] CONDICIONAL = 'D',
-            [Description("S")] MOVIMENTO = SAIDA
+            [Description("S")] MOVIMENTO = SAIDA,
+            // iFood sale (NFC-e) and service order are sales; a purchase order is an entry.
+            [Description("S")] EMISSAO_CUPOM_FISCAL_MODEL_65 = SAIDA,
+            [Description("S")] OS = SAIDA,
+            [Description("E")] PEDIDO = ENTRADA
         }
         public enum LOCAL_DESTINO {
             INTERNA = 1,

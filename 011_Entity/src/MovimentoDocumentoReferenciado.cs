@@ -23,7 +23,10 @@ namespace Entity
             [Description("Cupom Fiscal")]
             CupomFiscal = 4,
             [Description("CT-e")]
-            CTe = 5
+            CTe = 5,
+            // The NF-e referenced by its access key in a return note.
+            [Description("Documento Fiscal Eletronico (NF-e/NFC-e)")]
+            MODELO_F5 = DFe
         }
 
         public Guid Ide { get; set; }

@@ -20,7 +20,9 @@ namespace Entity
             CIDADE_DESCARREGAMENTO = 3,
             INF_NFE = 4,
             CONDUTOR = 5,
-            NOTA_AVULSA = 6
+            NOTA_AVULSA = 6,
+            // A transport document (CT-e) carried, whose key is the related movement's.
+            CTe = 7
         }
 
         public enum TIPO_BUSCA

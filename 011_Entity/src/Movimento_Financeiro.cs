@@ -282,6 +282,8 @@ namespace Entity
             [Description("")]
             FOOD_DELIVERY = NONE,
             [Description("")]
+            DELIVERY = NONE,
+            [Description("")]
             CONTAS_RECEBER = NONE,
             [Description("")]
             MOVIMENTO_CONTAGEM = NONE,
@@ -375,6 +377,9 @@ namespace Entity
             PAGAMENTO = 1,
             [Description("Frete")]
             FRETE = 2,
+            // A line that receives open accounts: the change rules keep it apart from the payment lines.
+            [Description("Conta a receber")]
+            CONTA_RECEBER = 3,
         }
 
         /// <summary>

@@ -437,6 +437,11 @@ namespace Entity
             _65 = NFCe,
             [Description("CTe")]
             CTe = 57,
+            // The e-mail body: OUTRO has no access key or protocol (NFS-e), DANFE no recipient or total (MDF-e).
+            [Description("NFSe")]
+            OUTRO = NFSe,
+            [Description("MDFe")]
+            DANFE = MDFE,
 		}
 
 		/// <summary>
@@ -488,7 +493,8 @@ namespace Entity
 			[Description("C")] CANCELADO = CANCELADA,
 			[Description("C")] Cancelada = CANCELADA,
 			[Description("D")] DENEGADO = Denegada,
-			[Description("I")] INUTILIZADO = INUTILIZADA
+			[Description("I")] INUTILIZADO = INUTILIZADA,
+			[Description("P")] NFePendente = PENDENTE
         }
 
 		/// <summary>
@@ -537,7 +543,9 @@ namespace Entity
 			[Description("Cancelada")] Cancelados = CANCELADA,
 			[Description("Inutilizada")] Inutilizados = INUTILIZADA,
 			[Description("Pendente")] Pendentes = PENDENTE,
-			[Description("")] Todos = NENHUMA
+			[Description("")] Todos = NENHUMA,
+			// Issued in offline contingency and not authorised.
+			[Description("Contingência")] Rejeitados = CONTINGENCIA
 		}
 
         /// <summary>
@@ -608,7 +616,12 @@ namespace Entity
             NfseAutorizado = CONCLUIDO,
             [Description("CANCELADO")]
             NfseCancelado = CANCELADO,
-            [Description("CANCELADO")] CANCELADA = CANCELADO
+            [Description("CANCELADO")] CANCELADA = CANCELADO,
+            // A lot the city has received and not processed yet.
+            [Description("PROCESSANDO")] Recebida = PROCESSANDO,
+            // Written for a lot still in process or answered with errors, apart from the city's own situations.
+            [Description("NAO_CONCLUIDO")]
+            NAO_CONCLUIDO = 8
         }
 
         /// <summary>
@@ -727,7 +740,8 @@ namespace Entity
             EMISSAO = DataEmissao,
             [Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
             [Description("Data da venda")] DATA_EMISSAO_NF = DATA_VENDA,
-            [Description("Data da venda")] DATA_DE_MOVIMENTO = DATA_MOVIMENTO
+            [Description("Data da venda")] DATA_DE_MOVIMENTO = DATA_MOVIMENTO,
+            [Description("Data de autorização")] DATA_DE_VALIDADE = DATA_AUTORIZACAO
         }
         #endregion
 

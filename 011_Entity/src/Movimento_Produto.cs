@@ -474,6 +474,8 @@ namespace Entity
             [System.ComponentModel.Description("S")] ITEM = SAIDA,
             [System.ComponentModel.Description("S")] PRODUCTS = SAIDA,
             [System.ComponentModel.Description("C")] C = CANCELADO,
+            // The PDV's name for an item the operator cancels.
+            [System.ComponentModel.Description("C")] CANCELADO_OPERADOR = CANCELADO,
             [System.ComponentModel.Description("S")]
             VENDA = SAIDA,
             [System.ComponentModel.Description("S")]
@@ -546,7 +548,33 @@ namespace Entity
             [System.ComponentModel.Description("S")] ITEM_INSUMO = SAIDA,
             [System.ComponentModel.Description("S")] Produto = PRODUTO,
             [System.ComponentModel.Description("I")] PRODUCAO = INDUSTRIA,
-            [System.ComponentModel.Description("S")] SERVICO = SAIDA
+            [System.ComponentModel.Description("S")] SERVICO = SAIDA,
+            // Sale lines launched by iFood, the Mercos order import and the transfer notes of a romaneio.
+            [System.ComponentModel.Description("S")] FOOD_DELIVERY = SAIDA,
+            [System.ComponentModel.Description("S")] VENDA_CONSUMO = SAIDA,
+            [System.ComponentModel.Description("S")] NotaFiscalDeTransferenciaSaida = SAIDA,
+            [System.ComponentModel.Description("E")] NotaFiscalDeTransferenciaEntrada = ENTRADA,
+            // Kit children and ingredient lines ('I', as adicionaInsumos stores them).
+            [System.ComponentModel.Description("J")] Adicional_Kit = KIT,
+            [System.ComponentModel.Description("I")] INSUMO = INDUSTRIA,
+            // Reasons handed to cancelaItem/setCancelar: the line is stored as cancelled.
+            [System.ComponentModel.Description("C")] COUVERT_CANCELADO = CANCELADO,
+            [System.ComponentModel.Description("C")] DESMEMBRAMENTO = CANCELADO,
+            [System.ComponentModel.Description("C")] EXCLUIDO_MANUALMENTE = CANCELADO,
+            [System.ComponentModel.Description("C")] EXCLUSAO_INTERNA = CANCELADO,
+            // Lines included or removed during a stock conference.
+            [System.ComponentModel.Description("V")] EntradaIncluida = ConferenciaEntrada,
+            [System.ComponentModel.Description("U")] SaidaIncluida = ConferenciaSaida,
+            [System.ComponentModel.Description("K")] EntradaExcluida = CanceladoConferenciaEntrada,
+            [System.ComponentModel.Description("F")] SaidaExcluida = CanceladoConferenciaSaida,
+            // Codes that nothing in this model creates: they only keep such lines out of a list, so each has a value of its own.
+            [System.ComponentModel.Description("ENTR_DEV_TROC")] ENTR_DEV_TROC = 1,
+            [System.ComponentModel.Description("INCLUIDO_REMOTAMENTE")] INCLUIDO_REMOTAMENTE = 2,
+            [System.ComponentModel.Description("IFT")] IFT = 3,
+            [System.ComponentModel.Description("IFV")] IFV = 4,
+            [System.ComponentModel.Description("IRT")] IRT = 5,
+            [System.ComponentModel.Description("IRV")] IRV = 6,
+            [System.ComponentModel.Description("IDT")] IDT = 7
         }
 
         /// <summary>
@@ -1182,6 +1210,11 @@ namespace Entity
             Cancelado_FuncionarioObj = new Funcionario();
             Cancelado_Comentario = string.Empty;
         }
+
+        /// <summary>
+        /// The print area of the item's product, as the ticket printers compare it.
+        /// </summary>
+        public string getArea => Produto.getAreaImpressao.Area;
 
         public string getProdutoXmlNomeWithComplemento
         {

@@ -96,7 +96,18 @@ namespace Entity
             ConsultaChavNFe = ChaveURL,
             QrCode = QRcodeURL,
             _CONSULTAR_CHAVE_NFCE = ChaveURL,
-            _CONSULTA_QR_CODE = QRcodeURL
+            _CONSULTA_QR_CODE = QRcodeURL,
+            // The services' other spellings (SVC-AN/SVC-RS is the contingency endpoint; an NFS-e city has one endpoint for all of them).
+            NFeConsultaProtocolo = Consulta, NFeInutilizacaoNFe = Inutilizacao, NFeAutorizacaoSincrona = Autorizacao,
+            NFeRetAutorizacaoSincrona = RetAutorizacao, NFeStatusServico = StatusServico, NFeRecepcaoEvento = RecepcaoEvento,
+            RecepcaoEventoNFe = RecepcaoEvento, NFeDownloadNFe = DownloadNFe,
+            NFCeConsultaProtocolo = ConsultaNFCe, NFCeInutilizacaoNFCe = InutilizacaoNFCe, NFCeAutorizacaoSincrona = AutorizacaoNFCe,
+            NFCeRecepcaoEvento = RecepcaoEventoNFCe,
+            MDFeAutorizacaoAssincrona = AutorizacaoMDFE, MDFeRetAutorizacaoAssincrona = RetAutorizacaoMDFE, MDFeRecepcaoEvento = RecepcaoEventoMDFE,
+            EventoMDFeZeroUm_RecepcaoEvento = RecepcaoEventoMDFE,
+            NFSE = AutorizacaoNFSE, NFSe_Autorizacao_Email = AutorizacaoNFSE,
+            NFeConsultaProtocoloSVCAnOuSVCRs = ConsultaNFeContingencia, NFeRecepcaoEventoSVCAnOuSVCRs = RecepcaoEventoNFeContingencia,
+            NFeAutorizacaoSincronaSVCAnOuSVCRs = AutorizacaoNFeContingencia, NFeRetAutorizacaoSincronaSVCAnOuSVCRs = RetAutorizacaoNFeContingencia
         }
         #endregion Enums
     }

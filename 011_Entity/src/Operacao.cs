@@ -296,7 +296,16 @@ namespace Entity
             [DescriptionAttribute("RES")] Reserva = RESERVA,
             [DescriptionAttribute("VND")] Venda_de_Importação = VENDA,
             [DescriptionAttribute("EMS")] EMPRESTAR_PRODUTO = EMPRESTIMO_SAIDA,
-            [DescriptionAttribute("EME")] DEVOLVER_PRODUTO = EMPRESTIMO_ENTRADA
+            [DescriptionAttribute("EME")] DEVOLVER_PRODUTO = EMPRESTIMO_ENTRADA,
+            // Loans: to the customer goes out, from the supplier (consignment) comes in; a stock count is a manual adjustment.
+            [DescriptionAttribute("EMS")] EMPRESTIMO = EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("EMS")] EMPRESTIMO_CLIENTE = EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("EME")] EMPRESTIMO_FORNECEDOR = EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("EME")] CONSIGNACAO = EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("AJM")] CONTAGEM_ESTOQUE = AJUSTE_MANUAL,
+            // Checked for both directions, and for services, apart from the operations above; no operation here has these codes.
+            [DescriptionAttribute("SERVICOS")] SERVICOS = 22,
+            [DescriptionAttribute("TRANSFERENCIA")] TRANSFERENCIA = 23
         }
 
 

@@ -101,7 +101,9 @@ namespace Entity
             [Description("Receita")]
             Receita = RECEITA,
             [Description("Despesa")]
-            Despesa = DESPESA 
+            Despesa = DESPESA,
+            [Description("None")]
+            PorNivel = NONE
         }
 
        

@@ -33,7 +33,9 @@ namespace Entity
             [Description("N")] Produto = NORMAL,
             [Description("T")] Todos = NONE,
             [Description("N")] Unidade = NORMAL,
-            [Description("N")] FINAL = NORMAL
+            [Description("N")] FINAL = NORMAL,
+            [Description("K")] KIT = 'K',
+            [Description("K")] kit = KIT
         }
 
         public const string SEM_GETIN = "SEM GTIN";
@@ -175,6 +177,12 @@ namespace Entity
                 Area_Impressao.Ide = value;
             }
         }
+
+        /// <summary>
+        /// The product's print area as an output config (its Ide and name), matched by Area against
+        /// the configured outputs.
+        /// </summary>
+        public Configs.AreaImpressaoSaidaConfig getAreaImpressao => new Configs.AreaImpressaoSaidaConfig { AreaImpressao__Ide = Area_Impressao__Ide, AreaImpressao__Nome = Area_Impressao.Nome };
 
 
         public string NCM { get; set; }
@@ -349,7 +357,10 @@ namespace Entity
         {
             [Description("")] NAO_DEFINIDO = 0,
             [Description("Fixa")] FIXA = 1,
-            [Description("Variável")] VARIAVEL = 2
+            [Description("Variável")] VARIAVEL = 2,
+            // Commission of the seller's general rate, and of the product's own rate.
+            [Description("")] Geral = NAO_DEFINIDO,
+            [Description("Fixa")] PorProduto = FIXA
         }
 
         public enum ORIGEM_MERCADORIA

@@ -33,6 +33,9 @@ namespace Entity
             AlteraEstoquePai = MULTIPLICA_QUANTIDADE,
             [Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")]
             NaoAlteraEstoquePai = NAO_MULTIPLICA_QUANTIDADE,
+            // Estoque_AtualBLL: each input times the item quantity.
+            [Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")]
+            Unidade = MULTIPLICA_QUANTIDADE,
         }
 
         [Key]

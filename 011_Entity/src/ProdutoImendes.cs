@@ -68,7 +68,9 @@ namespace Entity
             [Description("P")]
             PENDENTES = 80,
             [Description("S")] Sincronizados = SINCRONIZADOS,
-            [Description("P")] NaoSincronizados = PENDENTES
+            [Description("P")] NaoSincronizados = PENDENTES,
+            // The super search's filter off: TODOS, its default.
+            [Description("T")] Desabilitado = TODOS
         }
 
         /// <summary>

@@ -130,6 +130,12 @@ namespace Entity
             [Description("Leve e pague por tempo")]
             LEVEPAGUE = LEVE_PAGUE,
             SEM_PROMOCAO = NONE,
+            SemPromocao = NONE,
+            // The super search's filter: NONE, its default, filters nothing.
+            Todos = NONE,
+            // Priced from the timed promotion (ProdutoPrecoBLL.getPrecoPromocaoPorTempoJoinTabelaByProdutoIde).
+            [Description("Promoção por tempo")]
+            PERSONALIZADA = PROMOCAO_TEMPO,
 
         }
 

@@ -50,7 +50,13 @@ namespace Entity {
             [Description("Cancelado")] Cancelado = CANCELADO,
             [Description("Concluído")] Finalizado = CONCLUIDA,
             [Description("Em andamento")] Aberto = ANDAMENTO,
-            [Description("None")] Todos = NONE
+            [Description("None")] Todos = NONE,
+            // Released for billing while being picked, billed while in transport.
+            [Description("Em separação")] LiberadoFaturamento = SEPARACAO,
+            [Description("Em transporte")] Faturado = TRANSPORTE,
+            // Search option: every state before the end.
+            [Description("Em aberto ou não finalizado")]
+            EmberaberoOuNaoFinalizado = 6
         }
         public Guid Ide { get; set; }
         public int Id { get; set; }

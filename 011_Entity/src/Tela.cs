@@ -167,13 +167,16 @@ namespace Entity
 
         public enum TELA : int
         {
-            GERAL
+            GERAL,
+            // The XML bot's own settings (last export, last pending check).
+            ConfigRapida
         }
 
         public enum CONFIGS : int
         {
             EXPORT_XML,
-            BOT_VERIFICAR_PENDENCIAS
+            BOT_VERIFICAR_PENDENCIAS,
+            VERIFICAR_PENDENCIAS = BOT_VERIFICAR_PENDENCIAS
         }
 
         /// <summary>

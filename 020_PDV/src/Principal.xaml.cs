@@ -20,6 +20,7 @@ using DevExpress.Xpf.Bars;
 using System.Windows.Media.TextFormatting;
 using Util.Extensions;
 using System.Collections.Concurrent;
+using System.Linq;
 
 namespace PDV {
     /// <summary>
@@ -118,5 +119,290 @@ namespace PDV {
         }
     }
 
+    /// <summary>
+    /// Main window of the PDV. It shows one view at a time (closed till, open till or the sale)
+    /// and holds the status bar and the defaults that the views read.
+    /// </summary>
+    public partial class Principal : DXWindow, IDisposable {
+        public CaixaFechado caixaFechadoView;
+        public CaixaAberto caixaAbertoView;
+        public Venda_RapidaUI vendaRapidaView;
+        public Partner partner = new Partner();
+        public Cli_For selClientePadrao = new Cli_For();
+        public Operacao selOperacaoPadrao = new Operacao();
+        public TabelaPreco selTabelaPadrao = new TabelaPreco();
+        public Caixa selCaixaPadrao = new Caixa();
+        public DateTime HoraModoContingencia = new DateTime(1900, 1, 1);
+        private static System.Windows.Threading.DispatcherTimer aTimer;
+
+        public Principal() {
+            try {
+                InitializeComponent();
+                WindowState = Venda_Rapida_PDV_ConfigBLL.getModo_AberturaPDV().Equals((int)Entity.Configs.Venda_Rapida_PDV_Config.MODO_ABERTURA.MAXIMIZADO) ? WindowState.Maximized : WindowState.Normal;
+                partner = PartnerBLL.get();
+            }
+            catch (Exception ex) {
+                setResult(ex.getExceptionMessage());
+            }
+        }
+
+        private void DXWindow_Loaded(object sender, RoutedEventArgs e) => callCaixaFechado();
+
+        /// <summary>
+        /// CaixaFechado's XAML wires no KeyDown, so its keys are handed on from the window.
+        /// </summary>
+        private void DXWindow_KeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
+            if (caixaFechadoView != null && caixaFechadoView.IsVisible)
+                caixaFechadoView.UserControl_KeyDown(sender, e);
+        }
+
+        private void showView(UIElement view) {
+            grdView.Children.Clear();
+            grdView.Children.Add(view);
+        }
+
+        public void callCaixaFechado() {
+            caixaFechadoView = new CaixaFechado(this);
+            showView(caixaFechadoView);
+        }
+
+        public void callCaixaAberto() {
+            caixaAbertoView = new CaixaAberto(this);
+            showView(caixaAbertoView);
+        }
+
+        /// <summary>
+        /// Runs after a successful till login: loads the defaults and the user's open till. With
+        /// no open till the opening window is shown; the login's splash is closed first.
+        /// </summary>
+        public void startUpPDV() {
+            setConfig();
+            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
+            if (DXSplashScreen.IsActive)
+                DXSplashScreen.Close();
+
+            if (Login.get.CaixaMov.Ide.isEmpty()) {
+                var abertura = new MibeVio.Financeiro.CaixaUIs.AberturaCaixa(Login.get.User, false, true) { Owner = this };
+                if (abertura.ShowDialog() == true) {
+                    Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
+                    if (abertura.abrirConfiguracoes)
+                        callConfigurar();
+                }
+            }
+
+            if (Login.get.CaixaMov.Ide.isEmpty()) callCaixaFechado();
+            else callCaixaAberto();
+        }
+
+        private void setConfig() {
+            selClientePadrao = Cli_ForBLL.get(Login.get.PDV.ClientePadrao);
+            selOperacaoPadrao = OperacaoBLL.get(Login.get.PDV.OperacaoPadrao.Codigo);
+            selTabelaPadrao = TabelaPrecoBLL.get(Login.get.PDV.TabelaPadrao);
+            selCaixaPadrao = CaixaBLL.get(Login.get.PDV.CaixaPadrao);
+        }
+
+        /// <summary>
+        /// The ticket printer set on this machine must be installed before the till is opened.
+        /// </summary>
+        public void verifyPrintTicket() {
+            if (Impressoras.printTicket.isNotEmpty() && !Tool.validImpressoraInstalled(Impressoras.printTicket))
+                throw new ExceptionFP("Impressora de ticket '" + Impressoras.printTicket + "' não está instalada.");
+        }
+
+        public void abreVenda(string ean) {
+            try {
+                vendaRapidaView = new Venda_RapidaUI(this, ean);
+                showView(vendaRapidaView);
+                vendaRapidaView.callInitializePopUps();
+            }
+            catch (ExceptionFP ex) {
+                setResult(ex.getExceptionMessage());
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        public void fillMovimento(Movimento mov) {
+            vendaRapidaView = new Venda_RapidaUI(this, mov);
+            showView(vendaRapidaView);
+        }
+
+        public void openBusca_Venda() {
+            try {
+                var busca = new MibeVio.Comercial.Busca_VendaUI(Login.get.CaixaMov, 1, Login.get.PDV.UsarSenhaBarras, MibeVio.Comercial.Busca_VendaUI.TIPO_BUSCA_VENDAS.PDV, modoContingencia()) { Owner = this };
+                busca.ShowDialog();
+                if (busca.openVenda)
+                    fillMovimento(busca.selObject);
+            }
+            catch (ExceptionFP ex) {
+                setResult(ex.getExceptionMessage());
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        public void callConfigurar() {
+            try {
+                using (var config = new Venda_Rapida_ConfigUI() { Owner = this })
+                    config.ShowDialog();
+                setConfig();
+            }
+            catch (ExceptionFP ex) {
+                setResult(ex.getExceptionMessage());
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        public void callFechamentoCaixa() {
+            try {
+                CommonBLL.valPermissao(Tela.Fechamento_Caixa, Tipo.PDV);
+                Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
+                var fechamento = new MibeVio.Financeiro.CaixaUIs.PDVsUIs.FechamentoCaixaUI(caixaMov) { Owner = this };
+                if (fechamento.ShowDialog() == true) {
+                    if (fechamento.imprimir)
+                        TicketBLL.printTermica_FechamentoCaixa(caixaMov.Ide);
+                    Login.get.CaixaMov = new Financeiro_Caixa_Mov();
+                    callCaixaFechado();
+                }
+            }
+            catch (ExceptionFP ex) {
+                setResult(ex.getExceptionMessage());
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        /// <summary>
+        /// The view is cleared while locked; only a new till login opens it again.
+        /// </summary>
+        public void callBloquearCaixa() {
+            grdView.Children.Clear();
+            using (MibeVio.LoginUI login = new MibeVio.LoginUI(TIPO.CAIXA)) {
+                login.Owner = this;
+                if (login.ShowDialog() == true) startUpPDV();
+                else callCaixaFechado();
+            }
+        }
+
+        public void callContingenciaWindow() {
+            if (MovimentoBLL.valLastContingenciaPendente()) {
+                using (var f = new MibeVio.Comercial.ContingenciaUI(false, false, TIPO.PDV)) {
+                    f.Owner = this;
+                    f.ShowDialog();
+                }
+            }
+        }
+
+        public void callAbastecimento() {
+            try {
+                using (var abastecimento = new AbastecimentoSearchUI() { Owner = this }) {
+                    if (abastecimento.ShowDialog() == true) {
+                        abreVenda(string.Empty);
+                        vendaRapidaView.selObject.Abastecimento = abastecimento.selObject;
+                    }
+                }
+            }
+            catch (ExceptionFP ex) {
+                setResult(ex.getExceptionMessage());
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        public void callMonitorDelivery() {
+            try {
+                var monitorAberto = System.Windows.Application.Current.Windows.OfType<MibeVio.Comercial.MonitorDeliveryUIs.MonitorDeliveryUI>().FirstOrDefault();
+                if (monitorAberto == null)
+                    new MibeVio.Comercial.MonitorDeliveryUIs.MonitorDeliveryUI(this).Show();
+                else
+                    monitorAberto.Activate();
+            }
+            catch (Exception ex) {
+                setResult(ex.getExceptionMessage());
+            }
+        }
+
+        public void exit() => Close();
+
+        /// <summary>
+        /// With no partner the header shows a placeholder phone and hides the name.
+        /// </summary>
+        public void configHeaderViews(Label telefone, Label nome) {
+            telefone.Visibility = Visibility.Visible;
+            if (this.partner != null && !this.partner.Ide.Equals(Guid.Empty)) {
+                telefone.Content = this.partner.Fone1;
+                nome.Visibility = Visibility.Visible;
+                nome.Content = "Partner: " + this.partner.Nome;
+            }
+            else {
+                telefone.Content = "00 0000-0000";
+                nome.Visibility = Visibility.Hidden;
+            }
+        }
+
+        public void setResult(string value) {
+            this.bResult.Content = value;
+        }
+
+        public void setIconsFooter(Movimento selObject, bool byPassClearStatusText = false) {
+            if (!byPassClearStatusText)
+                this.bResult.Content = string.Empty;
+            this.bSeq.IsVisible = !selObject.Ide.Equals(Guid.Empty);
+            this.bSequencia.Content = selObject.Sequencia.ToString();
+            this.bPrint.IsVisible = selObject.Dados_NFe.Numero_Nota > 0;
+            this.bPrt.Content = selObject.Dados_NFe.NFe_Situacao + " - " + selObject.Dados_NFe.Numero_Nota.ToString();
+            this.bFinanceiro.IsVisible = selObject.EfetivadoFinanceiro;
+            this.bFinanc.Content = "Efetivado em " + selObject.EfetivadoFinanceiroData.ToShortDateString() + " por " + selObject.EfetivadoFinanceiroPor.ToString();
+            this.bLiberar.IsVisible = selObject.Liberou_Saida;
+            this.bLiberarVenda.Content = "Saída liberada por " + selObject.Liberou_User.Apelido;
+        }
+
+        /// <summary>
+        /// Contingency is off while HoraModoContingencia holds 1900-01-01. It ends by itself once the
+        /// configured hours have passed; the status bar shows the time left.
+        /// </summary>
+        public bool modoContingencia() {
+            TimeSpan temp = TimeSpan.FromHours(Login.get.PDV.Time_Modo_Contingencia) - (DateTime.Now - HoraModoContingencia);
+            this.bContingencia.Content = temp.ToString(@"hh\:mm") + "h";
+            if (HoraModoContingencia == new DateTime(1900, 1, 1) || temp <= TimeSpan.Zero) {
+                HoraModoContingencia = new DateTime(1900, 1, 1);
+                this.bContingencia.IsVisible = false;
+                return false;
+            }
+            return true;
+        }
+
+        public void toggleModoContingencia() {
+            try {
+                if (Login.get.PDV.Time_Modo_Contingencia == 0)
+                    throw new ExceptionFP("Tempo em contingência não configurado.");
+                if (HoraModoContingencia == new DateTime(1900, 1, 1)) {
+                    HoraModoContingencia = DateTime.Now;
+                    this.bContingencia.IsVisible = true;
+                    this.bContingencia.Content = TimeSpan.FromHours(Login.get.PDV.Time_Modo_Contingencia).ToString(@"hh\:mm") + "h";
+                    aTimer = new System.Windows.Threading.DispatcherTimer { Interval = new TimeSpan(0, 1, 0) };
+                    aTimer.Tick += (o, e) => modoContingencia();
+                    aTimer.Start();
+                }
+                else {
+                    HoraModoContingencia = new DateTime(1900, 1, 1);
+                    this.bContingencia.IsVisible = false;
+                    aTimer.Stop();
+                }
+            }
+            catch (Exception ex) {
+                setResult(ex.getExceptionMessage());
+            }
+        }
+
+        public void Dispose() {
+        }
+    }
 
 }

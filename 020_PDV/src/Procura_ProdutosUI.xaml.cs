@@ -40,10 +40,7 @@ namespace PDV {
 
         public Entity.Configs.BuscaProdutosConfig buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Entity.Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.TODOS);
 
-        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(itemTipo: false,
-                                                                            itemLinha: false,
-                                                                            tipoAplicacao: false,
-                                                                            itemColecao: false);
+        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
         #region CONSTRUCTORS
 
         public Procura_ProdutosUI(string filtro, Produto_Search_Config.WINDOWS_PROD_SEARCH tela, SuperBuscaProdutoParameter superBuscaProdutoParameter, Venda_RapidaUI winPai = null) {
@@ -214,7 +211,7 @@ namespace PDV {
                 if (!(gridControl.View.Grid.GetSelectedRowHandles().Length == 1))
                     throw new Util.Exceptions.ExceptionFP("Selecione ao menos um registro.");
 
-                string cod = gridControl.getValueFromRow<string>(tableView1, "Codigo", rowEditedControl: -1);
+                string cod = gridControl.getValueFromRow<string>(tableView1, "Codigo", rowIndex: -1);
 
                 selectedObject = BLL.ProdutoBLL.get(cod);
             } catch (Exception) {

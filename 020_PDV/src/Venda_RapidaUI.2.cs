@@ -24,6 +24,7 @@ using MibeVio.Configuracoes.LiberacaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using Util;
+using Util.Extensions;
 using DAL;
 using MibeVio.Financeiro.RecebiveisUIs;
 using DevExpress.Xpf.LayoutControl;

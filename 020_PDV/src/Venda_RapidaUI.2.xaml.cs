@@ -78,7 +78,7 @@ namespace PDV
                     // A "**" prefix also sets mudaQtd below. One asterisk is dropped for the
                     // search, so "**123" searches "*123".
                     string search = txtEan.DisplayText.StartsWith("**") ? txtEan.DisplayText.Substring(1) : txtEan.DisplayText;
-                    var selView = new Procura_ProdutosUI(search, Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV, superBuscaProdutoParameter, this) { Owner = principal };
+                    var selView = new Procura_ProdutosUI(search, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV, superBuscaProdutoParameter, this) { Owner = principal };
                     bool isSelected = selView.ShowDialog().Value;
                     if (isSelected)
                     {
@@ -136,7 +136,7 @@ namespace PDV
             {
                 if (CommonBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Consulta_Produtos_PDV, Tipo.MOVIMENTO) || callLiberarPassword(Tela.Nao_Permite_Consulta_Produtos_PDV, Tipo.MOVIMENTO, true))
                 {
-                    var tempTotemUi = new TotemUI(principal, Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV, null) { Owner = principal };
+                    var tempTotemUi = new TotemUI(principal, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV, null) { Owner = principal };
                     tempTotemUi.ShowDialog();
                 }
                 else
@@ -529,7 +529,7 @@ namespace PDV
             }
         }
 
-        private void setTxtEan(bool clear, bool clearQtde = false)
+        private void setTxtEan(bool clear = true, bool clearQtde = false)
         {
             txtEan.Focus();
             if (!clear)

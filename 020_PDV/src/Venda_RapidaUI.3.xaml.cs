@@ -402,7 +402,7 @@ namespace PDV
                 // The frame type is not chosen by the cashier. It is Desconto when no item was
                 // picked (whole sale) and Acrescimo when an item was picked or added.
                 tipoFrameDescAcresc = selectItem == null ? TipoDescontoAcrescimo.Desconto : TipoDescontoAcrescimo.Acrescimo;
-                windowDescAcresc = App.criaWindow(new Desconto_PDV(selObject, selectItem, (Login.get.PDV as Saida_Config).ProdAlteraPreco, null, tipoFrameDescAcresc, Login.get.copyUser), principal);
+                windowDescAcresc = MibeVio.App.criaWindow(new Desconto_PDV(selObject, selectItem, (Login.get.PDV as Saida_Config).ProdAlteraPreco, null, tipoFrameDescAcresc, Login.get.copyUser), principal);
                 windowDescAcresc.Owner = principal;
                 bool result2 = windowDescAcresc.ShowDialog().Value;
                 // Set once the dialog has returned. An exception before this point closes the
@@ -495,7 +495,7 @@ namespace PDV
                 // released password. The screen refreshes only when the dialog is confirmed.
                 if (callLiberarPassword(Tela.AlterarComissao, BLL.Tipo.PDV, false, true, ""))
                 {
-                    Window w = App.criaWindow(new ComissaoUI(selObject), principal);
+                    Window w = MibeVio.App.criaWindow(new ComissaoUI(selObject), principal);
                     w.Owner = principal;
                     if(w.ShowDialog().Value)
                         resetaTela();

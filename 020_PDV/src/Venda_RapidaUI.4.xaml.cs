@@ -14,6 +14,7 @@ using System.Windows.Input;
 using Entity;
 using Util;
 using Util.Exceptions;
+using Util.Extensions;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
@@ -117,7 +118,7 @@ namespace PDV
             {
                 // On any failure the splash is hidden in bridge mode before the message, and the
                 // barcode box is restored.
-                if (Login.get.ModoBridge) App.hideSplashScreen();
+                if (Login.get.ModoBridge) Common.hideSplashScreen();
                 this.setTxtEan(true, false);
                 mensagemPdv(ex.getExceptionMessage(), "", MessageBoxImage.Error, true);
             }
@@ -128,7 +129,7 @@ namespace PDV
         {
             Venda_RapidaUI_CreditoCliente child = new Venda_RapidaUI_CreditoCliente(this.selObject, valor);
 
-            Window window = App.criaWindow(child, this.principal);
+            Window window = MibeVio.App.criaWindow(child, this.principal);
 
             window.Owner = this.principal;
 

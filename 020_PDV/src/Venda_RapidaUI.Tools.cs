@@ -524,7 +524,7 @@ namespace PDV
 
         }
 
-        public void cancelaItem(bool solicitaLinhaMotivo, bool cancelamentoPorCodigo = false)
+        public void cancelaItem(bool solicitaLinhaMotivo = true, bool cancelamentoPorCodigo = false)
         {
             // realiza o cancelemanto do produto da lista.
             try

@@ -462,7 +462,7 @@ namespace PDV
                     // Here liberarTela true means the action is restricted. A successful password
                     // clears it, and only then is confirmation asked.
                     Boolean liberarTela = CommonBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteCancelarModoRecebimento);
-                    if (liberarTela) liberarTela = !callLiberarPassword(Tela.NaoPermiteCancelarModoRecebimento, focusDown: true);
+                    if (liberarTela) liberarTela = !callLiberarPassword(Tela.NaoPermiteCancelarModoRecebimento, validaPermissaoNegativa: true);
                     if (!liberarTela && mensagemPdv("Deseja cancelar o modo recebimento?"))
                     {
                         // Removing the payments is done as a transaction before receiving mode is
@@ -536,6 +536,9 @@ namespace PDV
             MessageBoxResult result = WinUIMessageBox.Show(Window.GetWindow(this), msg, title, okOnly ? MessageBoxButton.OK : MessageBoxButton.YesNo, img, MessageBoxResult.None, MessageBoxOptions.None);
             return okOnly ? result == MessageBoxResult.OK : result == MessageBoxResult.Yes;
         }
+
+        // The form Venda_RapidaUI.2.cs calls in its catch blocks: an error shown with OK only.
+        public Boolean mensagemPdv(String title, MessageBoxImage IconType, Boolean throwException) => mensagemPdv(title, "", IconType, throwException);
 
         private void retornaPrincipal()
         {

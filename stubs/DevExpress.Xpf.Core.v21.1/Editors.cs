@@ -165,7 +165,19 @@ namespace DevExpress.Xpf.Editors
         public bool SelectAllOnGotFocus { get; set; } = true;
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
-        public string SelectedText => Text == null || SelectionStart >= Text.Length ? string.Empty : Text.Substring(SelectionStart, Math.Min(SelectionLength, Text.Length - SelectionStart));
+        /// <summary>Setting it replaces the selection with the value, which becomes the selection.</summary>
+        public string SelectedText
+        {
+            get => Text == null || SelectionStart >= Text.Length ? string.Empty : Text.Substring(SelectionStart, Math.Min(SelectionLength, Text.Length - SelectionStart));
+            set
+            {
+                string text = Text ?? string.Empty;
+                int start = Math.Min(SelectionStart, text.Length);
+                Text = text.Remove(start, Math.Min(SelectionLength, text.Length - start)).Insert(start, value ?? string.Empty);
+                SelectionStart = start;
+                SelectionLength = (value ?? string.Empty).Length;
+            }
+        }
 
         /// <summary>The text being edited (the editor's Text).</summary>
         public string EditText => Text;
@@ -207,6 +219,12 @@ namespace DevExpress.Xpf.Editors
         {
             SelectionStart = 0;
             SelectionLength = Text?.Length ?? 0;
+        }
+
+        public void Select(int start, int length)
+        {
+            SelectionStart = start;
+            SelectionLength = length;
         }
     }
 

@@ -67,6 +67,41 @@ namespace DALCore.Tests
         }
 
         [Fact]
+        public void LikeAllOptionsShapeTheWordConditions()
+        {
+            Func<string, List<object>> values = sql =>
+            {
+                rec.executeNonQuery("SELECT 1 WHERE " + sql, new System.Data.SqlClient.SqlParameter[0]);
+                return rec.Parameters.Select(p => p.Value).ToList();
+            };
+            var words = new List<string> { " ab ", "José!", " " };
+
+            // Any word may match; the words are trimmed and upper-cased, blank ones dropped.
+            var any = SqlFilter.likeAll(() => tbl.Observacao, words, useOrCondition: true, trimWords: true, upper: true);
+            Assert.Matches(@"^\(UPPER\(MovimentoCoreDR\.Observacao\) LIKE @SqlFilter_\d+ OR UPPER\(MovimentoCoreDR\.Observacao\) LIKE @SqlFilter_\d+\)$", any);
+            Assert.Equal(new object[] { "%AB%", "%JOSÉ!%" }, values(any));
+            Assert.Contains(" OR ", SqlFilter.likeAll(() => tbl.Observacao, words, searchOR: true));
+
+            // Special characters leave the words, and the column is compared ignoring accents.
+            var especiais = SqlFilter.likeAll(() => tbl.Observacao, new List<string> { "José!" }, removerEspeciais: true);
+            Assert.Contains("MovimentoCoreDR.Observacao COLLATE Latin1_General_CI_AI LIKE @SqlFilter_", especiais);
+            Assert.Equal(new object[] { "%Jose%" }, values(especiais));
+
+            // findInSet looks for the plain word in the concatenated columns; searchEnd ends the pattern.
+            var set = SqlFilter.likeAll(() => tbl.Observacao, new List<string> { "a%b" }, findInSet: true, concatField: "CONCAT(x, y)");
+            Assert.Matches(@"^\(CHARINDEX\(@SqlFilter_\d+, CONCAT\(x, y\)\) > 0\)$", set);
+            Assert.Equal(new object[] { "a%b" }, values(set));
+            Assert.Equal(new object[] { "%ab" }, values(SqlFilter.likeAll(() => tbl.Observacao, new List<string> { "ab" }, searchEnd: "")));
+
+            // With no word, selectAll false matches no row, so it can't open an OR to every row.
+            Assert.Equal("1 = 0", SqlFilter.likeAll(() => tbl.Observacao, words.Take(0), selectAll: false));
+
+            // like appends a searchEnd that is not empty to the value in SQL.
+            Assert.Matches(@"^MovimentoCoreDR\.Observacao LIKE @Movimento_Observacao \+ @SqlFilter_\d+$", SqlFilter.like(() => tbl.Observacao, searchEnd: "%"));
+            Assert.Equal("MovimentoCoreDR.Observacao LIKE @Movimento_Observacao", SqlFilter.like(() => tbl.Observacao, searchEnd: ""));
+        }
+
+        [Fact]
         public void AnExpressionThatIsNotAFieldIsRefused()
         {
             Assert.Throws<InvalidCastException>(() => SqlFilter.equal(() => 5));

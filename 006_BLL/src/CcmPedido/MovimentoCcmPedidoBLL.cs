@@ -179,7 +179,7 @@ namespace BLL.CcmPedido
                                       , movimento.Vendedor
                                       , item.Quantidade
                                       , tabela
-                                      , Configs.Saida_Config.TIPO_LANCA_ITEM.toStringDescription()
+                                      , Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.ADD_ITEM.toStringDescription()
                                       , Decimal.Zero
                                       , true
                                       , false
@@ -247,7 +247,7 @@ namespace BLL.CcmPedido
                                                              , movimento.Vendedor
                                                              , brinde.Quantidade
                                                              , tabela
-                                                             , Configs.Saida_Config.TIPO_LANCA_ITEM.toStringDescription()
+                                                             , Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.ADD_ITEM.toStringDescription()
                                                              , Decimal.Zero
                                                              , true
                                                              , false

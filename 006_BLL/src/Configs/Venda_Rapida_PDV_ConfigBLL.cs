@@ -770,7 +770,7 @@ namespace BLL.Configs
             cWrite.WriteElementString(Tool.GETNAME<Boolean>(i => defaultConfig.Multiplas_Intancias), "true");
             /// Comandas/Ficha
             // Realizar a impressão de iten_pedidos rallenormente
-            cWrite.WriteElementString(Tool.GETNAME<Int32>(i => defaultConfig.ImprimeItemAuto), ((int)Venda_Rapida_PDV_Config.IMPRIME_ITEM.Mesa).ToString());
+            cWrite.WriteElementString(Tool.GETNAME<Int32>(i => defaultConfig.ImprimeItemAuto), ((int)Entity.Enumerators.TipoImpressaoRallenorItem.Mesa).ToString());
             // Imprimir no caso do cancelamento de itens
             cWrite.WriteElementString(Tool.GETNAME<Boolean>(i => defaultConfig.ImprimeCancelAuto), "false");
             cWrite.WriteElementString(Tool.GETNAME<Boolean>(i => defaultConfig.ImprimeConferenciaAuto), "false");

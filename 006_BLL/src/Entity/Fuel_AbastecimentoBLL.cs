@@ -1,3 +1,4 @@
+using BLL;
 using DAL;
 using DAL.Repositorys;
 using Entity;

@@ -1,6 +1,7 @@
 using ControliD;
 using Entity;
 using Entity.Configs;
+using static Entity.LeitorBiometrico.ControlID;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

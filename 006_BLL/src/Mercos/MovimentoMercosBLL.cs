@@ -310,16 +310,16 @@ namespace BLL.Mercos
                         // importing it without that line.
                         if (prodSelect.SelectedGrade.Ide.isNotEmpty())
                             MovimentoBLL.addOutgoingItem(
-                                        mov: mov,
-                                        prod: prodSelect,
+                                        movimento: mov,
+                                        produto: prodSelect,
                                         vendedor: vendedor,
-                                        Qtde: qtdeGrade.quantidade,
-                                        tabPreco: tabelaPreco,
-                                        Origem: Saida_Config.TIPO_LANCA_ITEM.MANUAL.toStringDescription(),
-                                        valorDesconto: valorDesconto,
-                                        includeGrade: true,
-                                        TIPO_OPERACAO: Movimento_Produto.TIPO.VENDA_CONSUMO,
-                                        valorVenda: PrecoUnitario
+                                        qtde: qtdeGrade.quantidade,
+                                        tabelaPreco: tabelaPreco,
+                                        tipoLancamento: Saida_Config.TIPO_LANCA_ITEM.MANUAL.toStringDescription(),
+                                        desconto: valorDesconto,
+                                        permiteSaidaSemEstoque: true,
+                                        tipo: Movimento_Produto.TIPO.VENDA_CONSUMO,
+                                        pUnit: PrecoUnitario
                                         );
                         else
                             throw new ExceptionFP(
@@ -330,16 +330,16 @@ namespace BLL.Mercos
                 }
                 else
                     MovimentoBLL.addOutgoingItem(
-                                        mov: mov,
-                                        prod: produto,
+                                        movimento: mov,
+                                        produto: produto,
                                         vendedor: vendedor,
-                                        Qtde: item.quantidade,
-                                        tabPreco: tabelaPreco,
-                                        Origem: Saida_Config.TIPO_LANCA_ITEM.MANUAL.toStringDescription(),
-                                        valorDesconto: valorDesconto,
-                                        includeGrade: true,
-                                        TIPO_OPERACAO: Movimento_Produto.TIPO.VENDA_CONSUMO,
-                                        valorVenda: PrecoUnitario
+                                        qtde: item.quantidade,
+                                        tabelaPreco: tabelaPreco,
+                                        tipoLancamento: Saida_Config.TIPO_LANCA_ITEM.MANUAL.toStringDescription(),
+                                        desconto: valorDesconto,
+                                        permiteSaidaSemEstoque: true,
+                                        tipo: Movimento_Produto.TIPO.VENDA_CONSUMO,
+                                        pUnit: PrecoUnitario
                                         );
             }
         }

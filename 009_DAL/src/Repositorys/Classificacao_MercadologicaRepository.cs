@@ -1,5 +1,6 @@
 using DAL.Interfaces;
 using Entity;
+using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
@@ -50,6 +51,69 @@ namespace DAL.Repositorys
             // The expression runs in memory over these projected objects, so it is never
             // translated to SQL.
             return retorno.AsQueryable().Where(expression);
+        }
+
+        /// <summary>
+        /// Products with their prices (one wrapper per price row, Tipo PRODUTO) and photos, filtered
+        /// in memory by the expression and ordered by name.
+        /// </summary>
+        public IEnumerable<Classificacao_MercadologicaWrapper> listByProdutosJoinClassMercad(Expression<System.Func<Classificacao_MercadologicaWrapper, bool>> expression)
+        {
+            Context = new dbEntities();
+
+            var retorno = (from p in Context.Produto.AsEnumerable()
+                           join pp in Context.ProdutoPreco.AsEnumerable() on p.Ide equals pp.Produto__Ide
+                           select new Classificacao_MercadologicaWrapper
+                           {
+                               Tipo = Classificacao_Mercadologica.TIPO.PRODUTO,
+                               Produto = p,
+                               Produto_Preco = pp
+                           }).AsQueryable().Where(expression).OrderBy(i => i.Produto.Nome).ToList();
+
+            return withFotos(retorno);
+        }
+
+        /// <summary>
+        /// The favourite products (Tipo FAVORITO) with their prices and photos, filtered in memory by
+        /// the expression and ordered as the sector's ordering says: "N" by name, "M" by the
+        /// favourite's Ordem, "C" (the default) by code, numeric codes first in number order, then
+        /// the others in text order.
+        /// </summary>
+        public IEnumerable<Classificacao_MercadologicaWrapper> listByProdutoFavorito(Expression<System.Func<Classificacao_MercadologicaWrapper, bool>> expression, string ordemPadrao)
+        {
+            Context = new dbEntities();
+
+            var retorno = (from f in Context.Favorito_Produto.AsEnumerable()
+                           join p in Context.Produto.AsEnumerable() on f.Produto__Ide equals p.Ide
+                           join pp in Context.ProdutoPreco.AsEnumerable() on p.Ide equals pp.Produto__Ide
+                           select new Classificacao_MercadologicaWrapper
+                           {
+                               Tipo = Classificacao_Mercadologica.TIPO.FAVORITO,
+                               Produto = p,
+                               Favorito = f,
+                               Produto_Preco = pp
+                           }).AsQueryable().Where(expression);
+
+            if ("N".Equals(ordemPadrao))
+                retorno = retorno.OrderBy(i => i.Produto.Nome);
+            else if ("M".Equals(ordemPadrao))
+                retorno = retorno.OrderBy(i => i.Favorito.Ordem);
+            else
+                retorno = retorno.OrderBy(i => i.Produto.Codigo.toLong().isZero()).ThenBy(i => i.Produto.Codigo.toLong()).ThenBy(i => i.Produto.Codigo);
+
+            return withFotos(retorno.ToList());
+        }
+
+        /// <summary>
+        /// Fills each product wrapper's Fotos with the product's photos that are not deleted.
+        /// </summary>
+        private List<Classificacao_MercadologicaWrapper> withFotos(List<Classificacao_MercadologicaWrapper> lista)
+        {
+            var ides = lista.Select(i => i.Produto.Ide).Distinct().ToList();
+            var status_apagado = Registro.Status.Apagado.toInt();
+            var fotos = Context.Foto.Where(i => ides.Contains(i.RelacionadoIde) && i.Status != status_apagado).ToList();
+            lista.ForEach(i => i.Fotos = fotos.Where(f => f.RelacionadoIde.Equals(i.Produto.Ide)).ToList());
+            return lista;
         }
         #endregion
     }

@@ -31,5 +31,32 @@ namespace DAL.Repositorys
 
 
         }
+
+        /// <summary>
+        /// Inventory register: each product's stock rows with its sale unit and its prices in tabela
+        /// (Valor_Unit) and tabela2 (Valor_Unit2), 0 where the table has no price. With limit, only
+        /// products registered between dataIn and dataFn.
+        /// </summary>
+        public IQueryable<Entity.Reports.RelRegistroInventario> listInventario(Expression<Func<Entity.Reports.RelRegistroInventario, Boolean>> expression, TabelaPreco tabela, TabelaPreco tabela2, bool limit, DateTime dataIn, DateTime dataFn)
+        {
+            Context = new dbEntities();
+            var ideTabela = tabela == null ? Guid.Empty : tabela.Ide;
+            var ideTabela2 = tabela2 == null ? Guid.Empty : tabela2.Ide;
+            var query = from p in Context.Produto
+                        join e in Context.Estoque_Atual on p.Codigo equals e.Produto
+                        join u in Context.Unidades on p.Unidade_Venda__Ide equals u.Ide into r_u
+                        from u in r_u.DefaultIfEmpty()
+                        where !limit || (p.Data_Cadastro >= dataIn && p.Data_Cadastro <= dataFn)
+                        select new Entity.Reports.RelRegistroInventario
+                        {
+                            Produto = p,
+                            Qtde = e.Qtde,
+                            Filial = e.Filial,
+                            Unidade = u,
+                            Valor_Unit = Context.ProdutoPreco.Where(pp => pp.Produto__Ide == p.Ide && pp.TabelaPreco__Ide == ideTabela).Select(pp => (decimal?)pp.Preco).FirstOrDefault() ?? 0,
+                            Valor_Unit2 = Context.ProdutoPreco.Where(pp => pp.Produto__Ide == p.Ide && pp.TabelaPreco__Ide == ideTabela2).Select(pp => (decimal?)pp.Preco).FirstOrDefault() ?? 0
+                        };
+            return query.Where(expression);
+        }
     }
 }

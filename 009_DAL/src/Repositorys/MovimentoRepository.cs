@@ -164,6 +164,37 @@ namespace DAL.Repositorys
         }
 
         /// <summary>
+        /// listNFe_BySituacao with each movement's items loaded into Mov.Produtos, in sequence order.
+        /// </summary>
+        public IQueryable<MovimentoWrapper> listNFe_BySituacaoWithProdutos(Expression<Func<MovimentoWrapper, bool>> expression, Movimento_NFe.MODELO modelo)
+        {
+            var lista = listNFe_BySituacao(expression, modelo).ToList();
+            var ides = lista.Select(i => i.Ide).ToList();
+            var produtos = Context.Movimento_Produto.Where(mp => ides.Contains(mp.Movimento__Ide)).ToList();
+            foreach (var w in lista)
+            {
+                w.Mov.Produtos = produtos.Where(mp => mp.Movimento__Ide == w.Ide).OrderBy(mp => mp.Sequencia).ToList();
+                w.Mov.Items_Carregados = true;
+            }
+            return lista.AsQueryable();
+        }
+
+        /// <summary>
+        /// The table's latest movement (by opening of its Movimento_Mesa) with that Movimento_Mesa, or
+        /// null when the table has none.
+        /// </summary>
+        public MovimentoWrapper getJoinByMesa(Mesa mesa)
+        {
+            Context = new dbEntities();
+            var ideMesa = mesa.Ide;
+            return (from m in Context.Movimento
+                    join mm in Context.Movimento_Mesa on m.Movimento_Mesa__Ide equals mm.Ide
+                    where mm.Mesa__Ide == ideMesa
+                    orderby mm.Data_Abertura descending
+                    select new MovimentoWrapper { Ide = m.Ide, Mov = m, Mov_Mesa = mm }).FirstOrDefault();
+        }
+
+        /// <summary>
         /// Movements with their customer, operation and both invoices (left joins, so a movement
         /// without an invoice or operation stays); the filter runs on the wrapper, in the database.
         /// </summary>

@@ -17,7 +17,9 @@ namespace Entity.Configs
             GOURMET,
             GOURMET_OUTROS,
             OUTROS,
-            PADRAO
+            PADRAO,
+            // The PDV's names for its own search and for the sales one.
+            FRENTE_CAIXA = PDV, VENDA_RAPIDA = PDV, Saida = SAIDAS
         }
 
         private Guid ideDefaultCrmView = Guid.Parse("3df3a87c-e822-411f-b3ea-350c96bdeb57");

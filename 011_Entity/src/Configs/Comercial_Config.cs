@@ -28,6 +28,8 @@ namespace Entity.Configs
             , PRODUCAO = 8
             // BuscaProdutoConfigBLL.get's default: no window named, the default layout.
             , NAO_DEFINIDO = PADRAO
+            // The PDV's product search reads the layout set for all windows, the default one.
+            , TODOS = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }
@@ -270,7 +272,21 @@ namespace Entity.Configs
             [Description("N")] ADD_ITEM = INCLUIR_NOVO,
             [Description("N")] ADICIONAR = INCLUIR_NOVO,
             [Description("N")] NORMAL = INCLUIR_NOVO,
-            [Description("I")] ACUMULAR_ITEM_EXISTENTE = INCREMENTAR
+            [Description("I")] ACUMULAR_ITEM_EXISTENTE = INCREMENTAR,
+            // Accumulating while keeping the price replaces the quantity of the existing line.
+            [Description("A")] ACUMULAR_ITEM_EXISTENTE_E_MANTER_PRECO = ATUALIZAR_QTDE,
+            // Lines that the code adds itself (kits, add-ons, orders from Mercos/iFood, production, order references) are new lines.
+            [Description("N")] OUTROS = INCLUIR_NOVO,
+            [Description("N")] ULTIMO_ITEM_LANCADO = INCLUIR_NOVO,
+            [Description("N")] MANUAL = INCLUIR_NOVO,
+            [Description("N")] INTEGRACAO_IFOOD = INCLUIR_NOVO,
+            [Description("N")] PRODUTO = INCLUIR_NOVO,
+            [Description("N")] Vazio = INCLUIR_NOVO,
+            // An item returned in exchange mode goes in as a new incoming line.
+            [Description("N")] ENTRADA = INCLUIR_NOVO,
+            // The PDV's own launches (composition item, weighing counter) are new lines too.
+            [Description("N")] PDV = INCLUIR_NOVO,
+            [Description("N")] BALCAO_PESAVEL = INCLUIR_NOVO
         }
 
         /// <summary>
@@ -281,6 +297,8 @@ namespace Entity.Configs
         {
             SEMPRE
             , SO_COM_TROCA
+            // The PDV config stores this when change is not kept as credit; it reads as the default.
+            , NaoFuturo = SEMPRE
         }
         public enum EMISSAO_AO_INFORMAR_CPF
         {
@@ -334,6 +352,19 @@ namespace Entity.Configs
             CFE,
             [Description("Retornar para abastecimentos")] Limpar_Retornar_Venda_Abastecimento = ABASTECIMENTO,
             [Description("Manter estado da tela")] Nenhum_Painel_Venda = MANTER,
+            // The PDV names the automatic NFC-e, CF-e and ticket by the document; CFeNF is the setting that clears the screen.
+            [Description("Envio automático de NFC-e")] Nfce = NF,
+            [Description("Envio automático de CF-e")] Cfe = CFE,
+            [Description("Impressão automática de Ticket")] TicketNaoFiscalSemConfirmacao = TICKET,
+            [Description("Limpar tela rallenormente")] CFeNF = LIMPAR,
+        }
+        /// <summary>
+        /// The names the PDV sale screen compares AposEfetivar with; ints, as AposEfetivar is.
+        /// </summary>
+        public static class TIPO_PDV
+        {
+            public const int Efetivar_e_Imprimir = (int)APOS_EFETIVAR.MANTER;
+            public const int Gerar_Abastecimento = (int)APOS_EFETIVAR.ABASTECIMENTO;
         }
         public int AposEfetivar { get; set; }
         public bool PrintChaveAcesso { get; set; }

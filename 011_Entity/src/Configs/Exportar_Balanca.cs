@@ -10,7 +10,11 @@ namespace Entity.Configs
         {
             NONE,
             RDC_39_40,
-            RDC_360
+            RDC_360,
+            // Nutrition blocks of ProdutoExportarBalancaBLL: RDC 39/40 adds cholesterol, calcium
+            // and iron, RDC 360 adds trans fat.
+            TORVETIX = RDC_39_40,
+            _1IN = RDC_360
         }
 
         public enum TIPO_BALANCA

@@ -76,9 +76,12 @@ namespace Entity.Configs
 
             [Description("Solicitar valor")]
             SOLICITAR_VALOR = 4,
-            [Description("Fixa")] FIXO = FIXA,
+            [Description("Fixa")] FIXO = FIXA, [Description("Fixa")] Fixo = FIXA,
             [Description("Solicitar valor")] INPUT = SOLICITAR_VALOR,
-            [Description("Variável")] AREA_ENTREGA = VARIAVEL
+            [Description("Variável")] AREA_ENTREGA = VARIAVEL,
+            [Description("Variável")] AREAS_ENTREGAS = VARIAVEL,
+            // A fee given as an amount by the caller.
+            [Description("Solicitar valor")] IMPOSTO_EM_DINHEIRO = SOLICITAR_VALOR
         }
 
         public enum APOS_EFETIVAR

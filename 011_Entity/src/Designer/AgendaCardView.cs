@@ -54,7 +54,44 @@ namespace Entity.Designer
             SALDO_EM_CONTAS = 11,
 
             [Description("Saldo em caixas (atual)")]
-            SALDO_EM_CAIXAS = 12
+            SALDO_EM_CAIXAS = 12,
+
+            // Cards of the previous day (AgendaCardViewBLL.listDiaDeOntem).
+            [Description("Total de vendas $")]
+            VendasDiaAnterior = TOTAL_VENDAS,
+
+            [Description("Lucro bruto total")]
+            LucroDiaAnterior = LUCRO_BRUTO_TOTAL,
+
+            [Description("Total de vendas Qtde")]
+            QuantidadeDeVendasDiaAnterior = TOTAL_VENDAS_QTDE,
+
+            [Description("Ticket médio por venda")]
+            TicketMedioVendaDiaAnterior = TICKET_MEDIO_VENDA,
+
+            [Description("Total em dinheiro")]
+            ValorEmDinheiroDiaAnterior = TOTAL_EM_DINHEIRO,
+
+            [Description("Total em PIX")]
+            ValorEmPixMaquinaDiaAnterior = 13,
+
+            [Description("Total em cartão")]
+            ValorEmCartoesDiaAnterior = TOTAL_EM_CARTAO,
+
+            [Description("Total em crédito na loja")]
+            ValorEmCreditoNaLojaDiaAnterior = 14,
+
+            [Description("Total em parcelado")]
+            ValorEmVendasParceladasNoCarneDiaAnterior = TOTAL_EM_PARCELADO,
+
+            [Description("Total pago (contas pagas)")]
+            ValorEmContasPagarNaLojaNoDiaAnterior = TOTAL_PAGO_CONTAS_PAGAS,
+
+            [Description("Saldo em contas (atual)")]
+            SaldoEmContasBancariasDiaAnterior = SALDO_EM_CONTAS,
+
+            [Description("Saldo em caixas (atual)")]
+            ValorEmCaixasFechadosNoDiaAnterior = SALDO_EM_CAIXAS
         };
 
         /// <summary>

@@ -79,7 +79,44 @@ namespace Entity.Designer
             ProdutoMaiorVenda = 19,
 
             [Description("Vezes da maior venda")]
-            ProdutoVezesMaiorVenda = 20
+            ProdutoVezesMaiorVenda = 20,
+
+            // Cards of the start screen (InicioCardViewBLL.listPendenciaSistema).
+            [Description("Clientes cadastrados")]
+            CadastroCliente = CLIENTE_CADASTRADO,
+
+            [Description("Produtos cadastrados")]
+            CadastroProduto = PRODUTO_CADASTRADO,
+
+            [Description("Vendas em aberto")]
+            MovimentoEmAberto = VENDAS_EM_ABERTO,
+
+            [Description("Recebíveis em aberto")]
+            RecebiveisEmAberto = RECEBIVEIS_EM_ABERTO,
+
+            [Description("Contas a pagar em aberto")]
+            ContaAPagarEmAberto = CONTA_PAGAR_EM_ABERTO,
+
+            [Description("Caixas em aberto")]
+            CaixaEmAberto = CAIXAS_EM_ABERTO,
+
+            [Description("Contagens em aberto")]
+            ContagemEmAberto = CONTAGEM_EM_ABERTO,
+
+            [Description("Transferências em aberto")]
+            TransferenciaEmAberto = TRANSFERENCIA_EM_ABERTO,
+
+            [Description("Romaneios em aberto")]
+            RomaneioEmAberto = ROMANEIO_EM_ABERTO,
+
+            [Description("Produções em aberto")]
+            ProducaoEmAberto = ORDEM_PRODUCAO_EM_ABERTO,
+
+            [Description("Ordens de Serviço em aberto")]
+            OSEmAberto = OS_EM_ABERTO,
+
+            [Description("Mesas em aberto")]
+            MesasEmAberto = MESAS_EM_ABERTO
         };
 
         /// <summary>

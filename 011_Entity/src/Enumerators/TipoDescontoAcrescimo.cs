@@ -10,6 +10,11 @@ namespace Entity.Enumerators {
         [Description("Movimento produto")]
         MovimentoProduto = 2,
         [Description("Financeiro conta")]
-        FinanceiroConta = 3
+        FinanceiroConta = 3,
+        // The discount/surcharge frame: Desconto over the whole movement (no item), Acrescimo over a picked item.
+        [Description("Movimento")]
+        Desconto = Movimento,
+        [Description("Movimento produto")]
+        Acrescimo = MovimentoProduto
     }
 }

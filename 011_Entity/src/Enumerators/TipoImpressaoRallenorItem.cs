@@ -12,6 +12,8 @@ namespace Entity.Enumerators {
         [Description("Ao fechar pedido ou sair da mesa")]
         AoFecharPedido = 3,
         [Description("Ao incluir o item")] LANCAMENTO = AoIncluirItem,
-        [Description("Ao fechar pedido ou sair da mesa")] SAIDAMESA = AoFecharPedido
+        [Description("Ao fechar pedido ou sair da mesa")] SAIDAMESA = AoFecharPedido,
+        [Description("Ao fechar pedido ou sair da mesa")] Mesa = AoFecharPedido,
+        [Description("Ao incluir o item")] IMPRIME_AO_ADICIONAR = AoIncluirItem
     }
 }

@@ -74,6 +74,13 @@ namespace Entity.Reports
             OUTROS,
             [Description("Cartão de Crédito")]
             CARTAO = CARTAO_CREDITO,
+            [Description("Dinheiro")] Dinheiro = DINHEIRO,
+            [Description("Cartão de Débito")] CartaoDebito = CARTAO_DEBITO,
+            [Description("Parcelado")] PeloVencimento = PARCELADO,
+            // Kinds the report has no row for yet; the card view shows 0.00 for them.
+            [Description("PIX manual")] PIX_Manual = 7,
+            [Description("PIX automático")] PIX_Automatico = 8,
+            [Description("Crédito na loja")] CreditoNaLoja = 9,
         }
 
         /// <summary>

@@ -21,6 +21,8 @@ namespace Entity.Sintegra
             TERCEIROS = 2, 
             [Description("Mercadorias de propriedade de terceiros em poder do Informante")]
             DE_TERCEIROS_EM_PODER_DO_INFORMANTE = 3,
+            [Description("Mercadorias de propriedade do Informante e em seu poder")]
+            ESTOQUES_PROPRIA = INFORMANTE,
         }
 
         public Registro74()

@@ -20,6 +20,16 @@ namespace Entity.Sintegra
             INTERESTADUAL_COM_OU_SEM_ST = 2, 
             [Description("Totalidade das operações do informante")]
             TODAS_OPERACOES = 3,
+            // SintegraBLL's spellings: INTERESTADUAIS is the nature that allows the inventory and keeps every movement,
+            // ESTADUAIS the one that keeps only interstate ST items; a UF is asked for the two interstate natures.
+            [Description("Totalidade das operações do informante")]
+            INTERESTADUAIS = TODAS_OPERACOES,
+            [Description("Interestaduais - somente operações sujeitas ao regime de ST")]
+            ESTADUAIS = INTERESTADUAL_COM_ST,
+            [Description("Interestaduais - operações com ou sem ST")]
+            INTERESTADUAL = INTERESTADUAL_COM_OU_SEM_ST,
+            [Description("Interestaduais - somente operações sujeitas ao regime de ST")]
+            EXTERIOR = INTERESTADUAL_COM_ST,
         }
         /// <summary>
         /// The Description text is the status code written for a document; the numeric value is

@@ -15,6 +15,8 @@ namespace Util.Enumerators
         SEMPRE_PARA_CIMA = ParaCima, Sempre = ParaCima,
         Baixo = ParaBaixoOuTruncar, ARREDONDAMENTO_DUAS_CASAS_DECIMAIS_ULTIMO_NUMERO_MANTENDO_IGUAL = ParaBaixoOuTruncar,
         Automatico = Padrao,
-        Normal = Padrao
+        Normal = Padrao,
+        // Plain decimal rounding, as the newer addOutgoingItem rounds a quantity for stock.
+        Decimal = Padrao, PARA_ESTOQUE = Padrao
     }
 }

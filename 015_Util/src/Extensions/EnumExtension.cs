@@ -67,5 +67,20 @@ namespace Util.Extensions
             // Throws when nothing matches, instead of returning a default.
             throw new ArgumentException("Não encontrado", nameof(description));
         }
+
+        /// <summary>
+        /// The member whose Description or name (in any case) is the text; the default member when
+        /// none is.
+        /// </summary>
+        public static T toEnumValue<T>(this string value) where T : struct
+        {
+            foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                var attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;
+                if ((attribute != null && attribute.Description == value) || string.Equals(field.Name, value, StringComparison.OrdinalIgnoreCase))
+                    return (T)field.GetValue(null);
+            }
+            return default(T);
+        }
     }
 }

@@ -7,6 +7,11 @@ namespace Util.Extensions
     public static class EnumerableExtension
     {
         /// <summary>
+        /// Another spelling of ToList.
+        /// </summary>
+        public static List<TSource> toList<TSource>(this IEnumerable<TSource> source) => source.ToList();
+
+        /// <summary>
         /// Keeps the first element per key, lazily, in source order.
         /// </summary>
         public static IEnumerable<TSource> distinctBy<TSource, TKey>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector)

@@ -40,6 +40,11 @@ namespace Util.Extensions
         public static decimal toDecimal(this int value) => value;
 
         /// <summary>
+        /// The enum member of that value, also when the enum does not name it.
+        /// </summary>
+        public static T toEnum<T>(this int value) where T : struct => (T)System.Enum.ToObject(typeof(T), value);
+
+        /// <summary>
         /// True when every bit of flag is set in value (flags stored as an int sum).
         /// </summary>
         public static bool containsBitwise(this int value, int flag) => (value & flag) == flag;

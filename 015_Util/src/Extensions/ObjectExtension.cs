@@ -39,6 +39,29 @@ namespace Util.Extensions
 
         public static bool isNull(this object value) => value == null;
 
+        public static bool isObjNull(this object value) => value.isNull();
+
+        /// <summary>
+        /// Null and DBNull give false; a bool is itself, other values are converted ("True", 1).
+        /// </summary>
+        public static bool toBoolObject(this object value)
+        {
+            return value == null || value is DBNull ? false : value is bool b ? b : Convert.ToBoolean(value);
+        }
+
+        /// <summary>
+        /// Through its text, as double's toDecimal(separator, newSeparator): the separator written
+        /// by the machine's culture is replaced by newSeparator before the text is read back. Null
+        /// and DBNull give 0.
+        /// </summary>
+        public static decimal toDecimal(this object value, string separator, string newSeparator)
+        {
+            if (value == null || value is DBNull)
+                return 0;
+            string text = Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture).Replace(separator, newSeparator);
+            return decimal.Parse(text, System.Globalization.NumberStyles.Float, newSeparator == "." ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture);
+        }
+
         public static bool In<T>(this T value, IEnumerable<T> values) => values.Contains(value);
     }
 }

@@ -48,6 +48,9 @@ namespace Util.Extensions
             return !value.isEmpty();
         }
 
+        /// <summary>True when the text parses as a decimal in the current culture.</summary>
+        public static bool IsDecimalValid(this string value) => decimal.TryParse(value, out _);
+
         public static string insertNewLine(this string value, string line)
         {
             return value + Environment.NewLine + line;
@@ -207,6 +210,53 @@ namespace Util.Extensions
             for (int i = 0; i < pieces.Length; i++)
                 pieces[i] = value.Substring(i * size, Math.Min(size, value.Length - i * size));
             return pieces.ToList();
+        }
+
+        /// <summary>
+        /// True unless the whole text is a number such as "12", "-3" or "1,5".
+        /// </summary>
+        public static bool isNotMatchNumber(this string value)
+        {
+            return !System.Text.RegularExpressions.Regex.IsMatch((value ?? string.Empty).Trim(), @"^[+-]?\d+([.,]\d+)?$");
+        }
+
+        /// <summary>
+        /// Read with a point as decimal separator, as JSON and US text write it; text that is not a
+        /// number gives 0.
+        /// </summary>
+        public static decimal toDecimalUs(this string value)
+        {
+            decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal result);
+            return result;
+        }
+
+        /// <summary>
+        /// Leading c characters taken out while the text is longer than length: "000123" with
+        /// ('0', 4) gives "0123".
+        /// </summary>
+        public static string trimStartUntil(this string value, char c, int length)
+        {
+            while (value != null && value.Length > length && value[0] == c)
+                value = value.Substring(1);
+            return value;
+        }
+
+        /// <summary>
+        /// The digits masked as a CNPJ, "11.222.333/0001-81"; digits of another length are returned bare.
+        /// </summary>
+        public static string cnpjFormatted(this string value)
+        {
+            string doc = value.filterNumbers();
+            return doc.Length == 14 ? doc.Substring(0, 2) + "." + doc.Substring(2, 3) + "." + doc.Substring(5, 3) + "/" + doc.Substring(8, 4) + "-" + doc.Substring(12, 2) : doc;
+        }
+
+        /// <summary>
+        /// The digits masked as a CPF, "123.456.789-09"; digits of another length are returned bare.
+        /// </summary>
+        public static string cpfFormatted(this string value)
+        {
+            string doc = value.filterNumbers();
+            return doc.Length == 11 ? doc.Substring(0, 3) + "." + doc.Substring(3, 3) + "." + doc.Substring(6, 3) + "-" + doc.Substring(9, 2) : doc;
         }
     }
 }

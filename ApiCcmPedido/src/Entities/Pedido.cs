@@ -103,11 +103,11 @@ namespace ApiCcmPedido.Entities
         public decimal Quantidade { get; set; }
     }
 
-    public class PedidoBrinde
+    /// <summary>
+    /// A gift is an order item (the import validates and launches it as one) with its own description.
+    /// </summary>
+    public class PedidoBrinde : PedidoItem
     {
-        public string CodPdv { get; set; }
         public string Descricao { get; set; }
-        public decimal ValorUnit { get; set; }
-        public decimal Quantidade { get; set; }
     }
 }

@@ -15,6 +15,7 @@ namespace ApiMercos.Requests.Entity
         public string nome { get; set; }
         public List<EmailMercos> emails { get; set; } = new List<EmailMercos>();
         public List<TelefoneMercos> telefones { get; set; } = new List<TelefoneMercos>();
+        public bool excluido { get; set; }
     }
 
     public class QuantidadeGradeMercos

@@ -33,7 +33,7 @@ namespace BLL.Ifood.Order {
                 var subItens = new List<OrderSubItem>(item.subItems);
 
                 var movProd = MovimentoBLL.addOutgoingItem(movimento, produtoPrincipal, Login.get.Bridge.FuncionarioIfood, item.quantity, Login.get.Bridge.TabelaPrecoIfood, Saida_Config.TIPO_LANCA_ITEM.INTEGRACAO_IFOOD.toStringDescription(),
-                    item.discount, true, false, false, item.price, Movimento_Produto.TIPO.FOOD_DELIVERY, observacao: observacao, fechado: false, valorTotalInformado: item.totalPrice);
+                    item.discount, true, false, false, item.price, Movimento_Produto.TIPO.FOOD_DELIVERY, complemento: observacao, dcmValorFinal: item.totalPrice);
                 movProd.Data_Lancamento = movimento.Data;
 
                 if (produtoPrincipal.Combinado) {

@@ -16,7 +16,7 @@ namespace BLL.NFe.XML {
         /// <summary>
         /// All events here sign the infEvento element.
         /// </summary>
-        public static string AssinarXML(Entity.Filial filial, string pArquivoXML, Movimento selObj, bool assinar_para_envio) {
+        public static string AssinarXML(Entity.Filial filial, string pArquivoXML, Movimento selObj, bool assinar_para_envio = false) {
             return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
         }
     }

@@ -28,6 +28,10 @@ namespace DALCore.Databases
         public String having = String.Empty;
         public String orderby = String.Empty;
         /// <summary>
+        /// Another spelling of orderby.
+        /// </summary>
+        public String orderBy { get { return orderby; } set { orderby = value; } }
+        /// <summary>
         /// The column or SET list of the field methods: "Nome = @Nome" for updateField, a column or
         /// expression for getLast and execScalar.
         /// </summary>
@@ -274,6 +278,15 @@ namespace DALCore.Databases
         {
             object o = scalar("SELECT TOP(1) " + field + " FROM " + table + whereClause);
             return o == null ? String.Empty : o.ToString();
+        }
+
+        /// <summary>
+        /// field of the first row as a Guid, Guid.Empty when there is none or it is NULL.
+        /// </summary>
+        public Guid execScalarGuid()
+        {
+            object o = scalar("SELECT TOP(1) " + field + " FROM " + table + whereClause);
+            return o == null ? Guid.Empty : o.toGuid();
         }
 
         public bool execScalarBool()

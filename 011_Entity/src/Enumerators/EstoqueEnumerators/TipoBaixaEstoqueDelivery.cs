@@ -10,6 +10,11 @@ namespace Entity.Enumerators.EstoqueEnumerators {
         [Description("Ao receber")]
         AoReceber = 2,
         [Description("Ao dar baixa delivery")]
-        AoDarBaixa = 3
+        AoDarBaixa = 3,
+        // Closing the sale: stock goes down when the delivery is dispatched, or at once on receiving.
+        [Description("Ao dar baixa delivery")]
+        NA_SAIDA_DO_MOVIMENTO = AoDarBaixa,
+        [Description("Ao receber")]
+        NA_FINALIDADE_DELIVERY = AoReceber
     }
 }

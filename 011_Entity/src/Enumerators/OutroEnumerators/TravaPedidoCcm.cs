@@ -7,6 +7,8 @@ namespace Entity.Enumerators.OutroEnumerators {
         [System.ComponentModel.Description("0")]
         NaoTravado,
         [System.ComponentModel.Description("1")]
-        Travado
+        Travado,
+        [System.ComponentModel.Description("1")]
+        SIM = Travado
     }
 }

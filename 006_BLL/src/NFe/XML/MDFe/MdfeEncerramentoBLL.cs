@@ -8,6 +8,7 @@ using Util.Extensions;
 using System.Security.Cryptography.X509Certificates;
 using static Entity.NFe_WebService;
 using Util.Exceptions;
+using BLL.NFe.Evento.MDFe.RecepcaoEvento;
 
 namespace BLL.NFe.XML.MDFe
 {

@@ -172,14 +172,25 @@ namespace DALCore.Databases.SqlRecords
 
         /// <summary>
         /// Column LIKE @parameter; the caller puts the wildcards in the value. searchPorFil compares
-        /// upper-cased, charsToReplace strips each string from the column first.
+        /// upper-cased, charsToReplace strips each string from the column first, and a searchEnd that
+        /// is not empty is appended to the value in SQL (@parameter + @searchEnd, "%" for a prefix match).
         /// </summary>
-        public static String like<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null, bool searchPorFil = false, List<string> charsToReplace = null)
+        public static String like<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null, bool searchPorFil = false, List<string> charsToReplace = null, String searchEnd = null)
         {
             var m = member(memberExpression);
             var field = replaceChars(column(m, alias), charsToReplace);
             var param = parameter(m.ReflectedType.Name, m.Name, alias, IN, null);
+            if (!String.IsNullOrEmpty(searchEnd))
+                param = param + " + " + value(searchEnd);
             return searchPorFil ? "UPPER(" + field + ") LIKE UPPER(" + param + ")" : field + " LIKE " + param;
+        }
+
+        /// <summary>
+        /// like with an alias and searchPorFil, no parameter suffix.
+        /// </summary>
+        public static String like<T>(Expression<Func<T>> memberExpression, String alias, bool searchPorFil)
+        {
+            return like(memberExpression, alias, null, searchPorFil);
         }
 
         public static String upperEqual<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null)
@@ -251,6 +262,32 @@ namespace DALCore.Databases.SqlRecords
             return onlyDate(memberExpression, "<=", alias, IN, null);
         }
 
+        /// <summary>
+        /// Compares the time of day only, so the date part of either side plays no part.
+        /// </summary>
+        public static String greaterEqualOnlyTime<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null)
+        {
+            var m = member(memberExpression);
+            return "CAST(" + column(m, alias) + " AS TIME) >= CAST(" + parameter(m.ReflectedType.Name, m.Name, alias, IN, null) + " AS TIME)";
+        }
+
+        public static String lessEqualOnlyTime<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null)
+        {
+            var m = member(memberExpression);
+            return "CAST(" + column(m, alias) + " AS TIME) <= CAST(" + parameter(m.ReflectedType.Name, m.Name, alias, IN, null) + " AS TIME)";
+        }
+
+        /// <summary>
+        /// True where the column, a set of flags, holds every flag of the parameter:
+        /// (Column &amp; @parameter) = @parameter.
+        /// </summary>
+        public static String checkBitwise<T>(Expression<Func<T>> memberExpression, String alias = null, String IN = null)
+        {
+            var m = member(memberExpression);
+            var param = parameter(m.ReflectedType.Name, m.Name, alias, IN, null);
+            return "(" + column(m, alias) + " & " + param + ") = " + param;
+        }
+
         private static string onlyDate<T>(Expression<Func<T>> memberExpression, string op, string alias, string IN, string fieldName)
         {
             var m = member(memberExpression);
@@ -269,11 +306,12 @@ namespace DALCore.Databases.SqlRecords
         }
 
         /// <summary>
-        /// between with only the parameter suffixes, no alias.
+        /// between with only the parameter suffixes, no alias: String_Conector names the start
+        /// parameter's suffix and EqualEnd the end's.
         /// </summary>
-        public static String between<T>(Expression<Func<T>> memberExpression, String IN, String FN)
+        public static String between<T>(Expression<Func<T>> memberExpression, String String_Conector, String EqualEnd)
         {
-            return between(memberExpression, (String)null, IN, FN);
+            return between(memberExpression, (String)null, String_Conector, EqualEnd);
         }
 
         /// <summary>
@@ -387,21 +425,45 @@ namespace DALCore.Databases.SqlRecords
         /// <summary>
         /// Every word must appear somewhere in the column: (Column LIKE '%w1%' AND Column LIKE
         /// '%w2%'), each word a parameter. caracterCaseInsensitive compares upper-cased, customField
-        /// replaces the column with a SQL expression (a CONCAT of columns), charsToReplace strips each
-        /// string from the column, isAlias false drops the table. An empty list matches every row.
+        /// (or concatField) replaces the column with a SQL expression (a CONCAT of columns),
+        /// charsToReplace strips each string from the column, isAlias false drops the table.
+        /// useOrCondition (or searchOR) lets any one word match instead of all of them. trimWords trims
+        /// each word, removerEspeciais takes accents and other special characters out of the words and
+        /// compares the column ignoring accents, upper upper-cases the words and the column. findInSet
+        /// looks for each word as plain text (CHARINDEX, so % and _ in a word are no wildcards).
+        /// searchEnd ends each pattern in place of "%" ("" matches words at the end of the column).
+        /// An empty list matches every row, or none when selectAll is false.
         /// </summary>
-        public static String likeAll<T>(Expression<Func<T>> memberExpression, IEnumerable<string> words, bool caracterCaseInsensitive = false, String alias = null, String customField = null, List<string> charsToReplace = null, bool isAlias = true)
+        public static String likeAll<T>(Expression<Func<T>> memberExpression, IEnumerable<string> words, bool caracterCaseInsensitive = false, String alias = null, String customField = null, List<string> charsToReplace = null, bool isAlias = true,
+                                         bool useOrCondition = false, bool trimWords = false, bool upper = false, bool removerEspeciais = false, bool selectAll = true,
+                                         bool findInSet = false, String concatField = null, String searchEnd = "%", bool searchOR = false)
         {
+            if (concatField.isNotEmpty())
+                customField = concatField;
             var field = customField.isNotEmpty() ? customField : column(member(memberExpression), alias, isAlias);
             field = replaceChars(field, charsToReplace);
-            if (caracterCaseInsensitive)
+            if (caracterCaseInsensitive || upper)
                 field = "UPPER(" + field + ")";
+            if (removerEspeciais)
+                field = field + " COLLATE Latin1_General_CI_AI";
 
-            var conditions = (words ?? Enumerable.Empty<string>())
+            var list = (words ?? Enumerable.Empty<string>()).Where(w => w != null);
+            if (trimWords)
+                list = list.Select(w => w.Trim());
+            if (removerEspeciais)
+                list = list.Select(w => w.removeCaracteresEspeciais());
+            if (upper)
+                list = list.Select(w => w.ToUpper());
+
+            var conditions = list
                 .Where(w => w.isNotEmpty())
-                .Select(w => field + " LIKE " + (caracterCaseInsensitive ? "UPPER(" + value("%" + w + "%") + ")" : value("%" + w + "%")))
+                .Select(w => findInSet
+                    ? "CHARINDEX(" + (caracterCaseInsensitive ? "UPPER(" + value(w) + ")" : value(w)) + ", " + field + ") > 0"
+                    : field + " LIKE " + (caracterCaseInsensitive ? "UPPER(" + value("%" + w + searchEnd) + ")" : value("%" + w + searchEnd)))
                 .ToList();
-            return conditions.Count == 0 ? "1 = 1" : "(" + String.Join(" AND ", conditions) + ")";
+            if (conditions.Count == 0)
+                return selectAll ? "1 = 1" : "1 = 0";
+            return "(" + String.Join(useOrCondition || searchOR ? " OR " : " AND ", conditions) + ")";
         }
 
         private static string replaceChars(string field, List<string> charsToReplace)

@@ -14,6 +14,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators
         DeficienteCondutor = 10,
         DeficienteNaoCondutor = 11,
         OrgaoDesenvAgropecuario = 12,
-        Rio = 16
+        Rio = 16,
+        // ImendesBLL sets it on an exempted rule that names no reason.
+        Imendes = Outros
     }
 }

@@ -20,6 +20,13 @@ namespace Entity.Parameters.Reports.Comercial
             SoAutorizadas = AUTORIZADA,
             SoAutorizadasREJeitadasEOutroTipoEmissao = PENDENTE,
             SomenteOutroTipoEmissao = CONTIGENCIA,
+            // listNFeBySituacao's spellings, by what each filters: cancelled, voided, authorised, issued in contingency
+            // (emission type 9) and not authorised, pending (status 0).
+            NOTAS_CANCELADAS = CANCELADA,
+            NOTAS_INUTILIZADAS = INUTILIZADA,
+            NOTAS_AUTORIZADAS = AUTORIZADA,
+            NOTAS_EXCETO_CAN = CONTIGENCIA,
+            NOTAS_CAN_NO_MES = PENDENTE,
         }
         public Movimento.TIPO_MOVIMENTO TipoMovimento { get; set; }
         public Movimento_NFe.MODELO ModeloDfe { get; set; }

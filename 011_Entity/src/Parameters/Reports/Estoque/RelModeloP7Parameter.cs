@@ -18,6 +18,7 @@ namespace Entity.Parameters.Reports.Estoque
             Codigo = CODIGO,
             Descricao = NOME,
             Estoque = QTDE,
+            CODIGO_DESC = CODIGO,
         }
 
         public Filial Filial
@@ -56,6 +57,15 @@ namespace Entity.Parameters.Reports.Estoque
             NaoIncluirProdutosInativos = naoIncluirProdutosInativos;
             OrderBy = orderBy;
             ListClasseImposto = listClasseImposto;
+        }
+
+        /// <summary>
+        /// The stock-at-date form of the product lookup: no negative-only filter, inactive products kept. Grade products are
+        /// always listed by the report, so consultarProdutosGrades asks for nothing more.
+        /// </summary>
+        public RelModeloP7Parameter(Filial filial, DateTime dtFinal, TabelaPreco tabelaPreco, List<ClasseImposto> classesImpostos, bool exibirEstoqueZero, bool consultarProdutosGrades, int ordem)
+            : this(filial, dtFinal, tabelaPreco, classesImpostos, false, exibirEstoqueZero, ordem, false)
+        {
         }
     }
 }

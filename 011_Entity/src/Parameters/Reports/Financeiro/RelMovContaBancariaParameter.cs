@@ -18,6 +18,7 @@ namespace Entity.Parameters.Reports.Financeiro
             NAO,
             SIM,
             COM_SALDO_ANTERIOR = SIM,
+            Sim = SIM,
         }
 
         public ContaBancaria ContaBancaria { get; set; }

@@ -1,0 +1,16 @@
+namespace BLL.NFe.Evento.MDFe.RecepcaoEvento
+{
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// SOAP header of the MDFeRecepcaoEvento web service: state code and layout version of the message.
+    /// </summary>
+    [XmlType(Namespace = "http://www.portalfiscal.inf.br/mdfe/wsdl/MDFeRecepcaoEvento")]
+    [XmlRoot(Namespace = "http://www.portalfiscal.inf.br/mdfe/wsdl/MDFeRecepcaoEvento", IsNullable = false)]
+    public class mdfeCabecMsg : System.Web.Services.Protocols.SoapHeader
+    {
+        public string cUF { get; set; }
+
+        public string versaoDados { get; set; }
+    }
+}
