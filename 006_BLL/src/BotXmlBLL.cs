@@ -360,7 +360,7 @@ namespace BLL
         }
         public static void upLastDateVerificarPendencias()
         {
-            var c = new Configuracao { Filial = Login.get.Filial.Codigo, Tela = TELA.ConfigRapida.ToString(), Config = CONFIGS.VERIFICAR_PENDENCIAS.ToString() };
+            var c = new Configuracao { Filial = Login.get.Filial.Codigo, Tela = TELA.ConfigRapida.ToString(), Config = CONFIGS.BOT_VERIFICAR_PENDENCIAS.ToString() };
             c.Valor = DateTime.Now.ToShortDateString();
             ConfiguracaoBLL.save(c, true);
         }
@@ -431,7 +431,7 @@ namespace BLL
                 return false;
 
             DateTime LastUploadXml = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, CONFIGS.EXPORT_XML.ToString()).toDateTime();
-            DateTime LastUploadMsg = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, CONFIGS.VERIFICAR_PENDENCIAS.ToString()).toDateTime();
+            DateTime LastUploadMsg = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, CONFIGS.BOT_VERIFICAR_PENDENCIAS.ToString()).toDateTime();
 
             if (LastUploadXml.isDefaultDate())
             {

@@ -67,6 +67,19 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// The kind a check without one asks for: the first kind the screen shows (Acessar, Gravar,
+        /// Apagar, Permitir), so a report checks its access and a "Não permite" switch its allow flag.
+        /// </summary>
+        private static Tipo tipoDaTela(Tela tela) =>
+            tela.MostrarAcessar ? Tipo.Acessar : tela.MostrarGravar ? Tipo.Gravar : tela.MostrarApagar ? Tipo.Apagar : Tipo.Permitir;
+
+        public static bool valPermissao(Tela tela) => valPermissao(tela, tipoDaTela(tela));
+        public static bool valPermissaoBool(Tela tela) => valPermissaoBool(tela, tipoDaTela(tela));
+        public static bool valPermissaoNegativa(Tela tela) => valPermissaoNegativa(tela, tipoDaTela(tela));
+        public static bool valPermissaoNegativaBoolean(Tela tela) => valPermissaoNegativaBoolean(tela, tipoDaTela(tela));
+        public static bool valPermissaoObrigatoriedadeBool(Tela tela) => valPermissaoObrigatoriedadeBool(tela, tipoDaTela(tela));
+
         public static bool valPermissaoBool(Tela tela, Tipo type)
         {
             if (Login.get.User.Inativo)

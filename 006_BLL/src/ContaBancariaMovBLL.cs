@@ -457,7 +457,7 @@ namespace BLL
             foreach (ContaBancariaMovLink f in contaBancariaMov.ContaBancariaMovFinanceiroConta)
             {
                 Financeiro_Conta conta = f.Financeiro_Conta;
-                if (conta.Tela_Destino.Equals(TELA_LINK.ContaBancariaMov.ToString()) && conta.Ide_Destino.Equals(contaBancariaMov.Ide)) Financeiro_ContaBLL.desefetivaQuitacaoForContaBancaria(conta);
+                if (conta.Tela_Destino.Equals(TELA_LINK.CONTA_BANCARIA_MOV.ToString()) && conta.Ide_Destino.Equals(contaBancariaMov.Ide)) Financeiro_ContaBLL.desefetivaQuitacaoForContaBancaria(conta);
             }
 
             // Apagando link

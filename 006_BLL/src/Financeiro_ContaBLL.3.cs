@@ -1637,6 +1637,157 @@ namespace BLL
             old_baixarContasSemFinanceiro(conta, unitOfWork);
         }
 
+        /// <summary>
+        /// Books, inside the unit of work, what came in (or went out, when pagar) for the accounts
+        /// being settled against the till entry: a bank-account movement becomes a credit (a debit)
+        /// in its account, linked to each account; any other kind becomes an open account of the
+        /// client on the account plan, with tipoConta as its Tipo_Conta. Either is listed as a child
+        /// of the till entry, which the caller writes afterwards.
+        /// </summary>
+        [Obsolete("Método substituído pelo efetivaRecebimentoRecebiveis(). Necessita refatorar as referências.", false)]
+        public static void old_efetivarManutencao_Conta(Movimento_Financeiro mf, ref Financeiro_Caixa caixa, Cli_For cliente, PlanoConta1 planoConta, DateTime data,
+            string tipoConta, bool pagar, List<Financeiro_Conta> contas, UnitOfWork unitOfWork)
+        {
+            DateTime vencimento = mf.Vencimento.isDefaultDate() ? data : mf.Vencimento;
+            if (mf.Tipo.Equals(Movimento_Financeiro.TIPO.CONTA_BANCARIA.toStringDescription()))
+            {
+                var contaBancariaMov = new ContaBancariaMov()
+                {
+                    Ide = Guid.NewGuid(),
+                    ContaBancaria = mf.Conta_Corrente,
+                    Data = vencimento.Date,
+                    Descricao = pagar ? "Débito em conta bancária do pagamento de conta(s)" : "Crédito em conta bancária do recebimento de conta(s)",
+                    Valor = pagar ? mf.Valor * decimal.MinusOne : mf.Valor
+                };
+                ContaBancariaMovBLL.old_save(contaBancariaMov, unitOfWork);
+                foreach (Financeiro_Conta conta in contas)
+                    Financeiro_Caixa_LinkBLL.old_save(new Financeiro_Caixa_Link() { Ide = Guid.NewGuid(), Ide_Pai = contaBancariaMov.Ide, Ide_Filho = conta.Ide }, unitOfWork);
+                caixa.Financeiro_Conta__Filhos.Add(contaBancariaMov.Ide);
+            }
+            else
+            {
+                var novaConta = new Financeiro_Conta
+                {
+                    Ide = Guid.NewGuid(),
+                    Filial = caixa.Filial,
+                    Caixa = caixa.Caixa,
+                    Cliente = cliente,
+                    Plano_Conta = planoConta,
+                    Pagar_Receber = (pagar ? PAGAR_RECEBER.PAGAR : PAGAR_RECEBER.RECEBER).toStringDescription(),
+                    Tipo = (pagar ? TIPO.CONTA_PAGAR : TIPO.PARCELAMENTO).toStringDescription(),
+                    Tipo_Conta = tipoConta,
+                    Situacao = SITUACAO.ABERTA.toStringDescription(),
+                    Descricao = caixa.Descricao,
+                    Emissao = data,
+                    Vencimento = vencimento,
+                    Vencimento_Original = vencimento,
+                    Valor = mf.Valor,
+                    Valor_Final = mf.Valor,
+                    Parcela_Numero = mf.Linha,
+                    Parcela_Descricao = mf.Linha + "/" + mf.Total_Linhas,
+                    Tela_Origem = TELA_LINK.Caixa.ToString(),
+                    Ide_Origem = caixa.Ide
+                };
+                oldSave(novaConta, unitOfWork, false);
+                caixa.Financeiro_Conta__Filhos.Add(novaConta.Ide);
+            }
+        }
+
+        #endregion
+
+        #region boleto
+
+        /// <summary>
+        /// The bank slips of one account as an HTML page to show and print: empty when the account
+        /// is not a slip. The page holds what the account, its wallet and its branch know (payee,
+        /// payer, bank, agency and account, "nosso número", due date, value, the wallet's messages);
+        /// no bar code is drawn.
+        /// </summary>
+        public static string genHTMLBoleto(Financeiro_Conta conta)
+        {
+            if (!conta.isBoleto()) return string.Empty;
+            return htmlPagina(new List<Financeiro_Conta> { conta });
+        }
+
+        /// <summary>
+        /// The bank slips among the accounts of a movement as one HTML page, in instalment order;
+        /// empty when it has none.
+        /// </summary>
+        public static string genHTMLBoletos(Movimento movimento)
+        {
+            var db = new Financeiro_ContaDAL();
+            db.where = $"({SqlFilter.equal(() => db.tbl.Movimento__Ide)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt())
+            };
+            List<Financeiro_Conta> boletos = db.list().Where(i => i.isBoleto()).OrderBy(i => i.Parcela_Numero).ToList();
+            return boletos.Any() ? htmlPagina(boletos) : string.Empty;
+        }
+
+        /// <summary>
+        /// Sends the movement's bank slips by e-mail, through the server chosen (Codigo 0 is the
+        /// default hosted one).
+        /// </summary>
+        public static void sendMailBoletos(Movimento movimento, string destinatarios, Servidor_Email servidor) =>
+            sendMailBoletos(genHTMLBoletos(movimento), destinatarios, servidor);
+
+        /// <summary>
+        /// Sends the bank slip of one account by e-mail; the movement is not read.
+        /// </summary>
+        public static void sendMailBoletos(Movimento movimento, Financeiro_Conta conta, string destinatarios, Servidor_Email servidor) =>
+            sendMailBoletos(genHTMLBoleto(conta), destinatarios, servidor);
+
+        private static void sendMailBoletos(string html, string destinatarios, Servidor_Email servidor)
+        {
+            if (html.isEmpty()) throw new ExceptionFP("Boletos não encontrados");
+            if (servidor == null || servidor.Codigo.isZero())
+                Servidor_EmailBLL.sendMailServidorPadrao(html, "Boletos", "Boletos", destinatarios, Login.get.Filial);
+            else
+                Servidor_EmailBLL.sendMailServidorProprio(servidor, html, "Boletos", destinatarios);
+        }
+
+        private static string htmlPagina(List<Financeiro_Conta> boletos)
+        {
+            var html = new System.Text.StringBuilder();
+            html.Append("<html><head><meta charset=\"utf-8\"><style>table{width:100%;border-collapse:collapse;margin-bottom:24px;page-break-inside:avoid}td{border:1px solid #000;padding:4px;font:12px Arial;vertical-align:top}td small{display:block;font-size:9px}</style></head><body>");
+            foreach (Financeiro_Conta conta in boletos)
+            {
+                Filial filial = FilialBLL.get(conta.Filial__Codigo);
+                Cli_For cliente = Cli_ForBLL.get(conta.Cli_For__Ide);
+                ContaBancariaCarteira carteira = ContaBancariaCarteiraBLL.get(conta.Conta_Corrente_Carteira__Ide) ?? new ContaBancariaCarteira();
+                ContaBancaria contaBancaria = ContaBancariaBLL.get(carteira.ContaBancaria__Ide) ?? new ContaBancaria();
+                string nossoNumero = conta.Nosso_Numero.isNotEmpty() ? conta.Nosso_Numero : conta.Boleto_Nosso_Numero + (conta.Boleto_DV.isNotEmpty() ? "-" + conta.Boleto_DV : string.Empty);
+
+                html.Append("<table>");
+                html.Append(celulas(2, "Banco", contaBancaria.Banco == null ? string.Empty : contaBancaria.Banco.Codigo.ToString("000") + (contaBancaria.BancoDigito.isNotEmpty() ? "-" + contaBancaria.BancoDigito : string.Empty),
+                                       "Vencimento", conta.Vencimento.ToShortDateString()));
+                html.Append(celulas(2, "Beneficiário", (filial.Razao.isNotEmpty() ? filial.Razao : filial.Nome) + " - CNPJ " + filial.CNPJ,
+                                       "Agência / Código do beneficiário", contaBancaria.Agencia + (contaBancaria.AgenciaDigito.isNotEmpty() ? "-" + contaBancaria.AgenciaDigito : string.Empty) + " / " + contaBancaria.Conta + (contaBancaria.ContaDigito.isNotEmpty() ? "-" + contaBancaria.ContaDigito : string.Empty)));
+                html.Append(celulas(2, "Data do documento", conta.Emissao.ToShortDateString(), "Nosso número", nossoNumero));
+                html.Append(celulas(2, "Número do documento", conta.Sequencia + (conta.Parcela_Descricao.isNotEmpty() ? " - " + conta.Parcela_Descricao : string.Empty),
+                                       "Carteira", carteira.Carteira + (carteira.CarteiraVariacao.isNotEmpty() ? "/" + carteira.CarteiraVariacao : string.Empty)));
+                html.Append(celulas(2, "Instruções", string.Join("<br>", new[] { carteira.MensagemBoleto1, carteira.MensagemBoleto2, carteira.MensagemBoleto3 }.Where(i => i.isNotEmpty()).Select(System.Net.WebUtility.HtmlEncode)),
+                                       "Valor do documento", conta.Valor_Final.ToString("n2")));
+                html.Append(celulas(1, "Pagador", cliente.Nome + (cliente.CNPJ.isNotEmpty() ? " - CPF/CNPJ " + cliente.CNPJ : string.Empty) + (cliente.Endereco.isNotEmpty() ? "<br>" + cliente.Endereco + " - " + cliente.Cidade : string.Empty)));
+                html.Append("</table>");
+            }
+            return html.Append("</body></html>").ToString();
+        }
+
+        /// <summary>
+        /// One table row of labelled cells (label, value, label, value...); a single pair spans
+        /// the whole width.
+        /// </summary>
+        private static string celulas(int pares, params string[] rotuloValor)
+        {
+            var row = new System.Text.StringBuilder("<tr>");
+            for (int i = 0; i < rotuloValor.Length; i += 2)
+                row.Append(pares == 1 ? "<td colspan=\"2\">" : "<td>").Append("<small>").Append(rotuloValor[i]).Append("</small>").Append(rotuloValor[i + 1]).Append("</td>");
+            return row.Append("</tr>").ToString();
+        }
+
         #endregion
     }
 }

@@ -207,7 +207,7 @@ namespace BLL
         #region Uso
         public static int countDiasParaRegistro()
         {
-            string serializedFilial = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Keys.KEYS_CONFIGS.REGISTRO.ToString());
+            string serializedFilial = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Keys.KEYS_CONFIGS.REG.ToString());
 
             string cmp = getComercial_CodEmpresa();
             if (string.IsNullOrEmpty(serializedFilial))
@@ -266,7 +266,7 @@ namespace BLL
         {
             Liberacao l = new Liberacao();
 
-            string serializedFilial = ConfiguracaoBLL.getValor__String(objFilial.Codigo, Keys.KEYS_CONFIGS.LIBERACAO.ToString());
+            string serializedFilial = ConfiguracaoBLL.getValor__String(objFilial.Codigo, Keys.KEYS_CONFIGS.LIB.ToString());
 
             if (!string.IsNullOrEmpty(serializedFilial))
             {
@@ -289,7 +289,7 @@ namespace BLL
 
         public static int countDias_Liberacao()
         {
-            string serializedFilial = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Keys.KEYS_CONFIGS.LIBERACAO.ToString());
+            string serializedFilial = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Keys.KEYS_CONFIGS.LIB.ToString());
 
             string serial = KeysBLL.getSerial().Serie;
             string mac = KeysBLL.getMAC_ADDRESS();
@@ -568,8 +568,8 @@ namespace BLL
             if (key.Serie.StartsWith("CRXPA"))
             {
                 KeysBLL.delOutrosSeriaisFilhos(key);
-                ConfiguracaoBLL.save(new Configuracao { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Keys.KEYS_CONFIGS.LIBERACAO.ToString(), Valor = string.Empty }, true);
-                ConfiguracaoBLL.save(new Configuracao { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Keys.KEYS_CONFIGS.REGISTRO.ToString(), Valor = string.Empty }, true);
+                ConfiguracaoBLL.save(new Configuracao { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Keys.KEYS_CONFIGS.LIB.ToString(), Valor = string.Empty }, true);
+                ConfiguracaoBLL.save(new Configuracao { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Keys.KEYS_CONFIGS.REG.ToString(), Valor = string.Empty }, true);
             }
             else
             {

@@ -42,7 +42,7 @@ namespace BLL
 
             // Only the Custom field may carry free text. Any other field with Texto set is
             // rejected.
-            if (!obj.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Custom.ToString()) && obj.Texto.isNotEmpty())
+            if (!obj.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()) && obj.Texto.isNotEmpty())
                 throw new ExceptionFP("Texto personlizado não é permitido para esse campo.");
 
             // Font size is required only for fields that are print items. Other fields may leave

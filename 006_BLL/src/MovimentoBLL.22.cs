@@ -50,6 +50,70 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// Every entry or exit item of the movement loses its commission, in memory only, as
+        /// cancelarComissaoProdutoTransaction does for one item.
+        /// </summary>
+        public static void cancelarComissoes(Movimento mov)
+        {
+            foreach (Movimento_Produto prod in mov.ProdutosOnlyEntradaSaida)
+            {
+                prod.ValorComissaoComissionado1 = prod.ValorComissaoComissionado2 = prod.Comissao = 0.00m;
+                prod.SomaComissao = false;
+                prod.Calcula_Comissao = false;
+                new Movimento_ProdutoBLL().calcularTotais(mov, prod);
+            }
+        }
+
+        /// <summary>
+        /// The whole movement's commission is cancelled; the items are saved and the release is
+        /// logged in one transaction.
+        /// </summary>
+        public static void cancelarComissaoTransaction(Movimento mov, Funcionario func)
+        {
+            try
+            {
+                cancelarComissoes(mov);
+
+                DbHelper.get.BeginTransaction();
+                foreach (Movimento_Produto prod in mov.ProdutosOnlyEntradaSaida)
+                    saveLight(mov, prod, true);
+
+                LogBLL.save(
+                    Tipo.Permitir,
+                    Tela.CancelarComissao.logPermitiu("Cancelou comissão: Filial" + Login.get.Filial.Codigo.ToString() + " Sequência " + mov.Sequencia.ToString()),
+                    Tela.CancelarComissao,
+                    func,
+                    mov.Movimento_Mesa.Ide
+                );
+
+                DbHelper.get.Commit();
+            }
+            catch (Exception)
+            {
+                DbHelper.get.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// A ticket prints a movement that is saved.
+        /// </summary>
+        public static void validPrintTicket(Movimento mov)
+        {
+            if (mov.Ide.isEmpty()) throw new ExceptionFP("Encontre ou grave uma sequência antes");
+        }
+
+        /// <summary>
+        /// Takes a table's sale out of receiving: its payments are removed and the table goes back
+        /// from conference to open.
+        /// </summary>
+        public static void cancelaConferenciaMesa(Movimento mov, Funcionario func)
+        {
+            removeAllFinanceiro(mov);
+            Movimento_MesaBLL.setaMesaEmConferenciaTansaction(mov.Movimento_Mesa, func, false);
+        }
+
         #region método refatorado
         public static void validDiluirDesconto(Movimento movimento, decimal perc, decimal descontoValor)
         {

@@ -197,6 +197,37 @@ namespace BLL
             obj = MovimentoBLL.fill(db.getJoin());
             return obj;
         }
+        /// <summary>
+        /// The PDV's arrows: the movement of this branch and operation just before (anterior) or
+        /// after (próximo) the given Id, read complete. From a new sale (Id 0) the one before is
+        /// the last movement.
+        /// </summary>
+        public static Entity.Movimento loadMovimentoAnterior(int filial, int id, int operacao) => loadMovimentoVizinho(filial, id, operacao, false);
+        public static Entity.Movimento loadProximoMovimento(int filial, int id, int operacao) => loadMovimentoVizinho(filial, id, operacao, true);
+
+        private static Entity.Movimento loadMovimentoVizinho(int filial, int id, int operacao, bool proximo)
+        {
+            var db = new MovimentoDAL();
+            db.field = (proximo ? "MIN(" : "MAX(") + SqlField.tableAndField(() => db.tbl.Id) + ")";
+            db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
+                          ({_DALFilter.equal(() => db.tbl.Operacao__Codigo)}) AND
+                          ({(proximo ? _DALFilter.greater(() => db.tbl.Id) : _DALFilter.less(() => db.tbl.Id))}) AND
+                          ({_DALFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter>
+            {
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(_DALFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(_DALFilter.get(() => db.tbl.Operacao__Codigo), SqlDbType.Int, operacao),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(_DALFilter.get(() => db.tbl.Id), SqlDbType.Int, !proximo && id == 0 ? int.MaxValue : id),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(_DALFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            int vizinho = db.execScalar().toInt();
+            if (vizinho == 0) throw new ExceptionFP(proximo ? "Não há movimento posterior" : "Não há movimento anterior");
+
+            var dbMov = createDalForMovimentoComplete();
+            dbMov.where = $@"({_DALFilter.equal(() => dbMov.tbl.Id)})";
+            dbMov.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(_DALFilter.get(() => dbMov.tbl.Id), SqlDbType.Int, vizinho));
+            return MovimentoBLL.fill(dbMov.getJoin());
+        }
         public static Entity.Movimento getEntrada(int filial, int sequencia)
         {
             var obj = new Entity.Movimento();

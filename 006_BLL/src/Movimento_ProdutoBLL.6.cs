@@ -295,6 +295,56 @@ namespace BLL
         }
 
         /// <summary>
+        /// The discount or surcharge amount of a line being added: the percentage over the label
+        /// value when the product is sold by price and the label gives one, else over quantity
+        /// times price. Example: 2 x 50.00 at 5% gives 5.00.
+        /// </summary>
+        public static decimal calcDescontoOuAcrescimoAddItem(decimal valorEtiqueta, decimal qtde, decimal preco, decimal percentual, bool vendaPorPreco)
+        {
+            decimal valor = vendaPorPreco && valorEtiqueta.isGreaterThanZero() ? valorEtiqueta : qtde * preco;
+            return Math.Round(valor * percentual / 100m, 2);
+        }
+
+        /// <summary>
+        /// After the composition of a manufactured line changes, its ingredient lines are made
+        /// again from it as old_genMovimentoProduto makes them: the old ones leave the movement,
+        /// each ingredient's stock is checked unless the sale may go without stock, and an
+        /// ingredient removed from the composition (Status -1) is added already cancelled.
+        /// </summary>
+        public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto mvtoProduto, bool permiteSaidaSemEstoque)
+        {
+            movimento.Produtos.RemoveAll(i => i.Relacionado__Ide.Equals(mvtoProduto.Ide) && i.Tipo.Equals('I'.ToString()));
+            if (mvtoProduto.Composicao != null && mvtoProduto.Composicao.Ide.isNotEmpty() && !mvtoProduto.Composicao.BaixarEstoque)
+            {
+                foreach (ProdutoInsumo item in mvtoProduto.Composicao.Insumos)
+                {
+                    decimal qtdeInsumo = item.Qtde * mvtoProduto.Qtde;
+                    if (!permiteSaidaSemEstoque && item.Produto.Controlar_Estoque && !item.Status.Equals(-1))
+                        ProdutoBLL.validBaixarEstoque(item.Produto, Estoque_AtualBLL.getEstoque__Qtde(Login.get.Filial.Codigo, item.Produto), qtdeInsumo, mvtoProduto.Composicao);
+
+                    Movimento_Produto insumo = new Movimento_Produto() {
+                        Ide = Guid.NewGuid(),
+                        Movimento__Ide = mvtoProduto.Ide,
+                        Relacionado__Ide = mvtoProduto.Ide,
+                        Vendedor = mvtoProduto.Vendedor,
+                        Tipo = 'I'.ToString(),
+                        Filial = Login.get.copyFilial,
+                        Tabela_Preco = mvtoProduto.Tabela_Preco,
+                        Linha = 0,
+                        Produto = item.Produto,
+                        Valor_Unit = item.Produto.getPrecoTabela(mvtoProduto.Tabela_Preco),
+                        Qtde = item.Qtde,
+                        Tipo_Baixa_Composicao = mvtoProduto.Composicao.TipoBaixaComposicao,
+                        Total_Custo = item.Produto.Custo1 * qtdeInsumo
+                    };
+                    MovimentoBLL.addItem(movimento, insumo, 'N'.ToString(), true, false, false, true, true);
+                    if (item.Status.Equals(-1)) MovimentoBLL.old_cancelaItem(movimento, insumo, Login.get.copyUser, null, false, Movimento_Produto.TIPO.EXCLUSAO_INTERNA);
+                }
+            }
+            movimento.calcTotais();
+        }
+
+        /// <summary>
         /// Never returns null. When no item has the child's Relacionado__Ide, it returns a blank
         /// Movimento_Produto whose Ide is empty.
         /// </summary>

@@ -10,6 +10,10 @@ namespace BLL
         LANCAMENTO,
         CANCELAMENTO,
         REIMPRESSAO_ITEM_LANCADO = LANCAMENTO,
-        REIMPRIMIR = LANCAMENTO
+        REIMPRIMIR = LANCAMENTO,
+        // The PDV's names: the first print and a reprint of a launched item, and a cancelled item.
+        IMPRESSAO1 = LANCAMENTO,
+        REIMPRESSAO = LANCAMENTO,
+        CANCELADO = CANCELAMENTO
     }
 }

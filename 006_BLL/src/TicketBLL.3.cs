@@ -82,25 +82,25 @@ namespace BLL
             foreach (LayoutImpressaoField field in rodapeFields)
             {
                 //Verificar se o texto do campo é um resumo de pagamento
-                if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_DINHEIRO.ToString()))
+                if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_DINHEIRO.ToString()))
                     printValorIfGreaterThanZero(field, "Dinheiro", selObj.Financeiro_Caixa.Dinheiro);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CHEQUE.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CHEQUE.ToString()))
                     printValorIfGreaterThanZero(field, "Cheque", selObj.Financeiro_Caixa.Cheque);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO.ToString()))
                     printValorIfGreaterThanZero(field, "Cartão", selObj.Financeiro_Caixa.Cartao);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO_CREDITO.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_CREDITO.ToString()))
                     printValorIfGreaterThanZero(field, "   Crédito", selObj.Financeiro_Caixa.Cartao_Credito);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO_DEBITO.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_DEBITO.ToString()))
                     printValorIfGreaterThanZero(field, "   Débito", selObj.Financeiro_Caixa.Cartao_Debito);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_BOLETO.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_BOLETO.ToString()))
                     printValorIfGreaterThanZero(field, "Boleto", selObj.Financeiro_Caixa.Parcelamento_Boleto);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CARNE.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARNE.ToString()))
                     printValorIfGreaterThanZero(field, "Carnê", selObj.Financeiro_Caixa.Parcelamento_Carne);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTEIRA.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTEIRA.ToString()))
                     printValorIfGreaterThanZero(field, "Carteira", selObj.Financeiro_Caixa.Parcelamento_Carteira);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_OUTROS.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_OUTROS.ToString()))
                     printValorIfGreaterThanZero(field, "Outros", selObj.Financeiro_Caixa.Outros);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VALOR_TROCO.ToString()))
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_TROCO.ToString()))
                     printValorIfGreaterThanZero(field, "Troco", selObj.Financeiro_Caixa.Troco);
                 //Se não for um campo de resumo de pagamento fazer o tratamento padrão do campo
                 else
@@ -117,16 +117,16 @@ namespace BLL
                 //Verificar se o campo é de resumo de pagamento
                 List<string> camposCustomRodapePagamento = new List<string>()
                 {
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_DINHEIRO.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CHEQUE.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO_CREDITO.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTAO_DEBITO.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_BOLETO.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CARNE.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_CARTEIRA.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_OUTROS.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.VALOR_TROCO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_DINHEIRO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CHEQUE.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_CREDITO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_DEBITO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_BOLETO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARNE.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTEIRA.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_OUTROS.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_TROCO.ToString(),
                 };
                 //Se não for o último campo da linha e não for um campo de resumo de pagamento imprimir sem quebrar de linha
                 if (!rodapeFields.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide)) &&

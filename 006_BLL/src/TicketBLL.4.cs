@@ -400,7 +400,7 @@ namespace BLL
 
             // Only layouts with the page barcode field need Id, which is loaded from the stored
             // movement, including deleted ones, when it is still zero.
-            if (layout.Fields.Any(i => i.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CodigoBarPagina.ToString())) && movimento.Id.isZero())
+            if (layout.Fields.Any(i => i.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.ID_CODEBAR.ToString())) && movimento.Id.isZero())
                 movimento.Id = MovimentoBLL.getOnlyMovimentoMesmoApagado(movimento.Ide).Id;
 
             // Available credit is fetched from the server only when the layout prints that

@@ -309,17 +309,17 @@ namespace BLL
             string txtLinha = string.Empty;
             foreach (LayoutImpressaoField field in list)
             {
-                if (field.Nome.Equals(CUSTOM_FIELDS.DataHora.ToString()))
+                if (field.Nome.Equals(CUSTOM_FIELDS.DATA_IMPRESSAO.ToString()))
                     printDataImpressao(field);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.VrSystemLogo.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString()))
                     printMelleTiaLogo();
-                else if (field.Nome.Equals(CUSTOM_FIELDS.FilialLogo.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.FILIAL_LOGO.ToString()))
                     printFilialLogo(selObj.Filial.Codigo);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.FilialLimiteCreditoDisponivel.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL.ToString()))
                     printLimiteCreditoDisponivel(field, selObj.Cliente);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.FilialSaldoDevedor.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.SALDO_DEVEDOR.ToString()))
                     printSaldoDevedor(field, selObj.Cliente);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.CaixaMovIde.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.CAIXA_MOV_IDE.ToString()))
                     printCaixaMovIde(field, selObj.Financeiro_Caixa.Caixa_MovIde);
                 else
                 {
@@ -334,7 +334,7 @@ namespace BLL
                         txtLinha += field.getTexto(selObj);
                 }
 
-                List<string> listFieldPrint = new List<string> { CUSTOM_FIELDS.DataHora.ToString(), CUSTOM_FIELDS.VrSystemLogo.ToString(), CUSTOM_FIELDS.FilialLogo.ToString(), CUSTOM_FIELDS.FilialLimiteCreditoDisponivel.ToString(), CUSTOM_FIELDS.FilialSaldoDevedor.ToString(), CUSTOM_FIELDS.CaixaMovIde.ToString() };
+                List<string> listFieldPrint = new List<string> { CUSTOM_FIELDS.DATA_IMPRESSAO.ToString(), CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString(), CUSTOM_FIELDS.FILIAL_LOGO.ToString(), CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL.ToString(), CUSTOM_FIELDS.SALDO_DEVEDOR.ToString(), CUSTOM_FIELDS.CAIXA_MOV_IDE.ToString() };
                 // A field's accumulated line is flushed only at the last position of its line; the
                 // positioned fields handled above print themselves and are never flushed here.
                 if (!list.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide)) && !listFieldPrint.Any(i => i.Equals(field.Nome)))

@@ -75,7 +75,12 @@ namespace Entity
             [Description("Sem")] ADICIONAL_ELIMINADO = SEM,
             [Description("Quantidade")] QUANTIDADE = Quantidade,
             // An add-on whose price enters the item's final value (the sum of the Com add-ons).
-            [Description("Com")] VALOR_FINAL = COM
+            [Description("Com")] VALOR_FINAL = COM,
+            // The PDV's add-on dialog: a Com/Sem add-on asks which (SIM is Com, NAO is Sem); only Com add-ons count toward the item's maximum.
+            [Description("Com/Sem")] COMPLEMENTO = COM_SEM,
+            [Description("Com")] SIM = COM,
+            [Description("Sem")] NAO = SEM,
+            [Description("Com")] INCLUSO = COM
         }
 
         //---------------------PONTE DE PRODUTO

@@ -177,7 +177,9 @@ namespace Entity
             GRUPO,
             FAMILIA,
             PRODUTO,
-            FAVORITO
+            FAVORITO,
+            // Gourmet's kit browsing.
+            Subclasse = SUBCLASSE, Grupo = GRUPO, Familia = FAMILIA, Produto = PRODUTO
         }
 
         /// <summary>

@@ -179,8 +179,19 @@ namespace Entity
             [Description("F")] F = FORNECEDOR,
             [Description("S")] S = TODOS,
             [Description("T")] T = TRANSPORTADORA,
+            [Description("C")] C = CLIENTE,
             [Description("C")] cliente = CLIENTE,
-            [Description("T")] transportadora = TRANSPORTADORA
+            [Description("T")] transportadora = TRANSPORTADORA,
+            // MibeVio's searches: the quick-sale consumer is N, as Cli_ForBLL.createCliForByCpf saves it; "both"/"any" is TODOS (no type filter).
+            [Description("N")] CONSUMIDOR = N,
+            [Description("C")] Cliente = CLIENTE, [Description("C")] CLIENTES = CLIENTE, [Description("C")] Cli = CLIENTE, [Description("C")] COMUM = CLIENTE,
+            [Description("C")] CAD = CLIENTE, [Description("C")] PESSOA_COMERCIAL = CLIENTE,
+            [Description("F")] Fornecedor = FORNECEDOR, [Description("T")] Transportadora = TRANSPORTADORA, [Description("O")] Socio = SOCIO,
+            [Description("A")] Comissionado = COMISSIONADO, [Description("A")] Vendedor = COMISSIONADO, [Description("A")] CAIXA = COMISSIONADO,
+            [Description("S")] Todos = TODOS, [Description("S")] AMBOS = TODOS, [Description("S")] Ambos = TODOS, [Description("S")] AMBAS = TODOS,
+            [Description("S")] CLIENTE_FORNECEDOR = TODOS, [Description("S")] CLIENTE_FORNECEDOR_TRANSPORTADOR = TODOS, [Description("S")] NaoDefinido = TODOS,
+            // The PDV's consumer registered by CPF/CNPJ at the till, saved as createCliForByCpf saves it.
+            [Description("N")] DIVERSOS = N
         }
 
         /// <summary>
@@ -284,6 +295,13 @@ namespace Entity
             VALIDACAO_SOFT = OBRIGA_SOMENTE_CNPJ,
             VALIDACAO_COMPLETA = COMPLETA,
             VALIDACAO_COMPLETA_VENDAGOURMET = DELIVERY_GOURMET,
+            // Gourmet's spellings: a plain registration asks nothing more, a table opening that
+            // requires the CNPJ asks only CPF/CNPJ, a delivery asks the address.
+            NENHUMA = BASICA, SOMENTE_CADASTRO = BASICA, APENAS_FISICA_JURIDICA = BASICA,
+            ADICIONAR_MESA = OBRIGA_SOMENTE_CNPJ, NOME_CPF_CNPJ = OBRIGA_SOMENTE_CNPJ,
+            DEFINIR_DELIVERY = DELIVERY_GOURMET, OBRIGA_NOME_ENDERECO = DELIVERY_GOURMET,
+            // The PDV's consumer registered by CPF/CNPJ: only the document is required, as in createCliForByCpf.
+            SEMPRE = OBRIGA_SOMENTE_CNPJ,
             VALIDACAO_COMPLETA_IMPORTACAO = 9,
             VALIDACAO_COMPLETA_FORNECEDOR,
             VALIDACAO_COMPLETA_TRANSPORTADORA,
@@ -309,7 +327,8 @@ namespace Entity
             [Description("F")] F = FISICA,
             [Description("J")] J = JURIDICA,
 
-            [Description("F")] Física = FISICA
+            [Description("F")] Física = FISICA,
+            [Description("J")] Juridica = JURIDICA
         }
 
         public enum TipoRegimeComunhao

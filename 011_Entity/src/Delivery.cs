@@ -163,6 +163,8 @@ namespace Entity
         {
             GERENCIAR_DELIVERY = 1,
             PEDIDOS = 2,
+            // Gourmet's PedidosAndDeliverysUI: every delivery under the filters, or one courier's orders.
+            gerenciarDeliverys = GERENCIAR_DELIVERY, VER = GERENCIAR_DELIVERY, gerenciarDeliveryAssincrono = PEDIDOS,
         }
     }
 }

@@ -74,6 +74,8 @@ namespace Entity
             NFe = 3,
             Carne = 4,
             PADRAO = NONE,
+            // The label windows' names; a delivery label is the delivery's.
+            Produto = PRODUTO, ETIQUETA = PRODUTO, Entrega = ENTREGA, DELIVERY = ENTREGA, Nfe = NFe, CARNE = Carne,
         }
     }
 }

@@ -162,7 +162,7 @@ namespace Entity {
         }
 
         public static void fillFrom_APOS_EFETIVAR_ToGourmet(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.APOS_EFETIVAR[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.APOS_EFETIVAR))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.APOS_EFETIVAR[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.APOS_EFETIVAR))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -198,7 +198,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_IMPRESSAO_AUTO_MOV(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Enumerators.TipoImpressaoRallenorMovimento[])Enum.GetValues(typeof(Entity.Enumerators.TipoImpressaoRallenorMovimento))) {
+            foreach (var a in ((Entity.Enumerators.TipoImpressaoRallenorMovimento[])Enum.GetValues(typeof(Entity.Enumerators.TipoImpressaoRallenorMovimento))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -207,7 +207,7 @@ namespace Entity {
         }
 
         public static void fillFrom_MODO_ABERTURA(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.MODO_ABERTURA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.MODO_ABERTURA))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.MODO_ABERTURA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.MODO_ABERTURA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -228,7 +228,7 @@ namespace Entity {
         }
 
         public static void fillFrom_TIPO_MESA(this ComboBoxEdit cbe) {
-            foreach (var a in (Mesa.TIPO_MESA[])Enum.GetValues(typeof(Mesa.TIPO_MESA))) {
+            foreach (var a in ((Mesa.TIPO_MESA[])Enum.GetValues(typeof(Mesa.TIPO_MESA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -272,7 +272,7 @@ namespace Entity {
         }
 
         public static void fillFrom_FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA))).Distinct()) {
                 ItemCombobox item = new ItemCombobox();
                 item.Text = EnumExtension.toStringDescription(a);
                 item.Value = EnumExtension.toInt(a).ToString();
@@ -281,7 +281,7 @@ namespace Entity {
         }
 
         public static void fillFrom_MODO_CARREGAR_ITENS(this ComboBoxEdit cbe) {
-            foreach (var a in (Entity.Configs.Gourmet_Config.MODO_CARREGAR_ITENS[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.MODO_CARREGAR_ITENS))) {
+            foreach (var a in ((Entity.Configs.Gourmet_Config.MODO_CARREGAR_ITENS[])Enum.GetValues(typeof(Entity.Configs.Gourmet_Config.MODO_CARREGAR_ITENS))).Distinct()) {
                 ItemCombobox item = new ItemCombobox {
                     Text = a.toStringDescription(),
                     Value = a.toInt().ToString()

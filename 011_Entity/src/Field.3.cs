@@ -45,6 +45,10 @@ namespace Entity
             SPED_REGISTRO_0150,
             [Display(Name = "SPED registro 0190")]
             SPED_REGISTRO_0190,
+            [Display(Name = "Produto 200mm/80mm")]
+            PRODUTO_TIQUETE_200mm_80mm,
+            // The config windows' names: the ticket layout, the product search, the order.
+            Cupom = LAYOUT_TICKET, FIELD = BUSCA_PRODUTO, Pedido = PEDIDO
         }
 
         /// <summary>
@@ -206,7 +210,8 @@ namespace Entity
             VELHO_PRODUTO_SERVICO,
             VELHO_RECEBIVEIS,
             VELHO_TITULO,
-            ESTOQUE_TOTAL = ESTOQUETOTAL, PRODUTO_ESTOQUE_ATUAL = ESTOQUE_ATUAL, PRODUTO_ESTOQUE_ATUAL_COMPOSICAO = ESTOQUE_ATUAL_COMPOSICAO, PRODUTO_TABELA_PRECO = PRODUTO_PRECO, PRODUTO_MARCA = MARCA
+            ESTOQUE_TOTAL = ESTOQUETOTAL, PRODUTO_ESTOQUE_ATUAL = ESTOQUE_ATUAL, PRODUTO_ESTOQUE_ATUAL_COMPOSICAO = ESTOQUE_ATUAL_COMPOSICAO, PRODUTO_TABELA_PRECO = PRODUTO_PRECO, PRODUTO_MARCA = MARCA,
+            Recebivel = CUSTOM_FIELD_RECEBIVEIS, RecebivelRodape = CUSTOM_FIELD_RECEBIVEIS_RODAPE
         }
     }
 }

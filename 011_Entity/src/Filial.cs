@@ -25,7 +25,9 @@ namespace Entity
         {
             NAO_FAZER_NADA,
             INUTILIZAR,
-            AUTORIZAR
+            AUTORIZAR,
+            // Gourmet's XML export names what the bot does with pending documents.
+            INATIVO = NAO_FAZER_NADA, INUTILIZAR_PENDENTES = INUTILIZAR, TRANSMITIR_PENDENTES = AUTORIZAR
         }
 
         public enum BOT_PERIODO

@@ -91,7 +91,29 @@ namespace Entity
             [Description("DATA")]
             Date = Data,
             [Description("DATAHORA")]
-            DateTime = DataHora
+            DateTime = DataHora,
+            // The custom report filter screen's spellings.
+            STRING = Texto,
+            [Description("DATA")]
+            DATE = Data,
+            [Description("DATAHORA")]
+            DATETIME = DataHora,
+            [Description("INT")]
+            INTEGER = Int,
+            [Description("DECIMAL")]
+            FLOAT = Decimal,
+            [Description("BOOL")]
+            BOOL = Bool,
+            [Description("OPERACAOE")]
+            OPERACAO_ENTRADA = OperacaoEntrada,
+            [Description("OPERACAOS")]
+            OPERACAO_SAIDA = OperacaoSaida,
+            [Description("TABELAV")]
+            TABELA_PRECO_VENDA = TabelaVenda,
+            [Description("TABELAC")]
+            TABELA_PRECO_COMPRA = TabelaCusto,
+            [Description("TABELAP")]
+            TABELA_PRECO = TabelaPreco
         }
         public bool Obrigatorio { get; set; }
         public string Nome { get; set; }

@@ -229,6 +229,8 @@ namespace Entity
             Retirada_Com_Contas = GerarConta, RetiradaComContaPaga = GerarConta,
             Gerar_Credito_Cliente = GerarCredito, CreditarCliente = GerarCredito,
             Entrada_Original = Entrada, SuprimentoCaixa = Entrada,
+            // Gourmet's till withdrawal.
+            Debito = EnviarCxDestino,
         }
     }
 }

@@ -42,6 +42,15 @@ namespace Entity
             [Description("A")] Pendente = ABERTA,
             [Description("Q")] FECHADA = QUITADA,
             [Description("Q")] TITULO = QUITADA,
+            [Description("A")] A = ABERTA,
+            [Description("A")] Aberta = ABERTA,
+            [Description("A")] AguardandoAprovacao = ABERTA,
+            [Description("Q")] Baixada = QUITADA,
+            [Description("Q")] EFETIVADO = QUITADA,
+            [Description("Q")] PAGO = QUITADA,
+            [Description("Q")] quitado = QUITADA,
+            [Description("N")] Renegociado = RENEGOCIADA,
+            [Description("T")] Todos = TODOS,
         }
 
         public enum STATUS_VENCIMENTO
@@ -123,7 +132,24 @@ namespace Entity
             [Description("L")] Credito_Usado_Em_Movimento = CREDITO_CLIENTE,
             [Description("I")] Conta_Bancaria_Credito = CONTA_BANCARIA,
             // Receivables entered in the financial screens (the ones the Mercos sync sends).
-            [Description("P")] financeiro = PARCELAMENTO
+            [Description("P")] financeiro = PARCELAMENTO,
+            [Description("R")] Troco = TROCO,
+            [Description("G")] APagar = CONTA_PAGAR,
+            [Description("G")] AVENCER = CONTA_PAGAR,
+            [Description("T")] A_RECEBER = CARTAO,
+            [Description("P")] Boleto = PARCELAMENTO,
+            [Description("C")] C = CHEQUE,
+            [Description("P")] CONTASRECEBER = PARCELAMENTO,
+            [Description("T")] Cartao_Credito = CARTAO,
+            [Description("C")] Cheque = CHEQUE,
+            [Description("C")] cheque = CHEQUE,
+            [Description("G")] Despesa = CONTA_PAGAR,
+            [Description("G")] NORMAL = CONTA_PAGAR,
+            [Description("P")] P = PARCELAMENTO,
+            [Description("T")] T = CARTAO,
+            [Description("T")] cartao = CARTAO,
+            [Description("D")] Dinheiro = DINHEIRO,
+            [Description("O")] geral = OUTRO,
         }
 
         public enum PAGAR_RECEBER
@@ -144,6 +170,7 @@ namespace Entity
             [Description("R")] Receber = RECEBER,
             [Description("R")] receber = RECEBER,
             [Description("C")] Credito = CREDITO,
+            [Description("R")] R = RECEBER,
         }
 
         public enum Plano_Conta__Padrao
@@ -165,8 +192,8 @@ namespace Entity
             IMPORTACAO_DE_EXTRATO = COMPRAS
         }
 
-        public enum TIPO_RETIRADA_CHEQUE { TOTAL, PARCIAL };
-        public enum TIPO_RETIRADA_CARTAO { TOTAL, PARCIAL };
+        public enum TIPO_RETIRADA_CHEQUE { TOTAL, PARCIAL, recebidos_caixa = TOTAL, selecionados = PARCIAL };
+        public enum TIPO_RETIRADA_CARTAO { TOTAL, PARCIAL, recebidos_caixa = TOTAL, selecionados = PARCIAL };
 
         public enum TIPO_LANCAMENTO
         {
@@ -200,6 +227,25 @@ namespace Entity
             [Description("I")] DEBITO_EM_CONTA_BANCARIA = Banco,
             // Store credit used in a movement, with the letter of TIPO.CREDITO_CLIENTE as Banco has that of TIPO.CONTA_BANCARIA.
             [Description("L")] Credito_do_Cliente = 'L',
+            [Description("O")] ANALITICO = OUTRO,
+            [Description("B")] B = BOLETA,
+            [Description("B")] BOLETO_BANCARIO = BOLETA,
+            [Description("C")] C = CARTEIRA,
+            [Description("D")] D = DINHEIRO,
+            [Description("O")] Financeiro = OUTRO,
+            [Description("O")] O = OUTRO,
+            [Description("C")] PARCELADO = CARTEIRA,
+            [Description("T")] T = CARNET,
+            [Description("O")] outras_entradas_saidas = OUTRO,
+        }
+
+        /// <summary>
+        /// The kind of a bank slip settled by the bank's return file; its letter is the TIPO_CONTA a slip receivable carries.
+        /// </summary>
+        public enum TIPO_BOLETO
+        {
+            [Description("B")]
+            Normal = 'B'
         }
 
         public enum MODELO_DFE
@@ -248,10 +294,6 @@ namespace Entity
             CONTA_BANCARIA_MOV,
             // Receivables brought in by the Conversor from Hiper and SGBR.
             _costurasys,
-            ContaBancariaMov = CONTA_BANCARIA_MOV,
-            Financeiro_Caixa = Caixa,
-            FINANCEIRO_CAIXA = Caixa,
-            Conta_Bancaria = CONTA_BANCARIA_MOV,
         }
 
         public enum FILTRO_CARTAO
@@ -288,6 +330,7 @@ namespace Entity
             INDIVIDUAL = ADMINISTRADORA,
             [Description("Por administradora")]
             POR_ADMINISTRADORA = ADMINISTRADORA,
+            [Description("Por administradora")] CARTAO = ADMINISTRADORA,
         }
         #endregion
 

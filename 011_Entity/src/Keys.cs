@@ -111,7 +111,14 @@ namespace Entity
         }
 
         public enum TIPO_SERIAL { MIBEVIO = 0, NFE = 7,
-            MODULO_NFE_PAF_ECF = NFE }
+            MODULO_NFE_PAF_ECF = NFE,
+            // MibeVio's App.valCurrentUserActive refuses a REV1 screen to a GC serial: GC is the restricted NFe module,
+            // REV1 (the default) and INTEGRADO the full product. Every other name a screen passes stands for REV1, so the check still applies there.
+            REV1 = MIBEVIO, INTEGRADO = MIBEVIO, GC = NFE,
+            GOURMET = REV1, ORIGINAL = REV1, NumeroSerieHD = REV1, MULTEMPRESARIAL = REV1, FREE = REV1, CRM = REV1, _0 = REV1, Variacao = REV1, PEDIDO = REV1, NORMAL = REV1,
+            NONE = REV1, _01_Chave_Inicial = REV1, X = REV1, VENDA = REV1, UNICO = REV1, Saida = REV1, RODOANDO = REV1, QUALQUER = REV1, PRINT_LABEL = REV1, PDV = REV1,
+            PADRAO = REV1, NUMERO = REV1, NENHUM = REV1, NAOVALIDA = REV1, MultiTempo = REV1, MASTER = REV1, Login = REV1, LICENCA = REV1, LAM = REV1, KITCHEN = REV1,
+            Gourmet = REV1, Financeiro = REV1, ECF = REV1, DESSERIALIZE_AND_VAL_TOKEN = REV1, DEFAULT = REV1, CREDITO = REV1, CORE = REV1, BASICO = REV1, AMBOS = REV1 }
         
 
         /// <summary>
@@ -276,7 +283,7 @@ namespace Entity
         /// Literal key made of placeholder groups in the same 5x4 layout as a real serial.
         /// </summary>
         public static string ATIVAR_LANMERA_INCORPORADO = "XXXXX-XXXXX-XXXXX-XXXXX";
-        public enum KEYS_CONFIGS { REG, LIB, REGISTRO = REG, LIBERACAO = LIB,
+        public enum KEYS_CONFIGS { REG, LIB,
             // ConfiguracaoBLL.createLiberacaoUso's key: its own name, not an alias of LIB.
             __LIB_PRODUTO }
 

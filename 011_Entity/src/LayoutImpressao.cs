@@ -28,6 +28,8 @@ namespace Entity
             COZINHA,
             COZINHA_CANCELAMENTO,
             GERAL_AND_COZINHA,
+            // Search option: layouts of every type.
+            NA,
             Normal = GERAL, Todos = GERAL, Nfce = NFCE, Fiscal = NFCE, Cfe = CFE, OS = ORDEM_SERVICO,
             FormaPagamento = FORMA_PAGAMENTO, Cozinha = COZINHA, CozinhaCancelamento = COZINHA_CANCELAMENTO,
             TICKET_DOCUMENTO_FINANCEIRO = NFCE,
@@ -37,7 +39,9 @@ namespace Entity
             NAO_FISCAL = GERAL,
             CONFERENCIA = GERAL,
             // The PDV's sale ticket is the general layout.
-            PADRAO = GERAL, TICKET_VENDA = GERAL
+            PADRAO = GERAL, TICKET_VENDA = GERAL, TICKET = GERAL,
+            // Gourmet's ticket of the whole movement.
+            MOVIMENTO = GERAL
         }
 
 
@@ -275,6 +279,13 @@ namespace Entity
             RECEBIVEIS,
             [Description("Cozinha")]
             COZINHA,
+            // The layout and branch windows' names: the customer's ticket, the fiscal notes, the receivables.
+            [Description("Ticket")] Cupom_Cliente = TICKET,
+            [Description("NFCe")] NFC_E = NFCE,
+            [Description("NFCe")] Notas = NFCE,
+            [Description("CFe")] CF_E = CFE,
+            [Description("Recebíveis")] RECEBIVEL = RECEBIVEIS,
+            [Description("Recebíveis")] Recebimentos = RECEBIVEIS,
         }
 
         public bool isTicket()
@@ -371,24 +382,11 @@ namespace Entity
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
             PlacaVeiculo,
-            Custom = TEXTO_PERSONALIZADO,
-            CaixaMovIde = CAIXA_MOV_IDE,
-            FilialLogo = FILIAL_LOGO,
-            VrSystemLogo = VR_SYSTEM_LOGO,
-            DataHora = DATA_IMPRESSAO,
-            FilialLimiteCreditoDisponivel = LIMITE_CREDITO_DISPONIVEL,
-            FilialSaldoDevedor = SALDO_DEVEDOR,
-            CodigoBarPagina = ID_CODEBAR,
-            VALOR_DINHEIRO = RECEBIVEL_DINHEIRO,
-            VALOR_CHEQUE = RECEBIVEL_CHEQUE,
-            VALOR_CARTAO = RECEBIVEL_CARTAO,
-            VALOR_CARTAO_CREDITO = RECEBIVEL_CARTAO_CREDITO,
-            VALOR_CARTAO_DEBITO = RECEBIVEL_CARTAO_DEBITO,
-            VALOR_BOLETO = RECEBIVEL_BOLETO,
-            VALOR_CARNE = RECEBIVEL_CARNE,
-            VALOR_CARTEIRA = RECEBIVEL_CARTEIRA,
-            VALOR_OUTROS = RECEBIVEL_OUTROS,
-            VALOR_TROCO = RECEBIVEL_TROCO
+            // Fields the config windows add by hand: a constant text, a custom one, a quantity, the items' total.
+            CONSTANTE,
+            CUSTOMIZADO,
+            QUANTIDADE,
+            Totalizador_Itens,
         }
 
 		/// <summary>

@@ -59,7 +59,9 @@ namespace Entity {
             SOMENTE_COMANDAS = COMANDA,
             MESAS = MESA,
             COMANDAS = COMANDA,
-            MESA_COMANDA = MESA_E_COMANDA
+            MESA_COMANDA = MESA_E_COMANDA,
+            // Gourmet's table screens.
+            Mesa = MESA, Comanda = COMANDA, MESAS_E_COMANDAS = MESA_E_COMANDA
         }
         public enum TIPO_CADASTRO {
             [Description("Individual")]
@@ -75,7 +77,13 @@ namespace Entity {
             [Description("Tela de pedido")]
             PEDIDO = 3,
             [Description("Entregador")]
-            ENTREGADOR = 4
+            ENTREGADOR = 4,
+            // Gourmet's spellings: a dining-room table, a tab, and the order screen that a quick
+            // or delivery sale opens.
+            [Description("Mesa")] DE_SALA = MESA,
+            [Description("Comanda")] CMD = COMANDA,
+            [Description("Tela de pedido")] VENDA_RAPIDA = PEDIDO,
+            [Description("Tela de pedido")] PEDIDO_DELIVERY = PEDIDO
         }
 
         #region Construtores

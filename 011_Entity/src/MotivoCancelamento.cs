@@ -49,7 +49,15 @@ namespace Entity
             MOVIMENTO = CANCELAMENTO_MOVIMENTO, NFCE = CANCELAMENTO_MOVIMENTO, Nota_Servico = CANCELAMENTO_MOVIMENTO,
             ITEM = CANCELAMENTO_ITEM, Item = CANCELAMENTO_ITEM,
             DESCONTO_ITEM = DescontoItem, DESCONTO_MOVIMENTO = DescontoMovimento, DESCONTO_ACRESCIMO_MOVIMENTO = DescontoMovimento,
-            PDV = NONE
+            PDV = NONE,
+            // The back office's reason searches: a sale's and an order's cancel reasons are the movement's.
+            MDM_VENDA = CANCELAMENTO_MOVIMENTO, MDM_PEDIDO = CANCELAMENTO_MOVIMENTO,
+            // The sales reports and the sale window: cancelled products, item and movement discounts, the NF-e's cancel reason.
+            PRODUTOS = CANCELAMENTO_ITEM, CANCELAMENTO = CANCELAMENTO_ITEM, DESCONTO_PRODUTO = DescontoItem, DESCONTO = DescontoMovimento, NFE = CANCELAMENTO_MOVIMENTO,
+            // Gourmet's reason search: no type chosen yet, the sale's cancel reason, a table item's
+            // cancel reason, the item's and the sale's discount/surcharge reasons.
+            Outros = NONE, Movimento = CANCELAMENTO_MOVIMENTO, MESA = CANCELAMENTO_ITEM,
+            DescontoAcrescimoItem = DescontoItem, DescontoAcrescimoMovimento = DescontoMovimento
         }
 
         #endregion

@@ -142,7 +142,9 @@ namespace Entity {
             SEM_TRATAMENTO = SAIDAS,
             MOVIMENTO_NORMAL = SAIDAS,
             Todos = SAIDAS,
-            ORDEM_SERVICO = OS
+            ORDEM_SERVICO = OS,
+            // Saidas_View's modes: the sales (from the menu, the MDF-e and loan screens) and the service orders (from the OS set-up screens).
+            __VENDA = SAIDAS, VENDA = SAIDAS, SAIDA = SAIDAS, VENDA_PEDIDO = SAIDAS, __OS = OS, MODULOS = OS
         }
         /// <summary>
         /// Reuses the character codes of TIPO_ATUALIZACAO_ITEM so that a count type casts straight
@@ -206,6 +208,8 @@ namespace Entity {
             NAO_INFORMADO = SEM_FRETE,
             // Freight by a carrier with its own transport document.
             CTe = TERCEIROS,
+            // Gourmet: a delivery fee charged in the note and spread over its items.
+            NO_FATURADO = EMITENTE,
         }
         public enum LIBERAR_MOVIMENTO {
             INATIVO = 0,

@@ -80,7 +80,13 @@ namespace Entity
             [System.ComponentModel.Description("Solicitando cancelar")] SOLICITANDO_CANCELAR = SOLICITANDO_CANCELAMENTO,
             [System.ComponentModel.Description("Solicitando cancelar")] F_ENTREGA_CANCELAMENTO_SOLIC_LOJA = SOLICITANDO_CANCELAMENTO,
             [System.ComponentModel.Description("Solicitado cancelar")] F_ENTREGA_CANCELAMENTO_SOLIC_CLIENTE = SOLICITADO_CANCELAMENTO_CLIENTE,
-            [System.ComponentModel.Description("Aguardando retirada")] AGUARDANDO_CONFIRMACAO_RETIRADA = AGUARDANDO_RETIRADA
+            [System.ComponentModel.Description("Aguardando retirada")] AGUARDANDO_CONFIRMACAO_RETIRADA = AGUARDANDO_RETIRADA,
+            // Gourmet's order lists: a new order waits for confirmation, an accepted one is
+            // confirmed, a finished one is settled.
+            [System.ComponentModel.Description("Pendente")] NOVO = AGUARDANDO_CONFIRMACAO,
+            [System.ComponentModel.Description("Confirmado")] ACEITO = CONFIRMADO,
+            [System.ComponentModel.Description("Baixa delivery")] FINALIZADO = BAIXA,
+            [System.ComponentModel.Description("Saiu para entrega")] em_transito = SAIU_PARA_ENTREGA
         };
 
 
@@ -94,7 +100,9 @@ namespace Entity
             PRODUCAO,
             PRONTO,
             ENTREGA,
-            PEDIDO_ADICIONADO = TODOS
+            PEDIDO_ADICIONADO = TODOS,
+            // Gourmet's delivery lists: the settled or the cancelled orders with the rest.
+            BAIXADOS = TODOS_E_BAIXADOS, FINALIZADOS = TODOS_E_BAIXADOS, CANCELADOS = TODOS_E_CANCELADOS
         };
 
         public enum FILTRO_UI
@@ -106,7 +114,11 @@ namespace Entity
             BAIXADOS,
             CANCELADOS,
             CONFIRMACAO,
-            CANCELAMENTO
+            CANCELAMENTO,
+            // Gourmet's filter buttons.
+            BAIXADO = BAIXADOS, FINALIZADOS = BAIXADOS, CANCELADO = CANCELADOS,
+            PRONTODELIVERY = PRONTOS, SAIUDELIVERY = ENTREGA, SAIU_PARA_ENTREGA = ENTREGA,
+            NOVOS = CONFIRMACAO, ACEITOS = PREPARACAO
         };
 
         public enum DELIVERY_STATUS_FOR_TILE

@@ -62,7 +62,16 @@ namespace Entity
             [Description("Cancelada")]
             CANCELADO = CANCELADA,
             [Description("Reservada")]
-            ESPERA = RESERVADA
+            ESPERA = RESERVADA,
+            // Gourmet's table screens.
+            [Description("Aberta")]
+            Aberta = ABERTA,
+            [Description("Conferência")]
+            Ocupada_e_fechada = CONFERENCIA,
+            [Description("Conferência")]
+            EM_CONFERENCIA = CONFERENCIA,
+            [Description("Conferência")]
+            CONFERENCIA_EM_ANDAMENTO = CONFERENCIA
         }
         #endregion Enumeradores
 

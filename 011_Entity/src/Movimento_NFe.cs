@@ -442,6 +442,20 @@ namespace Entity
             OUTRO = NFSe,
             [Description("MDFe")]
             DANFE = MDFE,
+            // Gourmet's names of the models it sends.
+            [Description("NFe")] _55 = NFe,
+            [Description("CFe")] _59 = CFe,
+            [Description("NFSe")] _NFSe = NFSe,
+            // The PDV's service-invoice print and cancel (no DANFE model).
+            [Description("NFSe")] INVALIDO = NFSe,
+            [Description("NFCe")] NFC_E = NFCe,
+            [Description("CFe")] CF_E_ENT = CFe,
+            // MibeVio's names of the models (the sale window, XML export, cancelling; INDEFINIDO/_NONE as NENHUM).
+            [Description("NFe")] NotaFiscal = NFe, [Description("NFe")] Nfe = NFe, [Description("NFe")] NFE55 = NFe, [Description("NFe")] NF_E = NFe, [Description("NFe")] M55 = NFe,
+            [Description("NFCe")] NotaConsumidor = NFCe, [Description("NFCe")] Nfce = NFCe, [Description("NFCe")] NFCe65 = NFCe, [Description("NFCe")] NFC_e = NFCe,
+            [Description("CFe")] CupomFiscalEletronico = CFe, [Description("CFe")] NotaCupomFiscalEletronico = CFe, [Description("CFe")] CFE = CFe, [Description("CFe")] CF_E = CFe,
+            [Description("NFSe")] NotaFiscalServico = NFSe, [Description("NFSe")] NFS_E = NFSe, [Description("NFSe")] INDEFINIDO = NFSe, [Description("NFSe")] _NONE = NFSe,
+            [Description("MDFe")] _58 = MDFE, [Description("MDFe")] M58 = MDFE,
 		}
 
 		/// <summary>
@@ -494,8 +508,21 @@ namespace Entity
 			[Description("C")] Cancelada = CANCELADA,
 			[Description("D")] DENEGADO = Denegada,
 			[Description("I")] INUTILIZADO = INUTILIZADA,
-			[Description("P")] NFePendente = PENDENTE
+			[Description("P")] NFePendente = PENDENTE,
+			// Gourmet: a note rejected in validation keeps its number and reads as pending; a
+			// delivered one is the authorised one.
+			[Description("P")] ERRO_DE_VALIDACAO = PENDENTE,
+			[Description("A")] ENTREGUE = AUTORIZADA
         }
+
+		/// <summary>
+		/// The stored letters of SITUACAO (NFe_Situacao holds the letter), as text: MibeVio compares NFe_Situacao with them.
+		/// </summary>
+		public static class NFE_SITUACAO
+		{
+			public const string AUTORIZADA = "A", A = AUTORIZADA, CANCELADA = "C", PENDENTE = "P", TRANSMITIDA = "T";
+		}
+
 
 		/// <summary>
 		/// Situação do Movimento_NFe para buscas

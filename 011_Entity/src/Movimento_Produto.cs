@@ -556,12 +556,19 @@ namespace Entity
             [System.ComponentModel.Description("E")] NotaFiscalDeTransferenciaEntrada = ENTRADA,
             // Kit children and ingredient lines ('I', as adicionaInsumos stores them).
             [System.ComponentModel.Description("J")] Adicional_Kit = KIT,
+            // The PDV's sale lines (a line launched with a discount or surcharge, a line added from the product search).
+            [System.ComponentModel.Description("S")] Pedido = SAIDA,
+            [System.ComponentModel.Description("S")] ALMOXARIFADO_SUCATA = SAIDA,
             [System.ComponentModel.Description("I")] INSUMO = INDUSTRIA,
             // Reasons handed to cancelaItem/setCancelar: the line is stored as cancelled.
             [System.ComponentModel.Description("C")] COUVERT_CANCELADO = CANCELADO,
             [System.ComponentModel.Description("C")] DESMEMBRAMENTO = CANCELADO,
             [System.ComponentModel.Description("C")] EXCLUIDO_MANUALMENTE = CANCELADO,
             [System.ComponentModel.Description("C")] EXCLUSAO_INTERNA = CANCELADO,
+            [System.ComponentModel.Description("C")] Cancelado_Motivo = CANCELADO,
+            // Gourmet's names of a combination's and a kit's child lines.
+            [System.ComponentModel.Description("K")] Combinado = COMBINADO,
+            [System.ComponentModel.Description("J")] KitItem = KIT,
             // Lines included or removed during a stock conference.
             [System.ComponentModel.Description("V")] EntradaIncluida = ConferenciaEntrada,
             [System.ComponentModel.Description("U")] SaidaIncluida = ConferenciaSaida,
@@ -574,7 +581,9 @@ namespace Entity
             [System.ComponentModel.Description("IFV")] IFV = 4,
             [System.ComponentModel.Description("IRT")] IRT = 5,
             [System.ComponentModel.Description("IRV")] IRV = 6,
-            [System.ComponentModel.Description("IDT")] IDT = 7
+            [System.ComponentModel.Description("IDT")] IDT = 7,
+            [System.ComponentModel.Description("CombinadoPrincipal")] CombinadoPrincipal = 8,
+            [System.ComponentModel.Description("MovimentoDesmembrado")] MovimentoDesmembrado = 9
         }
 
         /// <summary>

@@ -42,7 +42,9 @@ namespace Entity
             NFCE,
             MDFE,
             NFSE,
-            NFeContingencia
+            NFeContingencia,
+            CTE,
+            GNRE
         }
 
         /// <summary>
@@ -93,6 +95,15 @@ namespace Entity
             RecepcaoEventoNFeContingencia = 32,
             AutorizacaoNFeContingencia = 33,
             RetAutorizacaoNFeContingencia = 34,
+
+            CTeRecepcao = 35,
+
+            GNREConsultaLote = 36,
+            GNRELote = 37,
+            GNREInutilizarNumeroGuia = 38,
+            GNREImprimirGuiaResumida = 39,
+            GNREConsultaConfig = 40,
+            GNREImprimirGuia = 41,
             ConsultaChavNFe = ChaveURL,
             QrCode = QRcodeURL,
             _CONSULTAR_CHAVE_NFCE = ChaveURL,
@@ -107,7 +118,13 @@ namespace Entity
             EventoMDFeZeroUm_RecepcaoEvento = RecepcaoEventoMDFE,
             NFSE = AutorizacaoNFSE, NFSe_Autorizacao_Email = AutorizacaoNFSE,
             NFeConsultaProtocoloSVCAnOuSVCRs = ConsultaNFeContingencia, NFeRecepcaoEventoSVCAnOuSVCRs = RecepcaoEventoNFeContingencia,
-            NFeAutorizacaoSincronaSVCAnOuSVCRs = AutorizacaoNFeContingencia, NFeRetAutorizacaoSincronaSVCAnOuSVCRs = RetAutorizacaoNFeContingencia
+            NFeAutorizacaoSincronaSVCAnOuSVCRs = AutorizacaoNFeContingencia, NFeRetAutorizacaoSincronaSVCAnOuSVCRs = RetAutorizacaoNFeContingencia,
+            // The branch's web service screen's spellings.
+            NFeInutilizacao = Inutilizacao, NFeAutorizacao = Autorizacao, NFeRetAutorizacao = RetAutorizacao, NFeConsultaDest = Destinados, NFeDownloadNF = DownloadNFe,
+            NFCeInutilizacao = InutilizacaoNFCe, NFCeAutorizacao = AutorizacaoNFCe, NFCeRetAutorizacao = RetAutorizacaoNFCe, NFCeStatusServico = StatusServicoNFCe,
+            NFCeConsultaDest = DestinadosNFCe, NFCeDownloadNF = DownloadNFCe, NFCeUrlQrCode = QRcodeURL, NFCeChaveUrl = ChaveURL,
+            MDFeConsultaStatusServico = ConsultaMDFE, MDFEInutilizacao = InutilizacaoMDFE, MDFeRecepcao = AutorizacaoMDFE, MDFeRetRecepcao = RetAutorizacaoMDFE,
+            MDFeStatusServico = StatusServicoMDFE, MDFeConsultaDest = DestinadosMDFE, MDFeDownloadNF = DownloadMDFE, MDFeConsNaoEnc = ConsultaNaoEncerradoMDFE, MDFeQrCode = QRCodeMdfe
         }
         #endregion Enums
     }

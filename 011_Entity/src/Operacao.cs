@@ -21,7 +21,22 @@ namespace Entity
             [DescriptionAttribute("E")]
             ENTRADA = 'E',
             [DescriptionAttribute("S")]
-            SAIDA = 'S'
+            SAIDA = 'S',
+            [DescriptionAttribute("E")]
+            E = ENTRADA,
+            [DescriptionAttribute("S")]
+            S = SAIDA,
+            [DescriptionAttribute("E")]
+            Entrada = ENTRADA,
+            [DescriptionAttribute("S")]
+            Saida = SAIDA,
+            // Gourmet's operation search: OperacaoBLL.list filters by one letter, and the sale
+            // screen picks among the exit operations.
+            [DescriptionAttribute("S")]
+            Entrada_e_Saída = SAIDA,
+            // The PDV's settings window spells the exit direction with its accent.
+            [DescriptionAttribute("S")]
+            Saída = SAIDA
         }
         public int Codigo { get; set; }
         /// <summary>
@@ -286,6 +301,8 @@ namespace Entity
             [DescriptionAttribute("COM")] ENTRADA_COMPRA = COMPRA,
             [DescriptionAttribute("COM")] Entrada_Compra = COMPRA,
             [DescriptionAttribute("VND")] SAIDA_VENDA = VENDA,
+            // The PDV's search for the sale operation that an estimate or a reservation becomes.
+            [DescriptionAttribute("VND")] _4 = VENDA,
             [DescriptionAttribute("PED")] PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
             [DescriptionAttribute("PED")] ENTRADA_PEDIDO = PEDIDO_DE_COMPRA,
             [DescriptionAttribute("DEV")] ENTRADA_DEVOLUCAO = DEVOLUCAO_CLIENTE,

@@ -38,7 +38,11 @@ namespace Entity
             [Description("Direito")]
             DIREITO = 1,
             [Description("Esquerdo")]
-            ESQUERDO = 2
+            ESQUERDO = 2,
+            [Description("Direito")]
+            Direito = DIREITO,
+            [Description("Esquerdo")]
+            Esquerdo = ESQUERDO
         }
 
         /// <summary>

@@ -103,7 +103,20 @@ namespace Entity
             [Description("Despesa")]
             Despesa = DESPESA,
             [Description("None")]
-            PorNivel = NONE
+            PorNivel = NONE,
+            // Gourmet's account search: every active plan, with no type filter.
+            [Description("None")]
+            PLANO_CONTA_OUTROS = NONE,
+            // The PDV's till withdrawal that books a supplier's paid bill: an expense plan.
+            [Description("Despesa")]
+            REDUZIDO = DESPESA,
+            [Description("None")] ANALITICO = NONE,
+            [Description("None")] ANALITICA = NONE,
+            [Description("None")] A = NONE,
+            [Description("None")] INTERMEDIARIA = NONE,
+            [Description("None")] PLANO = NONE,
+            [Description("None")] SINTETICO = NONE,
+            [Description("None")] Secundário = NONE,
         }
 
        

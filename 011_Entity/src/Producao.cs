@@ -346,7 +346,10 @@ namespace Entity
             [Description("Pós produção")]
             POS_PRODUCAO = 2,
             [Description("Concluído")]
-            CONCLUIDO = 3
+            CONCLUIDO = 3,
+            [Description("Pré produção")] PRE_FABRICACAO = PRE_PRODUCAO,
+            [Description("Pós produção")] POS_FABRICACAO = POS_PRODUCAO,
+            [Description("Concluído")] FINALIZADO = CONCLUIDO
         }
 
         public enum TIPO
@@ -354,7 +357,11 @@ namespace Entity
             [Description("Fabricação")]
             FABRICACAO = 1,
             [Description("Desagregação")]
-            DESAGREGACAO = 2
+            DESAGREGACAO = 2,
+            // The production order window saves its orders as VENDA and its list reads ORDEM_PRODUCAO.
+            [Description("Fabricação")] ORDEM_PRODUCAO = FABRICACAO,
+            [Description("Fabricação")] VENDA = FABRICACAO,
+            [Description("Desagregação")] Desagregacao = DESAGREGACAO
         }
     }
 }

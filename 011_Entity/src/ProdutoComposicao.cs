@@ -20,7 +20,10 @@ namespace Entity
             [Description("Desagregação")]
             DESAGREGACAO = 2,
             [Description("Desagregação")] Desagragacao = DESAGREGACAO,
-            [Description("Fabricação")] NORMAL = FABRICACAO
+            [Description("Fabricação")] NORMAL = FABRICACAO,
+            [Description("Fabricação")] COMPOSICAO = FABRICACAO,
+            [Description("Fabricação")] Composicao = FABRICACAO,
+            [Description("Desagregação")] Desagregacao = DESAGREGACAO
         }
 
         public enum TIPO_BAIXA

@@ -136,6 +136,22 @@ namespace Entity
             // Priced from the timed promotion (ProdutoPrecoBLL.getPrecoPromocaoPorTempoJoinTabelaByProdutoIde).
             [Description("Promoção por tempo")]
             PERSONALIZADA = PROMOCAO_TEMPO,
+            // The product window's names, matched by the fields each shows (ProdutoUI.9 fillTipoPromocao).
+            SEM_TIPO = NONE,
+            [Description("Atacarejo - a partir de...")]
+            QUANDO_COMPRAR_FAIXA_QUANTIDADE = ATACAREJO_A_PARTIR,
+            [Description("Atacarejo - a cada...")]
+            QUANDO_COMPRAR_A_CADA = ATACAREJO_A_CADA,
+            [Description("Promoção por tempo")]
+            PRIMEIRA_COMPRA = PROMOCAO_TEMPO,
+            [Description("Promoção por tempo e quantidade")]
+            LEVE_E_PAGUE_QUANTIDADE_PROGRESSIVA = PROMOCAO_QTDE,
+            [Description("Atacarejo - a partir de... por tempo")]
+            LEVE_E_PAGUE = ATACAREJO_A_PARTIR_POR_TEMPO,
+            [Description("Atacarejo - a cada... por tempo")]
+            LEVE_E_PAGUE_A_CADA = ATACAREJO_A_CADA_POR_TEMPO,
+            [Description("Leve e pague por tempo")]
+            LEVE_QTDE_E_PAGUE_QTDE = LEVE_PAGUE,
 
         }
 

@@ -12,7 +12,9 @@ namespace Entity {
             TabelaCusto = 1,
             TabelaVenda = 2,
             Custo = TabelaCusto,
-            Venda = TabelaVenda
+            Venda = TabelaVenda,
+            // listAll lists every table for Venda, so both kinds are asked for by it.
+            VENDA = TabelaVenda, COMPRA = TabelaCusto, AMBOS = TabelaVenda
         }
 
         public Guid Ide { get; set; }

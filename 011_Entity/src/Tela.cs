@@ -176,7 +176,6 @@ namespace Entity
         {
             EXPORT_XML,
             BOT_VERIFICAR_PENDENCIAS,
-            VERIFICAR_PENDENCIAS = BOT_VERIFICAR_PENDENCIAS
         }
 
         /// <summary>

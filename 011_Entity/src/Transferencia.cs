@@ -233,7 +233,11 @@ namespace Entity
             [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA,
             [System.ComponentModel.Description("Conferência")] Conferencia = CONFERENCIA,
             [System.ComponentModel.Description("Transporte")] Enviado = TRANSPORTE,
-            [System.ComponentModel.Description("Concluída")] Confirmada = CONCLUIDA
+            [System.ComponentModel.Description("Concluída")] Confirmada = CONCLUIDA,
+            [System.ComponentModel.Description("Cancelada")] CANCELADA = Cancelada,
+            [System.ComponentModel.Description("Concluída")] FINALIZADA = CONCLUIDA,
+            // The destination is confirming what it received.
+            [System.ComponentModel.Description("Conferência")] CONFIRMACAO_EM_ANDAMENTO = CONFERENCIA
         }
         #endregion Enums
 

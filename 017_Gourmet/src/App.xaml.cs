@@ -63,7 +63,7 @@ namespace Gourmet
             try
             {
                 MibeVio.App.checkForAutoUpdate();
-                BLL.Usuarios_AtivosBLL.valCurrentLogin();
+                BLL.Usuarios_AtivosBLL.valCurrentLogin(Keys.TIPO.GOURMET);
             }
             catch (Exception ex)
             {

@@ -97,7 +97,7 @@ namespace Gourmet
             // Value holds the enum's int as a string, so getIntValue on save and
             // selectIndexFromIntValue on load can map it back.
             cbTipoBaixaEstoqueDelivery.Items
-                .AddRange(Enum.GetValues(typeof(TipoBaixaEstoqueDelivery)).OfType<TipoBaixaEstoqueDelivery>()
+                .AddRange(Enum.GetValues(typeof(TipoBaixaEstoqueDelivery)).OfType<TipoBaixaEstoqueDelivery>().Distinct()
                 .ToList().Select(i => new ItemCombobox()
                 {
                     Text = i.toStringDescription(),
@@ -181,14 +181,14 @@ namespace Gourmet
                 selObject.Tipo_Cobranca_Taxa_Entrega = cbxTaxaEntrega.getIntValue();
                 // The fee value is kept only for the fixed-fee type. Every other type stores 0, so
                 // a value left in the hidden field is not saved.
-                selObject.Valor_Taxa_Entrega = selObject.Tipo_Cobranca_Taxa_Entrega.Equals((int)Tipo_Cobranca_Taxa_Entrega.TAXA_FIXA) ? txtValorTxEntrega.getDecimalValue() : 0;
+                selObject.Valor_Taxa_Entrega = selObject.Tipo_Cobranca_Taxa_Entrega.Equals((int)Gourmet_Config.COBRANCA_TAXA_ENTREGA.FIXA) ? txtValorTxEntrega.getDecimalValue() : 0;
 
                 selObject.Solicitar_CPF_APartir_De = txtSolicitaCPFAPartirDe.getDecimalValue();
                 selObject.Tipo_Calculo_Combinacoes = cbxTipoPrecoCombinacao.getIntValue();
                 selObject.FormatoTempoPreBloqueio = cbxFormatoTempoPreBloqueio.getIntValue();
                 // In hour format the value typed is stored multiplied by 60, so 2 hours is saved
                 // as 120. Any other format stores the value as typed.
-                selObject.TempoPadraoPreBloqueio = selObject.FormatoTempoPreBloqueio.Equals((int)FormatoTempoPreBloqueioReserva.HORA) ? txtTempoPreBloqueioMesa.getIntValue() * 60 : txtTempoPreBloqueioMesa.getIntValue();
+                selObject.TempoPadraoPreBloqueio = selObject.FormatoTempoPreBloqueio.Equals((int)Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA.HORA) ? txtTempoPreBloqueioMesa.getIntValue() * 60 : txtTempoPreBloqueioMesa.getIntValue();
                 selObject.SolicitaObservacaoAoLimparPedido = (Boolean)chkSolicitarObservacaoAoLimparPedido.IsChecked;
                 selObject.TamanhoBotoesSistema = txtTamanhoBotoesSistema.getIntValue();
                 selObject.TempoOciosidadeMesa = txtTempoOciosidadeMesa.getIntValue();
@@ -256,7 +256,7 @@ namespace Gourmet
                 throw new Exception("É necessário informar a administradora de cartão padrão");
 
             // The fixed fee type needs a value other than zero.
-            if (cbxTaxaEntrega.getIntValue().Equals((int) Tipo_Cobranca_Taxa_Entrega.TAXA_FIXA) && txtValorTxEntrega.getDecimalValue().Equals(decimal.Zero))
+            if (cbxTaxaEntrega.getIntValue().Equals((int) Gourmet_Config.COBRANCA_TAXA_ENTREGA.FIXA) && txtValorTxEntrega.getDecimalValue().Equals(decimal.Zero))
                 throw new Exception("É necessário informar o valor da taxa fixa de entrega");
 
             // The clear interval must be between 0 and 9999 inclusive.
@@ -408,7 +408,7 @@ namespace Gourmet
                 cbxFormatoTempoPreBloqueio.selectIndexFromIntValue(selObject.FormatoTempoPreBloqueio);
                 // This reverses the save-time conversion: a stored 120 in hour format shows as 2.
                 // The division is integer, so a stored 90 shows as 1.
-                txtTempoPreBloqueioMesa.EditValue = selObject.FormatoTempoPreBloqueio.Equals((int)FormatoTempoPreBloqueioReserva.HORA) ? selObject.TempoPadraoPreBloqueio / 60 : selObject.TempoPadraoPreBloqueio;
+                txtTempoPreBloqueioMesa.EditValue = selObject.FormatoTempoPreBloqueio.Equals((int)Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA.HORA) ? selObject.TempoPadraoPreBloqueio / 60 : selObject.TempoPadraoPreBloqueio;
 
                 chkSolicitarObservacaoAoLimparPedido.IsChecked = selObject.SolicitaObservacaoAoLimparPedido;
 
@@ -1308,7 +1308,7 @@ namespace Gourmet
         /// <summary>
         /// The fee value input is shown only for the fixed-fee type.
         /// </summary>
-        private void cbxTaxaEntrega_SelectedIndexChanged(object sender, RoutedEventArgs e) => ltiValorTxEntrega.Visibility = cbxTaxaEntrega.getIntValue().Equals((int)Tipo_Cobranca_Taxa_Entrega.TAXA_FIXA) ? Visibility.Visible : Visibility.Collapsed;
+        private void cbxTaxaEntrega_SelectedIndexChanged(object sender, RoutedEventArgs e) => ltiValorTxEntrega.Visibility = cbxTaxaEntrega.getIntValue().Equals((int)Gourmet_Config.COBRANCA_TAXA_ENTREGA.FIXA) ? Visibility.Visible : Visibility.Collapsed;
 
         private void chkLimparTelaPedido_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {

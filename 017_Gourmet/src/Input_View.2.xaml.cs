@@ -235,7 +235,7 @@ namespace Gourmet
         /// Lays out a 3-column telephone-style keypad: rows 0 to 2 hold 7-8-9, 4-5-6 and 1-2-3, and
         /// row 3 holds Del, 0 and OK.
         /// </summary>
-        private void criaTecladoOnlyNumbers(UniformOnScreenKeyboard keyboard, bool incluiVirgula, bool incluiMais)
+        private void criaTecladoOnlyNumbers(UniformOnScreenKeyboard keyboard, bool incluiVirgula, bool incluiMais = false)
         {
             ObservableCollection<OnScreenKey> keys = new ObservableCollection<OnScreenKey>();
 

@@ -435,7 +435,7 @@ namespace Gourmet
             {
                 if (TipoSearch.Equals(TIPO_SEARCH.PRODUTOS))
                 {
-                    ProdutoSearchUIConfig search = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.INPUT_UNIFICADO) { Owner = this.principal };
+                    ProdutoSearchUIConfig search = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.GOURMET) { Owner = this.principal };
                     search.ShowDialog();
                 }
                 else if (TipoSearch.Equals(TIPO_SEARCH.CLIENTES))

@@ -55,7 +55,7 @@ namespace Gourmet
         List<Util.Enumerators.FieldsForSearch> listFields = new List<Util.Enumerators.FieldsForSearch>();
         string searchCriteria;
         public MotivoCancelamento selMotivo = new MotivoCancelamento();
-        public BuscaProdutosConfig buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH);
+        public BuscaProdutosConfig buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.GOURMET);
         HashSet<Produto> issuesHistory = new HashSet<Produto>();
         public bool imprimeItensComanda = false;
         public int tipoAdicionalSelecionado = 0;

@@ -245,7 +245,7 @@ namespace Gourmet
         {
             try
             {
-                configTelaProd = Produto_Search_ConfigBLL.get(WINDOWS_PROD_SEARCH.NOME_PRINCIPAL);
+                configTelaProd = Produto_Search_ConfigBLL.get(WINDOWS_PROD_SEARCH.GOURMET);
                 // estoqueComposicao is passed by ref and may be changed by the grid setup.
                 GridProdutoConfigBLL.configureGrid(configTelaProd, ref estoqueComposicao, gridControl);
 

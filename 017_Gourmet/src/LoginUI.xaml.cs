@@ -82,7 +82,7 @@ namespace Gourmet
         {
             if (Login.get.User != null)
             {
-                if (Login.get.Gourmet.Tipo.Equals((int)TipoTerminal.Mobile))
+                if (Login.get.Gourmet.Tipo.Equals((int)Entity.Configs.Gourmet_Config.TIPO_INICIA_GOURMET.CAIXA))
                 {
                     if (MovimentoBLL.valLastContingenciaPendente()) principal.callTelaNotasContingencia();
                 }
@@ -174,7 +174,7 @@ namespace Gourmet
                 if (!Login.get.Gourmet.SolicitaGarcom)
                 {
                     Login.get.Garcom = f;
-                    if (Login.get.Gourmet.TipoMesa_Padrao.Equals((int)Keys.Tipo_Mesa.VendaRapida)) principal.callVendaRapidaUI();
+                    if (Login.get.Gourmet.TipoMesa_Padrao.Equals((int)Mesa.TIPO_MESA.VENDA_RAPIDA)) principal.callVendaRapidaUI();
                     else principal.callMesaSearch();
                 }
                 else principal.callSelecaoGarcom();

@@ -530,9 +530,9 @@ namespace Gourmet
                 // Aberta alone, so a table in Ocupada_e_fechada appears in neither filter, only
                 // under Todas.
                 if (!abertas)
-                    condicao = i => i.StatusMesa != Mesa.STATUS.Aberta.toInt() && i.StatusMesa != Mesa.STATUS.Ocupada_e_fechada.toInt();
+                    condicao = i => i.StatusMesa != Movimento_Mesa.STATUS_MESA.Aberta.toInt() && i.StatusMesa != Movimento_Mesa.STATUS_MESA.Ocupada_e_fechada.toInt();
                 else
-                    condicao = i => i.StatusMesa == Mesa.STATUS.Aberta.toInt();
+                    condicao = i => i.StatusMesa == Movimento_Mesa.STATUS_MESA.Aberta.toInt();
 
                 if (mapa)
                 {
@@ -587,7 +587,7 @@ namespace Gourmet
                 // Pending items of the current sale are printed to the print areas first, but only
                 // when auto-printing is set to PDV and the sale belongs to a table, whose Ide is
                 // not empty.
-                if (imprimeItensComanda && principal.vendaRapidaView.selObject != null && !principal.vendaRapidaView.selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty) && Login.get.Gourmet.ImprimeItemAuto.Equals((int)Entity.Gourmet_Config.IMPRESSAO_ITENS.PDV))
+                if (imprimeItensComanda && principal.vendaRapidaView.selObject != null && !principal.vendaRapidaView.selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty) && Login.get.Gourmet.ImprimeItemAuto.Equals((int)Entity.Enumerators.TipoImpressaoRallenorItem.SAIDAMESA))
                     MovimentoBLL.imprimeMovimentoNasAreasDeImpressao(principal.vendaRapidaView.selObject, Login.get.Gourmet.AreasImpressao, false);
 
                 // The number typed into the input view's spin editor is parsed as the table or tab

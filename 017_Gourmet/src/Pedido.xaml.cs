@@ -246,7 +246,7 @@ namespace Gourmet
         /// </summary>
         private void fillBotoesParaMesaAberta()
         {
-            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MOVIMENTO_MESA.CONFERENCIA_EM_ANDAMENTO))
+            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.CONFERENCIA_EM_ANDAMENTO))
             {
                 if (visaoRecebimento())
                     fillBotoes(COMPORTAMENTO_BOTOES.RECEBIMENTO);

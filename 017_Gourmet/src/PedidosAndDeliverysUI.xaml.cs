@@ -2,6 +2,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
 using Entity.Enumerators;
+using Theme = Entity.Enumerators.Theme;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1360,7 +1360,7 @@ namespace Gourmet
         {
             this.callInput(dcmSpinEdit, "Informar valor", "Informe o valor", Input_View.TIPO_INPUT.RECEBIMENTO_VALOR, "n2");
         }
-        public void callInputSelecaoMesaOuComanda(decimal dcmSpinEdit, bool imprimeItensComanda)
+        public void callInputSelecaoMesaOuComanda(decimal dcmSpinEdit = 0, bool imprimeItensComanda = false)
         {
             this.callInput(dcmSpinEdit, "Selecionar mesa ou comanda", "Informe o número da mesa ou comanda", Input_View.TIPO_INPUT.INFORMA_NUMERO_MESA_OU_COMANDA, "f0", imprimeItensComanda: imprimeItensComanda);
         }
@@ -1558,7 +1558,7 @@ namespace Gourmet
 
                     case Input_View.TIPO_INPUT.INFORMA_PESO_BALANCA:
                     case Input_View.TIPO_INPUT.INFORMA_VALOR_PRODUTO:
-                        vendaRapidaView.classifcMercView.fillQtde(fillValorSomente: true);
+                        vendaRapidaView.classifcMercView.fillQtde(setVariavel: true);
                         // Adds the item with qtdeProduto, which the classification view is
                         // expected to have filled in just above.
                         vendaRapidaView.addItem(qtdeProduto);
@@ -2278,7 +2278,7 @@ namespace Gourmet
         /// contingency set by the timer. Authorized or delivered NFC-e and CF-e are reprinted. Any
         /// other status throws.
         /// </summary>
-        public void sendDfe(Movimento selMovimento, Movimento_NFe.MODELO modeloDfe, bool printSeq)
+        public void sendDfe(Movimento selMovimento, Movimento_NFe.MODELO modeloDfe, bool printSeq = false)
         {
             if (selMovimento.Ide.isNotEmpty())
             {

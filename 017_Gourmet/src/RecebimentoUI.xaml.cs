@@ -137,7 +137,7 @@ namespace Gourmet
         /// </summary>
         private void validPagamento(decimal valor)
         {
-            if (Login.get.Gourmet.Tipo.Equals((int)Enumerators.GourmetType.ONLY_LANCTO)) throw new ExceptionFP("Não é possivel efetuar recebimento em terminais de lançamento");
+            if (Login.get.Gourmet.Tipo.Equals((int)Gourmet_Config.TIPO_INICIA_GOURMET.LANCAMENTO)) throw new ExceptionFP("Não é possivel efetuar recebimento em terminais de lançamento");
             if (selFormaPgto.Ide.Equals(Guid.Empty)) throw new ExceptionFP("É necessário selecionar uma forma de pagamento");
             if (valor.Equals(0)) throw new ExceptionFP("O valor a pagar deve ser maior do que zero");
             MovimentoBLL.validMovimentoEfetivadoOuMesclado(selMovimento);
@@ -582,7 +582,7 @@ namespace Gourmet
 
                 // Quick-sale terminals and sales opened from delivery return to their own screen
                 // first. The AposEfetivar setting decides only for the other cases.
-                if (Login.get.Gourmet.TipoMesa_Padrao.Equals((int)Mesa.TIPO_MESA.VENDA_RAPIDA))
+                if (Login.get.Gourmet.TipoMesa_Padrao.Equals((int)Entity.Mesa.TIPO_MESA.VENDA_RAPIDA))
                 {
                     vendaRapida.principal.callVendaRapidaUI();
                 }

@@ -19,6 +19,7 @@ using WpfKb.Controls;
 using DevExpress.Xpf.LayoutControl;
 using WpfKb;
 using Entity.Enumerators;
+using Theme = Entity.Enumerators.Theme;
 using System.Windows.Input;
 using Util;
 using DevExpress.XtraPrinting;
@@ -185,7 +186,7 @@ namespace Gourmet
                 {
                     case MODO_SELECAO_MESA.MOVER_ITENS:
                         // Caso a mesa destino seja uma mesa ja aberta, a qtde de pessoas não é necessária
-                        if (mesaSelecionada.Tipo.Equals((int)Mesa.TIPO.MESA) &&
+                        if (mesaSelecionada.Tipo.Equals((int)Mesa.TIPO_MESA.MESA) &&
                                 ((Login.get.Gourmet.ObrigaQtde_Pessoas &&
                                 !MovimentoBLL.lastMovIsOpenByMesa(mesaSelecionada)) ||
                                     (Login.get.Gourmet.Tipo_Cobranca_Couvert.Equals(Gourmet_Config.TIPO_COBRANCA_COUVERT.MESA.toInt())
@@ -459,7 +460,7 @@ namespace Gourmet
 
             // The table counts as in review if either its own movement or the associated table's
             // movement is in review.
-            var mesaJaEstavaEmConferencia = selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS.EM_CONFERENCIA) || selMovMesa_Associada.StatusMesa.Equals((int)Movimento_Mesa.STATUS.EM_CONFERENCIA);
+            var mesaJaEstavaEmConferencia = selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.EM_CONFERENCIA) || selMovMesa_Associada.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.EM_CONFERENCIA);
 
             opcoesView = new VendaRapidaUIOpcoesMesaView(this, mesaJaEstavaEmConferencia);
             layOutrasOpcoes.Children.Clear();
@@ -497,15 +498,15 @@ namespace Gourmet
             // Mesa.Tipo. Any other type leaves the text as it was.
             if (selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty))
                 txtMovCancelado.Text = "Pedido Cancelado";
-            else if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO.COMANDA))
+            else if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.COMANDA))
                 txtMovCancelado.Text = "Comanda Cancelada";
-            else if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO.MESA))
+            else if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.MESA))
                 txtMovCancelado.Text = "Mesa Cancelada";
         }
 
         private void refreshLayMesaConferenciaText()
         {
-            if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO.COMANDA))
+            if (selObject.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.COMANDA))
                 txtMovConferencia.Text = "Comanda em Conferência";
             else
                 txtMovConferencia.Text = "Mesa em Conferência";
@@ -531,7 +532,7 @@ namespace Gourmet
 
         private void validAddProduto(Produto produto, bool validaValor = true)
         {
-            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS.EM_CONFERENCIA))
+            if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.EM_CONFERENCIA))
                 throw new ExceptionFP("Não é possível inluir itens em mesas em conferência");
 
             if (!(selObject.Operacao.Codigo > 0))
@@ -653,7 +654,7 @@ namespace Gourmet
                     if (CommonBLL.valPermissao(telaToPassAuth, Tipo.AUTORIZACAO, Login.get.User))
                         fechaMesaNaoEfetivada(Login.get.User);
                     else
-                        principal.callInputUserAndPassword(tituloMsgAuth, Input_View.TIPO_INPUT.LIBERA_FECHAMENTO_MESA_NAO_EFETIVADA, telaToPassAuth);
+                        principal.callInputUserAndPassword(tituloMsgAuth, Input_View.TIPO_INPUT.LIBERA_FECHAMENTO_MESA_NAO_EFETIVADA, telaToPassAuth, Tipo.AUTORIZACAO);
                 }
                 else if (indexOfItem.Equals(selObject.ProdutosOnlySaidaToGourmet.Count))
                 {
@@ -673,7 +674,7 @@ namespace Gourmet
                             cancelaItem(Login.get.User, permissaoTela);
                     }
                     else
-                        principal.callInputUserAndPassword("Cancelar último item", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_ULTIMO_ITEM, permissaoTela);
+                        principal.callInputUserAndPassword("Cancelar último item", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_ULTIMO_ITEM, permissaoTela, Tipo.AUTORIZACAO);
                 }
                 else
                 {
@@ -687,7 +688,7 @@ namespace Gourmet
                             cancelaItem(Login.get.User, permissaoTela);
                     }
                     else
-                        principal.callInputUserAndPassword("Cancelar item", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_QUALQUER_ITEM, permissaoTela);
+                        principal.callInputUserAndPassword("Cancelar item", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_QUALQUER_ITEM, permissaoTela, Tipo.AUTORIZACAO);
                 }
             }
             catch (Exception) { throw; }
@@ -804,7 +805,7 @@ namespace Gourmet
 
         private void validaRecebimento()
         {
-            if (Login.get.Gourmet.Tipo.Equals((int)Gourmet_Config.TIPOS.LANCAMENTO))
+            if (Login.get.Gourmet.Tipo.Equals((int)Gourmet_Config.TIPO_INICIA_GOURMET.LANCAMENTO))
                 throw new ExceptionFP("Não é possivel efetuar recebimento em terminais de lançamento");
             if (selObject.Produtos.Count == 0)
                 throw new ExceptionFP("Não existem produtos adicionados");

@@ -8,6 +8,8 @@ using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using Entity;
 using Entity.Enumerators;
+using Theme = Entity.Enumerators.Theme;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
 using static Entity.LayoutImpressao;
 using System;
 using System.Data.Common;

@@ -149,7 +149,7 @@ namespace Gourmet
                 carregaObjetosPadrao();
                 // The load-items button is shown only in on-demand mode, because in every other
                 // mode the items come with the order.
-                btnCarregarItens.Visibility = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Configs.Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA) ? Visibility.Collapsed : Visibility.Visible;
+                btnCarregarItens.Visibility = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA) ? Visibility.Collapsed : Visibility.Visible;
                 comportamentoTela = COMPORTAMENTO_TELA.MESA;
                 selMesa = mesa;
                 carregaTela(selMesa);
@@ -213,10 +213,10 @@ namespace Gourmet
                 retornaTelaDelivery = retornaParaDelivery;
                 // Child items are loaded with the order unless the mode is on demand, in which
                 // case btnCarregarItens loads them later.
-                var loadFilhos = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Configs.Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA);
+                var loadFilhos = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA);
                 
                 selObject = MovimentoBLL.getMovimentoLightToGourmet(ideMovimento, loadFilhos);
-                btnCarregarItens.Visibility = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Configs.Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA) ? Visibility.Collapsed : Visibility.Visible;
+                btnCarregarItens.Visibility = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA) ? Visibility.Collapsed : Visibility.Visible;
                 // An order that is not found comes back with an empty Ide rather than null, so the
                 // empty Ide is what gets checked.
                 if (selObject.Ide.Equals(Guid.Empty))
@@ -309,7 +309,7 @@ namespace Gourmet
         void carregaTela(Mesa mesa)
         {
             selMovMesa_Associada = new Movimento_Mesa();
-            var loadFilhos = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Configs.Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA);
+            var loadFilhos = !Login.get.Gourmet.ModoCarregamentoItem.Equals((int)Gourmet_Config.MODO_CARREGAR_ITENS.SOB_DEMANDA);
             // This returns a new order with an empty Ide when the table has no open order, which
             // sends the flow to the linked-table lookup below.
             selObject = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, loadFilhos);

@@ -25,7 +25,7 @@ namespace PDV {
 
         private Venda_RapidaUI vendaUI;
 
-        private Produto_Search_Config.WINDOWS_PROD_SEARCH windowsType = Produto_Search_Config.WINDOWS_PROD_SEARCH.TODOS;
+        private Produto_Search_Config.WINDOWS_PROD_SEARCH windowsType = Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO;
 
         /// <summary>
         /// Collects every product fetched by any search or page and is never cleared here; the
@@ -38,7 +38,7 @@ namespace PDV {
 
         private bool estoqueComposicao = false;
 
-        public Entity.Configs.BuscaProdutosConfig buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Entity.Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.TODOS);
+        public Entity.Configs.BuscaProdutosConfig buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Entity.Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO);
 
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
         #region CONSTRUCTORS

@@ -352,7 +352,7 @@ namespace DevExpress.Xpf.Editors
             remove => RemoveHandler(SelectedIndexChangedEvent, value);
         }
 
-        public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+        public ListItemCollection Items { get; } = new ListItemCollection();
         public bool AutoComplete { get; set; }
         public bool IncrementalFiltering { get; set; }
         public BaseEditStyleSettings StyleSettings { get; set; }
@@ -536,7 +536,7 @@ namespace DevExpress.Xpf.Editors
     [ContentProperty(nameof(Items))]
     public class ListBoxEdit : BaseEdit
     {
-        public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+        public ListItemCollection Items { get; } = new ListItemCollection();
         public object ItemsSource { get; set; }
         public BaseEditStyleSettings StyleSettings { get; set; }
 

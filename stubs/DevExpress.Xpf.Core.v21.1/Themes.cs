@@ -37,6 +37,9 @@ namespace DevExpress.Xpf.Core
         /// <summary>The stand-in has no theme resources to load; it notes the theme as loaded.</summary>
         public static void PreloadThemeResource(string themeName) { lock (preloaded) preloaded.Add(themeName); }
 
+        /// <summary>Without an exact match a theme of that family would do; the stand-in has only the names.</summary>
+        public static void PreloadThemeResource(string themeName, bool exactMatch) => PreloadThemeResource(themeName);
+
         public static Task PreloadThemeResourceAsync(string themeName) => Task.Run(() => PreloadThemeResource(themeName));
     }
 

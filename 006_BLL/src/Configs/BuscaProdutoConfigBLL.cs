@@ -50,7 +50,7 @@ namespace BLL.Configs
         /// The screen is passed as the enum's name, so renaming an enum member cuts the link to
         /// rows saved under the old name.
         /// </summary>
-        public static BuscaProdutosConfig get(int filial = 1, Produto_Search_Config.WINDOWS_PROD_SEARCH tela = Produto_Search_Config.WINDOWS_PROD_SEARCH.NAO_DEFINIDO)
+        public static BuscaProdutosConfig get(int filial = 1, Produto_Search_Config.WINDOWS_PROD_SEARCH tela = Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO)
         {
             BuscaProdutosConfig obj = new BuscaProdutosConfig();
             List<Configuracao> obj_configs = ConfiguracaoBLL.listByTelaFilialPadrao(filial, tela.ToString());

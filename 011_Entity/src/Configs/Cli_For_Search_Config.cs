@@ -19,7 +19,13 @@ namespace Entity.Configs
             OUTROS,
             PADRAO,
             // The PDV's names for its own search and for the sales one.
-            FRENTE_CAIXA = PDV, VENDA_RAPIDA = PDV, Saida = SAIDAS
+            FRENTE_CAIXA = PDV, VENDA_RAPIDA = PDV, Saida = SAIDAS,
+            // Gourmet's: its customer searches, its other inputs and config window, the supplier search.
+            PRINCIPAL = GOURMET, SEARCH = GOURMET, INPUT_UNIFICADO = GOURMET_OUTROS, TELA_CONFIG_GOURMET = GOURMET_OUTROS, FORNECEDOR = OUTROS,
+            // The stock windows' supplier, carrier and seller searches and the branch's partner search.
+            ENTRADA = OUTROS, ENTRADAS = OUTROS, ENTRADA_ESTOQUE_SEARCH = OUTROS, ENTRADA_FRETE = OUTROS, ESTOQUE_ENTRADA_NOTA = OUTROS, Comprar = OUTROS,
+            CLI_FOR_UI = OUTROS, PRODUTOUI = OUTROS, TRANSFERENCIA = OUTROS,
+            Nenhum = PADRAO, PESSOA = PADRAO, CLIENTE_ADD_ALTER_ATIVAR_DEVOLVOLUCAO = PADRAO
         }
 
         private Guid ideDefaultCrmView = Guid.Parse("3df3a87c-e822-411f-b3ea-350c96bdeb57");

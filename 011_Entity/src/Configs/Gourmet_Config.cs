@@ -22,7 +22,9 @@ namespace Entity.Configs
             MAXIMIZADO = 1,
 
             [Description("Em janela")]
-            JANELA = 2
+            JANELA = 2,
+            [Description("Maximizado")] ABERTURA_MAXIMIZADO = MAXIMIZADO,
+            [Description("Em janela")] ABERTURA_SEMI_MAXIMIZADO = JANELA
         }
 
         public enum TIPO_COBRANCA_COUVERT
@@ -41,7 +43,9 @@ namespace Entity.Configs
             AUTO = 1,
 
             [Description("Manualmente")]
-            MANUAL = 2
+            MANUAL = 2,
+            // Gourmet's sale screen: items loaded on demand, by the "load items" button.
+            [Description("Manualmente")] SOB_DEMANDA = MANUAL
         }
 
         public enum COMPORTAMENTO_GERENCIAR_DELIVERY
@@ -81,7 +85,14 @@ namespace Entity.Configs
             [Description("Variável")] AREA_ENTREGA = VARIAVEL,
             [Description("Variável")] AREAS_ENTREGAS = VARIAVEL,
             // A fee given as an amount by the caller.
-            [Description("Solicitar valor")] IMPOSTO_EM_DINHEIRO = SOLICITAR_VALOR
+            [Description("Solicitar valor")] IMPOSTO_EM_DINHEIRO = SOLICITAR_VALOR,
+            // Gourmet's screens: the value asked at the order, and the fee taken from the
+            // customer's delivery area when the customer is filled in.
+            [Description("Solicitar valor")] SOLICITA_VALOR = SOLICITAR_VALOR,
+            [Description("Solicitar valor")] TAXA_MAXIMA_PEDIDO = SOLICITAR_VALOR,
+            [Description("Variável")] PREENCHENDO_CLIENTE = VARIAVEL,
+            // The PDV's delivery: the fee typed in its dialog is the one setTaxaDelivery takes.
+            [Description("Solicitar valor")] RallenoroPorTabela = SOLICITAR_VALOR
         }
 
         public enum APOS_EFETIVAR
@@ -93,7 +104,15 @@ namespace Entity.Configs
             LIMPAR = 2,
 
             [Description("Retornar para tela de mesas")]
-            TELA_MESAS = 3
+            TELA_MESAS = 3,
+            // Gourmet's Principal and RecebimentoUI: keep the sale, reopen the table clean, or go
+            // back to the tables.
+            [Description("Manter estado da tela")] MANTEM_ESTADO_ATUAL = MANTER,
+            [Description("Manter estado da tela")] MANTER_MESA = MANTER,
+            [Description("Limpar tela rallenormente")] LIMPA_TELA = LIMPAR,
+            [Description("Limpar tela rallenormente")] FINALIZAR_MESA = LIMPAR,
+            [Description("Retornar para tela de mesas")] INICIO = TELA_MESAS,
+            [Description("Retornar para tela de mesas")] ENCERRA_RECEBIMENTO = TELA_MESAS
         }
 
         public enum FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA
@@ -103,8 +122,9 @@ namespace Entity.Configs
             MINUTO = 1,
 
             [Description("Hora")]
-            HORA = 2
-
+            HORA = 2,
+            [Description("Minuto")] MINUTOS = MINUTO,
+            [Description("Hora")] HORAS = HORA
         }
 
         /// <summary>
@@ -128,7 +148,8 @@ namespace Entity.Configs
             CAIXA = 1,
             LANCAMENTO = 2,
             LANCAMENTO_GOURMET = LANCAMENTO,
-            Terminal_Lancamento = LANCAMENTO
+            Terminal_Lancamento = LANCAMENTO,
+            LANÇAMENTO = LANCAMENTO
         }
 
         public int FilialPadrao { get; set; }

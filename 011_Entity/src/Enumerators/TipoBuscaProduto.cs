@@ -25,6 +25,14 @@ namespace Entity.Enumerators {
         [Description("Busca de produtos a desagregar")]
         ProdutoDesagregar,
         [Description("Produto")] PRODUTOS = Produto,
-        [Description("Serviço")] SERVICOS = Servico
+        [Description("Serviço")] SERVICOS = Servico,
+        // The composition and production order windows: the product made (Codigo) and its inputs (Aux); the price adjustment's product.
+        [Description("Busca de produtos a fabricar")] Codigo = ProdutoFabricar,
+        [Description("Busca de produtos a fabricar")] Codigo_Fabricado = ProdutoFabricar,
+        [Description("Busca de insumos")] Aux = Insumo,
+        [Description("Busca de insumos")] Codigo_Insumo = Insumo,
+        [Description("Busca Geral")] Principal = Geral,
+        // Gourmet: any input but the couvert one searches everything.
+        [Description("Busca Geral")] _Outro = Geral
     }
 }

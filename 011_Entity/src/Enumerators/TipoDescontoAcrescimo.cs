@@ -15,6 +15,15 @@ namespace Entity.Enumerators {
         [Description("Movimento")]
         Desconto = Movimento,
         [Description("Movimento produto")]
-        Acrescimo = MovimentoProduto
+        Acrescimo = MovimentoProduto,
+        [Description("Movimento")]
+        MOVIMENTO = Movimento,
+        [Description("Movimento produto")]
+        ITEM = MovimentoProduto,
+        // MibeVio's discount window (Desconto_PDV).
+        [Description("Movimento produto")]
+        ProdutoMovimento = MovimentoProduto,
+        [Description("Financeiro conta")]
+        Contas = FinanceiroConta
     }
 }

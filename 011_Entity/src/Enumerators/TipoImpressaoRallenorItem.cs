@@ -14,6 +14,7 @@ namespace Entity.Enumerators {
         [Description("Ao incluir o item")] LANCAMENTO = AoIncluirItem,
         [Description("Ao fechar pedido ou sair da mesa")] SAIDAMESA = AoFecharPedido,
         [Description("Ao fechar pedido ou sair da mesa")] Mesa = AoFecharPedido,
-        [Description("Ao incluir o item")] IMPRIME_AO_ADICIONAR = AoIncluirItem
+        [Description("Ao incluir o item")] IMPRIME_AO_ADICIONAR = AoIncluirItem,
+        [Description("Ao fechar pedido ou sair da mesa")] Finalizacao = AoFecharPedido
     }
 }

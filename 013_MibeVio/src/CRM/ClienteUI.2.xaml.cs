@@ -12,6 +12,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;
 using static Entity.Login;
 using DevExpress.Xpf.Grid;
+using Util.Extensions;
 
 namespace MibeVio.CRM
 {

@@ -21,6 +21,7 @@ using MibeVio;
 using ConstantManager;
 using DevExpress.Xpf.Editors;
 using static Entity.Login;
+using Util.Extensions;
 
 namespace MibeVio.CRM
 {

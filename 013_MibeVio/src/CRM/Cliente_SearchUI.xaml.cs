@@ -154,7 +154,7 @@ namespace MibeVio.CRM
             {
                 cbTipo.Items.Clear();
 
-                foreach (Cli_For.TIPO e in Enum.GetValues(typeof(Cli_For.TIPO)))
+                foreach (Cli_For.TIPO e in ((Cli_For.TIPO[])Enum.GetValues(typeof(Cli_For.TIPO))).Distinct())
                 {
                     if (!e.Equals(Cli_For.TIPO.Todos))
                     {

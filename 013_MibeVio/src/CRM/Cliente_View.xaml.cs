@@ -29,6 +29,7 @@ using MibeVio.CRM.PaisesUIs;
 using System.Windows.Markup;
 using System.CodeDom.Compiler;
 using static Entity.Cli_For;
+using Util.Extensions;
 
 namespace MibeVio.CRM
 {

@@ -18,6 +18,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
-using static BLL.XML_DANFE_Fortes_Engine;
 using BLL;
 using Entity;
 using DAL;

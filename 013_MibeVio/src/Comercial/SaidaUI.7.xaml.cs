@@ -28,6 +28,7 @@ using Newtonsoft.Json;
 using MibeVio.Estoque;
 using System.Security.AccessControl;
 using DevExpress.Utils;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

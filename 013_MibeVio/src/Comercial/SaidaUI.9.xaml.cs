@@ -14,6 +14,7 @@ using MibeVio.Financeiro;
 using MibeVio.CRM;
 using System.ComponentModel;
 using System.Windows;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

@@ -10,6 +10,7 @@ using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 using MibeVio.Estoque.EntradaUIs;
 using MibeVio.Outros.GourmetUIs.VeiculoUIs;
 using Entity.Configs;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

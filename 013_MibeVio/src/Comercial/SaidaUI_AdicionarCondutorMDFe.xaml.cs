@@ -61,7 +61,7 @@ namespace MibeVio.Comercial
         void validForm()
         {
             // Only an authorized MDF-e may receive an additional driver event.
-            if (!o.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFe_SITUACAO.A.ToString()))
+            if (!o.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.A.ToString()))
                 throw new ExceptionFP("MDF-e deve estar Autorizada para ser encerrada");
         }
         #region Envio asincrono

@@ -71,7 +71,7 @@ namespace MibeVio.Comercial
         {
             if (!selObj.Ide.Equals(Guid.Empty))
             {
-                if (!selObj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFe_SITUACAO.A.ToString()))
+                if (!selObj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.A.ToString()))
                     throw new ExceptionFP("MDF-e deve estar Autorizada para ser encerrada");
             }
             else

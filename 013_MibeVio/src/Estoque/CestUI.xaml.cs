@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
-using static DAL.CommonDAL;
 
 namespace MibeVio.Estoque {
     public partial class CESTUI : DevExpress.Xpf.Ribbon.DXRibbonWindow, IDisposable {

@@ -18,6 +18,7 @@ using Key = System.Windows.Input.Key;
 using DevExpress.Xpf.Grid;
 using ConstantManager;
 using Entity.Parameter;
+using Enumerators = Util.Enumerators;
 
 namespace MibeVio.Estoque
 {

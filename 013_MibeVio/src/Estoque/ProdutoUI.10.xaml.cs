@@ -304,7 +304,7 @@ namespace MibeVio.Estoque {
                     // The splash screen is shown only after the user confirms. The outer finally
                     // hides it even when it was never shown.
                     if (WinUIMessageBox.Show(Window.GetWindow(this), "Tem certeza que deseja prosseguir?", ProdutoPromocaoMessageConstant.DesejaClonarPromocao, MessageBoxButton.YesNo, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.Yes)) {
-                        using (ProdutoSearchUI produtoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO, true)) {
+                        using (ProdutoSearchUI produtoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO, true)) {
                             if (produtoSearchUI.ShowDialog().Value) {
                                 // The search parameters are kept, so the next search opens with
                                 // the same filters.

@@ -20,7 +20,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                using (ProdutoSearchUI productSearchUI = new ProdutoSearchUI(produtoRelacionado, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA, true))
+                using (ProdutoSearchUI productSearchUI = new ProdutoSearchUI(produtoRelacionado, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA, true))
                 {
                     // Nothing is added when the dialog is cancelled. A list result links every
                     // selected product at once. Otherwise only the single selected product is

@@ -77,7 +77,7 @@ namespace MibeVio.Estoque
 
 			InitializeComponent();
 			
-			this.configTela = BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+			this.configTela = BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
 
 			configureGrid();
 
@@ -87,7 +87,7 @@ namespace MibeVio.Estoque
 			gridControl.ShowLoadingPanel = false;
 
 			// This must be loaded before fillCbFields, which reads its FieldsForSearch.
-			buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+			buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
 			fillCbFields();
 		}
 
@@ -97,7 +97,7 @@ namespace MibeVio.Estoque
 			try
 			{
 				// estoqueComposicao is passed by ref, so the grid setup may change it.
-				BLL.GridConfig.GridProdutoConfigBLL.configureGrid(BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW), ref estoqueComposicao, gridControl);
+				BLL.GridConfig.GridProdutoConfigBLL.configureGrid(BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO), ref estoqueComposicao, gridControl);
 			}
 			catch (Exception ex)
 			{
@@ -208,7 +208,7 @@ namespace MibeVio.Estoque
 		{
 			try
 			{
-				ProdutoSearchUIConfig configTela = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+				ProdutoSearchUIConfig configTela = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
 				configTela.ShowDialog();
 			}
 			catch (ExceptionFP ex)

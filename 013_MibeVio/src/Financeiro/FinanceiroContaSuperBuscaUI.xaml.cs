@@ -6,7 +6,6 @@ using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using static DAL.DALStaticValues;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.LongExtension;
 

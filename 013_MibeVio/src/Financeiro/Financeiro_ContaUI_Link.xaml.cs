@@ -53,7 +53,7 @@ namespace MibeVio.Financeiro
             this.gridMovBancaria.Visibility = Visibility.Hidden;
             tabCaixasDestino.Visibility = Visibility.Hidden;
 
-            if (conta.Tela_Origem.Equals(Entity.Financeiro_Conta.TELA_LINK.MOVIMENTO.ToString()))
+            if (conta.Tela_Origem.Equals(Entity.Financeiro_Conta.TELA_LINK.Movimento.ToString()))
             {
                 this.gridVenda.Visibility = Visibility.Visible;
                 obj = BLL.MovimentoBLL.get(conta.Ide_Origem);
@@ -77,7 +77,7 @@ namespace MibeVio.Financeiro
                 gridFinanceiro.ItemsSource = obj.FinanceiroOnlyAtivos;
                 gridFinanceiro.RefreshData();
             }
-            else if (conta.Tela_Origem.Equals(Entity.Financeiro_Conta.TELA_LINK.CAIXA.ToString()))
+            else if (conta.Tela_Origem.Equals(Entity.Financeiro_Conta.TELA_LINK.Caixa.ToString()))
             {
                 this.gridConta.Visibility = Visibility.Visible;
                 Financeiro_Caixa cx = BLL.Financeiro_CaixaBLL.get(conta.Ide_Origem);

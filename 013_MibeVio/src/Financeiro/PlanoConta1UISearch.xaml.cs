@@ -83,7 +83,7 @@ namespace MibeVio.Financeiro
                 {
                     bool first = orderBy.isEmpty();
                     string sortProperty = PlanoConta1BLL.getCustomOrderByName(sort.PropertyName);
-                    orderBy += sort.Direction == DevExpress.Data.ColumnSortOrder.Ascending ? (first ? string.Empty : ", ") + sortProperty + " ASC" : (first ? string.Empty : ", ") + sortProperty + " DESC";
+                    orderBy += sort.Direction == System.ComponentModel.ListSortDirection.Ascending ? (first ? string.Empty : ", ") + sortProperty + " ASC" : (first ? string.Empty : ", ") + sortProperty + " DESC";
                 }
                 return orderBy;
             }

@@ -7,5 +7,8 @@ namespace Util.CustomClasses
     {
         public string Text { get; set; }
         public string Value { get; set; }
+        // A row of two amounts (MibeVio's sale totals: base and tax).
+        public decimal Valor1 { get; set; }
+        public decimal Valor2 { get; set; }
     }
 }

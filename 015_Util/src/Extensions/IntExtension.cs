@@ -10,6 +10,11 @@ namespace Util.Extensions
             return value == 0;
         }
 
+        public static string emptyIfZero(this int value)
+        {
+            return value.isZero() ? string.Empty : value.ToString();
+        }
+
         public static bool isImpar(this int value)
         {
             return value % 2 != 0;

@@ -45,6 +45,9 @@ namespace BLL.Cnab.Cnab240
                         else if (Util.Extensions.StringExtension.toInt(line.formatMaxLenght(3)).Equals((int)CnabRemessa.CnabBancoCodigo.SICOOB))
                             cnabRetorno = Sicoob.Cnab240RetornoSicoobBLL.processarRetornoSicoob(line, file.ReadLine());
 
+                        else if (Util.Extensions.StringExtension.toInt(line.formatMaxLenght(3)).Equals((int)CnabRemessa.CnabBancoCodigo.SICREDI))
+                            cnabRetorno = Sicredi.Cnab240RetornoSicrediBLL.processarRetornoSicredi(line, file.ReadLine());
+
                         // The beneficiary fields are copied from the last header read; a detail
                         // before any header gets the default values.
                         cnabRetorno.CnpjCpfBeneficiario = boleto.CnpjCpfBeneficiario;
@@ -54,7 +57,7 @@ namespace BLL.Cnab.Cnab240
                         cnabRetorno.DigitoContaCorrenteBeneficiario = boleto.DigitoContaCorrenteBeneficiario;
                         cnabRetorno.CodCedenteBeneficiario = boleto.CodCedenteBeneficiario;
 
-                        // If the bank code is neither handled bank, CodOcorrencia keeps the
+                        // If the bank code is none of the handled banks, CodOcorrencia keeps the
                         // default of a new CnabRetorno and the Equals call depends on it not being
                         // null.
                         if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.Pago.ToString()))

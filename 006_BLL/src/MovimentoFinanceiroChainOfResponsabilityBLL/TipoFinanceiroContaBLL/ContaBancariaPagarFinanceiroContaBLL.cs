@@ -18,7 +18,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Plano_Conta.Codigo = movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.CodContaFrete : Financeiro_Conta.Plano_Conta__Padrao.ENTRADA_EM_CONTA.toInt();
                 financeiroConta.Descricao = "Debito em conta bancária - Entrada " + movimento.getSeqOrIde + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
                 financeiroConta.Situacao = Financeiro_Conta.SITUACAO.TITULO.toStringDescription();
-                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.FINANCEIRO_CAIXA.ToString();
+                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                 financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                 financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;

@@ -20,7 +20,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // and the settled amount equals the final value.
                 financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                 financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
-                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Conta_Bancaria.ToString();
+                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.CONTA_BANCARIA_MOV.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                 financeiroConta.Tipo_Recebimento = Financeiro_Conta.TIPO.Conta_Bancaria_Credito.toStringDescription();
                 financeiroConta.Situacao = Financeiro_Conta.SITUACAO.Quitado.toStringDescription();

@@ -23,7 +23,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // Settlement fields and the cash register target are set only when the resulting
                 // status counts as settled. Pending entries keep them unset.
                 if (financeiroConta.isQuitado()) {
-                    financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Financeiro_Caixa.ToString();
+                    financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                     financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                     financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                     financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;

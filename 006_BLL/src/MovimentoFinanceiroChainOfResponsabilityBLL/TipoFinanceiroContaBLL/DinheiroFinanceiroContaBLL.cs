@@ -19,7 +19,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Quitacao = DateTime.Now;
                 financeiroConta.Quitacao_Original = DateTime.Now;
                 financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
-                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Financeiro_Caixa.ToString();
+                financeiroConta.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                 financeiroConta.Tipo_Recebimento = Financeiro_Conta.TIPO.Entrada_Dinheiro.toStringDescription();
                 financeiroConta.Situacao = Financeiro_Conta.SITUACAO.Quitado.toStringDescription();

@@ -225,9 +225,10 @@ namespace BLL.NFe.XML {
             return readStream.ReadToEnd();
         }
         /// <summary>
-        /// The CSRT hash is SHA-1 of the token followed by the access key, encoded as Base64.
+        /// The CSRT hash is SHA-1 of the token followed by the access key, encoded as Base64. The
+        /// NF-e and MDF-e writers pass the access key first.
         /// </summary>
-        public static string createHashCsrt(string csrt, string chave)
+        public static string createHashCsrt(string chave, string csrt)
         {
             string prehash = csrt + chave;
             string _hashBase64 = Util.Tool.convertSHA1toBase64(prehash);

@@ -15,6 +15,12 @@ namespace Entity.Enumerators.EstoqueEnumerators {
         [Description("Ao dar baixa delivery")]
         NA_SAIDA_DO_MOVIMENTO = AoDarBaixa,
         [Description("Ao receber")]
-        NA_FINALIDADE_DELIVERY = AoReceber
+        NA_FINALIDADE_DELIVERY = AoReceber,
+        // Gourmet's delivery confirmation: stock already taken when the order was pulled (saved),
+        // or taken on confirming the receipt.
+        [Description("Ao gravar")]
+        Aoextrair = AoGravar,
+        [Description("Ao receber")]
+        Aoconfirmar = AoReceber
     }
 }

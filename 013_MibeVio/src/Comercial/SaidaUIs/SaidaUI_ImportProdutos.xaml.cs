@@ -15,7 +15,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Util.Exceptions;
 using static BLL.CommonBLL;
-using static BLL.DAOBLL;
 using static Entity.Tela;
 using static Util.Exceptions.ExceptionFP;
 

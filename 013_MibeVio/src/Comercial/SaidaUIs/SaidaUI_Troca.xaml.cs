@@ -10,6 +10,8 @@ using System.Windows.Controls;
 using BLL;
 using DAL.Repositorys;
 using DevExpress.Xpf.Core;
+using Entity;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -719,7 +719,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         void callSearchProduto(string start_filtro)
         {
-            using (ProdutoSearchUI fs = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.Entrada))
+            using (ProdutoSearchUI fs = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA))
             {
                 fs.ShowDialog();
                 selProduto = fs.selectedObject;

@@ -419,7 +419,7 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             try
             {
-                using (ProdutoSearchUI window = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ASSOCIAR_TABELA, false))
+                using (ProdutoSearchUI window = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
                 {
                     window.ShowDialog();
                     Entity.Produto o = BLL.ProdutoBLL.get(window.selectedObject.Ide);

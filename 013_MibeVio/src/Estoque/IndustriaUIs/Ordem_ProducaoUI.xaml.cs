@@ -593,7 +593,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             bStatus.Content = string.Empty;
 
             using (ProdutoSearchUI prodUI =
-                new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.FABRICA, false))
+                new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUCAO, false))
             {
                 var dialogOK = prodUI.ShowDialog();
 

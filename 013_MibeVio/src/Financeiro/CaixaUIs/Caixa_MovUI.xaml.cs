@@ -119,7 +119,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                 txtSaldo_Ant_Ch.EditValue = saldo.Cheque;
                 txtSaldo_Final_Ch.EditValue = saldo.Cheque;
                 // countCheques is used for cards too. Only the receipt type passed in differs.
-                var qtdeCheque = Financeiro_ContaBLL.countCheques(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cheque).ToString());
+                var qtdeCheque = Financeiro_ContaBLL.countCheques(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cheque).ToString());
                 txtQtde_Atual_Ch.EditValue = qtdeCheque;
                 txtQtde_Final_Ch.EditValue = qtdeCheque;
 
@@ -141,7 +141,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                 txtSaldo_Final_CtC.EditValue = saldo.Cartao_Credito;
                 txtSaldo_Ant_CtD.EditValue = saldo.Cartao_Debito;
                 txtSaldo_Final_CtD.EditValue = saldo.Cartao_Debito;
-                var qtdeCartao = Financeiro_ContaBLL.countCheques(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString());
+                var qtdeCartao = Financeiro_ContaBLL.countCheques(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString());
                 txtQtde_Atual_Ct.EditValue = qtdeCartao;
                 txtQtde_Final_Ct.EditValue = qtdeCartao;
 
@@ -620,7 +620,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                             switch (this.tipoRetiradaCheque)
                             {
                                 case Financeiro_Conta.TIPO_RETIRADA_CHEQUE.recebidos_caixa:
-                                    Financeiro_ContaBLL.old_upCaixaRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, selFilialCh.Codigo, selCaixaCh.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cheque).ToString(), unitOfWork);
+                                    Financeiro_ContaBLL.old_upCaixaRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, selFilialCh.Codigo, selCaixaCh.Codigo, ((char)Financeiro_Conta.TIPO.Cheque).ToString(), unitOfWork);
                                     break;
                                 case Financeiro_Conta.TIPO_RETIRADA_CHEQUE.selecionados:
                                     Financeiro_ContaBLL.old_upCaixaRecebiveis(listCheques, selFilialCh.Codigo, selCaixaCh.Codigo, unitOfWork);
@@ -640,9 +640,9 @@ namespace MibeVio.Financeiro.CaixaUIs
                                 if(Financeiro_ContaBLL.verifContaJaBaixada(conta_cheque.Ide))
                                     throw new Exception("A conta do cliente " + conta_cheque.Cliente.Codigo + " com vencimento em " + conta_cheque.Vencimento.ToShortDateString() + " e valor R$ " + conta_cheque.Valor.ToString("n") + " consta como baixada");
 
-                                conta_cheque.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Dinheiro).ToString();
-                                conta_cheque.Situacao = ((char)Financeiro_Conta.TIPO_SITUACAO.quitado).ToString();
-                                conta_cheque.Tela_Destino = Financeiro_Conta.TELA_LINK.Contas_Bancarias_Movimentacao.ToString();
+                                conta_cheque.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO.Dinheiro).ToString();
+                                conta_cheque.Situacao = ((char)Financeiro_Conta.SITUACAO.quitado).ToString();
+                                conta_cheque.Tela_Destino = Financeiro_Conta.TELA_LINK.CONTA_BANCARIA_MOV.ToString();
 
                                 conta_cheque.Caixa = selCaixa;
                                 // Ties each settled cheque to the bank credit it paid into.
@@ -690,7 +690,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                             switch (this.tipoRetiradaCartao)
                             {
                                 case Financeiro_Conta.TIPO_RETIRADA_CARTAO.recebidos_caixa:
-                                    Financeiro_ContaBLL.old_upCaixaRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, selFilialCt.Codigo, selCaixaCt.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString(), unitOfWork);
+                                    Financeiro_ContaBLL.old_upCaixaRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, selFilialCt.Codigo, selCaixaCt.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString(), unitOfWork);
                                     break;
                                 case Financeiro_Conta.TIPO_RETIRADA_CARTAO.selecionados:
                                     Financeiro_ContaBLL.old_upCaixaRecebiveis(listCartoes, selFilialCt.Codigo, selCaixaCt.Codigo, unitOfWork);
@@ -708,9 +708,9 @@ namespace MibeVio.Financeiro.CaixaUIs
                                 if (Financeiro_ContaBLL.verifContaJaBaixada(conta_cartao.Ide))
                                     throw new Exception("A conta do cliente " + conta_cartao.Cliente.Codigo + " com vencimento em " + conta_cartao.Vencimento.ToShortDateString() + " e valor R$ " + conta_cartao.Valor.ToString("n") + " consta como baixada");
 
-                                conta_cartao.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Dinheiro).ToString();
-                                conta_cartao.Situacao = ((char)Financeiro_Conta.TIPO_SITUACAO.quitado).ToString();
-                                conta_cartao.Tela_Destino = Financeiro_Conta.TELA_LINK.Contas_Bancarias_Movimentacao.ToString();
+                                conta_cartao.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO.Dinheiro).ToString();
+                                conta_cartao.Situacao = ((char)Financeiro_Conta.SITUACAO.quitado).ToString();
+                                conta_cartao.Tela_Destino = Financeiro_Conta.TELA_LINK.CONTA_BANCARIA_MOV.ToString();
 
                                 conta_cartao.Caixa = selCaixa;
                                 conta_cartao.Ide_Destino = conta_destino_ct.Ide;
@@ -802,11 +802,11 @@ namespace MibeVio.Financeiro.CaixaUIs
         {
             conta.Ide = Guid.NewGuid();
             conta.Filial = Login.get.copyFilial;
-            conta.Pagar_Receber = ((char)Financeiro_Conta.TIPO_PAGAR_RECEBER.Pagar).ToString();
+            conta.Pagar_Receber = ((char)Financeiro_Conta.PAGAR_RECEBER.Pagar).ToString();
             conta.Tipo = ((char)Financeiro_Conta.TIPO.geral).ToString();
             conta.Tipo_Conta = ((char)Financeiro_Conta.TIPO_CONTA.outras_entradas_saidas).ToString();
-            conta.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Dinheiro).ToString();
-            conta.Situacao = ((char)Financeiro_Conta.TIPO_SITUACAO.quitado).ToString();
+            conta.Tipo_Recebimento = ((char)Financeiro_Conta.TIPO.Dinheiro).ToString();
+            conta.Situacao = ((char)Financeiro_Conta.SITUACAO.quitado).ToString();
             conta.Caixa = selCaixa;
             conta.Cliente = selCli_For;
             conta.Plano_Conta = selPlano_Conta;
@@ -1238,11 +1238,11 @@ namespace MibeVio.Financeiro.CaixaUIs
                 DXSplashScreen.Show<SplashScreen_View>();
                 DXSplashScreen.SetState("Coletando cheques...");
 
-                listCheques = Financeiro_ContaBLL.listIdeRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cheque).ToString());
+                listCheques = Financeiro_ContaBLL.listIdeRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cheque).ToString());
                 int qtdeCheque = listCheques.Count;
                 // The total is recalculated from the database, not summed from the list, so it
                 // matches what the save will move.
-                totalCheques = Financeiro_ContaBLL.calcValorRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cheque).ToString());
+                totalCheques = Financeiro_ContaBLL.calcValorRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cheque).ToString());
 
                 this.txtQtde_Sel_Ch.EditValue = qtdeCheque;
                 this.txtValor_Sel_Ch.EditValue = totalCheques;
@@ -1417,9 +1417,9 @@ namespace MibeVio.Financeiro.CaixaUIs
                 DXSplashScreen.Show<SplashScreen_View>();
                 DXSplashScreen.SetState("Coletando cartões...");
 
-                listCartoes = Financeiro_ContaBLL.listIdeRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString());
+                listCartoes = Financeiro_ContaBLL.listIdeRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString());
                 int qtde = listCartoes.Count;
-                totalCartao = Financeiro_ContaBLL.calcValorRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString());
+                totalCartao = Financeiro_ContaBLL.calcValorRecebiveis(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString());
                 totalCartaoCred = Financeiro_ContaBLL.calcValorRecebiveisCartao(listCartoes, AdministradoraCartao.TIPO_CARTAO.Credito);
                 totalCartaoDeb = Financeiro_ContaBLL.calcValorRecebiveisCartao(listCartoes, AdministradoraCartao.TIPO_CARTAO.Debito);
 
@@ -1532,9 +1532,9 @@ namespace MibeVio.Financeiro.CaixaUIs
 
             if (Financeiro_CaixaBLL.checkNeedAdjust(qtde_Ct, saldo_Ct))
             {
-                decimal saldo_Sel = Financeiro_ContaBLL.calcRecebiveisByCaixa(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString());
-                decimal saldo_SelC = Financeiro_ContaBLL.calcValorRecebiveisCartao(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString(), AdministradoraCartao.TIPO_CARTAO.Credito);
-                decimal saldo_SelD = Financeiro_ContaBLL.calcValorRecebiveisCartao(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO_RECEBIMENTO.Cartao).ToString(), AdministradoraCartao.TIPO_CARTAO.Debito);
+                decimal saldo_Sel = Financeiro_ContaBLL.calcRecebiveisByCaixa(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString());
+                decimal saldo_SelC = Financeiro_ContaBLL.calcValorRecebiveisCartao(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString(), AdministradoraCartao.TIPO_CARTAO.Credito);
+                decimal saldo_SelD = Financeiro_ContaBLL.calcValorRecebiveisCartao(Login.get.Filial.Codigo, selCaixa.Codigo, ((char)Financeiro_Conta.TIPO.Cartao).ToString(), AdministradoraCartao.TIPO_CARTAO.Debito);
 
                 this.txtValor_Sel_Ct.EditValue = (saldo_Ct * decimal.MinusOne) + saldo_Sel;
                 this.txtValor_Sel_CtC.EditValue = (saldoCred_Ct * decimal.MinusOne) + saldo_SelC;

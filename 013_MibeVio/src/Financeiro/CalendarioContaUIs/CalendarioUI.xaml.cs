@@ -16,6 +16,8 @@ using Entity.Enumerators;
 using Entity.Reports;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using CalendarioEnumerators = Entity.Enumerators.CalendarioEnumerators;
 
 namespace MibeVio.Financeiro.CalendarioContaUIs
 {

@@ -15,6 +15,7 @@ using Util.Extensions;
 using static BLL.CalendarioContaDetalheBLL;
 using static BLL.Financeiro_ContaBLL;
 using static BLL.Reports.RelVendasPorRecebimentoBLL;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Financeiro.CalendarioContaUIs
 {

@@ -12,6 +12,7 @@ using System.ComponentModel;
 using Entity.Enumerators;
 using System.Windows.Controls;
 using System.Linq;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Financeiro.CalendarioContaUIs
 {

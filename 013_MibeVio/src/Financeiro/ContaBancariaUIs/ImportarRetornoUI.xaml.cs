@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {

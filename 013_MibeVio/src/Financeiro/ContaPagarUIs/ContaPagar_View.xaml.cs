@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using Util.Exceptions;
 using Entity;
 using Entity.Configs;
+using Util.Extensions;
 
 namespace MibeVio.Financeiro.ContaPagarUIs
 {

@@ -58,11 +58,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -74,11 +74,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -90,11 +90,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -106,11 +106,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -127,11 +127,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -143,11 +143,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -161,11 +161,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -177,11 +177,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -195,11 +195,11 @@ namespace MibeVio.Outros.GourmetUIs
             }
             catch (ExceptionFP fp)
             {
-                winPai.setResult(getExceptionMessage(fp));
+                winPai.setResult(fp.getExceptionMessage());
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 

@@ -20,7 +20,9 @@ namespace BLL.Cnab.Cnab240.BB
             ocorrencia.CodTransmissao = string.Empty;
             // Offsets are 0-based, so Substring(15, 2) reads positions 16-17, the movement code.
             ocorrencia.CodOcorrencia = segmentoT.Substring(15, 2);
-            ocorrencia.NossoNumero = segmentoT.Substring(45, 9).toLong();
+            // The 10-digit number at columns 45-54 follows the 7-digit agreement, as the remittance
+            // writes it.
+            ocorrencia.NossoNumero = segmentoT.Substring(44, 10).toLong();
             ocorrencia.DataVencimentoTitulo = DateTime.ParseExact(segmentoT.Substring(73, 8), "ddMMyyyy", CultureInfo.InvariantCulture);
             // Amounts come as integers in cents, e.g. 000000000012345 becomes 123.45.
             ocorrencia.ValTituloMoedaCorrente = (segmentoT.Substring(81, 15).toDecimal()) / 100;

@@ -5,6 +5,7 @@ namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators {
     public enum TipoSearchFuncionario {
         UsuarioAbertura = 0,
         Tecnico = 1,
-        Vendedor = 2
+        Vendedor = 2,
+        USU = UsuarioAbertura, TEC = Tecnico, VEN = Vendedor
     }
 }

@@ -780,7 +780,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
         {
             // The same superBuscaProdutoParameter instance is reused by every product search this
             // window opens.
-            using (ProdutoSearchUI produto = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.RELATORIO, false))
+            using (ProdutoSearchUI produto = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
             {
                 produto.ShowDialog();
                 selProduto = produto.selectedObject;

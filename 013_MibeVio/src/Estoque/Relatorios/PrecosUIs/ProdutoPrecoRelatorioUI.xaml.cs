@@ -389,7 +389,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
 
         private void callSearchFiltrarProduto(string start_filtro)
         {
-            using (var result = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_SEARCH, false))
+            using (var result = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
             {
                 result.ShowDialog();
                 selProdutoToFilter = result.selectedObject;

@@ -10,6 +10,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using Util.Extensions;
+using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {

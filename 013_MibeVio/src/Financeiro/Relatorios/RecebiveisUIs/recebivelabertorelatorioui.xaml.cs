@@ -135,25 +135,25 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             if (selFilial.Codigo.isZero())
                 throw new ExceptionFP("Filial é obrigatório.");
 
-            if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
+            if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
             {
-                if (getIntValue(txtDiaBaseIN).isZero())
+                if (txtDiaBaseIN.getIntValue().isZero())
                     throw new ExceptionFP("Dia Base inicial é obrigatório");
 
-                if (getIntValue(txtDiaBaseFN).isZero())
+                if (txtDiaBaseFN.getIntValue().isZero())
                     throw new ExceptionFP("Dia Base final é obrigatório");
 
-                if (getIntValue(txtDiaBaseIN) > getIntValue(txtDiaBaseFN))
+                if (txtDiaBaseIN.getIntValue() > txtDiaBaseFN.getIntValue())
                     throw new ExceptionFP("Dia Base inicial maior que o final");
             }
             else
             {
                 // Only an unset date is rejected here. A start date after the end date is not
                 // checked on this screen.
-                if (getDateTimeValue(txtDataIN).isDefaultDate())
+                if (txtDataIN.getDateTimeValue().isDefaultDate())
                     throw new ExceptionFP("Data inicial é obrigatória.");
 
-                if (getDateTimeValue(txtDataFN).isDefaultDate())
+                if (txtDataFN.getDateTimeValue().isDefaultDate())
                     throw new ExceptionFP("Data final é obrigatória.");
             }
             
@@ -195,26 +195,26 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                
                 // The report is chosen by comparing the selected grouping with the MenuReportItem
                 // codes. A grouping code not listed here prints nothing and shows no message.
-                if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
+                if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
                     callPorVencimento();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
                     callPorEmissao();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
                     callPorCliente();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
                     callPorClienteResumido();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
                     callPorDiaBase();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
                     callPorVendedor();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
                     callPorPlanoContas();
-                else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
+                else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
                     callPorAdminCartao();
             }
             catch (Exception ex)
             {
-                bStatus.Content = getExceptionMessage(ex);
+                bStatus.Content = ex.getExceptionMessage();
             }
         }
 
@@ -227,17 +227,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             // empty entities with Codigo 0 rather than null, because the sel* fields are
             // initialised or reset to new instances.
             var p = new RecebivelAbertoPorVencimentoRelatorioParameter(selFilial,
-                                                                       new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                       new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                        selFuncionario,
                                                                        selAdministradora,
                                                                        Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                        MenuReportItem.RecebiveisAbertoPorVencimento.Codigo,
-                                                                       getStringValue(cbTipo),
+                                                                       cbTipo.getStringValue(),
                                                                        listTiposParcelamento,
-                                                                       getIntValue(cbCartao),
+                                                                       cbCartao.getIntValue(),
                                                                        chkIncluiInativo.IsChecked.Value,
                                                                        selPlanoConta,
-                                                                       (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                       (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
             p.isValid();
 
@@ -249,17 +249,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         void callPorEmissao()
         {
             var p = new RecebivelAbertoPorEmissaoRelatorioParameter(selFilial,
-                                                                    new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                    new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                     selFuncionario,
                                                                     selAdministradora,
                                                                     Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                     MenuReportItem.RecebiveisAbertoPorEmissao.Codigo,
-                                                                    getStringValue(cbTipo),
+                                                                    cbTipo.getStringValue(),
                                                                     listTiposParcelamento,
-                                                                    getIntValue(cbCartao),
+                                                                    cbCartao.getIntValue(),
                                                                     chkIncluiInativo.IsChecked.Value,
                                                                     selPlanoConta,
-                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
             p.isValid();
 
@@ -273,17 +273,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             // selected mail group. A group with Codigo 0 is the blank first entry inserted in
             // initializeWindow.
             var p = new RecebivelAbertoPorClienteRelatorioParameter(selFilial,
-                                                                    new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                    new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                     selFuncionario,
                                                                     selAdministradora,
                                                                     Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                     MenuReportItem.RecebiveisAbertoPorCliente.Codigo,
-                                                                    getStringValue(cbTipo),
+                                                                    cbTipo.getStringValue(),
                                                                     listTiposParcelamento,
-                                                                    getIntValue(cbCartao),
+                                                                    cbCartao.getIntValue(),
                                                                     chkIncluiInativo.IsChecked.Value,
                                                                     selPlanoConta,
-                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente) { Cliente = selCliente, GrupoCliente = (Grupo_Mala_Direta)cbGrupo.SelectedItem};
+                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente) { Cliente = selCliente, GrupoCliente = (Grupo_Mala_Direta)cbGrupo.SelectedItem};
 
             p.isValid();
 
@@ -294,17 +294,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         void callPorClienteResumido()
         {
             var p = new RecebivelAbertoPorClienteResumidoRelatorioParameter(selFilial,
-                                                                            new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                            new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                             selFuncionario,
                                                                             selAdministradora,
                                                                             Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                             MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo,
-                                                                            getStringValue(cbTipo),
+                                                                            cbTipo.getStringValue(),
                                                                             listTiposParcelamento,
-                                                                            getIntValue(cbCartao),
+                                                                            cbCartao.getIntValue(),
                                                                             chkIncluiInativo.IsChecked.Value,
                                                                             selPlanoConta,
-                                                                            (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                            (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
             p.isValid();
 
@@ -323,13 +323,13 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                                                                     selAdministradora,
                                                                     Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                     RecebivelAbertoRelatorioParameter.REL_AGRUPAMENTO.DiaBase.toInt(),
-                                                                    getStringValue(cbTipo),
+                                                                    cbTipo.getStringValue(),
                                                                     listTiposParcelamento,
-                                                                    getIntValue(cbCartao),
+                                                                    cbCartao.getIntValue(),
                                                                     chkIncluiInativo.IsChecked.Value,
                                                                     selPlanoConta,
-                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente)
-            { DiaBase = new IntRange(getIntValue(txtDiaBaseIN), getIntValue(txtDiaBaseFN)) };
+                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente)
+            { DiaBase = new IntRange(txtDiaBaseIN.getIntValue(), txtDiaBaseFN.getIntValue()) };
 
             p.isValid();
 
@@ -340,17 +340,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         void callPorVendedor()
         {
             var p = new RecebivelAbertoPorVendedorRelatorioParameter(selFilial,
-                                                                            new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                            new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                             selFuncionario,
                                                                             selAdministradora,
                                                                             Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                             MenuReportItem.RecebiveisAbertoPorVendedor.Codigo,
-                                                                            getStringValue(cbTipo),
+                                                                            cbTipo.getStringValue(),
                                                                             listTiposParcelamento,
-                                                                            getIntValue(cbCartao),
+                                                                            cbCartao.getIntValue(),
                                                                             chkIncluiInativo.IsChecked.Value,
                                                                             selPlanoConta,
-                                                                            (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                            (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
             p.isValid();
 
@@ -361,17 +361,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         void callPorPlanoContas()
         {
             var p = new RecebivelAbertoPorPlanoContasRelatorioParameter(selFilial,
-                                                                        new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                        new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                         selFuncionario,
                                                                         selAdministradora,
                                                                         Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                         MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo,
-                                                                        getStringValue(cbTipo),
+                                                                        cbTipo.getStringValue(),
                                                                         listTiposParcelamento,
-                                                                        getIntValue(cbCartao),
+                                                                        cbCartao.getIntValue(),
                                                                         chkIncluiInativo.IsChecked.Value,
                                                                         selPlanoConta,
-                                                                        (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                        (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
 
             p.isValid();
@@ -383,17 +383,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         void callPorAdminCartao()
         {
             var p = new RecebivelAbertoPorAdminCartaoRelatorioParameter(selFilial,
-                                                                    new DateRange(getDateTimeValue(txtDataIN), getDateTimeValue(txtDataFN)),
+                                                                    new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                                     selFuncionario,
                                                                     selAdministradora,
                                                                     Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
                                                                     MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo,
-                                                                    getStringValue(cbTipo),
+                                                                    cbTipo.getStringValue(),
                                                                     listTiposParcelamento,
-                                                                    getIntValue(cbCartao),
+                                                                    cbCartao.getIntValue(),
                                                                     chkIncluiInativo.IsChecked.Value,
                                                                     selPlanoConta,
-                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)getIntValue(cbOrdem),selCidade,selCliente);
+                                                                    (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(),selCidade,selCliente);
 
 
             p.isValid();
@@ -440,7 +440,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         {
             bStatus.Content = string.Empty;
             if (txtFilial.DisplayText.isNotEmpty())
-                selFilial = FilialBLL.get(getIntValue(txtFilial));
+                selFilial = FilialBLL.get(txtFilial.getIntValue());
             else
                 selFilial = new Filial();
 
@@ -485,7 +485,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         {
             // The customer code is read as a long, while the other lookups use int codes.
             if (txtCliente.DisplayText.isNotEmpty())
-                selCliente = Cli_ForBLL.get(getLongValue(txtCliente));
+                selCliente = Cli_ForBLL.get(txtCliente.getLongValue());
             else
                 selCliente = new Cli_For();
 
@@ -518,7 +518,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         private void txtVendedor_LostFocus(object sender, RoutedEventArgs e)
         {
             if (txtVendedor.DisplayText.isNotEmpty())
-                selFuncionario = FuncionarioBLL.get(getIntValue(txtVendedor));
+                selFuncionario = FuncionarioBLL.get(txtVendedor.getIntValue());
             else
                 selFuncionario = new Funcionario();
 
@@ -598,7 +598,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         {
             bStatus.Content = string.Empty;
             if (txtAdmin_Cartao.DisplayText.isNotEmpty())
-                selAdministradora = AdministradoraCartaoBLL.get(getIntValue(txtAdmin_Cartao));
+                selAdministradora = AdministradoraCartaoBLL.get(txtAdmin_Cartao.getIntValue());
             else
                 selAdministradora = new AdministradoraCartao();
 
@@ -666,7 +666,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             // not apply to it, then preselects a default order. For example, the due-date report
             // hides the due-date and chart-of-accounts orders and defaults to ordering by
             // customer.
-            if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
+            if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
             {
                 llgFornecedor.Visibility = System.Windows.Visibility.Visible;
                 llyGrupo.Visibility = System.Windows.Visibility.Visible;
@@ -676,7 +676,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.DiaBase.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
             {
                 llgData.Visibility = System.Windows.Visibility.Collapsed;
                 lliAtalho.Visibility = System.Windows.Visibility.Collapsed;
@@ -684,17 +684,17 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
             {
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Vencimento.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
             {
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Emissao.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
             {
                 // This is the only branch that keeps an order already chosen, if it is still
                 // visible. It falls back to the chart-of-accounts order only when nothing is
@@ -703,12 +703,12 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                 if (cbOrdem.SelectedIndex.isLessThanZero())
                     cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
             {
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.DiaBase.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt());
             }
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
             {
                 cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt()));
                 cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Emissao.toInt());
@@ -719,7 +719,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             // The Tipo codes "T", "P" and "C" drive which extra filters appear. Only "T" shows the
             // card filter, and only "P" shows the parcelling picker, which btnImprimir_Click still
             // reads for every Tipo.
-            if (getStringValue(cbTipo).Equals("T"))
+            if (cbTipo.getStringValue().Equals("T"))
             {
                 cbAgrupamento.FilterCriteria = CriteriaOperator.Parse("Not(Value='')");
                 llyCartao.Visibility = System.Windows.Visibility.Visible;
@@ -728,7 +728,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
 
                 // This is checked after the generic order filter above, so for Tipo "T" it
                 // overrides whatever criteria the grouping branch set.
-                if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
+                if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
                 {
                     cbOrdem.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}') AND Not(Value='{1}')", RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Plano_conta.toInt(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Cliente.toInt()));
                     cbOrdem.selectIndexFromIntValue(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.Emissao.toInt());
@@ -737,13 +737,13 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
 
                 // The card administrator filter is only offered when the card filter is set to the
                 // card option. Any other Tipo collapses it again in the final branch.
-                if (getIntValue(cbCartao).Equals(Financeiro_Conta.FILTRO_CARTAO.CARTAO.toInt()))
+                if (cbCartao.getIntValue().Equals(Financeiro_Conta.FILTRO_CARTAO.CARTAO.toInt()))
                 {
                     llgAdministradora.Visibility = System.Windows.Visibility.Visible;
                     cbAgrupamento.FilterCriteria = CriteriaOperator.Parse("Not(Value='')");
                 }
             }
-            else if (getStringValue(cbTipo).Equals("P"))
+            else if (cbTipo.getStringValue().Equals("P"))
             {
                 cbAgrupamento.FilterCriteria = CriteriaOperator.Parse("Not(Value='111')");
                 cbParcelamento.Visibility = System.Windows.Visibility.Visible;
@@ -751,7 +751,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                     cbAgrupamento.SelectedIndex.Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo);
 
             }
-            else if (getStringValue(cbTipo).Equals("C"))
+            else if (cbTipo.getStringValue().Equals("C"))
             {
                 cbAgrupamento.FilterCriteria = CriteriaOperator.Parse("Not(Value='111')");
                 if (cbAgrupamento.SelectedIndex.isLessThanZero())
@@ -782,28 +782,28 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
         /// </summary>
         private void fillRelatorioFavorito()
         {
-            if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
+            if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVencimento.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorVencimento.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorEmissao.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorEmissao.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorCliente.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorCliente.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorVendedor.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorVendedor.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo));
 
-            else if (getIntValue(cbAgrupamento).Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
+            else if (cbAgrupamento.getIntValue().Equals(MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo))
                 fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo));
 
         }
@@ -833,7 +833,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                 var favorito = new FuncionarioRelatorioFavorito
                 {
                     Funcionario__Ide = Login.get.copyUser.Ide,
-                    RelatorioId = getIntValue(cbAgrupamento)
+                    RelatorioId = cbAgrupamento.getIntValue()
                 };
 
                 FuncionarioRelatorioFavoritoBLL.save(favorito);

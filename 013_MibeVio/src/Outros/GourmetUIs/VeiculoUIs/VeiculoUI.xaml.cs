@@ -213,11 +213,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -325,11 +325,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -344,11 +344,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -360,11 +360,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
 
@@ -392,11 +392,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
         private void DXRibbonWindow_Closed(object sender, EventArgs e)
@@ -413,11 +413,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             }
             catch (ExceptionFP fp)
             {
-                bStatus.Content = getExceptionMessage(fp);
+                bStatus.Content = fp.getExceptionMessage();
             }
             catch (Exception a)
             {
-                MessageBox.Show(getExceptionMessage(a));
+                MessageBox.Show(a.getExceptionMessage());
             }
         }
         #endregion

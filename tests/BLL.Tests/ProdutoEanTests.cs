@@ -1,0 +1,41 @@
+using System.IO;
+using Entity;
+using Xunit;
+
+namespace BLL.Tests
+{
+    public class ProdutoEanTests
+    {
+        static ProdutoEanTests()
+        {
+            // ProdutoBLL opens its repository when first used, which reads the connection file
+            // that sits beside the program (ArqID.readArqID joins folder and name with a
+            // backslash, part of the file name under Mono). Nothing connects.
+            File.WriteAllLines(Path.GetDirectoryName(typeof(ArqID).Assembly.Location) + "\\" + ArqID.getArqIdFileName(),
+                new[] { "localhost", "sa", "x", "5" });
+        }
+
+        // GS1 check digit: from the right, digits weighted 3, 1, 3, ...; the digit tops the sum up
+        // to a multiple of ten.
+        [Theory]
+        [InlineData("789100031550", 7)]
+        [InlineData("9638507", 4)]
+        [InlineData("1234567", 0)]
+        public void CheckDigitOfEan13AndEan8(string payload, int digito)
+        {
+            Assert.Equal(digito, ProdutoBLL.digitoEan(payload));
+        }
+
+        [Theory]
+        [InlineData("7891000315507", true)]
+        [InlineData("96385074", true)]
+        [InlineData("17891000315504", true)]
+        [InlineData("7891000315508", false)]
+        [InlineData("9638507", false)]
+        [InlineData("7891000A15507", false)]
+        public void ValidEanHasAnAcceptedLengthAndItsCheckDigit(string ean, bool valido)
+        {
+            Assert.Equal(valido, ProdutoBLL.isValidEan(ean));
+        }
+    }
+}
