@@ -51,7 +51,7 @@ namespace BLL
                     {
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
                     }
                 }
                 else if (modelo.Equals(MODELO.NFCe.toInt()))
@@ -62,7 +62,7 @@ namespace BLL
                     {
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFCe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFCe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFCe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFCe.ToString() + ".pdf");
                     }
                 }
                 else if (modelo.Equals(MODELO.CFe.toInt()))
@@ -73,7 +73,7 @@ namespace BLL
                     {
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.CFe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.CFe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.CFe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.CFe.ToString() + ".pdf");
                     }
                 }
                 else if (modelo.Equals(MODELO.NFSe.toInt()))
@@ -85,7 +85,7 @@ namespace BLL
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFSe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relListagem" + MODELO.NFSe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFSe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFSe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFSe.ToString() + ".pdf");
                     }
                 }
                 else
@@ -102,24 +102,24 @@ namespace BLL
                         // Incoming-note reports sit in the Entrada subfolder and use the Entrada
                         // movement type, unlike the outgoing reports at the root.
                         addFileInZipIfNotEmpty(archive, path + "Entrada" + @"\" + "rel_" + MODELO.NFe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "Entrada" + @"\" + "relPorCFOP_" + TIPO_MOVIMENTO.Entrada.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "Entrada" + @"\" + "relPorCFOP_" + TIPO_MOVIMENTO.ENTRADA.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
 
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFe.ToString() + ".pdf");
 
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFCe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFCe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFCe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFCe.ToString() + ".pdf");
 
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.CFe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.CFe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.CFe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.CFe.ToString() + ".pdf");
 
                         addFileInZipIfNotEmpty(archive, path + "rel_" + MODELO.NFSe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relListagem" + MODELO.NFSe.ToString() + ".pdf");
                         addFileInZipIfNotEmpty(archive, path + "relPorRecebimento_" + MODELO.NFSe.ToString() + ".pdf");
-                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.Saida.ToString() + "_" + MODELO.NFSe.ToString() + ".pdf");
+                        addFileInZipIfNotEmpty(archive, path + "relPorCFOP_" + TIPO_MOVIMENTO.SAIDA.ToString() + "_" + MODELO.NFSe.ToString() + ".pdf");
                     }
                 }
 
@@ -514,7 +514,7 @@ namespace BLL
             // NFe pending status is matched against the situation's description text, while NFCe
             // and NFSe use isPendente. Changing that description changes which NFe count as
             // pending.
-            var nfePendentes = listNfe.Where(i => i.Dados_NFe.NFe_Situacao.Equals(SITUACAO.NFePendente.toStringDescription())).ToList();
+            var nfePendentes = listNfe.Where(i => i.Dados_NFe.NFe_Situacao.Equals(SITUACAO.PENDENTE.toStringDescription())).ToList();
             var nfeNaoEncontradas = formatDfeNaoEncontradas(listNfe);
             var nfcePendentes = listNfce.Where(i => i.Dados_NFe.isPendente()).ToList();
             var nfceContingencia = listNfce.Where(i => i.Dados_NFe.isContingencia()).ToList();

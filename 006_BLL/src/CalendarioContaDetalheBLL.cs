@@ -43,20 +43,12 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Registro.Status.TODOS.toInt()),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Situacao), System.Data.SqlDbType.VarChar, (quitado ? Financeiro_Conta.SITUACAO.QUITADO : Financeiro_Conta.SITUACAO.EM_ABERTO).toStringDescription())
             };
-            if (quitado)
-            {
-                db.where += @"AND " + SqlFilter.between<int>(() => db.tbl.FinanceiroContaDR.Quitacao, null, "IN", "FN");
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Quitacao, "IN"), System.Data.SqlDbType.DateTime, data.Date));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Quitacao, "FN"), System.Data.SqlDbType.DateTime, data.endOfDay()));
-                db.orderby = SqlOrderBy.descending<int>(() => db.tbl.FinanceiroContaDR.Pagar_Receber) + @", " + SqlField.tableAndField(() => db.tbl.FinanceiroContaDR.Quitacao) + @" ASC";
-            }
-            else
-            {
-                db.where += @"AND " + SqlFilter.between<int>(() => db.tbl.FinanceiroContaDR.Vencimento, null, "IN", "FN");
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Vencimento, "IN"), System.Data.SqlDbType.DateTime, data.Date));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Vencimento, "FN"), System.Data.SqlDbType.DateTime, data.endOfDay()));
-                db.orderby = SqlOrderBy.descending<int>(() => db.tbl.FinanceiroContaDR.Pagar_Receber) + @", " + SqlField.tableAndField(() => db.tbl.FinanceiroContaDR.Vencimento) + @" ASC";
-            }
+            // Settled items go by payment date, open ones by due date.
+            System.Linq.Expressions.Expression<Func<int>> campoData = quitado ? (System.Linq.Expressions.Expression<Func<int>>)(() => db.tbl.FinanceiroContaDR.Quitacao) : () => db.tbl.FinanceiroContaDR.Vencimento;
+            db.where += @"AND " + SqlFilter.between<int>(campoData, null, "IN", "FN");
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(campoData, "IN"), System.Data.SqlDbType.DateTime, data.Date));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(campoData, "FN"), System.Data.SqlDbType.DateTime, data.endOfDay()));
+            db.orderby = SqlOrderBy.descending<int>(() => db.tbl.FinanceiroContaDR.Pagar_Receber) + @", " + SqlField.tableAndField(campoData) + @" ASC";
             return db.listJoinOrderBy();
         }
     }

@@ -73,6 +73,75 @@ namespace BLL
         }
 
         /// <summary>
+        /// The live wallet with that code; an empty one when none has it.
+        /// </summary>
+        public static Entity.ContaBancariaCarteira get(int codigo)
+        {
+            ContaBancariaCarteiraDAL db = new ContaBancariaCarteiraDAL();
+            db.where = SqlFilter.parenteses(SqlFilter.equal(() => db.tbl.Codigo)) + " AND " + SqlFilter.parenteses(SqlFilter.notEqual(() => db.tbl.Status));
+            db.param = new List<System.Data.SqlClient.SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.get();
+        }
+
+        /// <summary>
+        /// The account's live wallet that a bank return file names by beneficiary code, wallet and
+        /// transmission code (leading zeros aside; a transmission code the file leaves empty matches
+        /// any); an empty wallet when none matches.
+        /// </summary>
+        public static Entity.ContaBancariaCarteira get(Guid contaBancariaIde, string cedente, string carteira, string codTransmissao)
+        {
+            Func<string, string> semZeros = v => (v ?? string.Empty).Trim().TrimStart('0');
+            return list(contaBancariaIde).FirstOrDefault(c => semZeros(c.Cedente).Equals(semZeros(cedente))
+                                                           && semZeros(c.Carteira).Equals(semZeros(carteira))
+                                                           && (semZeros(codTransmissao).isEmpty() || semZeros(c.CodTransmissao).Equals(semZeros(codTransmissao))))
+                   ?? new Entity.ContaBancariaCarteira();
+        }
+
+        /// <summary>
+        /// One page of the live wallets whose name (Carteira) or code starts with the criteria ("*a*b"
+        /// looks for every part anywhere), inactive ones only when allowInativo.
+        /// </summary>
+        public static List<Entity.ContaBancariaCarteira> list(string search_criteria, string order_by, int skip, int take, bool allowInativo)
+        {
+            ContaBancariaCarteiraDAL db = new ContaBancariaCarteiraDAL();
+            db.where = SqlFilter.parenteses(SqlFilter.notEqual(() => db.tbl.Status));
+            db.orderby = string.IsNullOrEmpty(order_by) ? SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "" : order_by;
+            db.param = new List<System.Data.SqlClient.SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+
+            if (!allowInativo)
+            {
+                db.where += " AND " + SqlFilter.parenteses(SqlFilter.equal(() => db.tbl.Inativo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
+            }
+
+            if (!string.IsNullOrEmpty(search_criteria))
+            {
+                if (search_criteria.Substring(0, 1).Equals("*"))
+                {
+                    var param = search_criteria.ToUpper().Substring(1).Split('*').ToList();
+                    db.where += " AND ((" + SqlFilter.likeAll(() => db.tbl.Carteira, param) + ") OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, param, false) + "))";
+                }
+                else
+                {
+                    db.where += " AND ((" + SqlFilter.like(() => db.tbl.Carteira) + ") OR (" + SqlFilter.like(() => db.tbl.Codigo, searchPorFil: false) + "))";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Carteira), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
+                }
+            }
+
+            db.skip = skip;
+            db.take = take;
+            return db.listOrderByPagination();
+        }
+
+        /// <summary>
         /// The live wallets of one account.
         /// </summary>
         public static List<Entity.ContaBancariaCarteira> list(Guid contaBancariaIde)

@@ -62,10 +62,10 @@ namespace BLL
             // isMdfe, so the two bodies can list different lines.
             string message = @"Segue em anexo copia " + (danfe.isNotEmpty() ? " da " + danfe + " e" : "do") + @" XML da " + nota + @". <br><br><br>
                              <b>Num. " + nota + ":</b> " + mov.Dados_NFe.Numero_Nota.ToString("###,###,###") + @" <br>
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.OUTRO.toInt()) ? "<b> Chave " + nota + ":</b> " + mov.Dados_NFe.Chave_Acesso + @" <br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.DANFE.toInt()) ? "<b>Destinatário:</b> " + mov.Cli_For.Nome + @"<br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.OUTRO.toInt()) ? "<b>Protocolo autorização:</b> " + mov.Dados_NFe.Protocolo_Autorizacao + @" <br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.DANFE.toInt()) ? "<b>Valor total:</b> R$ " + mov.Total_Final.ToString("n") + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()) ? "<b> Chave " + nota + ":</b> " + mov.Dados_NFe.Chave_Acesso + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.MDFE.toInt()) ? "<b>Destinatário:</b> " + mov.Cli_For.Nome + @"<br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()) ? "<b>Protocolo autorização:</b> " + mov.Dados_NFe.Protocolo_Autorizacao + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.MDFE.toInt()) ? "<b>Valor total:</b> R$ " + mov.Total_Final.ToString("n") + @" <br>" : string.Empty) + @"
                              <br><br> 
                              Cordialmente,<br>
                              Departamento Comercial <br><br> 

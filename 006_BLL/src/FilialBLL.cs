@@ -350,9 +350,9 @@ namespace BLL
 
             var retorno = 0;
 
-            if (modelo == Movimento_NFe.MODELO._58_MDFE)
+            if (modelo == Movimento_NFe.MODELO.MDFE)
                retorno = db.get().MDFe_Numero;
-            else if (modelo == Movimento_NFe.MODELO._65_NFCE)
+            else if (modelo == Movimento_NFe.MODELO.NFCe)
                 retorno = db.get().NFCe_Numero;
             else
                 retorno = db.get().NFe_Numero;
@@ -834,16 +834,16 @@ namespace BLL
             // throws for an unknown model.
             db.field = SqlFilter.equalOnlyField(() => db.tbl.CFeNumeroSessaoSat) ?? "";
 
-            if (modelo == Movimento_NFe.MODELO._55_NFE)
+            if (modelo == Movimento_NFe.MODELO.NFe)
                 db.field = SqlField.onlyField(() => db.tbl.NFe_Numero) + " = (" + SqlField.onlyField(() => db.tbl.NFe_Numero) + " + 1)\r\n" +
                               "OUTPUT INSERTED." + SqlField.onlyField(() => db.tbl.NFe_Numero);
-            else if (modelo == Movimento_NFe.MODELO._65_NFCE)
+            else if (modelo == Movimento_NFe.MODELO.NFCe)
                 db.field = SqlField.onlyField(() => db.tbl.NFCe_Numero) + " = (" + SqlField.onlyField(() => db.tbl.NFCe_Numero) + " + 1)\r\n" +
                               "OUTPUT INSERTED." + SqlField.onlyField(() => db.tbl.NFCe_Numero);
-            else if (modelo == Movimento_NFe.MODELO._58_MDFE)
+            else if (modelo == Movimento_NFe.MODELO.MDFE)
                 db.field = SqlField.onlyField(() => db.tbl.MDFe_Numero) + " = (" + SqlField.onlyField(() => db.tbl.MDFe_Numero) + " + 1)\r\n" +
                               "OUTPUT INSERTED." + SqlField.onlyField(() => db.tbl.MDFe_Numero);
-            else if(modelo == Movimento_NFe.MODELO._59_SAT_CFE)
+            else if(modelo == Movimento_NFe.MODELO.CFe)
                 db.field = SqlField.onlyField(() => db.tbl.CFeNumero) + " = (" + SqlField.onlyField(() => db.tbl.CFeNumero) + " + 1)\r\n" +
                               "OUTPUT INSERTED." + SqlField.onlyField(() => db.tbl.CFeNumero);
             else

@@ -695,37 +695,28 @@ namespace BLL
             if (situacoesInformadas.Any())
                 db.where += $" AND ({SqlFilter.inForString(() => db.tbl.Situacao, situacoesInformadas)})";
             if (cliente.isNotEmpty())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.Cli_For__Ide)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente));
-            }
+                andEqual(db, () => db.tbl.Cli_For__Ide, SqlDbType.UniqueIdentifier, cliente);
             if (filial.isNotZero())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.Filial__Codigo)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
-            }
+                andEqual(db, () => db.tbl.Filial__Codigo, SqlDbType.Int, filial);
             if (plano.isNotZero())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.Plano_Conta__Codigo)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Plano_Conta__Codigo), SqlDbType.Int, plano));
-            }
+                andEqual(db, () => db.tbl.Plano_Conta__Codigo, SqlDbType.Int, plano);
             if (boleto.isNotEmpty())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.Nosso_Numero)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nosso_Numero), SqlDbType.VarChar, boleto));
-            }
+                andEqual(db, () => db.tbl.Nosso_Numero, SqlDbType.VarChar, boleto);
             if (administradoraCartao.isNotZero())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.AdministradoraCartao__Codigo)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.AdministradoraCartao__Codigo), SqlDbType.Int, administradoraCartao));
-            }
+                andEqual(db, () => db.tbl.AdministradoraCartao__Codigo, SqlDbType.Int, administradoraCartao);
             if (caixa.isNotZero())
-            {
-                db.where += $" AND ({SqlFilter.equal(() => db.tbl.Caixa__Codigo)})";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Caixa__Codigo), SqlDbType.Int, caixa));
-            }
+                andEqual(db, () => db.tbl.Caixa__Codigo, SqlDbType.Int, caixa);
 
             return db.listJoinClienteAdmCartao().OrderBy(i => i.Vencimento).ToList();
+        }
+
+        /// <summary>
+        /// Adds to the query the condition that the field equals the value, which travels as a parameter.
+        /// </summary>
+        private static void andEqual<T>(Financeiro_ContaDAL db, System.Linq.Expressions.Expression<Func<T>> campo, SqlDbType tipo, object valor)
+        {
+            db.where += $" AND ({SqlFilter.equal(campo)})";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(campo), tipo, valor));
         }
 
         /// <summary>

@@ -434,7 +434,7 @@ namespace BLL
             db.param = new List<SqlParameter>() {
                                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Movimento_MesaDR.Movimento_Pai__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
                                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, Status.Apagado.toInt()),
-                                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription())
+                                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription())
             };
             return db;
         }
@@ -453,7 +453,7 @@ namespace BLL
                            " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>() {
                                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Movimento_MesaDR.Mesa__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
-                                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()),
+                                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, Status.Apagado.toInt())
             };
 

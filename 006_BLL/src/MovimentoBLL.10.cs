@@ -183,7 +183,7 @@ namespace BLL
         /// Lists the current branch's model-65 exit movements whose receipts are pending or were
         /// issued in contingency, with their note and client data.
         /// </summary>
-        public static ObservableCollection<Movimento> listByContingencia(int filial, Util.Collections.DateRange data, int sequecia, string tipo, Financeiro_Caixa_Mov caixa_mov, int skip, int take, string order_by)
+        public static ObservableCollection<Movimento> listByContingencia(int filial, Util.Collections.DateRange data, int sequecia, string tipo, Financeiro_Caixa_Mov caixa_mov, int skip, int take, string order_by = "")
         {
             MovimentoDAL db = new MovimentoDAL();
             db.select = db.tbl.allFields() + ", " +
@@ -220,7 +220,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "FN"), SqlDbType.DateTime, data.EndDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), SqlDbType.Int, Movimento_NFe.MODELO._65.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), SqlDbType.Int, Movimento_NFe.MODELO.NFCe.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Codigo_Status), SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota), SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), SqlDbType.Int, 9),

@@ -57,13 +57,13 @@ namespace BLL
                            {SqlField.get(() => db.tbl.NFeDR.Data_Emissao)}";
 
             //Verificar o Primeiro Join
-            if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.MODELO_55))
+            if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFe))
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.MODELO_65))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFCe))
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.MODELO_59))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.CFe))
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.MODELO_SERVICE))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFSe))
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFSeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
             else
                 throw new ExceptionFP("Não foi possível definir o modelo da nota");
@@ -203,7 +203,7 @@ namespace BLL
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, "False"));
                         // Service invoices skip the Numero_Nota > 0 check. All other models also
                         // require a positive note number.
-                        if (!parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.MODELO_SERVICE))
+                        if (!parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFSe))
                         {
                             db.where += $@" AND {SqlFilter.greater(() => db.tbl.NFeDR.Numero_Nota)}";
                             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota), System.Data.SqlDbType.Int, 0));

@@ -67,13 +67,13 @@ namespace BLL
 
 			// Exactly one identifier column is joined to the document table, and which one depends
 			// on the document model. Any model outside these four throws before a query is built.
-			if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFE))
+			if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFe))
 				db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFCE))
+			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFCe))
 				db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.SAT))
+			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.CFe))
 				db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
-			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFSE))
+			else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFSe))
 				db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFSeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
 			else
 				throw new ExceptionFP("Não foi possível definir o modelo da nota");

@@ -64,7 +64,7 @@ namespace BLL {
                     null,
                     "CASE " + 
                     SqlRecords.SqlField.tableAndField(() => db.tbl.Tipo) + " " +
-                    "WHEN '" + Movimento.TIPO_MOVIMENTO.MOVIMENTO.toStringDescription() + "' THEN " + SqlRecords.SqlField.tableAndField(() => db.tbl.Total_Comissao) +" " +
+                    "WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlRecords.SqlField.tableAndField(() => db.tbl.Total_Comissao) +" " +
                     "ELSE  " +
                     SqlRecords.SqlField.tableAndField(() => db.tbl.Total_Comissao) + 
                     " * - 1 " +

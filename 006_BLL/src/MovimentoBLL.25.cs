@@ -470,8 +470,8 @@ namespace BLL
             newMov.Movimento_OS = new Movimento_OS();
 
             newMov.NFe_Identificador = newMov.NFCe_Identificador = Guid.Empty;
-            newMov.NFe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFE };
-            newMov.NFCe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFCE, Tipo_Documento = 1 };
+            newMov.NFe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFe };
+            newMov.NFCe = new Movimento_NFe() { Modelo = (int)Movimento_NFe.MODELO.NFCe, Tipo_Documento = 1 };
 
             // Each item gets a new Ide, and items that pointed at its old Ide are pointed at the
             // new one, so links between items stay inside the new movement.

@@ -323,7 +323,7 @@ namespace BLL
 
             // An NFS-e can be cancelled through the system only for branch cities in the allowed
             // list. Everywhere else the city hall has to cancel it.
-            if (mov.Dados_NFe.Modelo.Equals(Entity.Movimento_NFe.MODELO.NFSE.toInt()) && !Entity.Movimento_NFe.CidadesAutorizadasCancelarNfse.Contains(mov.Filial.Cidades.Cod_Cidade))
+            if (mov.Dados_NFe.Modelo.Equals(Entity.Movimento_NFe.MODELO.NFSe.toInt()) && !Entity.Movimento_NFe.CidadesAutorizadasCancelarNfse.Contains(mov.Filial.Cidades.Cod_Cidade))
                 throw new ExceptionFP(
                     "A cidade selecionada não é autorizada a cencelar a Nfse. Procure a prefeitura para efetuar o cancelamento."
                 );

@@ -121,7 +121,7 @@ namespace BLL
             db.select = db.tbl.selectForJoinProdutos();
             db.join = db.tbl.joinForJoinProdutos();
 
-            List<string> listTipo = new List<string> { Entity.Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription(), Entity.Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription() };
+            List<string> listTipo = new List<string> { Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(), Entity.Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription() };
 
             // The opening parenthesis of this filter is left unclosed here. Every later path must
             // append the closing one, which the date branches below do.

@@ -175,7 +175,7 @@ namespace BLL
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Saida.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
             obj = MovimentoBLL.fill(db.getJoin());
@@ -191,7 +191,7 @@ namespace BLL
             db.param.AddRange(new List<SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Id), SqlDbType.Int, id),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Saida.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
             obj = MovimentoBLL.fill(db.getJoin());
@@ -240,7 +240,7 @@ namespace BLL
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.Entrada.toStringDescription()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
             obj = MovimentoBLL.fill(db.getJoin());
@@ -289,7 +289,7 @@ namespace BLL
             var param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => tbl.Transferencia__Ide), SqlDbType.UniqueIdentifier, transfIde),
-                SqlDbParameter.create(SqlFilter.get(() => tbl.Tipo), SqlDbType.VarChar, ((char)TIPO_MOVIMENTO.Saida).ToString())
+                SqlDbParameter.create(SqlFilter.get(() => tbl.Tipo), SqlDbType.VarChar, ((char)TIPO_MOVIMENTO.SAIDA).ToString())
             };
 
             return new DAL.MovimentoDAL().getJoinNF(columns, join, where, param, order);

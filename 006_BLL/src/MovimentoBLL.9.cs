@@ -34,7 +34,7 @@ namespace BLL
             db.where = SqlFilter.equal(() => db.tbl.Tipo) + " AND \r\n                          " + SqlFilter.notEqual(() => db.tbl.Status) + " AND ";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt())
             };
 

@@ -69,7 +69,7 @@ namespace BLL
             if (Login.get.ModoBridge && o.Tipo_Operacao.Equals(Operacao.TIPO.Entrada_Compra.toStringDescription())) throw new ExceptionFP("Operações do tipo compra bloqueadas no modo bridge");
             
             // VALIDAÇÕES COM DB
-            if ((o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.Saida).ToString()) || (o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.Entrada).ToString()) && !o.Tipo_Operacao.Equals(Operacao.TIPO.Saida_Transferencia.toStringDescription()))) && !o.isOrdemServico()) {
+            if ((o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.SAIDA).ToString()) || (o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.ENTRADA).ToString()) && !o.Tipo_Operacao.Equals(Operacao.TIPO.Saida_Transferencia.toStringDescription()))) && !o.isOrdemServico()) {
                 // The isOrdemServico test is always true here, since the outer condition already
                 // excludes service orders.
                 if (!o.isOrdemServico() && o.Produtos.Count.Equals(0)) throw new ExceptionFP("Não existem produtos adicionados");
@@ -90,7 +90,7 @@ namespace BLL
             if (Login.get.ModoBridge && o.Liberar_Movimento.Equals((int)Entity.Movimento.LIBERAR_MOVIMENTO.Pendente_Emissao)) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
             if (Login.get.ModoBridge && o.Tipo_Operacao.Equals(Operacao.TIPO.Entrada_Compra.toStringDescription())) throw new ExceptionFP("Operações do tipo compra bloqueadas no modo bridge");
             
-            if ((o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.Saida).ToString()) || (o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.Entrada).ToString()) && !o.Tipo_Operacao.Equals(Operacao.TIPO.Saida_Transferencia.toStringDescription()))) && !o.isOrdemServico()) {
+            if ((o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.SAIDA).ToString()) || (o.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.ENTRADA).ToString()) && !o.Tipo_Operacao.Equals(Operacao.TIPO.Saida_Transferencia.toStringDescription()))) && !o.isOrdemServico()) {
                 if (!o.isOrdemServico() && o.Produtos.Count.Equals(0)) throw new ExceptionFP("Não existem produtos adicionados");
                 if (validaValor && (o.Total_Final <= 0)) throw new ExceptionFP("Valor Total deve ser maior que zero");
             }
@@ -157,8 +157,8 @@ namespace BLL
             // Change is Recebido_Troco plus any excess of the exchange total over Total_Final.
             // Example: exchange 120, final 100, change 10 gives 30, so Recebido_Dinheiro must be
             // at least 30. Entrada movements and non-cash change types skip this check.
-            if (obj.Operacao.Financeiro && !obj.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.Entrada).ToString()) && troco.Equals(Movimento_Financeiro.TIPO.Dinheiro) && obj.Recebido_Troco + (obj.getTroca__Total_Final > 0 && obj.getTroca__Total_Final > obj.Total_Final ? (obj.getTroca__Total_Final - obj.Total_Final) : 0) > obj.Recebido_Dinheiro) throw new ExceptionFP("Sem crédito e com troco maior que o dinheiro");
-            if (new List<String> {((char)Movimento.TIPO_MOVIMENTO.Saida).ToString(), ((char)Movimento.TIPO_MOVIMENTO.Entrada).ToString()}.Contains(obj.Tipo)) {
+            if (obj.Operacao.Financeiro && !obj.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.ENTRADA).ToString()) && troco.Equals(Movimento_Financeiro.TIPO.Dinheiro) && obj.Recebido_Troco + (obj.getTroca__Total_Final > 0 && obj.getTroca__Total_Final > obj.Total_Final ? (obj.getTroca__Total_Final - obj.Total_Final) : 0) > obj.Recebido_Dinheiro) throw new ExceptionFP("Sem crédito e com troco maior que o dinheiro");
+            if (new List<String> {((char)Movimento.TIPO_MOVIMENTO.SAIDA).ToString(), ((char)Movimento.TIPO_MOVIMENTO.ENTRADA).ToString()}.Contains(obj.Tipo)) {
                 if (obj.Cli_For.Ide.Equals(Guid.Empty)) throw new ExceptionFP("Cliente ou Fornecedor é obrigatório");
                 if (obj.Cli_For.Bloqueado && !obj.Liberou_Saida) throw new ExceptionFP("Cliente bloqueado para movimento.");
             }
@@ -211,8 +211,8 @@ namespace BLL
 
                 if(classeImpostoOperacao.Operacao.Codigo.isZero()) throw new ExceptionFP($"Item {p.Linha} não possui classe de imposto configurada para a nova operação");
                 // Manufactured items and kits cannot enter stock through an entry operation.
-                if (p.Produto.Fabricado && operacao.Estoque && obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription())) throw new ExceptionFP("Não é permitido adicionar item fabricado em movimento de entrada com estoque.");
-                if ((p.Produto.UtilizaKit || p.Produto.Combinado) && operacao.Estoque && obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription())) throw new ExceptionFP("Não é permitido lançamento de Kit.");
+                if (p.Produto.Fabricado && operacao.Estoque && obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription())) throw new ExceptionFP("Não é permitido adicionar item fabricado em movimento de entrada com estoque.");
+                if ((p.Produto.UtilizaKit || p.Produto.Combinado) && operacao.Estoque && obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription())) throw new ExceptionFP("Não é permitido lançamento de Kit.");
             }
         }
         

@@ -27,10 +27,9 @@ namespace BLL
                 UnitOfWork unitOfWork = new UnitOfWork();
                 unitOfWork.BeginTransaction();
 
-                String CANCELADO = Movimento_Produto.TIPO.C.ToString();
+                String CANCELADO = ((char)Movimento_Produto.TIPO.CANCELADO).ToString();
 
                 // Lines from ultimaLinha onward are renumbered, and cancelled lines are skipped.
-                // TIPO.C is compared by ToString, the enum name, not by its description.
                 foreach (Movimento_Produto i in o.Produtos.Where(i => i.Linha >= ultimaLinha && !i.Tipo.Equals(CANCELADO)))
                 {
                     Movimento_ProdutoBLL.old_atualizaLinhasDB(i, unitOfWork);

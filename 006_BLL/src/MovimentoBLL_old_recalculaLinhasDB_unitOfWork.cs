@@ -24,7 +24,7 @@ namespace BLL
             {
                 // The transaction belongs to the caller: this method neither commits nor rolls
                 // back.
-                String CANCELADO = Movimento_Produto.TIPO.C.ToString();
+                String CANCELADO = ((char)Movimento_Produto.TIPO.CANCELADO).ToString();
 
                 // Same filter as the standalone overload: lines from ultimaLinha onward, excluding
                 // type C.

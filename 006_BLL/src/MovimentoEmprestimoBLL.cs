@@ -21,7 +21,7 @@ namespace BLL
     /// <summary>
     /// Business rules for loan movements (goods lent to a customer and settled later).
     /// </summary>
-    public class MovimentoEmprestimoBLL
+    public partial class MovimentoEmprestimoBLL
     {
         public static void isValid(MovimentoEmprestimo o)
         {

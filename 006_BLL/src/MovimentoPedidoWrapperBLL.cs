@@ -325,7 +325,7 @@ namespace BLL
                 Movimento mov = listMovimentos.FirstOrDefault(i => i.Pedido_Filial.Equals(filial) || i.Pedido_Filial.Equals(tipoPedido)) ?? new Movimento
                 {
                     Ide = Guid.NewGuid(),
-                    Tipo = Movimento.TIPO_MOVIMENTO.PEDIDO.toStringDescription(),
+                    Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                     Tipo_Operacao = operacao.Tipo,
                     Filial = Login.get.Filial,
                     Operacao = operacao,
@@ -355,7 +355,7 @@ namespace BLL
                         mp = new Movimento_Produto
                         {
                             Movimento__Ide = mov.Ide,
-                            Tipo = Movimento.TIPO_MOVIMENTO.PEDIDO.toStringDescription(),
+                            Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                             Filial = mov.Filial,
                             Sequencia = mov.Sequencia,
                             Vendedor = Login.get.copyUser,

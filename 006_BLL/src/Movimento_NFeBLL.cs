@@ -313,7 +313,7 @@ public class Movimento_NFeBLL
         // For the bot export, only authorised or cancelled documents are written to disk, but the
         // full list is still returned to the caller.
         var list = MovimentoBLL.listNFe_BySituacao(selFilial, tipo, status, datain, datafn, modelo, tipoData, false);
-        exportXML(forBot ? list.Where(i => i.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription()) || i.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Cancelada.toStringDescription())) : list, createDirectoryExportXML(modelo, strDestino, forBot, datain));
+        exportXML(forBot ? list.Where(i => i.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) || i.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CANCELADA.toStringDescription())) : list, createDirectoryExportXML(modelo, strDestino, forBot, datain));
 
         return list;
     }
@@ -421,7 +421,7 @@ public class Movimento_NFeBLL
         // Each model needs its own permission on the operation; any mismatch blocks emission.
         if ((movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFCe) && !movimento.Operacao.CupomFiscal) ||
             (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFe) && !movimento.Operacao.Nota) ||
-            (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.CFeSAT) && !movimento.Operacao.PermiteEmitirCfe) ||
+            (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.CFe) && !movimento.Operacao.PermiteEmitirCfe) ||
             (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFSe) && !movimento.Operacao.PermiteEmitirNFSe))
             throw new ExceptionFP("Operação não permite a emissão de " + movimento.Dados_NFe.getModelo.toStringDescription());
 
@@ -489,7 +489,7 @@ public class Movimento_NFeBLL
     public static void validEnviarNotaContingencia(Movimento movimento)
     {
         // CF-e-SAT has no contingency mode, so it is refused here before the database check.
-        if (movimento.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFeSAT))
+        if (movimento.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe))
             throw new ExceptionFP("Não é possível emissão de CF-e-SAT em contingência.");
 
         if (MovimentoBLL.isDesefetivadoOrApagadoDb(movimento.Ide))

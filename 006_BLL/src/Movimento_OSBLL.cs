@@ -439,7 +439,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => dal.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => dal.tbl.Movimento_OSDR.Codigo_OS), SqlDbType.Int, codigoOS),
-                SqlDbParameter.create(SqlFilter.get(() => dal.tbl.Tipo), SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.OS.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => dal.tbl.Tipo), SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => dal.tbl.Status), SqlDbType.Int, ((Enumerators.Registro.Status)(-1)).toInt())
             });
             obj = MovimentoBLL.fill(dal.getJoin());

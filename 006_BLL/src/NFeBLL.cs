@@ -186,7 +186,7 @@ namespace BLL
                         xmlTW.WriteAttributeString("versao", "3.10");
 
                         xmlTW.WriteStartElement("infInut");
-                        if (modelo == MODELO.NFE)
+                        if (modelo == MODELO.NFe)
                         {
                             // Same Id layout as the single-note version, but model, series and
                             // environment are taken from the filial's NFe or NFCe settings
@@ -194,7 +194,7 @@ namespace BLL
                             xmlTW.WriteAttributeString("Id", "ID" + obj.Cidades.Cod_UF.ToString() + DateTime.Now.ToString("yy") + obj.getFormatCNPJ() + obj.NFe_Modelo.ToString() + obj.NFe_Serie.ToString("000") + faixaInicial.ToString("000000000") + faixaFinal.ToString("000000000"));
                             xmlTW.WriteElementString("tpAmb", obj.NFe_Ambiente.ToString());
                         }
-                        else if (modelo == MODELO.NFCE)
+                        else if (modelo == MODELO.NFCe)
                         {
                             xmlTW.WriteAttributeString("Id", "ID" + obj.Cidades.Cod_UF.ToString() + DateTime.Now.ToString("yy") + obj.getFormatCNPJ() + obj.NFCe_Modelo.ToString() + obj.NFCe_Serie.ToString("000") + faixaInicial.ToString("000000000") + faixaFinal.ToString("000000000"));
                             xmlTW.WriteElementString("tpAmb", obj.NFCe_Ambiente.ToString());
@@ -205,12 +205,12 @@ namespace BLL
                         xmlTW.WriteElementString("ano", DateTime.Now.ToString("yy"));
                         xmlTW.WriteElementString("CNPJ", obj.getFormatCNPJ());
 
-                        if (modelo == MODELO.NFE)
+                        if (modelo == MODELO.NFe)
                         {
                             xmlTW.WriteElementString("mod", obj.NFe_Modelo.ToString());
                             xmlTW.WriteElementString("serie", obj.NFe_Serie.ToString());
                         }
-                        else if (modelo == MODELO.NFCE)
+                        else if (modelo == MODELO.NFCe)
                         {
                             xmlTW.WriteElementString("mod", obj.NFCe_Modelo.ToString());
                             xmlTW.WriteElementString("serie", obj.NFCe_Serie.ToString());
@@ -398,7 +398,7 @@ namespace BLL
                         xmlTW.WriteEndElement();
 
                         //  Data Saida NF-e
-                        if (o.Dados_NFe.Modelo == (int)MODELO.NFE)
+                        if (o.Dados_NFe.Modelo == (int)MODELO.NFe)
                         {
                             xmlTW.WriteStartElement("dhSaiEnt");                                                                                            //  TAG:        dhSaiEnt
                             xmlTW.WriteString(o.Dados_NFe.Data_Saida.toNFeDateTime(Login.get.Filial.Fuso_Horario));
@@ -1997,7 +1997,7 @@ namespace BLL
                             // returns carry IPI in impostoDevol instead.
                             if (!o.checkExigeImpostoDevol())
                             {
-                                if (o.Dados_NFe.Modelo == (int)MODELO.NFE)
+                                if (o.Dados_NFe.Modelo == (int)MODELO.NFe)
                                 {
                                     if (prod.IPI_CST.isNotEmpty())
                                     {
@@ -2346,7 +2346,7 @@ namespace BLL
                             xmlTW.WriteEndElement();
                         }
                         //  As tags seguintes de veiculo só deverão ser informadas quando o transporte for por VEÍCULO RODOVIÁRIO
-                        if (!String.IsNullOrEmpty(o.Transp_Placa) && o.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFE.toInt()))
+                        if (!String.IsNullOrEmpty(o.Transp_Placa) && o.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFe.toInt()))
                         {
                             xmlTW.WriteStartElement("veicTransp");                                                                                          //  TAG:        veicTransp
 
@@ -2422,7 +2422,7 @@ namespace BLL
 
                         #region Faturamento (Cobrança)
                         if (o.FinanceiroOnlyAtivos.Count(i => i.Tipo.Equals("P")) > 0 &&
-                            (o.Dados_NFe.Modelo == (int)MODELO.NFE))
+                            (o.Dados_NFe.Modelo == (int)MODELO.NFe))
                         {
                             // The cobr block is written only for NFE with at least one active "P"
                             // installment.
@@ -2765,7 +2765,7 @@ namespace BLL
                 X509Certificate2 cert = filial.getCertificado();
                 //  SOAP Action
                 string fAction = "http://www.portalfiscal.inf.br/nfe/wsdl/NfeInutilizacao4/nfeInutilizacaoNF";
-                NFe_WebService.Servico_ID tipoServico = tipo == Movimento_NFe.MODELO.NFCE ? NFe_WebService.Servico_ID.NFCeInutilizacaoNFCe : NFe_WebService.Servico_ID.NFeInutilizacaoNFe;
+                NFe_WebService.Servico_ID tipoServico = tipo == Movimento_NFe.MODELO.NFCe ? NFe_WebService.Servico_ID.NFCeInutilizacaoNFCe : NFe_WebService.Servico_ID.NFeInutilizacaoNFe;
 
 
                 //  Url do Web Service para Status da NF
@@ -2862,8 +2862,8 @@ namespace BLL
                 // Obtem o certificado digital
                 X509Certificate2 cert = filial.getCertificado();
                 NFe_WebService.Servico_ID tipoServico;
-                if (modelo == Movimento_NFe.MODELO.NFE) tipoServico = dadosNFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeRecepcaoEventoSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeRecepcaoEvento;
-                else if (modelo == Movimento_NFe.MODELO.NFCE) tipoServico = NFe_WebService.Servico_ID.NFCeRecepcaoEvento;
+                if (modelo == Movimento_NFe.MODELO.NFe) tipoServico = dadosNFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeRecepcaoEventoSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeRecepcaoEvento;
+                else if (modelo == Movimento_NFe.MODELO.NFCe) tipoServico = NFe_WebService.Servico_ID.NFCeRecepcaoEvento;
                 else throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFe");
 
 
@@ -2962,8 +2962,8 @@ namespace BLL
                 //  SOAP Action
                 string fAction = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote";
                 NFe_WebService.Servico_ID tipoServico;
-                if (selObj.Dados_NFe.getModelo == MODELO.NFE) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeAutorizacaoSincrona;
-                else if (selObj.Dados_NFe.getModelo == MODELO.NFCE) tipoServico = NFe_WebService.Servico_ID.NFCeAutorizacaoSincrona;
+                if (selObj.Dados_NFe.getModelo == MODELO.NFe) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeAutorizacaoSincrona;
+                else if (selObj.Dados_NFe.getModelo == MODELO.NFCe) tipoServico = NFe_WebService.Servico_ID.NFCeAutorizacaoSincrona;
                 else throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFe");
 
 
@@ -3075,8 +3075,8 @@ namespace BLL
                 //  SOAP Action
                 string fAction = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote";
                 NFe_WebService.Servico_ID tipoServico;
-                if (selObj.Dados_NFe.getModelo == MODELO.NFE) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeAutorizacaoSincrona;
-                else if (selObj.Dados_NFe.getModelo == MODELO.NFCE) tipoServico = NFe_WebService.Servico_ID.NFCeAutorizacaoSincrona;
+                if (selObj.Dados_NFe.getModelo == MODELO.NFe) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeAutorizacaoSincrona;
+                else if (selObj.Dados_NFe.getModelo == MODELO.NFCe) tipoServico = NFe_WebService.Servico_ID.NFCeAutorizacaoSincrona;
                 else throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFe");
 
 
@@ -3252,8 +3252,8 @@ namespace BLL
                 // Obtem o certificado digital
                 X509Certificate2 cert = filial.getCertificado();
                 NFe_WebService.Servico_ID tipoServico;
-                if (selObj.Dados_NFe.getModelo == MODELO.NFE) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeConsultaProtocoloSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeConsultaProtocolo;
-                else if (selObj.Dados_NFe.getModelo == MODELO.NFCE) tipoServico = NFe_WebService.Servico_ID.NFCeConsultaProtocolo;
+                if (selObj.Dados_NFe.getModelo == MODELO.NFe) tipoServico = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeConsultaProtocoloSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeConsultaProtocolo;
+                else if (selObj.Dados_NFe.getModelo == MODELO.NFCe) tipoServico = NFe_WebService.Servico_ID.NFCeConsultaProtocolo;
                 else throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFe");
 
                 //  Url do Web Service para Status da NF
@@ -4160,7 +4160,7 @@ namespace BLL
                 // SAT, the emission date, exit date and access key are refreshed before the XML is
                 // built. Their order matters: the exit date is derived from the new emission date,
                 // and the key from both.
-                if (!obj.Dados_NFe.NFe_Situacao.Equals("T") && !obj.setTipo_NFe_Emissao.Equals(MODELO.SAT))
+                if (!obj.Dados_NFe.NFe_Situacao.Equals("T") && !obj.setTipo_NFe_Emissao.Equals(MODELO.CFe))
                 {
                     obj.Dados_NFe.Data_Emissao = DateTime.Now;
                     obj.Dados_NFe.Data_Saida = obj.getData_SaidaForNFe(obj.Dados_NFe.Data_Emissao);
@@ -4171,7 +4171,7 @@ namespace BLL
             //  01 | REQUISITOS - Gera o XML da nota fiscal em questão
             string xml = NfAutorizacaoBLL.getXML(obj);
 
-            if (obj.setTipo_NFe_Emissao.Equals(MODELO.SAT))
+            if (obj.setTipo_NFe_Emissao.Equals(MODELO.CFe))
             {
                 obj.Dados_NFe.XML_Documento = xml;
                 var respostaSat = CFeBLL.EmissaoCFe(xml);

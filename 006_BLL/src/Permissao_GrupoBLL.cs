@@ -161,6 +161,59 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// The live groups whose name or code starts with the filter ("*" first: holds it), by code,
+        /// for the grids' queryable source.
+        /// </summary>
+        public static IQueryable<Permissao_Grupo> list(string filtro)
+        {
+            Permissao_GrupoDAL db = new Permissao_GrupoDAL();
+            db.where = SqlFilter.parenteses(SqlFilter.notEqual(() => db.tbl.Status));
+            db.param = new List<System.Data.SqlClient.SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            db.orderby = SqlField.onlyField(() => db.tbl.Codigo);
+            IEnumerable<Permissao_Grupo> grupos = db.list();
+            if (filtro.isNotEmpty())
+            {
+                string termo = filtro.StartsWith("*") ? filtro.Substring(1).ToUpper() : filtro.ToUpper();
+                grupos = filtro.StartsWith("*")
+                    ? grupos.Where(i => (i.Nome ?? "").ToUpper().Contains(termo) || i.Codigo.ToString().Contains(termo))
+                    : grupos.Where(i => (i.Nome ?? "").ToUpper().StartsWith(termo) || i.Codigo.ToString().StartsWith(termo));
+            }
+            return grupos.ToList().AsQueryable();
+        }
+
+        /// <summary>
+        /// One above the highest live code.
+        /// </summary>
+        public static int nextCodigo()
+        {
+            Permissao_GrupoDAL db = new Permissao_GrupoDAL();
+            db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
+            db.where = SqlFilter.parenteses(SqlFilter.notEqual(() => db.tbl.Status));
+            db.param = new List<System.Data.SqlClient.SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            return db.getLast() + 1;
+        }
+
+        /// <summary>
+        /// The default group, made (every screen, every branch) when the database has none, as the
+        /// first set-up needs one for its first user.
+        /// </summary>
+        public static Permissao_Grupo getGrupoPadraoOrCreate()
+        {
+            Permissao_GrupoDAL db = new Permissao_GrupoDAL();
+            db.where = SqlFilter.parenteses(SqlFilter.equal(() => db.tbl.Padrao)) + " AND " + SqlFilter.parenteses(SqlFilter.notEqual(() => db.tbl.Status));
+            db.param = new List<System.Data.SqlClient.SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Padrao), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            Permissao_Grupo grupo = db.get();
+            if (grupo.Ide.isNotEmpty()) return grupo;
+            grupo = new Permissao_Grupo { Codigo = nextCodigo(), Nome = "Padrão", Padrao = true, Superusuario = true, Acessa_Todas_Filiais = true };
+            save(grupo);
+            return grupo;
+        }
+
         #region bridge
         public static int countPermissaoGrupo()
         {
@@ -189,5 +242,49 @@ namespace BLL
             return db.listPagination();
         }
         #endregion
+    
+        /// <summary>
+        /// The screens, ordered by name, whose name holds the filter (any case); an empty filter
+        /// gives them all.
+        /// </summary>
+        public static List<Tela> filterTelaForPermissao(string filtro)
+        {
+            if (string.IsNullOrWhiteSpace(filtro)) return Tela.TelasOrderByNome;
+            return Tela.TelasOrderByNome.Where(i => (i.Nome ?? string.Empty).IndexOf(filtro.Trim(), StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+        }
+
+        /// <summary>
+        /// Reads a group exported by the permissions window (JSON in a .csv or .txt file). A
+        /// cancelled dialog gives an empty group.
+        /// </summary>
+        public static Permissao_Grupo importarArquivoPermissaoGrupo()
+        {
+            string caminho = CommonBLL.searchFileCsvOrTxt();
+            if (string.IsNullOrEmpty(caminho)) return new Permissao_Grupo();
+            Permissao_Grupo obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Permissao_Grupo>(System.IO.File.ReadAllText(caminho));
+            if (obj == null || obj.Permissoes == null) throw new ExceptionFP("Arquivo de permissões inválido.");
+            return obj;
+        }
+
+        /// <summary>
+        /// Copies the screen permissions and the superuser and all-branches flags of origem onto
+        /// destino and saves destino.
+        /// </summary>
+        public static void cloneGrupo(Permissao_Grupo origem, Permissao_Grupo destino)
+        {
+            if (origem.Ide.isEmpty()) throw new ExceptionFP("Selecione o grupo de origem.");
+            if (destino.Ide.isEmpty()) throw new ExceptionFP("Selecione o grupo de destino.");
+            if (origem.Ide.Equals(destino.Ide)) throw new ExceptionFP("O grupo de origem deve ser diferente do grupo de destino.");
+            if (destino.Padrao) throw new ExceptionFP(Permissao_Grupo.EXCEPTION_GRUPO_PADRAO);
+
+            Permissao_Grupo grupoOrigem = getJoin(origem.Ide);
+            Permissao_Grupo grupoDestino = getJoin(destino.Ide);
+            grupoDestino.Superusuario = grupoOrigem.Superusuario;
+            grupoDestino.Acessa_Todas_Filiais = grupoOrigem.Acessa_Todas_Filiais;
+            grupoDestino.Permissoes = PermissaoBLL.listPermissao(grupoDestino.Ide, Tela.TelasOrderByNome);
+            foreach (Permissao p in grupoDestino.Permissoes)
+                p.Permissao_Tipo = (grupoOrigem.Permissoes.FirstOrDefault(i => i.Permissao_Id.Equals(p.Permissao_Id)) ?? new Permissao()).Permissao_Tipo;
+            saveTransaction(grupoDestino);
+        }
     }
 }

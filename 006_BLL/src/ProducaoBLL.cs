@@ -613,7 +613,7 @@ namespace BLL
             mov.Ide = Guid.NewGuid();
             mov.Filial__Codigo = Login.Get.Filial.Codigo;
             mov.Sequencia = FilialBLL.upLastSequencia(0);
-            mov.Tipo = Movimento.TIPO_MOVIMENTO.Saida.toStringDescription();
+            mov.Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
             mov.Operacao = operacao;
             mov.Tipo_Operacao = operacao.Tipo;
             mov.Operador = mov.Vendedor = Login.Get.User;

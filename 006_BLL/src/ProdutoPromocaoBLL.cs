@@ -72,6 +72,58 @@ namespace BLL
                 db.update(obj);
         }
 
+        /// <summary>
+        /// Adds the promotion to the product's list (saved with the product), tied to it.
+        /// </summary>
+        public static void addItemPromocao(Produto produto, ProdutoPromocao item)
+        {
+            item.Ide = item.Ide.genGuidIfEmpty();
+            item.Produto__Ide = produto.Ide;
+            item.Produto__Codigo = produto.Codigo;
+            if (item.Tipo.Equals(ProdutoPromocao.TIPO.NONE.toInt())) throw new ExceptionFP("Tipo da promoção é obrigatório.");
+            produto.Promocao.Add(item);
+        }
+
+        /// <summary>
+        /// Marks the product's promotion removed; saving the product stores it so.
+        /// </summary>
+        public static void removeItemPromocao(Produto produto, Guid ide)
+        {
+            ProdutoPromocao item = produto.Promocao.FirstOrDefault(i => i.Ide.Equals(ide));
+            if (item == null) throw new ExceptionFP("Promoção não encontrada.");
+            item.Status = Registro.Status.Registro_Removido.toInt();
+        }
+
+        /// <summary>
+        /// Copies the active promotions of the product to each product given, in one transaction.
+        /// </summary>
+        public static void clonarPromocaoTransaction(List<Produto> produtos, Produto origem)
+        {
+            try
+            {
+                DALCore.Databases.DbHelper.get.BeginTransaction();
+                foreach (Produto destino in produtos.Where(i => i != null && i.Ide.isNotEmpty() && !i.Ide.Equals(origem.Ide)))
+                    foreach (ProdutoPromocao promocao in origem.Promocao_OnlyActive)
+                    {
+                        ProdutoPromocao copia = promocao.deepClone();
+                        copia.Ide = Guid.Empty;
+                        save(copia, destino);
+                    }
+                DALCore.Databases.DbHelper.get.Commit();
+            }
+            catch
+            {
+                DALCore.Databases.DbHelper.get.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Copies the active promotions of the product to its related products.
+        /// </summary>
+        public static void clonarPromocaoRelacionadoTransaction(Produto produto) =>
+            clonarPromocaoTransaction(ProdutoBLL.listRelacionados(produto), produto);
+
         public static List<ProdutoPromocao> listByProduto(Guid produtoIde) => listByProdutosIdes(new List<Guid> { produtoIde });
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace BLL
         /// These are the NF-e situations that count as fiscal documents when notes are selected by
         /// model.
         /// </summary>
-        public static List<string> situacoesNfe = new List<string>() { Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription(), Movimento_NFe.SITUACAO.CANCELADO.toStringDescription(), Movimento_NFe.SITUACAO.DENEGADO.toStringDescription(), Movimento_NFe.SITUACAO.INUTILIZADO.toStringDescription() };
+        public static List<string> situacoesNfe = new List<string>() { Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(), Movimento_NFe.SITUACAO.CANCELADA.toStringDescription(), Movimento_NFe.SITUACAO.Denegada.toStringDescription(), Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription() };
         public static string nomeArquivo = string.Empty;
 
         private static void validForm(DateRange dateRange, bool gerarInventario)
@@ -168,8 +168,8 @@ namespace BLL
             // Types 51, 53 and 54 take only authorized NF-e or entries typed by hand as model 55
             // with a note number. Type 50 instead receives the full list, including cancelled,
             // denied and voided notes.
-            List<Movimento> listMovimentosNotaAutorizadaOuModelo55 = lo.Where(i => i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription())
-            || (i.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.NFE.toInt()) && i.Nota_Entrada.isNotZero())).ToList();
+            List<Movimento> listMovimentosNotaAutorizadaOuModelo55 = lo.Where(i => i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())
+            || (i.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.NFe.toInt()) && i.Nota_Entrada.isNotZero())).ToList();
 
             if (gerarRegistroIpi)
                 sintegra.ListRegistro51 = loadRegistro51(listMovimentosNotaAutorizadaOuModelo55);
@@ -200,10 +200,10 @@ namespace BLL
             // NFC-e notes qualify in the AUTORIZADO, CANCELADO, DENEGADO and INUTILIZADO states,
             // or when they are entries typed as NFC-e with a number. For NF-e, exits accept the
             // same four states, but entries must be authorized.
-            if(modelo.Equals(Movimento_NFe.MODELO.NFCE))
+            if(modelo.Equals(Movimento_NFe.MODELO.NFCe))
                 movimentosPorModelo = movimentos.Where(i => ((i.NFCe_Identificador.isNotEmpty() && situacoesNfe.Contains(i.NFCe.NFe_Situacao)) || (i.Nota_Entrada_Modelo.Equals(modelo.toInt()) && i.Nota_Entrada.isNotZero()))).ToList();
             else
-                movimentosPorModelo = movimentos.Where(i => (i.NFe_Identificador.isNotEmpty() && ((i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && situacoesNfe.Contains(i.NFe.NFe_Situacao)) || (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) && i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription())))) || (i.Nota_Entrada_Modelo.Equals(modelo.toInt()) && i.Nota_Entrada.isNotZero())).ToList();
+                movimentosPorModelo = movimentos.Where(i => (i.NFe_Identificador.isNotEmpty() && ((i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && situacoesNfe.Contains(i.NFe.NFe_Situacao)) || (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) && i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())))) || (i.Nota_Entrada_Modelo.Equals(modelo.toInt()) && i.Nota_Entrada.isNotZero())).ToList();
 
             return movimentosPorModelo;
         }
@@ -231,11 +231,11 @@ namespace BLL
             };
 
             //registro 51, 53 e 54
-            List<Movimento> notasModeloNfe = getMovimentosByModeloNota(listMovimentos, Movimento_NFe.MODELO.NFE);
+            List<Movimento> notasModeloNfe = getMovimentosByModeloNota(listMovimentos, Movimento_NFe.MODELO.NFe);
             sintegra = loadRegistrosGrupoNfe(sintegra, notasModeloNfe, listContaPaga, gerarRegistroIpi);
 
             //registros 61 e 61R
-            List<Movimento> notasModeloNfce = getMovimentosByModeloNota(listMovimentos, Movimento_NFe.MODELO.NFCE);
+            List<Movimento> notasModeloNfce = getMovimentosByModeloNota(listMovimentos, Movimento_NFe.MODELO.NFCe);
             sintegra = loadRegistrosGrupoNfce(sintegra, notasModeloNfce, dateRange.EndDate);
 
             sintegra.ListRegistro70 = loadRegistro70(listContaPaga);
@@ -318,7 +318,7 @@ namespace BLL
                 // The emission model is set on the movement before Dados_NFe and the emission type
                 // are read below. This is repeated in each loader because each one reads those
                 // values.
-                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                 List<Registro50> confs50 = o.ProdutosOnlyEntradaSaida.GroupBy(i => new { i.getCfopCorrigido, i.ICMS_Perc }, i => new { mp = i }).Select(gp =>
                 {
@@ -356,7 +356,7 @@ namespace BLL
             // rate. Only identification, date, issuer and situation are filled.
             foreach (Movimento o in lo.Where(i => tiposNotasVazias.Contains(i.Dados_NFe.getNFeSituacaoForSintegra)))
             {
-                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                 Registro50 ktr50 = new Registro50();
 
@@ -409,7 +409,7 @@ namespace BLL
 
             foreach (Movimento o in lo)
             {
-                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                 // Type 51 only takes items that have an IPI CST. They are grouped by corrected
                 // CFOP and IPI CST, so one note can give several records.
@@ -442,7 +442,7 @@ namespace BLL
 
             foreach (Movimento o in lo)
             {
-                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                 // The note's ICMS ST value must be non-zero, and the item CST must be in the ST
                 // list. When the note total is zero, no type-53 record comes out even if it has ST
@@ -478,7 +478,7 @@ namespace BLL
 
             foreach (Movimento o in lo)
             {
-                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                o.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                 // Type 54 has one record per item. The product value includes the "outros" amount.
                 // For example, 100.00 plus 5.00 in outros gives 105.00.
@@ -552,7 +552,7 @@ namespace BLL
                 {
                     Registro61 ktr = new Registro61() { Tipo = 61 };
                     ktr.DataEmissao = gp.Key.dataEmissao;
-                    ktr.Modelo = Movimento_NFe.MODELO.NFCE.toInt();
+                    ktr.Modelo = Movimento_NFe.MODELO.NFCe.toInt();
                     ktr.Serie = gp.Key.Serie.ToString();
                     ktr.NumeroNotaInicial = gp.Min(i => i.NFCe.Numero_Nota);
                     ktr.NumeroNotaFinal = gp.Max(i => i.NFCe.Numero_Nota);

@@ -220,11 +220,11 @@ namespace BLL
             if (faturamentoServico)
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.NFeDR.Modelo);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Modelo), System.Data.SqlDbType.Int, Entity.Movimento_NFe.MODELO.SERVIÇO.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Modelo), System.Data.SqlDbType.Int, Entity.Movimento_NFe.MODELO.NFSe.toInt()));
             }
             else
             {
-                System.Collections.Generic.List<int> modelos = new List<int>() { Entity.Movimento_NFe.MODELO.NFe.toInt(), Entity.Movimento_NFe.MODELO.NFCe.toInt(),Entity.Movimento_NFe.MODELO.SERVIÇO_60.toInt() };
+                System.Collections.Generic.List<int> modelos = new List<int>() { Entity.Movimento_NFe.MODELO.NFe.toInt(), Entity.Movimento_NFe.MODELO.NFCe.toInt(),Entity.Movimento_NFe.MODELO.CFe.toInt() };
                 db.where += " AND " + SqlFilter.inForInt(() => db.tbl.NFeDR.Modelo, modelos);
             }
 

@@ -382,7 +382,7 @@ namespace BLL
         {
             // The barcode prints only for the tax coupon model with a stored record and a
             // non-empty access key.
-            if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.CUPOM_FISCAL.toInt()) && selObj.Dados_NFe.Ide.isNotEmpty() && selObj.Dados_NFe.Chave_Acesso.isNotEmpty())
+            if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.CFe.toInt()) && selObj.Dados_NFe.Ide.isNotEmpty() && selObj.Dados_NFe.Chave_Acesso.isNotEmpty())
             {
                 // The access key is split at character 22 so each half prints as its own barcode;
                 // a key shorter than 22 characters throws here.

@@ -128,11 +128,11 @@ namespace DAL
                     // Picks which Movimento column links to the invoice: model 55, model 65,
                     // NENHUM, and every other model fall through to the last column.
                     string modelo =
-                        modeloNF.Equals(Movimento_NFe.MODELO.MODELO_55) ?
+                        modeloNF.Equals(Movimento_NFe.MODELO.NFe) ?
                         "NFe_Identificador" :
-                        (modeloNF.Equals(Movimento_NFe.MODELO.MODELO_65) ?
+                        (modeloNF.Equals(Movimento_NFe.MODELO.NFCe) ?
                         "NFCe_Identificador" :
-                        (modeloNF.Equals(Movimento_NFe.MODELO.NENHUM) ?
+                        (modeloNF.Equals(Movimento_NFe.MODELO.NFSe) ?
                         "NFSeIdentificador" : "CFeIdentificador"));
 
                     // The SQL is concatenated from the fragments above; only fixed strings are

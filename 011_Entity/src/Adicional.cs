@@ -54,7 +54,8 @@ namespace Entity
             [Description("Adicional")] AdicionalComplemento = ADICIONAL,
             [Description("Adicional")] ModeloAdicional = ADICIONAL,
             // The add-ons a classification holds are saved with the default model.
-            [Description("Adicional")] UM_REGISTRO = ADICIONAL
+            [Description("Adicional")] UM_REGISTRO = ADICIONAL,
+            [Description("Adicional")] OUTROS = ADICIONAL
         }
         /// <summary>
         /// Stored in Tipo as its integer value; getStringTipo shows the Description text.

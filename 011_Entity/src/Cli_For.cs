@@ -190,6 +190,7 @@ namespace Entity
             [Description("A")] Comissionado = COMISSIONADO, [Description("A")] Vendedor = COMISSIONADO, [Description("A")] CAIXA = COMISSIONADO,
             [Description("S")] Todos = TODOS, [Description("S")] AMBOS = TODOS, [Description("S")] Ambos = TODOS, [Description("S")] AMBAS = TODOS,
             [Description("S")] CLIENTE_FORNECEDOR = TODOS, [Description("S")] CLIENTE_FORNECEDOR_TRANSPORTADOR = TODOS, [Description("S")] NaoDefinido = TODOS,
+            [Description("S")] ADMIN = TODOS,
             // The PDV's consumer registered by CPF/CNPJ at the till, saved as createCliForByCpf saves it.
             [Description("N")] DIVERSOS = N
         }
@@ -207,7 +208,10 @@ namespace Entity
             ISENTO = 73,
             [Description("N")]
             NAO_CONTRIBUINTE = 78,
-            [Description("N")] NAO_INFORMADO = NAO_CONTRIBUINTE
+            [Description("N")] NAO_INFORMADO = NAO_CONTRIBUINTE,
+            [Description("I")] Isento = ISENTO, [Description("N")] Não_Contribuinte = NAO_CONTRIBUINTE,
+            // The customer import names them by their letters.
+            [Description("N")] N = NAO_CONTRIBUINTE, [Description("I")] I = ISENTO, [Description("C")] C = CONTRIBUINTE
         }
 
         public enum FILTRO_BLOQUEADO
@@ -215,7 +219,9 @@ namespace Entity
             TODOS,
             SOMENTE_BLOQUEADOS,
             SOMENTE_DESBLOQUEADOS,
-            BLOQUEADOS = SOMENTE_BLOQUEADOS
+            BLOQUEADOS = SOMENTE_BLOQUEADOS,
+            Todos = TODOS, DESBLOQUEADO = SOMENTE_DESBLOQUEADOS,
+            MOSTRAR_BLOQUEADO = TODOS
         }
 
         public enum FILTRO_INATIVO
@@ -223,7 +229,9 @@ namespace Entity
             TODOS,
             SOMENTE_INATIVOS,
             SOMENTE_ATIVOS,
-            INATIVOS = SOMENTE_INATIVOS
+            INATIVOS = SOMENTE_INATIVOS,
+            Todos = TODOS, Ativos = SOMENTE_ATIVOS, ATIVO = SOMENTE_ATIVOS,
+            NAO_MOSTRAR_INATIVO = SOMENTE_ATIVOS
         }
 
         public enum FIELDS_FOR_SEARCH
@@ -302,10 +310,17 @@ namespace Entity
             DEFINIR_DELIVERY = DELIVERY_GOURMET, OBRIGA_NOME_ENDERECO = DELIVERY_GOURMET,
             // The PDV's consumer registered by CPF/CNPJ: only the document is required, as in createCliForByCpf.
             SEMPRE = OBRIGA_SOMENTE_CNPJ,
+            // The customer import saves each row without asking for further information.
+            NAO_VALIDAR = VALIDACAO_SEM_OBRIGATORIEDADE_INFORMACAO,
+            // MibeVio's quick-sale customer: the consumer asks only CPF/CNPJ, the minimal registration nothing more.
+            HABILITAR_CONSUMIDOR = OBRIGA_SOMENTE_CNPJ, CAMPOS_OBG_MINIMO = BASICA,
+            CLIENTEOBSOLETED = BASICA, RECEITUARIO = BASICA,
             VALIDACAO_COMPLETA_IMPORTACAO = 9,
             VALIDACAO_COMPLETA_FORNECEDOR,
             VALIDACAO_COMPLETA_TRANSPORTADORA,
-            VALIDACAO_COMPLETA_FORNECEDOR_IMPORTACAO
+            VALIDACAO_COMPLETA_FORNECEDOR_IMPORTACAO,
+            // A supplier is registered with the basic checks.
+            FORNECEDOR = BASICA
         }
 
         /// <summary>
@@ -328,7 +343,9 @@ namespace Entity
             [Description("J")] J = JURIDICA,
 
             [Description("F")] Física = FISICA,
-            [Description("J")] Juridica = JURIDICA
+            [Description("J")] Juridica = JURIDICA,
+            [Description("F")] CPF = FISICA,
+            [Description("")] VAZIO = NONE
         }
 
         public enum TipoRegimeComunhao
@@ -340,7 +357,8 @@ namespace Entity
             [Description("Comunhão total de bens")]
             ComunhaoTota = 2,
             [Description("Separação total de bens")]
-            SeparacaoTotal = 3
+            SeparacaoTotal = 3,
+            [Description("")] NaoInformado = None
         }
 
         public enum TipoSituacaoEstadoCivil
@@ -356,7 +374,8 @@ namespace Entity
             [Description("União estável")]
             UniaoEstavel = 4,
             [Description("Outros")]
-            Outros = 5
+            Outros = 5,
+            [Description("")] NaoInformado = None
         }
         public enum TipoRaca
         {
@@ -371,7 +390,8 @@ namespace Entity
             [Description("Parda")]
             Parda = 4,
             [Description("Preta")]
-            Preta = 5
+            Preta = 5,
+            [Description("")] NaoInformado = None
         }
 
         public enum TipoGrauInstrucao
@@ -387,7 +407,8 @@ namespace Entity
             [Description("Superior incompleto")]
             Colegial = 4,
             [Description("Superior completo")]
-            Superior = 5
+            Superior = 5,
+            [Description("")] NaoInformado = None
         }
 
         [DataMember]

@@ -15,6 +15,22 @@ namespace Entity
     public class Common
     {
         /// <summary>
+        /// Packs the files into one zip at zipPath (each under its own name). An existing zip is replaced only
+        /// when overwrite is set; otherwise it is an error.
+        /// </summary>
+        public static void zipFiles(string zipPath, System.Collections.Generic.List<string> files, bool overwrite)
+        {
+            if (System.IO.File.Exists(zipPath) && !overwrite)
+                throw new System.IO.IOException("O arquivo " + zipPath + " já existe.");
+            using (var archive = new DevExpress.Compression.ZipArchive())
+            {
+                foreach (string file in files)
+                    archive.AddFile(file);
+                archive.Save(zipPath);
+            }
+        }
+
+        /// <summary>
         /// Style file of a theme among the PDV_*.xaml resources. An alias (DARK) gives the file of
         /// the first name declared with its value (Dark).
         /// </summary>

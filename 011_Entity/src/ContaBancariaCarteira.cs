@@ -35,6 +35,11 @@ namespace Entity
 		public DateTime DataAlteracao { get; set; }
 		public int LayoutCnab { get; set; }
 
+		/// <summary>
+		/// The wallet as the windows label it: its account's name and the wallet number; empty for no wallet.
+		/// </summary>
+		public string getNomeFormat => Codigo.isZero() ? string.Empty : (ContaBancaria != null && ContaBancaria.Nome.isNotEmpty() ? ContaBancaria.Nome + " - " : string.Empty) + "Carteira " + Carteira;
+
 		public ContaBancariaCarteira()
 		{
 			ContaBancaria = new ContaBancaria();

@@ -83,6 +83,8 @@ namespace Entity
             CB = CLIENTE,
             // The XML bot's mails to the accountant.
             Partner = XML,
+            // A bank slip's mail; the e-mail log opens the slip's sale.
+            BOLETO,
         }
 
         public enum SERVICO

@@ -76,6 +76,8 @@ namespace Entity
             PADRAO = NONE,
             // The label windows' names; a delivery label is the delivery's.
             Produto = PRODUTO, ETIQUETA = PRODUTO, Entrega = ENTREGA, DELIVERY = ENTREGA, Nfe = NFe, CARNE = Carne,
+            // The delivery window's labels of the pieces sent.
+            Pecas = ENTREGA,
         }
     }
 }

@@ -1052,6 +1052,13 @@ namespace Entity {
         }
         #endregion
         #region Exception
+        /// <summary>
+        /// Asks whether to remove the item named by the text (OK or Cancel), over the owner window.
+        /// </summary>
+        public static MessageBoxResult MessageConfirmationDialog(this string text, Window owner) {
+            return DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(owner, text, "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None);
+        }
+
         public static string getExceptionMessage(this Exception ex) {
             // Entity Framework validation errors carry their details only in
             // EntityValidationErrors, so the messages are joined with ';'.
@@ -1137,7 +1144,7 @@ namespace Entity {
         /// </summary>
         /// <param name="userControl">View em questão</param>
         /// <param name="result">Realizado com sucesso (true)/(false)</param>
-        public static void Close(this UserControl userControl, bool result)
+        public static void Close(this UserControl userControl, bool result = false)
         {
             // Only a view hosted directly in a Window is closed. Otherwise nothing happens.
             // Setting DialogResult throws when the window was not opened with ShowDialog.

@@ -48,7 +48,11 @@ namespace Entity
             [Display(Name = "Produto 200mm/80mm")]
             PRODUTO_TIQUETE_200mm_80mm,
             // The config windows' names: the ticket layout, the product search, the order.
-            Cupom = LAYOUT_TICKET, FIELD = BUSCA_PRODUTO, Pedido = PEDIDO
+            Cupom = LAYOUT_TICKET, FIELD = BUSCA_PRODUTO, Pedido = PEDIDO,
+            RecebiveisFields = RecebiveisView,
+            SUPER_BUSCA_CONTAPAGAR = ContaPagarView,
+            // MibeVio's customer search and sales list set-up.
+            Cli_For = BUSCA_CLIENTE, SAIDAS_VIEW_FIELDS = SAIDAS_VIEW,
         }
 
         /// <summary>

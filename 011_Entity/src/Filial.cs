@@ -27,7 +27,9 @@ namespace Entity
             INUTILIZAR,
             AUTORIZAR,
             // Gourmet's XML export names what the bot does with pending documents.
-            INATIVO = NAO_FAZER_NADA, INUTILIZAR_PENDENTES = INUTILIZAR, TRANSMITIR_PENDENTES = AUTORIZAR
+            INATIVO = NAO_FAZER_NADA, INUTILIZAR_PENDENTES = INUTILIZAR, TRANSMITIR_PENDENTES = AUTORIZAR,
+            // MibeVio's main window: what the bot does with every pending document.
+            NADA = NAO_FAZER_NADA, INUTILIZAR_TODOS = INUTILIZAR, AUTORIZAR_TODOS = AUTORIZAR
         }
 
         public enum BOT_PERIODO
@@ -36,7 +38,9 @@ namespace Entity
             A_CADA_X_DIA,
             todo_inicio_do_mes = INICIO_MES,
             // BotXmlBLL: "Bot_Periodo = 0 então é mensal".
-            Mensal = INICIO_MES
+            Mensal = INICIO_MES,
+            // The branch window stores this when no day count is chosen.
+            MEDIA_DE_VENDA = INICIO_MES
         }
 
         public enum INDICADOR_ATIVIDADE_SPED
@@ -124,7 +128,8 @@ namespace Entity
             [Description("Síncrona")]
             SINCRONA,
             [Description("Assíncrona")]
-            ASSINCRONA
+            ASSINCRONA,
+            [Description("Síncrona")] SYNC = SINCRONA
         }
 
         public enum PERFIL_APRESENTACAO_SPED
@@ -173,7 +178,8 @@ namespace Entity
             [Description("Partner")]
             PARTNER,
             [Description("Personalizado")]
-            PERSONALIZADO
+            PERSONALIZADO,
+            [Description("")] NAO_UTILIZAR = NENHUM, [Description("Personalizado")] OUTROS = PERSONALIZADO
         }
 
         public enum TIPO_CONTRIBUICAO_APURADA
@@ -197,7 +203,10 @@ namespace Entity
             [Description("Webservice")]
             WEBSERVICE = 1,
             [Description("Terceiro")]
-            TERCEIRO = 2
+            TERCEIRO = 2,
+            // MibeVio's NFS-e windows: a third party (PlugNotas) sends the note.
+            [Description("Terceiro")] TERCEIROS = TERCEIRO, [Description("Terceiro")] _PLUGNOTAS = TERCEIRO,
+            [Description("Webservice")] SERVICO_NFSE = WEBSERVICE
         }
 
         public enum TIPO_REGIME_CUMULATIVO
@@ -219,7 +228,8 @@ namespace Entity
             [Description("Simples Nacional, excesso sublimite de receita bruta")]
             SIMPLES_EXCESSO_SUBLIMITE,
             [Description("Regime Normal")]
-            NORMAL
+            NORMAL,
+            [Description("Regime Normal")] REGIME_NORMAL = NORMAL
         }
 
         public enum TIPO_TRANSPORTADOR

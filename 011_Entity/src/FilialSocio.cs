@@ -81,7 +81,8 @@ namespace Entity
             Presidente = 3,
 
             [Description("")]
-            Nenhum = None
+            Nenhum = None,
+            [Description("Sócio")] PF = Socio
         }
 
         public FilialSocio()

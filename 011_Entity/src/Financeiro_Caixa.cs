@@ -195,6 +195,10 @@ namespace Entity
             [Description("TRE")] TransferenciaCaixa = TRANSFERENCIA_ENTRADA,
             // The day's opening row of a continuous register, which carries its balance.
             [Description("ABR")] Continuo = ABERTURA_CAIXA,
+            [Description("MM")] Gerado = MOVIMENTACAO_MANUAL,
+            [Description("MM")] Movimentar = MOVIMENTACAO_MANUAL,
+            [Description("REC")] Entrada = RECEBIMENTO,
+            [Description("BCO")] Banco = 12,
         }
         #region COMPUTADOS
         public Decimal Saldo_Final { get; set; }      

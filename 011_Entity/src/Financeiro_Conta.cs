@@ -43,6 +43,7 @@ namespace Entity
             [Description("Q")] FECHADA = QUITADA,
             [Description("Q")] TITULO = QUITADA,
             [Description("A")] A = ABERTA,
+            [Description("Q")] Q = QUITADA,
             [Description("A")] Aberta = ABERTA,
             [Description("A")] AguardandoAprovacao = ABERTA,
             [Description("Q")] Baixada = QUITADA,
@@ -51,6 +52,7 @@ namespace Entity
             [Description("Q")] quitado = QUITADA,
             [Description("N")] Renegociado = RENEGOCIADA,
             [Description("T")] Todos = TODOS,
+            [Description("Q")] LIQUIDADO = QUITADA
         }
 
         public enum STATUS_VENCIMENTO
@@ -134,7 +136,7 @@ namespace Entity
             // Receivables entered in the financial screens (the ones the Mercos sync sends).
             [Description("P")] financeiro = PARCELAMENTO,
             [Description("R")] Troco = TROCO,
-            [Description("G")] APagar = CONTA_PAGAR,
+            [Description("G")] APagar = CONTA_PAGAR, [Description("G")] PAGAR = CONTA_PAGAR, [Description("L")] Crédito = CREDITO_CLIENTE,
             [Description("G")] AVENCER = CONTA_PAGAR,
             [Description("T")] A_RECEBER = CARTAO,
             [Description("P")] Boleto = PARCELAMENTO,
@@ -146,6 +148,7 @@ namespace Entity
             [Description("G")] Despesa = CONTA_PAGAR,
             [Description("G")] NORMAL = CONTA_PAGAR,
             [Description("P")] P = PARCELAMENTO,
+            [Description("G")] G = CONTA_PAGAR,
             [Description("T")] T = CARTAO,
             [Description("T")] cartao = CARTAO,
             [Description("D")] Dinheiro = DINHEIRO,
@@ -170,7 +173,7 @@ namespace Entity
             [Description("R")] Receber = RECEBER,
             [Description("R")] receber = RECEBER,
             [Description("C")] Credito = CREDITO,
-            [Description("R")] R = RECEBER,
+            [Description("R")] R = RECEBER, [Description("P")] ABERTO = PAGAR,
         }
 
         public enum Plano_Conta__Padrao
@@ -237,6 +240,7 @@ namespace Entity
             [Description("C")] PARCELADO = CARTEIRA,
             [Description("T")] T = CARNET,
             [Description("O")] outras_entradas_saidas = OUTRO,
+            [Description("O")] AVULSO = OUTRO
         }
 
         /// <summary>

@@ -18,7 +18,9 @@ namespace Entity
             VARIAVEL = 1,
             // The plain behaviour, and the one that repeats the fixed count of the billing days (DividirEm).
             Normal = FIXA,
-            REPETIR_DIAS_FATURAMENTO = FIXA
+            REPETIR_DIAS_FATURAMENTO = FIXA,
+            PARCELAR = FIXA,
+            DIVIDIR = VARIAVEL,
         }
 
         public enum TIPO_FORMA_PAGAMENTO
@@ -52,7 +54,8 @@ namespace Entity
             [System.ComponentModel.Description("D")]
             DIA = 'D', 
             [System.ComponentModel.Description("M")]
-            MES = 'M' }
+            MES = 'M',
+            [System.ComponentModel.Description("M")] MENSAL = MES }
 
 
         //campos na tabela FormaPagamento

@@ -33,7 +33,8 @@ namespace Entity
 			[Description("")]
 			VALOR = NONE,
 			[Description("Desconto")]
-			DESCONTO_PERCENTUAL = DESCONTO
+			DESCONTO_PERCENTUAL = DESCONTO,
+			[Description("")] SEM_JUROS = NONE
 		}
 
 		public Guid Ide { get; set; }

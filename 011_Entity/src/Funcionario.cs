@@ -260,8 +260,8 @@ namespace Entity
             [Description("Dinheiro")]
             Dinheiro = 2,
             [Description("Cheque")]
-            Cheque = 3
-
+            Cheque = 3,
+            Pix = 4
         }
 
         public enum TipoContaFuncionario

@@ -118,7 +118,7 @@ namespace Entity
             GOURMET = REV1, ORIGINAL = REV1, NumeroSerieHD = REV1, MULTEMPRESARIAL = REV1, FREE = REV1, CRM = REV1, _0 = REV1, Variacao = REV1, PEDIDO = REV1, NORMAL = REV1,
             NONE = REV1, _01_Chave_Inicial = REV1, X = REV1, VENDA = REV1, UNICO = REV1, Saida = REV1, RODOANDO = REV1, QUALQUER = REV1, PRINT_LABEL = REV1, PDV = REV1,
             PADRAO = REV1, NUMERO = REV1, NENHUM = REV1, NAOVALIDA = REV1, MultiTempo = REV1, MASTER = REV1, Login = REV1, LICENCA = REV1, LAM = REV1, KITCHEN = REV1,
-            Gourmet = REV1, Financeiro = REV1, ECF = REV1, DESSERIALIZE_AND_VAL_TOKEN = REV1, DEFAULT = REV1, CREDITO = REV1, CORE = REV1, BASICO = REV1, AMBOS = REV1 }
+            Gourmet = REV1, Financeiro = REV1, ECF = REV1, EMPRESA = REV1, DESSERIALIZE_AND_VAL_TOKEN = REV1, DEFAULT = REV1, CREDITO = REV1, CORE = REV1, BASICO = REV1, AMBOS = REV1 }
         
 
         /// <summary>
@@ -276,7 +276,8 @@ namespace Entity
             [DescriptionAttribute("I")]
             INATIVO = 'I',
             [DescriptionAttribute("A")] Ativo = ATIVO,
-            [DescriptionAttribute("I")] Inativo = INATIVO
+            [DescriptionAttribute("I")] Inativo = INATIVO,
+            [DescriptionAttribute("I")] Bloqueado = INATIVO
         }
 
         /// <summary>

@@ -39,9 +39,12 @@ namespace Entity
             NAO_FISCAL = GERAL,
             CONFERENCIA = GERAL,
             // The PDV's sale ticket is the general layout.
-            PADRAO = GERAL, TICKET_VENDA = GERAL, TICKET = GERAL,
+            PADRAO = GERAL, TICKET_VENDA = GERAL, TICKET = GERAL, SAIDA_NFCE = NFCE, TICKET_OS = ORDEM_SERVICO, SEM_IMG_LAYOUT = GERAL,
             // Gourmet's ticket of the whole movement.
-            MOVIMENTO = GERAL
+            MOVIMENTO = GERAL,
+            ABERTURA_VENDA = FORMA_PAGAMENTO,
+            // The stock windows' searches: the sale ticket, the NFC-e, the order's general data.
+            Venda = GERAL, Nota_Fiscal_Consumidor = NFCE, EXIBIR_DADOS_GERAIS = GERAL
         }
 
 

@@ -59,6 +59,11 @@ namespace Entity
         public int FontFamily { get; set; }
         public int FontStyle { get; set; }
         public int FontSize { get; set; }
+        /// <summary>
+        /// Not stored: a field the window puts in the layout itself; the product history adds its
+        /// hidden key columns when no field of the layout is one.
+        /// </summary>
+        public bool Predefinido { get; set; }
 
         /// <summary>
         /// The text after the last dot, for example "Cliente.Nome" gives "Nome". A name without a
@@ -619,7 +624,8 @@ namespace Entity
             DIREITA = 1,
             CENTRO = 2,
             CENTRALIZADO = CENTRO,
-            Centro = CENTRO
+            Centro = CENTRO,
+            Left = ESQUERDA
         }
     }
 }

@@ -67,7 +67,9 @@ namespace Entity {
             [Description("Individual")]
             INDIVIDUAL = 0,
             [Description("Sequencia")]
-            SEQUENCIA = 1
+            SEQUENCIA = 1,
+            // MibeVio's table set-up: many tables at once, numbered in sequence.
+            [Description("Sequencia")] PorQuantidade = SEQUENCIA
         }
         public enum TIPO_MESA {
             [Description("Mesa")]

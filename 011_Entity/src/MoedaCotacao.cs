@@ -13,7 +13,12 @@ namespace Entity
         {
             RECEBIVEIS_VIEW = 1,
             CONTA_PAGAR_VIEW = 2,
-            MOEDA_VIEW = 3
+            MOEDA_VIEW = 3,
+            CONTAS_PAGAR = CONTA_PAGAR_VIEW,
+            ContaPagar = CONTA_PAGAR_VIEW,
+            Moeda = MOEDA_VIEW,
+            RECEBIVEIS = RECEBIVEIS_VIEW,
+            Recebivel = RECEBIVEIS_VIEW,
         }
 
         public Guid Ide { get; set; }

@@ -57,7 +57,8 @@ namespace Entity
             // Gourmet's reason search: no type chosen yet, the sale's cancel reason, a table item's
             // cancel reason, the item's and the sale's discount/surcharge reasons.
             Outros = NONE, Movimento = CANCELAMENTO_MOVIMENTO, MESA = CANCELAMENTO_ITEM,
-            DescontoAcrescimoItem = DescontoItem, DescontoAcrescimoMovimento = DescontoMovimento
+            DescontoAcrescimoItem = DescontoItem, DescontoAcrescimoMovimento = DescontoMovimento,
+            Geral = GERAL
         }
 
         #endregion

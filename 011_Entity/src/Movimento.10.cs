@@ -54,7 +54,9 @@ namespace Entity {
             [Description("Não efetivado")] EM_ABERTO = NAO_EFETIVADOS,
             [Description("Não efetivado")] Aguardando = NAO_EFETIVADOS,
             [Description("Desefetivado")] CANCELADA = DESEFETIVADOS,
-            [Description("Todos não apagados")] FINALIZADA = TODOS
+            [Description("Todos não apagados")] FINALIZADA = TODOS, [Description("Todos não apagados")] AMBOS = TODOS, [Description("Efetivado")] Finais = EFETIVADOS, [Description("Todos não apagados")] __TODOS = TODOS, [Description("Todos não apagados")] NORMAL = TODOS, [Description("Todos não apagados")] DATA_EMISSAO = TODOS,
+            // The stock count search lists every count of the period.
+            [Description("Todos não apagados")] Todos = TODOS, [Description("Todos não apagados")] Contagem_Data = TODOS
         }
         public enum TIPO_EMISSAO {
             [Description("Emissão própria")]
@@ -94,7 +96,8 @@ namespace Entity {
         }
         public enum CODIGO_UNIDADE_MEDIDA_MDFE {
             KG = 1,
-            TON = 2
+            TON = 2,
+            Toneladas = TON
         }
         public enum SITUACAO_MOVIMENTO {
             [Description("Todos")]
@@ -134,7 +137,9 @@ namespace Entity {
             [Description("Não informado")] NENHUMA = NONE,
             // Stock conference: started and finished.
             [Description("Conferindo")] EmConferencia = Conferindo,
-            [Description("Conferido")] Conferido = CONFERIDO
+            [Description("Conferido")] Conferido = CONFERIDO,
+            // The stock entry windows: the whole list, a checking in progress, an entry waiting to be checked and a checked one.
+            [Description("Todos")] Todos = TODOS, [Description("Conferindo")] Processando = Conferindo, [Description("Aguardando conferência")] AGUARDANDO_SEPARACAO = AGUARDANDO_CONFERENCIA, [Description("Conferido")] SEPARADO = CONFERIDO
         }
         public enum TIPO_TRATAMENTO_MOVIMENTO {
             SAIDAS = 1,
@@ -166,7 +171,9 @@ namespace Entity {
             [Description("A")] NUMERICO = ATUALIZAR,
             // A CSV import sets the stock to the file's value; POR_ABA_DADOS means none was chosen on the item.
             [Description("A")] CSV_PRODUTO = ATUALIZAR,
-            [Description("0")] POR_ABA_DADOS = NONE
+            [Description("0")] POR_ABA_DADOS = NONE,
+            // The stock count window sets the counted quantity of the code in its grid.
+            [Description("A")] COD_NO_GRID_INVENTARIO = ATUALIZAR
         }
         public enum INDICADOR_PRESENCIAL {
             NAO_APLICA = 0,
@@ -192,7 +199,9 @@ namespace Entity {
             AGRUPADO = 0,
             POR_FILIAL = -1,
             DE = AGRUPADO,
-            POR = POR_FILIAL
+            POR = POR_FILIAL,
+            // A purchase order distributed per branch, or one grouped order.
+            DISTR = POR_FILIAL, NENHUM = AGRUPADO
         }
         public enum TIPO_FRETE {
             EMITENTE = 0,
@@ -210,6 +219,8 @@ namespace Entity {
             CTe = TERCEIROS,
             // Gourmet: a delivery fee charged in the note and spread over its items.
             NO_FATURADO = EMITENTE,
+            // MibeVio's customer form: free freight carries no freight value.
+            FRETE_GRATIS = SEM_FRETE,
         }
         public enum LIBERAR_MOVIMENTO {
             INATIVO = 0,
@@ -230,7 +241,10 @@ namespace Entity {
             // Sync of the NF-e record: one queued with state 3 is stored as 1 while in flight, as the movement's save does.
             TOSEND = CANCELADO_LIBERACAO, SENDING = BLOQUEADO,
             // The sale screens: a movement released to the server (read-only on the station), and saves that keep the stored value.
-            LIBERADO_SERVIDOR = LIBERADO, LIBERADO_READONLY = LIBERADO, Nenhum = INATIVO, NORMAL = INATIVO
+            LIBERADO_SERVIDOR = LIBERADO, LIBERADO_READONLY = LIBERADO, Nenhum = INATIVO, NORMAL = INATIVO,
+            NAO_LIBERADO = BLOQUEADO,
+            // The sale window's release commands: blocked on the station (or for a future sale), not set, the release cancelled back to the station.
+            BLOQUEADO_ESTACAO = BLOQUEADO, NAO_LIBERADO_VENDA_FUTURA = BLOQUEADO, VAZIO = INATIVO, BLOQUEADO_SERVIDOR = CANCELADO_LIBERACAO
         }
         /// <summary>
         /// Stored as the letter's character code; the Description gives the same letter for text
@@ -249,43 +263,8 @@ namespace Entity {
             INDUSTRIA = 'I',
             [Description("M")]
             MDFE = 'M',
-            [Description("E")]
-            DEVOLUCAO_VENDA = ENTRADA,
-            [Description("E")] Entrada = ENTRADA,
-            [Description("E")] EntradaMercadorias = ENTRADA,
-            [Description("S")] Saida = SAIDA,
-            [Description("E")]
-            NotaFiscalEntrada = ENTRADA,
-            [Description("E")]
-            Compra = ENTRADA,
-            [Description("T")]
-            TRANSFERENCIA_ENTRADA = TRANSFERENCIA,
-            [Description("T")]
-            Transferencia_Saida = TRANSFERENCIA,
-            [Description("S")]
-            VENDA = SAIDA,
-            [Description("S")]
-            Venda = SAIDA,
-            [Description("S")]
-            NF = SAIDA,
-            [Description("S")]
-            CF_E_SAT = SAIDA,
-            [Description("S")]
-            FATURAMENTO_COM_PEDIDO = SAIDA,
-            [Description("S")]
-            NOTA_COMPLEMENTAR = SAIDA,
-            [Description("S")]
-            ORCAMENTO_VENDA = SAIDA,
-            [Description("S")]
-            entrada_saida = SAIDA,
-            [Description("S")] NFCe = SAIDA,
             // Conditional sale (goods on approval): nothing here creates one, so no stored row holds it.
             [Description("D")] CONDICIONAL = 'D',
-            [Description("S")] MOVIMENTO = SAIDA,
-            // iFood sale (NFC-e) and service order are sales; a purchase order is an entry.
-            [Description("S")] EMISSAO_CUPOM_FISCAL_MODEL_65 = SAIDA,
-            [Description("S")] OS = SAIDA,
-            [Description("E")] PEDIDO = ENTRADA
         }
         public enum LOCAL_DESTINO {
             INTERNA = 1,
@@ -312,7 +291,9 @@ namespace Entity {
             [Description("T")]
             TERCEIROS = 'T',
             [Description("O")]
-            SEM_FRETE = 'O'
+            SEM_FRETE = 'O',
+            // MibeVio's freight window: our own vehicle, the customer's or supplier's, anyone else's.
+            [Description("E")] NOSSO_VEICULO = EMITENTE, [Description("D")] CLIENTE_OU_FORNECEDOR = DESTINATARIO, [Description("T")] OUTROS = TERCEIROS
         }
         #endregion
 

@@ -26,7 +26,13 @@ namespace Entity
             CTe = 5,
             // The NF-e referenced by its access key in a return note.
             [Description("Documento Fiscal Eletronico (NF-e/NFC-e)")]
-            MODELO_F5 = DFe
+            MODELO_F5 = DFe,
+            // MibeVio's referenced-document window: the electronic notes and CT-e by key, the paper notes (model 1/1A, rural producer), the ECF coupon.
+            [Description("Documento Fiscal Eletronico (NF-e/NFC-e)")] NF_MODELO_55 = DFe,
+            [Description("CT-e")] CT_MODELO_57_OU_SIMILAR = CTe,
+            [Description("Produtor Rural")] NF_PRODUTOR_MODELO_1_OU_1A = Rural,
+            [Description("Modelo 1/1A")] CT_MODELO_3_PAPEL = Modelo1_1A,
+            [Description("Cupom Fiscal")] CUPOM_FISCAL_PROPRIO_ECF = CupomFiscal
         }
 
         public Guid Ide { get; set; }

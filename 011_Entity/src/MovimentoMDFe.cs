@@ -22,7 +22,9 @@ namespace Entity
             CONDUTOR = 5,
             NOTA_AVULSA = 6,
             // A transport document (CT-e) carried, whose key is the related movement's.
-            CTe = 7
+            CTe = 7,
+            // MibeVio's MDF-e window: the notes carried, the route and the loading cities.
+            MOVIMENTO_RELACIONADO = INF_NFE, PERCURSO = INF_PERCURSO, CARREGAMENTO = CIDADE_CARREGAMENTO
         }
 
         public enum TIPO_BUSCA

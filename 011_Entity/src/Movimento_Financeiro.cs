@@ -371,6 +371,11 @@ namespace Entity
             OUTRO_ENTRADA = OUTRO,
         }
 
+        /// <summary>
+        /// The instalment kinds by their stored letter (Tipo_Parcelamento; ToString is the letter): B is the bank slip, as Financeiro_Conta.TIPO_CONTA.BOLETA.
+        /// </summary>
+        public enum TIPO_PARCELAMENTO { B = 'B' }
+
         public enum FINALIDADE
         {
             [Description("Pagamento")]
@@ -380,6 +385,9 @@ namespace Entity
             // A line that receives open accounts: the change rules keep it apart from the payment lines.
             [Description("Conta a receber")]
             CONTA_RECEBER = 3,
+            // A movement's own payment.
+            [Description("Pagamento")] Normal = PAGAMENTO, [Description("Pagamento")] VENDA = PAGAMENTO,
+            [Description("Frete")] PAGAR_FRETE = FRETE
         }
 
         /// <summary>

@@ -389,73 +389,8 @@ namespace Entity
             /// </summary>
             [Description("NFCe")]
             NFCe = 65,
-            [Description("NFe")]
-            MODELO_55 = NFe,
-            [Description("NFe")] _55_NFE = NFe,
-            [Description("NFCe")] _65_NFCE = NFCe,
-            [Description("MDFe")] _58_MDFE = MDFE,
-            [Description("CFe")] _59_SAT_CFE = CFe,
-            [Description("NFCe")]
-            MODELO_65 = NFCe,
-            [Description("CFe")]
-            MODELO_59 = CFe,
-            [Description("MDFe")]
-            MODELO_58 = MDFE,
-            [Description("NFe")]
-            MODELO_1 = NFe,
-            [Description("NFCe")]
-            MODELO_2 = NFCe,
-            [Description("NFSe")]
-            NENHUM = NFSe,
-            [Description("NFe")]
-            ELETRONICA = NFe,
-            [Description("NFe")]
-            NFE = NFe,
-            [Description("NFe")]
-            NTF = NFe,
-            [Description("NFCe")]
-            NFCE = NFCe,
-            [Description("MDFe")]
-            MDFe = MDFE,
-            [Description("NFSe")]
-            NFSE = NFSe,
-            [Description("NFSe")]
-            MODELO_SERVICE = NFSe,
-            [Description("NFSe")]
-            SERVIÇO = NFSe,
-            [Description("NFSe")]
-            NFe_NFSe = NFSe,
-            [Description("CFe")]
-            SAT = CFe,
-            [Description("CFe")]
-            CFeSAT = CFe,
-            [Description("CFe")]
-            CUPOM_FISCAL = CFe,
-            [Description("CFe")]
-            SERVIÇO_60 = CFe,
-            [Description("NFCe")]
-            _65 = NFCe,
             [Description("CTe")]
             CTe = 57,
-            // The e-mail body: OUTRO has no access key or protocol (NFS-e), DANFE no recipient or total (MDF-e).
-            [Description("NFSe")]
-            OUTRO = NFSe,
-            [Description("MDFe")]
-            DANFE = MDFE,
-            // Gourmet's names of the models it sends.
-            [Description("NFe")] _55 = NFe,
-            [Description("CFe")] _59 = CFe,
-            [Description("NFSe")] _NFSe = NFSe,
-            // The PDV's service-invoice print and cancel (no DANFE model).
-            [Description("NFSe")] INVALIDO = NFSe,
-            [Description("NFCe")] NFC_E = NFCe,
-            [Description("CFe")] CF_E_ENT = CFe,
-            // MibeVio's names of the models (the sale window, XML export, cancelling; INDEFINIDO/_NONE as NENHUM).
-            [Description("NFe")] NotaFiscal = NFe, [Description("NFe")] Nfe = NFe, [Description("NFe")] NFE55 = NFe, [Description("NFe")] NF_E = NFe, [Description("NFe")] M55 = NFe,
-            [Description("NFCe")] NotaConsumidor = NFCe, [Description("NFCe")] Nfce = NFCe, [Description("NFCe")] NFCe65 = NFCe, [Description("NFCe")] NFC_e = NFCe,
-            [Description("CFe")] CupomFiscalEletronico = CFe, [Description("CFe")] NotaCupomFiscalEletronico = CFe, [Description("CFe")] CFE = CFe, [Description("CFe")] CF_E = CFe,
-            [Description("NFSe")] NotaFiscalServico = NFSe, [Description("NFSe")] NFS_E = NFSe, [Description("NFSe")] INDEFINIDO = NFSe, [Description("NFSe")] _NONE = NFSe,
-            [Description("MDFe")] _58 = MDFE, [Description("MDFe")] M58 = MDFE,
 		}
 
 		/// <summary>
@@ -498,21 +433,6 @@ namespace Entity
             /// </summary>
             [Description("D")]
             Denegada = 'D',
-            [Description("D")]
-            denegada_pelo_autorizador = Denegada,
-			[Description("P")]
-			pendente_de_retorno_apos_envio_do_lote = PENDENTE,
-			[Description("A")] AUTORIZADO = AUTORIZADA,
-			[Description("A")] Autorizada = AUTORIZADA,
-			[Description("C")] CANCELADO = CANCELADA,
-			[Description("C")] Cancelada = CANCELADA,
-			[Description("D")] DENEGADO = Denegada,
-			[Description("I")] INUTILIZADO = INUTILIZADA,
-			[Description("P")] NFePendente = PENDENTE,
-			// Gourmet: a note rejected in validation keeps its number and reads as pending; a
-			// delivered one is the authorised one.
-			[Description("P")] ERRO_DE_VALIDACAO = PENDENTE,
-			[Description("A")] ENTREGUE = AUTORIZADA
         }
 
 		/// <summary>
@@ -572,7 +492,8 @@ namespace Entity
 			[Description("Pendente")] Pendentes = PENDENTE,
 			[Description("")] Todos = NENHUMA,
 			// Issued in offline contingency and not authorised.
-			[Description("Contingência")] Rejeitados = CONTINGENCIA
+			[Description("Contingência")] Rejeitados = CONTINGENCIA,
+			[Description("")] __TODOS = NENHUMA
 		}
 
         /// <summary>
@@ -648,7 +569,10 @@ namespace Entity
             [Description("PROCESSANDO")] Recebida = PROCESSANDO,
             // Written for a lot still in process or answered with errors, apart from the city's own situations.
             [Description("NAO_CONCLUIDO")]
-            NAO_CONCLUIDO = 8
+            NAO_CONCLUIDO = 8,
+            // MibeVio's NFS-e window: a note to send is one the city has not received, a signed one came back rejected, one already sent is in process.
+            [Description("CONCLUIDO")] AUTORIZADO = CONCLUIDO, [Description("PROCESSANDO")] JA_ENVIADO = PROCESSANDO,
+            [Description("NAO_RECEBIDO")] ENVIAR = NAO_RECEBIDO, [Description("REJEITADO")] ASSINADO = REJEITADO
         }
 
         /// <summary>
@@ -723,7 +647,9 @@ namespace Entity
             ContingenciaOffLine = 9,
             SCAN = ContingenciaSCAN,
             Contingencia_DPEC = ContingenciaEPEC,
-            Autorizadora = Normal
+            Autorizadora = Normal,
+            // MibeVio's sale window: the NFC-e contingency is the offline one.
+            TipoNormal = Normal, TipoContigenciaNFCe = ContingenciaOffLine, TipoContigenciaFSDA = ContingenciaFSDA
         }
 
         /// <summary>
@@ -768,7 +694,8 @@ namespace Entity
             [Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
             [Description("Data da venda")] DATA_EMISSAO_NF = DATA_VENDA,
             [Description("Data da venda")] DATA_DE_MOVIMENTO = DATA_MOVIMENTO,
-            [Description("Data de autorização")] DATA_DE_VALIDADE = DATA_AUTORIZACAO
+            [Description("Data de autorização")] DATA_DE_VALIDADE = DATA_AUTORIZACAO,
+            [Description("Data de emissão")] hEmissao = DataEmissao, [Description("Data da venda")] Data_Vendas = DATA_VENDA, [Description("Data de autorização")] AUTORIZACAO = DATA_AUTORIZACAO
         }
         #endregion
 

@@ -583,7 +583,12 @@ namespace Entity
             [System.ComponentModel.Description("IRV")] IRV = 6,
             [System.ComponentModel.Description("IDT")] IDT = 7,
             [System.ComponentModel.Description("CombinadoPrincipal")] CombinadoPrincipal = 8,
-            [System.ComponentModel.Description("MovimentoDesmembrado")] MovimentoDesmembrado = 9
+            [System.ComponentModel.Description("MovimentoDesmembrado")] MovimentoDesmembrado = 9,
+            // MibeVio's sale window: an item the user adds is a sale item; the exchange cancels an item as a plain cancel.
+            [System.ComponentModel.Description("S")] USUARIO = SAIDA, [System.ComponentModel.Description("C")] OTHERS = CANCELADO,
+            // The stock windows: an item removed from a count, the items an imported XML brings into an entry.
+            [System.ComponentModel.Description("C")] COD_EXCLU_PRODUTO = CANCELADO,
+            [System.ComponentModel.Description("E")] ENTRADA_SAIDA = ENTRADA
         }
 
         /// <summary>

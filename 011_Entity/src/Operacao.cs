@@ -322,7 +322,30 @@ namespace Entity
             [DescriptionAttribute("AJM")] CONTAGEM_ESTOQUE = AJUSTE_MANUAL,
             // Checked for both directions, and for services, apart from the operations above; no operation here has these codes.
             [DescriptionAttribute("SERVICOS")] SERVICOS = 22,
-            [DescriptionAttribute("TRANSFERENCIA")] TRANSFERENCIA = 23
+            [DescriptionAttribute("TRANSFERENCIA")] TRANSFERENCIA = 23,
+            // MibeVio's names: the loan settlement windows (the settlement itself, and the return: from the customer when lent out, to the supplier when borrowed;
+            // INDEFINIDO leaves the settlement set-up on its outgoing side, whose sale search is VENDA), the sale window's searches, the SPED entry screen.
+            [DescriptionAttribute("AES")] ACERTO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("AES")] ACERTO_EMPRESTIMO_SAIDA_CONTA_CORRENTE = ACERTO_EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("AEE")] ACERTO_EMPRESTIMO_ENTRADA_CONTA_CORRENTE = ACERTO_EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("DEV")] ACERTO_EMPRESTIMO_SAIDA_DEVOLUCAO = DEVOLUCAO_CLIENTE,
+            [DescriptionAttribute("DEF")] ACERTO_EMPRESTIMO_ENTRADA_DEVOLUCAO = DEVOLUCAO_FORNECEDOR,
+            [DescriptionAttribute("DEF")] SAIDA_DEVOLUCAO = DEVOLUCAO_FORNECEDOR,
+            [DescriptionAttribute("EME")] ENTRADA_EMPRESTIMO = EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("VND")] INDEFINIDO = VENDA,
+            [DescriptionAttribute("VND")] MOVIMENTO_ESTOQUE = VENDA,
+            [DescriptionAttribute("COM")] Entrada = COMPRA,
+            [DescriptionAttribute("COM")] MERCADORIA_PARA_REVENDA = COMPRA,
+            [DescriptionAttribute("PED")] PEDIDO = PEDIDO_DE_COMPRA,
+            [DescriptionAttribute("GRE")] OPERACAO_CHEGADA_CORTESIA = GRATIS_ENTRADA,
+            [DescriptionAttribute("EME")] OPERACAO_CHEGADA_EM_CONSIGNACAO = EMPRESTIMO_ENTRADA,
+            // The stock windows' names: the purchase order, the entry's loans (both directions need a settlement date), the consigned
+            // entry whose suppliers take a commission, the transfer's outgoing operation.
+            [DescriptionAttribute("PED")] Pedido_de_Compra = PEDIDO_DE_COMPRA,
+            [DescriptionAttribute("EME")] Emprest_Item = EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("EMS")] Emprest_Mercadoria = EMPRESTIMO_SAIDA,
+            [DescriptionAttribute("EME")] Entrada_Comissao = EMPRESTIMO_ENTRADA,
+            [DescriptionAttribute("TRS")] Mercantil = TRANSFERENCIA_SAIDA
         }
 
 
@@ -535,7 +558,10 @@ namespace Entity
             AoEfetivar,
             // Stock moved only when someone confirms it by hand.
             [DescriptionAttribute("Confirmar manual")]
-            CONFIRMAR_MANUAL
+            CONFIRMAR_MANUAL,
+            // An entry that moves stock does so when saved.
+            [DescriptionAttribute("Ao gravar")]
+            BAIXAR_ESTOQUE = AO_GRAVAR
         }
 
     }

@@ -117,6 +117,8 @@ namespace Entity
             [Description("None")] PLANO = NONE,
             [Description("None")] SINTETICO = NONE,
             [Description("None")] Secundário = NONE,
+            // The entry config's account search: either kind.
+            [Description("None")] ENTRADA_SAIDA = NONE,
         }
 
        

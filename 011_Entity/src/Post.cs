@@ -18,7 +18,8 @@ namespace Entity
 
         public enum CATEGORIA
         {
-            ESTOQUE = 1, COMERCIAL = 2, FINANCEIRO = 3, CRM = 4, CONFIGURACOES = 5, OUTROS = 6, RELEASE = 7, NOTICIA = 8
+            ESTOQUE = 1, COMERCIAL = 2, FINANCEIRO = 3, CRM = 4, CONFIGURACOES = 5, OUTROS = 6, RELEASE = 7, NOTICIA = 8,
+            AvisoVersao = RELEASE
         }
 
         #endregion

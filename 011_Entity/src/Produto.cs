@@ -35,7 +35,8 @@ namespace Entity
             [Description("N")] Unidade = NORMAL,
             [Description("N")] FINAL = NORMAL,
             [Description("K")] KIT = 'K',
-            [Description("K")] kit = KIT
+            [Description("K")] kit = KIT,
+            [Description("G")] COMERCIALGRADE = GRADE
         }
 
         public const string SEM_GETIN = "SEM GTIN";
@@ -380,7 +381,8 @@ namespace Entity
         {
             [Description("Não")] SIMPLES = 0,
             [Description("Largura x altura")] LxA = 1,
-            [Description("Largura x altura x profundidade")] LxAxP = 2
+            [Description("Largura x altura x profundidade")] LxAxP = 2,
+            [Description("Largura x altura x profundidade")] L_A_P = LxAxP
         }
 
         public enum CAMPOS_FOR_ALTERACAO_LOTE
@@ -440,7 +442,8 @@ namespace Entity
             [Description("Fracionado")] FRACIONADO_E_QTD_DECIMAIS = FRACIONADO,
             [Description("Fracionado")] VendaFracionada = FRACIONADO,
             [Description("")] INVALIDO = NONE,
-            [Description("")] Selecione = NONE
+            [Description("")] Selecione = NONE,
+            [Description("")] NENHUM = NONE, [Description("Classificação Mercadológica")] CLASSIFICACAO_MERCADOLOGICA = CLASSIFICACAO
         }
 
         public enum SINCRONIZAR_IFOOD
@@ -502,7 +505,8 @@ namespace Entity
             [Description("Cadastrados a partir de...")] DATACADASTRO = CADASTRADOS_A_PARTIR,
             [Description("Comprados a partir de...")] ENTRADA = COMPRADOS_A_PARTIR,
             [Description("Sem alteração de preço desde...")] DATAALTERACAO = SEM_ALTERACAO_PRECO_DESDE,
-            [Description("Com alteração de preço desde...")] ELTALTERACAO = ComAlteracaoPrecoDesde
+            [Description("Com alteração de preço desde...")] ELTALTERACAO = ComAlteracaoPrecoDesde,
+            [Description("Não filtrar")] NAO_FILTRA = NAO_FILTRAR
         }
 
 

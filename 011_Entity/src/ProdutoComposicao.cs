@@ -11,6 +11,9 @@ namespace Entity
     [Serializable]
     public class ProdutoComposicao
     {
+        /// <summary>A deep copy (the exchange windows edit the copy and keep the original).</summary>
+        public object Clone() => Util.CustomClasses.Converter.Clone(this);
+
         public enum TIPO
         {
             [Description("")]

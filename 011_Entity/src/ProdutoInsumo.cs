@@ -105,6 +105,7 @@ namespace Entity {
             PRODUTO_FINAL = 2,
             [Description("Perda")]
             PERDA = 3,
+            [Description("Produto final")] PRODUTOFINAL = PRODUTO_FINAL
         }
     }
 }

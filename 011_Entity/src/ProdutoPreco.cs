@@ -395,7 +395,8 @@ namespace Entity
         {
             AUMENTAR = 1,
             DIMINUIR = 2,
-            MANTER = 3
+            MANTER = 3,
+            CustomizadoValor = 4
         }
 
         public enum VALOR_ARREDONDAMENTO

@@ -56,7 +56,8 @@ namespace Entity {
             [Description("Em transporte")] Faturado = TRANSPORTE,
             // Search option: every state before the end.
             [Description("Em aberto ou não finalizado")]
-            EmberaberoOuNaoFinalizado = 6
+            EmberaberoOuNaoFinalizado = 6,
+            [Description("None")] TODOS = NONE
         }
         public Guid Ide { get; set; }
         public int Id { get; set; }

@@ -46,8 +46,8 @@ namespace Entity
             /// </summary>
             ANEXO_III = 3,
             ANEXO_IV = 4,
-            ANEXO_V = 5
-
+            ANEXO_V = 5,
+            Anexo1 = ANEXO_I
         }
     }
 }

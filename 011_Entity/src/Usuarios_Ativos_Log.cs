@@ -130,7 +130,8 @@ namespace Entity
             [Description("A")] Ativo = ATIVO,
             // A station waiting for its activation to be authorised.
             [Description("P")] Autorizar = PENDENTE,
-            [Description("I")] Inativo = INATIVO
+            [Description("I")] Inativo = INATIVO,
+            [Description("I")] Bloqueado = INATIVO
         }
         #endregion 
     }

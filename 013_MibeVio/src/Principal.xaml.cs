@@ -162,11 +162,11 @@ namespace MibeVio
 
             // Full export only runs when three things hold: the branch enables the bot, the user
             // is not denied automatic XML, and the bot validation allows an export now.
-            runExport = Login.get.Filial.isInicializarBot() && BLL.CommonBLL.valPermissaoNegativaBoolean<Tela>(Tela.Nao_Permite_Gerar_XML_Automatico) && BLL.BotXmlBLL.checkValidExportXML();
+            runExport = Login.get.Filial.isInicializarBot() && BLL.CommonBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico) && BLL.BotXmlBLL.checkValidExportXML();
 
             // Pendency-only checking receives runExport. processExportXML uses it only when no
             // full export runs, because the export already checks pendencies itself.
-            runPendencias = Login.get.Filial.isInicializarBot() && BLL.CommonBLL.valPermissaoNegativaBoolean<Tela>(Tela.Nao_Permite_Gerar_XML_Automatico) && BLL.BotXmlBLL.checkValidVerificarPendencias(runExport);
+            runPendencias = Login.get.Filial.isInicializarBot() && BLL.CommonBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico) && BLL.BotXmlBLL.checkValidVerificarPendencias(runExport);
 
             inicioView = new Inicio_View(this);
 
@@ -184,7 +184,7 @@ namespace MibeVio
 
             // Decides whether pendency cards are loaded rallenorlly at start-up. The same flag
             // is checked again after the background work in asyncComplete.
-            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && BLL.CommonBLL.valPermissaoNegativaBoolean<Tela>(Tela.NaoPermiteCarregarPendenciaNaInicializacao);
+            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && BLL.CommonBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteCarregarPendenciaNaInicializacao);
             
             navegateView(inicioView);
             // The frame Tag records which main view is showing: I, C, F, R, A or O.
@@ -199,7 +199,7 @@ namespace MibeVio
         /// </summary>
         private void fillShowPendencias()
         {
-            allowShowPendencias = BLL.CommonBLL.valPermissaoNegativaBoolean<Entity.Tela>(Entity.Tela.NaoPermiteVisualizarPendenciasNaInicializacao);
+            allowShowPendencias = BLL.CommonBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteVisualizarPendenciasNaInicializacao);
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace MibeVio
 
                 // The agenda opens only when the user holds the permission and has chosen to show
                 // the agenda at start-up.
-                if (BLL.CommonBLL.valPermissaoBool<Entity.Tela>(Entity.Tela.AgendaInicial))
+                if (BLL.CommonBLL.valPermissaoBool(Entity.Tela.AgendaInicial))
                     if (Login.get.User.ExibirAgendaInicial)
                         callAgendaMibevio();
 
@@ -392,18 +392,18 @@ namespace MibeVio
                     // The second argument is the note status to search for: 5 here and 4 for the
                     // contingency step. execComportamento uses it instead of the class-wide
                     // status.
-                    execComportamento(Movimento_NFe.MODELO.NFE, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFe, 5, progress);
                     passo++;
                     strExportXML = passo.ToString() + ">   Verificando NFCe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO.NFCE, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 5, progress);
                     passo++;
                     strExportXML = passo.ToString() + ">   Verificando NFCe em contigência";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO.NFCE, 4, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 4, progress);
                     strExportXML = passo.ToString() + ">   Verificando NFSe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO.NFSE, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFSe, 5, progress);
                 }
 
                 passo++;
@@ -417,90 +417,90 @@ namespace MibeVio
                 progress.Report(20);
                 // The generated XML files go into botTempPath. The returned movements are kept for
                 // the pendency check after the mail.
-                listNfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFE, tipoDataRelatorio, true).ToList();
+                listNfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFe, tipoDataRelatorio, true).ToList();
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO.NFE);
+                genReport(Movimento_NFe.MODELO.NFe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO.NFE);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO.NFE);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos NFC-e ";
                 progress.Report(20);
-                listNfce = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFCE, tipoDataRelatorio, true).ToList();
+                listNfce = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio, true).ToList();
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO.NFCE);
+                genReport(Movimento_NFe.MODELO.NFCe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO.NFCE);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFCe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO.NFCE);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFCe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos CF-e ";
                 progress.Report(20);
-                listCfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.CFE, tipoDataRelatorio, true).ToList();
+                listCfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.CFe, tipoDataRelatorio, true).ToList();
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO.CFE);
+                genReport(Movimento_NFe.MODELO.CFe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO.CFE);
+                genReportPorRecebimento(Movimento_NFe.MODELO.CFe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO.CFE);
+                genReportPorCFOP(Movimento_NFe.MODELO.CFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos NFS-e ";
                 progress.Report(20);
-                listNfse = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFSE, tipoDataRelatorio, true).ToList();
+                listNfse = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFSe, tipoDataRelatorio, true).ToList();
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO.NFSE);
+                genReport(Movimento_NFe.MODELO.NFSe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFS-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO.NFSE);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFSe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFS-e emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO.NFSE);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFSe);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFS-e emitidas";
                 progress.Report(20);
-                genReportNfseEmitidas(Movimento_NFe.MODELO.NFSE);
+                genReportNfseEmitidas(Movimento_NFe.MODELO.NFSe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos NF-e de entrada";
                 progress.Report(20);
                 // Incoming NF-e XML goes to the Entrada subfolder, and recipient manifest XML goes
                 // to the base folder. The return value is not used for the pendency check.
-                BLL.Movimento_NFeBLL.genXML(Login.get.Filial, Movimento.TIPO_MOVIMENTO.ENTRADA, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO.NFE, tipoDataRelatorio, true);
+                BLL.Movimento_NFeBLL.genXML(Login.get.Filial, Movimento.TIPO_MOVIMENTO.ENTRADA, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO.NFe, tipoDataRelatorio, true);
                 BLL.ManifestoDestinatarioBLL.genXML(Login.get.Filial, new DateRange(datain, datafn), botTempPath);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de entrada";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO.NFE, null, Movimento.TIPO_MOVIMENTO.ENTRADA);
+                genReport(Movimento_NFe.MODELO.NFe, null, Movimento.TIPO_MOVIMENTO.ENTRADA);
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de entrada emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO.NFE, Movimento.TIPO_MOVIMENTO.ENTRADA);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe, Movimento.TIPO_MOVIMENTO.ENTRADA);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Compactando arquivos ";
@@ -550,10 +550,10 @@ namespace MibeVio
                 datain = BLL.BotXmlBLL.getDataINForExportXML();
                 datafn = BLL.BotXmlBLL.getDataFNForExportXML(datain); 
 
-                processVerificarPendencias(progress, BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFE, tipoDataRelatorio, false),
-                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFCE, tipoDataRelatorio, false),
-                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.CFE, tipoDataRelatorio, false),
-                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFSE, tipoDataRelatorio, false),
+                processVerificarPendencias(progress, BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFe, tipoDataRelatorio, false),
+                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio, false),
+                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.CFe, tipoDataRelatorio, false),
+                                                     BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFSe, tipoDataRelatorio, false),
                                                      datain, datafn);
 
                 passo++;
@@ -592,7 +592,7 @@ namespace MibeVio
                             // sets the model before authorising.
                             Movimento x = BLL.MovimentoBLL.get(m.Ide);
                             x.setTipo_NFe_Emissao = modelo;
-                            if(!modelo.Equals(Movimento_NFe.MODELO.NFSE))
+                            if(!modelo.Equals(Movimento_NFe.MODELO.NFSe))
                                 BLL.NFeBLL.sendAutorizacaoNF(x);
                             else
                                 BLL.PlugNotas.NfsePlugNotasBLL.atualizaStatusCompletoXmlNfse(x);
@@ -838,7 +838,7 @@ namespace MibeVio
                 if (dias_registro <= 7)
                 {
                     if (DXSplashScreen.IsActive) DXSplashScreen.Close();
-                    if (BLL.CommonBLL.valPermissaoNegativaBoolean<Entity.Tela>(Tela.Nao_Exibir_Aviso_Vencimento) || dias_registro < 0)
+                    if (BLL.CommonBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento) || dias_registro < 0)
                     {
                         Liberacao_AvisoUI _registro = new Liberacao_AvisoUI(dias_registro);
                         _registro.ShowDialog();

@@ -227,8 +227,8 @@ namespace Gourmet
             criaTecladoOnlyNumbers(KeyboardReserva, incluiVirgula, incluiMais);
             criaTecladoOnlyNumbers(KeyboardDescAcresc, incluiVirgula, incluiMais);
             criaTecladoOnlyNumbers(KeyboardTEF, incluiVirgula, incluiMais);
-            criaTecladoAlpha(KeyboardAlpha);
-            criaTecladoAlpha(KeyboardAlphaSearch);
+            KeyboardAlpha.criaTecladoAlpha();
+            KeyboardAlphaSearch.criaTecladoAlpha();
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using System.Windows.Documents;
 using Util.Extensions;
 using Entity.Configs;
 using Entity.Enumerators;
+using BLL.ReceitaWs;
 using Util.CustomClasses;
 using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
 
@@ -133,7 +134,7 @@ namespace Gourmet
                         addCliente(false);
                         break;
                     case TIPO_INPUT.VERIFICA_OBS_CLIENTE:
-                        new InputView.CadastrarClienteUI(principal, this, InputView.CadastrarClienteUI.FINALIDADE.DEFINIR_DELIVERY, camposCPF: selCliente, isEditar: true);
+                        new InputView.CadastrarClienteUI(principal, this, InputView.CadastrarClienteUI.FINALIDADE.DEFINIR_DELIVERY, cliente: selCliente);
                         break;
                     case TIPO_INPUT.RESERVA_MESA:
                         callAddReservaMesa();
@@ -211,7 +212,7 @@ namespace Gourmet
                 this.TipoSearch = TIPO_SEARCH.CLIENTES;
 
                 hideAllLayouts();
-                showSearchLayout(hideBtnConsultaAvancada: false);
+                showSearchLayout(false);
                 showSearchCliente();
                 showFieldsCliente();
 
@@ -585,7 +586,7 @@ namespace Gourmet
                 if(Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY) && selCliente.Obs.isNotEmpty())
                     principal.callInputObsParaCliente(false);
                 else if (!Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_GERAR_CREDITO) && (Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY) || !principal.vendaRapidaView.selObject.isNotDelivery()))
-                    new InputView.CadastrarClienteUI(principal, this, InputView.CadastrarClienteUI.FINALIDADE.DEFINIR_DELIVERY, camposCPF: selCliente, isEditar: true);
+                    new InputView.CadastrarClienteUI(principal, this, InputView.CadastrarClienteUI.FINALIDADE.DEFINIR_DELIVERY, cliente: selCliente);
                 else
                     principal.confirmAndCloseInput();
             }

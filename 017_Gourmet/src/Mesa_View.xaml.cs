@@ -724,7 +724,7 @@ namespace Gourmet
                 // triggered.
                 LogBLL.save(Tipo.PDVGourmet, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, f);
 
-                WinSpool.Driver.AcionaGavetaNF();
+                BLL.WinSpool.Driver.AcionaGavetaNF();
             }
             catch (Exception ex)
             {

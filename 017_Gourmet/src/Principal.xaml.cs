@@ -251,22 +251,22 @@ namespace Gourmet
                     progress.Report(20);
                     // The number passed as statusNota selects which document status
                     // execComportamento lists.
-                    execComportamento(Movimento_NFe.MODELO._55, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFe, 5, progress);
                     passo += 1;
                     strExportXML = passo.ToString() + ">   " + "Verificando NFCe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO._65, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 5, progress);
                     passo += 1;
                     strExportXML = passo.ToString() + ">   " + "Verificando NFCe em contigência";
                     progress.Report(20);
                     // Same model as the line above but with a different status number, so NFC-e
                     // documents are handled in two separate passes.
-                    execComportamento(Movimento_NFe.MODELO._65, 4, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 4, progress);
                     // passo is not incremented here, so this message repeats the previous step
                     // number.
                     strExportXML = passo.ToString() + ">   " + "Verificando NFSe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO._NFSe, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFSe, 5, progress);
                 }
                 #endregion
 
@@ -285,7 +285,7 @@ namespace Gourmet
                 strExportXML = passo.ToString() + ">   " + "Gerando arquivos NF-e ";
                 progress.Report(20);
                 //XML NFe's
-                listNfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._55, tipoDataRelatorio, gerarSomenteAutorizadasEntregues: true).ToList();
+                listNfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFe, tipoDataRelatorio, forBot: true).ToList();
                 #endregion
 
                 #region passo 3a1 - gerando relatório NFe emitidas
@@ -294,21 +294,21 @@ namespace Gourmet
                 progress.Report(20);
                 // Each report is written as a fixed file name inside botTempPath, named after the
                 // model, so a later report with the same name overwrites the earlier one.
-                genReport(Movimento_NFe.MODELO._55);
+                genReport(Movimento_NFe.MODELO.NFe);
                 #endregion
 
                 #region passo 3a1a - gerando relatório nfe emitidas por tipo de recebimento
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._55);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFe);
                 #endregion
 
                 #region passo 3a1b - gerando relatório nfe emitidas agrupadas por cfop
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._55);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe);
                 #endregion
 
                 #region passo 3b - gerando arquivos NFC-e
@@ -316,28 +316,28 @@ namespace Gourmet
                 strExportXML = passo.ToString() + ">   " + "Gerando arquivos NFC-e ";
                 progress.Report(20);
                 //XML NFCe's
-                listNfce = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._65, tipoDataRelatorio, gerarSomenteAutorizadasEntregues: true).ToList();
+                listNfce = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio, forBot: true).ToList();
                 #endregion
 
                 #region passo 3b1 - gerando relatório nfce emitidas
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFC-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._65);
+                genReport(Movimento_NFe.MODELO.NFCe);
                 #endregion
 
                 #region passo 3b1a - gerando relatório nfce emitidas por tipo de recebimento
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFC-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._65);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFCe);
                 #endregion
 
                 #region passo 3b1b - gerando relatório nfce emitidas agrupadas por cfop
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._65);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFCe);
                 #endregion
 
                 #region passo 3c - gerando arquivos CF-e
@@ -345,14 +345,14 @@ namespace Gourmet
                 strExportXML = passo.ToString() + ">   " + "Gerando arquivos CF-e ";
                 progress.Report(20);
                 //XML CFe's
-                listCfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._59, tipoDataRelatorio, gerarSomenteAutorizadasEntregues: true).ToList();
+                listCfe = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.CFe, tipoDataRelatorio, forBot: true).ToList();
                 #endregion
 
                 #region passo 3c1 - gerando relatório CFe's emitidas
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de CF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._59);
+                genReport(Movimento_NFe.MODELO.CFe);
 
                 #endregion
 
@@ -360,14 +360,14 @@ namespace Gourmet
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de CF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._59);
+                genReportPorRecebimento(Movimento_NFe.MODELO.CFe);
                 #endregion
 
                 #region passo 3c1b - gerando relatório cfe emitidas agrupadas por cfop
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de CF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._59);
+                genReportPorCFOP(Movimento_NFe.MODELO.CFe);
                 #endregion
 
                 #region passo 3d - gerando arquivos NFS-e
@@ -376,7 +376,7 @@ namespace Gourmet
                 strExportXML = passo.ToString() + ">   " + "Gerando arquivos NFS-e ";
                 progress.Report(20);
                 //XML NFSe's
-                listNfse = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._NFSe, tipoDataRelatorio, gerarSomenteAutorizadasEntregues: true).ToList();
+                listNfse = BLL.Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFSe, tipoDataRelatorio, forBot: true).ToList();
                 #endregion
 
                 #region passo 3d1 - gerando relatório nfse emitidas
@@ -384,7 +384,7 @@ namespace Gourmet
                 // The message text names NF-e even though this step builds the NFS-e report.
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._NFSe);
+                genReport(Movimento_NFe.MODELO.NFSe);
 
                 #endregion
 
@@ -392,20 +392,20 @@ namespace Gourmet
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFS-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._NFSe);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFSe);
                 #endregion
                 #region passo 3d1b - gerando relatório nfse emitidas agrupadas por cfop
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFS-e emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._NFSe);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFSe);
                 #endregion
 
                 #region passo 3d1c - gerando relatório nfse emitidas
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NFS-e emitidas";
                 progress.Report(20);
-                genReportNfseEmitidas(Movimento_NFe.MODELO._NFSe);
+                genReportNfseEmitidas(Movimento_NFe.MODELO.NFSe);
                 #endregion
 
                 #region passo 3e - gerando NF-e's de entrada
@@ -413,7 +413,7 @@ namespace Gourmet
                 strExportXML = passo.ToString() + ">   " + "Gerando arquivos NF-e de entrada";
                 progress.Report(20);
                 //XML NFe's de Entrada
-                BLL.Movimento_NFeBLL.genXML(Login.get.Filial, Movimento.TIPO_MOVIMENTO.ENTRADA, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO._55, tipoDataRelatorio, gerarSomenteAutorizadasEntregues: true);
+                BLL.Movimento_NFeBLL.genXML(Login.get.Filial, Movimento.TIPO_MOVIMENTO.ENTRADA, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO.NFe, tipoDataRelatorio, forBot: true);
                 // Recipient manifest files go straight to botTempPath, next to the outbound files.
                 ManifestoDestinatarioBLL.genXML(Login.get.Filial, new Util.Collections.DateRange(datain, datafn), botTempPath);
                 #endregion
@@ -424,14 +424,14 @@ namespace Gourmet
                 progress.Report(20);
                 // With ENTRADA, genReport writes to strDestinoEntrada. The CFOP report below does
                 // the same.
-                genReport(Movimento_NFe.MODELO._55, tipo: Movimento.TIPO_MOVIMENTO.ENTRADA);
+                genReport(Movimento_NFe.MODELO.NFe, tipo: Movimento.TIPO_MOVIMENTO.ENTRADA);
                 #endregion
 
                 #region passo 3e2 - gerando relatório NF-e de entrada agrupadas por cfop
                 passo += 1;
                 strExportXML = passo.ToString() + ">   " + "Gerando relatório de NF-e de entrada emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._55, tipo: Movimento.TIPO_MOVIMENTO.ENTRADA);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe, tipo: Movimento.TIPO_MOVIMENTO.ENTRADA);
                 #endregion
 
                 #region passo 4
@@ -497,13 +497,13 @@ namespace Gourmet
                 // check covers the same dates.
                 datain = BotXmlBLL.getDataINForExportXML();
                 datafn = BotXmlBLL.getDataFNForExportXML(datain);
-                // Each list is loaded with timeOut: false. tipoDataRelatorio is set only by the
-                // export branch, so here it keeps its default or the value from an earlier run.
+                // tipoDataRelatorio is set only by the export branch, so here it keeps its default
+                // or the value from an earlier run.
                 processVerificarPendencias(progress,
-                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO._55, tipoDataRelatorio, timeOut: false),
-                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO._65, tipoDataRelatorio, timeOut: false),
-                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO._59, tipoDataRelatorio, timeOut: false),
-                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO._NFSe, tipoDataRelatorio, timeOut: false),
+                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFe, tipoDataRelatorio),
+                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio),
+                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.CFe, tipoDataRelatorio),
+                    MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFSe, tipoDataRelatorio),
                     datain,
                     datafn);
             }
@@ -539,7 +539,7 @@ namespace Gourmet
                     var movimento = MovimentoBLL.get(mov.Ide);
                     movimento.setTipo_NFe_Emissao = modelo;
                     //transmitindo a nota e não aparecendo na tela
-                    if (!modelo.Equals(Movimento_NFe.MODELO._NFSe))
+                    if (!modelo.Equals(Movimento_NFe.MODELO.NFSe))
                         NFeBLL.sendAutorizacaoNF(movimento);
                     else
                         BLL.PlugNotas.NfsePlugNotasBLL.atualizaStatusCompletoXmlNfse(movimento);
@@ -2284,7 +2284,7 @@ namespace Gourmet
             {
                 selMovimento.setTipo_NFe_Emissao = modeloDfe;
                 if (selMovimento.Dados_NFe.NFe_Situacao.isEmpty()
-                            || selMovimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.ERRO_DE_VALIDACAO.toStringDescription()))
+                            || selMovimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                 {
                     // Products are loaded only once for each movement before sending.
                     if (!selMovimento.Items_Carregados)
@@ -2296,12 +2296,12 @@ namespace Gourmet
                     sendNFe.ShowDialog();
                     selMovimento = sendNFe.selObject;
                 }
-                else if (new string[] { Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(), Movimento_NFe.SITUACAO.ENTREGUE.toStringDescription() }.Contains(selMovimento.Dados_NFe.NFe_Situacao))
+                else if (new string[] { Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(), Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription() }.Contains(selMovimento.Dados_NFe.NFe_Situacao))
                 {
-                    if (selMovimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO._65))
+                    if (selMovimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFCe))
                         TicketBLL.printNfce(selMovimento, false);
                     else
-                    if (selMovimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO._59))
+                    if (selMovimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.CFe))
                         TicketBLL.printCfe(selMovimento, false);
                 }
                 else
@@ -2342,18 +2342,18 @@ namespace Gourmet
         /// </summary>
         void sendDfeFromMovimentos(List<Movimento> listMovimentos)
         {
-            var status = new List<string>() { string.Empty, Movimento_NFe.SITUACAO.ERRO_DE_VALIDACAO.toStringDescription() };
+            var status = new List<string>() { string.Empty, Movimento_NFe.SITUACAO.PENDENTE.toStringDescription() };
             foreach (Movimento m in listMovimentos)
             {
                 if (m.Efetivado && status.Contains(m.NFCe.NFe_Situacao) &&
                         (Login.get.Gourmet.ImprimeMovAuto.Equals((int)Entity.Enumerators.TipoImpressaoRallenorMovimento.SOMENTE_NFCE) ||
                                 m.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.SelfSendNfce).Any()))
-                    this.sendDfe(m, Movimento_NFe.MODELO._65, true);
+                    this.sendDfe(m, Movimento_NFe.MODELO.NFCe, true);
                 else
                     if (m.Efetivado && status.Contains(m.CFe.NFe_Situacao) &&
                             (Login.get.Gourmet.ImprimeMovAuto.Equals((int)Entity.Enumerators.TipoImpressaoRallenorMovimento.SOMENTE_CFE) ||
                                     m.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.SelfSendCfe).Any()))
-                    this.sendDfe(m, Movimento_NFe.MODELO._59, true);
+                    this.sendDfe(m, Movimento_NFe.MODELO.CFe, true);
             }
         }
 

@@ -239,7 +239,7 @@ namespace Gourmet
         {
             if (vendaRapida.desmembramentoMesaAtivo)
             {
-                icMovFinanceiros.ItemsSource = selMovimento.FinanceiroOnlyAtivos.Where(i => i.Tipo != Movimento_Financeiro.TIPO.RECEBIMENTO_CLIENTE.toValue()).ToList();
+                icMovFinanceiros.ItemsSource = selMovimento.FinanceiroOnlyAtivos.Where(i => i.Tipo != Movimento_Financeiro.TIPO.RECEBIMENTO_CLIENTE.toStringDescription()).ToList();
             }
             else
             {
@@ -479,7 +479,7 @@ namespace Gourmet
                 decimal totalTroco = vendaRapida.movimentoOrDesmembrado.FinanceiroOnlyAtivos.Where(i => i.isTroco()).Sum(i => i.Valor);
 
                 if (totalProdutos < totalFinaceiro || totalTroco.isGreaterThanZero())
-                    movFinTroco = MovimentoBLL.createTroco(vendaRapida.movimentoOrDesmembrado, totalFinaceiro - totalProdutos);
+                    movFinTroco = MovimentoBLL.createTroco(vendaRapida.movimentoOrDesmembrado, totalFinaceiro - totalProdutos, true);
             }
 
             return movFinTroco;
@@ -564,14 +564,14 @@ namespace Gourmet
                     imprimeEfetivacaoFiscal.Contains(Login.get.Gourmet.ImprimeMovAuto) ||
                     selMovimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce)))
                 {
-                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.NFC_E);
+                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.NFCe);
                 }
                 else if (selMovimento.Efetivado &&
                        (forceSendCfe ||
                        imprimeConclusao.Contains(Login.get.Gourmet.ImprimeMovAuto) ||
                        selMovimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendCfe)))
                 {
-                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.CF_E_ENT);
+                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.CFe);
                 }
 
                 if (imprimeEfetivacao.Contains(Login.get.Gourmet.ImprimeMovAuto) ||

@@ -715,7 +715,7 @@ namespace Gourmet
 
         public void desmarcaBotoesMovProd()
         {
-            FindVisualChildren<Tile>(icItens).ForEach((i) =>
+            App.FindVisualChildren<Tile>(icItens).ForEach((i) =>
             {
                 // Combo tiles keep their own background when deselected; all other tiles go back
                 // to the unselected one.

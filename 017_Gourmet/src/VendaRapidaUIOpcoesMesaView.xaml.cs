@@ -355,7 +355,7 @@ namespace Gourmet
         }
 
         private void btnPrintCfe_Click(object sender, RoutedEventArgs e)
-        { vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.SAT); }
+        { vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.CFe); }
 
         private void btnPrintCancelaCfe_Click(object sender, RoutedEventArgs e)
         {
@@ -578,7 +578,7 @@ namespace Gourmet
                 bool transformarEmCredito = false;
                 vendaRapidaUi.principal.clearResult();
 
-                MovimentoBLL.isValidEfetivar(vendaRapidaUi.selObject);
+                MovimentoBLL.isValidEfetivar(vendaRapidaUi.selObject, Movimento_Financeiro.TIPO.DINHEIRO);
 
                 // Only active financial lines of type Troco count. When none exists, no prompt
                 // appears and the change is not turned into credit.

@@ -21,7 +21,6 @@ using System.Windows.Threading;
 using Util;
 using Util.Exceptions;
 using WpfKb.Controls;
-using KeyboardExtensions = BLL.KeyboardExtensions;
 using EnumExt = Util.Extensions.EnumExtension;
 using GuidExt = Util.Extensions.GuidExtension;
 
@@ -274,7 +273,7 @@ namespace Gourmet
             this.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() =>
             {
                 desmarcaBotoesMovProd();
-                foreach (Tile item in FindVisualChildren<Tile>(icItens))
+                foreach (Tile item in App.FindVisualChildren<Tile>(icItens))
                 {
                     if (((Movimento_Produto)item.Content).Ide.Equals(movProd.Ide))
                         item.Background = frmMarcada;

@@ -392,7 +392,7 @@ namespace Gourmet
                 this.selCombinado = ((Classificacao_MercadologicaWrapper)tile.Content).Produto;
 
                 selMovProdutoCombinado = BLL.Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(this.selCombinado, v.selMov_Prod, v.selObject, v.selVendedor, v.selTabela);
-                v.incluiAdicionalCombinadoOuKit(isCombinado: true);
+                v.incluiAdicionalCombinadoOuKit(itemCombinado: true);
 
                 // Actions stay hidden when the current row is itself a kit item; otherwise the
                 // first combination included reveals them.

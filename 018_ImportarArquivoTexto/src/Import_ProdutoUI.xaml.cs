@@ -259,7 +259,7 @@ namespace ImportarArquivoTexto
             // There are three modes. Clear sets the none entry, default applies fillCampoPadrao,
             // and otherwise the saved config is applied.
             if (limparCampos)
-                cbe.SelectedIndex = ProdutoImportCampos.Machine_Name.toInt();
+                cbe.SelectedIndex = ProdutoImportCampos.None.toInt();
             else if (camposPadrao)
             {
                 BLL.ProdutoImportCsvBLL.fillCampoPadrao(cbe, linha, custoPadrao, tabelasPreco, filiais);
@@ -281,7 +281,7 @@ namespace ImportarArquivoTexto
         private void checkTabelasAndFiliais(ComboBoxEdit cbe)
         {
             //verifica se é tabela, adiciona selecionada na lista
-            if (((ProdutoImportWrapper)cbe.SelectedItem).Item.Contains(ProdutoImportTipo.Tabela_Preco.ToString()))
+            if (((ProdutoImportWrapper)cbe.SelectedItem).Item.Contains(ProdutoImportTipo.Tabela.ToString()))
             {
                 // Valor holds the id among other characters, and only its digits are kept.
                 var tabelaSelecionadaId = ((ProdutoImportWrapper)cbe.SelectedItem).Valor.removeCaracteresExcetoOnlyNumero().toInt();
@@ -289,7 +289,7 @@ namespace ImportarArquivoTexto
                 tabelasPrecoSelecionadas.Add(tabelasPreco.Find(i => i.Id.Equals(tabelaSelecionadaId)));
             }
             //verifica se é filial, adiciona selecionada na lista
-            if (((ProdutoImportWrapper)cbe.SelectedItem).Item.Contains(ProdutoImportTipo.Filial.ToString()))
+            if (((ProdutoImportWrapper)cbe.SelectedItem).Item.Contains(ProdutoImportTipo.Estoque.ToString()))
             {
                 var filialSelecionadaCodigo = ((ProdutoImportWrapper)cbe.SelectedItem).Valor.removeCaracteresExcetoOnlyNumero().toInt();
                 // Branches are matched by Codigo, and removal matches "Estoque filial " + Codigo.
@@ -394,7 +394,7 @@ namespace ImportarArquivoTexto
             if (campoCodigoAdicionado(campo))
             {
                 bStatus.Content = "Campo código já selecionado.";
-                cbe.SelectedIndex = ProdutoImportCampos.Machine_Name.toInt();
+                cbe.SelectedIndex = ProdutoImportCampos.None.toInt();
             }
             else
             {
@@ -425,7 +425,7 @@ namespace ImportarArquivoTexto
             {
                 colunasSelecionadas.RemoveAt(index);
                 var item = camposSelecionados[index];
-                if (item.Contains(ProdutoImportTipo.Tabela_Preco.ToString()))
+                if (item.Contains(ProdutoImportTipo.Tabela.ToString()))
                 {
                     foreach (var item2 in tabelasPrecoSelecionadas)
                     {
@@ -436,7 +436,7 @@ namespace ImportarArquivoTexto
                         }
                     }
                 }
-                if (item.Contains(ProdutoImportTipo.Filial.ToString()))
+                if (item.Contains(ProdutoImportTipo.Estoque.ToString()))
                 {
                     foreach (var item2 in filiaisSelecionadas)
                     {

@@ -120,7 +120,7 @@ namespace PDV {
         public static void valCurrentUserActive() {
             try {
                 MibeVio.App.checkForAutoUpdate();
-                BLL.Usuarios_AtivosBLL.valCurrentLogin();
+                BLL.Usuarios_AtivosBLL.valCurrentLogin(Entity.Keys.TIPO.PDV);
             }
             catch (Exception ex) {
 

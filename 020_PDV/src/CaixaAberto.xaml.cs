@@ -48,7 +48,7 @@ namespace PDV {
                 var result = WinUIMessageBox.Show(Window.GetWindow(this), string.Empty, "Deseja se deslogar do PDV?", MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Yes) {
                     principal.callContingenciaWindow();
-                    Usuarios_AtivosBLL.delCurrentFilialLogada();
+                    Usuarios_AtivosBLL.delCurrentFilialLogada(Keys.TIPO.PDV);
                     principal.callCaixaFechado();
                 }
             }

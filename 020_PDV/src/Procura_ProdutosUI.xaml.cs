@@ -2,6 +2,7 @@ using BLL;
 using BLL.GridConfig;
 using MibeVio;
 using MibeVio.Estoque;
+using ProdutoUIs = MibeVio.Estoque.ProdutoUIs;
 using Entity;
 using Entity.Configs;
 using DevExpress.Xpf.Core;

@@ -140,7 +140,7 @@ namespace PDV
                     throw new ExceptionFP("Encontre ou grave uma sequência antes");
 
                 // Model 65 is the NFC-e model. It is set before Dados_NFe is read below.
-                selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MODELO_65;
+                selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                 if (!selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.ToString()))
                     throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
@@ -709,7 +709,7 @@ namespace PDV
         {
             Guid codSetor = Login.get.PDV.SetorPadrao;
             string aux = criterio;
-            var rows = MesaBLL.listMesasComandas(codSetor, aux, skip: e.Skip, take: Login.get.User.Linhas, filtroTipoMesa: Entity.Mesa.FILTRO_TIPO_MESA.MESA_COMANDA, visualizarComandas: Login.get.PDV.VisualizarComandas);
+            var rows = MesaBLL.listMesasComandas(codSetor, aux, skip: e.Skip, take: Login.get.User.Linhas, tipoFiltro: Entity.Mesa.FILTRO_TIPO_MESA.MESA_COMANDA, tipoListaComanda: Login.get.PDV.VisualizarComandas);
             return new FetchRowsResult(rows.ToArray(), rows.Count() == Login.get.User.Linhas, null);
         }
 

@@ -43,7 +43,7 @@ namespace PDV
 
                 // The model is set to SAT before the status check, so it stays set even when
                 // export is refused.
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.SAT;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
                 // Only "A" and "C" statuses may be exported.
                 if (selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) ||
                     selObject.Dados_NFe.NFe_Situacao.Equals('C'.ToString()))
@@ -140,7 +140,7 @@ namespace PDV
             try
             {
                 Venda_RapidaUI_Sequencia f = new Venda_RapidaUI_Sequencia(
-                    Venda_RapidaUI_Sequencia.TIPO_BUSCA_SEQUENCIA.CONSULTA, selTabela) { Owner = principal };
+                    Venda_RapidaUI_Sequencia.TIPO_BUSCA_SEQUENCIA.PDV, selTabela) { Owner = principal };
                 bool? b = f.ShowDialog();
                 if (b.HasValue && b.Value)
                 {

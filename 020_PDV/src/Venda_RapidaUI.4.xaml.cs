@@ -90,7 +90,7 @@ namespace PDV
                     // 100 is passed on.
                     decimal vlRec = this.selObject.ModoRecebimento && txtEan.DisplayText.IsDecimalValid() ? this.txtEan.getDecimalValue() : this.selObject.getValorRestanteVenda;
 
-                    using (var window = new SaidaUIRecebimento(this.selObject, Login.get.PDV.VerificarEstoque, forma, SaidaUIRecebimento.TIPO.PDV, 
+                    using (var window = new SaidaUIRecebimento(this.selObject, Login.get.PDV.VerificarEstoque, forma, SaidaUIRecebimento.TIPO.RECEBIMENTO_RAPIDO, 
                         vlRec, principal) { Owner = this.principal })
                     {
                         var bFinish = false;
@@ -314,7 +314,7 @@ namespace PDV
 
                 // The model is set to NFC-e before the status check, so it stays set even if
                 // export is refused.
-                this.selObject.setTipo_NFe_Emissao = MODELO.NFCE;
+                this.selObject.setTipo_NFe_Emissao = MODELO.NFCe;
 
                 // Only invoices in status "A" or "C" may be exported.
                 if (this.selObject.Dados_NFe.NFe_Situacao.Equals("A") || this.selObject.Dados_NFe.NFe_Situacao.Equals("C"))

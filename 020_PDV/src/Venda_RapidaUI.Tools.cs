@@ -61,7 +61,7 @@ namespace PDV
 
                 if (isOK)
                 {
-                    Entity.HistoricoMovimentoCaixa movCx = Login.get.CaixaMov;
+                    Entity.Financeiro_Caixa_Mov movCx = Login.get.CaixaMov;
 
                     switch (view.tipoMovimentacao)
                     {
@@ -85,7 +85,7 @@ namespace PDV
                                                                                         view.selPlano_Conta,
                                                                                         view.descricao,
                                                                                         view.dcmRecebido,
-                                                                                        user: func,
+                                                                                        func: func,
                                                                                         imprimir: view.imprimir);
 
                             break;
@@ -190,7 +190,7 @@ namespace PDV
 
                 using (FuncionarioUI_Search sch = new FuncionarioUI_Search(string.Empty,
                                                                             true,
-                                                                            FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.VENDEDOROUGARCOM,
+                                                                            FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.PDV,
                                                                             true,
                                                                             Login.get.PDV.FiltrarVendedoresDaFilial,
                                                                             false,
@@ -303,7 +303,7 @@ namespace PDV
         {
             CommonBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, Tipo.PDV, func);
 
-            Entity.HistoricoMovimentoCaixa movCx = Login.get.CaixaMov;
+            Entity.Financeiro_Caixa_Mov movCx = Login.get.CaixaMov;
 
             Financeiro_Conta fin = new Financeiro_Conta
             {

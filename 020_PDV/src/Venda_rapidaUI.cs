@@ -302,7 +302,7 @@ namespace PDV
                 {
                     // Prints only items not yet printed and never in exchange mode.
                     if (movProd.Impressao_Data.isDefaultDate() && selObject.isNotModoTroca()) //evitar imprimir duas vezes com @@impressa1
-                        BLL.MovimentoBLL.imprimeItemNasAreasDeImpressao(this.selObject, movProd, TIPO_IMPRESSAO_ITEM.IMPRESSAO1, Login.get.PDV.AreasImpressao, reImprimir: false);
+                        BLL.MovimentoBLL.imprimeItemNasAreasDeImpressao(this.selObject, movProd, TIPO_IMPRESSAO_ITEM.IMPRESSAO1, Login.get.PDV.AreasImpressao, false);
                 }
             }
             catch (Exception)
@@ -319,7 +319,7 @@ namespace PDV
                 // print setting equals 3.
                 if (selObject.Ide.isNotEmpty())
                     if (Login.get.PDV.ImprimeItemAuto.Equals(3))
-                        BLL.MovimentoBLL.imprimeMovimentoNasAreasDeImpressao(this.selObject, Entity.Login.get.PDV.AreasImpressao, reImprimir: false);
+                        BLL.MovimentoBLL.imprimeMovimentoNasAreasDeImpressao(this.selObject, Entity.Login.get.PDV.AreasImpressao, false);
             }
             catch (Exception)
             {
@@ -467,7 +467,7 @@ namespace PDV
                     {
                         // Removing the payments is done as a transaction before receiving mode is
                         // switched off.
-                        BLL.MovimentoBLL.removeAllFinanceiro(this.selObject, transacao: true); //reverter todas as formas de pagamento
+                        BLL.MovimentoBLL.removeAllFinanceiro(this.selObject); //reverter todas as formas de pagamento
                         selObject.ModoRecebimento = false;
                         this.fillListProdutos();
                         setTxtEan(true);
@@ -569,7 +569,7 @@ namespace PDV
 
                     // Model 65 is set before sending. The form may change the sale, so its copy
                     // replaces selObject.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._65;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, configTela.VerificarEstoque);
                     SaidaUI_EnviarNFe form = new SaidaUI_EnviarNFe(selObject, true, Login.get.PDV.NaoImprimirNFCeAuto, false, principal.modoContingencia(), Login.get.PDV.TrabalharComMultiNf, false, false, false) { Owner = principal };
@@ -594,10 +594,10 @@ namespace PDV
                 // The sequence label, not the Ide, is used to tell whether a sale is loaded.
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INVALIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     // Only an authorized note can be cancelled.
-                    if (!this.selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription())) throw new Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
+                    if (!this.selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())) throw new Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
                     CommonBLL.valPermissao(Tela.CancelarNFSe);
                     SaidaUI_CancelarNFe form = new SaidaUI_CancelarNFe(this.selObject);
@@ -638,7 +638,7 @@ namespace PDV
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INVALIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     this.validEnviaNFe();
 
                     // An empty or pending status sends the service invoice. An authorized one is
@@ -651,7 +651,7 @@ namespace PDV
                         this.principal.setIconsFooter(this.selObject);
 
                     }
-                    else if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription()))
+                    else if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         NFe_Print form = new NFe_Print(selObject);
                         form.ShowDialog();
@@ -680,7 +680,7 @@ namespace PDV
 
                     // Model 59 is set before sending. The form's copy of the sale replaces
                     // selObject.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._59;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, configTela.VerificarEstoque);
                     SaidaUI_EnviarNFe form = new SaidaUI_EnviarNFe(selObject, true, Login.get.PDV.NaoImprimirNFCeAuto, false, principal.modoContingencia(), Login.get.PDV.TrabalharComMultiNf, false, false, false) { Owner = principal };
@@ -706,7 +706,7 @@ namespace PDV
             {
                 if (selObject.Ide.isEmpty()) throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao= Movimento_NFe.MODELO._59;
+                selObject.setTipo_NFe_Emissao= Movimento_NFe.MODELO.CFe;
 
                 // Only a status of "A" can be cancelled.
                 if (!selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString())) throw new Util.Exceptions.ExceptionFP("CFe deve estar Autorizado para ser cancelado");

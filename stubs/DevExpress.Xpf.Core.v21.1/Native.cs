@@ -28,5 +28,7 @@ namespace DevExpress.Xpf.Core.Native
     public static class WpfSvgRenderer
     {
         public static ImageSource CreateImageSource(Uri uri) => new DrawingImage();
+        // The form with the size, palette, state and scale options (all left to their defaults by the callers that pass null).
+        public static ImageSource CreateImageSource(Uri uri, Size? size, object palette, object state, double? scale, object options, bool usePalette) => CreateImageSource(uri);
     }
 }

@@ -11,10 +11,15 @@ namespace DevExpress.Xpf.Printing
         public System.Collections.ObjectModel.ObservableCollection<DependencyObject> RibbonActions { get; } = new System.Collections.ObjectModel.ObservableCollection<DependencyObject>();
     }
 
-    public class DocumentPreviewControl : Control
+    /// <summary>The viewer that the preview builds on: it holds the document source.</summary>
+    public class DocumentViewerControl : Control
+    {
+        public static readonly DependencyProperty DocumentSourceProperty = Dp.Reg<DocumentViewerControl, object>(nameof(DocumentSource));
+        public object DocumentSource { get => GetValue(DocumentSourceProperty); set => SetValue(DocumentSourceProperty, value); }
+    }
+
+    public class DocumentPreviewControl : DocumentViewerControl
     {
         public DocumentCommandProvider CommandProvider { get; } = new DocumentCommandProvider();
-        public static readonly DependencyProperty DocumentSourceProperty = Dp.Reg<DocumentPreviewControl, object>(nameof(DocumentSource));
-        public object DocumentSource { get => GetValue(DocumentSourceProperty); set => SetValue(DocumentSourceProperty, value); }
     }
 }

@@ -41,6 +41,7 @@ namespace DevExpress.Xpf.Core
         public static void PreloadThemeResource(string themeName, bool exactMatch) => PreloadThemeResource(themeName);
 
         public static Task PreloadThemeResourceAsync(string themeName) => Task.Run(() => PreloadThemeResource(themeName));
+        public static Task PreloadThemeResourceAsync(string themeName, System.Threading.CancellationToken cancellationToken, bool exactMatch) => Task.Run(() => PreloadThemeResource(themeName, exactMatch), cancellationToken);
     }
 
     public static class ApplicationThemeHelper

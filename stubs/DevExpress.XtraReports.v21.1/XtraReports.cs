@@ -245,6 +245,18 @@ namespace DevExpress.XtraReports.UI
         public XRColumnSortOrder SortOrder { get; set; }
     }
 
+    /// <summary>The report's components (its data sources).</summary>
+    public class ComponentCollection : Collection<IComponent>
+    {
+        public void AddRange(IComponent[] components) { foreach (IComponent c in components) Add(c); }
+    }
+
+    /// <summary>The report's formatting rules, which its controls name.</summary>
+    public class FormattingRuleCollection : Collection<FormattingRule>
+    {
+        public void AddRange(FormattingRule[] rules) { foreach (FormattingRule r in rules) Add(r); }
+    }
+
     public class GroupFieldCollection : Collection<GroupField>
     {
         public void AddRange(GroupField[] fields) { foreach (GroupField f in fields) Add(f); }
@@ -290,7 +302,7 @@ namespace DevExpress.XtraReports.UI
 
     public class DetailBand : Band
     {
-        public Collection<GroupField> SortFields { get; } = new GroupFieldCollection();
+        public GroupFieldCollection SortFields { get; } = new GroupFieldCollection();
         public bool FillEmptySpace { get; set; }
     }
 
@@ -354,7 +366,8 @@ namespace DevExpress.XtraReports.UI
         public ParameterCollection Parameters { get; } = new ParameterCollection();
         public CalculatedFieldCollection CalculatedFields { get; } = new CalculatedFieldCollection();
         public XRControlStyleSheet StyleSheet { get; } = new XRControlStyleSheet();
-        public Collection<IComponent> ComponentStorage { get; } = new Collection<IComponent>();
+        public ComponentCollection ComponentStorage { get; } = new ComponentCollection();
+        public FormattingRuleCollection FormattingRuleSheet { get; } = new FormattingRuleCollection();
         public List<Page> Pages { get; } = new List<Page>();
 
         public void BeginInit() { }

@@ -74,7 +74,7 @@ namespace BLL.AjusteSped
             db.where = $"({SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.EntradaMercadorias.toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription())
             };
 
             getPeriodo(db, periodo);

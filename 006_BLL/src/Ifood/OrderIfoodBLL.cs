@@ -29,7 +29,7 @@ namespace BLL.Ifood
                 Movimento movimento = new Movimento()
                 {
                     Ide = System.Guid.NewGuid(),
-                    Tipo = Movimento.TIPO_MOVIMENTO.EMISSAO_CUPOM_FISCAL_MODEL_65.toStringDescription(),
+                    Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(),
                     Filial = Login.get.Bridge.FilialPadraoObj,
                     Vendedor = Login.get.Bridge.FuncionarioIfood,
                     Operacao = Login.get.Bridge.OperacaoIfood,

@@ -36,11 +36,11 @@ namespace BLL.Reports
                            " + SqlField.get(() => db.tbl.Cli_ForDR.Codigo) + @",
                            " + SqlFunction.getCount(() => db.tbl.QtdeVendas, null, null, "DISTINCT " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)) + @",
                            " + SqlFunction.getSum(() => db.tbl.QtdeProdutos, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)
-                            + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()
+                            + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()
                             + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde)
                             + " ELSE " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde) + " * - 1 END") + @",
                            " + SqlFunction.getSum(() => db.tbl.ValorTotal, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo)
-                            + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()
+                            + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()
                             + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final)
                             + " ELSE " + SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Final) + " * - 1 END");
 

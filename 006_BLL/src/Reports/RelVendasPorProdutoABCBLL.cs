@@ -37,9 +37,9 @@ namespace BLL.Reports
                            {SqlField.get(() => db.tbl.ProdutoDR.Tipo)},
                            {SqlField.get(() => db.tbl.Mov_ProdutoDR.ProdutoGrade__Ide)}," +
                            "\r\n                           " +
-                           SqlFunction.getSum(() => db.tbl.Mov_ProdutoDR.Qtde, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.Saida.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + " * - 1 END", true, "", true) + "," +
+                           SqlFunction.getSum(() => db.tbl.Mov_ProdutoDR.Qtde, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + " * - 1 END", true, "", true) + "," +
                            "\r\n                           " +
-                           SqlFunction.getSum(() => db.tbl.Mov_ProdutoDR.Valor_Final, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.Saida.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + " * - 1 END", true, "", true);
+                           SqlFunction.getSum(() => db.tbl.Mov_ProdutoDR.Valor_Final, null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + " * - 1 END", true, "", true);
 
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.Inner, db.tbl.Mov_ProdutoDR.TABLE_ALIAS, () => db.tbl.Mov_ProdutoDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.MovimentoDR.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.Inner, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Mov_ProdutoDR.Produto__Codigo, () => db.tbl.ProdutoDR.Codigo, "")}";

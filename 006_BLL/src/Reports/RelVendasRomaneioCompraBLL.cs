@@ -68,7 +68,7 @@ namespace BLL.Reports
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Data, "FN"),SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Efetivado),SqlDbType.Bit, true),
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Desefetivado),SqlDbType.Bit,false),
-                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Tipo),SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.ORCAMENTO_VENDA.toStringDescription()),
+                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Tipo),SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Status),SqlDbType.Int, Registro.Status.ATIVO.toInt())
             };
 

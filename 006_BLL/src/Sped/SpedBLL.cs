@@ -148,9 +148,9 @@ namespace BLL.Sped
         public static int sitNFe(Movimento_NFe dadosNF)
         {
             // Denied NF-e is checked first and wins over the pending and missing-protocol rules.
-            if (dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.denegada_pelo_autorizador.toStringDescription()))
+            if (dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Denegada.toStringDescription()))
                 return CodigoSituacaoDfe._02_Denegados.toInt();
-            else if ((dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.pendente_de_retorno_apos_envio_do_lote.toStringDescription()) || dadosNF.Protocolo_Autorizacao.isEmpty()) && !dadosNF.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
+            else if ((dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()) || dadosNF.Protocolo_Autorizacao.isEmpty()) && !dadosNF.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
                 return CodigoSituacaoDfe._05_Extemporaneo.toInt();
             
             return CodigoSituacaoDfe._00_Document_Regular.toInt();

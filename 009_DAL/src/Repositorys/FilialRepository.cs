@@ -35,13 +35,13 @@ namespace DAL.Repositorys
             Context = unitOfWork.Context;
             Context.Filial.Attach(obj);
             
-            if (modelo == Movimento_NFe.MODELO.MODELO_58)
+            if (modelo == Movimento_NFe.MODELO.MDFE)
                 Context.Entry(obj).Property(i => i.MDFe_Numero).IsModified = true;
-            else if(modelo == Movimento_NFe.MODELO.MODELO_55)
+            else if(modelo == Movimento_NFe.MODELO.NFe)
                 Context.Entry(obj).Property(i => i.NFe_Numero).IsModified = true;
-            else if (modelo == Movimento_NFe.MODELO.MODELO_59)
+            else if (modelo == Movimento_NFe.MODELO.CFe)
                 Context.Entry(obj).Property(i => i.CFeNumero).IsModified = true;
-            else if (modelo == Movimento_NFe.MODELO.MODELO_65)
+            else if (modelo == Movimento_NFe.MODELO.NFCe)
                 Context.Entry(obj).Property(i => i.NFCe_Numero).IsModified = true;
             Context.SaveChanges();
         }

@@ -143,7 +143,7 @@ namespace DAL.Repositorys
             // The query is deferred and reads through this context, so it must be enumerated
             // before the repository's context is replaced.
             Context = new dbEntities();
-            Movimento_NFe.MODELO modelo = Movimento_NFe.MODELO.MODELO_2;
+            Movimento_NFe.MODELO modelo = Movimento_NFe.MODELO.NFCe;
             // Inner joins: movements with no matching Movimento_NFe row or Cli_For row are left
             // out. The filter runs on the projected wrapper, after the joins. The model is always
             // MODELO_2 and the match uses NFCe_Identificador.
@@ -158,7 +158,7 @@ namespace DAL.Repositorys
             // The key selector picks the column per row inside the query: MODELO_1 matches on
             // NFe_Identificador, any other model on NFCe_Identificador. The join is inner, so
             // movements without a matching identifier are left out.
-            var query = Context.Movimento_NFe.Join(Context.Movimento, c => c.Ide, m => modelo == Movimento_NFe.MODELO.MODELO_1 ? m.NFe_Identificador : m.NFCe_Identificador, (c, m) => new MovimentoWrapper { Ide = m.Ide, Mov = m, setTipo_NFe_Emissao = modelo, Dados_NFe = c }).Where(expression);
+            var query = Context.Movimento_NFe.Join(Context.Movimento, c => c.Ide, m => modelo == Movimento_NFe.MODELO.NFe ? m.NFe_Identificador : m.NFCe_Identificador, (c, m) => new MovimentoWrapper { Ide = m.Ide, Mov = m, setTipo_NFe_Emissao = modelo, Dados_NFe = c }).Where(expression);
 
             return query;
         }

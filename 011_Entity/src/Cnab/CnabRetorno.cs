@@ -11,10 +11,7 @@ namespace Entity.Cnab
         public enum TipoOcorrenciaRetorno
         {
             Outros = 0,
-            Liquidacao = 1,
-            // Spellings of the banks' return readers: settled, and every other occurrence.
-            Pago = Liquidacao, LIQUIDACAO = Liquidacao, liquidado = Liquidacao, Confirmacao = Liquidacao, LiquidaODescontoNormal = Liquidacao,
-            OUTRAS = Outros, Outras = Outros, outros = Outros, Criticado = Outros, BaixaLiquidacao = Outros
+            Liquidacao = 1
         }
         public enum CodigoOcorrenciaRetornoItau
         {

@@ -25,7 +25,34 @@ namespace Entity.Configs
             // The stock windows' supplier, carrier and seller searches and the branch's partner search.
             ENTRADA = OUTROS, ENTRADAS = OUTROS, ENTRADA_ESTOQUE_SEARCH = OUTROS, ENTRADA_FRETE = OUTROS, ESTOQUE_ENTRADA_NOTA = OUTROS, Comprar = OUTROS,
             CLI_FOR_UI = OUTROS, PRODUTOUI = OUTROS, TRANSFERENCIA = OUTROS,
-            Nenhum = PADRAO, PESSOA = PADRAO, CLIENTE_ADD_ALTER_ATIVAR_DEVOLVOLUCAO = PADRAO
+            Nenhum = PADRAO, PESSOA = PADRAO, CLIENTE_ADD_ALTER_ATIVAR_DEVOLVOLUCAO = PADRAO,
+            // The financial windows' customer and supplier searches.
+            BUSCA_RECEBIVEIS = OUTROS,
+            CAIXA_GERENCIAL = OUTROS,
+            CHEQUE_RECEBIVEIS = OUTROS,
+            CLIENTE_COBRANCA = OUTROS,
+            CLI_FOR_WINDOW_FIADA = OUTROS,
+            CONTAS_A_PAGAR = OUTROS,
+            CONTA_PAGAR_CHEQUE = OUTROS,
+            Conta_Pagar_Rel = OUTROS,
+            CreditoUI_Lancar = OUTROS,
+            FIN_RECEBIVEIS = OUTROS,
+            Financeiro__Cadastro__TituloUI = OUTROS,
+            LOJA = OUTROS,
+            Movimentos_Financeiros = OUTROS,
+            PAINEL_CLIENTE = OUTROS,
+            RECEBIVEIS = OUTROS,
+            Recebiveis = OUTROS,
+            Relatorios_Useful = OUTROS,
+            WINDOWS_CLI_FOR_SEARCH_CLI_FOR_FINANCEIRO_RECEBIVEIS_MANUTENCAO = OUTROS,
+            Windows_Cli_For_Search_Contas_Pagar = OUTROS,
+            NENHUMA = PADRAO,
+            // MibeVio's sale-side searches (sale window, loans, sales search), its PDV and Gourmet sale searches, the customer register's, and the reports' and freight's.
+            COMERCIAL_CLIENTE = SAIDAS, COM_PARAMETRO = SAIDAS, VENDA = SAIDAS, PROCURAR_DESTINATARIO = SAIDAS, MOVIMENTO_VENDA = SAIDAS, SAIDA = SAIDAS,
+            COMERCIAL_SAIDA_PDV = PDV, RECEBIMENTO_PDV = PDV, COMERCIAL_SAIDA_GOURMET = GOURMET,
+            CRM = CRM_VIEW, CADASTRO_CLI_FOR_SEARCH = PDV, Normal = PADRAO,
+            SEARCH_CLI = OUTROS, CONFIGURACAO = OUTROS, TODOS = OUTROS, SAIDAS_1 = SAIDAS, COMERCIAL = SAIDAS,
+            FORM = PADRAO,
         }
 
         private Guid ideDefaultCrmView = Guid.Parse("3df3a87c-e822-411f-b3ea-350c96bdeb57");

@@ -28,14 +28,6 @@ namespace Entity.Configs
             , PRODUCAO = 8
             // A shipping-list offer's search: the only window that hides "don't search rallenorlly".
             , RomaneioNotaFiscalOferta = 9
-            // BuscaProdutoConfigBLL.get's default: no window named, the default layout.
-            , NAO_DEFINIDO = PADRAO
-            // The PDV's product search reads the layout set for all windows, the default one.
-            , TODOS = PADRAO
-            // The stock windows' names: the entry, the production order, the product registration and its list, the related-products search.
-            , Entrada = ENTRADA, FABRICA = PRODUCAO, PRODUTO = CADASTRO_PRODUTO, PRODUTO_VIEW = CADASTRO_PRODUTO, VENDA = SAIDA
-            // The reports' and price tables' searches use the default layout.
-            , RELATORIO = PADRAO, PRODUTO_SEARCH = PADRAO, ASSOCIAR_TABELA = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -92,7 +92,9 @@ namespace Entity.Configs
             [Description("Solicitar valor")] TAXA_MAXIMA_PEDIDO = SOLICITAR_VALOR,
             [Description("Variável")] PREENCHENDO_CLIENTE = VARIAVEL,
             // The PDV's delivery: the fee typed in its dialog is the one setTaxaDelivery takes.
-            [Description("Solicitar valor")] RallenoroPorTabela = SOLICITAR_VALOR
+            [Description("Solicitar valor")] RallenoroPorTabela = SOLICITAR_VALOR,
+            // MibeVio's customer search: the fee from the customer's delivery area.
+            [Description("Variável")] POR_CLIENTE_E_TABELA_PRECO = VARIAVEL
         }
 
         public enum APOS_EFETIVAR

@@ -15,7 +15,16 @@ namespace Entity.Configs
             HISTORICO_PRODUTO,
             SAIDAS_VIEW,
             RecebiveisView,
-            ContaPagarView
+            ContaPagarView,
+            CONTA_PAGAR = ContaPagarView,
+            CONTA_PAGAR_CONFIG = ContaPagarView,
+            RECEBIVEIS = RecebiveisView,
+            RecebiveisViewConfig = RecebiveisView,
+            // MibeVio's sales list and its layout set-up.
+            SAIDA = SAIDAS_VIEW, SaidasView = SAIDAS_VIEW,
+            // The product window's 200mm/80mm grid; its movement history is the product history's.
+            PRODUTO_200mm_80mm,
+            Movimentar = HISTORICO_PRODUTO
         }
 
         private Guid ideDefaultHistoricoProduto = Guid.Parse("a8f78ad9-e01d-46c8-a516-4a9d51d3551a");

@@ -10,7 +10,8 @@ namespace Entity.Configs
         {
             PEDIDO,
             PRECO,
-            FILIAL = PEDIDO
+            FILIAL = PEDIDO,
+            Produto = PEDIDO, Precos = PRECO
         }
 
         public string TELA = "PEDIDO";

@@ -46,8 +46,7 @@ namespace Entity.Enumerators {
         ProximoAno = 12,
 
         [Description("Customizado")]
-        Customizado = 13
-
-
+        Customizado = 13,
+        [Description("Esse mês")] Mes_Atual = EsseMes
     }
 }

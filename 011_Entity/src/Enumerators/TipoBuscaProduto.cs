@@ -33,6 +33,11 @@ namespace Entity.Enumerators {
         [Description("Busca de insumos")] Codigo_Insumo = Insumo,
         [Description("Busca Geral")] Principal = Geral,
         // Gourmet: any input but the couvert one searches everything.
-        [Description("Busca Geral")] _Outro = Geral
+        [Description("Busca Geral")] _Outro = Geral,
+        // MibeVio's sale window (products, services or both) and the Gourmet set-up searches (by barcode, by supplier code: a general search).
+        [Description("Busca Geral")] NORMAL = Geral, [Description("Busca Geral")] TODOS = Geral, [Description("Busca Geral")] ProdutosEServicos = Geral,
+        [Description("Busca Geral")] CODIGO_BARRAS = Geral, [Description("Busca Geral")] ProdutoFornecedor = Geral,
+        [Description("Produto")] PRODUTO = Produto, [Description("Produto")] Produtos = Produto, [Description("Produto")] ProdutosOnly = Produto,
+        [Description("Serviço")] SERVICO = Servico, [Description("Serviço")] Servicos = Servico, [Description("Serviço")] ProdutosServicos = Servico
     }
 }

@@ -10,6 +10,8 @@ namespace Entity.Enumerators {
         [Description("CLIENTE")]
         CLIENTE = 1,
         [Description("PRODUTO")]
-        PRODUTO = 2
+        PRODUTO = 2,
+        [Description("CLIENTE")] CLI_FOR = CLIENTE,
+        [Description("PRODUTO")] Produto = PRODUTO
     }
 }

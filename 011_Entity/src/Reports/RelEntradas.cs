@@ -19,6 +19,7 @@ namespace Entity.Reports {
 			Mais = Positivas,
 			[Description("Negativas")]
 			Menos = Negativas,
+			[Description("Todas")] Total = Todas, [Description("Positivas")] DiferencaPositiva = Positivas, [Description("Negativas")] DiferencaNegativa = Negativas
 		}
 
 		public Filial Filial { get; set; }

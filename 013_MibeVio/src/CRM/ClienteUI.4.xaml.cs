@@ -421,7 +421,7 @@ namespace MibeVio.CRM {
         /// </summary>
         private void linqMovimento_GetQueryable(object sender, DevExpress.Data.Linq.GetQueryableEventArgs e) {
             var con = new ormDataContext();
-            e.QueryableSource = BLL.MovimentoBLL.listAll(dataINMovimento, dataFNMovimento, tipoMovimento, buscaX: Movimento.TIPO_BUSCA_MOVIMENTO.DATA_EMISSAO, client_fornid: selectedObject.Ide);
+            e.QueryableSource = BLL.MovimentoBLL.listAll(dataINMovimento, dataFNMovimento, tipoMovimento, tipoBuscaMovimento: Movimento.TIPO_BUSCA_MOVIMENTO.DATA_EMISSAO, cliente: selectedObject.Ide);
             e.Tag = con;
         }
 

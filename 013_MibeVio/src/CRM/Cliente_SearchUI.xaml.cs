@@ -60,7 +60,7 @@ namespace MibeVio.CRM
         private bool skipKeyUp = true;
         private List<AreaEntrega> listAreaEntrega = new List<AreaEntrega>();
 
-        public Cliente_SearchUI(string filtro, Cli_For.TIPO tipo, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType)
+        public Cliente_SearchUI(string filtro, Cli_For.TIPO tipo, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType = Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO)
         {
             this.windowsType = winType;
             this.strFiltro = filtro;

@@ -185,7 +185,7 @@ namespace MibeVio.CRM
         {
             // Only active fields of the search-config group are shown. Deleted rows stay in
             // obj.Fields as INATIVO, so the save still carries them with their status.
-            itemsProd = new System.Collections.ObjectModel.ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll((LayoutImpressaoField i) => i.Grupo.Equals((Int32)LayoutImpressao.GRUPO.Configuracao_Busca_Cli_For) && i.Status.Equals((Int32)LayoutImpressaoField.STATUS.ATIVO)));
+            itemsProd = new System.Collections.ObjectModel.ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll((LayoutImpressaoField i) => i.Grupo.Equals((Int32)LayoutImpressao.GRUPO.Configuracao_Busca_Cli_For) && i.Status.Equals((Int32)Util.Enumerators.Registro.Status.Ativo)));
             gcCliFor.ItemsSource = itemsProd;
             gcCliFor.RefreshData();
         }
@@ -217,7 +217,7 @@ namespace MibeVio.CRM
                 // must stay in the grid even though it is not visible.
                 string ide = gcCliFor.GetCellDisplayText(rowHandle, tvCliFor.Grid.Columns["Ide"]).ToString();
 
-                (obj.Fields.FirstOrDefault(i => i.Ide.Equals(Guid.Parse(ide))) ?? new LayoutImpressaoField()).Status = (Int32)LayoutImpressaoField.STATUS.INATIVO;
+                (obj.Fields.FirstOrDefault(i => i.Ide.Equals(Guid.Parse(ide))) ?? new LayoutImpressaoField()).Status = (Int32)Util.Enumerators.Registro.Status.Inativo;
             }
 
             // The grid is rebuilt from obj.Fields so the rows just marked INATIVO drop out of
@@ -338,7 +338,7 @@ namespace MibeVio.CRM
                 object row = gcCliFor.GetRow(e.RowHandle);
                 newItem = row as LayoutImpressaoField;
 
-                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Campo_com_Texto_Livre.ToString()))
+                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 {
                     // The width is set to 0 before the editor is cancelled, so a free-text field
                     // always ends up with width 0 even if it had another value.

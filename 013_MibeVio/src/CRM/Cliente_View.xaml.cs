@@ -30,6 +30,7 @@ using System.Windows.Markup;
 using System.CodeDom.Compiler;
 using static Entity.Cli_For;
 using Util.Extensions;
+using BLL;
 
 namespace MibeVio.CRM
 {

@@ -49,7 +49,7 @@ namespace MibeVio.CRM
                 if (cbMes.getIntValue() > 0)
                     selMes = new DateTime(DateTime.Now.Year, cbMes.getIntValue(), 1);
 
-                Etiqueta_Mala_DiretaUI_Print w = new Etiqueta_Mala_DiretaUI_Print((Cli_For.TIPO)cbTipo.getCharValue(), selMes, (Grupo_Mala_Direta)cbGrupo.SelectedItem, selCidade, (Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter.ORDEM)cbOrdem.getIntValue(), new DateTime(1900, 1, 1), new DateTime(1900, 1, 1));
+                Etiqueta_Mala_DiretaUI_Print w = new Etiqueta_Mala_DiretaUI_Print((Cli_For.TIPO)cbTipo.getCharValue(), selMes, (Grupo_Mala_Direta)cbGrupo.SelectedItem, selCidade, (Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter.ORDEM)cbOrdem.getIntValue(), new DateTime(1900, 1, 1), new DateTime(1900, 1, 1));
                 w.Show();
             }
             catch (Exception ex)

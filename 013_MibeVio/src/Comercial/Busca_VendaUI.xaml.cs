@@ -26,6 +26,8 @@ namespace MibeVio.Comercial
     public partial class Busca_VendaUI : DevExpress.Xpf.Core.DXWindow, IDisposable
     {
         public enum TIPO_BUSCA_VENDAS { [System.ComponentModel.Description("Pdv")] PDV = 1, [System.ComponentModel.Description("Gourmet")] GOURMET = 2 }
+        // How the window was opened (modoAbertura): 0 when a sale starts, 1 from the PDV's view; the rallenor opening is the third.
+        public enum TELA_MODO_ABERATURA_BUSCAUI { ABERTO_AO_INICIAR_VENDA = 0, VISUALIZAR_PDV = 1, ABERTURA_RALLENOR = 2 }
 
         public const string SAIDA = "S";
 
@@ -58,7 +60,7 @@ namespace MibeVio.Comercial
         private Entity.Funcionario userLiberou;
         private TIPO_BUSCA_VENDAS tipoBusca = TIPO_BUSCA_VENDAS.PDV;
         public bool openVenda = false;
-        public Movimento_NFe.MODELO selModelo = Movimento_NFe.MODELO.NFC_E;
+        public Movimento_NFe.MODELO selModelo = Movimento_NFe.MODELO.NFCe;
         private Funcionario selVendedor = new Entity.Funcionario();
         private Cli_For selCliente = new Cli_For();
         private Operacao selOperacao = new Operacao();
@@ -652,9 +654,9 @@ namespace MibeVio.Comercial
                 {
                     // The print routine is chosen from the model stored on the note, not from the
                     // NFC-e/CF-e radio selection.
-                    if (this.selObject.Dados_NFe.Modelo.Equals(Entity.Movimento_NFe.MODELO.NFC_E.toInt()))//Caso for do tipo Nota fiscal consumidor eletrônica
+                    if (this.selObject.Dados_NFe.Modelo.Equals(Entity.Movimento_NFe.MODELO.NFCe.toInt()))//Caso for do tipo Nota fiscal consumidor eletrônica
                         TicketBLL.printNfce(this.selObject, false);
-                    else if (this.selObject.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.CFE.toInt()))//Caso for do tipo Cupom fiscal eletrônico
+                    else if (this.selObject.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.CFe.toInt()))//Caso for do tipo Cupom fiscal eletrônico
                         TicketBLL.printCfe(this.selObject, false);
                 }
                 else throw new ExceptionFP("Nota Fiscal deve estar autorizada para impressão");
@@ -769,7 +771,7 @@ namespace MibeVio.Comercial
         {
             this.selModelo = modelo;
             this.btnInutilizarNF.Visibility = Visibility.Collapsed;
-            if (modelo.Equals(Movimento_NFe.MODELO.NFC_E)) this.btnInutilizarNF.Visibility = Visibility.Visible;
+            if (modelo.Equals(Movimento_NFe.MODELO.NFCe)) this.btnInutilizarNF.Visibility = Visibility.Visible;
         }
 
         #endregion
@@ -862,8 +864,8 @@ namespace MibeVio.Comercial
 
         private void rdioModeloNota_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            if (this.rdioModeloNota.SelectedIndex == 0) setModelo(Movimento_NFe.MODELO.NFC_E);
-            else if (this.rdioModeloNota.SelectedIndex == 1) setModelo(Movimento_NFe.MODELO.CFE);
+            if (this.rdioModeloNota.SelectedIndex == 0) setModelo(Movimento_NFe.MODELO.NFCe);
+            else if (this.rdioModeloNota.SelectedIndex == 1) setModelo(Movimento_NFe.MODELO.CFe);
         }
 
         #region Super Busca
@@ -970,7 +972,7 @@ namespace MibeVio.Comercial
             // to it.
             if (this.selObject.Dados_NFe.Cancelado)
             {
-                if (this.selModelo.Equals(Movimento_NFe.MODELO.NFC_E))
+                if (this.selModelo.Equals(Movimento_NFe.MODELO.NFCe))
                 {
                     LogBLL.save(Tipo.PDV, "Cancelou NFC-e saída Filial " + this.selObject.Filial.Codigo.ToString() + " Ide " + this.selObject.Ide.ToString(), this.getPermissaoCancelar());
                 }

@@ -99,8 +99,8 @@ namespace MibeVio.Comercial
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void gridControl_AsyncOperationStarted(object sender, RoutedEventArgs e) => gridControl.ShowLoadingPanel = true;
         private void gridControl_MouseDoubleClick(object sender, MouseButtonEventArgs e) => callSendNFe();
-        private void sendNfce() => new SaidaUI_EnviarNFe(selObject).ShowDialog();
-        private void sendAllNfce() => new SaidaUI_EnviarNFe(selObject, true, true, processSinglePage: true).ShowDialog();
+        private void sendNfce() => new SaidaUI_EnviarNFe(selObject, true).ShowDialog();
+        private void sendAllNfce() => new SaidaUI_EnviarNFe(selObject, true, true).ShowDialog();
 
         /// <summary>
         /// Define a NFC-e como '65'
@@ -110,7 +110,7 @@ namespace MibeVio.Comercial
             // The model, emission type and access key are saved before sending, and the key is
             // generated only after the first two are set, so it reflects them. The record stays
             // changed even if the send dialog fails.
-            selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFC_e;
+            selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
             selObject.Dados_NFe.Tipo_Emissao = 9;
             selObject.Dados_NFe.Chave_Acesso = selObject.genChave_AcessoNF();
 

@@ -28,7 +28,7 @@ namespace MibeVio.Comercial
         {
             // Only model 55 documents can have their print and export commands hidden. Models 58
             // and NFSE always keep them.
-            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.M55)
+            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFe)
             {
                 // The commands are removed only when the NF-e is neither authorised nor in
                 // contingency and the user lacks the preview-print permission.
@@ -52,7 +52,7 @@ namespace MibeVio.Comercial
                 else
                 {
                     XtraReport xtraReport = new XtraReport();
-                    Entity.Etiqueta eti = EtiquetaReportBLL.get(selObject.Operacao.LayoutNFe__Ide);
+                    Entity.EtiquetaReport eti = EtiquetaReportBLL.get(selObject.Operacao.LayoutNFe__Ide);
                     (xtraReport as XtraReport).fromByteArray(eti.Report);
 
                     // The branch logo is loaded onto the Filial before binding, since the stored
@@ -68,13 +68,13 @@ namespace MibeVio.Comercial
                     DocumentPreview.DocumentSource = xtraReport;
                 }
             }
-            else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.M58)
+            else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.MDFE)
             {
                 MdfeReport r = new MdfeReport(selObject);
                 r.CreateDocument();
                 DocumentPreview.DocumentSource = r;
             }
-            else if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFSE))
+            else if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 NFSeReport r = new NFSeReport(selObject);
                 r.CreateDocument();

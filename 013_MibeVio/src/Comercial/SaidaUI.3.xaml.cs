@@ -287,19 +287,19 @@ namespace MibeVio.Comercial
                 LinearGradientBrush brush = new LinearGradientBrush();
                 // NFSe statuses are compared against the SITUACAO enum descriptions, not literal
                 // letters. Changing those descriptions changes which color applies.
-                if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.A.toStringDescription()))
+                if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.P.toStringDescription()))
+                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.C.toStringDescription()))
+                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.CANCELADA.toStringDescription()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(242, 0, 0), Color.FromRgb(201, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.I.toStringDescription()))
+                else if (nfseNfe_Situacao.Equals(Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(69, 72, 77), Color.FromRgb(0, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
@@ -587,7 +587,7 @@ namespace MibeVio.Comercial
                 this.lblCliente__Nome.Label = selObject.Cli_For.Nome;
                 // Opening the customer edit screen from a sale is logged against this movement.
                 LogBLL.save(
-				LogBLL.TIPO_LOG.LogInformacao,
+				BLL.Tipo.Acessar,
 				string.Format(
 					"Funcionário {0} acessou a tela de edição dos dados do cliente: {1} no movimento: {2}",
 					Login.get.copyUser.Apelido,

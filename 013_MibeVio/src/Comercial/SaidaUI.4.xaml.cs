@@ -266,7 +266,7 @@ namespace MibeVio.Comercial {
         /// </summary>
         private void callSearchProduto(string start_filtro) {
             try {
-                using (MibeVio.Estoque.ProdutoSearchUI window_ProdutoSearch = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.MOVIMENTO_PRODUTO)) {
+                using (MibeVio.Estoque.ProdutoSearchUI window_ProdutoSearch = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA)) {
                     window_ProdutoSearch.ShowDialog();
                     selProduto = window_ProdutoSearch.selectedObject;
                     txtCodigo.Text = selProduto.getCodigo_PadraoFilial.ToString();

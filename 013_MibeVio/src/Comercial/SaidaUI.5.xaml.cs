@@ -231,7 +231,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                this.fillItemCalculate(isQtde: true);
+                this.fillItemCalculate(recalcDesconto: true);
             }
             catch (ExceptionFP ex)
             {
@@ -247,7 +247,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                this.fillItemCalculate(isQtde: false);
+                this.fillItemCalculate(recalcDesconto: false);
             }
             catch (ExceptionFP ex)
             {
@@ -277,7 +277,7 @@ namespace MibeVio.Comercial
                     txtDesc_Valor.EditValue = decimal.Parse(descValor.ToString("n"));
                     txtValor_Final.EditValue = decimal.Parse(((qtde * valor) - descValor).ToString("n"));
                 }
-                this.fillItemCalculate(isQtde: false);
+                this.fillItemCalculate(recalcDesconto: false);
             }
             catch (ExceptionFP ex)
             {
@@ -310,7 +310,7 @@ namespace MibeVio.Comercial
                     decimal desPerc = (desvalor / (qtde * valor)) * 100;
                     txtDesc_Perc.EditValue = desPerc;
                 }
-                this.fillItemCalculate(isQtde: false);
+                this.fillItemCalculate(recalcDesconto: false);
             }
             catch (Exception ex)
             {

@@ -39,7 +39,7 @@ namespace MibeVio.Comercial
 
                     // The model must be set before validEnviaNFe and the dialogs run, because the
                     // same movement object carries both NF-e and NFC-e data.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     validEnviaNFe();
 
@@ -89,7 +89,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     // Only authorized notes can be emailed. The Equals call runs on NFe_Situacao
                     // directly, unlike the print path, which first checks for empty.
@@ -134,7 +134,7 @@ namespace MibeVio.Comercial
                     if (!selObject.Operacao.CupomFiscal)
                         throw new ExceptionFP("Operação não permite a emissão de NFC-e");
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
 					if (string.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.PENDENTE.ToString()))
 					{
@@ -174,7 +174,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.AUTORIZADA.ToString()))
                     {
@@ -210,7 +210,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.AUTORIZADA.ToString()))
                         throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
@@ -252,7 +252,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     SaidaUI_ExportarNFe ex = new SaidaUI_ExportarNFe(selObject);
                     ex.ShowDialog();
                 }
@@ -275,7 +275,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     // The status bar is cleared before the permission check, so a leftover message
                     // is not mistaken for the result of this action.
@@ -310,7 +310,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.AUTORIZADA.ToString()))
                         throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
@@ -339,7 +339,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.NFE_SITUACAO.AUTORIZADA.ToString()))
                         throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
@@ -379,7 +379,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     // An NFC-e can be exported only when it is authorized or cancelled. NF-e
                     // export has no status check.
@@ -411,7 +411,7 @@ namespace MibeVio.Comercial
             {
                 if (!String.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     bStatus.Content = string.Empty;
 

@@ -43,7 +43,7 @@ namespace MibeVio.Comercial
             try
             {
                 bStatus.Content = string.Empty;
-                string copiaProduto = this.selProduto;
+                Produto copiaProduto = this.selProduto;
                 checkFaturamentoPendente(selObject, copiaProduto);
                 //MODELO DE ENVIO ALTERNATIVO
                 Movimento_Produto objProdMovimentoMovimento = MovimentoBLL.addItemForSaida(selObject, copiaProduto, selObject.Vendedor, this.txtQtde.getDecimalValue()
@@ -612,7 +612,7 @@ namespace MibeVio.Comercial
                 {
                     try
                     {
-                        BLL.Movimento_ProdutoBLL.ajustaEstoqueProduto(selObject, item as Movimento_Produto, false, true, true, false, false, true);
+                        BLL.Estoque_AtualBLL.ajustarEstoqueTransaction(selObject, item as Movimento_Produto, false, true, true, false, false, true);
                     }
                     catch (Exception ex)
                     {
@@ -645,7 +645,7 @@ namespace MibeVio.Comercial
                 {
                     try
                     {
-                        BLL.Movimento_ProdutoBLL.estornarEfetivacaoEstoque(selObject, item as Movimento_Produto);
+                        BLL.Estoque_AtualBLL.ajustarEstoqueTransaction(selObject, item as Movimento_Produto, false, true, false);
                     }
                     catch (Exception ex)
                     {

@@ -554,7 +554,7 @@ namespace MibeVio.Comercial
                         throw new ExceptionFP("Operação não permite a emissão de CF-e");
 
                     // The CF-e model is set before Dados_NFe is read in this handler.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CF_E;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     SaidaUI_EnviarNFe uiEnviarNFe = new SaidaUI_EnviarNFe(selObject, false, true, configTela.PrintChaveAcesso);
                     uiEnviarNFe.ShowDialog();
@@ -582,7 +582,7 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CF_E;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     // Cancellation is allowed only when the status code equals 6000. Any other
                     // status stops before the permission check.
@@ -640,11 +640,11 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CF_E;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     // E-mail is offered only for an authorized coupon. In every other case the
                     // dialog is not opened.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADO).ToString()))
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString()))
                     {
                         SaidaUI_Enviar_EmailNFe uiEnviarEmail = new SaidaUI_Enviar_EmailNFe(selObject);
                         uiEnviarEmail.ShowDialog();
@@ -683,7 +683,7 @@ namespace MibeVio.Comercial
                     if (!selObject.Operacao.PermiteEmitirCfe)
                         throw new ExceptionFP("Operação não permite a emissão de CF-e");
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CF_E;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     // An empty situation means the coupon was never sent. The send dialog then
                     // opens in print mode instead of printing directly.
@@ -698,7 +698,7 @@ namespace MibeVio.Comercial
                     {
                         // Printing is allowed only for an authorized or cancelled coupon. Any
                         // other non-empty situation throws.
-                        if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription()) ||
+                        if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) ||
                             selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CANCELADA.toStringDescription()))
                             TicketBLL.printCfe(selObject, false);
                         else
@@ -724,10 +724,10 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CF_E;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     // Export accepts only authorized or cancelled coupons.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADO).ToString()) ||
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString()) ||
                         selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CANCELADA).ToString()))
                     {
                         SaidaUI_ExportarNFe uiExportar = new SaidaUI_ExportarNFe(selObject);

@@ -37,7 +37,7 @@ namespace MibeVio.Comercial
                     // The emission model is reset to INDEFINIDO before each invoice dialog opens.
                     // Every invoice action in this window does this, so no model left from an
                     // earlier action carries over.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INDEFINIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     SaidaUIEnviarNFSe uiEnviarNFSe = new SaidaUIEnviarNFSe(selObject, false);
                     uiEnviarNFSe.ShowDialog();
@@ -70,12 +70,12 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INDEFINIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     // Email is offered only for an invoice whose status text equals the
                     // description of Autorizado. Any other status, including an empty one, raises
                     // the error below.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         SaidaUI_Enviar_EmailNFe uiEnviarEmailNFe = new SaidaUI_Enviar_EmailNFe(selObject);
                         uiEnviarEmailNFe.ShowDialog();
@@ -106,7 +106,7 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INDEFINIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     // Cancellation rules and the screen permission are both checked before the
                     // dialog opens. If either throws, nothing is shown and the message goes to the
@@ -157,7 +157,7 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INDEFINIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     SaidaUI_ExportarNFe uiExportarNFe = new SaidaUI_ExportarNFe(selObject);
                     uiExportarNFe.ShowDialog();
@@ -183,13 +183,13 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.INDEFINIDO;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
 
                     validEnviaNFe();
                     // An empty status or the Emissão status means the invoice has not been
                     // authorised yet. In that case the send dialog opens in its print mode (second
                     // argument true), so sending and printing happen together.
-                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Emissão.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                     {
                         SaidaUIEnviarNFSe uiEnviarNFSe = new SaidaUIEnviarNFSe(selObject, true);
                         uiEnviarNFSe.ShowDialog();
@@ -198,7 +198,7 @@ namespace MibeVio.Comercial
 
                         fillDocFiscais();
                     }
-                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription()))
+                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         NFe_Print uiPrintNFe = new NFe_Print(selObject);
                         uiPrintNFe.ShowDialog();

@@ -70,7 +70,7 @@ namespace MibeVio.Comercial
 
             // Model 59 (CF-e) needs no justification, so its field is hidden and the status log is
             // shown immediately.
-            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
             {
                 this.Title = "Cancelar CF-e";
                 txtJustificativa.Visibility = lblJustificativa.Visibility = Visibility.Hidden;
@@ -87,13 +87,13 @@ namespace MibeVio.Comercial
         void validForm()
         {
             // Texts of 14 or fewer characters are rejected, except for model 59.
-            if (this.txtJustificativa.Text.Length < 15 && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+            if (this.txtJustificativa.Text.Length < 15 && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Justificativa deve ter mais de 15 caracteres");
             // Non-59 documents must be in situation "A" to be cancelled; model 59 is checked by
             // status code instead.
-            if (!mov.Dados_NFe.NFe_Situacao.Equals("A") && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+            if (!mov.Dados_NFe.NFe_Situacao.Equals("A") && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
-            if (!mov.Dados_NFe.Codigo_Status.Equals(6000) && mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+            if (!mov.Dados_NFe.Codigo_Status.Equals(6000) && mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Cupom Fiscal deve estar Autorizado para ser cancelado");
         }
 
@@ -101,7 +101,7 @@ namespace MibeVio.Comercial
         {
             // Model NONE is handled as a service invoice and routed by the branch's integration
             // type; all other models use the XML cancellation flow.
-            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._NONE))
+            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 if (Login.get.Filial.NfseTipoIntegracao.Equals(Filial.TIPO_INTEGRACAO_NFSE._PLUGNOTAS.toInt()))
                     callCancelNfseTerceiros();
@@ -128,7 +128,7 @@ namespace MibeVio.Comercial
 
                 string assinado = string.Empty;
                 // Only non-59 documents are signed here; model 59 sends the unsigned XML.
-                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                     assinado = NfCancelamentoBLL.AssinarXML(Login.get.Filial, xml, mov);
                 else
                     assinado = xml;
@@ -138,7 +138,7 @@ namespace MibeVio.Comercial
 
                 Movimento_NFe retorno = new Movimento_NFe();
 
-                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59))
+                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                     retorno = NfCancelamentoBLL.NFCancelamentoEnviar(assinado, mov.Dados_NFe.Lote, mov);
                 else
                     retorno = NfCancelamentoBLL.NFCancelamentoEnviar(assinado, mov.Dados_NFe.Lote, mov, "CFe" + mov.Dados_NFe.Chave_Acesso);
@@ -154,7 +154,7 @@ namespace MibeVio.Comercial
 
                     nfe.Cancelado = true;
 
-                    if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO._59)) //CFe
+                    if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe)) //CFe
                     {
                         nfe.Data_Cancelamento = retorno.Data_Cancelamento;
                         nfe.Hora_Cancelamento = retorno.Hora_Cancelamento;

@@ -14,6 +14,7 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
 using System.Windows.Input;
 using Util.Extensions;
+using SaidaEnumerators = Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 
 namespace MibeVio.Comercial
 {

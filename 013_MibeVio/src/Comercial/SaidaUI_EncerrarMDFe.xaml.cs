@@ -113,8 +113,8 @@ namespace MibeVio.Comercial
                     // Loads the matching model 58 manifest of the logged-in branch so it can be
                     // signed and, when found, updated.
                     selObj = BLL.MovimentoBLL.@get(Login.get.Filial.Codigo,
-                    Entity.Movimento_NFe.MODELO._58, serie, numeroDoc);
-                    selObj.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._58;
+                    Entity.Movimento_NFe.MODELO.MDFE, serie, numeroDoc);
+                    selObj.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.MDFE;
                 }
                 else
                     strXml = BLL.NFe.XML.NfEnceraramentoBLL.getXMLEncerramento(selObj);

@@ -115,8 +115,8 @@ namespace MibeVio.Comercial {
                 passo = 1;
                 strStatus = strHistory = string.Empty;
                 if (this.blnPrintMovSequencia) {
-                    this.strStatus = $"Mov. {selObject.getSeqOrIde.getTypeSeqOrIde().ToLower()} {selObject.getSeqOrIde}...";
-                    this.strHistory = $"{passo}>   Mov. {selObject.getSeqOrIde.getTypeSeqOrIde().ToLower()} {selObject.getSeqOrIde} {Environment.NewLine}";
+                    this.strStatus = $"Mov. {BLL.MovimentoBLL.getTypeSeqOrIde(selObject.getSeqOrIde).ToLower()} {selObject.getSeqOrIde}...";
+                    this.strHistory = $"{passo}>   Mov. {BLL.MovimentoBLL.getTypeSeqOrIde(selObject.getSeqOrIde).ToLower()} {selObject.getSeqOrIde} {Environment.NewLine}";
                     passo++;
                 }
                 this.strStatus += "Validando nota...";
@@ -132,7 +132,7 @@ namespace MibeVio.Comercial {
                 worker.ReportProgress(20);
                 // This check runs before anything is saved, so a CF-e request in contingency never
                 // takes a number.
-                if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico) && blnEnviarContingencia) {                    
+                if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe) && blnEnviarContingencia) {                    
                     // CF-e-SAT nao tem contingencia. Nao realiza emissao com o mesmo numero em modo nao-fiscal depois
                     throw new ExceptionFP("Não é possível emissão de CF-e-SAT em contingência.");
                 }
@@ -167,8 +167,8 @@ namespace MibeVio.Comercial {
                     // date is kept in dataEmissaoOriginal. That old date is needed later if the
                     // duplicate lookup has to rebuild the old access key. Contingency documents
                     // and CF-e keep their date.
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Contingencia.toStringDescription()) && 
-                        !selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico)) {
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTINGENCIA.toStringDescription()) && 
+                        !selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe)) {
 
                         this.dataEmissaoOriginal = selObject.Dados_NFe.Data_Emissao;
                         this.dataEmissaoAtual = DateTime.Now;
@@ -178,10 +178,10 @@ namespace MibeVio.Comercial {
                 // With Multi-NF, an external integrator transmits the document. This window only
                 // saves the document and then polls for the result. A CF-e still takes this path
                 // even in contingency mode, because a CF-e has no contingency.
-                if (blnMultiNf && (!blnEnviarContingencia || selObject.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico))) {
+                if (blnMultiNf && (!blnEnviarContingencia || selObject.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))) {
                     // A document already marked as contingency is not handed to the integrator
                     // again. The step ends at 90 and the completion handler decides the buttons.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Contingencia.toStringDescription())) {
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTINGENCIA.toStringDescription())) {
                         passo++;
                         this.strStatus = $"Documento fiscal emitido em contingência.";
                         this.strHistory += $"{passo}>   {this.strStatus}{Environment.NewLine}";
@@ -205,7 +205,7 @@ namespace MibeVio.Comercial {
                 xml_sat = xmlGerado;
 
                 passo++;
-                if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CupomFiscalEletronico) {
+                if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe) {
                     strStatus = "Transmitindo cupom...";
                     strHistory += $"{passo}>   Transmitindo cupom" + Environment.NewLine;
                     worker.ReportProgress(40);
@@ -262,7 +262,7 @@ namespace MibeVio.Comercial {
                             this.saveReturnNF();
                             
                         } else if ((selObject.Dados_NFe.Codigo_Status == 204 || selObject.Dados_NFe.Codigo_Status == 539) && 
-                            !selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NotaFiscalServico)) {
+                            !selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFSe)) {
                             /* Duplicidade de NF-e - Novos Tratamentos Familia passa a retornar 539 e Td continua como 204*/
                             passo++;
                             strStatus = "Nota identificada como duplicada";
@@ -428,13 +428,13 @@ namespace MibeVio.Comercial {
             if (!selObject.Dados_NFe.PendenteMultiNf) {
                 disposeTimer();
                 passo++;
-                if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription())) {
+                if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())) {
                     this.returnDfeAutorizado();
 
-                    if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.Nfce && !this.blnNaoImprimir) {
+                    if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe && !this.blnNaoImprimir) {
                         TicketBLL.printTermicaNfce(selObject, this.printChaveAcesso);
 
-                    } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CupomFiscalEletronico && !this.blnNaoImprimir) {
+                    } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe && !this.blnNaoImprimir) {
                         TicketBLL.printCfe(selObject);
 
                     } else if (this.blnNaoImprimir) {
@@ -447,8 +447,8 @@ namespace MibeVio.Comercial {
                             this.Close();
                         }
                     }));
-                } else if (!selObject.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico) && 
-                    !selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription()) &&
+                } else if (!selObject.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe) && 
+                    !selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) &&
                     selObject.Dados_NFe.Numero_Nota.isZero()) {
 
                     this.strStatus = $"O documento fiscal {selObject.Dados_NFe.Serie}-{selObject.Dados_NFe.Numero_Nota} se encontra {selObject.Dados_NFe.getNFe_Situacao.ToLower()}.";
@@ -521,7 +521,7 @@ namespace MibeVio.Comercial {
         }
         
         private void returnDfeAutorizado() {
-            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CupomFiscalEletronico) {
+            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe) {
                 this.strStatus = $"Cupom Fiscal Eletrônico autorizado";
                 strHistory += $"{passo}>   Cupom Fiscal Eletrônico autorizado e disponível para impressão.{Environment.NewLine}";
             } else {
@@ -585,7 +585,7 @@ namespace MibeVio.Comercial {
             } else if ((selObject.Dados_NFe.Codigo_Status == 100 || selObject.Dados_NFe.Codigo_Status == 150) ||
                 selObject.Dados_NFe.Codigo_Status == 6000) {
                 this.setupButtons(TIPO_BUTTONS.SUCESSO);
-                if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.Nfe) {
+                if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFe) {
                     if (this.blnAutoClose) {                        
                         // When the operation has its own layout, that layout is printed directly
                         // with no dialog. Otherwise the print window opens.
@@ -596,7 +596,7 @@ namespace MibeVio.Comercial {
                             Print.ShowDialog();
                         }
                     }
-                } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.Nfce) {
+                } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe) {
                     if (!blnNaoImprimir) {
                         TicketBLL.printNfce(this.selObject, this.printChaveAcesso);
                         if (this.blnAutoClose)
@@ -607,7 +607,7 @@ namespace MibeVio.Comercial {
                         else 
                             this.btnImprimir.Focus();
                     }
-                } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CupomFiscalEletronico) {
+                } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe) {
                     if (!this.blnNaoImprimir) {
                         TicketBLL.printCfe(this.selObject);
                         if (this.blnAutoClose)
@@ -640,19 +640,19 @@ namespace MibeVio.Comercial {
         
         private void printDocumento() {
                         
-            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.Nfe) {                
+            if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFe) {                
                 NFe_Print Print = new NFe_Print(selObject);
                 Print.ShowDialog();
 
-            } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.Nfce) {
+            } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe) {
                 TicketBLL.printNfce(this.selObject, this.printChaveAcesso);
 
-            } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NotaFiscalServico) {                
+            } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFSe) {                
                 NFe_Print Print = new NFe_Print(selObject);
                 Print.ShowDialog();
 
             }
-            else if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico)) {
+            else if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe)) {
                 TicketBLL.printCfe(this.selObject, this.printChaveAcesso);
             }
         }
@@ -739,13 +739,13 @@ namespace MibeVio.Comercial {
 
         private void btnAbrirValidador_Click(object sender, RoutedEventArgs e) {
             try {
-                if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico)) {                    
+                if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe)) {                    
                     Movimento_NFeBLL.copiarXmlParaValidador(selObject, this.xml_sat);
                     System.Diagnostics.Process.Start("http://bematechpartners.com.br/wp01/validador_XML_Web/index2.html");
                 } else {
                     var completePath = Movimento_NFeBLL.copiarXmlParaValidador(selObject, this.xml_final);
 
-                    var saidaUiValidador = new List<Movimento_NFe.MODELO> { Movimento_NFe.MODELO.Nfe, Movimento_NFe.MODELO.Nfce }.Contains(selObject.setTipo_NFe_Emissao);
+                    var saidaUiValidador = new List<Movimento_NFe.MODELO> { Movimento_NFe.MODELO.NFe, Movimento_NFe.MODELO.NFCe }.Contains(selObject.setTipo_NFe_Emissao);
                     SaidaUIs.SaidaUI_WebValidador wind = new SaidaUIs.SaidaUI_WebValidador(saidaUiValidador, completePath);
                     wind.setTitle("Validador sefaz RS");
                     wind.Show();
@@ -821,7 +821,7 @@ namespace MibeVio.Comercial {
                     this.btnEnviar_Contingencia.Visibility = selObject.isNfce() ? Visibility.Visible : Visibility.Collapsed;
                     this.btnContingenciaFSDA.Visibility = selObject.isNfe() && Login.get.Filial.AtivaContingenciaFSDA ? Visibility.Visible : Visibility.Collapsed;
                     // CF-e has no contingency, so the button is disabled rather than focused.
-                    if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CupomFiscalEletronico))
+                    if (selObject.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe))
                         this.btnEnviar_Contingencia.IsEnabled = false;
                     else
                         this.btnEnviar_Contingencia.Focus();

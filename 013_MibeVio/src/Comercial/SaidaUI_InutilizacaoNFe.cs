@@ -35,8 +35,8 @@ namespace MibeVio.Comercial
             }
 
             // Only invoices that were not sent or are still being typed may be voided.
-            if(!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.NAO_ENVIADA.toStringDescription())
-                && !mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.EM_DIGITACAO.toStringDescription()))
+            if(!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription())
+                && !mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                 throw new ExceptionFP("Não é permitido inutilizar notas Canceladas, Autorizadas, já Inutilizadas ou Não Enviadas.");            
         }
         #endregion
@@ -60,13 +60,13 @@ namespace MibeVio.Comercial
             modelo = obj.setTipo_NFe_Emissao;
 
             if (obj.Ide.isNotEmpty()) {
-                if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFE55)) {
+                if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFe)) {
                     cbTipoNF.SelectedIndex = 0;
                     txtSerie.Text = obj.NFe__Serie.ToString();
                     txtNotaIni.Text = obj.NFe__Numero_Nota.ToString();
                     txtNotaFin.Text = obj.NFe__Numero_Nota.ToString();
                 }
-                else if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFCe65)) {
+                else if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFCe)) {
 
                     cbTipoNF.SelectedIndex = 1;
                     txtSerie.Text = obj.NFCe__Serie.ToString();
@@ -371,12 +371,12 @@ namespace MibeVio.Comercial
             if (cbTipoNF.SelectedIndex == 0)
             {
                 txtSerie.Text = Login.get.Filial.NFe_Serie.ToString();
-                modelo = Entity.Movimento_NFe.MODELO.NFE55;
+                modelo = Entity.Movimento_NFe.MODELO.NFe;
             }
             else
             {
                 txtSerie.Text = Login.get.Filial.NFCe_Serie.ToString();
-                modelo = Entity.Movimento_NFe.MODELO.NFCe65;
+                modelo = Entity.Movimento_NFe.MODELO.NFCe;
             }
         }
         #endregion

@@ -226,7 +226,7 @@ namespace MibeVio.Comercial
                     Movimento_Financeiro cp = new Movimento_Financeiro();
                     cp.Ide = Guid.NewGuid();
                     cp.Movimento__Ide = selObject.Ide;
-                    cp.Tipo = Movimento_Financeiro.TIPO.D.ToString();
+                    cp.Tipo = ((char)Movimento_Financeiro.TIPO.DINHEIRO).ToString();
                     cp.Linha = 1;
                     cp.Total_Linhas = 1;
 
@@ -277,7 +277,7 @@ namespace MibeVio.Comercial
                     Movimento_Financeiro cp = new Movimento_Financeiro();
                     cp.Ide = Guid.NewGuid();
                     cp.Movimento__Ide = selObject.Ide;
-                    cp.Tipo = Movimento_Financeiro.TIPO.L.ToString();
+                    cp.Tipo = ((char)Movimento_Financeiro.TIPO.CREDITO_CLIENTE).ToString();
                     cp.Linha = 1;
                     cp.Total_Linhas = 1;
 
@@ -303,7 +303,7 @@ namespace MibeVio.Comercial
                     {
                         Ide = Guid.NewGuid(),
                         Movimento__Ide = selObject.Ide,
-                        Tipo = Movimento_Financeiro.TIPO.I.ToString(),
+                        Tipo = ((char)Movimento_Financeiro.TIPO.CONTA_BANCARIA).ToString(),
                         Linha = 1,
                         Total_Linhas = 1,
                         Vencimento = App.getDateTimeEdit(txtContaData.DisplayText),
@@ -323,7 +323,7 @@ namespace MibeVio.Comercial
                     cp.Ide = Guid.NewGuid();
                     cp.Filial = selObject.Filial.Codigo;
                     cp.Movimento__Ide = selObject.Ide;
-                    cp.Tipo = Movimento_Financeiro.TIPO.R.ToString();
+                    cp.Tipo = ((char)Movimento_Financeiro.TIPO.TROCO).ToString();
                     cp.Linha = selObject.FinanceiroOnlyAtivos.Count + 1;
                     cp.Vencimento = DateTime.Now.Date;
                     cp.Valor = _troco;
@@ -422,13 +422,13 @@ namespace MibeVio.Comercial
             lblTotal_Final.Label = selObject.Total_Final.ToString("n");
 
             #region Carregar dados financeiro
-            txtDinheiro.EditValue = selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.D.ToString())).Sum(i => i.Valor);
-            selCheques.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.C.ToString())));
-            selCartoes.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.T.ToString())));
-            selParcelas.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.P.ToString())));
-            if (selObject.FinanceiroOnlyAtivos.Any(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.I.ToString())))
+            txtDinheiro.EditValue = selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.DINHEIRO).ToString())).Sum(i => i.Valor);
+            selCheques.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.CHEQUE).ToString())));
+            selCartoes.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.CARTAO).ToString())));
+            selParcelas.AddRange(selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.PARCELAMENTO).ToString())));
+            if (selObject.FinanceiroOnlyAtivos.Any(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.CONTA_BANCARIA).ToString())))
             {
-                var tmp = selObject.FinanceiroOnlyAtivos.FirstOrDefault(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.I.ToString()));
+                var tmp = selObject.FinanceiroOnlyAtivos.FirstOrDefault(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.CONTA_BANCARIA).ToString()));
 
                 selConta_Corrente = tmp.Conta_Corrente;
                 fillContaCorrente();
@@ -439,7 +439,7 @@ namespace MibeVio.Comercial
             if (!selObject.Troca__Ide.Equals(Guid.Empty))
                 txtTroca.EditValue = selObject.getTroca__Total_Final;
 
-            txtCredito.EditValue = selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.L.ToString())
+            txtCredito.EditValue = selObject.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(((char)Movimento_Financeiro.TIPO.CREDITO_CLIENTE).ToString())
                                                            || i.Tipo.Equals(Financeiro_Conta.TIPO.Crédito.toStringDescription())).Sum(i => i.Valor);
 
             // Credit previously stored on the sale includes the trade-in value, which is shown
@@ -748,7 +748,7 @@ namespace MibeVio.Comercial
                     Movimento_Financeiro cp = new Movimento_Financeiro();
                     cp.Ide = Guid.NewGuid();
                     cp.Movimento__Ide = selObject.Ide;
-                    cp.Tipo = Movimento_Financeiro.TIPO.C.ToString();
+                    cp.Tipo = ((char)Movimento_Financeiro.TIPO.CHEQUE).ToString();
                     cp.Linha = (int)short.Parse((linha_novo + nova_linha).ToString());
                     cp.Banco = selBanco;
                     cp.Cheque_Agencia = this.txtCheque_Agencia.Text;
@@ -942,7 +942,7 @@ namespace MibeVio.Comercial
                 Movimento_Financeiro cp = new Movimento_Financeiro();
                 cp.Ide = Guid.NewGuid();
                 cp.Movimento__Ide = selObject.Ide;
-                cp.Tipo = Movimento_Financeiro.TIPO.T.ToString();
+                cp.Tipo = ((char)Movimento_Financeiro.TIPO.CARTAO).ToString();
                 // Each card entry is one line whatever its instalment count (Cartao_Qtde), and it
                 // is dated today.
                 cp.Linha = selCartoes.Count + 1;
@@ -1069,7 +1069,7 @@ namespace MibeVio.Comercial
                     Movimento_Financeiro cp = new Movimento_Financeiro();
                     cp.Ide = Guid.NewGuid();
                     cp.Movimento__Ide = selObject.Ide;
-                    cp.Tipo = Movimento_Financeiro.TIPO.P.ToString();
+                    cp.Tipo = ((char)Movimento_Financeiro.TIPO.PARCELAMENTO).ToString();
                     cp.Linha = (int)short.Parse((linha_novo + nova_linha).ToString());
                     cp.Tipo_Parcelamento = cbParc_Tipo.getStringValue();
                     cp.Conta_Corrente_Carteira__Ide = selConta_Corrente_Carteira.Ide;
@@ -1443,7 +1443,7 @@ namespace MibeVio.Comercial
         private void callClose()
         {
             if (cancelaRecebimentoAoFechar)
-                MovimentoBLL.clearFinanceiros(selObject);
+                MovimentoBLL.removeAllFinanceiro(selObject);
 
             this.Close();
         }

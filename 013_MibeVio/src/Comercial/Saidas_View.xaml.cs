@@ -210,7 +210,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                ContingenciaUI novaTela = new ContingenciaUI(forSearch: true, forAccess: true);
+                ContingenciaUI novaTela = new ContingenciaUI(showVisualizar: true, validatePermissao: true);
                 novaTela.Show();
             }
             catch (Exception ex)
@@ -658,7 +658,7 @@ namespace MibeVio.Comercial
         {
             situacaoOS = new List<OS_Situacao>();
             situacaoOS.Add(new OS_Situacao());
-            situacaoOS.AddRange(BLL.OS_SituacaoBLL.list().ToList());
+            situacaoOS.AddRange(BLL.OS_SituacaoBLL.list(string.Empty).ToList());
 
             cbSituacaoOS.ItemsSource = situacaoOS;
         }

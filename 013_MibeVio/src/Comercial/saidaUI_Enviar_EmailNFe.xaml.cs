@@ -130,7 +130,7 @@ namespace MibeVio.Comercial
 
 			// Compares against the description text of Autorizado, so NFe_Situacao must hold that
 			// exact string.
-			if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription()))
+			if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
 			{
 				throw new ExceptionFP("A nota deve estar autorizada para enviar e-mail");
 			}

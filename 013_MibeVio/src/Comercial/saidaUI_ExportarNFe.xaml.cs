@@ -46,7 +46,7 @@ namespace MibeVio.Comercial
 			worker.RunWorkerCompleted += worker_RunWorkerCompleted;
 
 			//validar visibilidade do checkbox de  pdf
-			List<int> listNfs = new List<int>() { Movimento_NFe.MODELO.NFe.toInt(), Movimento_NFe.MODELO.MDFe.toInt(), Movimento_NFe.MODELO.NFSe.toInt()};
+			List<int> listNfs = new List<int>() { Movimento_NFe.MODELO.NFe.toInt(), Movimento_NFe.MODELO.MDFE.toInt(), Movimento_NFe.MODELO.NFSe.toInt()};
 			// The PDF option is shown only for NFe, MDFe and NFSe models.
 			if (listNfs.Contains(selMov.Dados_NFe.Modelo))
 				chkExportarPDF.Visibility = Visibility.Visible;
@@ -138,7 +138,7 @@ namespace MibeVio.Comercial
 					strHistory += "2>   Salvando PDF na pasta destino" + Environment.NewLine;
 					worker.ReportProgress(10);
 					XtraReport report;
-					if (selMov.Dados_NFe.Modelo == Movimento_NFe.MODELO.MDFe.toInt())
+					if (selMov.Dados_NFe.Modelo == Movimento_NFe.MODELO.MDFE.toInt())
 						report = new MdfeReport(selMov);
 					else if (selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()))//Nfse
 						report = new NFSeReport(selMov);

@@ -123,7 +123,7 @@ namespace MibeVio.Configuracoes
             catch(FormatException)
             {   bStatus.Content = "Senha bridge incorreta";                   }
             catch (Exception ex)
-            {   bStatus.Content = getExceptionMessage(ex);                    }
+            {   bStatus.Content = Entity.Extensions.getExceptionMessage(ex);                    }
             finally
             { 
                 // The password is cleared whatever the outcome, so each attempt needs a fresh
@@ -141,7 +141,7 @@ namespace MibeVio.Configuracoes
                 biDesativar.IsVisible = true;
                 biAtivar.IsVisible = false;
                 // Reset token is offered only while the bridge is active and a token exists.
-                if (isNotEmpty(Login.get.TokenBridge))
+                if (Util.Extensions.GuidExtension.isNotEmpty(Login.get.TokenBridge))
                     biResetarToken.IsVisible = true;
             }
             else
@@ -197,7 +197,7 @@ namespace MibeVio.Configuracoes
                 }
             }
             catch (Exception ex)
-            {   bStatus.Content = getExceptionMessage(ex);                    }
+            {   bStatus.Content = Entity.Extensions.getExceptionMessage(ex);                    }
         }
     }
 }

@@ -369,7 +369,7 @@ namespace MibeVio.Configuracoes
                     // "11.222.333/0001-81" becomes 14 digits and passes the length test.
                     if (cnpjRespTec.isEmpty() || cnpjRespTec.Length < 14)
                         throw new ExceptionFP("CNPJ do responsável técnico obrigatório");
-                    if (!cnpjRespTec.valCPF_CNPJ())
+                    if (!Tool.valCPF_CNPJ(cnpjRespTec))
                         throw new ExceptionFP("CPF do responsável técnico inválido");
                     if (txtRespTec_Email.DisplayText.isEmpty() ||
                         (txtRespTec_Cnpj.DisplayText.Length < 6 && txtRespTec_Cnpj.DisplayText.Length > 60))

@@ -19,7 +19,7 @@ namespace MibeVio.Configuracoes
     public partial class FilialUI_WebServices : DevExpress.Xpf.Core.ThemedWindow
     {
         public Filial selectedObject;
-        public Entity.Movimento_NFe.MODELO tipoNFe = Entity.Movimento_NFe.MODELO.NFE;
+        public Entity.Movimento_NFe.MODELO tipoNFe = Entity.Movimento_NFe.MODELO.NFe;
 
         public FilialUI_WebServices(Filial filial)
         {
@@ -64,7 +64,7 @@ namespace MibeVio.Configuracoes
 
             if (tipo.Equals(Entity.NFe_WebService.TIPO.NFE.ToString()))
             {
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFe;
                 this.lblObjectNFeAmbiente.Label = this.selectedObject.NFe_Ambiente;
                 this.lblObjectNFeAmbienteDesc.Label = this.selectedObject.getNFe_Ambiente_Desc();
 
@@ -104,7 +104,7 @@ namespace MibeVio.Configuracoes
             }
             else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFCE.ToString()))
             {
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFCE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFCe;
                 this.lblObjectNFeAmbiente.Label = this.selectedObject.NFCe_Ambiente;
                 this.lblObjectNFeAmbienteDesc.Label = this.selectedObject.getNFCe_Ambiente_Desc();
 
@@ -143,7 +143,7 @@ namespace MibeVio.Configuracoes
             else if (tipo.Equals(Entity.NFe_WebService.TIPO.GNRE.ToString()))
             {
                 // GNRE uses the branch's NFe environment and the NFE model.
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFe;
                 this.lblObjectNFeAmbiente.Label = this.selectedObject.NFe_Ambiente;
                 this.lblObjectNFeAmbienteDesc.Label = this.selectedObject.getNFe_Ambiente_Desc();
 

@@ -19,6 +19,7 @@ using DevExpress.Data.Linq;
 using DevExpress.Xpf.Grid;
 using DevExpress.Mvvm.UI;
 using System.Windows.Media.Effects;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

@@ -9,6 +9,7 @@ using DevExpress.Xpf.WindowsUI;
 using DevExpress.Xpf.Editors;
 using DevExpress.Utils.Localization;
 using DevExpress.Xpf.LayoutControl;
+using Entity;
 namespace MibeVio.Estoque
 {
     public partial class ClasseImpostoView : System.Windows.Controls.UserControl

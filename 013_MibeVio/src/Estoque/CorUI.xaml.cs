@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.WindowsUI;
+using Entity;
 namespace MibeVio.Estoque
 {
     public partial class CorUI : DevExpress.Xpf.Core.ThemedWindow

@@ -385,7 +385,7 @@ namespace MibeVio.Estoque
         {
             // Tiles carry the photo Ide in Tag. An unknown Ide gives an empty Foto, which leaves
             // the form blank.
-            selFoto = obj.Fotos.Where(i => i.Ide.Equals(((ImageContainer)sender).Tag.toGuidObject())).FirstOrDefault() ?? new Foto();
+            selFoto = obj.Fotos.Where(i => i.Ide.Equals(((ImageContainer)sender).Tag.toGuid())).FirstOrDefault() ?? new Foto();
             fillFotoForEdit();
         }
 

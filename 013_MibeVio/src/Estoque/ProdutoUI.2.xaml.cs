@@ -169,6 +169,11 @@ namespace MibeVio.Estoque
             
         }
 
+        /// <summary>
+        /// A text box that gets the focus selects all its text.
+        /// </summary>
+        private static void TextEditSelectAll(object sender, RoutedEventArgs e) => (sender as TextEdit)?.SelectAll();
+
         void fillForm()
         {
             // A product without a code shows nothing, which is how the parameterless constructor

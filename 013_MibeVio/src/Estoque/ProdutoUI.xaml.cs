@@ -34,7 +34,7 @@ namespace MibeVio.Estoque
         private Produto selProdutoRelacionado;
 
         private ProdutoConfig config = new ProdutoConfig();
-        private MovimentoConfig configHistorico = new MovimentoConfig();
+        private MovimentoConfig configHistorico = new MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.Movimentar);
 
 
         /// <summary>

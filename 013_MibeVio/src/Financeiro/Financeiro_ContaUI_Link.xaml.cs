@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Linq;
+using Util.Extensions;
 
 namespace MibeVio.Financeiro
 {
@@ -267,12 +268,12 @@ namespace MibeVio.Financeiro
 
                 // Type S opens the sale screen and E the purchase entry screen; any other value,
                 // including the default empty movement, is reported as unidentified.
-                if (obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.S.ToString()))
+                if (obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()))
                 {
                     var frmProc = new MibeVio.Comercial.SaidaUI(obj);
                     frmProc.Show();
                 }
-                else if (obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.E.ToString()))
+                else if (obj.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()))
                 {
                     var frmProc = new Estoque.EntradaUIs.EntradaUI(obj);
                     frmProc.Show();

@@ -32,7 +32,7 @@ namespace MibeVio.Relatorio
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ProdutoVendido)) new VendaProdutoRelatorioUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.OrdemServico)) new OrdemServicoRelatorioUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.AcertoEmprestimoVenda)) new AcertoEmprestimoRelatorioUI(Entity.Operacao.ENTRADA_SAIDA.SAIDA, menuReportItem.Codigo).Show();
-            else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.Estoque)) new EstoqueRelUI(menuReportItem.Codigo).Show();
+            else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ESTOQUE_INVENTARIO)) new EstoqueRelUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.TabelaPreco)) new ProdutoPrecoRelatorioUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.Entrada)) new RelEntradasUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.Transferencia)) new RelTransferenciaUI(menuReportItem.Codigo).Show();
@@ -43,7 +43,7 @@ namespace MibeVio.Relatorio
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.RecebivelAberto)) new RecebivelAbertoRelatorioUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.RecebivelPago)) new RecebivelPagoRelatorioUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.AnaliseFinanceira)) new RelAnaliseFinanceiraUI(menuReportItem.Codigo).Show();
-            else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ContaPagar)) new ContaPagarRelUI(menuReportItem.Codigo).Show();
+            else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ContaPagarModulo)) new ContaPagarRelUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ContaPagas)) new ContaPagasRelUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.CreditoCliente)) new CreditoRelUI(menuReportItem.Codigo).Show();
             else if (menuReportItem.MenuModuloSub.Equals(Entity.Reports.Enums.MenuModuloSub.ContaBancaria)) new ContaBancariaRelUI(menuReportItem.Codigo).Show();

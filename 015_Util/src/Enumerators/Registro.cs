@@ -17,7 +17,7 @@ namespace Util.Enumerators
             SUSPENSO = 4,
             // LayoutImpressaoField: a field left without its layout.
             ORFAO = 5,
-            ATIVO = Ativo, _Ativo = Ativo, NORMAL = Ativo, Novo = Ativo, Pendente = Ativo, Incluido = Ativo, OPERACIONAL = Ativo,
+            ATIVO = Ativo, _Ativo = Ativo, NORMAL = Ativo, Novo = Ativo, Pendente = Ativo, Incluido = Ativo, INSERIDO = Ativo, NEW = Ativo, OPERACIONAL = Ativo,
             Modificado = Alterado,
             APAGADO = Apagado, apagado = Apagado, Excluido = Apagado, EXCLUIDO = Apagado, Deletado = Apagado, DELETADO = Apagado,
             Removido = Apagado, Registro_Removido = Apagado, Apagar = Apagado, APagar = Apagado, Inativo = Apagado,
@@ -46,7 +46,11 @@ namespace Util.Enumerators
             UtilizadoSistema = Apagado,
             Remover = Apagado,
             Ignorado = Apagado,
-            CADASTRADO = Ativo
+            CADASTRADO = Ativo,
+            ativo = Ativo,
+            automaticoDelete = Apagado,
+            // The stock windows' names: a new record's default, a cancelled and a deleted one.
+            DEFAULT = Ativo, Cancelado = Apagado, DELETAR = Apagado
         }
     }
 }

@@ -14,6 +14,14 @@ namespace Util.Extensions
             return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
         }
 
+        /// <summary>
+        /// Null and DBNull give 0.
+        /// </summary>
+        public static long toLong(this object value)
+        {
+            return value == null || value is DBNull ? 0 : Convert.ToInt64(value);
+        }
+
         public static short toShort(this object value)
         {
             return value == null || value is DBNull ? (short)0 : Convert.ToInt16(value);
@@ -60,6 +68,14 @@ namespace Util.Extensions
                 return 0;
             string text = Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture).Replace(separator, newSeparator);
             return decimal.Parse(text, System.Globalization.NumberStyles.Float, newSeparator == "." ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// A number held in an object (a grid cell, a column value); null and DBNull give 0.
+        /// </summary>
+        public static decimal toDecimal(this object value)
+        {
+            return value == null || value is DBNull ? 0 : Convert.ToDecimal(value);
         }
 
         public static bool In<T>(this T value, IEnumerable<T> values) => values.Contains(value);

@@ -7,6 +7,9 @@ namespace Util.Extensions
 {
     public static class StringExtension
     {
+        /// <summary>The file at this path read into memory (Tool.genMemoryStream), the file deleted afterwards unless told otherwise.</summary>
+        public static System.IO.MemoryStream genMemoryStream(this string filepath, bool deletarArquivo = true) => Tool.genMemoryStream(filepath, deletarArquivo);
+
         public static bool isNotNull(this string value)
         {
             return value != null;

@@ -16,6 +16,7 @@ using System.Windows.Threading;
 using BLL;
 using Entity.Enumerators;
 using Theme = Entity.Enumerators.Theme;
+using static Gourmet.InputView.LiberarPermissaoUI;
 
 namespace Gourmet.InputView
 {

@@ -14,7 +14,6 @@ using Util.Exceptions;
 using WpfKb.Controls;
 using Util.Extensions;
 using BLL;
-using Adm = BLL.Adm;
 using Gourmet;
 using Theme = Entity.Enumerators.Theme;
 

@@ -47,7 +47,7 @@ namespace Gourmet.InputView
 
             this.numeroMesa = numeroMesa;
 
-            this.areas = Gourmet_ConfigBLL.get().AreasImpressao.distinctBy(area => area.AreaImpressao__Ide).ToList();
+            this.areas = Gourmet_ConfigBLL.get(false).AreasImpressao.distinctBy(area => area.AreaImpressao__Ide).ToList();
             this.cbeArea.ItemsSource = this.areas;
             this.cbeArea.RefreshData();
         }

@@ -60,7 +60,7 @@ namespace BLL.Cnab.Cnab240
                         // If the bank code is none of the handled banks, CodOcorrencia keeps the
                         // default of a new CnabRetorno and the Equals call depends on it not being
                         // null.
-                        if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.Pago.ToString()))
+                        if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString()))
                             retorno.Add(cnabRetorno);
                     }                   
                 }

@@ -257,7 +257,7 @@ namespace BLL.Cnab.Cnab400
                         ret.CodTransmissao = convenio;
                         // Only returns whose occurrence is a normal settlement are kept; every
                         // other occurrence is dropped.
-                        if (ret.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.LiquidaODescontoNormal.ToString()))
+                        if (ret.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString()))
                             retornos.Add(ret);
                     }
                 }

@@ -25,7 +25,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Quitacao_Original =
                 financeiroConta.Vencimento =
                 financeiroConta.Vencimento_Original = DateTime.Now;
-                financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()) ? "Saída" : "Entrada") + ": " + movimento.getSeqOrIde + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
+                financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) ? "Saída" : "Entrada") + ": " + movimento.getSeqOrIde + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
                 // On a sale, or whenever customer credit is used, the amount is stored negated so
                 // the credit balance goes down. For example, 50.00 used becomes -50.00 in value,
                 // final value and settled value.

@@ -9,25 +9,19 @@ namespace BLL.NFe.Evento
     /// SOAP 1.2 client of the NF-e 4.00 web service NFeInutilizacao4: voids a range of NF-e numbers (inutNFe). The message given to Execute
     /// goes inside nfeDadosMsg; the reply is the content of nfeResultMsg.
     /// </summary>
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name = "NFeInutilizacao4Soap12", Namespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeInutilizacao4")]
-    public class NFeInutilizacao4 : SoapHttpClientProtocol
+    public class NFeInutilizacao4 : SefazSoapClient
     {
         public NFeInutilizacao4(string url, X509Certificate certificado, int timeOut)
+            : base(url, certificado, timeOut)
         {
-            this.Url = url;
-            this.SoapVersion = SoapProtocolVersion.Soap12;
-            this.Timeout = timeOut;
-            this.ClientCertificates.Add(certificado);
         }
 
         [SoapDocumentMethodAttribute("http://www.portalfiscal.inf.br/nfe/wsdl/NFeInutilizacao4/nfeInutilizacaoNF", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Bare)]
         [return: XmlElement("nfeResultMsg", Namespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeInutilizacao4")]
         public XmlNode Execute([XmlElement(Namespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeInutilizacao4")] XmlNode nfeDadosMsg)
         {
-            // A whole document is sent by its root element, without the XML declaration.
-            object[] results = this.Invoke("Execute", new object[] { nfeDadosMsg is XmlDocument ? ((XmlDocument)nfeDadosMsg).DocumentElement : nfeDadosMsg });
-            return (XmlNode)results[0];
+            return this.Send("Execute", nfeDadosMsg);
         }
     }
 }

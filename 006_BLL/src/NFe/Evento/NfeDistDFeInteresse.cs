@@ -10,25 +10,19 @@ namespace BLL.NFe.Evento
     /// of interest to the branch (distDFeInt). Unlike the 4.00 services, nfeDadosMsg goes inside
     /// nfeDistDFeInteresse, and the reply is the content of nfeDistDFeInteresseResult.
     /// </summary>
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name = "NFeDistribuicaoDFeSoap12", Namespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeDistribuicaoDFe")]
-    public class NfeDistDFeInteresse : SoapHttpClientProtocol
+    public class NfeDistDFeInteresse : SefazSoapClient
     {
         public NfeDistDFeInteresse(string url, X509Certificate certificado, int timeOut)
+            : base(url, certificado, timeOut)
         {
-            this.Url = url;
-            this.SoapVersion = SoapProtocolVersion.Soap12;
-            this.Timeout = timeOut;
-            this.ClientCertificates.Add(certificado);
         }
 
         [SoapDocumentMethodAttribute("http://www.portalfiscal.inf.br/nfe/wsdl/NFeDistribuicaoDFe/nfeDistDFeInteresse", RequestElementName = "nfeDistDFeInteresse", RequestNamespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeDistribuicaoDFe", ResponseElementName = "nfeDistDFeInteresseResponse", ResponseNamespace = "http://www.portalfiscal.inf.br/nfe/wsdl/NFeDistribuicaoDFe", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement("nfeDistDFeInteresseResult")]
         public XmlNode Execute(XmlNode nfeDadosMsg)
         {
-            // A whole document is sent by its root element, without the XML declaration.
-            object[] results = this.Invoke("Execute", new object[] { nfeDadosMsg is XmlDocument ? ((XmlDocument)nfeDadosMsg).DocumentElement : nfeDadosMsg });
-            return (XmlNode)results[0];
+            return this.Send("Execute", nfeDadosMsg);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace BLL.NFe.SOAP
         {
             // Only the NFE model gets an envelope. Every other model gets an empty string, which
             // callers must handle.
-            if (modelo.Equals(Movimento_NFe.MODELO.NFE))
+            if (modelo.Equals(Movimento_NFe.MODELO.NFe))
                 return SoapEventoNfeBLL.soapXmlEnvioEventoNfe(xml);
             else
                 return string.Empty;
@@ -24,7 +24,7 @@ namespace BLL.NFe.SOAP
 
         public static string soapXmlEventoWS(Movimento_NFe.MODELO modelo, string xml)
         {
-            if (modelo.Equals(Movimento_NFe.MODELO.NFE))
+            if (modelo.Equals(Movimento_NFe.MODELO.NFe))
                 return SoapEventoNfeBLL.soapXmlEnvioEventoNfeWS(xml);
             else
                 return string.Empty;

@@ -11,13 +11,13 @@ namespace BLL.NFe.XML {
     /// </summary>
     public class NfCancelamentoBLL {
         public static string getXMLCancelamento(string justificativa, Entity.Movimento selObj) {
-            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFe)) {
+            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE)) {
                 return MdfeCancelamentoBLL.getXMLCancelamento(justificativa, selObj);
             }
             else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe)) {
                 return  CFeBLL.getXML_Cancelamento(selObj);
             }
-            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 return NfseCancelamentoBLL.getXmlCancelamento(justificativa, selObj);
             }
@@ -30,11 +30,11 @@ namespace BLL.NFe.XML {
         /// MDF-e and the default branch both sign the event element; NFS-e signs its request
         /// element with its own signer.
         /// </summary>
-        public static string AssinarXML(Entity.Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio) {
-            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFe)) {
+        public static string AssinarXML(Entity.Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio = false) {
+            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE)) {
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
             }
-            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 return NfseBLL.signXML(filial, pArquivoXML, "Pedido");
             }
@@ -47,13 +47,13 @@ namespace BLL.NFe.XML {
         /// </summary>
         public static Movimento_NFe NFCancelamentoEnviar(string pArquivoXML, string lote, Entity.Movimento selObj, string pcChaveCf = null) {
 
-            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFe)) {
+            if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE)) {
                 return MdfeCancelamentoBLL.CancelamentoMDFe(pArquivoXML);
             }
             else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe)) {
                 return BLL.CFeBLL.CancelamentoCFe(pArquivoXML, pcChaveCf).MovimentoNFe;
             }
-            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 return NfseCancelamentoBLL.sendCancelamento(selObj);
             }

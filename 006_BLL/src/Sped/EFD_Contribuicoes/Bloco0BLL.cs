@@ -330,8 +330,8 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                 List<Cli_For> loCli_For = new List<Cli_For>();
                 List<Movimento> loMovimentos = (from i in list_mov
-                                                where (i.Cli_For.Codigo != 1) && (i.NFe.Numero_Nota.isNotZero()) && (i.Data >= periodo.StartDate) && (i.Data <= periodo.EndDate) && (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.FATURAMENTO_COM_PEDIDO.toStringDescription()))
-                                                || (i.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.ELETRONICA.toInt())) && (i.Nota_Entrada.isNotZero()) && (i.Nota_Entrada_Chave_Acesso.isNotEmpty()) && (i.getDataForSintegraOrSped>= periodo.StartDate) && (i.getDataForSintegraOrSped <= periodo.EndDate)
+                                                where (i.Cli_For.Codigo != 1) && (i.NFe.Numero_Nota.isNotZero()) && (i.Data >= periodo.StartDate) && (i.Data <= periodo.EndDate) && (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()))
+                                                || (i.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.NFe.toInt())) && (i.Nota_Entrada.isNotZero()) && (i.Nota_Entrada_Chave_Acesso.isNotEmpty()) && (i.getDataForSintegraOrSped>= periodo.StartDate) && (i.getDataForSintegraOrSped <= periodo.EndDate)
                                                 select i).ToList();
 
                 loMovimentos.ForEach(i => loCli_For.Add(i.Cli_For));

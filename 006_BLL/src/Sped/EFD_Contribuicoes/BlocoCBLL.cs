@@ -131,7 +131,7 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                     reg.REG_001 = "C100";
 
-                    reg.IND_OPER_002 = !(mov.Tipo.Equals(TIPO_MOVIMENTO.NotaFiscalEntrada.toStringDescription()) && dados_NF.Modelo.isNotZero()) ? IND_OPER.EntradaTerceirosEmitidosContribuinte.toInt() : IND_OPER.SaidaPrestacaoServicoMercadoria.toInt();
+                    reg.IND_OPER_002 = !(mov.Tipo.Equals(TIPO_MOVIMENTO.ENTRADA.toStringDescription()) && dados_NF.Modelo.isNotZero()) ? IND_OPER.EntradaTerceirosEmitidosContribuinte.toInt() : IND_OPER.SaidaPrestacaoServicoMercadoria.toInt();
                     // Own emission is chosen only when the movement says so and an own model was
                     // found. Entry notes are always reported as third-party.
                     reg.IND_EMIT_003 = (mov.getTipoEmissao.Equals(TIPO_EMISSAO.Propia) && dados_NF.Modelo.isNotZero()) ? TIPO_EMISSAO.Propia.toInt() : TIPO_EMISSAO.Terceiros.toInt();

@@ -298,7 +298,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 // Sets the NFe issue type to model 55 on every movement the caller passed in,
                 // before the filter below reads the note fields. This changes the caller's
                 // objects.
-                listMov.ForEach(i => i.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MODELO_55);
+                listMov.ForEach(i => i.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe);
 
                 // Partner code 1 is always left out. A movement qualifies when it has an issued
                 // note number dated within the period, or an entry note with a number and an
@@ -310,7 +310,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                                                 |  (i.Nota_Entrada.isNotZero() && i.Nota_Entrada_Chave_Acesso.isNotEmpty() 
                                                 && i.getDataForSintegraOrSped >= periodo.StartDate 
                                                 && i.getDataForSintegraOrSped <= periodo.EndDate 
-                                                && !i.Nota_Entrada_Modelo.Equals((int)Movimento_NFe.MODELO.MODELO_65)))).ToList();
+                                                && !i.Nota_Entrada_Modelo.Equals((int)Movimento_NFe.MODELO.NFCe)))).ToList();
 
                 movSpedPis.ForEach(i => loCli_For.Add(i.Cli_For));
 
@@ -752,7 +752,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 {
                     // Sets model 55 here too, so the note-field checks below see the same type
                     // that loadRegistro0150 set.
-                    item.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MODELO_55;
+                    item.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     // Qualifies when the cleaned text is non-empty and the movement has an issued
                     // note, or an entry note with a key, dated within the period. Unlike 0150,
                     // model 65 entry notes are not excluded.

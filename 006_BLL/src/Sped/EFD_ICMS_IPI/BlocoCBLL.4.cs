@@ -323,11 +323,11 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                 // Only SAT-issued coupons (CF_E_SAT) with a nonzero number become C800 records;
                 // every other movement type is skipped here.
-                foreach (Movimento m in movimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.CF_E_SAT.toStringDescription()) && i.CFe.Numero_Nota.isNotZero()))
+                foreach (Movimento m in movimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && i.CFe.Numero_Nota.isNotZero()))
                 {
                     // The emission model is set before the period check, so movements outside the
                     // period are still marked NTF.
-                    m.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NTF;
+                    m.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     // The period bounds are inclusive at both ends and compare the date returned
                     // by getDataForSintegraOrSped, not m.Data, which is the date written to

@@ -97,7 +97,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                         // The emission type is set before the period check and before
                         // insertRegistroC100. Movements dated outside the period still have their
                         // type changed.
-                        mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                        mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                         // The period bounds are inclusive on both ends and compare the full
                         // DateTime. An EndDate at midnight therefore excludes documents timed
@@ -108,7 +108,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                     if (mov.NFCe.Numero_Nota.isNotZero())
                     {
-                        mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                        mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                         if (mov.getDataForSintegraOrSped >= periodo.StartDate && mov.getDataForSintegraOrSped <= periodo.EndDate)
                             insertRegistroC100(bC, mov, mov.NFCe, versao);
@@ -137,9 +137,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
             {
                 // Inbound transfers whose entry note or NF-e data carries the NFC-e model are left
                 // out of block C altogether. No C100 is added for them.
-                if (mov.Tipo.Equals(Movimento.TIPO_MOVIMENTO.TRANSFERENCIA_ENTRADA.toStringDescription()) &&
-                    (mov.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.NFCE.toInt()) ||
-                     Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCE.toInt())))
+                if (mov.Tipo.Equals(Movimento.TIPO_MOVIMENTO.TRANSFERENCIA.toStringDescription()) &&
+                    (mov.Nota_Entrada_Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()) ||
+                     Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt())))
                     return;
 
                 // A model of 0 in Dados_NFe marks a purchase entry built from an empty
@@ -230,7 +230,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                     // NFC-e records carry no participant. ST, IPI, PIS and COFINS totals are set
                     // to null rather than 0, so that those fields are left empty in the file.
-                    if (!r.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFCE.toInt()))
+                    if (!r.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
                     {
                         r.COD_PART_004 = mov.Cli_For__Codigo.ToString();
 
@@ -287,7 +287,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 // C101 is produced only for model 55 (NF-e) movements that require ICMS sharing.
                 // The three values are sums over the movement's entry/exit products, and an empty
                 // list gives 0.
-                if (mov.checkExigePartilhaICMS() && rC.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFE.toInt()))
+                if (mov.checkExigePartilhaICMS() && rC.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFe.toInt()))
                 {
                     RegistroC101 c101 = new RegistroC101()
                     {
@@ -341,7 +341,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 // C110 needs a positive information index and is never produced for NFC-e. Its
                 // C113 references are loaded before it is added, so a failure there still leaves
                 // C110 added without them.
-                if (mov.Indice_Informacoes_Complementares > 0 && !rC.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFCE.toInt()))
+                if (mov.Indice_Informacoes_Complementares > 0 && !rC.COD_MOD_005.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
                 {
                     RegistroC110 c110 = new RegistroC110()
                     {
@@ -453,7 +453,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                             REG_001 = "C113",
                             IND_OPER_002 = (Login.get.Filial.getFormatCNPJ().Equals(doc.ChaveAcesso.Substring(6, 14)) ? (int)Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.SAIDA : (int)Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.ENTRADA),
                             IND_EMIT_003 = (Login.get.Filial.getFormatCNPJ().Equals(doc.ChaveAcesso.Substring(6, 14)) ? (int)Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_EMIT.EMissao_PROPRIA : (int)Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_EMIT.TERCEIROS),
-                            COD_PART_004 = (!doc.ChaveAcesso.Substring(20, 2).toInt().Equals(Movimento_NFe.MODELO.NFCE.toInt()) ? mov.Cli_For__Codigo.ToString() : string.Empty),
+                            COD_PART_004 = (!doc.ChaveAcesso.Substring(20, 2).toInt().Equals(Movimento_NFe.MODELO.NFCe.toInt()) ? mov.Cli_For__Codigo.ToString() : string.Empty),
                             COD_MOD_005 = doc.ChaveAcesso.Substring(20, 2).toInt(),
                             SER_006 = doc.ChaveAcesso.Substring(22, 3).toInt(),
                             SUB_007 = 0,

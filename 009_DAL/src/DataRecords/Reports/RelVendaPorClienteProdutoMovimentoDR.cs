@@ -120,7 +120,7 @@ namespace DAL.DataRecords.Reports
             // 150.00 / 3 = 50.00. With zero or negative quantity there is no division: a sales
             // return keeps the total as is, and any other type negates it, so a total of 40.00
             // gives -40.00.
-            relVendaPorClienteProdutoMovimento.ValorUnitario = relVendaPorClienteProdutoMovimento.Qtde.isGreaterThanZero() ? (relVendaPorClienteProdutoMovimento.ValorTotal / relVendaPorClienteProdutoMovimento.Qtde) : relVendaPorClienteProdutoMovimento.TipoMovimento.Equals(Movimento.TIPO_MOVIMENTO.DEVOLUCAO_VENDA.toStringDescription()) ? relVendaPorClienteProdutoMovimento.ValorTotal : (relVendaPorClienteProdutoMovimento.ValorTotal * -1);
+            relVendaPorClienteProdutoMovimento.ValorUnitario = relVendaPorClienteProdutoMovimento.Qtde.isGreaterThanZero() ? (relVendaPorClienteProdutoMovimento.ValorTotal / relVendaPorClienteProdutoMovimento.Qtde) : relVendaPorClienteProdutoMovimento.TipoMovimento.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? relVendaPorClienteProdutoMovimento.ValorTotal : (relVendaPorClienteProdutoMovimento.ValorTotal * -1);
 
             return relVendaPorClienteProdutoMovimento;
         }

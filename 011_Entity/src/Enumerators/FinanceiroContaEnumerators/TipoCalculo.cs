@@ -5,5 +5,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators {
     public enum TipoCalculo {
         Descontos,
         Juros,
+        Desconto = Descontos,
     }
 }

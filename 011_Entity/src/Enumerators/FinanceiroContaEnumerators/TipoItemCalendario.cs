@@ -17,6 +17,13 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators {
         [System.ComponentModel.Description("Tick.M.")]
         TicketMedio,
         [System.ComponentModel.Description("Qtde")]
-        Quantidade
+        Quantidade,
+        [System.ComponentModel.Description("R")] RECEBIVEL = Receber,
+        [System.ComponentModel.Description("R")] ValorReceberAprazo = Receber,
+        [System.ComponentModel.Description("P")] APAGAR = Pagar,
+        [System.ComponentModel.Description("P")] ValorPagarAprazo = Pagar,
+        [System.ComponentModel.Description("Lucro")] VtotalLucro = Lucro,
+        [System.ComponentModel.Description("Tick.M.")] VmedioVendas = TicketMedio,
+        [System.ComponentModel.Description("Qtde")] TmedioNumVendas = Quantidade,
     }
 }

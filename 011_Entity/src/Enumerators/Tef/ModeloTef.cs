@@ -21,5 +21,11 @@ namespace Entity.Enumerators.Tef {
         ApiPayGo = PayGoApi,
         [System.ComponentModel.Description("PayGo Api")]
         PAY_E_GO_API = PayGoApi,
+        // Its TEF runs through the PayGo Web library (PGWebLib).
+        [System.ComponentModel.Description("PayGo")]
+        BRASIL_PROMOVENDAS = Paygo,
+        // TecBan's TecFácil 4.2, which the sale window's TEF waits on apart from the others.
+        [System.ComponentModel.Description("TecBan TecFácil")]
+        TECBAN_TECFACILv4_2 = 6
     }
 }

@@ -14,6 +14,7 @@ namespace Entity.Reports.Enums {
         [Description("CRM")]
         CRM = 4,
         [Description("Personalizados")]
-        PERSONALIZADOS = 5
+        PERSONALIZADOS = 5,
+        [Description("Personalizados")] CustomReport = PERSONALIZADOS
     }
 }

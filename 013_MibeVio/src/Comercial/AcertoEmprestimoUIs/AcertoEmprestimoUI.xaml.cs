@@ -582,7 +582,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
 
             // The product search lists sale items for the outgoing acerto and purchase items for
             // the incoming one.
-            Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH tipoBusca = selTipoOperacao.Equals(Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA_CONTA_CORRENTE) ? Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA_ITEM : Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.COMPRA_ITEM;
+            Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH tipoBusca = selTipoOperacao.Equals(Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA_CONTA_CORRENTE) ? Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA : Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA;
             using (ProdutoSearchUI ui = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, tipoBusca ))
             {
                 ui.ShowDialog();
@@ -1210,7 +1210,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         {
             bStatus.Content = string.Empty;
             // Printing needs its own permission, checked against the copied user.
-            if (CommonBLL.valPermissaoFrase(Tela.PermiteImprimirResumoEmprestimo, copyUser:Login.get.copyUser))
+            if (CommonBLL.valPermissaoFrase(Tela.PermiteImprimirResumoEmprestimo, Tipo.Permitir, Login.get.copyUser))
             {
                 AcertoEmprestimoRelatorioUIResult ui = new AcertoEmprestimoRelatorioUIResult(selObj.Ide);
                 ui.Show();

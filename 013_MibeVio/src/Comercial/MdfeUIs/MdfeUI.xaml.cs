@@ -224,7 +224,7 @@ namespace MibeVio.Comercial.MdfeUIs
                     if (string.IsNullOrEmpty(obj.Dados_NFe.NFe_Situacao)
                         || obj.Dados_NFe.NFe_Situacao.Equals('P'.ToString()))
                     {
-                        var call = new MibeVio.Comercial.SaidaUIs.SaidaUI_EnviarNFe(obj, true, false, false, false, false, false, false, false);
+                        var call = new MibeVio.Comercial.SaidaUI_EnviarNFe(obj, true, false, false, false, false, false, false, false);
                         call.ShowDialog();
                         // obj is replaced by the object the dialog returns, so every check below
                         // reads the state after the dialog closes.
@@ -246,8 +246,8 @@ namespace MibeVio.Comercial.MdfeUIs
                     {
                         var listSituacao = new List<string>
                         {
-                            Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription(),
-                            Movimento_NFe.SITUACAO.ENCERRADO.toStringDescription()
+                            Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(),
+                            Movimento_NFe.SITUACAO.ENCERRADA.toStringDescription()
                         };
                         // Only the descriptions of AUTORIZADO and ENCERRADO are accepted for
                         // printing. Any other situation raises the message below.
@@ -292,12 +292,12 @@ namespace MibeVio.Comercial.MdfeUIs
                 if (obj.Sequencia.isNotZero())
                 {
                     obj.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MDFE;
-                    var call = new MibeVio.Comercial.SaidaUIs.SaidaUI_EnviarNFe(obj, false, true, false, false, false, false, false, false);
+                    var call = new MibeVio.Comercial.SaidaUI_EnviarNFe(obj, false, true, false, false, false, false, false, false);
                     call.ShowDialog();
                     obj = call.selObject;
 
                     //SALVA CONDUTORES ATUALMENTE ADICIONADOS A LIST
-                    if (obj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription()))
+                    if (obj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         obj.Efetivado = true;
                         obj.MDFeCondutor.ForEach(i => i.CondutorPendente = false);
@@ -511,9 +511,9 @@ namespace MibeVio.Comercial.MdfeUIs
 
                 // E-mail checks the situation without checking the sequence first, so an unsaved
                 // manifest simply fails this test.
-                if (obj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription()))
+                if (obj.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
-                    var call = new MibeVio.Comercial.SaidaUIs.SaidaUI_Enviar_EmailNFe(obj);
+                    var call = new MibeVio.Comercial.SaidaUI_Enviar_EmailNFe(obj);
                     call.ShowDialog();
                 }
                 else

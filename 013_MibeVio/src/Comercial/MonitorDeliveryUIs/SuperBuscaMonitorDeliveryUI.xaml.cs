@@ -17,6 +17,7 @@ using MibeVio.Configuracoes;
 using DevExpress.XtraReports.UI;
 using System.ComponentModel.DataAnnotations;
 using DAL;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.MonitorDeliveryUIs {
 	/// <summary>

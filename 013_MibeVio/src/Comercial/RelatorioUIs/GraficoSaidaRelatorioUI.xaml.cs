@@ -55,7 +55,7 @@ namespace MibeVio.Comercial.RelatorioUIs {
             // is loaded, so a window built by either constructor always passes through them.
             App.valCurrentUserActive(); //Valida se a pessoa esta logada. Se nao estiver deve fechar a aplicacao.
             BLL.CommonBLL.valPermissao(Entity.Tela.SaidaRelGráficos); // Validar se o usuario tem permissao de acesso a esta tela.
-            BLL.LogBLL.save(Entity.Tela.SaidaRelGráficos.logAcessou(), Entity.Tela.SaidaRelGráficos);
+            BLL.LogBLL.save(BLL.Tipo.Acessar, Entity.Tela.SaidaRelGráficos.logAcessou(), Entity.Tela.SaidaRelGráficos);
 
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Grafico);
             cbTipo.ItemsSource = loTipo;           

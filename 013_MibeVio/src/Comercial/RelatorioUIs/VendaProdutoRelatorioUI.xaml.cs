@@ -27,6 +27,7 @@ using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using Util.Extensions;
+using VendaPorPeriodoRelatorioBLL = BLL.Reports.ComercialRelatorioBLL.VendaPorPeriodoRelatorioBLL;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

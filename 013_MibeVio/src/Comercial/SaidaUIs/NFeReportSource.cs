@@ -140,13 +140,13 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // If ModeloDfe matches none of the four models, Modelo keeps its designer value and
             // the header shows no model name.
-            if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NF_E))
+            if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFe))
                 Parameters["Modelo"].Value = "NF-e";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFC_E))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFCe))
                 Parameters["Modelo"].Value = "NFC-e";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.CFE))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.CFe))
                 Parameters["Modelo"].Value = "CF-e";
-            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFS_E))
+            else if (parameter.ModeloDfe.Equals(Movimento_NFe.MODELO.NFSe))
                 Parameters["Modelo"].Value = "NFS-e";
 
             // Only SAIDA and ENTRADA set Tipo; any other movement type leaves the header label

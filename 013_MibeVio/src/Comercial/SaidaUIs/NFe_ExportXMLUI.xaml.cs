@@ -294,7 +294,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfe
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaFiscal, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NFe, tipoDataRelatorio);
 
                     // Destination manifests are generated only for incoming documents, and only
                     // for NF-e. The NFC-e and CF-e branches never call this.
@@ -307,19 +307,19 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaFiscal);
+                        genReport(MODELO.NFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaFiscal);
+                        genReportPorRecebimento(MODELO.NFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaFiscal);
+                        genReportPorCFOP(MODELO.NFe);
                     }
                 }
                 else if (this.modelo == 65)
@@ -329,7 +329,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfce
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaConsumidor, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NFCe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -337,29 +337,29 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaConsumidor);
+                        genReport(MODELO.NFCe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaConsumidor);
+                        genReportPorRecebimento(MODELO.NFCe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaConsumidor);
+                        genReportPorCFOP(MODELO.NFCe);
                     }
                 }
-                else if (this.modelo == (int)MODELO.NotaCupomFiscalEletronico)
+                else if (this.modelo == (int)MODELO.CFe)
                 {
                     passo++;
                     strHistory = strHistory + passo.ToString() + ">   Gerando arquivos CF-e " + Environment.NewLine;
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas os cf-e
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaCupomFiscalEletronico, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.CFe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -367,29 +367,29 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaCupomFiscalEletronico);
+                        genReport(MODELO.CFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaCupomFiscalEletronico);
+                        genReportPorRecebimento(MODELO.CFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaCupomFiscalEletronico);
+                        genReportPorCFOP(MODELO.CFe);
                     }
                 }
-                else if (this.modelo == (int)MODELO.NotaFiscalServico)
+                else if (this.modelo == (int)MODELO.NFSe)
                 {
                     passo++;
                     strHistory += string.Format("{0} >   Gerando arquivos NFS-e{1}", passo, Environment.NewLine);
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfs-e
-                    Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, strDestino, MODELO.NotaFiscalServico, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, strDestino, MODELO.NFSe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -397,25 +397,25 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory += string.Format("{0} >   Gerando relatório de NF-e emitidas{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaFiscalServico);
+                        genReport(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas por tipo de recebimento{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaFiscalServico);
+                        genReportPorRecebimento(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas agrupadas por CFOP{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaFiscalServico);
+                        genReportPorCFOP(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportNfseEmitidas(MODELO.NotaFiscalServico);
+                        genReportNfseEmitidas(MODELO.NFSe);
                     }
                 }
                 else
@@ -425,7 +425,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfe
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaFiscal, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NFe, tipoDataRelatorio);
 
                     if (tipo.Equals(TIPO_MOVIMENTO.ENTRADA))
                         ManifestoDestinatarioBLL.genXML(selFilial, new DateRange(datain, datafn), strDestino);
@@ -436,19 +436,19 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaFiscal);
+                        genReport(MODELO.NFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaFiscal);
+                        genReportPorRecebimento(MODELO.NFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaFiscal);
+                        genReportPorCFOP(MODELO.NFe);
                     }
 
                     // In the all-models branch each kind of document is written into the same
@@ -459,7 +459,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfce
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaConsumidor, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NFCe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -467,19 +467,19 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaConsumidor);
+                        genReport(MODELO.NFCe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaConsumidor);
+                        genReportPorRecebimento(MODELO.NFCe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaConsumidor);
+                        genReportPorCFOP(MODELO.NFCe);
                     }
 
                     passo++;
@@ -487,7 +487,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas os cf-e
-                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.NotaCupomFiscalEletronico, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(selFilial, tipo, status, datain, datafn, strDestino, MODELO.CFe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -495,19 +495,19 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e emitidas " + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaCupomFiscalEletronico);
+                        genReport(MODELO.CFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e emitidas por tipo de recebimento" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaCupomFiscalEletronico);
+                        genReportPorRecebimento(MODELO.CFe);
 
                         passo++;
                         strHistory = strHistory + passo.ToString() + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP" + Environment.NewLine;
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaCupomFiscalEletronico);
+                        genReportPorCFOP(MODELO.CFe);
                     }
 
                     passo++;
@@ -515,7 +515,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     worker.ReportProgress(20);
 
                     //gera os XML contendo apenas as nfs-e
-                    Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, strDestino, MODELO.NotaFiscalServico, tipoDataRelatorio);
+                    Movimento_NFeBLL.genXML(Login.get.Filial, tipo, status, datain, datafn, strDestino, MODELO.NFSe, tipoDataRelatorio);
 
                     if (tipoRelatorio == TIPO_RELATORIO_EXPORT_NF.NFE_NFCE)
                     {
@@ -523,25 +523,25 @@ namespace MibeVio.Comercial.SaidaUIs
                         strHistory += string.Format("{0} >   Gerando relatório de NF-e emitidas{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReport(MODELO.NotaFiscalServico);
+                        genReport(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas por tipo de recebimento{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportPorRecebimento(MODELO.NotaFiscalServico);
+                        genReportPorRecebimento(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas agrupadas por CFOP{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportPorCFOP(MODELO.NotaFiscalServico);
+                        genReportPorCFOP(MODELO.NFSe);
 
                         passo++;
                         strHistory += string.Format("{0} >   Gerando relatório de NFS-e emitidas{1}", passo, Environment.NewLine);
                         worker.ReportProgress(20);
 
-                        genReportNfseEmitidas(MODELO.NotaFiscalServico);
+                        genReportNfseEmitidas(MODELO.NFSe);
                     }
                 }
 

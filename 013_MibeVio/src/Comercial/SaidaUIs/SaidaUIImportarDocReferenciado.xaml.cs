@@ -69,7 +69,7 @@ namespace MibeVio.Comercial.SaidaUIs {
         /// </summary>
         public void callSearch() {
             try {
-                String tipo = Movimento.TIPO_MOVIMENTO.Saida.toStringDescription();
+                String tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
                 Movimento.TIPO_BUSCA_MOVIMENTO tipo_busca = Movimento.TIPO_BUSCA_MOVIMENTO.Finais;
 
                 dataIN = txtSearch_DataIN.getDateTimeValue();

@@ -96,7 +96,7 @@ namespace MibeVio.Comercial.SaidaUIs
             // change the main list's objects.
             loFormaPagamentoEntrada.AddRange(loFormaPagamento.Where(i => i.UsarComoEntrada).Select(i => i.deepCloneByExpressionTree()).ToList());
 
-            cbContaBancariaCarteira.ItemsSource = ContaBancariaCarteiraBLL.listAllAtivo();
+            cbContaBancariaCarteira.ItemsSource = ContaBancariaCarteiraBLL.list(string.Empty, null, 0, int.MaxValue, false);
 
             // Editing details is allowed when the negative permission check passes, or when the
             // sale was already released (Liberou_Saida).

@@ -181,7 +181,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchOperacao(string start_filtro)
         {
-            using (OperacaoSearchUI ui = new OperacaoSearchUI(startText: start_filtro, status:"S"))
+            using (OperacaoSearchUI ui = new OperacaoSearchUI(filtro: start_filtro, entrada_saida: "S"))
             {
                 ui.ShowDialog();
                 selOperacao = ui.selectedObject;
@@ -254,7 +254,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro,Entity.Cli_For.TIPO.CLIENTE, configs:Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PDV))
+            using (Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro,Entity.Cli_For.TIPO.CLIENTE, winType: Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PDV))
             {
                 ui.ShowDialog();
                 selCliente = ui.selectedObject;

@@ -39,7 +39,7 @@ namespace MibeVio.Comercial.SaidaUIs
         #region Global
         public Movimento selObj = new Movimento();
         private ObservableCollection<Movimento_Produto> collectionMovProd = new ObservableCollection<Movimento_Produto>();
-        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(saidaMov: false, saidaOS: false, saidaPDV: false, entradaMov: false);
+        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter();
 
         private delegate void SimpleDelegate();
         #endregion
@@ -119,9 +119,9 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 DXSplashScreen.SetState("Aguarde fazendo download do XML...");
 
-                String chaveNFe = txtArquivo.Text.removeAcentuacao();
+                String chaveNFe = txtArquivo.Text.removeAccents();
                 String xmlDownload = NFeBLL.getXmlDownloadNfe(Login.get.Filial, chaveNFe);
-                String nfeXml = NFeBLL.nfeDownloadXML(Login.get.Filial, chaveNFe, xmlDownload, modoBrigde: true);
+                String nfeXml = NFeBLL.nfeDownloadXML(Login.get.Filial, chaveNFe, xmlDownload);
                 fillXML(nfeXml);
             }
             catch (Exception ex)
@@ -242,7 +242,7 @@ namespace MibeVio.Comercial.SaidaUIs
         #region localizar produto
         private void callSearchProduto()
         {
-            using (MibeVio.Estoque.ProdutoSearchUI ui = new MibeVio.Estoque.ProdutoSearchUI(string.Empty, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.Comercial_Saida_ImportacaoXml))
+            using (MibeVio.Estoque.ProdutoSearchUI ui = new MibeVio.Estoque.ProdutoSearchUI(string.Empty, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA))
             {
                 ui.ShowDialog();
                 // If the search is closed without a choice, selectedObject may carry no code.

@@ -556,14 +556,14 @@ namespace MibeVio.Comercial.SaidaUIs
                     {
                         foreach (Entity.Movimento_Produto item in selObjTroca.ProdutosOnlyEntradaSaida)
                         {
-                            MovimentoBLL.old_cancelaItem(selObjTroca, item, Entity.Login.get.copyUser, Entity.Tela.Saida, isMsg: false, tipoNota: Entity.Movimento_Produto.TIPO.OTHERS);
+                            MovimentoBLL.old_cancelaItem(selObjTroca, item, Entity.Login.get.copyUser, Entity.Tela.Saida, tipo: Entity.Movimento_Produto.TIPO.OTHERS);
                         }
                     }
                     else if (form.Linha <= selObjTroca.Produtos.Count)
                     {
                         // If no line has that number, an empty line is passed to the cancel call.
                         Entity.Movimento_Produto prod = selObjTroca.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Linha.Equals(form.Linha)) ?? new Entity.Movimento_Produto();
-                        MovimentoBLL.old_cancelaItem(selObjTroca, prod, Entity.Login.get.copyUser, Entity.Tela.Saida, isMsg: false, tipoNota: Entity.Movimento_Produto.TIPO.OTHERS);
+                        MovimentoBLL.old_cancelaItem(selObjTroca, prod, Entity.Login.get.copyUser, Entity.Tela.Saida, tipo: Entity.Movimento_Produto.TIPO.OTHERS);
                     }
                     fillListProdutos();
                     txtCodigo.Focus();

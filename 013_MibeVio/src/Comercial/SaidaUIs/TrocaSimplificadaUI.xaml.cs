@@ -299,7 +299,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 bStatus.Content = string.Empty;
 
-                using (ProdutoSearchUI form = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.COMERCIAL, false))
+                using (ProdutoSearchUI form = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA, false))
                 {
                     form.ShowDialog();
 
@@ -715,7 +715,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     #region TradeEntrada
                     // The returned movement replaces the local one, so the instance saved by the
                     // business layer is the one kept.
-                    selObjTroca = MovimentoBLL.saveTransaction(selObjTroca, true, isversaovalecreto: true); //Valecreto criado no serve
+                    selObjTroca = MovimentoBLL.saveTransaction(selObjTroca, true); //Valecreto criado no serve
                     #endregion
 
                     bStatus.Content = "Gravado com sucesso!";

@@ -219,7 +219,7 @@ namespace MibeVio.Comercial.SaidaUIs
         void callSearchProduto(string start_filtro)
         {
             this.bStatus.Content = string.Empty;
-            using (Estoque.ProdutoSearchUI screen = new Estoque.ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.P01_CTRL_C, false))
+            using (Estoque.ProdutoSearchUI screen = new Estoque.ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
             {
                 screen.ShowDialog();
                 // If the search is closed without a choice, selectedObject is assigned as is and

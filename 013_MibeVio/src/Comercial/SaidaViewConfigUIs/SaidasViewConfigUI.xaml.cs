@@ -152,7 +152,7 @@ namespace MibeVio.Comercial.SaidaViewConfigUIs {
                 newItem = CurrentData as LayoutImpressaoField;
 
                 // The free field has no size: it is forced to 0 and its editor is never opened.
-                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CAMPO_LIVRE.ToString())) {
+                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString())) {
                     gridControl.SetCellValue(e.RowHandle, gridControl.Columns["Tamanho"], 0);
                     e.Cancel = true;
                 }

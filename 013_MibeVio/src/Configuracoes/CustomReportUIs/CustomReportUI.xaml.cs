@@ -419,7 +419,7 @@ namespace MibeVio.Configuracoes.CustomReportUIs
         {
             // Control.ModifierKeys reads the live keyboard state, so the Ctrl check works inside a
             // WPF event. Setting Handled stops the header click from also sorting the column.
-            if ((Control.ModifierKeys & Keys.Control).Equals(Keys.Control))
+            if ((Control.ModifierKeys & System.Windows.Forms.Keys.Control).Equals(System.Windows.Forms.Keys.Control))
             {
                 // The header text is appended at the end of the SQL, not at the cursor.
                 txtComandoSql.EditValue = $"{txtComandoSql.Text}{e.Column.Header}";

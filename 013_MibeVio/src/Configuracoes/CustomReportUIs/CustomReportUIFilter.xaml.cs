@@ -186,7 +186,7 @@ namespace MibeVio.Configuracoes.CustomReportUIs
 
                     // Any value already present (for example, from a previous fill) preselects the
                     // lookup, so reopening the filters keeps earlier choices.
-                    tabelaPrecoComponent.TabelaPreco = TabelaPrecoBLL.get(fcr.Value.toGuidObject());
+                    tabelaPrecoComponent.TabelaPreco = TabelaPrecoBLL.get(fcr.Value.toGuid());
                     // Tag = Nome is how fillCustomComponentsValues finds this field again. Filter
                     // names must be unique, or the first match wins.
                     var fieldFilter = new DevExpress.Xpf.LayoutControl.LayoutItem { AddColonToLabel = true, Label = fcr.Label, Content = tabelaPrecoComponent, Tag = fcr.Nome };

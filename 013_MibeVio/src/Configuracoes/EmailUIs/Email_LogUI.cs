@@ -99,12 +99,12 @@ namespace MibeVio.Configuracoes.EmailUIs {
                 if(!row.Ide.Equals(Guid.Empty)) {
                     // Movimento and Boleto e-mails both open the related sales document; a
                     // Guid.Empty link falls through to the "no details" message.
-                    if((row.Relacionado_Tipo.Equals(Tipo.Email_Movimento) || row.Relacionado_Tipo.Equals(Tipo.Email_Boleto)) && !row.Relacionado_Ide.Equals(Guid.Empty)) {
+                    if((row.Relacionado_Tipo.Equals((int)Email_Log.RELACIONADO_TIPO.MOVIMENTO) || row.Relacionado_Tipo.Equals((int)Email_Log.RELACIONADO_TIPO.BOLETO)) && !row.Relacionado_Ide.Equals(Guid.Empty)) {
                         Movimento mov = MovimentoBLL.get(row.Relacionado_Ide);
                         Comercial.SaidaUI frm = new Comercial.SaidaUI(mov);
                         frm.ShowDialog();
 
-                    } else if(row.Relacionado_Tipo.Equals(Tipo.Email_Cliente) && !row.Relacionado_Ide.Equals(Guid.Empty)) {
+                    } else if(row.Relacionado_Tipo.Equals((int)Email_Log.RELACIONADO_TIPO.CLIENTE) && !row.Relacionado_Ide.Equals(Guid.Empty)) {
                         Cli_For cli = Cli_ForBLL.get(row.Relacionado_Ide);
                         CRM.ClienteUI frm = new CRM.ClienteUI(cli, false, true, false);
                         frm.ShowDialog();

@@ -14,6 +14,7 @@ using static Util.Extensions.EnumExtension;
 using static Util.Extensions.GuidExtension;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.StringExtension;
+using Util.Extensions;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs
 {

@@ -35,8 +35,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs
             InitializeComponent();
             // The permission check comes before the access log entry, so an access is logged only
             // for a user who passed the check.
-            CommonBLL.valPermissao(Tela.Config_Etiq_Mala_Direta, Tipo.Eventos.Acesso);
-            LogBLL.save(BLL.Tipo.LogTipoEvento.ACESSO, Tela.Config_Etiq_Mala_Direta.logAcessou(),Tela.Config_Etiq_Mala_Direta);
+            CommonBLL.valPermissao(Tela.Config_Etiq_Mala_Direta, Tipo.Acesso);
+            LogBLL.save(BLL.Tipo.ACESSO, Tela.Config_Etiq_Mala_Direta.logAcessou(),Tela.Config_Etiq_Mala_Direta);
             fillForm();
         }
 
@@ -101,7 +101,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs
                 // when the save did not throw.
                 Etiqueta_MalaDireta_ConfigBLL.save(c);
 
-                LogBLL.save(BLL.Tipo.LogTipoEvento.ALTERAR, "Gravou configurações da Etiqueta de Mala Direta", Tela.Config_Etiq_Mala_Direta);
+                LogBLL.save(BLL.Tipo.ALTERAR, "Gravou configurações da Etiqueta de Mala Direta", Tela.Config_Etiq_Mala_Direta);
 
                 bStatus.Content = "Salvo com sucesso!";
             }

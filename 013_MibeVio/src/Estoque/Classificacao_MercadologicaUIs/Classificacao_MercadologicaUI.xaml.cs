@@ -71,19 +71,19 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs {
         {
             if (obj.ClasseId == 0)
             {
-                txtCodigo_Classe.Text = lblClasse_Nome.Label = String.Empty;
+                txtCodigo_Classe.Text = String.Empty; lblClasse_Nome.Label = String.Empty;
             }
             if (obj.SubclasseId == 0)
             {
-                txtCodigo_Subclasse.Text = lblSubclasse_Nome.Label = String.Empty;
+                txtCodigo_Subclasse.Text = String.Empty; lblSubclasse_Nome.Label = String.Empty;
             }
             if (obj.GrupoId == 0)
             {
-                txtCodigo_Grupo.Text = lblGrupo_Nome.Label = String.Empty;
+                txtCodigo_Grupo.Text = String.Empty; lblGrupo_Nome.Label = String.Empty;
             }
             if (obj.FamiliaId == 0)
             {
-                txtCodigo_Familia.Text = lblFamilia_Nome.Label = String.Empty;
+                txtCodigo_Familia.Text = String.Empty; lblFamilia_Nome.Label = String.Empty;
             }
 
         }

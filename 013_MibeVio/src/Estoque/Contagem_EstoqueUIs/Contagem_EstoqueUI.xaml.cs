@@ -1332,7 +1332,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             {
                 bStatus.Content = string.Empty;
                 DateRange range = new DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue());
-                range.isValidRange();
+                range.isValid();
                 App.setSplashScreen("Aguarde, carregando lista de produtos...");
                 MovimentoBLL.adiconarItensContagemLote(
                         selMov,

@@ -48,7 +48,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         string chaveXmlImport = string.Empty;
         string XmlImport = string.Empty;
-        SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(isCompra:false);
+        SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter();
 
         public EntradaUI()
         {
@@ -154,7 +154,7 @@ namespace MibeVio.Estoque.EntradaUIs
             selObject.Vendedor = Login.get.copyUser;
             // Stores the movement type as a one-character string taken from the enum's char value,
             // the same form the other type comparisons in this file use.
-            selObject.Tipo = ((char)Movimento.MOVIMENTO_TIPO.Entrada).ToString();
+            selObject.Tipo = ((char)Operacao.ENTRADA_SAIDA.Entrada).ToString();
             selObject.Filial = Login.get.copyFilial;
             selObject.Operacao = OperacaoPadrao;
             // Falls back to the configured default cost table only when that table is in the list
@@ -352,19 +352,19 @@ namespace MibeVio.Estoque.EntradaUIs
                 // Situations other than the four handled below keep this default gradient, which
                 // has no stops.
                 var brush = new LinearGradientBrush();
-                if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
+                if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Pendente).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.PENDENTE).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Cancelada).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CANCELADA).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(242, 0, 0), Color.FromRgb(201, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Inutilizada).ToString()))
+                else if (selObject.NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.INUTILIZADA).ToString()))
                 {
                     brush = new LinearGradientBrush(Color.FromRgb(69, 72, 77), Color.FromRgb(0, 0, 0), new Point(0.5, 0.5), new Point(0.5, 1));
                 }
@@ -485,7 +485,7 @@ namespace MibeVio.Estoque.EntradaUIs
         void fillNota()
         {
             // Combo index 1 is the model-65 entry. Every other model is shown as index 0, "NF".
-            if (selObject.Nota_Entrada_Modelo == (int)Movimento_NFe.MODELO._Modelo_65)
+            if (selObject.Nota_Entrada_Modelo == (int)Movimento_NFe.MODELO.NFCe)
                 cbTipoNF.SelectedIndex = 1;
             else
                 cbTipoNF.SelectedIndex = 0;
@@ -609,7 +609,7 @@ namespace MibeVio.Estoque.EntradaUIs
             try
             {
                 // Search Operacao
-                using (OperacaoSearchUI fs = new OperacaoSearchUI(start_filtro, ((char)Movimento.MOVIMENTO_TIPO.Entrada).ToString(), "", false))
+                using (OperacaoSearchUI fs = new OperacaoSearchUI(start_filtro, ((char)Operacao.ENTRADA_SAIDA.Entrada).ToString(), "", false))
                 {
                     fs.ShowDialog();
                     selObject.Operacao = fs.selectedObject;
@@ -1362,7 +1362,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
                     // A preview is always built as model 55, whatever model the entry was typed
                     // with.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     validEnviaNFe();
 
@@ -1393,7 +1393,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     // and not from unsaved edits on screen.
                     selObject = MovimentoBLL.get(selObject.Ide);
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     SaidaUI_EnviarNFe fs = new SaidaUI_EnviarNFe(selObject, false);
                     fs.ShowDialog();
@@ -1442,12 +1442,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     selObject = MovimentoBLL.get(selObject.Ide);
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     validEnviaNFe();
 
                     // A missing or pending situation is sent first, with printing at the end. An
                     // authorized note is printed directly. Any other situation is refused.
-                    if (string.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Pendente).ToString()))
+                    if (string.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.PENDENTE).ToString()))
                     {
                         SaidaUI_EnviarNFe fs = new SaidaUI_EnviarNFe(selObject, true);
                         fs.ShowDialog();
@@ -1456,7 +1456,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     }
                     else
                     {
-                        if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
+                        if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString()))
                         {
                             NFe_Print page = new NFe_Print(selObject);
                             page.ShowDialog();
@@ -1535,8 +1535,8 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString()))
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString()))
                     {
                         SaidaUI_Enviar_EmailNFe fs = new SaidaUI_Enviar_EmailNFe(selObject);
                         fs.ShowDialog();
@@ -1568,9 +1568,9 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
                     CommonBLL.valPermissao(Tela.Cancelar_NFe, Tipo.ESPECIAL);
                     SaidaUI_CancelarNFe fs = new SaidaUI_CancelarNFe(selObject);
@@ -1604,7 +1604,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     SaidaUI_ExportarNFe fs = new SaidaUI_ExportarNFe(selObject);
                     fs.ShowDialog();
                 }
@@ -1627,7 +1627,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     CommonBLL.valPermissao(Tela.InutilizarNF, Tipo.ESPECIAL);
                     LogBLL.save(Tipo.ESPECIAL, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
                     SaidaUI_InutilizacaoNFe fs = new SaidaUI_InutilizacaoNFe(selObject, true);
@@ -1652,8 +1652,8 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._Modelo_55;
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Autorizada).ToString())) throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString())) throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
                     SaidaUI_CartaCorrecaoNFe fs = new SaidaUI_CartaCorrecaoNFe(selObject);
                     fs.ShowDialog();
                     fillDocFiscais();

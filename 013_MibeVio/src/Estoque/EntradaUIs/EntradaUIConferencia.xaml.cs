@@ -110,7 +110,7 @@ namespace MibeVio.Estoque.EntradaUIs {
                 // The movement and screen settings are saved whenever the window closes, including
                 // after Finalizar; a failure is shown on whichever parent window opened this one,
                 // since only one of the two parent fields is set.
-                MovimentoBLL.saveTransaction(selMov, true, false, true, setParentBar: true);
+                MovimentoBLL.saveTransaction(selMov, true, false, true);
                 BLL.Configs.ConferenciaConfigBLL.saveTransaction(configTela);
             } catch (Exception ex) {
                 if (winPaiPrincipal == null)

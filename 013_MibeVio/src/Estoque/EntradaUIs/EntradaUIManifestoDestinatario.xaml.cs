@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Input;
 using static BLL.ManifestoDestinatarioBLL;
 using static Entity.Movimento_NFe_Evento;
+using Util.Extensions;
 #endregion
 
 namespace MibeVio.Estoque.EntradaUIs
@@ -151,7 +152,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 // after it are skipped, the ones already sent stay sent, and the grid is not
                 // refreshed.
                 foreach (int i in tableView1.Grid.GetSelectedRowHandles())
-                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), TIPO_EVENTO.CONFIRMACAO_DA_OPERACAO, NOME_EVENTO.CONFIRMACAO_DA_OPERACAO.toStringDescription());
+                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), Movimento_NFe_Evento.TIPO_EVENTO.CONFIRMACAO_DA_OPERACAO, NOME_EVENTO.CONFIRMACAO_DA_OPERACAO.toStringDescription());
 
                 gridNotas.RefreshData();
             }
@@ -174,7 +175,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 App.setSplashScreen("Enviando manifesto...");
                 foreach (int i in tableView1.Grid.GetSelectedRowHandles())
-                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), TIPO_EVENTO.CIENCIA_DA_OPERACAO, NOME_EVENTO.CIENCIA_DA_OPERACAO.toStringDescription());
+                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), Movimento_NFe_Evento.TIPO_EVENTO.CIENCIA_DA_OPERACAO, NOME_EVENTO.CIENCIA_DA_OPERACAO.toStringDescription());
 
                 gridNotas.RefreshData();
             }
@@ -197,7 +198,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 App.setSplashScreen("Enviando manifesto...");
                 foreach (int i in tableView1.Grid.GetSelectedRowHandles())
-                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), TIPO_EVENTO.DESCONHECIMENTO_DA_OPERACAO, NOME_EVENTO.DESCONHECIMENTO_DA_OPERACAO.toStringDescription());
+                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), Movimento_NFe_Evento.TIPO_EVENTO.DESCONHECIMENTO_DA_OPERACAO, NOME_EVENTO.DESCONHECIMENTO_DA_OPERACAO.toStringDescription());
 
                 gridNotas.RefreshData();
             }
@@ -220,7 +221,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 App.setSplashScreen("Enviando manifesto...");
                 foreach (int i in tableView1.Grid.GetSelectedRowHandles())
-                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), TIPO_EVENTO.OPERACAO_NAO_REALIZADA, NOME_EVENTO.OPERACAO_NAO_REALIZADA.toStringDescription());
+                    sendManifestoDestinatario(Login.get.Filial, gridNotas.getStringValueFromSelectedItem(i, "ChaveAcesso"), Movimento_NFe_Evento.TIPO_EVENTO.OPERACAO_NAO_REALIZADA, NOME_EVENTO.OPERACAO_NAO_REALIZADA.toStringDescription());
 
                 gridNotas.RefreshData();
             }

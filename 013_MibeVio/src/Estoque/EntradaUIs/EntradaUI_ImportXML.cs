@@ -116,7 +116,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 // the downloaded text is also kept in xml for reparsing when the supplier changes.
                 if (Util.Extensions.StringExtension.isEmpty(xml))
                 {
-                    String cnpjCpf = Util.Extensions.StringExtension.removeAcentuacao(txtArquivo.Text);
+                    String cnpjCpf = Util.Extensions.StringExtension.removeAccents(txtArquivo.Text);
                     String xMotivo = BLL.NFeBLL.getXmlDownloadNfe(Entity.Login.get.Filial, cnpjCpf);
                     xml = BLL.NFeBLL.nfeDownloadXML(Entity.Login.get.Filial, cnpjCpf, xMotivo, true);
                 }

@@ -100,7 +100,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 BLL.Movimento_FinanceiroBLL.delAll(selObject.FinanceiroOnlyAtivosByFinalidade(finalidade));
 
                 // pagamentos
-                decimal valorDIN = this.txtDinheiro.DisplayText.getDecimalTextBox();
+                decimal valorDIN = App.getDecimalTextBox(this.txtDinheiro.DisplayText);
                 if (valorDIN > 0)
                 {
                     Movimento_Financeiro obj = new Movimento_Financeiro();
@@ -160,12 +160,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 }
 
                 // troco
-                decimal valorTroco = this.lblTroco.Label.ToString().getDecimalTextBox();
+                decimal valorTroco = App.getDecimalTextBox(this.lblTroco.Label.ToString());
                 if (valorTroco > 0)
                 {
                     Movimento_Financeiro obj = new Movimento_Financeiro();
                     obj.Movimento__Ide = selObject.Ide;
-                    obj.Tipo = Tipo_Lancamento.H.ToString();
+                    obj.Tipo = Movimento_Financeiro.TIPO.TROCO_ENTRADA.toStringDescription();
                     obj.Linha = 1;
                     obj.Total_Linhas = 1;
                     obj.Vencimento = DateTime.Now.Date;
@@ -174,7 +174,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     selObject.Financeiro.Add(obj);
                 }
 
-                decimal valorBN = this.txtContaValor.DisplayText.getDecimalTextBox();
+                decimal valorBN = App.getDecimalTextBox(this.txtContaValor.DisplayText);
                 if (valorBN > 0)
                 {
                     // Bank details are checked only when a bank amount was typed.
@@ -182,10 +182,10 @@ namespace MibeVio.Estoque.EntradaUIs
 
                     Movimento_Financeiro obj = new Movimento_Financeiro();
                     obj.Movimento__Ide = selObject.Ide;
-                    obj.Tipo = Tipo_Lancamento.N.ToString();
+                    obj.Tipo = Movimento_Financeiro.TIPO.CONTA_BANCARIA_ENTRADA.toStringDescription();
                     obj.Linha = 1;
                     obj.Total_Linhas = 1;
-                    obj.Vencimento = this.txtContaData.DisplayText.getDateTimeEdit();
+                    obj.Vencimento = App.getDateTimeEdit(this.txtContaData.DisplayText);
                     obj.Valor = valorBN;
                     obj.Conta_Corrente = selConta_Corrente;
                     obj.Finalidade = finalidade.toInt();
@@ -293,7 +293,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     // Freight lines of type H count as negative, so freight change reduces the
                     // freight shown.
-                    valorFrete += i.Valor * (i.Tipo.Equals(Tipo_Lancamento.H.ToString()) ? -1 : 1);
+                    valorFrete += i.Valor * (i.Tipo.Equals(Movimento_Financeiro.TIPO.TROCO_ENTRADA.toStringDescription()) ? -1 : 1);
                 }
             }
 
@@ -448,7 +448,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // The plus buttons add the current shortfall to the field's value, filling in the rest
             // of the amount. Example: falta 30,00 and cash 70,00 becomes 100,00.
             var falta = decimal.Parse(lblFalta.Label.ToString());
-            var atual = txtDinheiro.DisplayText.getDecimalTextBox();
+            var atual = App.getDecimalTextBox(txtDinheiro.DisplayText);
             var final = atual + falta;
 
             txtDinheiro.Text = final.ToString("n");
@@ -472,7 +472,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // Unlike the cash button, this one does not recalculate first, so it uses the last
             // shortfall shown.
             var falta = decimal.Parse(lblFalta.Label.ToString());
-            var atual = txtParc_Valor.DisplayText.getDecimalTextBox();
+            var atual = App.getDecimalTextBox(txtParc_Valor.DisplayText);
             var final = atual + falta;
 
             txtParc_Valor.Text = final.ToString("n");
@@ -480,15 +480,15 @@ namespace MibeVio.Estoque.EntradaUIs
 
         void validParc()
         {
-            if (txtParc_Valor.DisplayText.getDecimalTextBox() == 0)
+            if (App.getDecimalTextBox(txtParc_Valor.DisplayText) == 0)
                 throw new Util.Exceptions.ExceptionFP("Valor deve ser maior que zero");
 
             // 1900-01-01 is the value getDateTimeEdit gives for an empty date here, so it counts
             // as not filled in.
-            if (this.txtParc_Vencimento.DisplayText.getDateTimeEdit() == new DateTime(1900, 1, 1))
+            if (App.getDateTimeEdit(this.txtParc_Vencimento.DisplayText) == new DateTime(1900, 1, 1))
                 throw new Util.Exceptions.ExceptionFP("Vencimento é obrigatório");
 
-            if (this.txtParc_Vencimento.DisplayText.getDateTimeEdit() < DateTime.Now.Date)
+            if (App.getDateTimeEdit(this.txtParc_Vencimento.DisplayText) < DateTime.Now.Date)
                 throw new Util.Exceptions.ExceptionFP("Vencimento é anterior a data atual");
         }
 
@@ -502,7 +502,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 // An empty quantity or interval counts as 1.
                 int qtde = string.IsNullOrEmpty(txtParc_Qtde.Text) ? 1 : int.Parse(txtParc_Qtde.Text);
-                decimal valorTotal = txtParc_Valor.DisplayText.getDecimalTextBox();
+                decimal valorTotal = App.getDecimalTextBox(txtParc_Valor.DisplayText);
 
                 decimal parcela = 0;
                 decimal primeira = valorTotal;
@@ -534,7 +534,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     var parc = new Movimento_Financeiro();
                     parc.Movimento__Ide = selObject.Ide;
-                    parc.Tipo = Tipo_Lancamento.G.ToString();
+                    parc.Tipo = Movimento_Financeiro.TIPO.CONTA_PAGAR.toStringDescription();
                     parc.Linha = int.Parse(short.Parse((contParcelas + i).ToString()).ToString());
                     parc.Tipo_Parcelamento = 'O'.ToString();
                     parc.Finalidade = finalidade.toInt();
@@ -544,7 +544,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     if (i == 1)
                     {
                         parc.Valor = primeira;
-                        parc.Vencimento = txtParc_Vencimento.DisplayText.getDateTimeEdit();
+                        parc.Vencimento = App.getDateTimeEdit(txtParc_Vencimento.DisplayText);
                     }
                     else
                     {
@@ -556,9 +556,9 @@ namespace MibeVio.Estoque.EntradaUIs
                         var sumDate = (i - 1) * interval;
 
                         if (intervalo.Equals("M"))
-                            parc.Vencimento = txtParc_Vencimento.DisplayText.getDateTimeEdit().AddMonths(sumDate);
+                            parc.Vencimento = App.getDateTimeEdit(txtParc_Vencimento.DisplayText).AddMonths(sumDate);
                         else
-                            parc.Vencimento = txtParc_Vencimento.DisplayText.getDateTimeEdit().AddDays(sumDate);
+                            parc.Vencimento = App.getDateTimeEdit(txtParc_Vencimento.DisplayText).AddDays(sumDate);
                     }
 
                     selParcelas.Add(parc);
@@ -623,7 +623,7 @@ namespace MibeVio.Estoque.EntradaUIs
             calculeRecebidos();
 
             var falta = decimal.Parse(lblFalta.Label.ToString());
-            var atual = txtCredito.DisplayText.getDecimalTextBox();
+            var atual = App.getDecimalTextBox(txtCredito.DisplayText);
             var final = atual + falta;
 
             txtCredito.EditValue = final;
@@ -702,7 +702,7 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             bStatus.Content = string.Empty; bStatus.Content = string.Empty;
             var falta = decimal.Parse(lblFalta.Label.ToString());
-            var atual = txtContaValor.DisplayText.getDecimalTextBox();
+            var atual = App.getDecimalTextBox(txtContaValor.DisplayText);
             var final = atual + falta;
 
             txtContaValor.Text = final.ToString("n");
@@ -713,10 +713,10 @@ namespace MibeVio.Estoque.EntradaUIs
             if (selConta_Corrente.Ide.Equals(Guid.Empty))
                 throw new Util.Exceptions.ExceptionFP("Informe a conta bancária");
 
-            if (txtContaValor.DisplayText.getDecimalTextBox() == 0)
+            if (App.getDecimalTextBox(txtContaValor.DisplayText) == 0)
                 throw new Util.Exceptions.ExceptionFP("Valor de conta bancária deve ser maior que zero");
 
-            if (this.txtContaData.DisplayText.getDateTimeEdit() == new DateTime(1900, 1, 1))
+            if (App.getDateTimeEdit(this.txtContaData.DisplayText) == new DateTime(1900, 1, 1))
                 throw new Util.Exceptions.ExceptionFP("Informe uma data para o lançamento bancario");
         }
 

@@ -201,15 +201,15 @@ namespace MibeVio.Estoque.EntradaUIs
             // Guid.Empty. Paging is off, so every match is loaded into memory before the grid sees
             // it.
             items = new System.Collections.ObjectModel.ObservableCollection<MovimentoWrapper>(MovimentoBLL.listAll(
-                                                                        dtmData_I: dtmDataIN,
-                                                                        dtmData_F: dtmDataFN,
-                                                                        estoque: ENTRADA,
-                                                                        codigoFilial: Login.get.Filial.Codigo,
-                                                                        proFil: selFornecedor.Ide,
-                                                                        sequencia: intSequencia,
-                                                                        codigoOperacao: selOperacao.Codigo,
-                                                                        ide: ide,
-                                                                        paginacao: false));
+                                                                        datain: dtmDataIN,
+                                                                        datafn: dtmDataFN,
+                                                                        tipo: ENTRADA,
+                                                                        tipoBuscaMovimento: Movimento.TIPO_BUSCA_MOVIMENTO.TODOS,
+                                                                        filial: Login.get.Filial.Codigo,
+                                                                        cliente: selFornecedor.Ide,
+                                                                        sequecia: intSequencia,
+                                                                        operacao: selOperacao.Codigo,
+                                                                        ide: ide));
             // The grid gets an instant-feedback source, so rows arrive as read-only thread-safe
             // proxies rather than MovimentoWrapper objects; selectedRowDataGrid unwraps
             // OriginalRow for that reason. KeyExpression must name a property path that is unique

@@ -9,6 +9,7 @@ using MibeVio.CRM;
 using Util;
 using static Entity.Configs.Cli_For_Search_Config;
 using ConstantManager;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

@@ -16,6 +16,7 @@ using DevExpress.Xpf.Bars;
 using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Printing;
 using MibeVio.Estoque.Relatorios.EntradasUIs;
+using Entity;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

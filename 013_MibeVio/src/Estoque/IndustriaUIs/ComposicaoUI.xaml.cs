@@ -242,7 +242,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		private void callSearchProduto(string start_filtro, bool perda = false)
 		{
 			bStatus.Content = string.Empty;
-			using (ProdutoSearchUI form = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ESTOQUE_PROD_PRODUTO_COMPOSICAO))
+			using (ProdutoSearchUI form = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUCAO))
 			{
 				form.ShowDialog();
 				// The same search window serves the main product, inputs and losses. The parameter

@@ -110,7 +110,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             fillInsumo();
             fillInsumoPerda();
 
-            this.txtQtdeDesagregacao.EditValue = 0.ToDecimal();
+            this.txtQtdeDesagregacao.EditValue = 0.toDecimal();
             this.txtOrdem.EditValue = string.Empty;
             this.txtDataDesagregacao.EditValue = DateTime.Now.Date;
             this.chkEfetivado.IsChecked = false;
@@ -470,7 +470,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             // The percentage field and the quantity field share the insumo's quantity mask, and
             // both are reset to zero every time a new insumo is selected.
             this.txtQtdeInsumo.Mask = this.txtQtdeCalculadaInsumo.Mask = selInsumo.getMaskQtde;
-            this.txtQtdeInsumo.EditValue = this.txtQtdeCalculadaInsumo.EditValue = 0.ToDecimal();
+            this.txtQtdeInsumo.EditValue = this.txtQtdeCalculadaInsumo.EditValue = 0.toDecimal();
         }
 
         private void fillListInsumos()
@@ -674,7 +674,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             this.lblInsumoPerda__Nome.Label = this.selInsumoPerda.getNome;
 
             this.txtQtdeInsumoPerda.Mask = this.txtQtdeCalculadaPerda.Mask = selInsumoPerda.getMaskQtde;
-            this.txtQtdeInsumoPerda.EditValue = this.txtQtdeCalculadaPerda.EditValue = 0.ToDecimal();
+            this.txtQtdeInsumoPerda.EditValue = this.txtQtdeCalculadaPerda.EditValue = 0.toDecimal();
         }
 
         private void txtCodPerda_PreviewKeyDown(object sender, KeyEventArgs e)

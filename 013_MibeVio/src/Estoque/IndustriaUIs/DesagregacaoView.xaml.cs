@@ -52,7 +52,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             }
             catch (Exception ex)
             {
-                winPai.bResult.Content = getExceptionMessage(ex);
+                winPai.bResult.Content = Entity.Extensions.getExceptionMessage(ex);
             }
         }
 
@@ -74,9 +74,9 @@ namespace MibeVio.Estoque.IndustriaUIs
                 // prompt.
                 CommonBLL.valPermissao(Entity.Tela.Desagregacao, BLL.Tipo.Excluir);
 
-                var ide = getGuidValueFromSelectedItem(gridControl, "Ide");
-                var ordem = getStringValueFromSelectedItem(gridControl, "Ordem");
-                var nome = getStringValueFromSelectedItem(gridControl, "Produto__Nome");
+                var ide = Entity.Extensions.getGuidValueFromSelectedItem(gridControl, "Ide");
+                var ordem = Entity.Extensions.getStringValueFromSelectedItem(gridControl, "Ordem");
+                var nome = Entity.Extensions.getStringValueFromSelectedItem(gridControl, "Produto__Nome");
                 if (WinUIMessageBox.Show(Window.GetWindow(this),
                     ordem.isNotEmpty() ? ordem + " - " + nome : nome
                     , "Tem certeza que deseja remover o item?",
@@ -89,7 +89,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             }
             catch (Exception ex)
             {
-                winPai.bResult.Content = getExceptionMessage(ex);
+                winPai.bResult.Content = Entity.Extensions.getExceptionMessage(ex);
             }
         }
 
@@ -107,14 +107,14 @@ namespace MibeVio.Estoque.IndustriaUIs
             {
                 validSelectedRow();
 
-                var ide = getGuidValueFromSelectedItem(gridControl, "Ide");
+                var ide = Entity.Extensions.getGuidValueFromSelectedItem(gridControl, "Ide");
 
                 var producao = ProducaoBLL.get(ide);
                 new DesagregacaoUI(producao, this).Show();
             }
             catch (Exception ex)
             {
-                winPai.bResult.Content = getExceptionMessage(ex);
+                winPai.bResult.Content = Entity.Extensions.getExceptionMessage(ex);
             }
         }
 
@@ -145,7 +145,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             }
             catch (Exception ex)
             {
-                winPai.bResult.Content = getExceptionMessage(ex);
+                winPai.bResult.Content = Entity.Extensions.getExceptionMessage(ex);
             }
         }
 
@@ -161,7 +161,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             // HasMoreRows is true only when the page came back exactly full at the user's line
             // count; a short page ends the scrolling, and if the total is an exact multiple, one
             // more empty fetch is made.
-            var myresult = new FetchRowsResult(rows, tableVM.Count.Equals(get.User.Linhas), null);
+            var myresult = new FetchRowsResult(rows, tableVM.Count.Equals(Login.get.User.Linhas), null);
 
             return myresult;
         }

@@ -203,7 +203,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             if (this.gridControl.VisibleRowCount.isZero())
                 this.winPai.setResult("Nenhum registro localizado");
             else
-                this.winPai.setResult();
+                this.winPai.setResult(string.Empty);
         }
 
         private void gridControl_AsyncOperationStarted(object sender, RoutedEventArgs e)

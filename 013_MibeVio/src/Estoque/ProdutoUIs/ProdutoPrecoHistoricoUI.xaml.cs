@@ -104,12 +104,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 // Only movements of the logged-in branch are opened; others are silently ignored.
                 if (movimento.Filial.Codigo.Equals(Login.get.Filial.Codigo))
                 {
-                    if (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()))
+                    if (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()))
                     {
                         Comercial.SaidaUI frmSaida = new Comercial.SaidaUI(movimento);
                         frmSaida.Show();
                     }
-                    else if (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()))
+                    else if (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()))
                     {
                         EntradaUIs.EntradaUI frmEntrada = new EntradaUIs.EntradaUI(movimento);
                         frmEntrada.Show();

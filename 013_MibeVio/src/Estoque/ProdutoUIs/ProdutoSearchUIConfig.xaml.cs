@@ -68,7 +68,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
             // The permission check runs before the access log entry and fillForm, so a denied user
             // never gets a log entry or loaded data.
-            CommonBLL.valPermissao(Tela.Configurar_Busca_Produto, Permissao.SELECT);
+            CommonBLL.valPermissao(Tela.Configurar_Busca_Produto, Tipo.SELECT);
 
             LogBLL.save(Tipo.Log, Tela.Configurar_Busca_Produto.logAcessou(), Tela.Configurar_Busca_Produto);
 

@@ -4,6 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Entity;
 
 
 namespace MibeVio.Estoque.TransferenciaUIs

@@ -45,7 +45,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
             // Validation runs before clearForm. If it throws, the window is never shown, and every
             // opening is logged.
-            client.valCurrentUserActive(EMPRESA);
+            client.valCurrentUserActive(TIPO_SERIAL.EMPRESA);
             verifBlockedByModoBridge();
             valPermissao(Tela.TipoVariacao, Tipo.SALVAR);
             LogBLL.save(Tipo.SALVAR, Tela.TipoVariacao.logAcessou(), Tela.TipoVariacao);

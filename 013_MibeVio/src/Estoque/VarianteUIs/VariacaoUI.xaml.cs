@@ -46,7 +46,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
             // These checks run before the form is usable. If any of them throws, construction
             // aborts and the window is never shown.
-            valCurrentUserActive(EMPRESA);
+            valCurrentUserActive(TIPO_SERIAL.EMPRESA);
             CommonBLL.verifBlockedByModoBridge();
             CommonBLL.valPermissao(Tela.Variacao, Tipo.SALVAR);
             // The access is logged on every opening, including when editing an existing variation.

@@ -93,7 +93,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         {
             FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 
-            if (folderBrowserDialog.ShowDialog().Equals(DialogResult.OK))
+            if (folderBrowserDialog.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK))
             {
                 txtDestino.EditValue = folderBrowserDialog.SelectedPath;
             }

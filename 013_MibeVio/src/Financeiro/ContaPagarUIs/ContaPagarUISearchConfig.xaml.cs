@@ -160,8 +160,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
                 var selItem = gridControl.GetRow(e.RowHandle);
                 newItem = selItem as LayoutImpressaoField;
 
-                // TOT_PROD always gets width 0 and its width editor never opens.
-                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TOT_PROD.ToString()))
+                // The items total always gets width 0 and its width editor never opens.
+                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Totalizador_Itens.ToString()))
                 {
                     gridControl.SetCellValue(e.RowHandle, gridControl.Columns["Tamanho"], 0);
                     e.Cancel = true;

@@ -298,9 +298,9 @@ namespace MibeVio.Financeiro.ContaPagarUIs
                     Movimento_Financeiro mf = new Movimento_Financeiro();
                     mf.Filial = Login.get.Filial.Codigo;
                     mf.Movimento__Ide = Guid.Empty;
-                    mf.Tipo = Movimento_Financeiro.TIPO.G.ToString();
+                    mf.Tipo = ((char)Movimento_Financeiro.TIPO.CONTA_PAGAR).ToString();
                     mf.Linha = short.Parse((novaLinha + i).ToString());
-                    mf.Tipo_Parcelamento = Movimento_Financeiro.TIPO_PARCELAMENTO.O.ToString();
+                    mf.Tipo_Parcelamento = Financeiro_Conta.TIPO_CONTA.OUTRO.toStringDescription();
 
                     // The first instalment takes the adjusted value and the entered due date
                     // unchanged; later ones are offset from that same date.

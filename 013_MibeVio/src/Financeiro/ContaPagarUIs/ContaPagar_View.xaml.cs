@@ -132,11 +132,11 @@ namespace MibeVio.Financeiro.ContaPagarUIs
                 // The branch comes from the logged-in user here, not from the filial value chosen
                 // in the advanced search.
                 gridControl.ItemsSource = Financeiro_ContaBLL.listAllFinanceiro(
-                    Filial: Entity.Login.get.Filial.Codigo, 
-                    datas: new Util.Collections.DateRange(dtmDataIN, dtmDataFN), 
-                    PagarReceber: Entity.Financeiro_Conta.PAGAR_RECEBER.PAGAR,
-                    Situacao: strSituacao, 
-                    ideCliente: ideCliente, 
+                    filial: Entity.Login.get.Filial.Codigo, 
+                    periodo: new Util.Collections.DateRange(dtmDataIN, dtmDataFN), 
+                    pagarReceber: Entity.Financeiro_Conta.PAGAR_RECEBER.PAGAR,
+                    situacao: strSituacao, 
+                    cliente: ideCliente, 
                     tipo: Financeiro_Conta.TIPO.AVENCER.toStringDescription(), 
                     emissao: emissao, 
                     entrada: entrada, 

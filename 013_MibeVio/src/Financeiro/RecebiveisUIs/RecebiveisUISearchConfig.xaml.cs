@@ -154,9 +154,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 var row = tableView1.Grid.GetRow(e.RowHandle);
                 newItem = (row as LayoutImpressaoField);
-                // A SimpleLine field has no width: the width is forced to 0 and the editor is not
+                // A separator field has no width: the width is forced to 0 and the editor is not
                 // opened.
-                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SimpleLine.ToString()))
+                if (newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SEPARADOR.ToString()))
                 {
                     gridControl.SetCellValue(e.RowHandle, gridControl.Columns["Tamanho"], 0);
                     e.Cancel = true;

@@ -789,7 +789,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // opened as the managerial cash register.
                 bool verificarContasVencidas = tipoKey.Equals(Keys.TIPO.CAIXA_GERENCIAL) ? Entity.Login.get.PDV.VerificarContasVencidas : false;
 
-                var cls1 = new Comercial.SaidaUI_EnviarTEF(new Entity.Movimento(), formaPagamento, mov_Financeiro.Valor, Movimento_Financeiro.TIPO.Crediario, verificarContasVencidas, tefCredito: true, dcmTotalLimrec: 0, tefVoucher: false, carneFidelidade: false, movAno_CartaoFatura: mov_Financeiro);
+                var cls1 = new Comercial.SaidaUI_EnviarTEF(new Entity.Movimento(), formaPagamento, mov_Financeiro.Valor, Movimento_Financeiro.TIPO.Crediario, verificarContasVencidas, true, 0, false, false, mov_Financeiro);
                 Window modal = App.criaWindow(cls1, this);
                 if (!modal.ShowDialog().Value)
                     throw new ExceptionFP("Operação de TEF não autorizada." + Environment.NewLine + cls1.strStatus);
@@ -1286,7 +1286,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             try
             {
                 validAnyRowSelected();
-                using (FormaPagamentoUISearch cls = new FormaPagamentoUISearch(string.Empty, filtros: true))
+                using (FormaPagamentoUISearch cls = new FormaPagamentoUISearch(string.Empty, onlyTEF: true))
                 {
                     cls.ShowDialog();
                     FormaPagamento formaPagamento = cls.selectedObject;

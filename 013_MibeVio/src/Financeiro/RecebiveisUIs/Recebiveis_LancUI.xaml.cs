@@ -657,7 +657,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             try
             {
-                using (MibeVio.CRM.ClienteUI option = new MibeVio.CRM.ClienteUI(isFromSearch: true))
+                using (MibeVio.CRM.ClienteUI option = new MibeVio.CRM.ClienteUI(close: true))
                 {
                     option.ShowDialog();
                     this.selObj.Cliente = option.selectedObject;

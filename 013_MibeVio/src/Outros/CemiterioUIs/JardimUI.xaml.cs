@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Util.Exceptions;
 using DAL.Repositorys;
 using DevExpress.Xpf.Editors;
+using static Util.Enumerators.Registro;
 
 namespace MibeVio.Outros.CemiterioUIs
 {
@@ -112,7 +113,7 @@ namespace MibeVio.Outros.CemiterioUIs
             if (!o.Ide.Equals(Guid.Empty))
             {
                 // The grid is bound here and then rebound by fillListJazigos below.
-                gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals(Status.DELETED)).ToList();
+                gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals((int)Status.DELETED)).ToList();
                 gcJazigo.RefreshData();
                 txtCodigo.Text = o.Codigo.ToString();
                 txtNome.Text = o.Nome;
@@ -125,7 +126,7 @@ namespace MibeVio.Outros.CemiterioUIs
 
         private void fillListJazigos(Jardim obj)
         {
-            gcJazigo.ItemsSource = obj.Jazigo.Where(i => !i.Status.Equals(Status.DELETED));
+            gcJazigo.ItemsSource = obj.Jazigo.Where(i => !i.Status.Equals((int)Status.DELETED));
         }
 
         private void fillForm()
@@ -237,7 +238,7 @@ namespace MibeVio.Outros.CemiterioUIs
         {
             // Typing an existing, non-deleted code loads that plot into the editors so it can be
             // changed; an unknown code yields an empty Jazigo, which fillFormJazigo ignores.
-            JardimUI.selJazigo = selectedObject.Jazigo.FirstOrDefault(i => i.Codigo == txtCodigoJazigoIndividual.Text && !i.Status.Equals(Status.DELETED)) ?? new Jazigo();
+            JardimUI.selJazigo = selectedObject.Jazigo.FirstOrDefault(i => i.Codigo == txtCodigoJazigoIndividual.Text && !i.Status.Equals((int)Status.DELETED)) ?? new Jazigo();
             fillFormJazigo(JardimUI.selJazigo);
         }
 
@@ -267,7 +268,7 @@ namespace MibeVio.Outros.CemiterioUIs
             obj.Liberado_Para_Venda = chkLiberaVenda.IsChecked.Value;
             // Every insert or edit marks the plot NEW, including plots that were loaded from
             // storage.
-            obj.Status = Status.NEW;
+            obj.Status = (int)Status.NEW;
 
             // Validation runs after the fields have been written onto obj. When obj is an existing
             // plot from the list, a failed check leaves those new values on it.
@@ -328,7 +329,7 @@ namespace MibeVio.Outros.CemiterioUIs
 
                 // The grid is bound to a filtered copy, so it must be rebound after every change
                 // to selectedObject.Jazigo for DELETED plots to drop out and new ones to appear.
-                gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals(Status.DELETED)).ToList();
+                gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals((int)Status.DELETED)).ToList();
                 App.hideSplashScreen();
                 gcJazigo.RefreshData();
                 clearJazigos();
@@ -424,8 +425,8 @@ namespace MibeVio.Outros.CemiterioUIs
                     // Removal is a soft delete: the plot stays in selectedObject.Jazigo with
                     // DELETED status, so saveTransaction receives it, and every grid binding
                     // filters it out.
-                    obj.Status = Status.DELETED;
-                    gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals(Status.DELETED)).ToList();
+                    obj.Status = (int)Status.DELETED;
+                    gcJazigo.ItemsSource = selectedObject.Jazigo.Where(i => !i.Status.Equals((int)Status.DELETED)).ToList();
                     gcJazigo.RefreshData();
                     tableViewJazigos.FocusedRowHandle = currentRow;
                     gcJazigo.SelectItem(currentRow);

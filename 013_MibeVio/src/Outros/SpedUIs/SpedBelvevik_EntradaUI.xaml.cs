@@ -296,7 +296,7 @@ namespace MibeVio.Outros.SpedUIs
         private void callSearchOperacao(string start_filtro)
         {
             // The search, like the code lookup on focus loss, lists only operations of kind S.
-            using (OperacaoSearchUI selectUI = new OperacaoSearchUI(start_filtro, Operacao.ENTRADA_SAIDA.S.ToString(), "", false))
+            using (OperacaoSearchUI selectUI = new OperacaoSearchUI(start_filtro, ((char)Operacao.ENTRADA_SAIDA.SAIDA).ToString(), "", false))
             {
                 var result = selectUI.ShowDialog();
                 selOperacao = selectUI.selectedObject;
@@ -337,7 +337,7 @@ namespace MibeVio.Outros.SpedUIs
         {
             // Only entries of kind E, of the resale-merchandise type, for the selected branch and
             // date range are listed.
-            string operacao = Operacao.ENTRADA_SAIDA.E.ToString();
+            string operacao = ((char)Operacao.ENTRADA_SAIDA.ENTRADA).ToString();
             Movimento.TIPO_BUSCA_MOVIMENTO tipo_busca_movimento = Movimento.TIPO_BUSCA_MOVIMENTO.AMBOS;
             string tipo_descricao = Operacao.TIPO.MERCADORIA_PARA_REVENDA.toStringDescription();
 

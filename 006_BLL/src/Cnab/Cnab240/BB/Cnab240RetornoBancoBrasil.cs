@@ -40,8 +40,8 @@ namespace BLL.Cnab.Cnab240.BB
             ocorrencia.DebitoCredito = 2;
 
             // Only code 06 maps to settlement; every other occurrence code is grouped as OUTRAS.
-            if (ocorrencia.CodOcorrencia == "06") ocorrencia.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.LIQUIDACAO.ToString();
-            else ocorrencia.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.OUTRAS.ToString();
+            if (ocorrencia.CodOcorrencia == "06") ocorrencia.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
+            else ocorrencia.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return ocorrencia;
         }

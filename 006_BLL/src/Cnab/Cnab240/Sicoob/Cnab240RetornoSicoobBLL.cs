@@ -43,8 +43,8 @@ namespace BLL.Cnab.Cnab240.Sicoob
 
             // Only movement code "06" counts as paid. Every other code, including other
             // settlement-type codes, becomes "outros".
-            if (cnabRetF.CodOcorrencia == "06") cnabRetF.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.liquidado.ToString();
-            else cnabRetF.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.outros.ToString();
+            if (cnabRetF.CodOcorrencia == "06") cnabRetF.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
+            else cnabRetF.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return cnabRetF;
         }

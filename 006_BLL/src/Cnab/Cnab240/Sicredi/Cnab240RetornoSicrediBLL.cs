@@ -40,9 +40,9 @@ namespace BLL.Cnab.Cnab240.Sicredi
             // Only occurrence "06" maps to Confirmacao; every other code, including rejections, is
             // reported as BaixaLiquidacao.
             if (retorno.CodOcorrencia == "06")
-                retorno.CodOcorrencia = Entity.Cnab.CnabRetorno.TipoOcorrenciaRetorno.Confirmacao.ToString();
+                retorno.CodOcorrencia = Entity.Cnab.CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
-                retorno.CodOcorrencia = Entity.Cnab.CnabRetorno.TipoOcorrenciaRetorno.BaixaLiquidacao.ToString();
+                retorno.CodOcorrencia = Entity.Cnab.CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return retorno;
         }

@@ -41,7 +41,7 @@ namespace BLL.Cnab.Cnab400.BancoBrasil
             // Occurrence codes 05, 06, 07, 08 and 15 are all reported as paid; every other code
             // becomes "Outros", so the raw code is lost.
             if (cTitulo.CodOcorrencia == "05" || cTitulo.CodOcorrencia == "06" || cTitulo.CodOcorrencia == "07" || cTitulo.CodOcorrencia == "08" || cTitulo.CodOcorrencia == "15")
-                cTitulo.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Pago.ToString();
+                cTitulo.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
                 cTitulo.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
             return cTitulo;

@@ -44,7 +44,7 @@ namespace BLL.Cnab.Cnab400.Bradesco
             if (retorno.CodOcorrencia == "06")
                 retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
-                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outras.ToString();
+                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return retorno;
         }

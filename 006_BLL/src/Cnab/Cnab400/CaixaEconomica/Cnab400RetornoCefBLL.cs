@@ -41,7 +41,7 @@ namespace BLL.Cnab.Cnab400.CaixaEconomica
             if (retorno.CodOcorrencia.Equals("21") || retorno.CodOcorrencia.Equals("22") || retorno.CodOcorrencia.Equals("35"))
                 retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
-                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outras.ToString();
+                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return retorno;
         }

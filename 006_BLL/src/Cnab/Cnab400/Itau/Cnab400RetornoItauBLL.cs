@@ -47,7 +47,7 @@ namespace BLL.Cnab.Cnab400.Itau
             if(CnabRetorno.listOcorrenciaQuitacaoItau().Contains(retorno.CodOcorrencia))
 				retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
 			else
-                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outras.ToString();
+                retorno.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return retorno;
         }

@@ -50,9 +50,9 @@ namespace BLL.Cnab.Cnab400.Santander
                 cnab.CodOcorrencia == "07" ||
                 cnab.CodOcorrencia == "08" ||
                 cnab.CodOcorrencia == "17")
-                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Pago.ToString();
+                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
-                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Criticado.ToString();
+                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return cnab;
         }

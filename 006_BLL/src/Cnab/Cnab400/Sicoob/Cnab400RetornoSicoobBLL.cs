@@ -52,9 +52,9 @@ namespace BLL.Cnab.Cnab400.Sicoob
             if (cnab.CodOcorrencia == "05" || 
                 cnab.CodOcorrencia == "06" ||
                 cnab.CodOcorrencia == "15")
-                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Pago.ToString();
+                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
-                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Criticado.ToString();
+                cnab.CodOcorrencia = CnabRetorno.TipoOcorrenciaRetorno.Outros.ToString();
 
             return cnab;
         }

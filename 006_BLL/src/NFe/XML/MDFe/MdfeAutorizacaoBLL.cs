@@ -537,6 +537,6 @@ namespace BLL.NFe.XML.MDFe
         /// here comes from the branch setting, not from Dados_NFe.Tipo_Ambiente.
         /// </summary>
         public static string getQrCodeUrlMdfe(Movimento obj) =>
-            $"{NFe_WebServicesBLL.get(obj.Filial.UF, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFe), Servico_ID.QrCode).URL}?chMDFe={obj.Dados_NFe.Chave_Acesso}&tpAmb={obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFe)}";
+            $"{NFe_WebServicesBLL.get(obj.Filial.UF, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE), Servico_ID.QrCode).URL}?chMDFe={obj.Dados_NFe.Chave_Acesso}&tpAmb={obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE)}";
     }
 }

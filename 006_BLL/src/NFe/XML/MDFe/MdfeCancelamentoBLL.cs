@@ -77,7 +77,7 @@ namespace BLL.NFe.XML.MDFe
 
                 X509Certificate2 certificate = filial.getCertificado();
                 Servico_ID servico = Servico_ID.MDFeRecepcaoEvento;
-                string link = NFe_WebServicesBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFe), servico).URL;
+                string link = NFe_WebServicesBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE), servico).URL;
 
                 // These process-wide settings also apply to every other HTTP call.
                 System.Net.ServicePointManager.Expect100Continue = true;

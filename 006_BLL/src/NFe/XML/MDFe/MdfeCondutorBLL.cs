@@ -75,7 +75,7 @@ namespace BLL.NFe.XML.MDFe
 
                 X509Certificate2 certificate = filial.getCertificado();
                 Servico_ID servico = Servico_ID.MDFeRecepcaoEvento;
-                string link = NFe_WebServicesBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFe), servico).URL;
+                string link = NFe_WebServicesBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE), servico).URL;
 
                 // These process-wide settings change the HTTP behavior of the whole application.
                 System.Net.ServicePointManager.Expect100Continue = true;

@@ -164,7 +164,7 @@ namespace BLL.NFe.XML.MDFe
                 var versao = "3.00";
 
                 //PEGA A URL DO WEBSERVICE DE ACORDO COM A UF E TIPO DE AMBIENTE///////
-                Movimento_NFe.MODELO modelo = Movimento_NFe.MODELO.MDFe;
+                Movimento_NFe.MODELO modelo = Movimento_NFe.MODELO.MDFE;
                 Servico_ID servico = Servico_ID.EventoMDFeZeroUm_RecepcaoEvento;
                 // The URL is picked by branch UF, the environment for the MDFe model and the event
                 // reception service.

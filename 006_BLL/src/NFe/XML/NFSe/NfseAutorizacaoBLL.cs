@@ -205,7 +205,7 @@ namespace BLL.NFe.XML.NFSe
                 var x509 = filialNfe.getCertificado();
                 Servico_ID servico;
                 //URL DEDICADA A FILIAL
-                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFe_NFSe))
+                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
                     servico = Servico_ID.NFSe_Autorizacao_Email;
                 else
                     throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFSe");

@@ -101,7 +101,7 @@ namespace BLL.NFe.XML.NFSe
 
                 // Only the NFSE model has an endpoint here. Any other model throws before a
                 // connection is attempted.
-                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
                     servId = Servico_ID.NFSE;
                 else
                     throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFSe");

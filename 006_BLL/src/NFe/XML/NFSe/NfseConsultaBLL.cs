@@ -185,7 +185,7 @@ namespace BLL.NFe.XML.NFSe
 
                 Servico_ID servId;
 
-                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+                if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
                     servId = Servico_ID.NFSE;
                 else
                     throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFSe");

@@ -8,5 +8,10 @@ namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators {
         FILIAL_REL = Relatorio,
         Venda = Relatorio,
             TodosMarcadosSemApenasRelatorio = Acessar,
+        Consultar = Relatorio, Relatorios = Relatorio,
+        LANCAMENTO_FINANCEIRO = Acessar,
+        // The entries report reads a branch; the log report accepts any branch the user may open.
+        Ver = Relatorio, Qualquer_filial = Acessar,
+        NENHUMA_CONTA = Relatorio,
         }
 }

@@ -10,6 +10,11 @@ namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators {
         Light = 0,
 
         [Description("VS2019Dark")]
-        Dark = 1
+        Dark = 1,
+        // The searches' fallback theme names.
+        [Description("VS2019Dark")]
+        Black = Dark,
+        [Description("VS2019Light")]
+        BlackWhite = Light
     }
 }

@@ -9,6 +9,7 @@ namespace Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators
         Exportacao = 4,
         Imunidade = 5,
         SuspensoAcaoJudicial = 6,
-        SuspensoAcaoAdministrativa = 7
+        SuspensoAcaoAdministrativa = 7,
+        Suspensa_por_Processo_Judicial = SuspensoAcaoJudicial, Suspensa_por_Processo_Administrativo = SuspensoAcaoAdministrativa
     }
 }

@@ -22,6 +22,7 @@ namespace Entity.Parameters.Reports.Estoque
             CODIGO_CRESCENTE = CODIGO,
             [Description("Codigo")]
             POR_CODIGO = CODIGO,
+            [Description("Codigo")] CODIGO_BARRA = CODIGO,
             [Description("Qtde")]
             ESTOQUE_DECRESCENTE = QTDE,
             [Description("Qtde")]

@@ -35,6 +35,11 @@ namespace Entity.Parameters.Reports.Financeiro
             ORDEM_NOTA_FISCAL = NOTA,
             [Description("Data de vencimento")]
             ORDEM_VENCIMENTO = DATA_VENCIMENTO,
+            [Description("Nome")] Cliente = NOME,
+            [Description("Data de emissão")] Emissao = DATA_EMISSAO,
+            [Description("Data de vencimento")] Vencimento = DATA_VENCIMENTO,
+            [Description("Plano de contas")] Plano_conta = 6,
+            [Description("Dia base")] DiaBase = 7,
         }
 
         /// <summary>
@@ -50,6 +55,7 @@ namespace Entity.Parameters.Reports.Financeiro
             POR_VENDEDOR,
             POR_PLANO_CONTAS,
             VENCIMENTO = POR_VENCIMENTO,
+            DiaBase = POR_DIA_BASE,
         }
 
         public string Tipo { get; set; }

@@ -101,6 +101,7 @@ namespace Entity.Parameters.Reports.Financeiro
             DATA_QUITACAO = 4,
             [Description("Valor")]
             VALOR = 5,
+            [Description("Quitacao")] DATA_BAIXA = DATA_QUITACAO,
         }
 
         public ORDEM Ordem
@@ -138,6 +139,9 @@ namespace Entity.Parameters.Reports.Financeiro
             Pagamento = QUITACAO,
             Vencimento = VENCIMENTO,
 
+            CONTA_EMISSAO = EMISSAO,
+            DATA_COMPETENCIA = COMPETENCIA,
+            DATA_QUITACAO = QUITACAO,
         }
 
         public Grupo_Mala_Direta GrupoCliente

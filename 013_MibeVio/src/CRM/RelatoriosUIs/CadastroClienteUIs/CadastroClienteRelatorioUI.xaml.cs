@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using CadastroClienteParameter = Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Util;
 
 namespace MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs {
 

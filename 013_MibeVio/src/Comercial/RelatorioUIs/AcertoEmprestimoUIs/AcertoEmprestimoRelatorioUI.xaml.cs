@@ -403,9 +403,9 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
 
                 // The product search opens in the mode that matches the direction of this window.
                 if (selTipoEntradaOuSaida.Equals(Operacao.ENTRADA_SAIDA.SAIDA))
-                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_SAIDA_COM_INFORMACAO;
+                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA;
                 else
-                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_AO_GRAVAR_MOVIMENTO_ENTRADA_COM_INFORMACAO;
+                    prodSearchConf = Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA;
 
                 using (ProdutoSearchUI cp = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, prodSearchConf, false))
                 {

@@ -173,7 +173,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                             // sequence.
                             List<Movimento> list = MovimentoBLL.old_listNFe_BySituacao(
                               filialID: Login.get.Filial.Codigo,
-                              modelo: MODELO.NFCE,
+                              modelo: MODELO.NFCe,
                               status: cbStatus.getIntValue(),
                               dtInicial: dtInicial,
                               dtFinal: dtFinal,
@@ -196,7 +196,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                                 filial: Login.get.Filial,
                                 dtInicial: dtInicial,
                                 dtFinal: dtFinal,
-                                modelo: MODELO.NFCE,
+                                modelo: MODELO.NFCe,
                                 status: cbStatus.getIntValue(),
                                 tipo: TIPO_DATA_RELATORIO.Data_Vendas
                                 );

@@ -112,7 +112,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.FuncionarioSetorUIs
         {
             try
             {
-                Int32 ide = gridControl.getIdeFromSelectedItemAndValidateRow();
+                Guid ide = gridControl.getIdeFromSelectedItemAndValidateRow();
                 FuncionarioSetorUI funcionarioSetorNovoUI = new FuncionarioSetorUI(FuncionarioSetorBLL.get(ide));
                 funcionarioSetorNovoUI.Show();
             }
@@ -140,7 +140,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.FuncionarioSetorUIs
                 // so the check below can still reject it after the user clicks OK.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), gridControl.getStringValueFromSelectedItem("Codigo") + " - " + gridControl.getStringValueFromSelectedItem("Nome"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.OK))
                 {
-                    Int32 ide = gridControl.getIdeFromSelectedItemAndValidateRow();
+                    Guid ide = gridControl.getIdeFromSelectedItemAndValidateRow();
                     FuncionarioSetorBLL.del(ide);
 
                     // Rebuilds the source so the deleted row disappears and paging restarts from

@@ -7,6 +7,7 @@ using Entity;
 using Util.Extensions;
 using BLL;
 using Entity.Enumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs {
     public partial class JornadaTrabalhoUI : IDisposable {

@@ -103,7 +103,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
                 {
                     // The row is validated only after confirmation; with nothing selected the box
                     // still shows and the error appears after OK.
-                    int ide = gridControl.getIdeFromSelectedItemAndValidateRow("Ide");
+                    Guid ide = gridControl.getIdeFromSelectedItemAndValidateRow("Ide");
                     
                     TipoJornadaTrabalhoBLL.delWithTransaction(ide);
                     updateLinq();

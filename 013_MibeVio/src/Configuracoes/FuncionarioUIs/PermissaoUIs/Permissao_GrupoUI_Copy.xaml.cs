@@ -108,7 +108,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         {
             try
             {
-                this.selGrupo = Permissao_GrupoBLL.getWithLinq(this.txtGrupo.getIntValue());
+                this.selGrupo = Permissao_GrupoBLL.get(this.txtGrupo.getIntValue());
 
                 this.lblGrupo_Nome.Label = this.selGrupo.Nome;
             }

@@ -225,7 +225,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                                                             : Pedido_Config.TIPO_FIELD.Produto;
 
                     GridColumn column = new GridColumn();
-                    column.Header = layoutField.getHeader_Text();
+                    column.Header = LayoutImpressaoFieldBLL.getHeader_Text(layoutField);
                     column.FieldName = layoutField.getField_Name(configTela.getFieldsPedido(tipoField));
                     column.Tag = layoutField.Nome;
                     column.Width = double.Parse(layoutField.Tamanho.ToString());
@@ -460,7 +460,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             try
             {
                 gcProduto.validRegistroSelecionado();
-                App.setSplashScreen("Carregando dados do produto...", topMost: false);
+                App.setSplashScreen("Carregando dados do produto...");
                 MovimentoPedidoWrapper obj = (MovimentoPedidoWrapper)gcProduto.SelectedItem;
                 Entity.Produto ProdutoSelecionado = ProdutoBLL.getFullProdutoAndMarcarPrecosComoNaoAlterados(obj.Produto.Ide);
                 ProdutoUI produtoUI = new ProdutoUI(ProdutoSelecionado);

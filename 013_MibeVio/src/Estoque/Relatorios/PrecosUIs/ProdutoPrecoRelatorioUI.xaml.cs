@@ -88,7 +88,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
             App.valCurrentUserActive();
             // Access is checked before the access log entry is written.
             CommonBLL.valPermissao(Tela.Rel_Alteracao_Preco);
-            LogBLL.save(TipoLog.MvcHistorico, Tela.Rel_Alteracao_Preco.logAcessou(), Tela.Rel_Alteracao_Preco);
+            LogBLL.save(Tipo.Acessar, Tela.Rel_Alteracao_Preco.logAcessou(), Tela.Rel_Alteracao_Preco);
 
             // The report types come from the menu configuration. Their Value strings are compared
             // with the MenuReportItem codes throughout.
@@ -306,7 +306,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
                 cbOrdem.ItemsSource = comboBoxOrdemPrecos;
                 // The favourite lookup is keyed by the current user and the report code, so the
                 // add/remove buttons reflect this report type only.
-                fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Global.copyUser.Ide, MenuReportItem.EstoqueRelatoriosPrecos.Codigo));
+                fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.EstoqueRelatoriosPrecos.Codigo));
             }
             else if(cbTipo.getIntValue().Equals(MenuReportItem.EstoqueProdutoPromocoes.Codigo) || cbTipo.getIntValue().Equals(MenuReportItem.EstoqueAlteracaoPrecos.Codigo))
             {
@@ -316,7 +316,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
                 cbOrdem.ItemsSource = comboBoxOrdemOutros;
                 // Promotions and price changes share the date layout and the sort list with
                 // "Data", but each keeps its own favourite entry.
-                fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Global.copyUser.Ide, cbTipo.getIntValue().Equals(MenuReportItem.EstoqueProdutoPromocoes.Codigo) ? MenuReportItem.EstoqueProdutoPromocoes.Codigo : MenuReportItem.EstoqueAlteracaoPrecos.Codigo));
+                fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, cbTipo.getIntValue().Equals(MenuReportItem.EstoqueProdutoPromocoes.Codigo) ? MenuReportItem.EstoqueProdutoPromocoes.Codigo : MenuReportItem.EstoqueAlteracaoPrecos.Codigo));
 
                 if (cbTipo.getIntValue().Equals(MenuReportItem.EstoqueAlteracaoPrecos.Codigo))
                 {
@@ -350,7 +350,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
         private void callSearchAlteradoPor(string start_filtro)
         {
             // The employee search runs without its own login check.
-            using (var result = new FuncionarioUI_Search(start_filtro, false, FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO, verificarLogin: false))
+            using (var result = new FuncionarioUI_Search(start_filtro, false, FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO, requirepassword: false))
             {
                 result.ShowDialog();
                 // Whatever the dialog returns replaces the previous selection, including an empty
@@ -432,7 +432,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
             {
                 // A favourite links the current user to the selected report code.
                 var itemReport = new FuncionarioRelatorioFavorito();
-                itemReport.Funcionario__Ide = Global.copyUser.Ide;
+                itemReport.Funcionario__Ide = Login.get.copyUser.Ide;
                 itemReport.RelatorioId = cbTipo.getIntValue();
 
                 FuncionarioRelatorioFavoritoBLL.save(itemReport);
@@ -453,7 +453,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
             {
                 // The favourite is fetched again by user and report type so the Ide removed
                 // belongs to the type selected now.
-                relFavorito = FuncionarioRelatorioFavoritoBLL.get(Global.copyUser.Ide, cbTipo.getIntValue());
+                relFavorito = FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, cbTipo.getIntValue());
 
                 FuncionarioRelatorioFavoritoBLL.del(relFavorito.Ide);
                 // An empty favourite shows the add button again.

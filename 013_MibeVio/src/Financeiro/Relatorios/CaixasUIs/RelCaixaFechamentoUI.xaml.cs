@@ -26,6 +26,7 @@ using static Util.Extensions.DateTimeExtension;
 using static Util.Extensions.GuidExtension;
 using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using Entity.Parameters.Reports;
+using Entity.Reports.Enums;
 
 namespace MibeVio.Financeiro.Relatorios.CaixasUIs
 {
@@ -60,8 +61,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
         {
             // Only the two closing report codes update the favourite buttons; any other code
             // leaves them as they are.
-            if (cbTipo.getIntValue().Equals(FinanceiroCaixaFechamentoComContadoDivergencia.Codigo)) fillFavorito(FuncionarioRelatorioFavoritoBLL.get(UsuarioAutenticado.copyUser.Ide, FinanceiroCaixaFechamentoComContadoDivergencia.Codigo));
-            else if (cbTipo.getIntValue().Equals(FinanceiroCaixaFechamento.Codigo)) fillFavorito(FuncionarioRelatorioFavoritoBLL.get(UsuarioAutenticado.copyUser.Ide, FinanceiroCaixaFechamento.Codigo));
+            if (cbTipo.getIntValue().Equals(FinanceiroCaixaFechamentoComContadoDivergencia.Codigo)) fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, FinanceiroCaixaFechamentoComContadoDivergencia.Codigo));
+            else if (cbTipo.getIntValue().Equals(FinanceiroCaixaFechamento.Codigo)) fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, FinanceiroCaixaFechamento.Codigo));
         }
         #endregion
 
@@ -75,7 +76,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
 
             // The favourite buttons start from the plain closing report code, because cbTipo has
             // no selection yet.
-            fillFavorito(FuncionarioRelatorioFavoritoBLL.get(UsuarioAutenticado.copyUser.Ide, FinanceiroCaixaFechamento.Codigo));
+            fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, FinanceiroCaixaFechamento.Codigo));
 
             //fill de componentes
             cbTipo_Data.fillFrom_TIPO_DATA();
@@ -83,7 +84,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FinanceiroRelatorioCaixa);
             cbTipo.ItemsSource = loTipo;
             // The branch defaults to the logged-in user's branch.
-            selFilial = UsuarioAutenticado.copyFilial;
+            selFilial = Login.get.copyFilial;
             fillFilial();
         }
         void validForm()
@@ -98,7 +99,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             if (txtDataIN.getDateTimeValue() > txtDataFN.getDateTimeValue()) throw new ExceptionFP("A data inicial não pode ser maior que a data final.");
             // Branch access is checked after the field checks, so missing or inverted fields are
             // reported first.
-            UsuarioAutenticado.User.checkFilial(PermissaoAcessoFilial.Consultar, selFilial);
+            Login.get.User.checkFilial(PermissaoAcessoFilial.Consultar, selFilial);
         }
         #endregion
 
@@ -269,7 +270,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             try
             {
                 FuncionarioRelatorioFavorito favorito = new FuncionarioRelatorioFavorito();
-                favorito.Funcionario__Ide = UsuarioAutenticado.copyUser.Ide;
+                favorito.Funcionario__Ide = Login.get.copyUser.Ide;
                 favorito.RelatorioId = FinanceiroCaixaFechamento.Codigo;
                 FuncionarioRelatorioFavoritoBLL.save(favorito);
                 // After saving, the buttons follow favorito.Ide as it stands once save returns.
@@ -286,7 +287,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             {
                 // Reads the stored favourite again before deleting, so the Ide used is the current
                 // one in storage.
-                relFavorito = FuncionarioRelatorioFavoritoBLL.get(UsuarioAutenticado.copyUser.Ide, FinanceiroCaixaFechamento.Codigo);
+                relFavorito = FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, FinanceiroCaixaFechamento.Codigo);
                 FuncionarioRelatorioFavoritoBLL.del(relFavorito.Ide);
                 fillFavorito(new FuncionarioRelatorioFavorito());
             }

@@ -6,6 +6,7 @@ using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Financeiro;
 using Util.Collections;
 using Util.Exceptions;
+using CaixaRelatorioParameter = Entity.Parameters.Reports.Financeiro.CaixaRelatorioParameter;
 
 namespace MibeVio.Financeiro.Relatorios.CaixasUIs
 {

@@ -66,7 +66,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
             this.InitializeComponent();
 
             CommonBLL.valPermissao(Tela.Conta_Pagar_Rel);
-            LogBLL.save(LogBLL.ACESSO, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel);
+            LogBLL.save(Tipo.Acesso, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel);
 
             // Only the layouts listed for the bills-payable menu can be chosen. Their codes are
             // matched against MenuReportItem codes when printing and when handling favourites.

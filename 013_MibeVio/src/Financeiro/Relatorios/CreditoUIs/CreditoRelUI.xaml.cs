@@ -240,7 +240,7 @@ namespace MibeVio.Financeiro.Relatorios.CreditoUIs
         }
         private void callSearchCliente(string start_filtro)
         {
-            using (var form = new Cliente_SearchUI(start_filtro: start_filtro, tipo: Cli_For.TIPO.Cliente, windows_cli_for: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Relatorios_Useful))
+            using (var form = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Relatorios_Useful))
             {
                 form.ShowDialog();
                 selCliente = form.selectedObject;

@@ -75,7 +75,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
             // The permission check precedes the access log and the loading of combos, so a denied
             // user is not logged as having opened the screen.
             CommonBLL.valPermissao(Tela.Recebiveis_Rel);
-            LogBLL.save(Tela.Recebiveis_Rel.logAcessou(), Tela.Recebiveis_Rel);
+            LogBLL.save(Tipo.Acesso, Tela.Recebiveis_Rel.logAcessou(), Tela.Recebiveis_Rel);
             //Carregando combobox com tipo de relatorios
             this.loAgrupamento = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Recebiveis);
             this.cbAgrupamento.ItemsSource = this.loAgrupamento;

@@ -176,7 +176,7 @@ namespace MibeVio.Outros.FuelUIs.Canal_AbastecimentoUIs
 
         private void callSearchProduto(string start_filtro)
         {
-            using (var view = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PROD_SEARCH_MENU, false))
+            using (var view = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
             {
                 view.ShowDialog();
 

@@ -96,7 +96,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs {
 
                 // Only OK removes; Cancel or closing the box leaves every add-on in place.
                 if (msgResult.Equals(MessageBoxResult.OK)) {
-                    AdicionalBLL.delByProdutoTransaction(strCodigoItemMenu);
+                    AdicionalBLL.delByProdutoTransaction(strCodigoItemMenu, Adicional.MODELO_ADICIONAL.ADICIONAL);
 
                     // Rebuilds the source, so removed products drop out of the list.
                     updateGrid();

@@ -159,7 +159,7 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
             bStatus.Content = string.Empty;
             try
             {
-                ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.DEFAULT);
+                ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO);
                 search.ShowDialog();
                 selObj = search.selectedObject;
                 fillForm();
@@ -634,7 +634,7 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
         {
             bStatus.Content = string.Empty;
 
-            ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.DEFAULT);
+            ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO);
             search.ShowDialog();
             selProdutoAdicional = search.selectedObject;
             fillProduto_Adicional();

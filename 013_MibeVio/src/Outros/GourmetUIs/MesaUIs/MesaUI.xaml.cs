@@ -22,7 +22,7 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
     /// </summary>
     public partial class MesaUI : DevExpress.Xpf.Ribbon.DXRibbonWindow, IDisposable
     {
-        public MesaUI(Mesa_View pai, Entity.Mesa.TIPO_CADASTRO tipoTela)
+        public MesaUI(Mesa_View pai, Entity.Mesa.TIPO_CADASTRO tipoTela = Entity.Mesa.TIPO_CADASTRO.INDIVIDUAL)
         {
             formPai = pai;
             this.tipoTela = tipoTela;
@@ -397,13 +397,11 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
         {
             try
             {
-                using (var win = new Configuracoes.FuncionarioUIs.FuncionarioUI_Search(searchText: txtCodigoEntregador.DisplayText,
-                                                                                       somenteAtivos: true,
-                                                                                       tipoBuscaVendedorAtivos: TIPO_BUSCA_VENDEDOR.MIBEVIO,
-                                                                                       somenteVendedores: false,
-                                                                                       somenteManicures: false,
-                                                                                       somenteCaixa: false,
-                                                                                       somenteEntregadores: true))
+                using (var win = new Configuracoes.FuncionarioUIs.FuncionarioUI_Search(filtro: txtCodigoEntregador.DisplayText,
+                                                                                       onlyAtivos: true,
+                                                                                       tipo: TIPO_BUSCA_VENDEDOR.MIBEVIO,
+                                                                                       onlyVendedores: false,
+                                                                                       onlyEntregadores: true))
                 {
                     var rec = win.ShowDialog();
                     // Taken as is, even when the search dialog is closed without a selection.

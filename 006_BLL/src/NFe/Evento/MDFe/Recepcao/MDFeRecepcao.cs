@@ -10,18 +10,14 @@ namespace BLL.NFe.Evento.MDFe.Recepcao
     /// mdfeCabecMsg header with the state code and layout version given to the constructor; the
     /// message goes inside mdfeDadosMsg and the reply is the content of mdfeRecepcaoLoteResult.
     /// </summary>
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name = "MDFeRecepcaoSoap12", Namespace = "http://www.portalfiscal.inf.br/mdfe/wsdl/MDFeRecepcao")]
-    public class MDFeRecepcao : SoapHttpClientProtocol
+    public class MDFeRecepcao : SefazSoapClient
     {
         public mdfeCabecMsg mdfeCabecMsgValue;
 
         public MDFeRecepcao(string url, X509Certificate certificado, int timeOut, string cUF, string versaoDados)
+            : base(url, certificado, timeOut)
         {
-            this.Url = url;
-            this.SoapVersion = SoapProtocolVersion.Soap12;
-            this.Timeout = timeOut;
-            this.ClientCertificates.Add(certificado);
             this.mdfeCabecMsgValue = new mdfeCabecMsg { cUF = cUF, versaoDados = versaoDados };
         }
 
@@ -30,9 +26,7 @@ namespace BLL.NFe.Evento.MDFe.Recepcao
         [return: XmlElement("mdfeRecepcaoLoteResult", Namespace = "http://www.portalfiscal.inf.br/mdfe/wsdl/MDFeRecepcao")]
         public XmlNode mdfeRecepcaoLote([XmlElement(Namespace = "http://www.portalfiscal.inf.br/mdfe/wsdl/MDFeRecepcao")] XmlNode mdfeDadosMsg)
         {
-            // A whole document is sent by its root element, without the XML declaration.
-            object[] results = this.Invoke("mdfeRecepcaoLote", new object[] { mdfeDadosMsg is XmlDocument ? ((XmlDocument)mdfeDadosMsg).DocumentElement : mdfeDadosMsg });
-            return (XmlNode)results[0];
+            return this.Send("mdfeRecepcaoLote", mdfeDadosMsg);
         }
     }
 }

@@ -28,6 +28,8 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
             DIA = DIA_NASCIMENTO,
             [Description("Lembrete")]
             LEMBRETE_DATA = LEMBRETE,
+            // The start page's reminders, in reminder date order.
+            [Description("Lembrete")] DATA = LEMBRETE,
         }
         public Cli_For.TIPO TipoCliente { get; set; }
         public DateTime DataNascimento { get; set; }

@@ -6,6 +6,8 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using Entity;
+using Util.Extensions;
 
 namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.NFe
 {

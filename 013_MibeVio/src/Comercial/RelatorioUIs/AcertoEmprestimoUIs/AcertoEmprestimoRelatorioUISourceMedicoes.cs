@@ -1,0 +1,13 @@
+// The layout of the AcertoEmprestimoRelatorioUISourceMedicoes report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+using DevExpress.XtraReports.UI;
+using Entity.Parameters.Reports.Comercial;
+
+namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
+{
+    public class AcertoEmprestimoRelatorioUISourceMedicoes : XtraReport
+    {
+        public AcertoEmprestimoRelatorioUISourceMedicoes(EmprestimoParameterMedicao parameter)
+        {
+        }
+    }
+}

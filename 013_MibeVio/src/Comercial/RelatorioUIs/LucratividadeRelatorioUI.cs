@@ -1,0 +1,15 @@
+// Stands in for the Lucratividade report filter window, whose sources are missing: an empty window, opened by the report menu with the report's code.
+namespace MibeVio.Comercial.RelatorioUIs
+{
+    public class LucratividadeRelatorioUI : DevExpress.Xpf.Core.ThemedWindow
+    {
+        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
+        public int CodigoRelatorio { get; }
+
+        public LucratividadeRelatorioUI(int codigoRelatorio = 0)
+        {
+            CodigoRelatorio = codigoRelatorio;
+            Title = "Lucratividade";
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// The layout of the ProdutoRelatorioUIClasseImpostoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+using DevExpress.XtraReports.UI;
+using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
+
+namespace MibeVio.Estoque.Relatorios.ProdutoUIs
+{
+    public class ProdutoRelatorioUIClasseImpostoSource : XtraReport
+    {
+        public ProdutoRelatorioUIClasseImpostoSource(ProdutoClasseImpostoRelatorioParameter parameter)
+        {
+        }
+    }
+}

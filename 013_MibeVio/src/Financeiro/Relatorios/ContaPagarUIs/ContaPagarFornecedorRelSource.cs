@@ -1,0 +1,13 @@
+// The layout of the ContaPagarFornecedorRelSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+using DevExpress.XtraReports.UI;
+using Entity.Parameters.Reports.Financeiro;
+
+namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
+{
+    public class ContaPagarFornecedorRelSource : XtraReport
+    {
+        public ContaPagarFornecedorRelSource(RelContaPagarPorFornecedorParameter parameter)
+        {
+        }
+    }
+}
