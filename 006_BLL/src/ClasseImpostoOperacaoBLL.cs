@@ -7,6 +7,7 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Util;
+using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
@@ -62,14 +63,15 @@ namespace BLL
         }
 
         /// <summary>
-        /// Saves the tax class and one of its operations together.
+        /// Saves the tax class and one of its operations together; with salvarClasseImposto false only the
+        /// operation (and its UF rows) is saved, under the class as it stands.
         /// </summary>
-        public static void saveTransaction(ClasseImposto classeImposto, ClasseImpostoOperacao classeImpostoOperacao)
+        public static void saveTransaction(ClasseImposto classeImposto, ClasseImpostoOperacao classeImpostoOperacao, bool salvarClasseImposto = true)
         {
             try
             {
                 DbHelper.get.BeginTransaction();
-                ClasseImpostoBLL.save(classeImposto);
+                if (salvarClasseImposto) ClasseImpostoBLL.save(classeImposto);
                 classeImpostoOperacao.ClasseImposto__Ide = classeImposto.Ide;
                 save(classeImpostoOperacao);
                 DbHelper.get.Commit();
@@ -171,6 +173,61 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
+        }
+
+        /// <summary>
+        /// The operation last copied, held for colarClasseImpostoOperacao.
+        /// </summary>
+        private static ClasseImpostoOperacao operacaoCopiada;
+
+        /// <summary>
+        /// The operation of the tax class is marked deleted, with its UF rows, and saved when it is stored.
+        /// </summary>
+        public static void del(ClasseImposto classeImposto, Guid ideOperacao)
+        {
+            ClasseImpostoOperacao operacao = classeImposto.Operacoes.FirstOrDefault(i => i.Ide.Equals(ideOperacao));
+            if (operacao == null) throw new ExceptionFP("Operação não encontrada na classe de imposto.");
+            operacao.Status = Registro.Status.Apagado.toInt();
+            operacao.Ufs.ForEach(i => i.Status = Registro.Status.Apagado.toInt());
+            if (!valNotExists(operacao.Ide)) save(operacao);
+        }
+
+        /// <summary>
+        /// Keeps a copy of the operation for a later paste.
+        /// </summary>
+        public static void copiarClasseImpostoOperacao(ClasseImpostoOperacao operacao)
+        {
+            if (operacao == null) throw new ExceptionFP("Selecione uma operação.");
+            operacaoCopiada = operacao.deepCloneByExpressionTree();
+        }
+
+        /// <summary>
+        /// The copied operation's taxes under the current operation's Ide, tax class and UF rows.
+        /// </summary>
+        public static ClasseImpostoOperacao colarClasseImpostoOperacao(ClasseImposto classeImposto, ClasseImpostoOperacao atual)
+        {
+            if (operacaoCopiada == null) throw new ExceptionFP("Nenhuma operação foi copiada.");
+            ClasseImpostoOperacao colada = operacaoCopiada.deepCloneByExpressionTree();
+            colada.Ide = atual.Ide;
+            colada.ClasseImposto__Ide = classeImposto.Ide;
+            colada.Ufs = atual.Ufs;
+            return colada;
+        }
+
+        /// <summary>
+        /// A new, unsaved operation equal to the given one, its UF rows with new Ides.
+        /// </summary>
+        public static ClasseImpostoOperacao cloneClasseImpostoOperacao(ClasseImpostoOperacao operacao)
+        {
+            if (operacao == null) throw new ExceptionFP("Selecione uma operação.");
+            ClasseImpostoOperacao clone = operacao.deepCloneByExpressionTree();
+            clone.Ide = Guid.NewGuid();
+            foreach (ClasseImpostoOperacaoUf uf in clone.Ufs)
+            {
+                uf.Ide = Guid.NewGuid();
+                uf.ClasseImpostoOperacao__Ide = clone.Ide;
+            }
+            return clone;
         }
     }
 }

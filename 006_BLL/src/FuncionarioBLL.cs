@@ -681,8 +681,6 @@ namespace BLL
         {
             startLogin(filial, funcionario, versaoApp, senha, false, false, 0, false);
             Login.get.PDV = Configs.Venda_Rapida_PDV_ConfigBLL.get();
-            // The PDV seat that the PDV checks (valCurrentLogin) and removes at logoff.
-            Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.PDV);
 
             Financeiro_CaixaBLL.addSaldoDinheiroCaixaPdv(null);
         }

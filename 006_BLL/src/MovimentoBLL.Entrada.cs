@@ -4,8 +4,12 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using DAL;
+using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Util;
+using Util.CustomClasses;
+using Util.Exceptions;
 using Util.Extensions;
 
 namespace BLL

@@ -177,6 +177,12 @@ namespace PDV {
         /// </summary>
         public void startUpPDV() {
             setConfig();
+            // As MibeVio and Gourmet do: this machine takes a PDV seat only while the network serials
+            // outnumber the active seats; otherwise the active-users screen opens and no seat is taken.
+            if (KeysBLL.countRedes(Keys.TIPO.PDV, 0) > Usuarios_AtivosBLL.countItems(Keys.TIPO.PDV))
+                Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.PDV);
+            else
+                new MibeVio.Configuracoes.Usuarios_AtivosUI(Keys.TIPO.PDV).ShowDialog();
             Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
             if (DXSplashScreen.IsActive)
                 DXSplashScreen.Close();

@@ -281,6 +281,7 @@ namespace BLL.Reports
             else if (parameter.Ordem.Equals(RelVendaProdutoParameter.ORDEM_REL_VENDA.TOTAL)) list = list.OrderByDescending(i => i.Total).ToList();
             else if (parameter.Ordem.Equals(RelVendaProdutoParameter.ORDEM_REL_VENDA.CODIGO))    list = list.OrderBy(i => i.Produto.getCodigo_PadraoFilialOrdenado).ToList();
             else if (parameter.Ordem.Equals(RelVendaProdutoParameter.ORDEM_REL_VENDA.DESCRICAO)) list = list.OrderBy(i => i.Produto.getNome).ToList();
+            else if (parameter.Ordem.Equals(RelVendaProdutoParameter.ORDEM_REL_VENDA.ORDEM_DATAE_OPERADOR)) list = list.OrderBy(i => i.Data).ThenBy(i => i.Operador_Caixa?.Codigo ?? 0).ToList();
             #endregion
             return list;
         }

@@ -123,7 +123,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // raw editor text.
                 MovimentoBLL.definirComissaoByValorFinal(selMov, lblValor_Final.getDecimalValue(), lblComissao.getDecimalValue());
 
-                MovimentoBLL.save(selMov, calcTotalFinalMov: true, isFinalizar: false, refreshObject: true);
+                MovimentoBLL.save(selMov);
 
                 // The movement is reloaded by Ide after saving, so selMov reflects the stored
                 // state before the dialog closes.

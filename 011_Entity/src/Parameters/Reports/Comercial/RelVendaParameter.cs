@@ -40,6 +40,8 @@ namespace Entity.Parameters.Reports.Comercial
             TOTAL = VALOR,
             [Description("Ranking Valor")]
             Valor = VALOR,
+            [Description("Data e Operador")]
+            ORDEM_DATAE_OPERADOR = 5,
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Editors;
 using BLL;
 using BLL.Reports;
+using BLL.Reports.GerencialRelatorioBLL;
 using DAL;
 using Entity;
 using Entity.Parameters;
@@ -172,12 +173,13 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                             // The rows are ordered by note number so the receipt lists notes in
                             // sequence.
                             List<Movimento> list = MovimentoBLL.old_listNFe_BySituacao(
-                              filialID: Login.get.Filial.Codigo,
+                              filial: Login.get.Filial.Codigo,
+                              tipo: Movimento.TIPO_MOVIMENTO.SAIDA,
                               modelo: MODELO.NFCe,
                               status: cbStatus.getIntValue(),
-                              dtInicial: dtInicial,
-                              dtFinal: dtFinal,
-                              ignoreFinanceiro: true
+                              datain: dtInicial,
+                              datafn: dtFinal,
+                              carregaProdutos: false
                                 ).OrderBy(i => i.Dados_NFe.Numero_Nota).ToList();
 
                             TicketBLL.printRelResumoNota(list, dtInicial, dtFinal);
@@ -194,11 +196,11 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                             // reports.
                             List<RelVendasPorRecebimento> list = RelVendasPorRecebimentoBLL.relatNFAutorizadas(
                                 filial: Login.get.Filial,
-                                dtInicial: dtInicial,
-                                dtFinal: dtFinal,
+                                datain: dtInicial,
+                                datafn: dtFinal,
                                 modelo: MODELO.NFCe,
                                 status: cbStatus.getIntValue(),
-                                tipo: TIPO_DATA_RELATORIO.Data_Vendas
+                                tipoDataRelatorio: TIPO_DATA_RELATORIO.Data_Vendas
                                 );
 
                             if (tipoRelatorio == TIPO_RELATORIO_GERENCIAL.RESUMO_NOTAS_POR_FORMA_PAGAMENTO)
