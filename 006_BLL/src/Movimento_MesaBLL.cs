@@ -77,7 +77,7 @@ namespace BLL
             return sessao.Ide.isNotEmpty() && hasMovimento(sessao.Ide);
         }
 
-        private static void validEmConferencia(Movimento movimento)
+        internal static void validEmConferencia(Movimento movimento)
         {
             if (movimento.Movimento_Mesa.Ide.isNotEmpty() && movimento.Movimento_Mesa.StatusMesa.Equals(Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt()))
                 throw new ExceptionFP(MesaExceptionConstant.MESA_EM_CONFERENCIA);

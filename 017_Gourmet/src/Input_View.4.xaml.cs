@@ -500,7 +500,7 @@ namespace Gourmet
         {
             hideAllLayouts();
             showOnlyDescAcresc();
-            descontoUI = new Desconto_PDV(mov, movProd, alteraPreco, null, tipo: tipo, copyUser: Login.get.copyUser);
+            descontoUI = new Desconto_PDV(mov, movProd, alteraPreco, null, comportamento: tipo, func: Login.get.copyUser);
             // The embedded discount control's own buttons and status bar are hidden; this panel's
             // confirm button and result area replace them.
             descontoUI.btnCancelar.Visibility = Visibility.Collapsed;

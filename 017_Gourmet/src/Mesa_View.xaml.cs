@@ -741,7 +741,7 @@ namespace Gourmet
                 // This opens the sale search over the user's open register, in the current
                 // contingency mode. Venda_RapidaUI is created first because a cancellation is
                 // carried out through principal.vendaRapidaView.
-                buscaVendaUI = new MibeVio.Comercial.Busca_VendaUI(Financeiro_Caixa_MovBLL.getOnlyCaixaMovAbertoByUsuario(Login.get.User.Ide), 1, false, TIPO_BUSCA_VENDAS.VENDA, principal.modoContingencia());
+                buscaVendaUI = new MibeVio.Comercial.Busca_VendaUI(Financeiro_Caixa_MovBLL.getOnlyCaixaMovAbertoByUsuario(Login.get.User.Ide), 1, false, TIPO_BUSCA_VENDAS.GOURMET, principal.modoContingencia());
 
                 buscaVendaUI.Owner = principal;
                 buscaVendaUI.ShowDialog();

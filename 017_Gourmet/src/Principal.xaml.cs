@@ -2292,7 +2292,7 @@ namespace Gourmet
                         selMovimento.Items_Carregados = true;
                         MovimentoBLL.fillProdutosToGourmet(selMovimento);
                     }
-                    var sendNFe = new SaidaUI_EnviarNFe(selMovimento, printDanfe: true, skipPrint: Login.get.Gourmet.NaoImprimirNFCeAuto, naoAbreDanfe: false, modoContingencia(), baixarFinanceiro: false, printSeq, atualizaParcelasAfterSend: false, isNotasModoContingencia: false); //envia NFCe, ja imprimindo
+                    var sendNFe = new SaidaUI_EnviarNFe(selMovimento, autoclose: true, naoimprimir: Login.get.Gourmet.NaoImprimirNFCeAuto, print_chave_acesso: false, modoContingencia(), multiNf: false, printSeq, enviarEmailAutomatico: false, forceCloseOnEnd: false); //envia NFCe, ja imprimindo
                     sendNFe.ShowDialog();
                     selMovimento = sendNFe.selObject;
                 }

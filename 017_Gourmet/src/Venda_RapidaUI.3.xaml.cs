@@ -637,6 +637,7 @@ namespace Gourmet
             principal.clearResult();
             try
             {
+                validDesmembrItem();
                 // The split call returns the updated order, and that replaces selObject before the
                 // screen is filled again.
                 this.selObject = Movimento_ProdutoBLL.desmembraItem(selObject, selMov_Prod);

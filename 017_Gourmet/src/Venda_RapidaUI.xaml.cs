@@ -10,7 +10,7 @@ using MibeVio.Comercial;
 using Gourmet;
 using BLL.Toledo;
 using Entity.Configs;
-using Estoque = MibeVio.Comercial.Estoque;
+using Estoque = MibeVio.Estoque;
 using MessageBox = System.Windows.MessageBox;
 using System.Collections.Generic;
 using System.Windows.Controls.Primitives;
