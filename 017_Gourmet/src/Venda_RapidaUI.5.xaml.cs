@@ -451,6 +451,30 @@ namespace Gourmet
         private void btnDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(principal.callInputSearchClienteToDelivery);
         private void btnMonitorDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.callDeliveryManagementUI());
 
+        /// <summary>The payment screen shows this button once the balance is covered.</summary>
+        private void btnConcluirRecebimento_Click(object sender, RoutedEventArgs e) => executaAcao(() => recebUI.concluirRecebimentos());
+        private void btnImprimirConferencia_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.printConferenciaFromList(listPedidosSelecionadosForDelivery));
+        private void btnSelecionarEntregador_Click(object sender, RoutedEventArgs e) => executaAcao(() => callInformarEntregador(MODO_SELECAO_MESA.ASSOCIAR_ENTREGADOR));
+        private void btnLiberarReservaMesa_Click(object sender, RoutedEventArgs e) => executaAcao(principal.callInputLiberaReservaMesa);
+
+        /// <summary>Every payment is cancelled as the payment screen cancels one: by the user with the permission, else by a releaser.</summary>
+        private void btnCancelarTodosRecebimentos_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            if (CommonBLL.valPermissao(Tela.Cancela_Recebimento_Gourmet, Tipo.ALTERACAO, Login.get.User))
+                principal.callInputPassword("Cancelar recebimentos", Login.get.copyUser, Input_View.TIPO_INPUT.CANCELAMENTO_TODOS_RECEBIMENTOS);
+            else
+                principal.callInputUserAndPassword("Cancelar recebimentos", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_TODOS_RECEBIMENTOS, Tela.Cancela_Recebimento_Gourmet, Tipo.ALTERACAO, false);
+        });
+
+        /// <summary>Reserving takes the reservation permission, as editing a reservation does.</summary>
+        private void btnReservarMesa_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            if (CommonBLL.valPermissao(Tela.MesaReserva, Tipo.Update, Login.get.User))
+                principal.callInputReservaMesa();
+            else
+                principal.callInputUserAndPassword("Reservar mesa", Input_View.TIPO_INPUT.LIBERA_PERMISSAO_RESERVAR_MESA, Tela.MesaReserva, Tipo.Update);
+        });
+
         /// <summary>A table with associated tabs closes together with them.</summary>
         private void btnFecharMesa_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
         {

@@ -1,6 +1,7 @@
-// The layout of the ComissaoRelatorioUISourceVendaDiariaPorVendedor report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the ComissaoRelatorioUISourceVendaDiariaPorVendedor report, whose designer file is missing: a blank report that loads its data from RelComissoesVendaDiariaPorVendedorBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter;
+using Entity;
 
 namespace MibeVio.Comercial.RelatorioUIs.ComissaoUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Comercial.RelatorioUIs.ComissaoUIs
     {
         public ComissaoRelatorioUISourceVendaDiariaPorVendedor(RelComissaoVendaDiariaPorVendedorParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.ComercialRelatorioBLL.ComissaoRelatorioBLL.RelComissoesVendaDiariaPorVendedorBLL.list(parameter));
         }
     }
 }

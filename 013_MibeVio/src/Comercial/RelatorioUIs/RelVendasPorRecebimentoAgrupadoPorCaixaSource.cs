@@ -1,6 +1,8 @@
-// The layout of the RelVendasPorRecebimentoAgrupadoPorCaixaSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelVendasPorRecebimentoAgrupadoPorCaixaSource report, whose designer file is missing: a blank report that loads its data from RelVendasPorRecebimentoBLL.listAgrupadoCaixa (and, over the notes, from RelVendasPorRecebimentoBLL.relatNFAutorizadas).
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Comercial;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -8,11 +10,13 @@ namespace MibeVio.Comercial.RelatorioUIs
     {
         public RelVendasPorRecebimentoAgrupadoPorCaixaSource(RelVendaPorRecebimentoAgrupadoParameter parameter)
         {
+            this.fillRelatorioFromList(RelVendasPorRecebimentoBLL.listAgrupadoCaixa(parameter));
         }
 
         // The same layout over the notes (the NF-e report and the main window).
         public RelVendasPorRecebimentoAgrupadoPorCaixaSource(RelNfePorTipoRecebimentoParameter parameter)
         {
+            this.fillRelatorioFromList(RelVendasPorRecebimentoBLL.relatNFAutorizadas(parameter));
         }
     }
 }

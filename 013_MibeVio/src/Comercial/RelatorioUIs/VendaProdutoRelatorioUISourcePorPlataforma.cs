@@ -1,6 +1,7 @@
-// The layout of the VendaProdutoRelatorioUISourcePorPlataforma report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the VendaProdutoRelatorioUISourcePorPlataforma report, whose designer file is missing: a blank report that loads its data from VendaPorPlataformaRelatorioBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Comercial;
+using Entity;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Comercial.RelatorioUIs
     {
         public VendaProdutoRelatorioUISourcePorPlataforma(VendaProdutoPorPlataformaRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.ComercialRelatorioBLL.VendaPorPlataformaRelatorioBLL.VendaPorPlataformaRelatorioBLL.list(parameter));
         }
     }
 }

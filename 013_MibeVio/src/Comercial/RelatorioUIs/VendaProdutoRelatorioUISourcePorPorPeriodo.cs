@@ -1,6 +1,7 @@
-// The layout of the VendaProdutoRelatorioUISourcePorPorPeriodo report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the VendaProdutoRelatorioUISourcePorPorPeriodo report, whose designer file is missing: a blank report that loads its data from VendaPorPeriodoRelatorioBLL.fillList.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorPeriodoParameter;
+using Entity;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Comercial.RelatorioUIs
     {
         public VendaProdutoRelatorioUISourcePorPorPeriodo(VendaPorPeriodoRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.ComercialRelatorioBLL.VendaPorPeriodoRelatorioBLL.VendaPorPeriodoRelatorioBLL.fillList(parameter));
         }
     }
 }

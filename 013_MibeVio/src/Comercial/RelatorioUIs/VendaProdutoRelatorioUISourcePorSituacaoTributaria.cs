@@ -1,6 +1,7 @@
-// The layout of the VendaProdutoRelatorioUISourcePorSituacaoTributaria report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the VendaProdutoRelatorioUISourcePorSituacaoTributaria report, whose designer file is missing: a blank report that loads its data from VendaSituacaoTributariaRelatorioBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter;
+using Entity;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Comercial.RelatorioUIs
     {
         public VendaProdutoRelatorioUISourcePorSituacaoTributaria(VendaSituacaoTributariaRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaSituacaoTributariaRelatorioBLL.list(parameter));
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the NFe_CFOP_ReportUI_Source report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the NFe_CFOP_ReportUI_Source report, whose designer file is missing: a blank report that loads its data from MovimentoBLL.listVendasByCfop.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Comercial;
+using Entity;
+using BLL;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Comercial.SaidaUIs
     {
         public NFe_CFOP_ReportUI_Source(RelNfePorCfopParameter parameter)
         {
+            this.fillRelatorioFromList(MovimentoBLL.listVendasByCfop(parameter));
         }
     }
 }

@@ -60,11 +60,12 @@ namespace Entity.Parameters.Reports.Estoque
         }
 
         /// <summary>
-        /// The stock-at-date form of the product lookup: no negative-only filter, inactive products kept. Grade products are
-        /// always listed by the report, so consultarProdutosGrades asks for nothing more.
+        /// The stock-at-date form of the product lookup: no negative-only filter, inactive products kept, zero stock kept
+        /// when exibirEstoqueZero (ProdutosZerados drops it). Grade products are always listed by the report, so
+        /// consultarProdutosGrades asks for nothing more.
         /// </summary>
         public RelModeloP7Parameter(Filial filial, DateTime dtFinal, TabelaPreco tabelaPreco, List<ClasseImposto> classesImpostos, bool exibirEstoqueZero, bool consultarProdutosGrades, int ordem)
-            : this(filial, dtFinal, tabelaPreco, classesImpostos, false, exibirEstoqueZero, ordem, false)
+            : this(filial, dtFinal, tabelaPreco, classesImpostos, false, !exibirEstoqueZero, ordem, false)
         {
         }
     }

@@ -1,6 +1,7 @@
-// The layout of the CadastroClienteRelatorioUISourcePorBairro report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the CadastroClienteRelatorioUISourcePorBairro report, whose designer file is missing: a blank report that loads its data from CadastroClienteRelatorioBLL.listMala_Direta.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Entity;
 
 namespace MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs
     {
         public CadastroClienteRelatorioUISourcePorBairro(CadastroClientePorBairroRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL.CadastroClienteRelatorioBLL.listMala_Direta(parameter));
         }
     }
 }

@@ -1,6 +1,7 @@
-// The layout of the FichaUISource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the FichaUISource report, whose designer file is missing: a blank report that loads its data from Cli_ForBLL.listWithGuidRange.
 using DevExpress.XtraReports.UI;
 using Entity;
+using BLL;
 
 namespace MibeVio.CRM.RelatoriosUIs.FichaUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.CRM.RelatoriosUIs.FichaUIs
     {
         public FichaUISource(FichaParameter parameter)
         {
+            this.fillRelatorioFromList(Cli_ForBLL.listWithGuidRange(parameter));
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the AcertoEmprestimoRelatorioUISourcePorCliente report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the AcertoEmprestimoRelatorioUISourcePorCliente report, whose designer file is missing: a blank report that loads its data from RelEmprestimoPendenteBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Comercial;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
     {
         public AcertoEmprestimoRelatorioUISourcePorCliente(RelEmprestimoPorClienteParameter parameter)
         {
+            this.fillRelatorioFromList(RelEmprestimoPendenteBLL.list(parameter));
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the AcertoEmprestimoRelatorioUISourceResumoAcerto report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the AcertoEmprestimoRelatorioUISourceResumoAcerto report, whose designer file is missing: a blank report that loads its data from MovimentoEmprestimoAcertoBLL.listByMovEmprestimoIde.
 using DevExpress.XtraReports.UI;
 using System;
+using Entity;
+using BLL;
 
 namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
     {
         public AcertoEmprestimoRelatorioUISourceResumoAcerto(Guid ide)
         {
+            this.fillRelatorioFromList(MovimentoEmprestimoAcertoBLL.listByMovEmprestimoIde(ide));
         }
     }
 }

@@ -1,5 +1,7 @@
-// The layout of the RelEntradaResumidoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelEntradaResumidoSource report, whose designer file is missing: a blank report that loads its data from RelEntradasBLL.listResumido.
 using DevExpress.XtraReports.UI;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.EntradasUIs
 {
@@ -7,6 +9,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
     {
         public RelEntradaResumidoSource(Entity.Parameters.Reports.Estoque.RelEntradaResumidoParameter parameter)
         {
+            this.fillRelatorioFromList(RelEntradasBLL.listResumido(parameter));
         }
     }
 }

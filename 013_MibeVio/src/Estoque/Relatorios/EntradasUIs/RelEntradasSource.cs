@@ -1,5 +1,7 @@
-// The layout of the RelEntradasSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelEntradasSource report, whose designer file is missing: a blank report that loads its data from RelEntradasBLL.list.
 using DevExpress.XtraReports.UI;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.EntradasUIs
 {
@@ -7,6 +9,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
     {
         public RelEntradasSource(Entity.Parameters.Reports.Estoque.RelEntradaParameter parameter)
         {
+            this.fillRelatorioFromList(RelEntradasBLL.list(parameter));
         }
     }
 }

@@ -1,5 +1,7 @@
-// The layout of the RelContagemEstoqueSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelContagemEstoqueSource report, whose designer file is missing: a blank report that loads its data from RelEntradasBLL.getContagem.
 using DevExpress.XtraReports.UI;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs
 {
@@ -7,6 +9,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
     {
         public RelContagemEstoqueSource(Entity.Movimento mov, Entity.TabelaPreco tabelaPreco)
         {
+            this.fillRelatorioFromList(RelEntradasBLL.getContagem(mov, tabelaPreco));
         }
     }
 }

@@ -1,8 +1,10 @@
-// The layout of the RelEstoqueNcmInvalidoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelEstoqueNcmInvalidoSource report, whose designer file is missing: a blank report that loads its data from ProdutoBLL.listByNcmInvalido.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Estoque;
 using Entity.Reports;
+using Entity;
+using BLL;
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs
 {
@@ -10,6 +12,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
     {
         public RelEstoqueNcmInvalidoSource(RelEstoqueNcmInvalidoParameter parameter)
         {
+            this.fillRelatorioFromList(ProdutoBLL.listByNcmInvalido(parameter));
         }
     }
 }

@@ -1,5 +1,7 @@
-// The layout of the ProdutoPromocaoRelatorioSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the ProdutoPromocaoRelatorioSource report, whose designer file is missing: a blank report that loads its data from ProdutoPromocaoRelatorioBLL.list.
 using DevExpress.XtraReports.UI;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.PrecosUIs
 {
@@ -7,6 +9,7 @@ namespace MibeVio.Estoque.Relatorios.PrecosUIs
     {
         public ProdutoPromocaoRelatorioSource(Entity.Parameters.Reports.Estoque.ProdutoPromocaoRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(ProdutoPromocaoRelatorioBLL.list(parameter));
         }
     }
 }

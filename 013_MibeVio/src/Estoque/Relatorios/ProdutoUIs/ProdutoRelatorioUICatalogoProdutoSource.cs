@@ -1,6 +1,7 @@
-// The layout of the ProdutoRelatorioUICatalogoProdutoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the ProdutoRelatorioUICatalogoProdutoSource report, whose designer file is missing: a blank report that loads its data from CatalogoProdutoRelatorioBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
+using Entity;
 
 namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
     {
         public ProdutoRelatorioUICatalogoProdutoSource(CatalogoProdutoRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.EstoqueRelatorioBLL.ProdutoRelatorioBLL.CatalogoProdutoRelatorioBLL.list(parameter));
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the ProdutoRelatorioUIClasseImpostoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the ProdutoRelatorioUIClasseImpostoSource report, whose designer file is missing: a blank report that loads its data from RelEstoqueProdutoPorClasseImpostoBLL.getProdutoJoinWithClasseImpostoOperacaoAndUf.
 using DevExpress.XtraReports.UI;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
     {
         public ProdutoRelatorioUIClasseImpostoSource(ProdutoClasseImpostoRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(RelEstoqueProdutoPorClasseImpostoBLL.getProdutoJoinWithClasseImpostoOperacaoAndUf(parameter));
         }
     }
 }

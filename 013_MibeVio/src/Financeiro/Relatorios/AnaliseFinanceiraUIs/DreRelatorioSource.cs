@@ -1,6 +1,7 @@
-// The layout of the DreRelatorioSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the DreRelatorioSource report, whose designer file is missing: a blank report that loads its data from DreRelatoriotBLL.createDreRelatorio.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Financeiro;
+using Entity;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {
@@ -8,6 +9,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
     {
         public DreRelatorioSource(DreRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL.DreRelatoriotBLL.createDreRelatorio(parameter));
         }
     }
 }

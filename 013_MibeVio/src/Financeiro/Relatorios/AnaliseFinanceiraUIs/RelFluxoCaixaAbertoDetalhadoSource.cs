@@ -1,6 +1,8 @@
-// The layout of the RelFluxoCaixaAbertoDetalhadoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelFluxoCaixaAbertoDetalhadoSource report, whose designer file is missing: a blank report that loads its data from RelAnaliseFinanceiraBLL.listFluxoCaixaAbertoDetalhado.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Financeiro;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
     {
         public RelFluxoCaixaAbertoDetalhadoSource(RelAnaliseFinanceiraCaixaAbertoDetalhadoParameter parameter)
         {
+            this.fillRelatorioFromList(RelAnaliseFinanceiraBLL.listFluxoCaixaAbertoDetalhado(parameter));
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the RelMovContaBancariaPorContaSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelMovContaBancariaPorContaSource report, whose designer file is missing: a blank report that loads its data from RelMovContaBancariaBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Financeiro;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs
     {
         public RelMovContaBancariaPorContaSource(RelMovContaBancariaParameter parameter)
         {
+            this.fillRelatorioFromList(RelMovContaBancariaBLL.list(parameter));
         }
     }
 }

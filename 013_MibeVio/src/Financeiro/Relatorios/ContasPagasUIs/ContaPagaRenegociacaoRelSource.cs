@@ -1,6 +1,8 @@
-// The layout of the ContaPagaRenegociacaoRelSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the ContaPagaRenegociacaoRelSource report, whose designer file is missing: a blank report that loads its data from RelContasPagarBLL.listContaRelatorio.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Financeiro;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
     {
         public ContaPagaRenegociacaoRelSource(RelContaPagaRenegociacaoParameter parameter)
         {
+            this.fillRelatorioFromList(RelContasPagarBLL.listContaRelatorio(parameter));
         }
     }
 }
