@@ -14,12 +14,10 @@ namespace BLL
     public partial class MovimentoBLL
     {
         /// <summary>
-        /// Lists the branch's non-deleted orders joined with table, customer, delivery, courier and
-        /// operation. The status filter picks the extra conditions. Delivery addresses are always
-        /// loaded, payments only if loadRecebimentos is set, and auto-confirmation and printing
-        /// happen only if confirmacaoRallenor is set.
+        /// The order lists' query: the movement with its table, customer, delivery, courier and operation
+        /// (the delivery joined as given: INNER keeps only orders with a delivery).
         /// </summary>
-        public static List<Entity.Movimento> listPedidosEmEspera(Entity.Movimento_Delivery_Status.FILTRO_QUERY status = Entity.Movimento_Delivery_Status.FILTRO_QUERY.PRODUCAO, bool loadRecebimentos = true, bool confirmacaoRallenor = false)
+        private static DAL.MovimentoDAL dalPedidos(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN joinDelivery = DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT)
         {
             DAL.MovimentoDAL db = new DAL.MovimentoDAL();
             db.select = db.tbl.allFields() + ", " +
@@ -29,10 +27,22 @@ namespace BLL
                 db.tbl.DeliveryDR.EntregadorDR.allFields() + ", " +
                 db.tbl.OperacaoDR.allFields();
             db.join = DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.TABLE_ALIAS, () => db.tbl.Delivery__Ide, () => db.tbl.DeliveryDR.Ide, "") + @"
+                         " + DALCore.Databases.SqlRecords.SqlJoin.join(joinDelivery, db.tbl.DeliveryDR.TABLE_ALIAS, () => db.tbl.Delivery__Ide, () => db.tbl.DeliveryDR.Ide, "") + @"
                          " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.EntregadorDR.TABLE_ALIAS, () => db.tbl.DeliveryDR.Entregador__Ide, () => db.tbl.DeliveryDR.EntregadorDR.Ide, "") + @"
                          " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide, "") + @"
                          " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo, () => db.tbl.OperacaoDR.Codigo, "");
+            return db;
+        }
+
+        /// <summary>
+        /// Lists the branch's non-deleted orders joined with table, customer, delivery, courier and
+        /// operation. The status filter picks the extra conditions. Delivery addresses are always
+        /// loaded, payments only if loadRecebimentos is set, and auto-confirmation and printing
+        /// happen only if confirmacaoRallenor is set.
+        /// </summary>
+        public static List<Entity.Movimento> listPedidosEmEspera(Entity.Movimento_Delivery_Status.FILTRO_QUERY status = Entity.Movimento_Delivery_Status.FILTRO_QUERY.PRODUCAO, bool loadRecebimentos = true, bool confirmacaoRallenor = false)
+        {
+            DAL.MovimentoDAL db = dalPedidos();
             //
             db.where = DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status) + " AND " +
                 DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Filial__Codigo);
@@ -134,18 +144,7 @@ namespace BLL
         /// </summary>
         public static List<Entity.Movimento> listMovimentosByEntregador(List<Guid> idesEntregador, bool somenteDoDia)
         {
-            DAL.MovimentoDAL db = new DAL.MovimentoDAL();
-            db.select = db.tbl.allFields() + ", " +
-                db.tbl.Movimento_MesaDR.allFields() + ", " +
-                db.tbl.Cli_ForDR.allFields() + ", " +
-                db.tbl.DeliveryDR.allFields() + ", " +
-                db.tbl.DeliveryDR.EntregadorDR.allFields() + ", " +
-                db.tbl.OperacaoDR.allFields();
-            db.join = DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, db.tbl.DeliveryDR.TABLE_ALIAS, () => db.tbl.Delivery__Ide, () => db.tbl.DeliveryDR.Ide, "") + @"
-                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.EntregadorDR.TABLE_ALIAS, () => db.tbl.DeliveryDR.Entregador__Ide, () => db.tbl.DeliveryDR.EntregadorDR.Ide, "") + @"
-                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide, "") + @"
-                         " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo, () => db.tbl.OperacaoDR.Codigo, "");
+            DAL.MovimentoDAL db = dalPedidos(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER);
             db.where = DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status) + " AND " +
                 DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " +
                 DALCore.Databases.SqlRecords.SqlFilter.inForGuid(() => db.tbl.DeliveryDR.Entregador__Ide, idesEntregador);

@@ -23,18 +23,7 @@ namespace BLL
         /// </summary>
         public static IQueryable<Movimento> listMovimentosDelivery(Movimento_Delivery_Status.DELIVERY_STATUS? status, Funcionario entregador)
         {
-            MovimentoDAL db = new MovimentoDAL();
-            db.select = db.tbl.allFields() + ", " +
-                db.tbl.Movimento_MesaDR.allFields() + ", " +
-                db.tbl.Cli_ForDR.allFields() + ", " +
-                db.tbl.DeliveryDR.allFields() + ", " +
-                db.tbl.DeliveryDR.EntregadorDR.allFields() + ", " +
-                db.tbl.OperacaoDR.allFields();
-            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_Mesa__Ide, () => db.tbl.Movimento_MesaDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.TABLE_ALIAS, () => db.tbl.Delivery__Ide, () => db.tbl.DeliveryDR.Ide, "") + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.DeliveryDR.EntregadorDR.TABLE_ALIAS, () => db.tbl.DeliveryDR.Entregador__Ide, () => db.tbl.DeliveryDR.EntregadorDR.Ide, "") + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide, "") + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo, () => db.tbl.OperacaoDR.Codigo, "");
+            DAL.MovimentoDAL db = dalPedidos();
             db.where = $"({SqlFilter.notEqual(() => db.tbl.Status)}) AND ({SqlFilter.equal(() => db.tbl.Filial__Codigo)})";
             db.param = new List<SqlParameter>
             {
