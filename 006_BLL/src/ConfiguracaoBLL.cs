@@ -196,7 +196,7 @@ namespace BLL {
             Configuracao objConfig = new Configuracao();
             objConfig.Filial = objFilial.Codigo;
             objConfig.Tela = "GERAL";
-            objConfig.Config = KEYS_CONFIGS.__LIB_PRODUTO.ToString();
+            objConfig.Config = KEYS_CONFIGS.LIB.ToString();
             objConfig.Valor = getCryptoLib(empresa, hd, lib);
             save(objConfig);
         }

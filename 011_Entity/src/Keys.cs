@@ -284,9 +284,7 @@ namespace Entity
         /// Literal key made of placeholder groups in the same 5x4 layout as a real serial.
         /// </summary>
         public static string ATIVAR_LANMERA_INCORPORADO = "XXXXX-XXXXX-XXXXX-XXXXX";
-        public enum KEYS_CONFIGS { REG, LIB,
-            // ConfiguracaoBLL.createLiberacaoUso's key: its own name, not an alias of LIB.
-            __LIB_PRODUTO }
+        public enum KEYS_CONFIGS { REG, LIB  }
 
     }
 }

@@ -208,6 +208,20 @@ namespace MibeVio
             }
         }
 
+        /// <summary>
+        /// The registration and release day counts that Gourmet's and MibeVio's starts run after the serials, for the
+        /// programs started without them (PDV, SPED): each opens its window as those starts do.
+        /// </summary>
+        public static void checarRegistroELiberacao()
+        {
+            int registro = KeysBLL.countDiasParaRegistro();
+            if (registro >= -1)
+                new Configuracoes.RegistroUIs.RegistroUI(registro).ShowDialog();
+            int liberacao = KeysBLL.countDias_Liberacao();
+            if (liberacao <= 7 && (CommonBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento) || liberacao < 0))
+                new Configuracoes.LiberacaoUIs.Liberacao_AvisoUI(liberacao).ShowDialog();
+        }
+
 
 
 

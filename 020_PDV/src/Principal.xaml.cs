@@ -177,15 +177,27 @@ namespace PDV {
         /// </summary>
         public void startUpPDV() {
             setConfig();
-            // As MibeVio and Gourmet do: this machine takes a PDV seat only while the network serials
-            // outnumber the active seats; otherwise the active-users screen opens and no seat is taken.
-            if (KeysBLL.countRedes(Keys.TIPO.PDV, 0) > Usuarios_AtivosBLL.countItems(Keys.TIPO.PDV))
-                Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.PDV);
-            else
-                new MibeVio.Configuracoes.Usuarios_AtivosUI(Keys.TIPO.PDV).ShowDialog();
-            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
             if (DXSplashScreen.IsActive)
                 DXSplashScreen.Close();
+            try {
+                // Gourmet's start checks, in its order: the ERP and module serials, the seat, then
+                // registration and release. A refused check closes the PDV.
+                KeysBLL.validSerial();
+                KeysBLL.validSerial(Keys.TIPO.PDV);
+                // As MibeVio and Gourmet do: this machine takes a PDV seat only while the network serials
+                // outnumber the active seats; otherwise the active-users screen opens and no seat is taken.
+                if (KeysBLL.countRedes(Keys.TIPO.PDV, 0) > Usuarios_AtivosBLL.countItems(Keys.TIPO.PDV))
+                    Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.PDV);
+                else
+                    new MibeVio.Configuracoes.Usuarios_AtivosUI(Keys.TIPO.PDV).ShowDialog();
+                MibeVio.App.checarRegistroELiberacao();
+            }
+            catch (Exception ex) {
+                MessageBox.Show($"{ex.getExceptionMessage()} \nO sistema será encerrado.");
+                Application.Current.Shutdown();
+                return;
+            }
+            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User.Ide);
 
             if (Login.get.CaixaMov.Ide.isEmpty()) {
                 var abertura = new MibeVio.Financeiro.CaixaUIs.AberturaCaixa(Login.get.User, false, true) { Owner = this };
@@ -284,9 +296,16 @@ namespace PDV {
         }
 
         /// <summary>
-        /// The view is cleared while locked; only a new till login opens it again.
+        /// The view is cleared while locked; only a new till login opens it again. This machine's
+        /// PDV record keeps the locking user, so the login lets in only that user or one allowed
+        /// to open a locked till (FuncionarioBLL.startLogin).
         /// </summary>
         public void callBloquearCaixa() {
+            var pdv = PDVBLL.get(Login.get.Machine_Name);
+            pdv.Machine_Name = Login.get.Machine_Name;
+            pdv.Bloqueado_Por = Login.get.User.Codigo;
+            pdv.Bloqueado_Por__Ide = Login.get.User.Ide;
+            PDVBLL.save(pdv);
             grdView.Children.Clear();
             using (MibeVio.LoginUI login = new MibeVio.LoginUI(TIPO.CAIXA)) {
                 login.Owner = this;
@@ -308,8 +327,24 @@ namespace PDV {
             try {
                 using (var abastecimento = new AbastecimentoSearchUI() { Owner = this }) {
                     if (abastecimento.ShowDialog() == true) {
-                        abreVenda(string.Empty);
-                        vendaRapidaView.selObject.Abastecimento = abastecimento.selObject;
+                        // The sale starts as a new one does, with the nozzle's product at the fueled
+                        // volume; the search path saves it with its fueling.
+                        Canal_Abastecimento_Bico bico = Canal_Abastecimento_BicoBLL.get(abastecimento.selObject.Bico);
+                        Movimento mov = new Movimento {
+                            Tipo = Entity.Operacao.ENTRADA_SAIDA.Saida.toStringDescription(),
+                            Filial = Login.get.copyFilial,
+                            Operacao = selOperacaoPadrao,
+                            Cli_For = selClientePadrao,
+                            Tabela_Preco = selTabelaPadrao.Nome,
+                            Caixa = selCaixaPadrao,
+                            Tipo_Operacao = selOperacaoPadrao.Tipo,
+                            Caixa_MovIde = Login.get.CaixaMov.Ide,
+                            Vendedor = Login.get.copyUser,
+                            Abastecimento = abastecimento.selObject
+                        };
+                        MovimentoBLL.addOutgoingItem(mov, bico.Produto, mov.Vendedor, abastecimento.selObject.Volume, bico.Tabela_Preco,
+                            Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), 0, Login.get.PDV.ProdSemEstoque);
+                        fillMovimento(mov);
                     }
                 }
             }

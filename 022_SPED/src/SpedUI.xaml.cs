@@ -24,9 +24,11 @@ namespace SPED
         {
             InitializeComponent();
 
-            // The program runs only where the branch holds the SPED module's serial.
+            // The program runs only where the branch holds the SPED module's serial, for a user
+            // whom MibeVio's menu would let open it.
             if (KeysBLL.getSerial(Keys.TIPO.Sped, Login.get.Filial).Serie.isEmpty())
                 throw new ExceptionFP(SpedBLL.SERIAL_NAO_ENCONTRADO);
+            CommonBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSped);
 
             // The previous month is the period an EFD file covers.
             DateTime inicio = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1);
