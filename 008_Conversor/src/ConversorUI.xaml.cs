@@ -396,12 +396,14 @@ namespace Conversor
 
         private void btnImportarXDiasHiper_Click(object sender, RoutedEventArgs e)
         {
-
+            var dias = int.Parse(txtQtdDecimaisHiper.DisplayText);
+            importarDados(dias);
         }
 
         private void BtnImportarXDiasSgbr_Click(object sender, RoutedEventArgs e)
         {
-
+            var dias = int.Parse(txtQtdDecimaisSgbr.DisplayText);
+            importarDados(dias);
         }
 
         /// <summary>
@@ -1885,6 +1887,8 @@ namespace Conversor
             btnImportar.IsEnabled = ativo;
             btnImportarXDiasShop.IsEnabled = ativo;
             btnImportarXDias.IsEnabled = ativo;
+            btnImportarXDiasHiper.IsEnabled = ativo;
+            btnImportarXDiasSgbr.IsEnabled = ativo;
             btnDeselecionarTodos.IsEnabled = ativo;
             btnSelecionarTodos.IsEnabled = ativo;
         }

@@ -87,6 +87,9 @@ namespace Patrol
             // Verifica se tem atualização do instalador  
             if (getUpdates.Contains(UpdateServiceBLL.InstallerFileName))
             {
+                // With no new version pending, the installer alone is the update shown.
+                if (returnFileInformations == null)
+                    return versions.Where(i => i.FileName.Equals(UpdateServiceBLL.InstallerFileName)).FirstOrDefault();
                 int sizeInstaller = int.Parse(versions.Where(i => i.FileName.Equals(UpdateServiceBLL.InstallerFileName)).FirstOrDefault().Size.filterChar());
                 int sizeUpdate = int.Parse(returnFileInformations.Size.filterChar());
 

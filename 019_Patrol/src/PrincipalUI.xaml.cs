@@ -372,6 +372,16 @@ namespace Patrol
             }
         }
 
+        /// <summary>
+        /// RN0177 - Site de release notes da versão: a plain window does not navigate, so the
+        /// address opens in the default browser.
+        /// </summary>
+        private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
+        {
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            e.Handled = true;
+        }
+
         #endregion
 
         public void Dispose()
