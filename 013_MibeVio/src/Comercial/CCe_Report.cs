@@ -1,5 +1,7 @@
-// The layout of the CCe_Report report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the CCe_Report report, whose designer file is missing: a blank report whose data is the movement's correction letters of the given sequence (MovimentoNFeCartaCorrecaoBLL.list).
+using System.Linq;
 using DevExpress.XtraReports.UI;
+using BLL;
 
 namespace MibeVio.Comercial
 {
@@ -7,6 +9,7 @@ namespace MibeVio.Comercial
     {
         public CCe_Report(Entity.Movimento movimento, int sequenciaCartaCorrecao)
         {
+            this.DataSource = MovimentoNFeCartaCorrecaoBLL.list(movimento.Dados_NFe.Ide).Where(i => i.SequenciaCartaCorrecao.Equals(sequenciaCartaCorrecao)).ToList();
         }
     }
 }

@@ -1,4 +1,5 @@
-// The layout of the MdfeReport report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the MdfeReport report, whose designer file is missing: a blank report whose data is the movement it is given, as NFe_Print sets a stored layout's.
+using System.Collections.Generic;
 using DevExpress.XtraReports.UI;
 
 namespace MibeVio.Comercial.MdfeUIs
@@ -7,6 +8,7 @@ namespace MibeVio.Comercial.MdfeUIs
     {
         public MdfeReport(Entity.Movimento movimento)
         {
+            this.DataSource = new List<Entity.Movimento> { movimento };
         }
     }
 }

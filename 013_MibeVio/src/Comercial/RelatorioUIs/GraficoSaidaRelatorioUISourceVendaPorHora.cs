@@ -1,6 +1,8 @@
-// The layout of the GraficoSaidaRelatorioUISourceVendaPorHora report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the GraficoSaidaRelatorioUISourceVendaPorHora report, whose designer file is missing: a blank report that loads its data from VendaPorHoraRelatorioBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Comercial;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Comercial.RelatorioUIs
     {
         public GraficoSaidaRelatorioUISourceVendaPorHora(VendaPorHoraRelatorioParameter parameter)
         {
+            this.fillRelatorioFromList(VendaPorHoraRelatorioBLL.list(parameter));
         }
     }
 }

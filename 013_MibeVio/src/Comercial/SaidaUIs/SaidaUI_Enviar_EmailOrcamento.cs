@@ -234,13 +234,11 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             MemoryStream ms = new MemoryStream();
 
-            // The "Modelo Padrão" entry has no Ide, so it is exported with the built-in ticket
-            // report instead. The stream is rewound after writing.
+            // The "Modelo Padrão" entry has no Ide, so the ticket is generated with the
+            // operation's own ticket layout.
             if (layTicketSelected.Ide.isEmpty())
             {
-                var ticketSource = new SaidaUIs.Ticket_ReportUI_Source(mov);
-                ticketSource.ExportToPdf(ms);
-                ms.Seek(0, SeekOrigin.Begin);
+                ms = BLL.TicketBLL.generateTicketForPrint(mov, LayoutImpressaoBLL.get(mov.Operacao.Layout_Ticket__Ide)).genMemoryStream(true);
             }
             else
             {

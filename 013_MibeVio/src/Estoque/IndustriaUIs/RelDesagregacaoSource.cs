@@ -1,4 +1,5 @@
-// The layout of the RelDesagregacaoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelDesagregacaoSource report, whose designer file is missing: a blank report whose data is the one Producao it is given.
+using System.Collections.Generic;
 using DevExpress.XtraReports.UI;
 
 namespace MibeVio.Estoque.IndustriaUIs
@@ -7,6 +8,7 @@ namespace MibeVio.Estoque.IndustriaUIs
     {
         public RelDesagregacaoSource(Entity.Producao producao)
         {
+            this.DataSource = new List<Entity.Producao> { producao };
         }
     }
 }

@@ -1,6 +1,8 @@
-// The layout of the RelExtratoProdutoSource report, whose designer file is missing: its plainest form, a blank report that callers create and show.
+// The layout of the RelExtratoProdutoSource report, whose designer file is missing: a blank report that loads its data from RelTransferenciasDetalhadasBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Estoque;
+using Entity;
+using BLL.Reports;
 
 namespace MibeVio.Estoque.Relatorios.TranferenciaUIs
 {
@@ -8,6 +10,7 @@ namespace MibeVio.Estoque.Relatorios.TranferenciaUIs
     {
         public RelExtratoProdutoSource(RelTransferenciaExtratoProdutoParameter parameter)
         {
+            this.fillRelatorioFromList(RelTransferenciasDetalhadasBLL.list(parameter));
         }
     }
 }
