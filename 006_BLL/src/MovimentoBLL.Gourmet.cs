@@ -8,6 +8,7 @@ using ConstantManager.Exceptions;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 
@@ -100,6 +101,45 @@ namespace BLL
             MesaBLL.validMesaForOperacoesGourmet(movimento.Movimento_Mesa.Mesa);
             validMovimentoEfetivadoOuMesclado(movimento);
             Movimento_MesaBLL.validEmConferencia(movimento);
+        }
+
+        /// <summary>
+        /// The part of a table split off to be paid on its own (the sale screen's movDesmembrado): an
+        /// unsaved copy of the table's movement holding only the chosen main lines and the live lines
+        /// hanging from them (extras, combinations, kit parts, at any depth) under new Ides, for one
+        /// person, in a new session of the same table that points to the movement it comes from, and
+        /// with no payments. The chosen lines stay in the movement until the part is paid
+        /// (concluiRecebimentoGourmetTransaction cancels them there).
+        /// </summary>
+        public static Movimento getMovimentoDesmembrado(Movimento movimento, List<Guid> linhasADesmembrar)
+        {
+            var ides = new HashSet<Guid>(linhasADesmembrar);
+            bool achou = true;
+            while (achou)
+            {
+                var filhos = movimento.ProdutosNaoCancelados.Where(i => ides.Contains(i.Relacionado__Ide) && !ides.Contains(i.Ide)).Select(i => i.Ide).ToList();
+                achou = filhos.Any();
+                filhos.ForEach(i => ides.Add(i));
+            }
+
+            var desmembrado = movimento.deepCloneByExpressionTree();
+            desmembrado.Ide = Guid.Empty;
+            desmembrado.Sequencia = 0;
+            desmembrado.Financeiro.Clear();
+            desmembrado.Movimento_Mesa.Ide = Guid.Empty;
+            desmembrado.Movimento_Mesa.Movimento_Pai__Ide = movimento.Ide;
+            desmembrado.Movimento_Mesa.Qtde_Pessoas = 1;
+            desmembrado.Produtos.RemoveAll(i => !ides.Contains(i.Ide));
+            desmembrado.Produtos.ForEach(i =>
+            {
+                var ideAntigo = i.Ide;
+                i.Ide = Guid.NewGuid();
+                i.Movimento__Ide = Guid.Empty;
+                desmembrado.Produtos.Where(j => j.Relacionado__Ide.Equals(ideAntigo)).ToList().ForEach(j => j.Relacionado__Ide = i.Ide);
+            });
+            desmembrado.recalculeLinhas_Produtos();
+            desmembrado.calcTotais();
+            return desmembrado;
         }
     }
 }

@@ -535,7 +535,8 @@ namespace Gourmet
             if (selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.EM_CONFERENCIA))
                 throw new ExceptionFP("Não é possível inluir itens em mesas em conferência");
 
-            if (!(selObject.Operacao.Codigo > 0))
+            // Until the first item opens the sale, the operation it will open with is the screen's.
+            if (!((selObject.Ide.isEmpty() ? selOperacao : selObject.Operacao).Codigo > 0))
                 throw new ExceptionFP("Selecione uma operação");
 
             if (string.IsNullOrEmpty(produto.Codigo))

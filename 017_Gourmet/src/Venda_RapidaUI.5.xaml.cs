@@ -212,7 +212,7 @@ namespace Gourmet
                 return;
 
             ProdutoPromocaoBLL.calcPromocao(movimento);
-            MovimentoBLL.save(selObject);
+            MovimentoBLL.save(movimento);
             fillItens();
             fillValorTotalVenda();
         }
@@ -444,7 +444,14 @@ namespace Gourmet
         private void btnNovoPedido_Click(object sender, RoutedEventArgs e) => executaAcao(callNovoPedido);
         private void btnOpcoes_Click(object sender, RoutedEventArgs e) => executaAcao(callOpenOpcoes);
         private void btnSearchProd_Click(object sender, RoutedEventArgs e) => executaAcao(principal.callInputSearchProduto);
-        private void btnReceber_Click(object sender, RoutedEventArgs e) => executaAcao(callReceberVenda);
+        /// <summary>With SolicitaFreteAoReceber the freight is asked first; its input goes on to the payment (informaValorFretePrerecebimento).</summary>
+        private void btnReceber_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            if (Login.get.Gourmet.SolicitaFreteAoReceber)
+                principal.callInputInformaValorFrete(movimentoOrDesmembrado);
+            else
+                callReceberVenda();
+        });
         private void btnEmitirNfce_Click(object sender, RoutedEventArgs e) => emitirDfe(Movimento_NFe.MODELO.NFCe);
         private void btnEmitirCfe_Click(object sender, RoutedEventArgs e) => emitirDfe(Movimento_NFe.MODELO.CFe);
         private void btnPedidosEmEspera_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.callTelaPedidosEmEspera(selObject));
@@ -493,14 +500,178 @@ namespace Gourmet
                 callReturnMovPrincipal();
         });
 
-        /// <summary>A tapped item becomes the selected one and opens its panel (extras, discount, cancel).</summary>
+        /// <summary>
+        /// A tapped item becomes the selected one and opens its panel (extras, discount, cancel); while
+        /// a table is being split it is marked for the split part instead, or unmarked.
+        /// </summary>
         private void btnItem_Click(object sender, EventArgs e) => executaAcao(() =>
         {
+            if (desmembramentoMesaAtivo)
+            {
+                marcaItemDesmembramento((Movimento_Produto)((Tile)sender).Content);
+                return;
+            }
             selMov_Prod = (Movimento_Produto)((Tile)sender).Content;
             hideAllView();
             showSelectedItem();
             marcaItemComoSelecionado(selMov_Prod);
         });
+
+        private void btnSelecionarComandas_Click(object sender, RoutedEventArgs e) => executaAcao(principal.callInputSelecaoMesaParaMoverItens_JuntarMesas);
+        private void btnHistoricoPedidoCliente_Click(object sender, RoutedEventArgs e) => executaAcao(callLayHistoricoPedidosCliente);
+        private void btnImportFromHistorico_Click(object sender, RoutedEventArgs e) => executaAcao(importaItensHistorico);
+        private void btnCancelImportFromHistorico_Click(object sender, RoutedEventArgs e) => executaAcao(() => callCloseTelasAuxiliares(false, selObject.Ide.isEmpty()));
+        private void btnConfirmarEntregador_Click(object sender, RoutedEventArgs e) => executaAcao(confirmaEntregador);
+        private void btnPedidosDoEntregador_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            MesaBLL.validActionsEntregador(selecionaMesaUI.mesaSelecionada.Funcionario, true);
+            callLayGerenciarDelivery(Delivery.TIPO_GERENCIAR.PEDIDOS, selecionaMesaUI.mesaSelecionada.Funcionario);
+        });
+        private void btnSendToSaiuParaEntrega_Click(object sender, RoutedEventArgs e) => executaAcao(() => callInformarEntregador(MODO_SELECAO_MESA.ASSOCIAR_ENTREGADOR_GERENCIAMENTO));
+        private void btnSendToProntoParaEntrega_Click(object sender, RoutedEventArgs e) => executaAcao(() => callChangeStatusDelivery(DELIVERY_CHANGE_STATUS.PRONTO_PRA_ENTREGA));
+        private void btnSendToBaixa_Click(object sender, RoutedEventArgs e) => executaAcao(() => callChangeStatusDelivery(DELIVERY_CHANGE_STATUS.BAIXA));
+        private void btnCancelarSendToStatus_Click(object sender, RoutedEventArgs e) => executaAcao(() => callChangeStatusDelivery(DELIVERY_CHANGE_STATUS.NONE));
+        private void btnConfirmarSendToStatus_Click(object sender, RoutedEventArgs e) => executaAcao(confirmaStatusDelivery);
+        private void btnEditarPedidoDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.callVendaRapidaUI(pedidoDelivery.Ide, true, false));
+
+        /// <summary>In load-on-demand mode the sale opens without its items; they are loaded here as sending its fiscal document loads them.</summary>
+        private void btnCarregarItens_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            selObject.Items_Carregados = true;
+            MovimentoBLL.fillProdutosToGourmet(selObject);
+            fillItens();
+            fillValorTotalVenda();
+        });
+        #endregion
+
+        #region Desmembramento de mesa
+        /// <summary>
+        /// Table split: the items tapped from now on make up a part of the table that is paid on its
+        /// own (Confirmar, through the table's closing and payment), moved to another table (Mover) or
+        /// given up (Cancelar).
+        /// </summary>
+        private void btnDesmembraMesa_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            linhasADesmembrar = new List<Guid>();
+            desmembramentoMesaAtivo = true;
+            fillMovimentoDesmembrado();
+            fillBotoes(COMPORTAMENTO_BOTOES.DESMEMBRAMENTO_MESA);
+        });
+
+        private void btnConfDesmembrMesa_Click(object sender, RoutedEventArgs e) => executaAcao(callFechamentoMesa);
+        private void btnCancDesmembrMesa_Click(object sender, RoutedEventArgs e) => executaAcao(callReturnMovPrincipal);
+
+        /// <summary>The items marked in the split move to another table: by the user with the permission, else by a releaser.</summary>
+        private void btnMoverParaMesa_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            validCallMoverItens();
+            if (CommonBLL.valPermissao(Tela.Mover_Itens, Tipo.Especial, Login.get.User))
+                callMoverItens(Login.get.User);
+            else
+                principal.callInputUserAndPassword("Mover itens", Input_View.TIPO_INPUT.LIBERA_MOVER_ITENS, Tela.Mover_Itens, Tipo.Especial, false);
+        });
+
+        private void marcaItemDesmembramento(Movimento_Produto movProd)
+        {
+            Movimento_ProdutoBLL.validItemCancelado(movProd);
+            if (!linhasADesmembrar.Remove(movProd.Ide))
+                linhasADesmembrar.Add(movProd.Ide);
+            fillMovimentoDesmembrado();
+        }
+
+        /// <summary>The split part is built again from the marked items; its totals are shown and the marked tiles painted.</summary>
+        private void fillMovimentoDesmembrado()
+        {
+            movDesmembrado = MovimentoBLL.getMovimentoDesmembrado(selObject, linhasADesmembrar);
+            lstProdutosAMover = selObject.ProdutosOnlyEntradaSaida.Where(i => linhasADesmembrar.Contains(i.Ide)).ToList();
+            totProdMovDesmembrado = movDesmembrado.getTotalProdutoMenosComissao;
+            totDescontosMovDesmembrado = movDesmembrado.getTotalDescontoAndPromocao;
+            totalMovDesmembrado = movDesmembrado.Total_Final;
+            fillValorTotalVenda();
+            desmarcaBotoesMovProd();
+            App.FindVisualChildren<Tile>(icItens).Where(i => linhasADesmembrar.Contains(((Movimento_Produto)i.Content).Ide)).ToList().ForEach(i => i.Background = frmMarcada);
+        }
+        #endregion
+
+        #region Histórico de pedidos do cliente
+        /// <summary>The customer's last orders are shown in the side panel, their items to be marked for import.</summary>
+        public void callLayHistoricoPedidosCliente()
+        {
+            historicoPedidosCliente = new Historico_Pedidos_ClienteUI(this);
+            hideAllView();
+            layClassMercadReceb.Children.Clear();
+            layClassMercadReceb.Children.Add(historicoPedidosCliente);
+            layClassMercadReceb.Visibility = Visibility.Visible;
+            txtTitulo.Text = "Histórico de pedidos do cliente";
+            txtTitulo.Visibility = Visibility.Visible;
+            fillBotoes(COMPORTAMENTO_BOTOES.HISTORICO_PEDIDOS_CLIENTE);
+        }
+
+        /// <summary>
+        /// The items marked in the history go into the sale through the item entry; one with extras or
+        /// combinations is copied with them once the sale is open, so the plain ones go first.
+        /// </summary>
+        public void importaItensHistorico()
+        {
+            foreach (Movimento_Produto item in historicoPedidosCliente.listForImport.OrderBy(i => i.Adicionais.Any() || i.Combinacoes.Any()))
+            {
+                selProduto = item.Produto;
+                validAddProduto(selProduto);
+                if (selObject.Ide.isNotEmpty() && (item.Adicionais.Any() || item.Combinacoes.Any()))
+                    Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(item, selObject, null, 0, true);
+                else
+                    addItem(item.Qtde);
+            }
+            callCloseTelasAuxiliares();
+            fillItens();
+            fillValorTotalVenda();
+        }
+        #endregion
+
+        #region Entregador e status do delivery
+        /// <summary>
+        /// The courier marked on the tiles takes the order open on the screen, which is shown again; from
+        /// delivery management (btnSendToSaiuParaEntrega) he takes the orders picked there, which leave
+        /// for delivery, and the list is shown again.
+        /// </summary>
+        private void confirmaEntregador()
+        {
+            Funcionario entregador = selecionaMesaUI.mesaSelecionada.Funcionario;
+            MesaBLL.validActionsEntregador(entregador, true);
+            if (selecionaMesaUI.modoSelecao.Equals(MODO_SELECAO_MESA.ASSOCIAR_ENTREGADOR_GERENCIAMENTO))
+            {
+                DeliveryBLL.setEntregadorForPedidoTransaction(listPedidosSelecionadosForDelivery, entregador, true);
+                callLayGerenciarDelivery(Delivery.TIPO_GERENCIAR.VER, new Funcionario());
+            }
+            else
+            {
+                DeliveryBLL.setEntregadorForPedidoTransaction(new List<Movimento> { selObject }, entregador);
+                principal.setIconsFooter(selObject);
+                callCloseTelasAuxiliares();
+            }
+        }
+
+        /// <summary>Ready for delivery and settle ask for confirmation (CHANGE_STATUS_DELIVERY); NONE goes back to the management buttons.</summary>
+        private void callChangeStatusDelivery(DELIVERY_CHANGE_STATUS status)
+        {
+            statusChange = status;
+            fillBotoes(status.Equals(DELIVERY_CHANGE_STATUS.NONE) ? COMPORTAMENTO_BOTOES.GERENCIAR_DELIVERY : COMPORTAMENTO_BOTOES.CHANGE_STATUS_DELIVERY);
+        }
+
+        /// <summary>
+        /// The orders picked in delivery management take the status chosen: ready for delivery, as the
+        /// management screen confirms their preparation, or settled, as its return of the deliveries
+        /// does; the list is shown again.
+        /// </summary>
+        private void confirmaStatusDelivery()
+        {
+            if (statusChange.Equals(DELIVERY_CHANGE_STATUS.PRONTO_PRA_ENTREGA))
+                DeliveryBLL.setProntoPraEntregaTransaction(listPedidosSelecionadosForDelivery);
+            else if (statusChange.Equals(DELIVERY_CHANGE_STATUS.BAIXA))
+                principal.callConfirmRetornoDelivery(listPedidosSelecionadosForDelivery);
+            statusChange = DELIVERY_CHANGE_STATUS.NONE;
+            callLayGerenciarDelivery(Delivery.TIPO_GERENCIAR.VER, new Funcionario());
+        }
         #endregion
     }
 }

@@ -1,5 +1,6 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
+using System.Linq;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;
@@ -9,14 +10,6 @@ namespace BLL.Tests
 {
     public class GourmetItemTests
     {
-        static GourmetItemTests()
-        {
-            // Movimento_ProdutoBLL opens its repository when first used, which reads the connection
-            // file beside the program (see ProdutoEanTests). Nothing connects.
-            File.WriteAllLines(Path.GetDirectoryName(typeof(ArqID).Assembly.Location) + "\\" + ArqID.getArqIdFileName(),
-                new[] { "localhost", "sa", "x", "5" });
-        }
-
         static Movimento_Produto linha(decimal qtde, Movimento_Produto pai = null, Movimento_Produto.TIPO tipo = Movimento_Produto.TIPO.SAIDA) => new Movimento_Produto
         {
             Ide = Guid.NewGuid(), Qtde = qtde, Tipo = tipo.toStringDescription(),
@@ -49,6 +42,42 @@ namespace BLL.Tests
             var umaUnidade = Assert.Throws<ExceptionFP>(() => Movimento_ProdutoBLL.desmembraItem(movimento, unidade));
             Assert.Equal(ConstantManager.Exceptions.MovimentoProdutoExceptionConstant.QTDE_DESMEBRAMENTO_INCORRETA, umaUnidade.Message);
             Assert.Equal(3, movimento.Produtos.Count);
+        }
+
+        [Fact]
+        public void ASplitTakesTheMarkedLinesWithTheirLiveExtrasAsNewLinesAndTotalsThem()
+        {
+            var movimento = new Movimento { Ide = Guid.NewGuid() };
+            movimento.Movimento_Mesa.Ide = Guid.NewGuid();
+            var pizza = linha(1);
+            pizza.Valor_Total = pizza.Valor_Final = 55m;
+            var adicional = linha(1, pizza, Movimento_Produto.TIPO.ADICIONAL);
+            var refrigerante = linha(1);
+            refrigerante.Valor_Total = refrigerante.Valor_Final = 8m;
+            movimento.Produtos.AddRange(new[] { pizza, adicional, linha(1, pizza, Movimento_Produto.TIPO.ADICIONAL_CANCELADO), refrigerante });
+
+            var desmembrado = MovimentoBLL.getMovimentoDesmembrado(movimento, new List<Guid> { pizza.Ide });
+
+            Assert.Equal(2, desmembrado.Produtos.Count);
+            var copiaPizza = Assert.Single(desmembrado.ProdutosOnlyEntradaSaida);
+            Assert.NotEqual(pizza.Ide, copiaPizza.Ide);
+            Assert.Equal(copiaPizza.Ide, desmembrado.Produtos.Single(i => i.Relacionado__Ide.isNotEmpty()).Relacionado__Ide);
+            Assert.Equal(55m, desmembrado.Total_Final);
+            Assert.True(desmembrado.Ide.isEmpty() && desmembrado.Movimento_Mesa.Ide.isEmpty());
+            Assert.Equal(movimento.Ide, desmembrado.Movimento_Mesa.Movimento_Pai__Ide);
+            Assert.Equal(4, movimento.Produtos.Count);
+        }
+
+        [Fact]
+        public void DeliveryStatusAndCourierChangesNeedPickedOrdersThatAreStillOpen()
+        {
+            var semPedidos = Assert.Throws<ExceptionFP>(() => DeliveryBLL.setProntoPraEntregaTransaction(new List<Movimento>()));
+            Assert.Equal("Selecione ao menos um registro.", semPedidos.Message);
+
+            var baixado = new Movimento { Ide = Guid.NewGuid(), Delivery_Status = Movimento_Delivery_Status.DELIVERY_STATUS.BAIXA.toInt() };
+            var entregador = new Funcionario { Ide = Guid.NewGuid() };
+            var comEntregaBaixada = Assert.Throws<ExceptionFP>(() => DeliveryBLL.setEntregadorForPedidoTransaction(new List<Movimento> { baixado }, entregador, true));
+            Assert.Equal("Não é possível atribuir delivery para pedidos com o delivery cancelado ou baixado.", comEntregaBaixada.Message);
         }
     }
 }

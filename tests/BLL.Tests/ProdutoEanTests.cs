@@ -1,4 +1,3 @@
-using System.IO;
 using Entity;
 using Xunit;
 
@@ -6,15 +5,6 @@ namespace BLL.Tests
 {
     public class ProdutoEanTests
     {
-        static ProdutoEanTests()
-        {
-            // ProdutoBLL opens its repository when first used, which reads the connection file
-            // that sits beside the program (ArqID.readArqID joins folder and name with a
-            // backslash, part of the file name under Mono). Nothing connects.
-            File.WriteAllLines(Path.GetDirectoryName(typeof(ArqID).Assembly.Location) + "\\" + ArqID.getArqIdFileName(),
-                new[] { "localhost", "sa", "x", "5" });
-        }
-
         // GS1 check digit: from the right, digits weighted 3, 1, 3, ...; the digit tops the sum up
         // to a multiple of ten.
         [Theory]

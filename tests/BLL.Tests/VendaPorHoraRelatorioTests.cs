@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using BLL.Reports;
@@ -14,17 +13,10 @@ namespace BLL.Tests
 {
     public class VendaPorHoraRelatorioTests
     {
-        static VendaPorHoraRelatorioTests()
-        {
-            // DataWorker builds its database from the connection file beside the program (see
-            // ProdutoEanTests); the test then puts a RecordingDatabase in its place. Nothing connects.
-            File.WriteAllLines(Path.GetDirectoryName(typeof(ArqID).Assembly.Location) + "\\" + ArqID.getArqIdFileName(),
-                new[] { "localhost", "sa", "x", "5" });
-        }
-
         [Fact]
         public void ListsTheBranchsSalesOfThePeriodPerHourWithItsValuesAsParameters()
         {
+            // DataWorker builds its database from the connection file (ArqIdDeTeste); a RecordingDatabase takes its place.
             var rec = new RecordingDatabase();
             FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
             var anterior = DataWorker.db;
