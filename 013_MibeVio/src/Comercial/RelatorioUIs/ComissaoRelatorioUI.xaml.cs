@@ -18,9 +18,6 @@ namespace MibeVio.Comercial.RelatorioUIs
 {
     public partial class ComissaoRelatorioUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         private Funcionario selVendedor = new Funcionario();
 
         /// <summary>The dates that the commission reports filter by.</summary>
@@ -28,7 +25,6 @@ namespace MibeVio.Comercial.RelatorioUIs
 
         public ComissaoRelatorioUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.Rel_Comissoes, MenuModuloSub.Comissao, codigoRelatorio);
             cbTipoData.ItemsSource = tiposData.Select(t => new ItemCombobox { Text = t.toStringDescription(), Value = t.toInt().ToString() }).ToList();

@@ -14,12 +14,8 @@ namespace MibeVio.Comercial.RelatorioUIs
 {
     public partial class LucratividadeRelatorioUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         public LucratividadeRelatorioUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.Saida_Rel_Lucratividade, MenuModuloSub.Lucratividade, codigoRelatorio);
             cbAgrupamento.ItemsSource = Enum.GetValues(typeof(RelLucratividade.AGRUPAMENTO));

@@ -12,12 +12,8 @@ namespace MibeVio.Comercial.RelatorioUIs
 {
     public partial class SaidaMovimentoRelatorioUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         public SaidaMovimentoRelatorioUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.Saida_Rel_Movimentos, MenuModuloSub.MovimentoVendas, codigoRelatorio);
             cbEfetivacao.fillFrom_TIPO_BUSCA_MOVIMENTO();

@@ -13,12 +13,8 @@ namespace MibeVio.Comercial.RelatorioUIs
 {
     public partial class VendaClienteRelatorioUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         public VendaClienteRelatorioUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.Saida_Rel_Vendas_Cliente, MenuModuloSub.RelatorioRemessa, codigoRelatorio);
             cbShortcutData.fillShortcutData();

@@ -21,9 +21,6 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
 {
     public partial class EstoqueRelUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         // Values of RelEstoqueParameter.ORDEM_REL_ESTOQUE and RelModeloP7Parameter.ORDEM, which share their numbers.
         private readonly List<ItemCombobox> ordemEstoque = new List<ItemCombobox>() { new ItemCombobox() { Text = "Qtde", Value = "1" },
                                                                                      new ItemCombobox() { Text = "Código", Value = "2" },
@@ -38,7 +35,6 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
 
         public EstoqueRelUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.Relatorio_Estoque, MenuModuloSub.ESTOQUE_INVENTARIO, codigoRelatorio);
             // Cost tables are listed only to users allowed to see cost prices.

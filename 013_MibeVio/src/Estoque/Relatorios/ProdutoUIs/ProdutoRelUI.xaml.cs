@@ -15,12 +15,8 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 {
     public partial class ProdutoRelUI : DevExpress.Xpf.Core.ThemedWindow
     {
-        /// <summary>The report chosen in the menu (MenuReportItem.Codigo); 0 when opened from a module's ribbon.</summary>
-        public int CodigoRelatorio { get; }
-
         public ProdutoRelUI(int codigoRelatorio = 0)
         {
-            CodigoRelatorio = codigoRelatorio;
             InitializeComponent();
             RelatorioFiltro.abrir(cbTipo, Tela.RelatorioProdutos, MenuModuloSub.Produto, codigoRelatorio);
             // The catalogue lists sale tables only; no table lists them all.
