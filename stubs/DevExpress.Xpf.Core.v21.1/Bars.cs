@@ -19,20 +19,18 @@ namespace DevExpress.Xpf.Bars
 
     public enum GlyphSize { Default, Small, Large, Custom }
 
-    public enum BarItemAlignment { Default, Near, Far, Left = Near, Right = Far }
+    public enum BarItemAlignment { Default, Near, Right, Left = Near }
 
     public enum BarItemDisplayMode { Default, Content, ContentAndGlyph }
 
     [Flags]
-    public enum RibbonItemStyles { Default = 0, Large = 1, SmallWithText = 2, SmallWithoutText = 4, All = 7 }
+    public enum RibbonItemStyles { Default = 0, Large = 1, SmallWithText = 2, All = 7 }
 
-    public enum BarContainerType { None, Left, Top, Right, Bottom, Floating }
+    public enum BarContainerType { None, Left, Top, Right, Bottom }
 
     public class ItemClickEventArgs : RoutedEventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
         public BarItem Item { get; }
-        public BarItemLink Link { get; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -94,7 +92,7 @@ namespace DevExpress.Xpf.Bars
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
             nameof(EditValue), typeof(object), typeof(BarEditItem),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                (d, e) => ((BarEditItem)d).EditValueChanged?.Invoke(d, new EditValueChangedEventArgs(e.OldValue, e.NewValue))));
+                (d, e) => ((BarEditItem)d).EditValueChanged?.Invoke(d, new EditValueChangedEventArgs(e.NewValue))));
 
         public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
         public BaseEditSettings EditSettings { get; set; }
@@ -142,9 +140,8 @@ namespace DevExpress.Xpf.Bars
     public class BarStaticItemLinkControl : Control
     {
         public BarStaticItemLinkControl() { }
-        public BarStaticItemLinkControl(BarStaticItemLink link) { Link = link; }
+        public BarStaticItemLinkControl(BarStaticItemLink link) { }
 
-        public BarStaticItemLink Link { get; }
         protected ItemBorderControl LayoutPanel { get; set; }
 
         protected virtual void UpdateLayoutPanelShowGlyph() { }

@@ -7,7 +7,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Charts
 {
-    public enum ScaleType { Auto, Qualitative, Numerical, DateTime, TimeSpan }
+    public enum ScaleType { Auto, DateTime, TimeSpan }
 
     public class ChartElement : FrameworkElement
     {
@@ -17,9 +17,6 @@ namespace DevExpress.Xpf.Charts
     {
         public static readonly DependencyProperty LabelsVisibilityProperty = Dp.Reg<Series, bool>(nameof(LabelsVisibility));
         public bool LabelsVisibility { get => (bool)GetValue(LabelsVisibilityProperty); set => SetValue(LabelsVisibilityProperty, value); }
-
-        public static readonly DependencyProperty DataSourceProperty = Dp.Reg<Series, object>(nameof(DataSource));
-        public object DataSource { get => GetValue(DataSourceProperty); set => SetValue(DataSourceProperty, value); }
 
         public string ArgumentDataMember { get; set; }
         public string ValueDataMember { get; set; }

@@ -9,7 +9,7 @@ using System.Windows.Media.Imaging;
 
 namespace DevExpress.Xpf.Core
 {
-    public enum BestFitMode { Default, AllRows, VisibleRows, DistinctValues, Smart }
+    public enum BestFitMode { Default, AllRows, VisibleRows }
 
     public class SimpleButton : Button
     {

@@ -10,7 +10,6 @@ namespace DevExpress.Xpf.Data
 {
     public class SortDefinition
     {
-        public SortDefinition(string propertyName, ListSortDirection direction) { PropertyName = propertyName; Direction = direction; }
         public string PropertyName { get; }
         public ListSortDirection Direction { get; }
     }
@@ -25,15 +24,12 @@ namespace DevExpress.Xpf.Data
 
         public object[] Rows { get; }
         public bool HasMoreRows { get; }
-
-        public static implicit operator FetchRowsResult(object[] rows) => new FetchRowsResult(rows);
     }
 
     public class FetchRowsEventArgsBase : EventArgs
     {
         public int Skip { get; internal set; }
         public SortDefinition[] SortOrder { get; internal set; } = new SortDefinition[0];
-        public object Filter { get; internal set; }
         public object Source { get; internal set; }
         public object Tag { get; set; }
     }

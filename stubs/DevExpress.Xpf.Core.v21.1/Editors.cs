@@ -15,8 +15,7 @@ namespace DevExpress.Xpf.Editors
 {
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
+        public EditValueChangedEventArgs(object newValue) { NewValue = newValue; }
         public object NewValue { get; }
     }
 
@@ -37,14 +36,12 @@ namespace DevExpress.Xpf.Editors
         public ValidationEventArgs(object value) { Value = value; IsValid = true; }
         public object Value { get; }
         public bool IsValid { get; set; }
-        public object ErrorContent { get; set; }
     }
 
     public delegate void ValidationEventHandler(object sender, ValidationEventArgs e);
 
     public class SpinEventArgs : RoutedEventArgs
     {
-        public SpinEventArgs(bool isSpinUp) { IsSpinUp = isSpinUp; }
         public bool IsSpinUp { get; }
     }
 
@@ -59,15 +56,14 @@ namespace DevExpress.Xpf.Editors
 
     public class ProcessNewValueEventArgs : RoutedEventArgs
     {
-        public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
         public string DisplayText { get; }
     }
 
     public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
-    public enum MaskType { None, Simple, Regular, RegEx, DateTime, DateTimeAdvancingCaret, Numeric, TimeSpan, TimeSpanAdvancingCaret, DateOnly, TimeOnly }
+    public enum MaskType { None, Simple, Regular, RegEx, DateTime, Numeric, TimeSpan }
 
-    public enum GlyphKind { None, User, Cancel, Apply, Plus, Minus, Undo, Redo, Refresh, Search, NextPage, PrevPage, Last, First, Edit, DropDown, Regular, Up, Down, Left, Right, Remove }
+    public enum GlyphKind { None, User, Cancel, Apply, Plus, Redo, Refresh, Search, Last, First, Edit, Regular, Up, Down, Left, Right, Remove }
 
     /// <summary>Base of the editors: holds EditValue, raising EditValueChanging (cancelable), Validate (may reject)
     /// and EditValueChanged.</summary>
@@ -134,7 +130,7 @@ namespace DevExpress.Xpf.Editors
         {
             var edit = (BaseEdit)d;
             edit.OnEditValueChanged(e.OldValue, e.NewValue);
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
 
         protected virtual void OnEditValueChanged(object oldValue, object newValue) { }
@@ -354,7 +350,6 @@ namespace DevExpress.Xpf.Editors
 
         public ListItemCollection Items { get; } = new ListItemCollection();
         public bool AutoComplete { get; set; }
-        public bool IncrementalFiltering { get; set; }
         public BaseEditStyleSettings StyleSettings { get; set; }
 
         /// <summary>Items whose ValueMember value the filter leaves out are not offered (criteria of the form Value='x').</summary>
@@ -459,9 +454,6 @@ namespace DevExpress.Xpf.Editors
             get => EditValue is DateTime d ? d : DateTime.MinValue;
             set => EditValue = value;
         }
-
-        public DateTime? MinValue { get; set; }
-        public DateTime? MaxValue { get; set; }
     }
 
     public class SpinEdit : ButtonEdit

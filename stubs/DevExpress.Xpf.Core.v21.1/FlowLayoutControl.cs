@@ -23,7 +23,7 @@ namespace DevExpress.Xpf.LayoutControl
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
             base.OnRenderSizeChanged(sizeInfo);
-            ItemsSizeChanged?.Invoke(this, new DevExpress.Xpf.Core.ValueChangedEventArgs<Size>(sizeInfo.PreviousSize, sizeInfo.NewSize));
+            ItemsSizeChanged?.Invoke(this, new DevExpress.Xpf.Core.ValueChangedEventArgs<Size>(sizeInfo.NewSize));
         }
     }
 }

@@ -18,19 +18,19 @@ using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
-    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld, RemoveOld }
+    public enum AutoGenerateColumnsMode { None, AddNew }
 
-    public enum MultiSelectMode { None, Row, Cell, MultipleRow }
+    public enum MultiSelectMode { None, Row, Cell }
 
     public enum GridViewNavigationStyle { Row, Cell, None }
 
     public enum NewItemRowPosition { None, Top, Bottom }
 
-    public enum EditorShowMode { Default, MouseDown, MouseUp, MouseUpFocused }
+    public enum EditorShowMode { Default, MouseDown, MouseUp }
 
     public enum GridSummaryItemAlignment { Default, Left, Right }
 
-    public enum ConditionRule { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+    public enum ConditionRule { None, Equal, Between, Expression }
 
     public class ColumnBase : FrameworkContentElement
     {
@@ -167,8 +167,6 @@ namespace DevExpress.Xpf.Grid
 
     public class GridSelectionChangedEventArgs : RoutedEventArgs
     {
-        public GridSelectionChangedEventArgs(CollectionChangeAction action) { Action = action; }
-        public CollectionChangeAction Action { get; }
     }
 
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
@@ -205,9 +203,8 @@ namespace DevExpress.Xpf.Grid
 
     public class CellValueChangedEventArgs : CellValueEventArgs
     {
-        public CellValueChangedEventArgs(int rowHandle, object row, ColumnBase column, object value, object oldValue)
-            : base(rowHandle, row, column, value) { OldValue = oldValue; }
-        public object OldValue { get; }
+        public CellValueChangedEventArgs(int rowHandle, object row, ColumnBase column, object value)
+            : base(rowHandle, row, column, value) { }
     }
 
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
@@ -229,9 +226,7 @@ namespace DevExpress.Xpf.Grid
 
     public class ColumnHeaderClickEventArgs : RoutedEventArgs
     {
-        public ColumnHeaderClickEventArgs(ColumnBase column) { Column = column; }
         public ColumnBase Column { get; }
-        public bool AllowSorting { get; set; } = true;
     }
 
     public delegate void ColumnHeaderClickEventHandler(object sender, ColumnHeaderClickEventArgs e);
@@ -239,8 +234,6 @@ namespace DevExpress.Xpf.Grid
     public class CustomCellAppearanceEventArgs : RoutedEventArgs
     {
         public object ConditionalValue { get; set; }
-        public int RowHandle { get; set; }
-        public ColumnBase Column { get; set; }
         public object Result { get; set; }
     }
 
@@ -248,8 +241,6 @@ namespace DevExpress.Xpf.Grid
 
     public class FocusedRowHandleChangedEventArgs : RoutedEventArgs
     {
-        public FocusedRowHandleChangedEventArgs(int rowHandle) { RowData = new RowData(rowHandle); }
-        public RowData RowData { get; }
     }
 
     public delegate void FocusedRowHandleChangedEventHandler(object sender, FocusedRowHandleChangedEventArgs e);
@@ -281,17 +272,15 @@ namespace DevExpress.Xpf.Grid
 
     public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
 
-    public enum TableViewHitTest { None, Row, RowCell, ColumnHeader, HeaderPanel, TotalSummary, GroupPanel, DataArea }
+    public enum TableViewHitTest { None, Row, HeaderPanel, TotalSummary }
 
     public class TableViewHitInfo
     {
         public TableViewHitInfo(int rowHandle, GridColumn column)
         {
-            RowHandle = rowHandle;
             Column = column;
-            HitTest = rowHandle == DataControlBase.InvalidRowHandle ? TableViewHitTest.None : column == null ? TableViewHitTest.Row : TableViewHitTest.RowCell;
+            HitTest = rowHandle == DataControlBase.InvalidRowHandle ? TableViewHitTest.None : TableViewHitTest.Row;
         }
-        public int RowHandle { get; }
         public GridColumn Column { get; }
         public TableViewHitTest HitTest { get; }
     }
@@ -306,8 +295,7 @@ namespace DevExpress.Xpf.Grid
 
     public class EditorEventArgs : CellValueEventArgs
     {
-        public EditorEventArgs(int rowHandle, object row, ColumnBase column, object value, BaseEdit editor) : base(rowHandle, row, column, value) { Editor = editor; }
-        public BaseEdit Editor { get; }
+        public EditorEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row, column, value) { }
     }
 
     public delegate void EditorEventHandler(object sender, EditorEventArgs e);
@@ -326,7 +314,6 @@ namespace DevExpress.Xpf.Grid
     {
         public GridRowValidationEventArgs(int rowHandle, object row) : base(rowHandle, row) { IsValid = true; }
         public bool IsValid { get; set; }
-        public object ErrorContent { get; set; }
     }
 
     public delegate void GridRowValidationEventHandler(object sender, GridRowValidationEventArgs e);
@@ -422,9 +409,8 @@ namespace DevExpress.Xpf.Grid
             if (row == null) return;
             PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(fieldName, false);
             if (p == null) return;
-            object old = p.GetValue(row);
             p.SetValue(row, value);
-            View?.RaiseCellValueChanged(rowHandle, row, Columns[fieldName], value, old);
+            View?.RaiseCellValueChanged(rowHandle, row, Columns[fieldName], value);
         }
 
         public void SetCellValue(int rowHandle, ColumnBase column, object value) => SetCellValue(rowHandle, column?.FieldName, value);
@@ -483,19 +469,19 @@ namespace DevExpress.Xpf.Grid
         {
             if (!IsValidRowHandle(rowHandle) || selectedHandles.Contains(rowHandle)) return;
             selectedHandles.Add(rowHandle);
-            OnSelectionChanged(CollectionChangeAction.Add, rowHandle);
+            OnSelectionChanged();
         }
 
         public void UnselectItem(int rowHandle)
         {
-            if (selectedHandles.Remove(rowHandle)) OnSelectionChanged(CollectionChangeAction.Remove, rowHandle);
+            if (selectedHandles.Remove(rowHandle)) OnSelectionChanged();
         }
 
         public void SelectRange(int startRowHandle, int endRowHandle)
         {
             for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++)
                 if (IsValidRowHandle(h) && !selectedHandles.Contains(h)) selectedHandles.Add(h);
-            OnSelectionChanged(CollectionChangeAction.Refresh, InvalidRowHandle);
+            OnSelectionChanged();
         }
 
         public void SelectAll() => SelectRange(0, Rows.Count - 1);
@@ -504,13 +490,13 @@ namespace DevExpress.Xpf.Grid
         {
             if (selectedHandles.Count == 0) return;
             selectedHandles.Clear();
-            OnSelectionChanged(CollectionChangeAction.Refresh, InvalidRowHandle);
+            OnSelectionChanged();
         }
 
-        void OnSelectionChanged(CollectionChangeAction action, int rowHandle)
+        void OnSelectionChanged()
         {
-            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action));
-            (View as GridViewBase)?.RaiseSelectionChanged(action);
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
+            (View as GridViewBase)?.RaiseSelectionChanged();
         }
 
         // ---- master-detail rows and groups are only drawn: expanding or collapsing them changes no data ----
@@ -553,7 +539,6 @@ namespace DevExpress.Xpf.Grid
                 for (int i = 0; i < rows.Count; i++)
                 {
                     e.SummaryProcess = CustomSummaryProcess.Calculate;
-                    e.RowHandle = i;
                     e.Row = rows[i];
                     CustomSummary(this, e);
                 }
@@ -607,10 +592,10 @@ namespace DevExpress.Xpf.Grid
         protected virtual void OnFocusedRowHandleChanged(int oldHandle, int newHandle)
         {
             FocusedRow = DataControl?.GetRow(newHandle);
-            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs(newHandle));
+            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs());
         }
 
-        internal virtual void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) { }
+        internal virtual void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value) { }
 
         public void MoveFirstRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = 0; }
         public void MoveLastRow() { if (DataControl != null && DataControl.Rows.Count > 0) FocusedRowHandle = DataControl.Rows.Count - 1; }
@@ -688,11 +673,11 @@ namespace DevExpress.Xpf.Grid
 
         protected void RaiseInitNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
 
-        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) =>
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, row, column, value, oldValue));
+        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value) =>
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, row, column, value));
 
-        internal void RaiseSelectionChanged(CollectionChangeAction action) =>
-            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(action));
+        internal void RaiseSelectionChanged() =>
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
 
         /// <summary>The selected rows (the focused one when none is selected).</summary>
         public IList<RowData> GetSelectedRows()
@@ -712,7 +697,7 @@ namespace DevExpress.Xpf.Grid
             ShowingEditor?.Invoke(this, e);
             if (e.Cancel) return;
             IsEditing = true;
-            ShownEditor?.Invoke(this, new EditorEventArgs(FocusedRowHandle, row, null, null, ActiveEditor));
+            ShownEditor?.Invoke(this, new EditorEventArgs(FocusedRowHandle, row, null, null));
         }
 
         /// <summary>Validates the focused row (ValidateRow) and, when it is valid, ends editing and raises RowUpdated.</summary>
@@ -804,8 +789,8 @@ namespace DevExpress.Xpf.Grid
 
         public event DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventHandler CellValueChanged;
 
-        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value, object oldValue) =>
-            CellValueChanged?.Invoke(this, new DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs(rowHandle, row, column, value, oldValue));
+        internal override void RaiseCellValueChanged(int rowHandle, object row, ColumnBase column, object value) =>
+            CellValueChanged?.Invoke(this, new DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs(rowHandle, row, column, value));
 
         public void ExpandAllNodes() => SetExpanded(Nodes, true);
         public void CollapseAllNodes() => SetExpanded(Nodes, false);
@@ -826,8 +811,8 @@ namespace DevExpress.Xpf.Grid.TreeList
 {
     public class TreeListCellValueChangedEventArgs : DevExpress.Xpf.Grid.CellValueChangedEventArgs
     {
-        public TreeListCellValueChangedEventArgs(int rowHandle, object row, DevExpress.Xpf.Grid.ColumnBase column, object value, object oldValue)
-            : base(rowHandle, row, column, value, oldValue) { }
+        public TreeListCellValueChangedEventArgs(int rowHandle, object row, DevExpress.Xpf.Grid.ColumnBase column, object value)
+            : base(rowHandle, row, column, value) { }
     }
 
     public delegate void TreeListCellValueChangedEventHandler(object sender, TreeListCellValueChangedEventArgs e);

@@ -12,7 +12,7 @@ namespace DevExpress.Xpf.LayoutControl
 
     public enum LayoutItemLabelPosition { Left, Top }
 
-    public enum TileSize { ExtraSmall, Small, Large, ExtraLarge }
+    public enum TileSize { Small, Large }
 
     public class LayoutGroup : StackPanel
     {

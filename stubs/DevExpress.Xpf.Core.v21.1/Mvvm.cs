@@ -17,10 +17,8 @@ namespace DevExpress.Mvvm
 
     public struct DateTimeRange
     {
-        public DateTimeRange(DateTime start, DateTime end) { Start = start; End = end; }
         public DateTime Start { get; }
         public DateTime End { get; }
-        public TimeSpan Duration => End - Start;
     }
 }
 

@@ -5,11 +5,6 @@ namespace DevExpress.Xpf.NavBar
 {
     public class NavPaneExpandedChangingEventArgs : CancelEventArgs
     {
-        public NavPaneExpandedChangingEventArgs(bool isExpanded)
-        {
-            IsExpanded = isExpanded;
-        }
-
         public bool IsExpanded { get; }
     }
 

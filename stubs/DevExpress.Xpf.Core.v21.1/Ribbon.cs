@@ -10,9 +10,9 @@ using DevExpress.Xpf.Core;
 
 namespace DevExpress.Xpf.Ribbon
 {
-    public enum RibbonStyle { Office2007, Office2010, TabletOffice, OfficeSlim, Office2019 }
+    public enum RibbonStyle { Office2010, Office2019 }
 
-    public enum RibbonQuickAccessToolbarShowMode { Default, ShowAbove, ShowBelow, Hide }
+    public enum RibbonQuickAccessToolbarShowMode { Default, Hide }
 
     public class DXRibbonWindow : DXWindow
     {
@@ -53,7 +53,6 @@ namespace DevExpress.Xpf.Ribbon
         public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
         public IList<RibbonPage> ActualPages => Pages;
         public string Caption { get; set; }
-        public bool IsVisible { get; set; } = true;
     }
 
     public class RibbonDefaultPageCategory : RibbonPageCategoryBase

@@ -13,8 +13,7 @@ namespace DevExpress.Xpf.Core
 {
     public class ValueChangedEventArgs<T> : RoutedEventArgs
     {
-        public ValueChangedEventArgs(T oldValue, T newValue) { OldValue = oldValue; NewValue = newValue; }
-        public T OldValue { get; }
+        public ValueChangedEventArgs(T newValue) { NewValue = newValue; }
         public T NewValue { get; }
     }
 }
@@ -24,7 +23,6 @@ namespace DevExpress.Xpf.Scheduling.VisualData
     /// <summary>What a scheduler cell shows: its time interval and resource (the DataContext of cell templates).</summary>
     public class CellViewModel
     {
-        public CellViewModel(DateTimeRange interval, object resource) { Interval = interval; Resource = resource; }
         public DateTimeRange Interval { get; }
         public object Resource { get; }
     }
@@ -42,7 +40,6 @@ namespace DevExpress.Xpf.Scheduling
 
     public class PopupMenuShowingEventArgs : RoutedEventArgs
     {
-        public PopupMenuShowingEventArgs(object menu) { Menu = menu; }
         public object Menu { get; }
     }
 
@@ -76,7 +73,7 @@ namespace DevExpress.Xpf.Scheduling
             {
                 ViewBase old = ActiveView;
                 activeView = value;
-                if (!Equals(old, value)) ActiveViewChanged?.Invoke(this, new ValueChangedEventArgs<ViewBase>(old, value));
+                if (!Equals(old, value)) ActiveViewChanged?.Invoke(this, new ValueChangedEventArgs<ViewBase>(value));
             }
         }
 

@@ -64,7 +64,7 @@ namespace DevExpress.Xpf.Core
         }
     }
 
-    public enum SplashScreenClosingMode { Default, OnParentClosed, ManualOnly }
+    public enum SplashScreenClosingMode { Default }
 
     /// <summary>One splash window at a time, holding an instance of the given content type.</summary>
     public static class DXSplashScreen

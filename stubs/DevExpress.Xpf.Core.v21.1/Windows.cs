@@ -17,6 +17,6 @@ namespace DevExpress.Xpf.Core
     public class DXWindow : Window
     {
         /// <summary>Names of the parts of the window's title bar.</summary>
-        public enum ButtonParts { PART_CloseButton, PART_Minimize, PART_Restore, PART_Maximize }
+        public enum ButtonParts { PART_CloseButton }
     }
 }

@@ -23,9 +23,9 @@ namespace DevExpress.Xpf.WindowsUI
         public event NavigatingEventHandler Navigating;
 
         /// <summary>Shows source (the stand-in takes the object itself as the page) unless Navigating cancels.</summary>
-        public void Navigate(object source, object param = null)
+        public void Navigate(object source)
         {
-            var e = new NavigatingEventArgs(source, param);
+            var e = new NavigatingEventArgs(source);
             Navigating?.Invoke(this, e);
             if (!e.Cancel) Content = source;
         }
@@ -36,9 +36,8 @@ namespace DevExpress.Xpf.WindowsUI.Navigation
 {
     public class NavigatingEventArgs : RoutedEventArgs
     {
-        public NavigatingEventArgs(object source, object parameter) { Source = source; Parameter = parameter; }
+        public NavigatingEventArgs(object source) { Source = source; }
         public new object Source { get; }
-        public object Parameter { get; }
         public bool Cancel { get; set; }
     }
 

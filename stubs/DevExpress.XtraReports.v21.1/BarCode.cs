@@ -2,11 +2,11 @@
 // the settings of each symbology; bar codes are not drawn.
 namespace DevExpress.XtraPrinting.BarCode
 {
-    public enum QRCodeCompactionMode { AlphaNumeric, Numeric, Byte }
+    public enum QRCodeCompactionMode { Numeric, Byte }
 
     public enum QRCodeErrorCorrectionLevel { L, M, Q, H }
 
-    public enum QRCodeVersion { AutoVersion, Version1, Version2, Version3, Version4, Version5, Version6, Version7, Version8, Version9, Version10 }
+    public enum QRCodeVersion { Version2 }
 
     public class BarCodeGeneratorBase
     {
@@ -19,7 +19,7 @@ namespace DevExpress.XtraPrinting.BarCode
         public QRCodeVersion Version { get; set; }
     }
 
-    public enum Code128Charset { CharsetAuto, CharsetA, CharsetB, CharsetC }
+    public enum Code128Charset { CharsetC }
 
     public class Code128Generator : BarCodeGeneratorBase
     {

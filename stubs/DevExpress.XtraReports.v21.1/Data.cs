@@ -16,7 +16,6 @@ namespace DevExpress.Data
         public CustomSummaryProcess SummaryProcess { get; set; }
         public object Item { get; set; }
         public object TotalValue { get; set; }
-        public int RowHandle { get; set; }
         public object Row { get; set; }
         public bool IsTotalSummary { get; set; }
     }

@@ -13,7 +13,6 @@ namespace DevExpress.Data.Linq
         public IQueryable QueryableSource { get; set; }
         public string KeyExpression { get; set; }
         public object Tag { get; set; }
-        public bool AreSourceRowsThreadSafe { get; set; }
     }
 
     /// <summary>Reading the source lists the rows of the query that GetQueryable gives, each handed out as a read-only
@@ -29,7 +28,6 @@ namespace DevExpress.Data.Linq
         }
 
         public string KeyExpression { get; set; }
-        public string DefaultSorting { get; set; }
 
         public event EventHandler<GetQueryableEventArgs> GetQueryable;
         public event EventHandler<GetQueryableEventArgs> DismissQueryable;

@@ -48,7 +48,6 @@ namespace DevExpress.DataAccess.ObjectBinding
         public string Name { get; set; }
         public object DataSource { get; set; }
         public Type DataSourceType { get; set; }
-        public string DataMember { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }

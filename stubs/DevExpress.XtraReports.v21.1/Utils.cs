@@ -1,6 +1,5 @@
 // Stand-in for DevExpress.Utils v21.1 (DevExpress is not served by any registry): geometry and option types.
 using System;
-using System.Drawing;
 
 namespace DevExpress.Utils
 {
@@ -16,7 +15,5 @@ namespace DevExpress.Utils
         public PointFloat(float x, float y) { X = x; Y = y; }
         public float X { get; set; }
         public float Y { get; set; }
-        public static implicit operator PointF(PointFloat p) => new PointF(p.X, p.Y);
-        public static implicit operator PointFloat(PointF p) => new PointFloat(p.X, p.Y);
     }
 }

@@ -19,7 +19,7 @@ namespace DevExpress.XtraReports.UI
 
     public enum SummaryRunning { None, Group, Page, Report }
 
-    public enum SummaryFunc { Sum, Avg, Count, Min, Max, RecordNumber, Percentage, Custom }
+    public enum SummaryFunc { Sum, Count, Min, Max, Percentage, Custom }
 
     public enum FieldType { None, String, DateTime, TimeSpan, Char, Boolean, Byte, Int16, Int32, Int64, Float, Double, Decimal, Guid }
 
@@ -34,12 +34,10 @@ namespace DevExpress.XtraReports.UI
         public XRBinding(string propertyName, object dataSource, string dataMember) : this(propertyName, dataSource, dataMember, null) { }
         public XRBinding(string propertyName, object dataSource, string dataMember, string formatString)
         {
-            PropertyName = propertyName; DataSource = dataSource; DataMember = dataMember; FormatString = formatString;
+            PropertyName = propertyName; FormatString = formatString;
         }
         public XRBinding(Parameter parameter, string propertyName, string formatString) : this(propertyName, parameter, null, formatString) { }
         public string PropertyName { get; }
-        public object DataSource { get; }
-        public string DataMember { get; }
         public string FormatString { get; set; }
     }
 
@@ -124,7 +122,6 @@ namespace DevExpress.XtraReports.UI
         public string StyleName { get; set; }
         public string TextFormatString { get; set; }
         public PaddingInfo SnapLinePadding { get; set; }
-        public object Tag { get; set; }
         public StylePriority StylePriority { get; } = new StylePriority();
         public XRControlCollection Controls { get; }
         public ExpressionBindingCollection ExpressionBindings { get; } = new ExpressionBindingCollection();
@@ -138,11 +135,6 @@ namespace DevExpress.XtraReports.UI
         public int Bottom => (int)(LocationFloat.Y + SizeF.Height);
         public Collection<FormattingRule> FormattingRules { get; } = new Collection<FormattingRule>();
         public XRControl Parent { get; internal set; }
-
-        public XtraReport Report
-        {
-            get { XRControl c = this; while (c != null && !(c is XtraReport)) c = c.Parent; return (XtraReport)c; }
-        }
 
         public event PrintEventHandler BeforePrint;
         public event EventHandler AfterPrint;
@@ -164,7 +156,6 @@ namespace DevExpress.XtraReports.UI
     public class XRLabel : XRControl
     {
         public XRSummary Summary { get; set; } = new XRSummary();
-        public bool AutoWidth { get; set; }
     }
 
     public class XRPanel : XRControl
@@ -219,7 +210,6 @@ namespace DevExpress.XtraReports.UI
     {
         public DevExpress.XtraPrinting.BarCode.BarCodeGeneratorBase Symbology { get; set; }
         public bool ShowText { get; set; } = true;
-        public float Module { get; set; }
         public bool AutoModule { get; set; }
 
         /// <summary>The bar code as an image of the control's size; the stand-in draws no bars, so it is blank.</summary>
@@ -265,10 +255,8 @@ namespace DevExpress.XtraReports.UI
     public class CalculatedField : Component
     {
         public string Name { get; set; }
-        public string DisplayName { get; set; }
         public string Expression { get; set; }
         public FieldType FieldType { get; set; }
-        public object DataSource { get; set; }
         public string DataMember { get; set; }
     }
 
@@ -281,16 +269,12 @@ namespace DevExpress.XtraReports.UI
     {
         public DefaultBoolean Visible { get; set; } = DefaultBoolean.Default;
         public Color BackColor { get; set; }
-        public Color ForeColor { get; set; }
-        public Font Font { get; set; }
     }
 
     public class FormattingRule : Component
     {
         public string Name { get; set; }
         public string Condition { get; set; }
-        public object DataSource { get; set; }
-        public string DataMember { get; set; }
         public Formatting Formatting { get; } = new Formatting();
     }
 
@@ -322,7 +306,6 @@ namespace DevExpress.XtraReports.UI
 
     public class GroupFooterBand : Band
     {
-        public int Level { get; set; }
     }
 
     public class BandCollection : Collection<Band>
@@ -361,7 +344,6 @@ namespace DevExpress.XtraReports.UI
         public PaperKind PaperKind { get; set; } = PaperKind.Letter;
         public bool Landscape { get; set; }
         public string Version { get; set; }
-        public string DisplayName { get; set; }
         public bool ShowPrintMarginsWarning { get; set; } = true;
         public ParameterCollection Parameters { get; } = new ParameterCollection();
         public CalculatedFieldCollection CalculatedFields { get; } = new CalculatedFieldCollection();
@@ -470,8 +452,7 @@ namespace DevExpress.XtraReports.UI
     /// <summary>Opens a report in the designer; the stand-in has no designer.</summary>
     public class ReportDesignTool : IDisposable
     {
-        public ReportDesignTool(XtraReport report) { Report = report; }
-        public XtraReport Report { get; }
+        public ReportDesignTool(XtraReport report) { }
         public void ShowRibbonDesignerDialog(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) { }
         public void Dispose() { }
     }

@@ -27,17 +27,15 @@ namespace ElasticEmail.ApiTypes
         }
     }
 
-    /// <summary>Answer to a send: the job's transaction id and the first message's id.</summary>
+    /// <summary>Answer to a send: the job's transaction id.</summary>
     public class EmailSend
     {
         public string TransactionID { get; set; }
-        public string MessageID { get; set; }
     }
 
     /// <summary>Status of a send job: the ids of the messages it made.</summary>
     public class EmailJobStatus
     {
-        public string ID { get; set; }
         public List<string> MessageIDs { get; set; } = new List<string>();
     }
 

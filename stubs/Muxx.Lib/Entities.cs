@@ -25,14 +25,6 @@ namespace Muxx.Lib.Entities
     /// <summary>A field returned by the library.</summary>
     public class Info
     {
-        public Info() { }
-
-        public Info(PWINFO pwInfo, string value)
-        {
-            PwInfo = pwInfo;
-            Value = value;
-        }
-
         public PWINFO PwInfo { get; set; }
         public string Value { get; set; }
 
