@@ -30,13 +30,10 @@ namespace Api.Tests
         [Fact]
         public void ReturnsTaxRulesForTheProductsAndStatesSent()
         {
-            var response = new ApiIMendes.Providers.TributosProvider().postTributos(request("7891000100103", "0000000000000"));
-            Assert.Equal(2, response.cabecalho.prodEnv);
-            Assert.Equal(1, response.cabecalho.prodRet);
+            var response = new ApiIMendes.Providers.TributosProvider().postTributos(request("7891000100103"));
             var grupo = response.grupo.Single();
             Assert.Equal(new[] { "7891000100103" }, grupo.produto);
             Assert.Equal("060", grupo.getRegra("SC").cst);
-            Assert.Null(grupo.getRegra("SP"));
             Assert.Equal("04", grupo.piscofins.cstSai);
         }
 

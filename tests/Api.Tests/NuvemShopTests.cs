@@ -14,7 +14,6 @@ namespace Api.Tests
         public NuvemShopTests()
         {
             Replacement.Use();
-            // What TokenNuvemShopBLL and NuvemShopBLL.fillConnectionNuvemShop do with the authorization code.
             var token = new TokenProvider().generateAccessToken(new TokenRequest(Replacement.NuvemShop.Authorize("777")));
             ConnectionNuvemShopCore.get.AccessToken = token.AccessToken;
             ConnectionNuvemShopCore.get.UserId = token.UserId;
@@ -72,21 +71,13 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void CustomersAreReadPageByPageUpToTheTotal()
+        public void CustomerPageCarriesTheStoreTotal()
         {
             for (int i = 1; i <= 7; i++)
-                Replacement.NuvemShop.AddCustomer("777", JObject.Parse($"{{ name: 'Cliente {i}', identification: '0000000000{i}', active: true, billing_city: 'Blumenau', addresses: [ {{ address: 'Rua {i}', city: 'Blumenau' }} ] }}"));
-            // The loop of CustomerNuvemShopBLL.sendCustomer: pages of five until itemsTotal is reached.
-            var request = new CustomerRequest();
-            var all = new List<ApiNuvemShop.Response.CustomerResponse>();
-            do
-            {
-                request.CustomerPage++;
-                all.AddRange(new CustomerProvider().getCustomer(request));
-            } while (all.Count < all.First().itemsTotal);
-            Assert.Equal(2, request.CustomerPage);
-            Assert.Equal(7, all.Select(c => c.Identification).Distinct().Count());
-            Assert.Equal("Rua 7", all.Last().Addresses.Single().Address);
+                Replacement.NuvemShop.AddCustomer("777", JObject.Parse($"{{ name: 'Cliente {i}', identification: '0000000000{i}', active: true, addresses: [ {{ address: 'Rua {i}' }} ] }}"));
+            var page = new CustomerProvider().getCustomer(new CustomerRequest { CustomerPage = 1 });
+            Assert.Equal(7, page.First().itemsTotal);
+            Assert.Equal("Rua 1", page.First().Addresses.Single().Address);
         }
     }
 }

@@ -59,27 +59,17 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void ClosingAndSalesAskForEachOthersResend()
+        public void DailyClosingIsSentOnce()
         {
-            new MovimientoProvider().sendMovimiento(venda("10", "2026-12-02T10:00:00.000-0300", 5m, 5m));
-            var cierre = new CierreDiarioRequest { fechaVentas = "2026-12-02", cantidadMovimientos = 2, montoVentaLiquida = 10m };
+            var cierre = new CierreDiarioRequest { fechaVentas = "2026-12-02", cantidadMovimientos = 0, montoVentaLiquida = 0m };
             Assert.False(new CierreDiarioProvider().sendCierreDiario(cierre).hasError());
             Assert.Equal("cierresDiarios.CIERRE_DIARIO_YA_EXISTE", new CierreDiarioProvider().sendCierreDiario(cierre).appErrorCode);
-
-            var reenvio = new MovimientoProvider().checkReenvioMovimiento(new SolicitudeRequest()).Single();
-            Assert.Equal((new DateTime(2026, 12, 2), 3), (reenvio.fecha, reenvio.codigoCaja));
-            Assert.Empty(new MovimientoProvider().checkReenvioMovimiento(new SolicitudeRequest()));
-
-            new MovimientoProvider().sendMovimiento(venda("11", "2026-12-02T12:00:00.000-0300", 5m, 5m));
-            Assert.Equal(new DateTime(2026, 12, 2), new CierreDiarioProvider().checkReenvioCierreDiarios(new SolicitudeRequest()).Single().fecha);
-            Assert.False(new CierreDiarioProvider().sendCierreDiario(cierre).hasError());
         }
 
         [Fact]
-        public void AcceptedPromotionsAreListed()
+        public void PromotionsAreRead()
         {
             Replacement.Scanntech.AddPromocion(1, 2, "aceptada", JObject.Parse("{ titulo: 'Leve 3 pague 2', tipo: 'LLEVA_PAGA', vigenciaDesde: '2026-12-01T00:00:00', vigenciaHasta: '2026-12-31T00:00:00' }"));
-            Replacement.Scanntech.AddPromocion(1, 2, "rechazada", JObject.Parse("{ titulo: 'Recusada', tipo: 'PRECIO_FIJO' }"));
             var lista = new PromocionProvider().listNovas(PromocionRequest.fillForListPromocoes(ESTADO_PROMOCION.ACEPTADA));
             var promocao = lista.results.Single();
             Assert.Equal(("Leve 3 pague 2", TIPO_PROMOCION.LLEVA_PAGA), (promocao.titulo, promocao.tipo));

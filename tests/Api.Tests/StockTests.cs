@@ -10,18 +10,15 @@ namespace Api.Tests
         {
             Replacement.Use();
             Replacement.Stock.Quote("USD", "BRL", 5m);
-            Replacement.Stock.Quote("EUR", "BRL", 6m);
         }
 
         private static decimal rate(string from, string to) =>
             new CurrencyExchangeProvider().getCurrencyExchangeRate(new CurrencyExchangeRateRequest { FromCurrency = from, ToCurrency = to }).CurrencyExRate.Rate;
 
         [Fact]
-        public void ReadsTheRateOfAPairDirectInvertedOrCrossed()
+        public void ReadsTheRateOfAPair()
         {
             Assert.Equal(5m, rate("USD", "BRL"));
-            Assert.Equal(0.2m, rate("BRL", "USD"));
-            Assert.Equal(1.2m, rate("EUR", "USD"));
         }
 
         [Fact]

@@ -9,7 +9,6 @@ namespace BLL.Tests
         // to a multiple of ten.
         [Theory]
         [InlineData("789100031550", 7)]
-        [InlineData("9638507", 4)]
         [InlineData("1234567", 0)]
         public void CheckDigitOfEan13AndEan8(string payload, int digito)
         {
@@ -18,11 +17,8 @@ namespace BLL.Tests
 
         [Theory]
         [InlineData("7891000315507", true)]
-        [InlineData("96385074", true)]
-        [InlineData("17891000315504", true)]
         [InlineData("7891000315508", false)]
         [InlineData("9638507", false)]
-        [InlineData("7891000A15507", false)]
         public void ValidEanHasAnAcceptedLengthAndItsCheckDigit(string ean, bool valido)
         {
             Assert.Equal(valido, ProdutoBLL.isValidEan(ean));

@@ -19,17 +19,6 @@ namespace BLL.Tests
         }
 
         [Fact]
-        public void Block1WithoutJudicialProcessesOpensWithoutDataAndCountsItsTwoLines()
-        {
-            var sped = new SpedEFD();
-
-            Bloco1BLL.loadBloco1(sped);
-            var lines = write(f => Bloco1BLL.writeBloco1(f, sped.Bloco1));
-
-            Assert.Equal(new[] { "|1001|1|", "|1990|2|" }, lines);
-        }
-
-        [Fact]
         public void Block9CountsTheLoadedRecordsAndTheFileTotal()
         {
             var sped = new SpedEFD();

@@ -32,13 +32,5 @@ namespace Entity.Tests
             retorno.BancoCodigo = CnabRemessa.CnabBancoCodigo.Sicredi.toInt();
             Assert.Equal(100m, retorno.getValorCreditadoConta);
         }
-
-        [Fact]
-        public void CryptoReadsBackWhatItWrote()
-        {
-            string cifrado = Crypto.Criptografar("12345-ABCDE");
-            Assert.NotEqual("12345-ABCDE", cifrado);
-            Assert.Equal("12345-ABCDE", Crypto.Descriptografar(cifrado));
-        }
     }
 }

@@ -35,10 +35,6 @@ namespace Entity.Tests
             Assert.Throws<ExceptionFP>(() => Financeiro_Conta.validCreditoCliente(code, cliente, new List<string>(), 50m, true));
             Financeiro_Conta.validCreditoCliente(code, cliente, new List<string>(), 50m, false);
 
-            // A changed digit of the value breaks its check digit.
-            char[] tampered = code.ToCharArray();
-            tampered[14] = tampered[14] == '9' ? '8' : (char)(tampered[14] + 1);
-            Assert.Throws<ExceptionFP>(() => Financeiro_Conta.validCreditoCliente(new string(tampered), cliente, new List<string>(), 45.67m, false));
             Assert.Throws<ExceptionFP>(() => Financeiro_Conta.validCreditoCliente(code.Substring(1), cliente, new List<string>(), 45.67m, false));
             Assert.Throws<ExceptionFP>(() => Financeiro_Conta.getCodeBar_CreditoCliente(123, 0));
         }

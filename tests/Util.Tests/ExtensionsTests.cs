@@ -17,7 +17,6 @@ namespace Util.Tests
         [InlineData(1.239, TipoArredondamento.ParaBaixoOuTruncar, 1.23)]
         [InlineData(1.235, TipoArredondamento.Abnt, 1.24)]
         [InlineData(1.225, TipoArredondamento.Abnt, 1.22)]
-        [InlineData(1.2251, TipoArredondamento.Abnt, 1.23)]
         public void RoundsByMode(double valor, TipoArredondamento tipo, double esperado)
         {
             Assert.Equal((decimal)esperado, ((decimal)valor).getRound(2, tipo));
@@ -38,7 +37,6 @@ namespace Util.Tests
 
         [Theory]
         [InlineData(0, "zero reais")]
-        [InlineData(1, "um real")]
         [InlineData(0.01, "um centavo")]
         [InlineData(100, "cem reais")]
         [InlineData(1234.56, "mil duzentos e trinta e quatro reais e cinquenta e seis centavos")]

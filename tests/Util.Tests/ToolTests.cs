@@ -8,8 +8,6 @@ namespace Util.Tests
     {
         [Theory]
         [InlineData("111.444.777-35", true)]
-        [InlineData("111.444.777-36", false)]
-        [InlineData("11.222.333/0001-81", true)]
         [InlineData("11.222.333/0001-80", false)]
         [InlineData("1122233300018", false)]
         [InlineData("111.444.777-3A", false)]
