@@ -189,16 +189,8 @@ namespace BLL
         /// </summary>
         public static void callTicketPrintPreview(LayoutImpressao layout, int sequencia)
         {
-            MovimentoDAL db = new MovimentoDAL();
-            db.where = SqlFilter.equal(() => db.tbl.Sequencia) + " AND " + SqlFilter.equal(() => db.tbl.Filial__Codigo);
-            db.param = new List<System.Data.SqlClient.SqlParameter>
-            {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo)
-            };
-            Movimento encontrado = db.get();
-            if (encontrado.Ide.isEmpty()) throw new ExceptionFP("Movimento não encontrado.");
-            Movimento mov = MovimentoBLL.get(encontrado.Ide);
+            Movimento mov = MovimentoBLL.get(Login.get.Filial.Codigo, sequencia);
+            if (mov.Ide.isEmpty()) throw new ExceptionFP("Movimento não encontrado.");
             mov.Operacao.Layout_Ticket = layout;
             TicketBLL.printTermica_Ticket(mov, "", LayoutImpressao.TIPO_IMPRESSAO_TICKET.Normal, visualizarImpressao: true);
         }

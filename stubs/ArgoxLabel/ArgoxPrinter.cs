@@ -6,7 +6,7 @@ namespace ArgoxLabel
     public abstract class ArgoxPrinter
     {
         /// <summary>Any result other than 0 is a failure.</summary>
-        public const Int32 NO_PRINTER = -1;
+        const Int32 NO_PRINTER = -1;
 
         public static IntPtr A_Get_DLL_Version(int nShowMessage) => IntPtr.Zero;
 

@@ -302,7 +302,7 @@ namespace DevExpress.Xpf.Grid
 
     public class GridCellValidationEventArgs : CellValueEventArgs
     {
-        public GridCellValidationEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row, column, value) { IsValid = true; }
+        internal GridCellValidationEventArgs(int rowHandle, object row, ColumnBase column, object value) : base(rowHandle, row, column, value) { IsValid = true; }
         public CellValue CellValue => Cell;
         public bool IsValid { get; set; }
         public object ErrorContent { get; set; }

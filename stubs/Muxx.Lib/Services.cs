@@ -49,7 +49,7 @@ namespace Muxx.Lib.Helpers
     /// <summary>The native calls: there is no PIN pad, so displaying returns an error code.</summary>
     public static class PGWebLib
     {
-        public const int SemPinPad = -1;
+        const int SemPinPad = -1;
 
         public static DebugType DebugType { get; set; }
 

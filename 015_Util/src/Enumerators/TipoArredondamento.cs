@@ -18,8 +18,7 @@ namespace Util.Enumerators
         Normal = Padrao,
         // Plain decimal rounding, as the newer addOutgoingItem rounds a quantity for stock.
         Decimal = Padrao, PARA_ESTOQUE = Padrao,
-        // A supplier whose XML import asks how to round each entry, or rounds to the cent by itself.
-        QUERO_ESCOLHER,
-        APROXIMA_CENTAVO
+        // The XML import's names of the two supplier rounding types that take a rounding value.
+        QUERO_ESCOLHER = ParaCima, APROXIMA_CENTAVO = ParaBaixoOuTruncar
     }
 }

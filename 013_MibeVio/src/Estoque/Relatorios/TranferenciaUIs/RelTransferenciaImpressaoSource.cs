@@ -1,15 +1,12 @@
-// The layout of the RelTransferenciaImpressaoSource report, whose designer file is missing: a blank report whose data its caller sets (the one transfer); it keeps whether prices are shown.
+// The layout of the RelTransferenciaImpressaoSource report, whose designer file is missing: a blank report whose data its caller sets (the one transfer).
 using DevExpress.XtraReports.UI;
 
 namespace MibeVio.Estoque.Relatorios.TranferenciaUIs
 {
     public class RelTransferenciaImpressaoSource : XtraReport
     {
-        public bool ExibirPreco { get; }
-
         public RelTransferenciaImpressaoSource(bool exibirPreco)
         {
-            this.ExibirPreco = exibirPreco;
         }
     }
 }
