@@ -1,4 +1,4 @@
-// The layout of the RelExtratoProdutoSource report, whose designer file is missing: a blank report that loads its data from RelTransferenciasDetalhadasBLL.list.
+// The layout of the RelExtratoProdutoSource report, whose designer file is missing: a blank report that loads its data from RelTransferenciaExtratoProdutosBLL.list.
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports.Estoque;
 using Entity;
@@ -10,7 +10,7 @@ namespace MibeVio.Estoque.Relatorios.TranferenciaUIs
     {
         public RelExtratoProdutoSource(RelTransferenciaExtratoProdutoParameter parameter)
         {
-            this.fillRelatorioFromList(RelTransferenciasDetalhadasBLL.list(parameter));
+            this.fillRelatorioFromList(RelTransferenciaExtratoProdutosBLL.list(parameter));
         }
     }
 }
