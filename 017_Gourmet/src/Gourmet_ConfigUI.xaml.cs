@@ -104,6 +104,9 @@ namespace Gourmet
                     Value = ((int)i).ToString()
                 })
                 .ToArray());
+            cbComportamentoGerenciarDelivery.Items
+                .AddRange(Enum.GetValues(typeof(Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY)).OfType<Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY>()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
 
             fillcbxImpressoras();
         }

@@ -456,7 +456,13 @@ namespace Gourmet
         private void btnEmitirCfe_Click(object sender, RoutedEventArgs e) => emitirDfe(Movimento_NFe.MODELO.CFe);
         private void btnPedidosEmEspera_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.callTelaPedidosEmEspera(selObject));
         private void btnDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(principal.callInputSearchClienteToDelivery);
-        private void btnMonitorDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(() => principal.callDeliveryManagementUI());
+        private void btnMonitorDelivery_Click(object sender, RoutedEventArgs e) => executaAcao(() =>
+        {
+            if (Login.get.Gourmet.ComportamentoGerenciarDelivery.Equals((int)Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY.BARRA_LATERAL))
+                callLayGerenciarDelivery(Delivery.TIPO_GERENCIAR.VER, new Funcionario());
+            else
+                principal.callDeliveryManagementUI();
+        });
 
         /// <summary>The payment screen shows this button once the balance is covered.</summary>
         private void btnConcluirRecebimento_Click(object sender, RoutedEventArgs e) => executaAcao(() => recebUI.concluirRecebimentos());
