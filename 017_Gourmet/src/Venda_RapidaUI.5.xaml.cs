@@ -561,6 +561,7 @@ namespace Gourmet
             linhasADesmembrar = new List<Guid>();
             desmembramentoMesaAtivo = true;
             fillMovimentoDesmembrado();
+            qtdePessoasNaMesa = movimentoOrDesmembrado.Movimento_Mesa.Qtde_Pessoas;
             fillBotoes(COMPORTAMENTO_BOTOES.DESMEMBRAMENTO_MESA);
         });
 
