@@ -216,11 +216,13 @@ namespace DevExpress.Xpf.Grid
         public string Property { get; }
         public object Value { get; }
 
+        /// <summary>The row's value of a field, which may be a property path (Produto.Codigo).</summary>
         internal static object Read(object row, string fieldName)
         {
-            if (row == null || string.IsNullOrEmpty(fieldName)) return null;
-            PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(fieldName, false);
-            return p?.GetValue(row);
+            if (string.IsNullOrEmpty(fieldName)) return null;
+            foreach (string name in fieldName.Split('.'))
+                row = row == null ? null : TypeDescriptor.GetProperties(row).Find(name, false)?.GetValue(row);
+            return row;
         }
     }
 
@@ -521,9 +523,23 @@ namespace DevExpress.Xpf.Grid
             AsyncOperationStarted?.Invoke(this, new RoutedEventArgs());
             listSourceRows = null;
             selectedHandles.Clear();
+            if (AutoGenerateColumns == AutoGenerateColumnsMode.AddNew) AddColumnsForRows();
             if (View != null) View.FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
             ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs());
             AsyncOperationCompleted?.Invoke(this, new RoutedEventArgs());
+        }
+
+        /// <summary>AddNew: a column for each property of the rows (of the list's item type, else of its first row) that
+        /// no column has yet.</summary>
+        void AddColumnsForRows()
+        {
+            IList rows = Rows;
+            Type itemType = rows.GetType().GetInterface("IList`1")?.GetGenericArguments()[0];
+            PropertyDescriptorCollection properties = rows is ITypedList typed ? typed.GetItemProperties(null)
+                : itemType != null && itemType != typeof(object) ? TypeDescriptor.GetProperties(itemType)
+                : rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : PropertyDescriptorCollection.Empty;
+            foreach (PropertyDescriptor p in properties)
+                if (Columns[p.Name] == null) Columns.Add(new GridColumn { FieldName = p.Name });
         }
 
         /// <summary>Works out the total summaries again: the stand-in draws no footer, so this runs the CustomSummary
