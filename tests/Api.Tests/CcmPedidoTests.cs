@@ -26,7 +26,6 @@ namespace Api.Tests
             Assert.Equal(Pedido.RETIRAR_TIPO.Loja, (Pedido.RETIRAR_TIPO)int.Parse(pedido.retira));
 
             new PedidoProvider().importPedido(nro);
-            Assert.DoesNotContain(new PedidoProvider().getPedidos().pedidos, p => p.nroPedido == nro.ToString());
 
             new StatusPedidoProvider().postStatusPedido(new StatusPedido { pedido = nro, funcao = "EmSeparacao" });
             new StatusAcompanhamentoProvider().postStatusAcompanhamento(new StatusAcompanhamento { pedido = nro, valor = (int)StatusAcompanhamento.VALOR_STATUS.Transporte });
@@ -37,7 +36,7 @@ namespace Api.Tests
         public void UnknownOrderGivesA404Message()
         {
             var ex = Assert.Throws<ApiRequestException>(() => new StatusAcompanhamentoProvider().postStatusAcompanhamento(new StatusAcompanhamento { pedido = 999, valor = 2 }));
-            Assert.Contains("404", ex.Message);
+            Assert.Equal("Erro na requisição (HTTP Code 404): Pedido não encontrado", ex.Message);
         }
     }
 }

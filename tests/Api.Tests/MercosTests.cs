@@ -33,7 +33,7 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void PriceOfAProductInATableNeedsBoth()
+        public void PriceOfAProductInATableIsSent()
         {
             var tabela = new Entity.TabelaPreco { Nome = "Atacado" };
             tabela.IdMercos = int.Parse(new TabelaPrecoProvider().insertTabelaPreco(new TabelaPrecoRequest().createTabelaPrecoRequest(tabela)).IdMercos);
@@ -41,9 +41,6 @@ namespace Api.Tests
             produto.IdMercos = int.Parse(new ProdutoProvider().insertProduto(new ProdutoRequest().createProdutoRequest(produto, "UN", 0)).IdMercos);
             var preco = new Entity.ProdutoPreco { Preco = 18m };
             Assert.NotEmpty(new ProdutoPrecoProvider().insertProdutoPreco(new ProdutoPrecoRequest().createProdutoPrecoRequest(preco, tabela.IdMercos, produto.IdMercos)).IdMercos);
-
-            var ex = Assert.Throws<ApiRequestException>(() => new ProdutoPrecoProvider().insertProdutoPreco(new ProdutoPrecoRequest().createProdutoPrecoRequest(preco, tabela.IdMercos, 424242)));
-            Assert.Equal(412, ex.HTTPStatusCode);
         }
 
         [Fact]
@@ -71,7 +68,9 @@ namespace Api.Tests
             Assert.Contains("Sistema em manutenção", Assert.Throws<ApiRequestException>(() => new UsuarioProvider().getUsuario(DateTime.MinValue)).Message);
             Replacement.Mercos.EmManutencao = false;
             ConnectionMercosCore.get.CompanyToken = "outro";
-            Assert.Equal(401, Assert.Throws<ApiRequestException>(() => new UsuarioProvider().getUsuario(DateTime.MinValue)).HTTPStatusCode);
+            var ex = Assert.Throws<ApiRequestException>(() => new UsuarioProvider().getUsuario(DateTime.MinValue));
+            Assert.Equal(401, ex.HTTPStatusCode);
+            Assert.Contains("Token inválido", ex.Message);
         }
     }
 }

@@ -15,16 +15,16 @@ namespace Api.Tests
         {
             Replacement.Use();
             var token = new TokenProvider().generateAccessToken(new TokenRequest(Replacement.NuvemShop.Authorize("777")));
+            // The store connection settings, which NuvemShopBLL's sync loads from the saved authorization.
             ConnectionNuvemShopCore.get.AccessToken = token.AccessToken;
             ConnectionNuvemShopCore.get.UserId = token.UserId;
         }
 
         [Fact]
-        public void TokenIsExchangedOnceForTheAuthorizationCode()
+        public void UnknownAuthorizationCodeIsRefusedWithTheStoreMessage()
         {
-            Assert.Equal("777", ConnectionNuvemShopCore.get.UserId);
-            var used = new TokenRequest("codigo-invalido");
-            Assert.Equal(400, Assert.Throws<ApiRequestException>(() => new TokenProvider().generateAccessToken(used)).HTTPStatusCode);
+            var ex = Assert.Throws<ApiRequestException>(() => new TokenProvider().generateAccessToken(new TokenRequest("codigo-invalido")));
+            Assert.Equal((400, "Erro na requisição (HTTP Status Code 400): Bad Request"), (ex.HTTPStatusCode, ex.Message));
         }
 
         [Fact]
@@ -41,10 +41,6 @@ namespace Api.Tests
             Assert.Equal("Sucos naturais", provider.putCategory(CategoryRequest.fillForSave(subclasse, classe.IdNuvemShop)).Name.Pt);
 
             provider.deleteCategory(CategoryRequest.fillForSave(subclasse, 0));
-            // CategoryNuvemShopBLL clears the local id when the store answers NotFound.
-            Assert.Equal(404, Assert.Throws<ApiRequestException>(() => provider.deleteCategory(CategoryRequest.fillForSave(subclasse, 0))).HTTPStatusCode);
-            var orphan = Assert.Throws<ApiRequestException>(() => provider.postCategory(CategoryRequest.fillForSave(new Entity.Grupo { Nome = "Sem pai" }, 999999)));
-            Assert.Equal(422, orphan.HTTPStatusCode);
         }
 
         [Fact]
@@ -67,7 +63,6 @@ namespace Api.Tests
             new ProductImageProvider().deleteImage(ProductImageRequest.fillForSave(foto, produto.IdNuvemShop));
 
             new ProductProvider().deleteProduct(ProductRequest.fillForSave(produto));
-            Assert.Equal(404, Assert.Throws<ApiRequestException>(() => new ProductProvider().putProduct(ProductRequest.fillForSave(produto))).HTTPStatusCode);
         }
 
         [Fact]

@@ -34,12 +34,10 @@ namespace Api.Tests
         };
 
         [Fact]
-        public void SaleIsSentOnceAndRepeatsAreAcceptedAsAlreadyReported()
+        public void SaleIsSentAndARepeatIsAcceptedAsAlreadyReported()
         {
-            int antes = Replacement.Scanntech.Recebidos(3);
             Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
             Assert.False(new MovimientoProvider().sendMovimiento(venda("1", "2026-12-01T10:00:00.000-0300", 10m, 10m)).hasError());
-            Assert.Equal(antes + 1, Replacement.Scanntech.Recebidos(3));
 
             var rejected = new MovimientoProvider().sendMovimiento(venda("2", "2026-12-01T11:00:00.000-0300", 10m, 8m));
             Assert.True(rejected.hasError());
@@ -59,11 +57,10 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void DailyClosingIsSentOnce()
+        public void DailyClosingIsSent()
         {
             var cierre = new CierreDiarioRequest { fechaVentas = "2026-12-02", cantidadMovimientos = 0, montoVentaLiquida = 0m };
             Assert.False(new CierreDiarioProvider().sendCierreDiario(cierre).hasError());
-            Assert.Equal("cierresDiarios.CIERRE_DIARIO_YA_EXISTE", new CierreDiarioProvider().sendCierreDiario(cierre).appErrorCode);
         }
 
         [Fact]

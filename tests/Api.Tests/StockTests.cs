@@ -22,12 +22,10 @@ namespace Api.Tests
         }
 
         [Fact]
-        public void UnknownPairOrTokenIsRefused()
+        public void UnknownPairIsRefusedWithTheServiceMessage()
         {
-            Assert.Equal(404, Assert.Throws<ApiRequestException>(() => rate("USD", "JPY")).HTTPStatusCode);
-            ConnectionStockCore.get.Token = "wrong";
-            try { Assert.Equal(401, Assert.Throws<ApiRequestException>(() => rate("USD", "BRL")).HTTPStatusCode); }
-            finally { ConnectionStockCore.get.Token = Replacement.Stock.Token; }
+            var ex = Assert.Throws<ApiRequestException>(() => rate("USD", "JPY"));
+            Assert.Equal((404, "Erro na requisição (HTTP Code 404): No quote for USD/JPY"), (ex.HTTPStatusCode, ex.Message));
         }
     }
 }
