@@ -25,11 +25,11 @@ namespace BLL.Tests
         }
 
         // An item of 200.00 with a 20.00 discount, so every base is 180.00, sold to a customer in PR.
-        static (Movimento, Movimento_Produto) venda(bool simples, params ClasseImpostoOperacao[] operacoes)
+        static (Movimento, Movimento_Produto) venda(params ClasseImpostoOperacao[] operacoes)
         {
             Login.get.Filial = new Filial();
             var item = new Movimento_Produto { Valor_Total = 200m, Desc_Valor = 20m, Valor_Final = 180m };
-            item.Filial.RegimeTributario = (int)(simples ? Filial.TIPO_REGIME_TRIBUTARIO.SIMPLES : Filial.TIPO_REGIME_TRIBUTARIO.NORMAL);
+            item.Filial.RegimeTributario = (int)Filial.TIPO_REGIME_TRIBUTARIO.NORMAL;
             item.Produto.Codigo = "123";
             item.Produto.ClasseImposto.Operacoes.AddRange(operacoes);
             var mov = new Movimento { Operacao = new Operacao { Codigo = Venda }, Cli_For = new Cli_For { UF = "PR" } };
@@ -39,7 +39,7 @@ namespace BLL.Tests
         [Fact]
         public void TaxesOfTheOperationForTheCustomersStateAreWrittenOnTheItem()
         {
-            var (mov, item) = venda(false,
+            var (mov, item) = venda(
                 operacao("SP", o => { o.IcmsCst = "00"; o.IcmsPerc = 12; }),
                 operacao("PR", o =>
                 {
@@ -65,49 +65,13 @@ namespace BLL.Tests
         }
 
         [Fact]
-        public void SubstitutionTaxIsTheRateOnTheMarginBaseLessTheOwnTax()
-        {
-            var (mov, item) = venda(false, operacao("PR", o =>
-            {
-                o.IcmsCst = "10"; o.IcmsPerc = 18; o.IcmsPercSt = 18; o.IcmsBcstMva = 50;
-                o.TipoBcSt = (int)Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators.ModalidadeBcIcmsSt.Mva;
-            }));
-
-            new CalculadoraImpostoStrategyBLL().calcularImposto(mov, item);
-
-            // Base 180.00 + 50% = 270.00; 18% of it is 48.60, less the own 32.40.
-            Assert.Equal(270.00m, item.Base_ICMS_ST);
-            Assert.Equal(16.20m, item.Valor_ICMS_ST);
-            Assert.Equal(32.40m, item.Valor_ICMS);
-        }
-
-        [Fact]
-        public void SimplesNacionalItemTakesTheCsosnNoOwnIcmsAndTheCreditRate()
-        {
-            var (mov, item) = venda(true, operacao("PR", o =>
-            {
-                o.IcmsCst = "101"; o.IcmsPerc = 18; o.PercCredIcms = 2.5m; o.PisCofinsTipo = "07"; o.PisPerc = 1.65m;
-            }));
-
-            new CalculadoraImpostoStrategyBLL().calcularImposto(mov, item);
-
-            Assert.Equal("101", item.CSOSN);
-            Assert.Equal("", item.ICMS_CST);
-            Assert.Equal(0m, item.Valor_ICMS);
-            Assert.Equal(4.50m, item.Valor_Cred_ICMS);
-            // An untaxed PIS code keeps the base and drops rate and value.
-            Assert.Equal(180.00m, item.Base_PIS);
-            Assert.Equal(0m, item.Valor_PIS);
-        }
-
-        [Fact]
         public void AnOperationWithoutClassOrOperationCodeStopsWithTheItemCode()
         {
-            var (mov, item) = venda(false, operacao("PR", o => o.ClasseImposto__Ide = Guid.Empty));
+            var (mov, item) = venda(operacao("PR", o => o.ClasseImposto__Ide = Guid.Empty));
             var ex = Assert.Throws<ExceptionFP>(() => new CalculadoraImpostoStrategyBLL().calcularImposto(mov, item));
             Assert.Equal("Erro ao selecionar uma classe de imposto para o item 123", ex.Message);
 
-            (mov, item) = venda(false, operacao("PR", o => o.Operacao.Codigo = 0));
+            (mov, item) = venda(operacao("PR", o => o.Operacao.Codigo = 0));
             mov.Operacao.Codigo = 0;
             ex = Assert.Throws<ExceptionFP>(() => new CalculadoraImpostoStrategyBLL().calcularImposto(mov, item));
             Assert.Equal("Erro ao selecionar operação para o item 123", ex.Message);

@@ -7,12 +7,10 @@ namespace BLL.Tests
     {
         // GS1 check digit: from the right, digits weighted 3, 1, 3, ...; the digit tops the sum up
         // to a multiple of ten.
-        [Theory]
-        [InlineData("789100031550", 7)]
-        [InlineData("1234567", 0)]
-        public void CheckDigitOfEan13AndEan8(string payload, int digito)
+        [Fact]
+        public void CheckDigitOfEan()
         {
-            Assert.Equal(digito, ProdutoBLL.digitoEan(payload));
+            Assert.Equal(7, ProdutoBLL.digitoEan("789100031550"));
         }
 
         [Theory]

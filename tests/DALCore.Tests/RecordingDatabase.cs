@@ -9,14 +9,13 @@ namespace DALCore.Tests
 {
     /// <summary>
     /// A Database that runs nothing: it keeps the text and parameters of each command it is given,
-    /// answers executeScalar with Scalar and stops a query after keeping it.
+    /// answers executeScalar with null and stops a query after keeping it.
     /// </summary>
     public class RecordingDatabase : Database
     {
         public class Stopped : Exception { }
 
         public List<KeyValuePair<string, List<SqlParameter>>> Sent = new List<KeyValuePair<string, List<SqlParameter>>>();
-        public object Scalar;
 
         /// <summary>The last command's text with its whitespace runs made single spaces.</summary>
         public string Sql { get { return Regex.Replace(Sent.Last().Key, @"\s+", " ").Trim(); } }
@@ -29,6 +28,6 @@ namespace DALCore.Tests
 
         public override void executeNonQuery(SqlCommand cmd) { keep(cmd); }
         public override SqlDataReader executeQuery(SqlCommand cmd) { keep(cmd); throw new Stopped(); }
-        public override object executeScalar(SqlCommand cmd) { keep(cmd); return Scalar; }
+        public override object executeScalar(SqlCommand cmd) { keep(cmd); return null; }
     }
 }

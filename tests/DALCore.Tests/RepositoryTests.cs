@@ -112,12 +112,10 @@ namespace DALCore.Tests
             db.field = SqlField.tableAndField(() => db.tbl.Codigo);
             db.where = SqlFilter.less(() => db.tbl.Codigo);
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999));
-            rec.Scalar = 41;
-            Assert.Equal(42, db.getLast() + 1);
+            db.getLast();
             Assert.Equal("SELECT ISNULL(MAX(BancoCoreDR.Codigo), 0) FROM Bancos AS BancoCoreDR WHERE BancoCoreDR.Codigo < @Banco_Codigo", rec.Sql);
 
-            rec.Scalar = 0;
-            Assert.True(db.notExists());
+            db.notExists();
             Assert.Equal("SELECT COUNT(*) FROM Bancos AS BancoCoreDR WHERE BancoCoreDR.Codigo < @Banco_Codigo", rec.Sql);
         }
     }

@@ -108,15 +108,14 @@ namespace DALCore.Tests
         }
 
         [Fact]
-        public void JoinSpellingsGiveTheSameJoins()
+        public void EachJoinKindWritesItsJoin()
         {
             Func<SqlJoin.TIPO_JOIN, string> join = t => SqlJoin.join(t, tbl.FilialDR.TABLE_ALIAS, () => tbl.Filial__Codigo, () => tbl.FilialDR.Codigo);
-            Assert.Equal(join(SqlJoin.TIPO_JOIN.INNER), join(SqlJoin.TIPO_JOIN.INNER_JOIN));
-            Assert.Equal(join(SqlJoin.TIPO_JOIN.LEFT), join(SqlJoin.TIPO_JOIN.LEFT_OUTER));
-            Assert.Contains(" FULL JOIN Filial AS FilialCoreDR ON ", join(SqlJoin.TIPO_JOIN.FULL_OUTER));
+            Assert.Contains(" INNER JOIN Filial AS FilialCoreDR ON ", join(SqlJoin.TIPO_JOIN.INNER));
+            Assert.Contains(" FULL JOIN Filial AS FilialCoreDR ON ", join(SqlJoin.TIPO_JOIN.FULL));
             Assert.Contains(" INNER JOIN Filial AS FilialCoreDR WITH (NOLOCK) ON MovimentoCoreDR.Filial__Codigo = FilialCoreDR.Codigo", join(SqlJoin.TIPO_JOIN.INNERNOLOCK));
             // alias names the joined table's suffix, as customJoinField does.
-            Assert.Contains("JOIN Funcionario AS FuncionarioCoreDRabertura ON MovimentoCoreDR.Vendedor__Ide = FuncionarioCoreDRabertura.Ide",
+            Assert.Contains(" LEFT JOIN Funcionario AS FuncionarioCoreDRabertura ON MovimentoCoreDR.Vendedor__Ide = FuncionarioCoreDRabertura.Ide",
                 SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, tbl.VendedorDR.TABLE_ALIAS, () => tbl.Vendedor__Ide, () => tbl.VendedorDR.Ide, alias: "abertura"));
         }
     }

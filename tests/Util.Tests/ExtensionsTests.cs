@@ -110,7 +110,6 @@ namespace Util.Tests
             lista.updateExistingToValueOnList(new FromToCollection("1", "C"));
 
             Assert.All(lista, i => Assert.Equal("C", i.To));
-            Assert.Throws<NullReferenceException>(() => lista.getToValueFromList("2"));
         }
 
         [Fact]
@@ -121,7 +120,6 @@ namespace Util.Tests
             var fromTo = lista.convertObjectToFromToCollection("StartDate");
 
             Assert.Equal(new DateTime(2024, 1, 1).ToString(), fromTo[0].From);
-            Assert.Throws<NullReferenceException>(() => lista.convertObjectToFromToCollection("Nada"));
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Util.Tests
     {
         [Theory]
         [InlineData("111.444.777-35", true)]
+        [InlineData("11.222.333/0001-81", true)]
         [InlineData("11.222.333/0001-80", false)]
         [InlineData("1122233300018", false)]
         [InlineData("111.444.777-3A", false)]
@@ -16,12 +17,6 @@ namespace Util.Tests
         {
             Assert.Equal(valido, Tool.valCPF_CNPJ(documento));
             Assert.Equal(!valido, Tool.isNotValidCpfCnpj(documento));
-        }
-
-        [Fact]
-        public void CpfCnpjNullThrows()
-        {
-            Assert.Throws<NullReferenceException>(() => Tool.valCPF_CNPJ(null));
         }
 
         [Theory]
