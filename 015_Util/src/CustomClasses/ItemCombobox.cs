@@ -10,5 +10,7 @@ namespace Util.CustomClasses
         // A row of two amounts (MibeVio's sale totals: base and tax).
         public decimal Valor1 { get; set; }
         public decimal Valor2 { get; set; }
+        // Combos filled in code show the item itself: its text.
+        public override string ToString() => Text;
     }
 }
