@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Entity;
@@ -6,6 +7,8 @@ using DevExpress.Xpf.Editors;
 using BLL;
 using Util.Exceptions;
 using System.Windows;
+using Util.CustomClasses;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.EntradaUIs
 {
@@ -23,6 +26,11 @@ namespace MibeVio.Estoque.EntradaUIs
         public EntradaUIGerenciarSituacao(Movimento movimento)
         {
             InitializeComponent();
+
+            // Every situation a movement can be in; TODOS is only the searches' "no filter".
+            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct()
+                .Where(i => i != Movimento.SITUACAO_MOVIMENTO.TODOS)
+                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
 
             selObject = movimento;
             cbSituacao.selectIndexFromIntValue(selObject.SituacaoMovimento);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -20,6 +21,10 @@ namespace MibeVio.Estoque.EntradaUIs
             App.valCurrentUserActive();
 
             InitializeComponent();
+
+            // TODOS (-1), the search's default, comes first: clearForm picks index 0.
+            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().OrderBy(i => i)
+                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
 
             #region Inicialização Construtor
 
