@@ -69,6 +69,9 @@ namespace MibeVio.Estoque.TransferenciaUIs
             InitializeComponent();
             CommonBLL.valPermissao(Tela.Transferencia);
             LogBLL.save(Tipo.Acessou, Tela.Transferencia.logAcessou(), Tela.Transferencia);
+            // Filled before clearForm, whose fillForm selects the situation and filters by Value.
+            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Transferencia.SITUACAO)).OfType<Transferencia.SITUACAO>().Distinct()
+                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
             clearForm();
             configTela = Transferencia_ConfigBLL.get();
             configTelaEntrada = Entrada_ConfigBLL.get();
