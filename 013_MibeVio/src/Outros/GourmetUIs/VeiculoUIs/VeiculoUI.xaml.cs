@@ -4,10 +4,12 @@ using DAL.Repositorys;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
 using System;
+using System.Linq;
 using System.Windows;
 using static Entity.Extensions;
 using System.Windows.Input;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 {
@@ -67,8 +69,15 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 
             if (pai != null) formPai = pai;
 
-            // The fuel combo must be filled before clearForm sets SelectedIndex 0 on it.
+            // The combos must be filled before clearForm sets SelectedIndex 0 on them.
             cbCombustivel.fillFrom_TIPO_COMBUSTIVEL();
+            cbTipoVeiculo.fillFrom_TIPO_VEICULO();
+            cbModalidade.Items.AddRange(Enum.GetValues(typeof(Veiculo.MODALIDADE)).OfType<Veiculo.MODALIDADE>()
+                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbTipoRodado.Items.AddRange(Enum.GetValues(typeof(Veiculo.TIPO_RODADO)).OfType<Veiculo.TIPO_RODADO>()
+                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbTipoCarroceria.Items.AddRange(Enum.GetValues(typeof(Veiculo.TIPO_CARROCERIA)).OfType<Veiculo.TIPO_CARROCERIA>()
+                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
 
             CommonBLL.valPermissao(Tela.Veiculo, Tipo.Insert);
             LogBLL.save(Tipo.Insert, Tela.Veiculo.logAcessou(), Tela.Veiculo);
