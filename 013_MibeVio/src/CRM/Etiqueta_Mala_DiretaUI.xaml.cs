@@ -1,6 +1,7 @@
 using Entity;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Data.Linq;
 using DevExpress.Xpf.Grid;
@@ -16,6 +17,9 @@ using DevExpress.Xpf.Editors;
 using DevExpress.XtraReports.UI;
 using System.Windows.Input;
 using MibeVio.CRM.CidadesUIs;
+using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Util.CustomClasses;
+using Util.Extensions;
 
 namespace MibeVio.CRM
 {
@@ -37,6 +41,14 @@ namespace MibeVio.CRM
 
             cbGrupo.ItemsSource = selGrupos;            
             cbGrupo.RefreshData();
+            cbOrdem.Items
+                .AddRange(Enum.GetValues(typeof(ClienteRelatorioParameter.ORDEM)).OfType<ClienteRelatorioParameter.ORDEM>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
         }
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)

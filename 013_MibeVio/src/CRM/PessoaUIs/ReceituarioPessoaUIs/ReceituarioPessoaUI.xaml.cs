@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Util.CustomClasses;
 using static Entity.PessoaReceituarioDetalhes;
 using static MibeVio.App;
 using static BLL.Configs.CliForConfigBLL;
@@ -70,6 +71,16 @@ namespace MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs
             InitializeComponent();
             valCurrentUserActive();
             verifBlockedByModoBridge();
+            // 0, the new prescription's value, is no dependent: the blank choice.
+            cbDependenteTipo.Items.Add(new ItemCombobox() { Text = string.Empty, Value = "0" });
+            cbDependenteTipo.Items
+                .AddRange(Enum.GetValues(typeof(DEPENDENTE)).OfType<DEPENDENTE>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
         }
 
         void clearReceituario()
