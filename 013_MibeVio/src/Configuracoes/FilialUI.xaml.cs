@@ -1627,9 +1627,9 @@ namespace MibeVio.Configuracoes
         {
             try
             {
-                // The selected row's "cnpj" column is stripped of mask characters before the
-                // delete, so it matches the stored digits.
-                String cnpj = gridAutorizados.getStringValueFromSelectedItem("cnpj").clearCaracteresEspeciais();
+                // The selected row, the formatted CNPJ/CPF itself, is stripped of mask characters
+                // before the delete, so it matches the stored digits.
+                String cnpj = ((string)gridAutorizados.SelectedItem).clearCaracteresEspeciais();
                 FilialBLL.deleteAutorizadoDefaultDownloadXml(cnpj, filial);
 
                 txtAutorizadoCnpj.focusAndSelectAll();

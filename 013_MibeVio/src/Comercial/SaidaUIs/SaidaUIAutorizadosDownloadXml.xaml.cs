@@ -84,9 +84,9 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                // Takes the cnpj column of the selected row; the same stripping as on save keeps
-                // formatted and raw values comparable.
-                string cnpj = gridAutorizados.getStringValueFromSelectedItem("cnpj").clearCaracteresEspeciais();
+                // The selected row is the formatted CNPJ/CPF itself; the same stripping as on save
+                // keeps formatted and raw values comparable.
+                string cnpj = ((string)gridAutorizados.SelectedItem).clearCaracteresEspeciais();
 
                 MovimentoBLL.deleteAutorizadoDownloadXml(cnpj, selMovimento);
                 fillGridAutorizados();
