@@ -13,6 +13,7 @@ using System.Linq;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
 using System.Windows.Input;
+using Util.CustomClasses;
 using Util.Extensions;
 using SaidaEnumerators = Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 
@@ -49,6 +50,14 @@ namespace MibeVio.Comercial
             this.fillCbSitPadraoFechOS();
             this.fillCbTabelaPreco();
             this.fillCbGuia();
+            this.cbTipoEtiqueta.Items
+                .AddRange(Enum.GetValues(typeof(Saida_Config.ETIQUETA_RETORNO)).OfType<Saida_Config.ETIQUETA_RETORNO>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
             this.fillForm();
         }
         #endregion

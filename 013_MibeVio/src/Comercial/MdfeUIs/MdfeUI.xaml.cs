@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using Enumerators = Util.Enumerators;
@@ -66,6 +67,22 @@ namespace MibeVio.Comercial.MdfeUIs
             lv = new List<Veiculo> { new Veiculo() };
             lv.AddRange(VeiculoBLL.listAllAtivos());
             cbVeiculo.ItemsSource = lv;
+
+            // The states by their abbreviation, which the manifest stores and compares with the
+            // branch's and the cities' UF.
+            var ufs = Enum.GetValues(typeof(Enumerators.UF)).OfType<Enumerators.UF>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = i.toStringDescription()
+                })
+                .ToArray();
+            cbUFNFeAvulsa.Items.AddRange(ufs);
+            cbUFDescarregamento.Items.AddRange(ufs);
+            cbUFPercurso.Items.AddRange(ufs);
+            cbUFCarregamento.Items.AddRange(ufs);
+            cbUFOrigem.Items.AddRange(ufs);
+            cbUFDestino.Items.AddRange(ufs);
 
             // This is a class handler, so it applies to every TextEdit in the process, not just
             // this window. SelectAll is queued through the Dispatcher so it runs after the focus

@@ -6,7 +6,9 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Linq;
 using Util;
+using Util.CustomClasses;
 using Util.Extensions;
 
 namespace MibeVio.Comercial.OrdemServicoUIs
@@ -38,6 +40,14 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         private void initializeWindow()
         {
             InitializeComponent();
+            cbTipo.Items
+                .AddRange(Enum.GetValues(typeof(CampoConfigOs.CAMPO_TIPO)).OfType<CampoConfigOs.CAMPO_TIPO>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
             // The active-user check, the mode check and the permission check all run before
             // clearForm, so any exception they throw stops the window before a row is loaded or an
             // access log is written.

@@ -59,6 +59,8 @@ namespace MibeVio.Comercial.SaidaUIs
             CommonBLL.valPermissao(Tela.NFe_ExportXML, Tipo.Abrir);
             LogBLL.save(Tipo.Abrir, Tela.NFe_ExportXML.logAcessou(), Tela.NFe_ExportXML);
             selFilial = new Filial();
+            cbStatus.fillFrom_SITUACAO_BUSCA_VENDA();
+            cbTipoData.fillFrom_TIPO_DATA_RELATORIO();
             fillTipoBusca();
             // The status panel stays hidden until the first export or validation error, and "Abrir
             // destino" is shown only once a run has finished.

@@ -39,7 +39,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 
         /// <summary>
         /// This list also has an NFS-e entry with value -1; it is not assigned to any combo in this
-        /// file, and cbModelo's items are not set here.
+        /// file: cbModelo lists comboBoxModelo.
         /// </summary>
         private List<ItemCombobox> comboBoxModeloNotasEmitidas = new List<ItemCombobox>() {
                     new ItemCombobox() { Text = "NF-e", Value = "55" },
@@ -91,7 +91,9 @@ namespace MibeVio.Comercial.SaidaUIs {
 
             selFilial = new Filial();
 
-            // Index 1 is the default status; the cbStatus items are not filled here.
+            cbModelo.ItemsSource = comboBoxModelo;
+            cbStatus.fillFrom_SITUACAO_BUSCA_VENDA();
+            // Index 1 is the default status.
             cbStatus.SelectedIndex = 1;
 
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Comercial_Nota_Fiscal);

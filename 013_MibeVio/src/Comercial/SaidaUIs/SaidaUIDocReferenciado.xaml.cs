@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util;
+using Util.CustomClasses;
 using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;
@@ -37,6 +38,22 @@ namespace MibeVio.Comercial.SaidaUIs
             MovimentoBLL.isValidOperacoesBridge(obj, false);
 
             InitializeComponent();
+            cbTipo.Items
+                .AddRange(Enum.GetValues(typeof(MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO)).OfType<MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
+            cbUF.Items
+                .AddRange(Enum.GetValues(typeof(UF)).OfType<UF>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
 
             selObj = obj;
 

@@ -1,10 +1,13 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using BLL;
 using Entity;
+using Util.CustomClasses;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
@@ -18,6 +21,15 @@ namespace MibeVio.Comercial.SaidaUIs
         public SaidaUIGerenciarSituacao(Movimento movimento)
         {
             InitializeComponent();
+            // TODOS is the searches' "any situation", not a situation a sale is given.
+            cbSituacao.Items
+                .AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().Where(i => i != Movimento.SITUACAO_MOVIMENTO.TODOS)
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
 
             selObject = movimento;
 

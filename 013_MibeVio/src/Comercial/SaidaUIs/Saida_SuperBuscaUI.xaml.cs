@@ -76,10 +76,15 @@ namespace MibeVio.Comercial.SaidaUIs
             // gives null from FirstOrDefault, which leaves the combo with no selection.
             cbxTipoOS.SelectedItem = tiposOS.Where(i => i.Ide.Equals(tipoOSIde)).FirstOrDefault();
             cbSituacaoOS.SelectedItem = situacaoOS.Where(i => i.Ide.Equals(situacaoOSIde)).FirstOrDefault();
-            // The note-status items are added here, after clearForm has already set this combo's
-            // index. The selection on the line that selects the note status therefore runs only
-            // once the items exist.
-            cbSituacaoNota.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.SITUACAO_BUSCA_VENDA)).OfType<Movimento_NFe.SITUACAO_BUSCA_VENDA>().ToList().Select(i => new ItemCombobox
+            // The note-status and situation items are added here, after clearForm has already set
+            // these combos' index. The lines that select the note status and the situation
+            // therefore run only once the items exist.
+            cbSituacaoNota.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.SITUACAO_BUSCA_VENDA)).OfType<Movimento_NFe.SITUACAO_BUSCA_VENDA>().Distinct().ToList().Select(i => new ItemCombobox
+            {
+                Text = i.toStringDescription(),
+                Value = i.toInt().ToString()
+            }).ToArray());
+            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().ToList().Select(i => new ItemCombobox
             {
                 Text = i.toStringDescription(),
                 Value = i.toInt().ToString()
@@ -620,6 +625,7 @@ namespace MibeVio.Comercial.SaidaUIs
             fillComboSituacaoOS();
             cbxPrioridade.fillFrom_PRIORIDADE(true);
             cbTipoData.fillFrom_TIPO_DATA_COMPLETO();
+            cbEfetivacao.fillFrom_TIPO_BUSCA_MOVIMENTO();
         }
 
         /// <summary>

@@ -91,6 +91,14 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             // The shortcut list is filled after the report type is set up; choosing an item from
             // it overwrites any dates typed by hand.
             cbShortcutData.fillShortcutData();
+            cbTipo_Data.Items
+                .AddRange(Enum.GetValues(typeof(MovimentoEmprestimo.DATA_FILTRO)).OfType<MovimentoEmprestimo.DATA_FILTRO>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
             cbTipo.Focus();
         }
         #endregion

@@ -9,6 +9,7 @@ using Entity.Parameters.Reports.Gourmet;
 using Entity.Reports;
 using Util;
 using Util.Collections;
+using Util.CustomClasses;
 using Util.Exceptions;
 using Keys = Entity.Keys;
 using Util.Extensions;
@@ -45,6 +46,15 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
         public ResumoNotaEntregaRelatorioUI(Relatorios_Gerenciais.TIPO_RELATORIO_GERENCIAL tipo, Entity.Keys.TIPO tipoKey)
         {
             this.InitializeComponent();
+            cbData.Items
+                .AddRange(Enum.GetValues(typeof(Rel_Entregas_Resumido.TIPO_DATA)).OfType<Rel_Entregas_Resumido.TIPO_DATA>().Distinct()
+                .ToList().Select(i => new ItemCombobox()
+                {
+                    Text = i.toStringDescription(),
+                    Value = ((int)i).ToString()
+                })
+                .ToArray());
+            cbStatus.fillFrom_SITUACAO_BUSCA_VENDA();
             this.tipoRelatorio = tipo;
             this.tipoKey = tipoKey;
             // The defaults are set before the title so the editors hold dates even if setTitle
