@@ -261,6 +261,7 @@ namespace Entity
             Dinheiro = 2,
             [Description("Cheque")]
             Cheque = 3,
+            [Description("Pix")]
             Pix = 4
         }
 

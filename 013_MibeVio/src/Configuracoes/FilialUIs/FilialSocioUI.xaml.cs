@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Core;
 using Util.Extensions;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;
@@ -67,6 +68,8 @@ namespace MibeVio.Configuracoes.FilialUIs
             CommonBLL.valPermissao(Tela.FilialSocio, Tipo.ABRIR_TELA);
             LogBLL.save(Tipo.ABRIR_TELA, Tela.FilialSocio.logAcessou(), Tela.FilialSocio);
 
+            cbxTipoSocio.Items.AddRange(Enum.GetValues(typeof(FilialSocio.TipoDeSocio)).OfType<FilialSocio.TipoDeSocio>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
             clearForm();
         }
 

@@ -12,11 +12,13 @@ using MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Outros.GourmetUIs.VeiculoUIs;
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using Util.CustomClasses;
 using Util.Extensions;
 using Entity.Enumerators;
 using Util.Enumerators;
@@ -62,6 +64,10 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 Tela.Funcionario
             );
             cbShortcutData.fillShortcutData();
+            cbeSexo.Items.AddRange(Enum.GetValues(typeof(Sexo)).OfType<Sexo>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbeFormaPagamentoSalario.Items.AddRange(Enum.GetValues(typeof(Funcionario.FormaPagamentoFuncionario)).OfType<Funcionario.FormaPagamentoFuncionario>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
             clearForm();
 
             // This registers a class-wide handler for every TextEdit in the application, not only
