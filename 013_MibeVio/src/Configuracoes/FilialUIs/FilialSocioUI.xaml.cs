@@ -102,7 +102,7 @@ namespace MibeVio.Configuracoes.FilialUIs
             // SelectedIndexChanged, and mudarTextodosLabelsDePessoaFisicaOuJuridica empties the
             // CPF/CNPJ box, so an earlier assignment would be wiped.
             txtProcuradorCNPJ.EditValue = filialSocio.ProcuradorCpfCnpj;
-            cbxProcuradorTipo_IE.SelectedIndex = filialSocio.ProcuradorTipoIe.toInt();
+            cbxProcuradorTipo_IE.selectIndexFromStringValue(filialSocio.ProcuradorTipoIe);
             mudarVisibilidadeDoLabelSeForJuridica();
 
             // This line must stay after mudarVisibilidadeDoLabelSeForJuridica. That method, and
@@ -129,7 +129,7 @@ namespace MibeVio.Configuracoes.FilialUIs
 
                 // A person (física) is always set to IE Isento, and the Tipo IE selector and the
                 // state-registry search are hidden. The RG detail group is shown instead.
-                cbxProcuradorTipo_IE.SelectedIndex = Cli_For.TIPO_IE.Isento.toInt();
+                cbxProcuradorTipo_IE.selectIndexFromStringValue(Cli_For.TIPO_IE.Isento.toStringDescription());
                 lblProcuradorTipo_IE.Visibility = Visibility.Collapsed;
                 btnProcuradorSearchInfoSefaz.Visibility = Visibility.Collapsed;
                 grpProcuradorRgDetalhe.Visibility = Visibility.Visible;
@@ -142,7 +142,7 @@ namespace MibeVio.Configuracoes.FilialUIs
                 txtProcuradorCNPJ.EditValue = string.Empty;
                 txtProcuradorCNPJ.Mask = "##.###.###/####-##";
 
-                cbxProcuradorTipo_IE.SelectedIndex = Cli_For.TIPO_IE.Não_Contribuinte.toInt();
+                cbxProcuradorTipo_IE.selectIndexFromStringValue(Cli_For.TIPO_IE.Não_Contribuinte.toStringDescription());
                 lblProcuradorTipo_IE.Visibility = Visibility.Visible;
                 btnProcuradorSearchInfoSefaz.Visibility = Visibility.Visible;
                 grpProcuradorRgDetalhe.Visibility = Visibility.Collapsed;
@@ -197,7 +197,7 @@ namespace MibeVio.Configuracoes.FilialUIs
                 filialSocio.Administrador = chkAdmistrador.IsChecked.Value;
                 filialSocio.ResponsavelCnpj = chkResponsável.IsChecked.Value;
                 filialSocio.ProcuradorNome = txtProcuradorNome.getStringValue();
-                filialSocio.ProcuradorFisicaJuridica = cbxProcuradorFisicaJuridica.getIntValue();
+                filialSocio.ProcuradorFisicaJuridica = cbxProcuradorFisicaJuridica.SelectedIndex;
                 filialSocio.ProcuradorCpfCnpj = txtProcuradorCNPJ.getStringValue();
                 filialSocio.ProcuradorTipoIe = cbxProcuradorTipo_IE.getStringValue();
                 filialSocio.ProcuradorRgIe = txtProcuradorInscricao.getStringValue();
@@ -244,7 +244,7 @@ namespace MibeVio.Configuracoes.FilialUIs
                 txtProcuradorNome.EditValue = string.Empty;
                 cbxProcuradorFisicaJuridica.SelectedIndex = Cli_For.FISICA_JURIDICA.VAZIO.toInt();
                 txtProcuradorCNPJ.EditValue = string.Empty;
-                cbxProcuradorTipo_IE.SelectedIndex = Cli_For.TIPO_IE.Não_Contribuinte.toInt();
+                cbxProcuradorTipo_IE.selectIndexFromStringValue(Cli_For.TIPO_IE.Não_Contribuinte.toStringDescription());
                 txtProcuradorInscricao.EditValue = string.Empty;
                 txtProcuradorRgOrgaoExpeditor.EditValue = string.Empty;
                 txtProcuradorRgUfExpeditor.EditValue = string.Empty;
