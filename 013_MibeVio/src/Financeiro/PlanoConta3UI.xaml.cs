@@ -4,9 +4,11 @@ using BLL;
 using Entity;
 using static Entity.Keys;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Util.CustomClasses;
 using Util.Extensions;
 
 
@@ -53,6 +55,8 @@ namespace MibeVio.Financeiro
             CommonBLL.valPermissao(Tela.PlanoConta3, Tipo.Visualizar);
             LogBLL.save(Tipo.Visualizar, Tela.PlanoConta3.logAcessou(), Tela.PlanoConta3);
 
+            cbTipo.Items.AddRange(Enum.GetValues(typeof(PlanoConta3.TIPO)).OfType<PlanoConta3.TIPO>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
             this.clearForm();
         }
 

@@ -433,9 +433,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
                 financeiro.Valor = financeiro.Valor_Final = txtParcValor.getDecimalValue();
                 financeiro.Vencimento = financeiro.Vencimento_Original = txtVencimento.getDateTimeValue();
 
-                // The combo indexes are cast straight to the enums, so the item order in the XAML
-                // must match the enum values. For example, Lançamento index 0 means Parcelado and
-                // Intervalo index 0 means Mês.
+                // The combo values are cast straight to the enums: Lançamento Parcelado is DIVIDIR
+                // and Recorrente REPETIR, Intervalo Mês is MES and Dia DIA.
                 contas.AddRange(
                     Financeiro_ContaBLL.genContasPagar(
                         financeiro,

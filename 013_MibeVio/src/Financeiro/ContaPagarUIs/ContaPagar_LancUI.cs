@@ -1,11 +1,13 @@
 using BLL;
 using Entity;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static Entity.PlanoConta3;
 using Entity.Configs;
+using Util.CustomClasses;
 using Util.Extensions;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {
@@ -69,6 +71,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
             CommonBLL.valPermissao(Tela.Conta_Pagar, Tipo.FORMULARIO);
             LogBLL.save(Tipo.FORMULARIO, Tela.Conta_Pagar.logAcessou(), Tela.Conta_Pagar);
 
+            cbModalidadeFrete.Items.AddRange(Enum.GetValues(typeof(Financeiro_Conta.MODALIDADE_FRETE)).OfType<Financeiro_Conta.MODALIDADE_FRETE>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
             clearForm();
         }
 

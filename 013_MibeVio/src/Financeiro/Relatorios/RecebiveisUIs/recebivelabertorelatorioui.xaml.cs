@@ -91,6 +91,8 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             selPlanoConta = new PlanoConta1();
 
             cbCartao.fillFrom_filtroCartao();
+            cbOrdem.Items.AddRange(Enum.GetValues(typeof(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)).OfType<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
             cbParcelamento.SelectAllItems();
 
             selGrupoMalaDireta = Grupo_Mala_DiretaBLL.listAll();
