@@ -362,7 +362,7 @@ namespace Gourmet.InputView
 
         private void fillTipoPessoa()
         {
-            // F and J are the Tag values of cbFisica's items in the XAML.
+            // F and J are the Values of cbFisica's items in the XAML.
             if (cbFisica.getStringValue().Equals("F"))
             {
                 lblCNPJ.Label = "CPF"; lblRG.Label = "RG"; txtInscricao.IsEnabled = true;
