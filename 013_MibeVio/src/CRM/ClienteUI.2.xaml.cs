@@ -13,6 +13,7 @@ using DevExpress.Xpf.Editors;
 using static Entity.Login;
 using DevExpress.Xpf.Grid;
 using Util.Extensions;
+using Util.CustomClasses;
 
 namespace MibeVio.CRM
 {
@@ -33,6 +34,20 @@ namespace MibeVio.CRM
             fillComboTabelas();
             cbTipo_Contato.fillFrom_TIPO_CONTATO();
             cbSituacaoSpc.fillFrom_SituacaoSpc();
+            cbeSexo.Items.AddRange(Enum.GetValues(typeof(Util.Enumerators.Sexo)).OfType<Util.Enumerators.Sexo>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbSituacaoEstadoCivil.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoSituacaoEstadoCivil)).OfType<Cli_For.TipoSituacaoEstadoCivil>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbRegimeComunhao.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoRegimeComunhao)).OfType<Cli_For.TipoRegimeComunhao>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbRaca.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoRaca)).OfType<Cli_For.TipoRaca>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbGrauInstrucao.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoGrauInstrucao)).OfType<Cli_For.TipoGrauInstrucao>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            // DependenteTipo 0 (no dependent) matches no DEPENDENTE member: a blank first item holds it.
+            cbDependenteTipo.Items.Add(new ItemCombobox { Value = "0" });
+            cbDependenteTipo.Items.AddRange(Enum.GetValues(typeof(PessoaReceituario.DEPENDENTE)).OfType<PessoaReceituario.DEPENDENTE>().Distinct()
+                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
 
             // Runs before the access log, so a blocked user gets no ACESSOU entry unless
             // valPermissao returns normally.
