@@ -18,6 +18,7 @@ using DevExpress.Xpf.Core;
 using Util;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors.Settings;
+using Util.CustomClasses;
 
 namespace MibeVio.Estoque
 {
@@ -155,6 +156,12 @@ namespace MibeVio.Estoque
 
 
             Entity.Extensions.fillFrom_ORIGEM_MERCADORIA(cbOrigem);
+            cbVendaPorDimensao.Items.AddRange(itemsFrom<Produto.VENDA_POR_DIMENSAO>());
+            cbTipoComissao.Items.AddRange(itemsFrom<Produto.TIPO_COMISSAO>());
+            cbTipoPromocao.Items.AddRange(itemsFrom<ProdutoPromocao.TIPO>());
+            cbUnidadePorcao.Items.AddRange(itemsFrom<InformacaoNutricional.UNIDADE_PORCAO>());
+            cbMedidaCaseiraDecimal.Items.AddRange(itemsFrom<InformacaoNutricional.MEDIDA_CASEIRA_DECIMAL>());
+            cbMedidaCaseira.Items.AddRange(itemsFrom<InformacaoNutricional.MEDIDA_CASEIRA>());
             configureGridHistorico();
 
             gcMovimento.ShowLoadingPanel = false;
@@ -168,6 +175,13 @@ namespace MibeVio.Estoque
 
             
         }
+
+        /// <summary>
+        /// The choices of a combo read through ItemCombobox: each value of the enum once (its
+        /// aliases share it), its Description as the text and its number as the value.
+        /// </summary>
+        private static ItemCombobox[] itemsFrom<T>() where T : Enum =>
+            Enum.GetValues(typeof(T)).OfType<T>().Distinct().Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray();
 
         /// <summary>
         /// A text box that gets the focus selects all its text.
