@@ -107,12 +107,8 @@ namespace Gourmet
             cbComportamentoGerenciarDelivery.Items
                 .AddRange(Enum.GetValues(typeof(Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY)).OfType<Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY>()
                 .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbTipoGerarSenha.Items
-                .AddRange(Enum.GetValues(typeof(Gourmet_Config.TIPO_GERAR_SENHA)).OfType<Gourmet_Config.TIPO_GERAR_SENHA>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbTipoEtiqueta.Items
-                .AddRange(Enum.GetValues(typeof(Saida_Config.ETIQUETA_RETORNO)).OfType<Saida_Config.ETIQUETA_RETORNO>()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbTipoGerarSenha.Items.AddRange(Util.Enum<Gourmet_Config.TIPO_GERAR_SENHA>.toItemCombobox.ToArray());
+            cbTipoEtiqueta.Items.AddRange(Util.Enum<Saida_Config.ETIQUETA_RETORNO>.toItemCombobox.ToArray());
 
             fillcbxImpressoras();
         }

@@ -34,20 +34,14 @@ namespace MibeVio.CRM
             fillComboTabelas();
             cbTipo_Contato.fillFrom_TIPO_CONTATO();
             cbSituacaoSpc.fillFrom_SituacaoSpc();
-            cbeSexo.Items.AddRange(Enum.GetValues(typeof(Util.Enumerators.Sexo)).OfType<Util.Enumerators.Sexo>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbSituacaoEstadoCivil.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoSituacaoEstadoCivil)).OfType<Cli_For.TipoSituacaoEstadoCivil>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbRegimeComunhao.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoRegimeComunhao)).OfType<Cli_For.TipoRegimeComunhao>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbRaca.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoRaca)).OfType<Cli_For.TipoRaca>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbGrauInstrucao.Items.AddRange(Enum.GetValues(typeof(Cli_For.TipoGrauInstrucao)).OfType<Cli_For.TipoGrauInstrucao>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbeSexo.Items.AddRange(Util.Enum<Util.Enumerators.Sexo>.toItemCombobox.ToArray());
+            cbSituacaoEstadoCivil.Items.AddRange(Util.Enum<Cli_For.TipoSituacaoEstadoCivil>.toItemCombobox.ToArray());
+            cbRegimeComunhao.Items.AddRange(Util.Enum<Cli_For.TipoRegimeComunhao>.toItemCombobox.ToArray());
+            cbRaca.Items.AddRange(Util.Enum<Cli_For.TipoRaca>.toItemCombobox.ToArray());
+            cbGrauInstrucao.Items.AddRange(Util.Enum<Cli_For.TipoGrauInstrucao>.toItemCombobox.ToArray());
             // DependenteTipo 0 (no dependent) matches no DEPENDENTE member: a blank first item holds it.
             cbDependenteTipo.Items.Add(new ItemCombobox { Value = "0" });
-            cbDependenteTipo.Items.AddRange(Enum.GetValues(typeof(PessoaReceituario.DEPENDENTE)).OfType<PessoaReceituario.DEPENDENTE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbDependenteTipo.Items.AddRange(Util.Enum<PessoaReceituario.DEPENDENTE>.toItemCombobox.ToArray());
 
             // Runs before the access log, so a blocked user gets no ACESSOU entry unless
             // valPermissao returns normally.

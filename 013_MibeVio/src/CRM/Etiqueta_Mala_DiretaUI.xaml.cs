@@ -41,14 +41,7 @@ namespace MibeVio.CRM
 
             cbGrupo.ItemsSource = selGrupos;            
             cbGrupo.RefreshData();
-            cbOrdem.Items
-                .AddRange(Enum.GetValues(typeof(ClienteRelatorioParameter.ORDEM)).OfType<ClienteRelatorioParameter.ORDEM>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbOrdem.Items.AddRange(Util.Enum<ClienteRelatorioParameter.ORDEM>.toItemCombobox.ToArray());
         }
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)

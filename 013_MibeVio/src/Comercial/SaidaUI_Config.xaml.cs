@@ -50,14 +50,7 @@ namespace MibeVio.Comercial
             this.fillCbSitPadraoFechOS();
             this.fillCbTabelaPreco();
             this.fillCbGuia();
-            this.cbTipoEtiqueta.Items
-                .AddRange(Enum.GetValues(typeof(Saida_Config.ETIQUETA_RETORNO)).OfType<Saida_Config.ETIQUETA_RETORNO>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            this.cbTipoEtiqueta.Items.AddRange(Util.Enum<Saida_Config.ETIQUETA_RETORNO>.toItemCombobox.ToArray());
             this.fillForm();
         }
         #endregion

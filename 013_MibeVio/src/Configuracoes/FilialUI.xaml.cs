@@ -141,22 +141,14 @@ namespace MibeVio.Configuracoes
             fillComboTipoLayoutCfe();
             fillComboTipoLayoutReceb();
             cbTipoData.fillFrom_TIPO_DATA_RELATORIO();
-            cbxRegimeTributario.Items.AddRange(Enum.GetValues(typeof(Filial.TIPO_REGIME_TRIBUTARIO)).OfType<Filial.TIPO_REGIME_TRIBUTARIO>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxNFe_Ambiente.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.AMBIENTE)).OfType<Movimento_NFe.AMBIENTE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxNFCe_Ambiente.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.AMBIENTE)).OfType<Movimento_NFe.AMBIENTE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxMDFe_Ambiente.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.AMBIENTE)).OfType<Movimento_NFe.AMBIENTE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxMDFeTipoEmitente.Items.AddRange(Enum.GetValues(typeof(Filial.TIPO_EMITENTE)).OfType<Filial.TIPO_EMITENTE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxMDFeTipoTransportador.Items.AddRange(Enum.GetValues(typeof(Filial.TIPO_TRANSPORTADOR)).OfType<Filial.TIPO_TRANSPORTADOR>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbxNfseTipoIntegracao.Items.AddRange(Enum.GetValues(typeof(Filial.TIPO_INTEGRACAO_NFSE)).OfType<Filial.TIPO_INTEGRACAO_NFSE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbModeloTEF.Items.AddRange(Enum.GetValues(typeof(Entity.Enumerators.Tef.ModeloTef)).OfType<Entity.Enumerators.Tef.ModeloTef>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbxRegimeTributario.Items.AddRange(Util.Enum<Filial.TIPO_REGIME_TRIBUTARIO>.toItemCombobox.ToArray());
+            cbxNFe_Ambiente.Items.AddRange(Util.Enum<Movimento_NFe.AMBIENTE>.toItemCombobox.ToArray());
+            cbxNFCe_Ambiente.Items.AddRange(Util.Enum<Movimento_NFe.AMBIENTE>.toItemCombobox.ToArray());
+            cbxMDFe_Ambiente.Items.AddRange(Util.Enum<Movimento_NFe.AMBIENTE>.toItemCombobox.ToArray());
+            cbxMDFeTipoEmitente.Items.AddRange(Util.Enum<Filial.TIPO_EMITENTE>.toItemCombobox.ToArray());
+            cbxMDFeTipoTransportador.Items.AddRange(Util.Enum<Filial.TIPO_TRANSPORTADOR>.toItemCombobox.ToArray());
+            cbxNfseTipoIntegracao.Items.AddRange(Util.Enum<Filial.TIPO_INTEGRACAO_NFSE>.toItemCombobox.ToArray());
+            cbModeloTEF.Items.AddRange(Util.Enum<Entity.Enumerators.Tef.ModeloTef>.toItemCombobox.ToArray());
         }
 
         private void fillComboTipoLayoutNfce()

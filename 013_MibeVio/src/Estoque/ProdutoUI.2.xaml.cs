@@ -156,12 +156,12 @@ namespace MibeVio.Estoque
 
 
             Entity.Extensions.fillFrom_ORIGEM_MERCADORIA(cbOrigem);
-            cbVendaPorDimensao.Items.AddRange(itemsFrom<Produto.VENDA_POR_DIMENSAO>());
-            cbTipoComissao.Items.AddRange(itemsFrom<Produto.TIPO_COMISSAO>());
-            cbTipoPromocao.Items.AddRange(itemsFrom<ProdutoPromocao.TIPO>());
-            cbUnidadePorcao.Items.AddRange(itemsFrom<InformacaoNutricional.UNIDADE_PORCAO>());
-            cbMedidaCaseiraDecimal.Items.AddRange(itemsFrom<InformacaoNutricional.MEDIDA_CASEIRA_DECIMAL>());
-            cbMedidaCaseira.Items.AddRange(itemsFrom<InformacaoNutricional.MEDIDA_CASEIRA>());
+            cbVendaPorDimensao.Items.AddRange(Util.Enum<Produto.VENDA_POR_DIMENSAO>.toItemCombobox.ToArray());
+            cbTipoComissao.Items.AddRange(Util.Enum<Produto.TIPO_COMISSAO>.toItemCombobox.ToArray());
+            cbTipoPromocao.Items.AddRange(Util.Enum<ProdutoPromocao.TIPO>.toItemCombobox.ToArray());
+            cbUnidadePorcao.Items.AddRange(Util.Enum<InformacaoNutricional.UNIDADE_PORCAO>.toItemCombobox.ToArray());
+            cbMedidaCaseiraDecimal.Items.AddRange(Util.Enum<InformacaoNutricional.MEDIDA_CASEIRA_DECIMAL>.toItemCombobox.ToArray());
+            cbMedidaCaseira.Items.AddRange(Util.Enum<InformacaoNutricional.MEDIDA_CASEIRA>.toItemCombobox.ToArray());
             configureGridHistorico();
 
             gcMovimento.ShowLoadingPanel = false;
@@ -175,13 +175,6 @@ namespace MibeVio.Estoque
 
             
         }
-
-        /// <summary>
-        /// The choices of a combo read through ItemCombobox: each value of the enum once (its
-        /// aliases share it), its Description as the text and its number as the value.
-        /// </summary>
-        private static ItemCombobox[] itemsFrom<T>() where T : Enum =>
-            Enum.GetValues(typeof(T)).OfType<T>().Distinct().Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray();
 
         /// <summary>
         /// A text box that gets the focus selects all its text.

@@ -37,8 +37,7 @@ namespace MibeVio.Estoque
             objFields = new MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO_200mm_80mm);
             fields = BLL.FieldBLL.createListFields(Field.TipoFields.PRODUTO_TIQUETE_200mm_80mm);
             DataContext = fields;
-            cbTipoEan.Items.AddRange(Enum.GetValues(typeof(Produto.TIPO_CODIGO_EAN)).OfType<Produto.TIPO_CODIGO_EAN>().Distinct()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbTipoEan.Items.AddRange(Util.Enum<Produto.TIPO_CODIGO_EAN>.toItemCombobox.ToArray());
             fillForm();
         }
         private void fillForm()

@@ -55,8 +55,7 @@ namespace MibeVio.Financeiro
             CommonBLL.valPermissao(Tela.PlanoConta3, Tipo.Visualizar);
             LogBLL.save(Tipo.Visualizar, Tela.PlanoConta3.logAcessou(), Tela.PlanoConta3);
 
-            cbTipo.Items.AddRange(Enum.GetValues(typeof(PlanoConta3.TIPO)).OfType<PlanoConta3.TIPO>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbTipo.Items.AddRange(Util.Enum<PlanoConta3.TIPO>.toItemCombobox.ToArray());
             this.clearForm();
         }
 

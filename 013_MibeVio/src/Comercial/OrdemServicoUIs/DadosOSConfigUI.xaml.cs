@@ -40,14 +40,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         private void initializeWindow()
         {
             InitializeComponent();
-            cbTipo.Items
-                .AddRange(Enum.GetValues(typeof(CampoConfigOs.CAMPO_TIPO)).OfType<CampoConfigOs.CAMPO_TIPO>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbTipo.Items.AddRange(Util.Enum<CampoConfigOs.CAMPO_TIPO>.toItemCombobox.ToArray());
             // The active-user check, the mode check and the permission check all run before
             // clearForm, so any exception they throw stops the window before a row is loaded or an
             // access log is written.

@@ -65,14 +65,7 @@ namespace MibeVio.Comercial.RelatorioUIs {
             cbTipo.Focus();
 
             cbShortcutData.fillShortcutData();
-            cbVisualizarGrafico.Items
-                .AddRange(Enum.GetValues(typeof(GraficoRelatorioBaseParameter.ExibirGrafico)).OfType<GraficoRelatorioBaseParameter.ExibirGrafico>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbVisualizarGrafico.Items.AddRange(Util.Enum<GraficoRelatorioBaseParameter.ExibirGrafico>.toItemCombobox.ToArray());
 
             // The branch defaults to the logged-in user's branch; the refresh calls run again
             // after it is set so the favourite buttons and branch field show the current state.

@@ -129,14 +129,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             cbTipo.Focus();
             this.fillCbTabela();
             this.fillCbDia();
-            this.cbAgrupar.Items
-                .AddRange(Enum.GetValues(typeof(RelVendaPorClassificacao.AGRUPAMENTO)).OfType<RelVendaPorClassificacao.AGRUPAMENTO>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            this.cbAgrupar.Items.AddRange(Util.Enum<RelVendaPorClassificacao.AGRUPAMENTO>.toItemCombobox.ToArray());
             // Loads the default motive list. cbMotivoCancelamento is then left with no selection,
             // so reports start unfiltered by motive.
             this.carregarListaMotivos();

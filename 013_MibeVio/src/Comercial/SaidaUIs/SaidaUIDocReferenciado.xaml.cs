@@ -38,22 +38,8 @@ namespace MibeVio.Comercial.SaidaUIs
             MovimentoBLL.isValidOperacoesBridge(obj, false);
 
             InitializeComponent();
-            cbTipo.Items
-                .AddRange(Enum.GetValues(typeof(MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO)).OfType<MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
-            cbUF.Items
-                .AddRange(Enum.GetValues(typeof(UF)).OfType<UF>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbTipo.Items.AddRange(Util.Enum<MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO>.toItemCombobox.ToArray());
+            cbUF.Items.AddRange(Util.Enum<UF>.toItemCombobox.ToArray());
 
             selObj = obj;
 

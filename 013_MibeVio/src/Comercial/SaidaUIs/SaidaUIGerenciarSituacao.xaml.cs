@@ -22,14 +22,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             InitializeComponent();
             // TODOS is the searches' "any situation", not a situation a sale is given.
-            cbSituacao.Items
-                .AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().Where(i => i != Movimento.SITUACAO_MOVIMENTO.TODOS)
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbSituacao.Items.AddRange(Util.Enum<Movimento.SITUACAO_MOVIMENTO>.toItemCombobox.Where(i => i.Value != ((int)Movimento.SITUACAO_MOVIMENTO.TODOS).ToString()).ToArray());
 
             selObject = movimento;
 

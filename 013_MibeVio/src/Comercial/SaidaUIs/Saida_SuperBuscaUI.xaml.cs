@@ -79,16 +79,8 @@ namespace MibeVio.Comercial.SaidaUIs
             // The note-status and situation items are added here, after clearForm has already set
             // these combos' index. The lines that select the note status and the situation
             // therefore run only once the items exist.
-            cbSituacaoNota.Items.AddRange(Enum.GetValues(typeof(Movimento_NFe.SITUACAO_BUSCA_VENDA)).OfType<Movimento_NFe.SITUACAO_BUSCA_VENDA>().Distinct().ToList().Select(i => new ItemCombobox
-            {
-                Text = i.toStringDescription(),
-                Value = i.toInt().ToString()
-            }).ToArray());
-            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().ToList().Select(i => new ItemCombobox
-            {
-                Text = i.toStringDescription(),
-                Value = i.toInt().ToString()
-            }).ToArray());
+            cbSituacaoNota.Items.AddRange(Util.Enum<Movimento_NFe.SITUACAO_BUSCA_VENDA>.toItemCombobox.ToArray());
+            cbSituacao.Items.AddRange(Util.Enum<Movimento.SITUACAO_MOVIMENTO>.toItemCombobox.ToArray());
             selTecnico = BLL.FuncionarioBLL.get(tecnicoOSIde);
             selUsuarioAbertura = BLL.FuncionarioBLL.get(usuarioAberturaOSIde);
             selVendedor = BLL.FuncionarioBLL.get(vendedorIde);

@@ -68,8 +68,7 @@ namespace MibeVio.Configuracoes.FilialUIs
             CommonBLL.valPermissao(Tela.FilialSocio, Tipo.ABRIR_TELA);
             LogBLL.save(Tipo.ABRIR_TELA, Tela.FilialSocio.logAcessou(), Tela.FilialSocio);
 
-            cbxTipoSocio.Items.AddRange(Enum.GetValues(typeof(FilialSocio.TipoDeSocio)).OfType<FilialSocio.TipoDeSocio>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbxTipoSocio.Items.AddRange(Util.Enum<FilialSocio.TipoDeSocio>.toItemCombobox.ToArray());
             clearForm();
         }
 

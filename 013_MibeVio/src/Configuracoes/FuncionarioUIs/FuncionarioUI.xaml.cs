@@ -64,10 +64,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 Tela.Funcionario
             );
             cbShortcutData.fillShortcutData();
-            cbeSexo.Items.AddRange(Enum.GetValues(typeof(Sexo)).OfType<Sexo>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbeFormaPagamentoSalario.Items.AddRange(Enum.GetValues(typeof(Funcionario.FormaPagamentoFuncionario)).OfType<Funcionario.FormaPagamentoFuncionario>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbeSexo.Items.AddRange(Util.Enum<Sexo>.toItemCombobox.ToArray());
+            cbeFormaPagamentoSalario.Items.AddRange(Util.Enum<Funcionario.FormaPagamentoFuncionario>.toItemCombobox.ToArray());
             clearForm();
 
             // This registers a class-wide handler for every TextEdit in the application, not only

@@ -28,9 +28,7 @@ namespace MibeVio.Estoque.EntradaUIs
             InitializeComponent();
 
             // Every situation a movement can be in; TODOS is only the searches' "no filter".
-            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct()
-                .Where(i => i != Movimento.SITUACAO_MOVIMENTO.TODOS)
-                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbSituacao.Items.AddRange(Util.Enum<Movimento.SITUACAO_MOVIMENTO>.toItemCombobox.Where(i => i.Value != ((int)Movimento.SITUACAO_MOVIMENTO.TODOS).ToString()).ToArray());
 
             selObject = movimento;
             cbSituacao.selectIndexFromIntValue(selObject.SituacaoMovimento);

@@ -23,8 +23,7 @@ namespace MibeVio.Estoque.EntradaUIs
             InitializeComponent();
 
             // TODOS (-1), the search's default, comes first: clearForm picks index 0.
-            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Movimento.SITUACAO_MOVIMENTO)).OfType<Movimento.SITUACAO_MOVIMENTO>().Distinct().OrderBy(i => i)
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbSituacao.Items.AddRange(Util.Enum<Movimento.SITUACAO_MOVIMENTO>.toItemCombobox.OrderBy(i => int.Parse(i.Value)).ToArray());
 
             #region Inicialização Construtor
 

@@ -64,10 +64,8 @@ namespace MibeVio.Estoque.IndustriaUIs
 			CommonBLL.valPermissao(Tela.Composicao, Tipo.ACESSO);
 			LogBLL.save(Tipo.ACESSO, Tela.Composicao.logAcessou(), Tela.Composicao);
 			// NONE only marks an unsaved composition, so the type selector leaves it out.
-			cbTipoComposicao.Items.AddRange(Enum.GetValues(typeof(ProdutoComposicao.TIPO)).OfType<ProdutoComposicao.TIPO>().Distinct().Where(i => i != ProdutoComposicao.TIPO.NONE)
-				.Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
-			cbModoQuantidade.Items.AddRange(Enum.GetValues(typeof(ProdutoComposicao.TIPO_BAIXA)).OfType<ProdutoComposicao.TIPO_BAIXA>().Distinct()
-				.Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+			cbTipoComposicao.Items.AddRange(Util.Enum<ProdutoComposicao.TIPO>.toItemCombobox.Where(i => i.Value != ((int)ProdutoComposicao.TIPO.NONE).ToString()).ToArray());
+			cbModoQuantidade.Items.AddRange(Util.Enum<ProdutoComposicao.TIPO_BAIXA>.toItemCombobox.ToArray());
 			// clearForm runs before the constructor sets selObject, so it must not depend on a
 			// loaded composition.
 			clearForm();

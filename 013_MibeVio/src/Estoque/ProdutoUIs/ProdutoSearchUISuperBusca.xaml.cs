@@ -36,8 +36,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             cbGrupo.Items.AddRange(GrupoBLL.listGrupoComboBox());
             cbFamilia.Items.AddRange(FamiliaBLL.listFamiliaComboBox());
             cbMarca.Items.AddRange(MarcaBLL.listMarcaComboBox());
-            cbTipoPromocao.Items.AddRange(Enum.GetValues(typeof(ProdutoPromocao.TIPO)).OfType<ProdutoPromocao.TIPO>().Distinct()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbTipoPromocao.Items.AddRange(Util.Enum<ProdutoPromocao.TIPO>.toItemCombobox.ToArray());
 
             fillForm();
         }

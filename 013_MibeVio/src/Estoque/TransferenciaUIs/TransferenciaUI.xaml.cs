@@ -70,8 +70,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             CommonBLL.valPermissao(Tela.Transferencia);
             LogBLL.save(Tipo.Acessou, Tela.Transferencia.logAcessou(), Tela.Transferencia);
             // Filled before clearForm, whose fillForm selects the situation and filters by Value.
-            cbSituacao.Items.AddRange(Enum.GetValues(typeof(Transferencia.SITUACAO)).OfType<Transferencia.SITUACAO>().Distinct()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbSituacao.Items.AddRange(Util.Enum<Transferencia.SITUACAO>.toItemCombobox.ToArray());
             clearForm();
             configTela = Transferencia_ConfigBLL.get();
             configTelaEntrada = Entrada_ConfigBLL.get();

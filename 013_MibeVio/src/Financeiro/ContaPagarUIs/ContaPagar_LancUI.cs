@@ -71,8 +71,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
             CommonBLL.valPermissao(Tela.Conta_Pagar, Tipo.FORMULARIO);
             LogBLL.save(Tipo.FORMULARIO, Tela.Conta_Pagar.logAcessou(), Tela.Conta_Pagar);
 
-            cbModalidadeFrete.Items.AddRange(Enum.GetValues(typeof(Financeiro_Conta.MODALIDADE_FRETE)).OfType<Financeiro_Conta.MODALIDADE_FRETE>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbModalidadeFrete.Items.AddRange(Util.Enum<Financeiro_Conta.MODALIDADE_FRETE>.toItemCombobox.ToArray());
             clearForm();
         }
 

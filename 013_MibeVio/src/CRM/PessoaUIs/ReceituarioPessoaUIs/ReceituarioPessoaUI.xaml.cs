@@ -73,14 +73,7 @@ namespace MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs
             verifBlockedByModoBridge();
             // 0, the new prescription's value, is no dependent: the blank choice.
             cbDependenteTipo.Items.Add(new ItemCombobox() { Text = string.Empty, Value = "0" });
-            cbDependenteTipo.Items
-                .AddRange(Enum.GetValues(typeof(DEPENDENTE)).OfType<DEPENDENTE>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbDependenteTipo.Items.AddRange(Util.Enum<DEPENDENTE>.toItemCombobox.ToArray());
         }
 
         void clearReceituario()

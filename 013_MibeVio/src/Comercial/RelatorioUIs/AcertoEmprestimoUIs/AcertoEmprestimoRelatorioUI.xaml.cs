@@ -91,14 +91,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             // The shortcut list is filled after the report type is set up; choosing an item from
             // it overwrites any dates typed by hand.
             cbShortcutData.fillShortcutData();
-            cbTipo_Data.Items
-                .AddRange(Enum.GetValues(typeof(MovimentoEmprestimo.DATA_FILTRO)).OfType<MovimentoEmprestimo.DATA_FILTRO>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbTipo_Data.Items.AddRange(Util.Enum<MovimentoEmprestimo.DATA_FILTRO>.toItemCombobox.ToArray());
             cbTipo.Focus();
         }
         #endregion

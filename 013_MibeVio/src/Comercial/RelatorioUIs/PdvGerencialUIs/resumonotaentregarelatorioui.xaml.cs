@@ -46,14 +46,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
         public ResumoNotaEntregaRelatorioUI(Relatorios_Gerenciais.TIPO_RELATORIO_GERENCIAL tipo, Entity.Keys.TIPO tipoKey)
         {
             this.InitializeComponent();
-            cbData.Items
-                .AddRange(Enum.GetValues(typeof(Rel_Entregas_Resumido.TIPO_DATA)).OfType<Rel_Entregas_Resumido.TIPO_DATA>().Distinct()
-                .ToList().Select(i => new ItemCombobox()
-                {
-                    Text = i.toStringDescription(),
-                    Value = ((int)i).ToString()
-                })
-                .ToArray());
+            cbData.Items.AddRange(Util.Enum<Rel_Entregas_Resumido.TIPO_DATA>.toItemCombobox.ToArray());
             cbStatus.fillFrom_SITUACAO_BUSCA_VENDA();
             this.tipoRelatorio = tipo;
             this.tipoKey = tipoKey;

@@ -85,8 +85,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             this.DataContext = fields;
             BLL.CommonBLL.valPermissao(Tela.Layout_Ticket, Tipo.Acessar);
             BLL.LogBLL.save(Tipo.Acessar, Tela.Layout_Ticket.logAcessou(), Tela.Layout_Ticket);
-            cbTipo.Items.AddRange(Enum.GetValues(typeof(LayoutImpressao.TIPO)).OfType<LayoutImpressao.TIPO>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbTipo.Items.AddRange(Util.Enum<LayoutImpressao.TIPO>.toItemCombobox.ToArray());
             this.clearForm();
 
             // Class handlers apply to every DevExpress TextEdit in the application, not only to

@@ -62,14 +62,10 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
             cbTipo.ItemsSource = loTipo;
             // The detailed and summary reports and the purchase performance report share the date
             // type; the performance report's TIPO_DATA has the same numbers.
-            cbDataLancamento.Items.AddRange(Enum.GetValues(typeof(RelEntradas.TIPO_DATA)).OfType<RelEntradas.TIPO_DATA>().Distinct()
-                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
-            cbOrdem.Items.AddRange(Enum.GetValues(typeof(RelEntradaParameter.ORDENACAO)).OfType<RelEntradaParameter.ORDENACAO>().Distinct()
-                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
-            cbOrdemEntradaResumido.Items.AddRange(Enum.GetValues(typeof(RelEntradaParameter.ORDENACAO)).OfType<RelEntradaParameter.ORDENACAO>().Distinct()
-                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
-            cbOrdemDesempenhoDeCompras.Items.AddRange(Enum.GetValues(typeof(RelDesempenhoDeComprasParameter.ORDENACAO)).OfType<RelDesempenhoDeComprasParameter.ORDENACAO>().Distinct()
-                .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
+            cbDataLancamento.Items.AddRange(Util.Enum<RelEntradas.TIPO_DATA>.toItemCombobox.ToArray());
+            cbOrdem.Items.AddRange(Util.Enum<RelEntradaParameter.ORDENACAO>.toItemCombobox.ToArray());
+            cbOrdemEntradaResumido.Items.AddRange(Util.Enum<RelEntradaParameter.ORDENACAO>.toItemCombobox.ToArray());
+            cbOrdemDesempenhoDeCompras.Items.AddRange(Util.Enum<RelDesempenhoDeComprasParameter.ORDENACAO>.toItemCombobox.ToArray());
             cbTipo.Focus();
 
             // This runs before any report is selected, so it collapses every report-specific

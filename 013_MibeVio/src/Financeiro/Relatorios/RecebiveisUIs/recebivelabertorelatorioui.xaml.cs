@@ -91,8 +91,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
             selPlanoConta = new PlanoConta1();
 
             cbCartao.fillFrom_filtroCartao();
-            cbOrdem.Items.AddRange(Enum.GetValues(typeof(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)).OfType<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>().Distinct()
-                .Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbOrdem.Items.AddRange(Util.Enum<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>.toItemCombobox.ToArray());
             cbParcelamento.SelectAllItems();
 
             selGrupoMalaDireta = Grupo_Mala_DiretaBLL.listAll();

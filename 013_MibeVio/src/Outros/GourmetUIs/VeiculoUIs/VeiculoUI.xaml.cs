@@ -72,12 +72,9 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             // The combos must be filled before clearForm sets SelectedIndex 0 on them.
             cbCombustivel.fillFrom_TIPO_COMBUSTIVEL();
             cbTipoVeiculo.fillFrom_TIPO_VEICULO();
-            cbModalidade.Items.AddRange(Enum.GetValues(typeof(Veiculo.MODALIDADE)).OfType<Veiculo.MODALIDADE>()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbTipoRodado.Items.AddRange(Enum.GetValues(typeof(Veiculo.TIPO_RODADO)).OfType<Veiculo.TIPO_RODADO>()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
-            cbTipoCarroceria.Items.AddRange(Enum.GetValues(typeof(Veiculo.TIPO_CARROCERIA)).OfType<Veiculo.TIPO_CARROCERIA>()
-                .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = ((int)i).ToString() }).ToArray());
+            cbModalidade.Items.AddRange(Util.Enum<Veiculo.MODALIDADE>.toItemCombobox.ToArray());
+            cbTipoRodado.Items.AddRange(Util.Enum<Veiculo.TIPO_RODADO>.toItemCombobox.ToArray());
+            cbTipoCarroceria.Items.AddRange(Util.Enum<Veiculo.TIPO_CARROCERIA>.toItemCombobox.ToArray());
 
             CommonBLL.valPermissao(Tela.Veiculo, Tipo.Insert);
             LogBLL.save(Tipo.Insert, Tela.Veiculo.logAcessou(), Tela.Veiculo);
