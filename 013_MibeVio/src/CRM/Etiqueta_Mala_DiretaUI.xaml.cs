@@ -1,7 +1,6 @@
 using Entity;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Data.Linq;
 using DevExpress.Xpf.Grid;
@@ -18,8 +17,6 @@ using DevExpress.XtraReports.UI;
 using System.Windows.Input;
 using MibeVio.CRM.CidadesUIs;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
-using Util.CustomClasses;
-using Util.Extensions;
 
 namespace MibeVio.CRM
 {

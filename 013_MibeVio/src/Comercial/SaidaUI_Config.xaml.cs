@@ -13,7 +13,6 @@ using System.Linq;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
 using System.Windows.Input;
-using Util.CustomClasses;
 using Util.Extensions;
 using SaidaEnumerators = Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 

@@ -10,7 +10,6 @@ using MibeVio.Configuracoes.OperacaoUIs;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -18,7 +18,6 @@ using DevExpress.Xpf.Core;
 using Util;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors.Settings;
-using Util.CustomClasses;
 
 namespace MibeVio.Estoque
 {

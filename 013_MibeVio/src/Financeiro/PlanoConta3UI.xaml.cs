@@ -4,11 +4,9 @@ using BLL;
 using Entity;
 using static Entity.Keys;
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Util.CustomClasses;
 using Util.Extensions;
 
 

@@ -6,9 +6,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Linq;
 using Util;
-using Util.CustomClasses;
 using Util.Extensions;
 
 namespace MibeVio.Comercial.OrdemServicoUIs

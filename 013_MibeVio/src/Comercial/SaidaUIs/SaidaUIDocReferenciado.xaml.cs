@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util;
-using Util.CustomClasses;
 using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;

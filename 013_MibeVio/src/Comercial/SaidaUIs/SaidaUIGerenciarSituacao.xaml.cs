@@ -6,8 +6,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using BLL;
 using Entity;
-using Util.CustomClasses;
-using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using Util.Extensions;
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;

@@ -7,8 +7,6 @@ using DevExpress.Xpf.Editors;
 using BLL;
 using Util.Exceptions;
 using System.Windows;
-using Util.CustomClasses;
-using Util.Extensions;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

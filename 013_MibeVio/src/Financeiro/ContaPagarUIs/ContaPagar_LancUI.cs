@@ -1,13 +1,11 @@
 using BLL;
 using Entity;
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static Entity.PlanoConta3;
 using Entity.Configs;
-using Util.CustomClasses;
 using Util.Extensions;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {

@@ -9,7 +9,6 @@ using Entity.Parameters.Reports.Gourmet;
 using Entity.Reports;
 using Util;
 using Util.Collections;
-using Util.CustomClasses;
 using Util.Exceptions;
 using Keys = Entity.Keys;
 using Util.Extensions;

@@ -4,12 +4,10 @@ using DAL.Repositorys;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
 using System;
-using System.Linq;
 using System.Windows;
 using static Entity.Extensions;
 using System.Windows.Input;
 using Util.Exceptions;
-using Util.Extensions;
 
 namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 {
