@@ -42,7 +42,19 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, dataFN)
             };
             db.orderby = SqlField.tableAndField(() => db.tbl.MovimentoDR.Data);
-            return db.listByProduto();
+            var lista = db.listByProduto();
+
+            // Each line's balances run from the stock at the end of the day before the range, by calcSaldoFinalEstoque's rule.
+            decimal saldo = calcSaldoFinalEstoque(dataIN.AddDays(-1), filial, produto);
+            foreach (var item in lista)
+            {
+                var mp = item.Movimento_Produto;
+                item.Saldo_Anterior = saldo;
+                if (mp.Efetivado_Estoque && !mp.Desefetivado_Estoque)
+                    saldo += mp.Tipo == Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() ? -mp.Qtde : mp.Qtde;
+                item.Saldo_Final = saldo;
+            }
+            return lista;
         }
 
         /// <summary>
