@@ -76,7 +76,7 @@ namespace ApiDroid
 
         private HttpClient createHttpClient()
         {
-            var client = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler);
+            var client = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler, false);
             client.DefaultRequestHeaders.Accept.Clear();
             client.DefaultRequestHeaders.Accept.Add(
                 new MediaTypeWithQualityHeaderValue("application/json"));
