@@ -89,7 +89,7 @@ namespace ApiImendes
 
         private HttpClient createHttpClient()
         {
-            var http = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler);
+            var http = MessageHandler == null ? new HttpClient() : new HttpClient(MessageHandler, false);
             http.DefaultRequestHeaders.Accept.Clear();
             http.DefaultRequestHeaders.Add("login", CnpjParceiro);
             http.DefaultRequestHeaders.Add("senha", SenhaParceiro);
