@@ -101,7 +101,7 @@ namespace ApiScanntech.Requests {
                     obj.FinanceiroOnlyAtivos.FirstOrDefault(i => !tiposTroco.Contains(i.Tipo)).Valor    -= valorTroco;
                 else if (((obj.FinanceiroOnlyAtivos.Where(i => i.isDinheiro()).FirstOrDefault() ?? new Movimento_Financeiro()).Valor - valorTroco).isGreaterThanZero())
                     obj.FinanceiroOnlyAtivos.Where(i => i.isDinheiro()).FirstOrDefault().Valor          -= valorTroco;
-                else {
+                else if (obj.FinanceiroOnlyAtivos.Any(i => !tiposTroco.Contains(i.Tipo))) {
                     // Last resort: the largest payment takes the whole net amount and every other
                     // entry is set to zero. Example: payments of 30 and 20 with change of 10
                     // become 40 and 0.
