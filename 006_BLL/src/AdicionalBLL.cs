@@ -162,11 +162,11 @@ namespace BLL
         {
             try
             {
-                CommonBLL.valPermissao(Tela.Adicional_Produto, Tipo.Apagar);
+                CommonBLL.valPermissao(Tela.Adicional_C_Mercadologica, Tipo.Apagar);
                 DbHelper.get.BeginTransaction();
                 delByClassificacaoMercadologica(ideClassMercad);
-                // The permission is checked against the product add-on screen, but the log is
-                // written under the market classification screen with the classification Ide.
+                // The permission is checked against the market classification screen, and the log is
+                // written under the same screen with the classification Ide.
                 LogBLL.save(Tipo.Apagar, Tela.Adicional_C_Mercadologica.logApagou($"Ide: {ideClassMercad}"), Tela.Adicional_C_Mercadologica, ideClassMercad);
                 DbHelper.get.Commit();
             }
@@ -678,7 +678,14 @@ namespace BLL
         {
             // Apagado rows are loaded as well, so that a category removed earlier and then added
             // again reuses its old header row.
-            List<Adc> listAdc = getByProdutoForKit(selProduto.Codigo, filtrarApagados: false);
+            AdicionalDAL db = new AdicionalDAL();
+            db.where = $"({SqlFilter.equal(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.TipoAdc)})";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Produto__Codigo), SqlDbType.VarChar, selProduto.Codigo),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.TipoAdc), SqlDbType.Int, Adc.MODELO_ADICIONAL.KIT.toInt()),
+            };
+            List<Adc> listAdc = db.list();
             List<Adc> novosAdicionais = listClassMerc.SelectMany(i => i.Adicionais).ToList();
             foreach (Classificacao_Mercadologica classMerc in listClassMerc)
             {
@@ -953,16 +960,18 @@ namespace BLL
                 );
             }
 
-            // This filter does not exclude Apagado rows.
+            // This filter excludes Apagado rows.
             db.where = $@"({SqlFilter.equal(() => db.tbl.Produto__Codigo)} {classMercad}) AND
                            {SqlFilter.equal(() => db.tbl.TipoAdc)} AND
-                           {SqlFilter.equal(() => db.tbl.ProdutoAdicionalDR.ProdutoPrecoDR.TabelaPreco__Ide)}";
+                           {SqlFilter.equal(() => db.tbl.ProdutoAdicionalDR.ProdutoPrecoDR.TabelaPreco__Ide)} AND
+                           {SqlFilter.notEqual(() => db.tbl.Status)}";
 
             db.param.AddRange(new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Produto__Codigo), SqlDbType.VarChar, produto.Codigo),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.TipoAdc), SqlDbType.Int, Adc.MODELO_ADICIONAL.ADICIONAL.toInt()),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoAdicionalDR.ProdutoPrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, IdeTabelaPreco),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, Status.Apagado.toInt()),
             });
 
             return db.getAdicionaisPDV();
