@@ -187,9 +187,9 @@ namespace BLL
                     mensagem += "<br>Fantasia: " + selFilial.Fantasia;
 
                 mensagem += "<br>CNPJ: " + selFilial.CNPJ;
-                // datain and datafn are read with .Value here, so a call with no dates throws
-                // before the later subject check, which allows both to be missing.
-                mensagem += "<br>Período: " + datain.Value.ToShortDateString() + " até " + datafn.Value.ToShortDateString();
+                // datain and datafn may be missing here; a missing date is shown as empty, and the
+                // later subject check handles both being missing.
+                mensagem += "<br>Período: " + datain?.ToShortDateString() + " até " + datafn?.ToShortDateString();
                 mensagem += "<br>Usuário : " + Login.get.User.Apelido;
                 mensagem += "<br>Nome do computador: " + Login.get.Machine_Name;
                 mensagem += $@"<br><br>
@@ -231,7 +231,7 @@ namespace BLL
                 }
                 bodyTXT += Environment.NewLine;
                 bodyTXT += $"Razão Social: {selFilial.Razao}{Environment.NewLine}Fantasia: {selFilial.Fantasia}{Environment.NewLine}CNPJ: {selFilial.CNPJ}{Environment.NewLine}Período: "
-                    + datain.Value.ToShortDateString() + " até " + datafn.Value.ToShortDateString()
+                    + datain?.ToShortDateString() + " até " + datafn?.ToShortDateString()
                     + $"{Environment.NewLine}Usuário: {Login.get.User.Apelido}{Environment.NewLine}Nome do computador: {Login.get.Machine_Name}{Environment.NewLine}{Environment.NewLine}Em caso de dúvidas ou problemas na leitura dos arquivos ou relatórios entre em contato com o suporte:{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}- Nome: {p.Nome}{Environment.NewLine}- Email: {p.Email}{Environment.NewLine}"
                     + "-Telefone: " + p.Fone1 + $"{Environment.NewLine}{Environment.NewLine}Atenciosamente,{Environment.NewLine}{Environment.NewLine}{p.Nome}{Environment.NewLine}{Environment.NewLine}ps. E-mail enviado rallenormente pelo sistema E-Trade by Softvendor (softvendor.example), favor não responder.";
 
