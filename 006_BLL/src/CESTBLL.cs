@@ -243,11 +243,12 @@ namespace BLL
                 var regex = new Regex(@";(?=(?:[^""]*""[^""]*"")*(?![^""]*""))");
 
                 string[] itemCSV = regex.Split(item); 
-                itemCSV[nome] = itemCSV[nome].Trim('"'); // tira as aspas
+                if (itemCSV.Length > nome && nome.isGreaterThanEqualToZero())
+                    itemCSV[nome] = itemCSV[nome].Trim('"'); // tira as aspas
 
                 // Codes are stored with 7 digits, so "101" becomes "0000101". Values of 7 or more
                 // characters are left unchanged.
-                var codigoCsv = itemCSV[codigo].PadLeft(7, '0'); // 7 zeros antes do código
+                var codigoCsv = itemCSV.Length > codigo && codigo.isGreaterThanEqualToZero() ? itemCSV[codigo].PadLeft(7, '0') : ""; // 7 zeros antes do código
 
                 // get returns a new CEST when the code is unknown. save then gives it a new Guid
                 // and inserts it instead of updating.
