@@ -502,10 +502,9 @@ namespace BLL
                             writer.WriteString(item.COFINS_CST);
                             writer.WriteEndElement(); //CST
 
-                            // This test reads PIS_CST rather than COFINS_CST. The inner test,
-                            // however, reads COFINS_CST. When the two CSTs fall in different
-                            // groups, the COFINS detail follows the PIS classification.
-                            if (!cstNT_SN_PIS_COFINS.Any(i => i.Equals(item.PIS_CST)))
+                            // This test and the inner test both read COFINS_CST, so the COFINS
+                            // detail follows its own classification.
+                            if (!cstNT_SN_PIS_COFINS.Any(i => i.Equals(item.COFINS_CST)))
                             {
                                 if (!ClasseImpostoOperacao.cstPISCOFINS_Qtde_Sat.Any(i => i.Equals(item.COFINS_CST)))
                                 {
