@@ -305,11 +305,10 @@ namespace BLL
                 // Rows whose ex value parses to zero or less are stored with an empty Ex, so for
                 // example "0" and "" both look up the same record as a plain NCM with no
                 // exception.
-                int exportacao = valores[posicaoEx].toInt();
+                if (!posicaoCodigo.isGreaterThanEqualToZero() || valores.Length <= posicaoCodigo || valores[posicaoCodigo].isEmpty()) continue;
+                int exportacao = valores.Length > posicaoEx && posicaoEx.isGreaterThanEqualToZero() ? valores[posicaoEx].toInt() : 0;
                 string ex = exportacao.isGreaterThanZero() ? exportacao.ToString() : string.Empty;
-                // The record is looked up by NCM and Ex before the field guards below run, so a
-                // missing "codigo" or "ex" column makes this indexing throw before the length
-                // checks are ever reached.
+                // The record is looked up by NCM and Ex before the field guards below run.
                 obj = getByNcm(valores[posicaoCodigo], ex);
                 // Each field is copied only when its header column was found and the current line
                 // is long enough to hold it; otherwise the value already loaded from the database
