@@ -396,7 +396,7 @@ namespace BLL.CcmPedido
             // Sums the items with their add-ons, the delivery fee and the gifts. For example,
             // items of 30 plus a fee of 5 give 35.
             var valorTotalCPedidoSemTaxaEntrega =
-                (pedido.itens.Sum(i => (i.ValorUnit + i.adicionais.Sum(j => j.ValorUnit * j.Quantidade)) * i.Quantidade) + pedido.ValorTaxa)
+                (pedido.itens.Sum(i => (i.ValorUnit + (i.adicionais?.Sum(j => j.ValorUnit * j.Quantidade) ?? 0)) * i.Quantidade) + pedido.ValorTaxa)
                 + (pedido.brindes?.Sum(i => i.ValorUnit * i.Quantidade) ?? 0);
 
             if (valorTotalCPedidoSemTaxaEntrega.isLessThanEqualToZero()) throw new ExceptionFP("Total pedido não pode ser menor que 0,01. Num pedido: " + pedido.nroPedido);
