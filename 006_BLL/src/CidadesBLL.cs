@@ -102,8 +102,8 @@ namespace BLL
             // the synced Ide replaces it rather than leaving two rows for one city.
             if (!obj.Ide.Equals(c.Ide))
             {
-                string cidade = obj.Cidade.Replace("'", "''");
-                string uf = obj.UF.Replace("'", "''");
+                string cidade = obj.Cidade;
+                string uf = obj.UF;
                 db.where = "(" + SqlFilter.upperEqualOnlyField<int>(() => db.tbl.UF) + ") AND (" + SqlFilter.upperEqualOnlyField<int>(() => db.tbl.Cidade) + ")";
                 db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.UF), SqlDbType.VarChar, uf.ToUpper()), SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Cidade), SqlDbType.VarChar, cidade.ToUpper()) };
                 db.del();
@@ -348,7 +348,7 @@ namespace BLL
                     int parseIndexCodUF = 0;
                     int parseIndexCodCidade = 0;
                     if (Int32.TryParse(field[index_Cod_UF], out parseIndexCodUF) &&
-                        Int32.TryParse(field[index_Cod_UF], out parseIndexCodCidade))
+                        Int32.TryParse(field[index_Cod_Cidade], out parseIndexCodCidade))
                     {
                         // Loads any existing row with this UF and name, so a city already present
                         // is updated in place instead of being added again.
