@@ -104,9 +104,9 @@ namespace BLL
 
             ClasseImposto obj = getByCodigo(classeImposto.Codigo);
 
-            // Equal Ides mean there is nothing to move; this check also keeps the empty result of
+            // Equal Ides mean there is nothing to move; the empty check also keeps the empty result of
             // getByCodigo, when no local row has that Codigo, from being rewritten.
-            if (obj.Ide.Equals(classeImposto.Ide))
+            if (obj.Ide.isEmpty() || obj.Ide.Equals(classeImposto.Ide))
                 return;
 
             updateClasseImpostoIde(obj.Ide, classeImposto.Ide);
