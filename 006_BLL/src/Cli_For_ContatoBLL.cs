@@ -80,7 +80,7 @@ namespace BLL
                 db.update(obj);
 
             if (obj.Status.Equals(Status.Deletado.toInt()))
-                del(obj.Cli_For__Ide);
+                del(obj.Ide);
         }
 
 
@@ -106,7 +106,7 @@ namespace BLL
                 {
                     Cli_For_Contato c = get(ide);
                     c.Status = Status.Deletado.toInt();
-                    save(c, ide);
+                    save(c, c.Cli_For__Ide);
                 }
 
             }
