@@ -173,6 +173,8 @@ namespace BLL
                     obj.DataAlteracao = DateTime.Now;
                     save(obj);
                 }
+
+                DbHelper.get.Commit();
             }
             catch (Exception)
             {
