@@ -23,12 +23,13 @@ namespace BLL.Cnab.Cnab240.BB
             // Overwrites any bank name the caller set, so the file header always carries this text
             // in positions 103-132.
             cnab.Header.NomeBanco = "BANCO DO BRASIL S.A.";
-            // The file name is the current time to the second, so two calls within the same second
-            // target the same file name.
+            // The file name is the current time to the second; if a file with that name already
+            // exists, the name is taken again until the time moves on to a free one.
             string fileAux = DateTime.Now.ToString("yyMMddHHmmss");
-            // OpenOrCreate does not truncate: if the file already exists and is longer than the
-            // new content, its old tail stays after the written lines.
-            StreamWriter writer = new StreamWriter(new FileStream(caminho + "\\" + fileAux + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+            while (File.Exists(caminho + "\\" + fileAux + ".REM"))
+                fileAux = DateTime.Now.ToString("yyMMddHHmmss");
+            // Create truncates, so no old content can stay after the written lines.
+            StreamWriter writer = new StreamWriter(new FileStream(caminho + "\\" + fileAux + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
             string linha = bancoBrasilHeader(cnab.Header);
             writer.WriteLine(linha);
