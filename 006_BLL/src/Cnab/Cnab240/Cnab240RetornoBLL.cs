@@ -8,10 +8,12 @@ namespace BLL.Cnab.Cnab240
     public class Cnab240RetornoBLL
     {
         /// <summary>
-        /// These static fields carry header data from one line to later lines and keep it across
-        /// calls, so concurrent calls share and overwrite it.
+        /// These per-thread static fields carry header data from one line to later lines and are
+        /// reset at the start of each call.
         /// </summary>
+        [System.ThreadStatic]
         private static CnabRetorno cnabRetornoHeader = new CnabRetorno();
+        [System.ThreadStatic]
         private static CnabRetorno boleto = new CnabRetorno();
 
         /// <summary>
@@ -22,6 +24,9 @@ namespace BLL.Cnab.Cnab240
             string line;
 
             List<CnabRetorno> retorno = new List<CnabRetorno>();
+
+            cnabRetornoHeader = new CnabRetorno();
+            boleto = new CnabRetorno();
 
             while ((line = file.ReadLine()) != null)
             {
