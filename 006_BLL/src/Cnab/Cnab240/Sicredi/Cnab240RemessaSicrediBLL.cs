@@ -21,10 +21,10 @@ namespace BLL.Cnab.Cnab240.Sicredi
 
             string nomeArquivo = DateTime.Now.ToString("yyMMddHHmmss");
 
-            // FileMode.OpenOrCreate does not truncate, so if the name already exists, a shorter
-            // new content leaves stale trailing bytes. Encoding.Default is the machine's ANSI code
+            // FileMode.Create truncates a file that already has this name, so no earlier content
+            // remains. Encoding.Default is the machine's ANSI code
             // page, so accented names depend on that setting.
-            StreamWriter arq = new StreamWriter(new FileStream(caminho + @"\" + nomeArquivo + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+            StreamWriter arq = new StreamWriter(new FileStream(caminho + @"\" + nomeArquivo + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
             string codigoLinha;
 
             // Header
