@@ -20,7 +20,7 @@ namespace BLL.Cnab.Cnab400.Bradesco
             string numArquivo = "CB" + DateTime.Now.ToString("ddMMHH");
             try
             {
-                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
                 string linha = bradescoHeader(cnab.Header);
                 linhaCnab400.WriteLine(linha);
