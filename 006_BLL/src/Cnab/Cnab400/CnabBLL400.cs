@@ -98,7 +98,7 @@ namespace BLL.Cnab.Cnab400
                     DataSegundoDesconto = Tool.getDefaultDateTime(),
                     InfMulta = Cnab400Movimento.INFO_MULTA_SANTANDER.SemMulta.toStringDescription(),
                     PercentMulta = Login.get.Filial.Multa, //Valor percentual a ser aplicado
-                    ValorMulta = Login.get.Filial.Multa * bol.Valor_Final,
+                    ValorMulta = (Login.get.Filial.Multa * bol.Valor_Final) / 100,
                     ValOutraMoeda = 0,   //Valor do Outra Moeda
                     DataCobrancaMulta = bol.Vencimento.Add(carencia),   //Data para cálculo da multa
                     CodCarteiraRemessa = bol.ContaCorrenteCarteira.CarteiraRemessa,    //Código da carteira de remessa fornecido pelo banco
@@ -139,12 +139,11 @@ namespace BLL.Cnab.Cnab400
 
                 #region Multa 
                 // The fine record takes its own sequence number and is counted in the trailer's
-                // record count and total value, so the slip's value is added a second time.
+                // record count, but not in its total value.
                 if (codBancosMultaDepois.Contains(movimento.NumBanco))
                 {
                     numSeqRegistro++;
                     quantRegistros++;
-                    valorTotal += bol.Valor_Final;
                     Cnab400Multa multa = new Cnab400Multa()
                     {
                         CodRegistro = 2,
