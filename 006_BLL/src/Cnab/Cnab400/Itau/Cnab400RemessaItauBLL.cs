@@ -21,9 +21,9 @@ namespace BLL.Cnab.Cnab400.Itau
 
             try
             {
-                // OpenOrCreate does not truncate, so writing over an existing longer file leaves
-                // its old tail bytes after the new lines.
-                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                // Create truncates an existing file, so a rerun within the same hour replaces it
+                // entirely.
+                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
                 string linha = itauHeader(cnab.Header);
                 linhaCnab400.WriteLine(linha);
