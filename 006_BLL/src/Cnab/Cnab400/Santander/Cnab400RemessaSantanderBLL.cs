@@ -14,15 +14,15 @@ namespace BLL.Cnab.Cnab400.Santander
     public class Cnab400RemessaSantanderBLL
     {
         /// <summary>
-        /// Shares the per-second file naming and the OpenOrCreate behaviour of the Sicoob writer,
-        /// so the same name collisions apply.
+        /// Shares the per-second file naming and the Create behaviour of the Sicoob writer, so a
+        /// file with the same name is truncated before it is written.
         /// </summary>
         public static string processarArquivoSantander(Cnab400Layout cnab, string caminho)
         {
             var caminhoFileName = DateTime.Now.ToString("yyMMddHHmmss");
             try
             {
-                var linha = new StreamWriter(new FileStream(caminho + "\\" + caminhoFileName + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                var linha = new StreamWriter(new FileStream(caminho + "\\" + caminhoFileName + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
                 var lin = santanderHeader(cnab.Header);
                 linha.WriteLine(lin);
 
