@@ -24,9 +24,9 @@ namespace BLL.Cnab.Cnab400.Sicoob
             var caminhoFileName = DateTime.Now.ToString("yyMMddHHmmss");
             try
             {
-                // OpenOrCreate does not truncate, so if a longer file with this name already
-                // exists, its tail stays after the new lines.
-                var linha = new StreamWriter(new FileStream(caminho + "\\" + caminhoFileName + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                // Create truncates any existing file with this name, so none of its old
+                // content stays after the new lines.
+                var linha = new StreamWriter(new FileStream(caminho + "\\" + caminhoFileName + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
                 var lin = sicoobHeader(cnab.Header);
                 linha.WriteLine(lin);
 
