@@ -575,7 +575,8 @@ namespace BLL.Configs
                     File.Create(pathGourmetConfig).Close();
                 }
 
-                XmlTextWriter xmlTextWriter = new XmlTextWriter(pathGourmetConfig, null);
+                using (XmlTextWriter xmlTextWriter = new XmlTextWriter(pathGourmetConfig, null))
+                {
                 xmlTextWriter.WriteStartDocument();
                 xmlTextWriter.Formatting = Formatting.Indented;
                 xmlTextWriter.WriteComment("Arquivo utilizado para configurações padrão de abertura do PDV Gourmet");
@@ -616,6 +617,7 @@ namespace BLL.Configs
 
                 xmlTextWriter.WriteEndElement();
                 xmlTextWriter.Close();
+                }
             }
             catch (Exception e)
             {
