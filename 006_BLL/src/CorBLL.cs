@@ -156,11 +156,14 @@ namespace BLL
 
             db.where = "(" +
                             SqlFilter.notEqual(() => db.tbl.Status) +
+                        ") AND (" +
+                            SqlFilter.notEqual(() => db.tbl.Codigo) +
                         ")";
 
             db.param = new List<SqlParameter>()
                {
                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Dellete.toInt()),
+                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, 9999),
                };
 
             return db.getLast() + 1;
