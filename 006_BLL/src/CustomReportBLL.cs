@@ -50,7 +50,7 @@ namespace BLL {
         public static void isValidComandoSql(string sql) {
             if (sql.isEmpty())
                 throw new Exception("O comando para o relatório é obrigatório.");
-            var words = Regex.Replace(sql, @"\t|\n|\r|;|,", " ").Split(' ').ToList();
+            var words = Regex.Replace(sql, @"\s|;|,|\(|\)|--|/\*|\*/", " ").Split(' ').ToList();
             foreach (var word in words)
                 foreach (var forbidden in CustomReport.Forbidden)
                     if (word.equalsIgnoreCaseAccents(forbidden))
