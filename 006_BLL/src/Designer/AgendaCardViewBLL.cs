@@ -16,13 +16,13 @@ namespace BLL.Designer {
     /// </summary>
     public class AgendaCardViewBLL {
         /// <summary>
-        /// Static field, so the range is fixed when the class first loads. In a session left open
-        /// past midnight, "yesterday" stays the day the class loaded.
+        /// Static field, set again to the previous calendar day each time the cards are listed.
         /// </summary>
         private static DateRange dateRange = new DateRange(DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddDays(-1));
 
         public static List<AgendaCardView> listDiaDeOntem() {
             var listAgendaCardView = new List<AgendaCardView>();
+            dateRange = new DateRange(DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddDays(-1));
 
             // Default dates and a blank employee are passed as the filters here; the first boolean
             // flags select which cash sessions are listed.
