@@ -120,9 +120,9 @@ namespace BLL
             List<Attachment> attachment_list = new List<Attachment>();
             string xmlFull = mov.Dados_NFe.getXML_Full;
 
-            // The XML is encoded as ASCII, so any non-ASCII character in it becomes '?' in the
+            // The XML is encoded as UTF-8, so accented characters are kept in the
             // attachment.
-            MemoryStream ms_xml = new MemoryStream(Encoding.ASCII.GetBytes(xmlFull));
+            MemoryStream ms_xml = new MemoryStream(Encoding.UTF8.GetBytes(xmlFull));
             attachment_list.Add(new Attachment(ms_xml, mov.getNomeXmlFileExport() + ".xml", "application/xml"));
 
             // PDF pode ser nota, nfse ou mdfe
