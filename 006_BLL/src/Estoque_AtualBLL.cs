@@ -224,9 +224,8 @@ namespace BLL
             if (!Login.get.IsSyncBridge)
                 o.Data_Alteracao = DateTime.Now;
 
-            // The lookup uses the logged-in branch, not o.Filial, and passes o.Ide as the product
-            // Ide.
-            Estoque_Atual estoqueRegistrado = Estoque_AtualBLL.get(Entity.Login.get.Filial.Codigo, o.Ide, o.ProdutoGrade__Ide);
+            // The lookup uses the row's branch and product Ide.
+            Estoque_Atual estoqueRegistrado = Estoque_AtualBLL.get(o.Filial, o.Produto__Ide, o.ProdutoGrade__Ide);
 
             if (!o.Ide.Equals(estoqueRegistrado.Ide))
                 db.Delete(
@@ -1274,8 +1273,8 @@ namespace BLL
             if (limit && (dataFn == default(DateTime?) || dataFn == new DateTime(1900, 1, 1)) || dataFn == null)
                 dataFn = DateTime.Now;
 
-            // dataIn.Value throws when dataIn is null.
-            return db.listInventario(expression, tabela, tabela2, limit, dataIn.Value, dataFn.Value);
+            // A missing start date falls back to the 1900-01-01 placeholder.
+            return db.listInventario(expression, tabela, tabela2, limit, dataIn ?? new DateTime(1900, 1, 1), dataFn.Value);
         }
 
         /// <summary>
@@ -1367,12 +1366,12 @@ namespace BLL
                 else if (periodoAlteracao.StartDate.isNotDefaultDate())
                 {
                     repository.where += " AND " + SqlFilter.greaterEqual(() => repository.tbl.ProdutoDR.Ultima_Alteracao) + " ";
-                    repository.param.Add(SqlDbParameter.create(SqlFilter.get(() => repository.tbl.ProdutoDR.Ultima_Alteracao, "IN"), System.Data.SqlDbType.DateTime, periodoAlteracao.StartDate.Date));
+                    repository.param.Add(SqlDbParameter.create(SqlFilter.get(() => repository.tbl.ProdutoDR.Ultima_Alteracao), System.Data.SqlDbType.DateTime, periodoAlteracao.StartDate.Date));
                 }
                 else if (periodoAlteracao.EndDate.isNotDefaultDate())
                 {
                     repository.where += " AND " + SqlFilter.lessEqual(() => repository.tbl.ProdutoDR.Ultima_Alteracao) + " ";
-                    repository.param.Add(SqlDbParameter.create(SqlFilter.get(() => repository.tbl.ProdutoDR.Ultima_Alteracao, "FN"), System.Data.SqlDbType.DateTime, periodoAlteracao.EndDate.endOfDay()));
+                    repository.param.Add(SqlDbParameter.create(SqlFilter.get(() => repository.tbl.ProdutoDR.Ultima_Alteracao), System.Data.SqlDbType.DateTime, periodoAlteracao.EndDate.endOfDay()));
                 }
             }
 
