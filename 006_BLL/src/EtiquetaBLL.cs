@@ -203,7 +203,7 @@ namespace BLL
                 throw new ExceptionFP("Salve a transferência.");
             if (transferencia.TransferenciaProdutoOnlyNaoCancelado.Count.isZero())
                 throw new ExceptionFP("A transferência não possui produtos associados.");
-            foreach (var item in transferencia.Transferencia_Produtos)
+            foreach (var item in transferencia.TransferenciaProdutoOnlyNaoCancelado)
             {
                 if (!DesabilitarGeracaoEtiquetaRelacionado && item.Produto.Relacionado_Ide.isNotEmpty())
                     item.Produto.Relacionados = ProdutoBLL.listRelacionadosForEtiquetas(item.Produto);
