@@ -137,9 +137,10 @@ namespace BLL
         public static void save(Filial obj, bool create = false, bool firstSyncBridge = false)
         {
             isValid(obj, create, firstSyncBridge);
-            // The change date is stamped after validation so that the Bridge date-range sync
-            // (getToBridge, listAllBridge) picks up this branch.
-            obj.Data_Alteracao = DateTime.Now;
+            // Outside a Bridge sync, the change date is stamped after validation so that the Bridge
+            // date-range sync (getToBridge, listAllBridge) picks up this branch.
+            if (!Entity.Login.get.IsSyncBridge)
+                obj.Data_Alteracao = DateTime.Now;
 
             var db = new FilialDAL();
             if (valNotExists(obj))
