@@ -98,9 +98,6 @@ namespace BLL
         public static List<Filial_Foto> listLogoFilialByCodigo(List<int> listCodigo)
         {
             var db = new DAL.Filial_FotoDAL();
-            // Only Filial and Foto are selected, so the other properties of the returned objects
-            // are not loaded from the database.
-            db.select = string.Format("{0}, {1}", db.tbl.Filial, db.tbl.Foto);
             db.where = "(" + SqlFilter.inForInt<int>(() => db.tbl.Filial, listCodigo) + ")";
             return db.list();
         }
