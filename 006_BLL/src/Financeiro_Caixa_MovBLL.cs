@@ -861,7 +861,7 @@ namespace BLL
                 financeiroCaixa.Usuario_Caixa = funcionarioOperacional;
                 financeiroCaixa.Movimento_Filial = 0;
                 financeiroCaixa.Movimento_Sequencia = 0;
-                financeiroCaixa.Tipo_Movimentacao = Entity.Financeiro_Caixa.TIPO_MOVIMENTACAO.SaidaTeclado.toStringDescription();
+                financeiroCaixa.Tipo_Movimentacao = Entity.Financeiro_Caixa.TIPO_MOVIMENTACAO.EntradaTeclado.toStringDescription();
                 financeiroCaixa.Data = DateTime.Now;
                 financeiroCaixa.Descricao = descricao;
                 financeiroCaixa.Dinheiro = dinheiro.toPositiveValue();
