@@ -199,11 +199,11 @@ namespace BLL
             {
                 var db = new FormaPagamentoDAL();
                 isValidDelete(pk);
-                CommonBLL.valPermissao(Tela.Classe, Tipo.Apagar);
+                CommonBLL.valPermissao(Tela.Forma_Pagamento, Tipo.Apagar);
                 DbHelper.get.BeginTransaction();
                 // The log row is written inside the same transaction, so it disappears if the
                 // delete rolls back.
-                LogBLL.save(Tipo.Apagar, Tela.Classe.logApagou(pk.ToString()), Tela.Forma_Pagamento);
+                LogBLL.save(Tipo.Apagar, Tela.Forma_Pagamento.logApagou(pk.ToString()), Tela.Forma_Pagamento);
 
                 if(Login.get.BridgeOn==false)
                 {
@@ -248,7 +248,7 @@ namespace BLL
 
         public static List<FormaPagamento> listOnlyAtivo(string searchDescricao, bool filtrarTef)
         {
-            return listJoin(searchDescricao, true,filtrarTef);
+            return listJoin(searchDescricao, false,filtrarTef);
         }
 
         /// <summary>
