@@ -35,7 +35,7 @@ namespace BLL
             if (obj.Ide.isEmpty()) throw new ExceptionFP("Ide é obrigatório.");
             if (obj.FormaPagamento__Ide.isEmpty()) throw new ExceptionFP("Parcela sem forma de pagamento relacionada.");
             if (obj.Parcela.isLessThanEqualToZero()) throw new ExceptionFP("Número de parcela inválido.");
-            if ((obj.JurosValor.isGreaterThanZero() || obj.JurosPerc.isGreaterThanZero()) && obj.JurosTipo.Equals(FormaPagamentoParcela.JUROS_TIPO.VALOR.toInt())) throw new ExceptionFP("Tipo de desc/juros obrigatório na parcela.");
+            if ((obj.JurosValor.isGreaterThanZero() || obj.JurosPerc.isGreaterThanZero()) && obj.JurosTipo.isZero()) throw new ExceptionFP("Tipo de desc/juros obrigatório na parcela.");
         }
         public static void save(FormaPagamentoParcela obj)
         {
