@@ -285,12 +285,12 @@ namespace BLL
         internal static void delByRelacionadoDivergente(Produto obj)
         {
             FotoDAL db = new FotoDAL();
-            // Removes the row whose Ide equals the product's Ide when its RelacionadoIde differs
+            // Removes the rows whose Tabela__Ide equals the product's Ide when their RelacionadoIde differs
             // from the product's current Foto__RelacionadoIde.
-            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) + " AND\r\n                          " + SqlFilter.notEqualOnlyField(() => db.tbl.RelacionadoIde);
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Tabela__Ide) + " AND\r\n                          " + SqlFilter.notEqualOnlyField(() => db.tbl.RelacionadoIde);
             db.param = new List<SqlParameter> 
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tabela__Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.RelacionadoIde), System.Data.SqlDbType.UniqueIdentifier, obj.Foto__RelacionadoIde)
             };
             db.del();
