@@ -111,11 +111,14 @@ namespace BLL
                 }
                 else
                 {
-                    // get filters out inactive groups, so a group that is already inactive comes
-                    // back from here and the next line depends on what get returns in that case.
-                    Grupo o = get(pk);
-                    o.Status = (int)Status.Inativo;
-                    save(o);
+                    // getWithFoto filters out inactive groups, so a group that is already inactive
+                    // comes back blank (Codigo 0) and is left as it is.
+                    Grupo o = getWithFoto(pk);
+                    if (o.Codigo.isNotZero())
+                    {
+                        o.Status = (int)Status.Inativo;
+                        save(o);
+                    }
                 }
 
                 DbHelper.get.Commit();
