@@ -12,6 +12,8 @@ using Util.Extensions;
 namespace BLL.Ifood {
     public class OptionGroupIfoodBLL {
 
+        private static readonly HashSet<string> gruposInseridos = new HashSet<string>();
+
         public static void syncComplementos(List<Adicional> listAdicionais) {
 
             IfoodBLL.insertLog("> Iniciando sincronia Option-Groups...", true);
@@ -21,8 +23,9 @@ namespace BLL.Ifood {
                 // Distinct marketplace ids of parent products; items whose parent has no IdIfood
                 // are left out, so their option groups are never looked up again below.
                 List<string> codigosProdutoPai = listAdicionais.Where(i => i.Produto.IdIfood.isNotEmpty()).Select(i => i.Produto.IdIfood.ToString()).Select(i => i).GroupBy(i => i).Select(i => i.FirstOrDefault()).ToList();
-                // Each add-on is handled one at a time, so a group shared by several parents is
-                // sent once per add-on, and each send uses that parent's Adicional_Max.
+                // Each add-on is handled one at a time; a new group shared by several parents is
+                // posted only once per sync, and each send uses that parent's Adicional_Max.
+                gruposInseridos.Clear();
                 foreach (Adicional adicional in listAdicionais) {
                     createLinkWithProdutoPai(adicional);
                     createLinkWithComplemento(adicional);
@@ -51,10 +54,10 @@ namespace BLL.Ifood {
         static void createLinkWithProdutoPai(Adicional adicional) {
             List<OptionGroupResponse> ListOptionGroups = listOptionGroups(adicional.Produto.IdIfood.ToString());
             // Update only when the group has a stored id and the marketplace already lists it
-            // under this parent; otherwise a new group is posted.
+            // under this parent; otherwise a new group is posted, unless already posted in this sync.
             if (adicional.ProdutoAdicional.Classificacao_Mercadologica.IdIfood.isNotEmpty() && ListOptionGroups.Any(i => i.externalCode.Equals(adicional.ProdutoAdicional.Classificacao_Mercadologica.Ide.ToString())))
                 updateOptionGroup(adicional.ProdutoAdicional.Classificacao_Mercadologica, adicional.Produto.Adicional_Max);
-            else
+            else if (gruposInseridos.Add(adicional.ProdutoAdicional.Classificacao_Mercadologica.Ide.ToString()))
                 insertOptionGroup(adicional.ProdutoAdicional.Classificacao_Mercadologica, adicional.Produto.Adicional_Max);
 
             // Linking is skipped when the parent already holds this group, so a second run adds no
