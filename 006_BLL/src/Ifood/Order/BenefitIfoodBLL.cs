@@ -13,14 +13,15 @@ namespace BLL.Ifood.Order {
             // Benefits with zero value are skipped.
             foreach (OrderBenefit benefit in benefits.Where(i => i.value.isNotZero())) {
                 // Restaurant discounts: the marketplace's share is booked as a payment in the
-                // coupon form; otherwise the merchant's share is spread over the products.
+                // coupon form; the merchant's share is spread over the products.
                 if (benefit.target.Equals(OrderBenefit.TARGET.RESTAURANT.toStringDescription())) {
                     //PAGAMENTO PELO IFOOD
                     if (benefit.sponsorshipValues.IFOOD.isNotZero()) {
                         MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.VENDA,
                             false, false, false, Login.get.Bridge.FormaPagamentoIfoodCupom, benefit.sponsorshipValues.IFOOD, true);
                         //PAGAMENTO PELA EMPRESA
-                    } else if (benefit.sponsorshipValues.MERCHANT.isNotZero()) {
+                    }
+                    if (benefit.sponsorshipValues.MERCHANT.isNotZero()) {
                         decimal benefitValue = benefit.sponsorshipValues.MERCHANT;
                         // Fraction of the product total, e.g. 5 off 50 gives 0.1. A product total
                         // of zero throws DivideByZeroException.
