@@ -82,7 +82,7 @@ namespace BLL.Ifood.Order {
                         subItens.Remove(subItem);
                     }
 
-                    foreach (var subItem in item.subItems.Where(i => listProduto.Where(j => j.Classificacao_Mercadologica__Ide.isNotEmpty() && !produtoPrincipal.Combinado_Classificacao__Ide.Equals(j.Classificacao_Mercadologica__Ide) || j.Classificacao_Mercadologica__Ide.isEmpty()).Select(j => j.Codigo).ToList().Contains(i.externalCode))) {
+                    foreach (var subItem in subItens.ToList().Where(i => listProduto.Where(j => j.Classificacao_Mercadologica__Ide.isNotEmpty() && !produtoPrincipal.Combinado_Classificacao__Ide.Equals(j.Classificacao_Mercadologica__Ide) || j.Classificacao_Mercadologica__Ide.isEmpty()).Select(j => j.Codigo).ToList().Contains(i.externalCode))) {
                         var produto = listProduto.FirstOrDefault(i => i.Codigo.Equals(subItem.externalCode)) ?? Login.get.Bridge.ProdutoIfood;
                         if (!produto.Adicional) continue;
                         
