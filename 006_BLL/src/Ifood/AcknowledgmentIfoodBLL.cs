@@ -22,13 +22,19 @@ namespace BLL.Ifood
             saveAcknowledgmets(listPolling);
 
             List<MovimentoDeliveryIfoodConhecimento> listAcknowledgment = MovimentoDeliveryIfoodConhecimentoBLL.list();
+            // New orders whose read failed with a server error or not found are left out of the
+            // acknowledgment below, so they are read again on the next run.
+            var listNaoLidos = new List<MovimentoDeliveryIfoodConhecimento>();
 
             foreach (MovimentoDeliveryIfoodConhecimento acknowledgment in listAcknowledgment)
             {
                 if (acknowledgment.Tipo.Equals(TIPO_EVENTO.CANCELLATION_REQUEST_REQUESTED.toInt()))
                     OrderIfoodBLL.cancelaMovimentoByOrder(acknowledgment.CorrelationId);
                 else if (acknowledgment.Tipo.Equals(TIPO_EVENTO.PLACED.toInt()))
-                    OrderIfoodBLL.createMovimentoByOrder(acknowledgment.CorrelationId);
+                {
+                    try { OrderIfoodBLL.createMovimentoByOrder(acknowledgment.CorrelationId); }
+                    catch (ApiIfood.ApiRequestException ex) when (ex.HTTPStatusCode == 500 || ex.HTTPStatusCode == 404) { listNaoLidos.Add(acknowledgment); }
+                }
                 else if (acknowledgment.Tipo.Equals(TIPO_EVENTO.PICKED_UP.toInt()))
                 {
                     Movimento mov = MovimentoBLL.getByReferenceIfood(acknowledgment.CorrelationId);
@@ -38,9 +44,9 @@ namespace BLL.Ifood
                 }
             }
 
-            // Every listed event is acknowledged, including events whose type matched none of the
-            // branches above.
-            var listAcknowledgmetIfood = listAcknowledgment.Select(i => i.IdIfood).ToList();
+            // Every listed event but the unread orders is acknowledged, including events whose type
+            // matched none of the branches above.
+            var listAcknowledgmetIfood = listAcknowledgment.Except(listNaoLidos).Select(i => i.IdIfood).ToList();
 
             new AcknowledgmentProvider().postAcknowledgment(new AcknowledgmentRequest().createRequest(listAcknowledgmetIfood));
 

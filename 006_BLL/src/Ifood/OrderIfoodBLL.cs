@@ -22,10 +22,12 @@ namespace BLL.Ifood
         /// </summary>
         public static void createMovimentoByOrder(string correlationId)
         {
+            // The order is read before the try, so a failed read reaches the caller, which leaves
+            // the event unacknowledged to be read again on the next run.
+            OrderResponse orderResponse = getOrder(correlationId);
+
             try
             {
-                OrderResponse orderResponse = getOrder(correlationId);
-
                 Movimento movimento = new Movimento()
                 {
                     Ide = System.Guid.NewGuid(),
@@ -67,8 +69,9 @@ namespace BLL.Ifood
                     string.Format("HttpResponse:{0}", HttpStatusCode.NotFound.toInt())
                 };
 
-                // Conflict, server error and not found responses end the call quietly; the event
-                // is still acknowledged by the caller, so it is not retried.
+                // Conflict, server error and not found responses after the read end the call
+                // quietly; the event is still acknowledged by the caller, so a sale already saved
+                // is not made again.
                 if (listMessage.Any(i => ex.Message.Contains(i)))
                     return;
 
