@@ -148,9 +148,9 @@ namespace BLL.Imendes
 
                         if (grupoResponse.ncm.removeCaracteresExcetoOnlyNumero().isNotEmpty())
                             produto.NCM = grupoResponse.ncm.removeCaracteresExcetoOnlyNumero();
-                        // This tests the group-level CEST, not cestFromResponse. When only the
-                        // state rule carries a CEST, the product's CEST is left unchanged here.
-                        if (grupoResponse.cest.removeCaracteresExcetoOnlyNumero().isNotEmpty())
+                        // This tests cestFromResponse, so a CEST from either the state rule or the
+                        // group is applied to the product.
+                        if (cestFromResponse.isNotEmpty())
                         {
                             // The created CEST id is kept in cestIde, so the other products in the
                             // same group reuse it instead of inserting duplicates.
