@@ -441,21 +441,21 @@ namespace BLL.Label
 
         public static void printEtiquetaArgox(Entity.Produto obj, Entity.Produto obj2, Entity.Produto obj3, int qtde, bool imprimePreco, TIPO_ETIQUETA_ARGOX tipoImpressao)
         {
-            // The qtde argument is not forwarded here: every layout is printed with a count of 1,
+            // The qtde argument is forwarded to every layout,
             // and an unlisted tipoImpressao prints nothing.
             switch (tipoImpressao)
             {
                 case TIPO_ETIQUETA_ARGOX.L34A23C3:
-                    printEtiquetaL34A23C3(obj, obj2, obj3, 1, imprimePreco);
+                    printEtiquetaL34A23C3(obj, obj2, obj3, qtde, imprimePreco);
                     break;
                 case TIPO_ETIQUETA_ARGOX.L27A14C3:
-                    printEtiquetaL27A14C3(obj, obj2, obj3, 1, imprimePreco);
+                    printEtiquetaL27A14C3(obj, obj2, obj3, qtde, imprimePreco);
                     break;
                 case TIPO_ETIQUETA_ARGOX.L33A22C3:
-                    printEtiquetaL33A22C3(obj, obj2, obj3, 1);
+                    printEtiquetaL33A22C3(obj, obj2, obj3, qtde);
                     break;
                 case TIPO_ETIQUETA_ARGOX.L105A30:
-                    printEtiquetaL105A30(obj, 1);
+                    printEtiquetaL105A30(obj, qtde);
                     break;
             }
                 
