@@ -104,7 +104,7 @@ namespace BLL
 
                 // A missing remote record (empty Ide), or the same Ide, means a plain save is
                 // enough.
-                if (mde.Ide.isEmpty() || obj.Id.Equals(mde.Ide))
+                if (mde.Ide.isEmpty() || obj.Ide.Equals(mde.Ide))
                     save(obj);
                 else
                 {
