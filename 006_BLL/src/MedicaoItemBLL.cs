@@ -150,7 +150,7 @@ namespace BLL
                     db.where += " AND ((" + like(() => db.tbl.Ide) + @")
                         OR (" + like(() => db.tbl.Id) + "))";
                     db.param.Add(create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(create(SqlFilter.get(() => db.tbl.Id), SqlDbType.Int, search_criteria + "%"));
+                    db.param.Add(create(SqlFilter.get(() => db.tbl.Id), SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 
