@@ -65,15 +65,15 @@ namespace BLL.Mercos
             logHistory += $"{step}{"> Upload das tabelas..."}{Environment.NewLine}";
             worker.ReportProgress(10);
             workerMercos.ReportProgress(10);            
-            // uploads and downloads return Tasks that are not awaited. Their bodies contain no
-            // await, so they still run to completion before the next line.
-            uploads(workerMercos);
+            // uploads and downloads return Tasks that are waited on here, so their errors surface.
+            // Their bodies contain no await, so they still run to completion before the next line.
+            uploads(workerMercos).GetAwaiter().GetResult();
 
             step++;
             logHistory += $"{step}{"> Download das tabelas..."}{Environment.NewLine}";
             worker.ReportProgress(10);
             workerMercos.ReportProgress(10);
-            downloads(workerMercos);
+            downloads(workerMercos).GetAwaiter().GetResult();
 
             logHistory += $"{step}{getMensagemFimSincronia()}";
             // step is static and shared, so it is reset here to make the next run number its log
