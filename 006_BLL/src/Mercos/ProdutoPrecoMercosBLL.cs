@@ -83,10 +83,10 @@ try
                            {SqlField.get(()=>db.tbl.ProdutoDR.IdMercos)}";
             db.join = $@"{SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.TabelaPrecoDR.TABLE_ALIAS, () => db.tbl.TabelaPreco__Ide, () => db.tbl.TabelaPrecoDR.Ide, db.tbl.TABLE_ALIAS)}
                          {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Codigo, () => db.tbl.ProdutoDR.Codigo, "")}";
-            // Rows qualify only when changed inside the sync date range, of unit type, marked for
-            // web sync, not ignored, and where both the product and the active non-cost price
-            // table already carry a platform id; otherwise the request would have no parent to
-            // point at.
+            // Rows qualify only when changed inside the sync date range, not of service type (as in
+            // the product upload), marked for web sync, not ignored, and where both the product and
+            // the active non-cost price table already carry a platform id; otherwise the request
+            // would have no parent to point at.
             db.where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao)} AND
                           {SqlFilter.notEqual(() => db.tbl.ProdutoDR.Tipo)} AND
                           {SqlFilter.equal(() => db.tbl.ProdutoDR.SincronizaWeb)} AND
@@ -99,7 +99,7 @@ try
             {
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime,MercosBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime,MercosBLL.DateRangeToSync.EndDate),
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Tipo), System.Data.SqlDbType.VarChar,Produto.TIPO.Unidade.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Tipo), System.Data.SqlDbType.VarChar,Produto.TIPO.SERVIÇO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.SincronizaWeb), System.Data.SqlDbType.Bit,true),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.IdMercos), System.Data.SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Status), System.Data.SqlDbType.Int, Registro.Status.Ignorado.toInt()),
