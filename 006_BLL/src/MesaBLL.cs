@@ -468,7 +468,7 @@ namespace BLL
             // movement, if any, is not FECHADA.
             db.where += @" AND " + SqlFilter.equal(() => db.tbl.Efetivado) + @" 
                             AND " + SqlFilter.equal(() => db.tbl.Desefetivado) + @"
-                            AND " + SqlFilter.notEqual(() => db.tbl.Movimento_MesaDR.StatusMesa);
+                            AND (" + SqlFilter.notEqual(() => db.tbl.Movimento_MesaDR.StatusMesa) + @" OR " + SqlFilter.isNull(() => db.tbl.Movimento_MesaDR.StatusMesa) + ")";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, false));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, false));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.StatusMesa), SqlDbType.Int, (int)Movimento_Mesa.STATUS_MESA.FECHADA));
