@@ -148,7 +148,7 @@ namespace BLL
 			{
 				// Status codes treated as denied. Case 3 requires them, and case 4 excludes them
 				// so denied documents never show up as offline.
-				var Denegada = new List<int>() { 100, 150, 6000 };
+				var Denegada = new List<int>() { 110, 301, 302, 303 };
 
 				switch (parameter.Status)
 				{
