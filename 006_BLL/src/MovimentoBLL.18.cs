@@ -162,9 +162,9 @@ namespace BLL
                 && movimento.isNotOnlyTroca() && !movimento.ModoTroca)
                 ProdutoBLL.validBaixarEstoque(produto, estoqueAtual, qtde, composicao, valorFinalFixado, valorUnitItem);
 
-            // These three branches are exclusive: block flags are checked only outside
-            // sync-bridge; during sync-bridge only the search-type check runs when tipoBusca is
-            // given, otherwise the editable/receiving/kit checks run.
+            // Block flags are checked only outside sync-bridge, and kits without allowKit are
+            // refused only during sync-bridge; the search-type check runs when tipoBusca is given,
+            // and the editable/receiving checks always run.
             if (!Login.get.IsSyncBridge)
             {
                 if (produto.Bloqueado)
@@ -178,19 +178,18 @@ namespace BLL
                 if (produto.BloqueadoParaVenda && movimento.Operacao.Tipo.Equals(TIPO.SAIDA.toStringDescription()))
                     throw new ExceptionFP("O produto selecionado está bloqueado para movimentos de venda.");
             }
-            else if (tipoBusca.HasValue)
+            if (tipoBusca.HasValue)
             {
                 if ((tipoBusca.Equals(Enumerators.TipoBuscaProduto.PRODUTOS) && produto.isServico())
                     || (tipoBusca.Equals(Enumerators.TipoBuscaProduto.SERVICOS) && produto.isNotServico()))
                     throw new ExceptionFP("O produto não pode ser adicionado pois seu tipo está incorreto.");
             }
-            else
             {
                 if (movimento.isNotEditable)
                     throw new ExceptionFP("Movimento já efetivado.");
                 else if (movimento.ModoRecebimento)
                     throw new ExceptionFP("Movimento em modo recebimento.");
-                else if (!allowKit && (produto.UtilizaKit || produto.Combinado))
+                else if (Login.get.IsSyncBridge && !allowKit && (produto.UtilizaKit || produto.Combinado))
                     throw new ExceptionFP("Não é permitido lançamento de Kit.");
             }
 
@@ -461,7 +460,7 @@ namespace BLL
                         // Ingredients are validated with price checks skipped, insumo sale allowed
                         // and kits allowed, passing the ingredient so a status -1 ingredient may
                         // be blocked.
-                        old_validAddOutgoingItem(item.Produto, movimento, vendedor, valorTotal, permiteSaidaSemEstoque, false, qtde, estAtual, composicao, true, true, null, item, 0, null, true);
+                        old_validAddOutgoingItem(item.Produto, movimento, vendedor, valorTotal, permiteSaidaSemEstoque, false, item.Qtde * mvtoProduto.Qtde, estAtual, composicao, true, true, unitOfWork, item, 0, null, true);
                     }
 
                     // Ingredient lines point to the parent line through Movimento__Ide and
