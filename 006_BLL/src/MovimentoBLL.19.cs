@@ -146,18 +146,17 @@ namespace BLL
                 {
                     foreach (var prod in selMov.Produtos)
                     {
-                        // The parent price is reset from its own price table before the extras'
-                        // differences are added, so they are applied once per pass.
+                        // The parent price is reset from its own price table before the prices of
+                        // its "com" extras, the ones added onto it, are added, so they are applied once per pass.
                         prod.Valor_Unit = prod.Produto.getPrecoTabela(prod.Tabela_Preco__Ide);
-                        foreach (Movimento_Produto adi in prod.Adicionais)
+                        foreach (Movimento_Produto adi in prod.AdicionaisTipoComNaoCancelados)
                         {
-                            decimal vl_adi_temp = adi.Valor_Unit;
                             // Extras are repriced with the parent's price table, not their own.
                             decimal vl_adi_unit_recalc = adi.Produto.getPrecoTabela(prod.Tabela_Preco__Ide);
-                            // Each extra's price change is folded into the parent's unit price.
-                            // Example: an extra at 2.00 now priced 2.50 with Qtde 3 adds 1.50 to
+                            // Each extra's recalculated price is folded into the parent's unit price.
+                            // Example: an extra now priced 2.50 with Qtde 3 adds 7.50 to
                             // the parent's Valor_Unit.
-                            decimal acresc_adi = (vl_adi_unit_recalc - vl_adi_temp) * adi.Qtde;
+                            decimal acresc_adi = vl_adi_unit_recalc * adi.Qtde;
                             prod.Valor_Unit += acresc_adi;
                         }
                         // Both totals are rounded to 2 places with midpoint away from zero, so
