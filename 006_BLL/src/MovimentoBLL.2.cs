@@ -316,6 +316,7 @@ namespace BLL
             // An external unit of work is used as it is, and this method then never begins,
             // commits or rolls it back. Only a unit created here is managed locally.
             var unit = unitExterno == null ? new UnitOfWork() : unitExterno;
+            var sequenciaOriginal = o.Sequencia;
             try
             {
                 if (unitExterno == null)
@@ -395,6 +396,7 @@ namespace BLL
             }
             catch
             {
+                o.Sequencia = sequenciaOriginal;
                 if (unit != null && unitExterno == null)
                     unit.Rollback();
                 throw;
@@ -436,6 +438,7 @@ namespace BLL
                 obj.SenhaPedido = geraSenhaPedido(obj);
 
             obj.calcTotais();
+            var sequenciaOriginal = obj.Sequencia;
             try
             {
                 isValid(obj, validaValor, false);
@@ -502,6 +505,7 @@ namespace BLL
             }
             catch
             {
+                obj.Sequencia = sequenciaOriginal;
                 throw;
             }
         }
@@ -579,6 +583,7 @@ namespace BLL
 
         public static void saveToBridge(Movimento mov, Boolean fromServer = false)
         {
+            var sequenciaOriginal = mov.Sequencia;
             try
             {
                 DbHelper.get.BeginTransaction();
@@ -611,6 +616,7 @@ namespace BLL
             }
             catch (Exception)
             {
+                mov.Sequencia = sequenciaOriginal;
                 DbHelper.get.Rollback();
                 throw;
             }
