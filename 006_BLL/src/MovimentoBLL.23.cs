@@ -626,7 +626,7 @@ namespace BLL
 
                 List<object[]> listFormatado = listLinha
                                                 .GroupBy(o => o[0])
-                                                .Select(g => new object[] { g.Key, g.Sum(x => x[1].toInt()) })
+                                                .Select(g => new object[] { g.Key, g.Sum(x => x[1].toDecimalUs()) })
                                                 .ToList();
 
                 int iTotal = listFormatado.Count();
@@ -644,7 +644,7 @@ namespace BLL
                     {
                         if (!produto.Fabricado)
                         {
-                            produto.QtdeColetada = iLinha[1].ToString().toDecimal();
+                            produto.QtdeColetada = iLinha[1].toDecimal(",", ".");
 
                             listColetor.Add(produto);
                         }
