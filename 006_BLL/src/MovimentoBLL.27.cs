@@ -195,10 +195,9 @@ namespace BLL
 		public static void recalculateImpostoIssAntesEnviarNfse(Movimento movimento)
 		{
 
-			// With exactly one service item there is nothing to spread, so its values are left as
-			// they are. An empty list passes this check, and the FirstOrDefault calls below would
-			// then fail.
-			if (movimento.ServicosOnlyEntradaSaidaNotAlteradoXml().Count.Equals(1)) return;
+			// With at most one service item there is nothing to spread, so its values are left as
+			// they are. An empty list also returns here, since there is no item to adjust.
+			if (movimento.ServicosOnlyEntradaSaidaNotAlteradoXml().Count <= 1) return;
 
 			var totalIssValorItens = movimento.ServicosOnlyEntradaSaidaNotAlteradoXml().Sum(i => i.IssValor);
 			var totalIssPisValorItens = movimento.ServicosOnlyEntradaSaidaNotAlteradoXml().Sum(i => i.IssPisValor);
