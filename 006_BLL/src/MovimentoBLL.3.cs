@@ -149,10 +149,10 @@ namespace BLL
                     if (((item.Efetivado_Estoque && !item.Efetivado_Estoque_Bridge && !item.Desefetivado_Estoque) || (item.Efetivado_Estoque_Bridge && item.Desefetivado_Estoque && !item.Desefetivado_Estoque_Bridge)) && !mov.Liberar_Movimento.Equals((int)LIBERAR_MOVIMENTO.NAOLIBERADO) && !onlyNoMemoria.Desefetivado)
                         Estoque_AtualBLL.inventoryAdjustment(mov, item, false, isSaidaByValueMemory, false, skipValidation: true, updateItemDB: false);
 
-                    // The pending-reversal test here reads the record's bridge flag, while the
-                    // inner test reads the item's flag. The bridge flags are set after the
+                    // The pending-reversal test here reads the item's bridge flag, as the
+                    // inner test does. The bridge flags are set after the
                     // adjustment, so the same change is not applied twice on the next sync.
-                    if ((item.Efetivado_Estoque && !item.Efetivado_Estoque_Bridge) || (item.Desefetivado_Estoque && !mov.Desefetivado_Estoque_Bridge))
+                    if ((item.Efetivado_Estoque && !item.Efetivado_Estoque_Bridge) || (item.Desefetivado_Estoque && !item.Desefetivado_Estoque_Bridge))
                     {
                         if (item.Efetivado_Estoque && !item.Efetivado_Estoque_Bridge) item.Efetivado_Estoque_Bridge = true;
                         if (item.Desefetivado_Estoque && !item.Desefetivado_Estoque_Bridge) item.Desefetivado_Estoque_Bridge = true;
@@ -478,10 +478,10 @@ namespace BLL
                     obj.Caixa_MovIde = Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(obj.Caixa.Codigo, obj.Filial.Codigo);
                 if (obj.hasTroca())
                     obj.Troca.Caixa_MovIde = obj.Caixa_MovIde;
-                var CaixaMov = Entity.Login.get.CaixaMov.CaixaObj;
-                if (Entity.Login.get.CaixaMov.Ide.isEmpty() && obj.Caixa_MovIde.isNotEmpty())
+                var CaixaMov = Entity.Login.get.CaixaMov?.CaixaObj;
+                if ((Entity.Login.get.CaixaMov == null || Entity.Login.get.CaixaMov.Ide.isEmpty()) && obj.Caixa_MovIde.isNotEmpty())
                     CaixaMov = Financeiro_Caixa_MovBLL.get(obj.Caixa_MovIde).CaixaObj;
-                if (Entity.Login.get.CaixaMov.Ide.isNotEmpty() && !obj.Caixa.Codigo.Equals(CaixaMov.Codigo))
+                if (Entity.Login.get.CaixaMov != null && Entity.Login.get.CaixaMov.Ide.isNotEmpty() && !obj.Caixa.Codigo.Equals(CaixaMov.Codigo))
                     obj.Caixa = Entity.Login.get.CaixaMov.CaixaObj;
                 if (obj.hasTroca())
                     obj.Troca.Caixa = obj.Caixa;
