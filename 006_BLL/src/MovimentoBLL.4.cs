@@ -54,13 +54,13 @@ namespace BLL
 
             // The register is taken from the logged-in session. When that session has no Ide, it
             // is taken from the record's own session instead.
-            Caixa caixa_mov = Login.get.CaixaMov.CaixaObj;
-            if (Login.get.CaixaMov.Ide.isEmpty() && movimento.Caixa_MovIde.isNotEmpty())
+            Caixa caixa_mov = Login.get.CaixaMov?.CaixaObj;
+            if ((Login.get.CaixaMov == null || Login.get.CaixaMov.Ide.isEmpty()) && movimento.Caixa_MovIde.isNotEmpty())
                 caixa_mov = Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde).CaixaObj;
 
             // With an active logged-in session, a record that points to a different register is
             // moved to the logged-in register. Its exchange record follows it.
-            if (Login.get.CaixaMov.Ide.isNotEmpty() && movimento.Caixa.Codigo.Equals(caixa_mov.Codigo).isFalse()) {
+            if (Login.get.CaixaMov != null && Login.get.CaixaMov.Ide.isNotEmpty() && movimento.Caixa.Codigo.Equals(caixa_mov.Codigo).isFalse()) {
                 movimento.Caixa = Login.get.CaixaMov.CaixaObj;
                 if (movimento.hasTroca())
                     movimento.Troca.Caixa = movimento.Caixa;
@@ -279,7 +279,7 @@ namespace BLL
                     Tipo_Movimentacao = movimento.Operacao.Tipo,
                     Data = DateTime.Now,
                     Descricao = "Entrada " + movimento.getSeqOrIde,
-                    Caixa_MovIde = Login.get.CaixaMov.Ide.isEmpty() ? movimento.Caixa_MovIde : Login.get.CaixaMov.Ide
+                    Caixa_MovIde = Login.get.CaixaMov == null || Login.get.CaixaMov.Ide.isEmpty() ? movimento.Caixa_MovIde : Login.get.CaixaMov.Ide
                 };
 
                 foreach (Movimento_Financeiro fin in movimento.Financeiro)
@@ -322,6 +322,12 @@ namespace BLL
             movimento.Efetivado = true;
             movimento.Efetivado_Data = DateTime.Now.Date;
             movimento.Funcionario_Efetivacao = Login.get.copyUser;
+
+            if (movimento.Operacao.Estoque) {
+                movimento.EfetivadoEstoque = movimento.Efetivado;
+                movimento.EfetivadoEstoqueData = movimento.Efetivado_Data;
+                movimento.Funcionario_Efetivacao_Estoque = movimento.Funcionario_Efetivacao;
+            }
 
             if (movimento.Operacao.Financeiro) {
                 movimento.EfetivadoFinanceiro = movimento.Efetivado;
