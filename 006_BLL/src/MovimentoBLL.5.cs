@@ -445,7 +445,7 @@ namespace BLL
         {
             // Items are matched to their movement by Movimento__Ide. FirstOrDefault expects the
             // parent to be in the same list.
-            foreach (Movimento_Produto mp in lo.SelectMany(i => i.Produtos.Where(j => j.Produto.Fabricado && j.Composicao.Ide.isNotEmpty())))
+            foreach (Movimento_Produto mp in lo.SelectMany(i => i.Produtos.Where(j => j.Produto.Fabricado && j.Composicao != null && j.Composicao.Ide.isNotEmpty())))
                 mp.Composicao = Movimento_ProdutoBLL.criaComposicaoForItemFabricado(mp, lo.Where(i => i.Ide.Equals(mp.Movimento__Ide)).FirstOrDefault().Produtos);
 
             return lo;
