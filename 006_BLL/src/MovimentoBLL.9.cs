@@ -63,7 +63,7 @@ namespace BLL
                 {
                     db.where += SqlFilter.between(() => db.tbl.Efetivado_Data) + " AND ";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Data, "IN"), System.Data.SqlDbType.DateTime, dateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, dateRange.EndDate));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, dateRange.EndDate.endOfDay()));
                 }
                 else if (dateRange.StartDate.isNotDefaultDate())
                 {
@@ -73,7 +73,7 @@ namespace BLL
                 else if (dateRange.EndDate.isNotDefaultDate())
                 {
                     db.where += SqlFilter.lessEqual(() => db.tbl.Efetivado_Data) + " AND ";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, dateRange.EndDate));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, dateRange.EndDate.endOfDay()));
                 }
             }
             else if (tipoData == Util.Enumerators.TipoData.criadoNoPDV)
