@@ -69,9 +69,9 @@ namespace BLL
                 {
                     var sumComissao = (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(1) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc))).Sum(i => (Decimal?)i.Comissao) ?? 0;
                     decimal sumProdutos = (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(1) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao > 0).Sum(i => (Decimal?)i.getValorTotalMenosDesconto) ?? 0);
-                    // Per-product commission adds the fixed Comissao_Valor once, not multiplied by
-                    // quantity.
-                    decimal recCalculado = (sumProdutos * (selMov_Prod.Produto.Comissao_Perc / 100) + selMov_Prod.Produto.Comissao_Valor).truncaEmDuasCasas();
+                    // Per-product commission adds each line's fixed Comissao_Valor times its
+                    // quantity, rounded to 2 places.
+                    decimal recCalculado = (sumProdutos * (selMov_Prod.Produto.Comissao_Perc / 100) + (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(1) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao > 0).Sum(i => (Decimal?)DecimalExtensions.getRound(i.Produto.Comissao_Valor * i.Qtde, 2, Enumerators.TipoArredondamento.Normal)) ?? 0)).truncaEmDuasCasas();
 
                     if (recCalculado != sumComissao)
                     {
@@ -155,9 +155,9 @@ namespace BLL
                     var sumComissao = (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(Entity.Produto.TIPO_COMISSAO.PorProduto.toInt()) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc))).Sum(i => (Decimal?)i.Comissao) ?? 0;
                     decimal sumProdutos = (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(Entity.Produto.TIPO_COMISSAO.PorProduto.toInt()) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao > 0).Sum(i => (Decimal?)i.getValorTotalMenosDesconto) ?? 0);
 
-                    // Here the fixed value is multiplied by the selected line's Qtde and rounded
-                    // to 2 places. For example, 0.50 × 3 gives 1.50.
-                    decimal recCalculado = sumProdutos.calcValorDesconto(selMov_Prod.Produto.Comissao_Perc, 2, MidpointRounding.AwayFromZero) + DecimalExtensions.getRound(selMov_Prod.Produto.Comissao_Valor * selMov_Prod.Qtde, 2, Enumerators.TipoArredondamento.Normal);
+                    // Here each line's fixed value is multiplied by that line's Qtde, rounded
+                    // to 2 places and summed. For example, 0.50 × 3 gives 1.50.
+                    decimal recCalculado = sumProdutos.calcValorDesconto(selMov_Prod.Produto.Comissao_Perc, 2, MidpointRounding.AwayFromZero) + (selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(Entity.Produto.TIPO_COMISSAO.PorProduto.toInt()) && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao > 0).Sum(i => (Decimal?)DecimalExtensions.getRound(i.Produto.Comissao_Valor * i.Qtde, 2, Enumerators.TipoArredondamento.Normal)) ?? 0);
 
                     if (recCalculado != sumComissao)
                     {
