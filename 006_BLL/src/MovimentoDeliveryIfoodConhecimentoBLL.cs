@@ -37,9 +37,9 @@ namespace BLL
         {
             isValid(obj);
 
-            // DataAlteracao is stamped here only for sync-bridge logins; otherwise the value
+            // DataAlteracao is stamped here except for sync-bridge logins, for which the value
             // already on obj is written as is.
-            if (Login.get.IsSyncBridge) obj.DataAlteracao = DateTime.Now;
+            if (!Login.get.IsSyncBridge) obj.DataAlteracao = DateTime.Now;
             var db = new MovimentoDeliveryIfoodConhecimentoDAL();
             // The IdIfood lookup decides between insert and update, so saving the same IdIfood
             // again rewrites the existing row under its stored Ide instead of adding a second one.
