@@ -118,13 +118,14 @@ public class MovimentoDocumentoReferenciadoBLL
     {
         var db = new MovimentoDocumentoReferenciadoDAL();
 
-        // Only rows changed at or after the sync range end date are returned, paged by the bridge
+        // Only rows changed within the sync date range, both ends inclusive, are returned, paged by the bridge
         // skip and take values. The ascending DataAlteracao order keeps the pages stable between
         // calls.
-        db.where = "(" + SqlFilter.greaterEqual(() => db.tbl.DataAlteracao) + ")";
+        db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
         db.param = new List<SqlParameter>
         {
-            SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+            SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+            SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
         };
         db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) ?? "";
         db.skip = BridgeBLL.SKIP;
