@@ -20,8 +20,9 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo = Financeiro_Conta.TIPO.Credito_Usado_Em_Movimento.toStringDescription();
                 financeiroConta.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.Credito_do_Cliente.toStringDescription();
                 financeiroConta.Situacao = Financeiro_Conta.SITUACAO.Quitado.toStringDescription();
-                // Chained assignment: settlement, due and original due dates all get the same
-                // current time.
+                // Chained assignment: settlement, original settlement, due and original due dates
+                // all get the same current time.
+                financeiroConta.Quitacao =
                 financeiroConta.Quitacao_Original =
                 financeiroConta.Vencimento =
                 financeiroConta.Vencimento_Original = DateTime.Now;
