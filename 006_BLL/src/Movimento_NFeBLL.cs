@@ -341,7 +341,7 @@ public class Movimento_NFeBLL
                 continue;
             }
 
-            var byteArray = Encoding.ASCII.GetBytes(xmlFile);
+            var byteArray = Encoding.UTF8.GetBytes(xmlFile);
             MemoryStream stream = new MemoryStream(byteArray);
             var camminho = cam
                            + prefix
@@ -370,7 +370,7 @@ public class Movimento_NFeBLL
 
                 xmlFile = i.Dados_NFe.getXML_Full_Canc;
 
-                byteArray = Encoding.ASCII.GetBytes(xmlFile);
+                byteArray = Encoding.UTF8.GetBytes(xmlFile);
                 stream = new MemoryStream(byteArray);
 
                 using (FileStream outStream = new FileStream(cam + prefixCanc + i.getNomeXmlFileExport() + ".xml", FileMode.Create, FileAccess.Write))
