@@ -210,10 +210,11 @@ namespace BLL
 		{
 			int linha = 1;//monta as linha sequenciais dos insumos
 			var tipoI = 'D'.ToString ( );
-			// Only rows whose Relacionado__Ide points at this item are raw materials of it. The
+			var tipoInsumo = 'I'.ToString ( );
+			// Only rows of Tipo 'I' or 'D' whose Relacionado__Ide points at this item are raw materials of it. The
 			// header data comes from the product's registered composition, but the raw-material
 			// list is always rebuilt from the stored movement rows.
-			var insumos = db.Get( i => i.Relacionado__Ide.Equals ( ide ) ).ToList ( );
+			var insumos = db.Get( i => i.Relacionado__Ide.Equals ( ide ) && ( i.Tipo.Equals ( tipoInsumo ) || i.Tipo.Equals ( tipoI ) ) ).ToList ( );
 			var comp = ProdutoComposicaoBLL.getHeaderComposicao ( codProd );
 			var composicao = new ProdutoComposicao {
 				Ide = comp.Ide,
@@ -241,7 +242,7 @@ namespace BLL
 		{
 			int linha = 1;//monta as linha sequenciais dos insumos
 			var tipoI = 'D'.ToString ( );
-			var insumos = lo.Where(i => i.Relacionado__Ide.Equals ( mp.Ide ) ).ToList();
+			var insumos = lo.Where(i => i.Relacionado__Ide.Equals ( mp.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoI ) ) ).ToList();
 			var composicao = ProdutoComposicaoBLL.getHeaderComposicao ( mp.Produto.Ide );
 			// The header is loaded from the product registry. Its registered raw materials are
 			// cleared, so that only the rows saved on the movement end up in the result.
@@ -267,7 +268,7 @@ namespace BLL
 		{
 			int linha = 1;
 			var tipoI = 'D'.ToString ( );
-			var insumos = lo.Where ( i => i.Relacionado__Ide.Equals ( itemMovimento.Ide ) ).ToList ( );
+			var insumos = lo.Where ( i => i.Relacionado__Ide.Equals ( itemMovimento.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoI ) ) ).ToList ( );
 			// itemMovimento.Composicao must already be filled, because its header fields are
 			// copied into the new object. A null Composicao throws here.
 			var comp = itemMovimento.Composicao;
