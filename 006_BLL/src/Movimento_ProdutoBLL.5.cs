@@ -204,7 +204,7 @@ namespace BLL
 
                                     if (listProdutosFilter.Any())
                                     {
-                                        if (listProdutosFilter.Count.Equals(1) && (movProd.listProdutosXML.FirstOrDefault() ?? new Produto()).isNotGrade()) movProd.Produto = listProdutosFilter.FirstOrDefault() ?? produtoForEmpty;
+                                        if (listProdutosFilter.Count.Equals(1) && (listProdutosFilter.FirstOrDefault() ?? new Produto()).isNotGrade()) movProd.Produto = listProdutosFilter.FirstOrDefault() ?? produtoForEmpty;
                                         // Candidates are de-duplicated by Codigo before they are
                                         // added, so the pick list shows each code once.
                                         movProd.listProdutosXML.AddRange(listProdutosFilter.Where(i => !movProd.listProdutosXML.Select(j => j.Codigo).Contains(i.Codigo)).GroupBy(i => i.Codigo).Select(i => i.FirstOrDefault()).ToList());
