@@ -180,9 +180,9 @@ namespace BLL
                         {
                             Movimento_Produto mpAdic = (Movimento_Produto)Converter.Clone(l);
                             mpAdic.Ide = Guid.NewGuid();
-                            // The extra's Relacionado__Ide is set to the kit item, yet it is
-                            // passed to old_incluiAdicional with mpCombinacao as its owner.
-                            mpAdic.Relacionado__Ide = mpRelacao.Ide;
+                            // The extra's Relacionado__Ide is set to the combination, which is
+                            // passed to old_incluiAdicional as its owner.
+                            mpAdic.Relacionado__Ide = mpCombinacao.Ide;
                             mpAdic.Adicionais = new List<Movimento_Produto>();
 
                             mpAdic.Tabela_Preco = tabela;
