@@ -57,10 +57,10 @@ namespace BLL
                     itemKit.Valor_Unit = classKit.Valor;
                     itemKit.Qtde = 1;
                     itemKit.Valor_Total = classKit.Valor;
-                    // Every kit line's add-ons, not only this item's, are added onto this item's
-                    // unit price.
-                    movimentoProduto.ItensKitNaoCancelados.SelectMany(j => j.AdicionaisTipoComNaoCancelados).ToList().ForEach(i => { itemKit.Valor_Unit += i.Valor_Final; });
-                    movimentoProduto.ItensKitNaoCancelados.SelectMany(j => j.CombinacoesNaoCanceladas).SelectMany(k => k.AdicionaisTipoComNaoCancelados).ToList().ForEach(i => { itemKit.Valor_Unit += i.Valor_Final; });
+                    // This item's own add-ons, and those of its combinations, are added onto this
+                    // item's unit price.
+                    itemKit.AdicionaisTipoComNaoCancelados.ToList().ForEach(i => { itemKit.Valor_Unit += i.Valor_Final; });
+                    itemKit.CombinacoesNaoCanceladas.SelectMany(k => k.AdicionaisTipoComNaoCancelados).ToList().ForEach(i => { itemKit.Valor_Unit += i.Valor_Final; });
                     new BLL.Movimento_ProdutoBLL().calcularTotais(movimento, itemKit, true, false, false);
                 }
             }
@@ -76,23 +76,17 @@ namespace BLL
 
         /// <summary>
         /// Returns the exact category from the list when its Ide is present. Otherwise it returns
-        /// the first entry sharing at least the ClasseId, since every alternative in the filter
-        /// requires ClasseId to match. Order in the list decides ties, not depth of the match. With
+        /// the first entry whose levels, from class down to the entry's own level, all match the
+        /// given category. Order in the list decides ties, not depth of the match. With
         /// no match it returns an empty object, and callers check its Ide.
         /// </summary>
         private static Classificacao_Mercadologica checkExistAnyClassMercMesmoTipo(List<Classificacao_Mercadologica> listClassMerc, Classificacao_Mercadologica classMercItemKit)
         {
             if (!listClassMerc.Any(i => i.Ide.Equals(classMercItemKit.Ide)))
                 return listClassMerc.Where(i => i.ClasseId.Equals(classMercItemKit.ClasseId)
-                                             && i.SubclasseId.Equals(classMercItemKit.SubclasseId)
-                                             && i.GrupoId.Equals(classMercItemKit.GrupoId)
-                                             && i.FamiliaId.Equals(classMercItemKit.FamiliaId)
-                                             || (i.ClasseId.Equals(classMercItemKit.ClasseId)
-                                             && i.SubclasseId.Equals(classMercItemKit.SubclasseId)
-                                             && i.GrupoId.Equals(classMercItemKit.GrupoId))
-                                             || (i.ClasseId.Equals(classMercItemKit.ClasseId)
-                                             && i.SubclasseId.Equals(classMercItemKit.SubclasseId))
-                                             || (i.ClasseId.Equals(classMercItemKit.ClasseId))
+                                             && (i.getTipo < Classificacao_Mercadologica.TIPO.SUBCLASSE || i.SubclasseId.Equals(classMercItemKit.SubclasseId))
+                                             && (i.getTipo < Classificacao_Mercadologica.TIPO.GRUPO || i.GrupoId.Equals(classMercItemKit.GrupoId))
+                                             && (i.getTipo < Classificacao_Mercadologica.TIPO.FAMILIA || i.FamiliaId.Equals(classMercItemKit.FamiliaId))
                                              || (i.Ide.Equals(classMercItemKit.Ide))
                                              ).FirstOrDefault() ?? new Classificacao_Mercadologica();
 
