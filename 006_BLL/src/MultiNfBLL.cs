@@ -91,6 +91,7 @@ namespace BLL
         /// </summary>
         private static void sendDfe(Movimento selObj, Movimento_NFe.MODELO modelo, BackgroundWorker worker)
         {
+            bool autorizado = false;
             try
             {
                 selObj.setTipo_NFe_Emissao = modelo;
@@ -104,6 +105,7 @@ namespace BLL
                     NFeBLL.sendAutorizacaoNF(selObj);
                     if (!selObj.Dados_NFe.isPendenteMultiNF())
                     {
+                        autorizado = true;
                         logHistory += $"{step}{">------ Documento fiscal autorizado e disponível para impressão."}" + Environment.NewLine;
                     }
                     else
@@ -119,9 +121,10 @@ namespace BLL
             finally
             {
                 worker.ReportProgress(20);
-                // Runs on success and on failure, so a document that failed is no longer pending
-                // and is not retried by the next run.
-                selObj.Dados_NFe.PendenteMultiNf = false;
+                // Runs on success and on failure. Only an authorized document stops being pending;
+                // one that failed is retried by the next run.
+                if (autorizado)
+                    selObj.Dados_NFe.PendenteMultiNf = false;
                 Movimento_NFeBLL.updatePendenteMultiNf(selObj.Dados_NFe);
             }
         }
