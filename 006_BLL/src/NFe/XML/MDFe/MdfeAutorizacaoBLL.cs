@@ -137,6 +137,7 @@ namespace BLL.NFe.XML.MDFe
 
                         #region: tag infDoc - Informações de Documentos Fiscais
                         xmlw.WriteStartElement("infDoc");
+                        int qtdeCTe = 0;
 
                         // Each active unloading city gets one infMunDescarga block, holding the
                         // active notes whose unloading state and city name match it.
@@ -151,20 +152,24 @@ namespace BLL.NFe.XML.MDFe
                             // no unloading city is left out of infDoc. If two entries share the
                             // same state and city, their notes are written under both.
                             foreach (var item in o.MDFeOnlyAtivosNotas.Where(i => string.Compare(i.UFDescarregamento, cid.UFDescarregamento, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.CompareOptions.IgnoreNonSpace | System.Globalization.CompareOptions.IgnoreCase) == 0 &&
-                                                                                  string.Compare(i.CidadeNomeDescarregamento, cid.CidadeNomeDescarregamento, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.CompareOptions.IgnoreNonSpace | System.Globalization.CompareOptions.IgnoreCase) == 0))
+                                                                                  string.Compare(i.CidadeNomeDescarregamento, cid.CidadeNomeDescarregamento, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.CompareOptions.IgnoreNonSpace | System.Globalization.CompareOptions.IgnoreCase) == 0)
+                                                                         .OrderBy(i => i.Tipo.Equals(MovimentoMDFe.TIPO.CTe.toInt()) ? 0 : 1))
                             {
-                                xmlw.WriteStartElement("infNFe");
-                                xmlw.WriteStartElement("chNFe");
-
                                 // For CT-e entries the key comes from the related movement's
-                                // access key. All other entries use their own ChaveNFe. Either way
-                                // it is written inside chNFe.
+                                // access key and is written inside infCTe/chCTe. All other entries
+                                // use their own ChaveNFe inside infNFe/chNFe.
                                 if (item.Tipo.Equals(MovimentoMDFe.TIPO.CTe.toInt()))
-                                    xmlw.WriteString(item.MovimentoRelacionado.NFe__Chave_Acesso);
+                                {
+                                    qtdeCTe++;
+                                    xmlw.WriteStartElement("infCTe");
+                                    xmlw.WriteElementString("chCTe", item.MovimentoRelacionado.NFe__Chave_Acesso);
+                                }
                                 else
-                                    xmlw.WriteString(item.ChaveNFe);
+                                {
+                                    xmlw.WriteStartElement("infNFe");
+                                    xmlw.WriteElementString("chNFe", item.ChaveNFe);
+                                }
 
-                                xmlw.WriteEndElement();
                                 xmlw.WriteEndElement();
                             }
                             xmlw.WriteEndElement();
@@ -174,9 +179,10 @@ namespace BLL.NFe.XML.MDFe
 
                         #region: tag tot - Totalizadores da Carga
                         xmlw.WriteStartElement("tot");
-                        // qCTe and qMDFe are always "0". Only qNFe comes from the movement, and
-                        // QtdeNFeRelMDFe is not derived from the notes written above.
-                        xmlw.WriteElementString("qCTe", "0");
+                        // qCTe counts the CT-e entries written above and qMDFe is always "0". qNFe
+                        // comes from the movement, and QtdeNFeRelMDFe is not derived from the notes
+                        // written above.
+                        xmlw.WriteElementString("qCTe", qtdeCTe.ToString());
                         xmlw.WriteElementString("qNFe", o.QtdeNFeRelMDFe.ToString());
                         xmlw.WriteElementString("qMDFe", "0");
                         xmlw.WriteElementString("vCarga", o.getTotalValorCargaMDFe.toNFeDecimal());
