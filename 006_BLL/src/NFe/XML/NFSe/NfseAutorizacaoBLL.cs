@@ -178,7 +178,6 @@ namespace BLL.NFe.XML.NFSe
                         xml.WriteEndElement();
                         xml.WriteEndElement();
                         xml.WriteEndElement();
-                        xml.WriteEndElement();
                     }
 
                     // Read after the inner using has disposed the XML writer, which flushes it.
