@@ -208,8 +208,8 @@ namespace BLL.NFe.XML {
             }
             var request = (HttpWebRequest)WebRequest.Create(_webURI);
             string xmlLote = param;
-            // ASCII encoding replaces non-ASCII characters, even though the header declares UTF-8.
-            byte[] consultaBytes = System.Text.Encoding.ASCII.GetBytes(xmlLote);
+            // The body is encoded as UTF-8, matching the charset the header declares.
+            byte[] consultaBytes = System.Text.Encoding.UTF8.GetBytes(xmlLote);
             request.CookieContainer = cookies;
             request.Timeout = 300000;
             request.ContentType = "application/soap+xml; charset=utf-8";
