@@ -183,7 +183,7 @@ namespace BLL
                         xmlTW.WriteStartElement("inutNFe");                                                                     //  TAG: inutNFe
 
                         xmlTW.WriteAttributeString("xmlns", "http://www.portalfiscal.inf.br/nfe");
-                        xmlTW.WriteAttributeString("versao", "3.10");
+                        xmlTW.WriteAttributeString("versao", "4.00");
 
                         xmlTW.WriteStartElement("infInut");
                         if (modelo == MODELO.NFe)
@@ -221,7 +221,7 @@ namespace BLL
 
                         // Unlike getXML_Inutilizacao, the justification is written as given,
                         // without removing special characters. This method also declares version
-                        // 3.10.
+                        // 4.00.
                         xmlTW.WriteElementString("xJust", justificativa);
 
                         xmlTW.WriteEndElement();
@@ -546,18 +546,18 @@ namespace BLL
                                     xmlTW.WriteEndElement();
 
                                     // Here the CPF/CNPJ choice comes from the referenced
-                                    // document's length, 11 digits meaning CPF. The value written,
-                                    // however, is Cli_For's.
+                                    // document's length, 11 digits meaning CPF. The value written
+                                    // is the referenced document's.
                                     if (doc.getFormatCNPJ().Length.Equals(11))
                                     {
                                         xmlTW.WriteStartElement("CPF");                                                                                         //  TAG:            CPF
-                                        xmlTW.WriteString(o.Cli_For.getFormatCNPJ);
+                                        xmlTW.WriteString(doc.getFormatCNPJ());
                                         xmlTW.WriteEndElement();
                                     }
                                     else
                                     {
                                         xmlTW.WriteStartElement("CNPJ");                                                                                        //  TAG:            CNPJ
-                                        xmlTW.WriteString(o.Cli_For.getFormatCNPJ);
+                                        xmlTW.WriteString(doc.getFormatCNPJ());
                                         xmlTW.WriteEndElement();
                                     }
 
@@ -2453,10 +2453,10 @@ namespace BLL
                             xmlTW.WriteEndElement();         //	FECHA TAG: 	fat
 
                             #region Parcelas
-                            // Installments come from Financeiro filtered only by "P", while the
-                            // condition above counts FinanceiroOnlyAtivos. nDup is the line number
+                            // Installments come from FinanceiroOnlyAtivos filtered by "P", the
+                            // same list the condition above counts. nDup is the line number
                             // padded to three digits, for example 2 becomes "002".
-                            foreach (var fin in o.Financeiro.Where(i => i.Tipo.Equals("P")))
+                            foreach (var fin in o.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals("P")))
                             {
                                 xmlTW.WriteStartElement("dup");                                                                                             //  TAG: dup
 
