@@ -329,15 +329,19 @@ namespace BLL.NuvemShop
         /// </summary>
         static void sendClassMercadAsCategory(Classificacao_Mercadologica classMercad, List<Classificacao_Mercadologica> lo)
         {
-            // lastId ends as the store id of the deepest level sent in this call. Example: Classe
-            // was already marked by an earlier row, Subclasse returns 57 and Grupo code is 0, so
-            // lastId is 57. If no level is sent or none returns an id, it stays 0 and the
-            // classification is saved with 0.
+            // lastId ends as the store id of the deepest level sent in this call or already marked
+            // by an earlier row. Example: Classe was already marked by an earlier row, Subclasse
+            // returns 57 and Grupo code is 0, so lastId is 57. If no level is sent or marked, or
+            // none returns an id, it stays 0 and the classification is saved with 0.
             int lastId = 0;
             sendClasse(classMercad, ref lastId, lo);
+            if (classMercad.Classe.AlreadySyncedNuvemShop) lastId = classMercad.Classe.IdNuvemShop;
             sendSubclasse(classMercad, ref lastId, lo);
+            if (classMercad.Subclasse.AlreadySyncedNuvemShop) lastId = classMercad.Subclasse.IdNuvemShop;
             sendGrupo(classMercad, ref lastId, lo);
+            if (classMercad.Grupo.AlreadySyncedNuvemShop) lastId = classMercad.Grupo.IdNuvemShop;
             sendFamilia(classMercad, ref lastId, lo);
+            if (classMercad.Familia.AlreadySyncedNuvemShop) lastId = classMercad.Familia.IdNuvemShop;
             classMercad.IdNuvemShop = lastId;
 
             BLL.Classificacao_MercadologicaBLL.save(ref classMercad);
@@ -397,6 +401,8 @@ namespace BLL.NuvemShop
                 try
                 {
                     new ApiNuvemShop.Provider.CategoryProvider().deleteCategory(CategoryRequest.fillForSave(i, 0));
+                    i.IdNuvemShop = 0;
+                    BLL.FamiliaBLL.save(i);
                 }
                 catch (ApiNuvemShop.Exceptions.ApiRequestException ex)
                 {
@@ -440,6 +446,8 @@ namespace BLL.NuvemShop
                 try
                 {
                     new ApiNuvemShop.Provider.CategoryProvider().deleteCategory(CategoryRequest.fillForSave(i, 0));
+                    i.IdNuvemShop = 0;
+                    BLL.GrupoBLL.save(i);
                 }
                 catch (ApiNuvemShop.Exceptions.ApiRequestException ex)
                 {
@@ -479,6 +487,8 @@ namespace BLL.NuvemShop
                 try
                 {
                     new ApiNuvemShop.Provider.CategoryProvider().deleteCategory(CategoryRequest.fillForSave(i, 0));
+                    i.IdNuvemShop = 0;
+                    BLL.SubclasseBLL.save(i);
                 }
                 catch (ApiNuvemShop.Exceptions.ApiRequestException ex)
                 {
