@@ -103,6 +103,8 @@ namespace BLL.NuvemShop
                 Bairro = cliente.Biling_locality.isNotNull() ? cliente.Biling_locality : string.Empty
             };
 
+            if (cliente.Biling_address.isNotEmpty()) EnderecoPessoaBLL.addEnderecoPrincipalIfEmpty(obj, enderecoPrincipal);
+
             foreach (CustomerAddressResponse endereco in cliente.Addresses)
             {
                 //Endereco Entrega
