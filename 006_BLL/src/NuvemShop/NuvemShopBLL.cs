@@ -60,9 +60,9 @@ namespace BLL.NuvemShop
 
             //Atualizar informações no NuvemShop
             worker.ReportProgress(10);
-            // uploads is async but holds no await, so it runs to the end here before the log check
-            // below.
-            uploads();
+            // uploads is async but holds no await, so it runs here before the log check below;
+            // GetResult rethrows what it throws, so a failed run does not save the sync date.
+            uploads().GetAwaiter().GetResult();
 
             //Salvar sincronia realizada
             if (!logHistory.Contains("Erro")) Bridge_ConfigBLL.saveLastSyncNuvemShop();
