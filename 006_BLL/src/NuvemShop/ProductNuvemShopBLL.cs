@@ -61,7 +61,7 @@ namespace BLL.NuvemShop
 
         /// <summary>
         /// Three outcomes: create or update when the product is active and synced; delete remotely
-        /// when sync is off; otherwise do nothing.
+        /// when sync is off or the product was deleted but still has a remote id; otherwise do nothing.
         /// </summary>
         private static void sendProduct(Produto obj)
         {
@@ -116,7 +116,7 @@ namespace BLL.NuvemShop
 
                 }
             }
-            else if (!obj.SincronizarNuvemShop)
+            else if (!obj.SincronizarNuvemShop || obj.IdNuvemShop.isNotZero())
             {
                 try
                 {
