@@ -67,14 +67,13 @@ namespace BLL
             var db = new Permissao_Grupo_OperacaoDAL();
             db.select = db.tbl.allFields() + ", " + db.tbl.OperacaoDR.allFields();
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo, () => db.tbl.OperacaoDR.Codigo, db.tbl.TABLE_ALIAS) ?? "";
-            // Unlike the branch join, rows with Status EXCLUIDO are not filtered out, so
-            // soft-deleted operations are returned too.
+            // Rows with Status EXCLUIDO are filtered out, so soft-deleted operations are not returned.
             db.where = "(" + SqlFilter.equal(() => db.tbl.Grupo__Ide) + ")";
             db.param = new List<SqlParameter>()
 			{
 				SqlDbParameter.create(SqlFilter.get(() => db.tbl.Grupo__Ide),SqlDbType.UniqueIdentifier, obj.Ide),
 			};
-            return db.listJoin();
+            return db.listJoin().Where(i => i.Status != Registro.Status.EXCLUIDO.toInt()).ToList();
         }
 
         public static void del(Permissao_Grupo_Operacao obj)
