@@ -51,14 +51,13 @@ namespace BLL
             if (produto.Codigo.Equals(insumo.Codigo)) throw new ExceptionFP("Não é possível lançar o produto a desagregar como insumo dele mesmo");
 
             // A manufactured input is accepted only when its composition reduces stock through the
-            // production order. Its quantity is not checked in this branch, so zero or a negative
-            // value passes.
+            // production order. Its quantity is checked like any other input.
             if (insumo.Fabricado)
             {
                 var composicao = ProdutoComposicaoBLL.getLightByProduto(insumo);
                 if (!composicao.BaixarEstoque) throw new ExceptionFP("Só é possível incluir produtos fabricados que possuem baixa por ordem de produção");
             }
-            else if (qtde <= 0) throw new ExceptionFP("A quantidade é obrigatória");
+            if (qtde <= 0) throw new ExceptionFP("A quantidade é obrigatória");
         }
 
         public static void validaAddInsumoPerda(Producao obj, Produto produto, Produto perda, decimal qtde)
