@@ -94,7 +94,7 @@ namespace BLL
             cards.Add(new InicioCardView() { TipoCardView = InicioCardView.TIPO_CARD.ProdutoUltimaNota.toInt(),
                 Value = getultimaDataByTipoOperacao(produtoCodigo, TIPO.COMPRAS) });
 
-            var maiorVenda = Movimento_ProdutoBLL.getTotalMovItemByTipoOperacao(produtoCodigo, TIPO.COMPRAS);
+            var maiorVenda = Movimento_ProdutoBLL.getTotalMovItemByTipoOperacao(produtoCodigo, TIPO.VENDAS);
 
             cards.Add(new InicioCardView()
             {
