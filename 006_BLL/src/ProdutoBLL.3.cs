@@ -24,9 +24,9 @@ namespace BLL {
             var db = new ProdutoDAL();
             db.select = db.tbl.allFields();
 
-            // INNER join: only products with at least one row in the extra-code table can be
-            // returned here, even when the match is on the main code.
-            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.CodigoAdicionalDR.TABLE_ALIAS,
+            // LEFT join: products without rows in the extra-code table can still be returned
+            // when the match is on the main, manufacturer or EAN code.
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CodigoAdicionalDR.TABLE_ALIAS,
                                         () => db.tbl.Ide, () => db.tbl.CodigoAdicionalDR.Produto__Ide, db.tbl.TABLE_ALIAS);
 
             // The product matches if any of its main, manufacturer, EAN or extra codes equals the
