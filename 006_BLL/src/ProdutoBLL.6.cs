@@ -72,7 +72,7 @@ namespace BLL
                                    WHERE {SqlField.tableAndField(() => tblComposicao.Produto__Codigo)} = {SqlField.tableAndField(() => db.tbl.Codigo)}) AS {SqlField.onlyAlias(() => db.tbl.EstoqueAtualOrdemProducao)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => tblComposicao.Produto__Codigo), System.Data.SqlDbType.VarChar, SqlField.tableAndField(() => db.tbl.Codigo)));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Estoque_AtualDR.Filial, "Composicao"), System.Data.SqlDbType.Int, Entity.Login.get.Filial.Codigo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Estoque_AtualDR.Filial, "Composicao"), System.Data.SqlDbType.Int, Entity.Login.get.Filial?.Codigo ?? 1));
             }
 
             if (db.tbl.NeedsEstoqueTotal)
