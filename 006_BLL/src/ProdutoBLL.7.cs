@@ -99,7 +99,7 @@ namespace BLL
                                                      {db.tbl.ProdutoImendesDR.allFields()},
                                                      {db.tbl.CESTDR.allFields()}";
 
-            db.join = $@" {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoImendesDR.TABLE_ALIAS, ()=> db.tbl.Ide, ()=> db.tbl.ProdutoImendesDR.Produto__Ide, db.tbl.TABLE_ALIAS)}
+            db.join = $@" {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ProdutoImendesDR.TABLE_ALIAS, ()=> db.tbl.Ide, ()=> db.tbl.ProdutoImendesDR.Produto__Ide, db.tbl.TABLE_ALIAS)}
                           {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.CESTDR.TABLE_ALIAS, ()=> db.tbl.CEST, ()=> db.tbl.CESTDR.Ide)}";
 
             // A product qualifies if it has no iFood-independent Imendes row yet (null
