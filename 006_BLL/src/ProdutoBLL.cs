@@ -139,9 +139,8 @@ namespace BLL
             if (o.Combinado && o.Combinado_Classificacao.Ide.Equals(Guid.Empty))
                 throw new ExceptionFP("Necessário selecionar classificação utilizada nas combinações");
 
-            // Reached only when Controlar_Estoque is true, so validProdutosTipoServico always
-            // throws its first error here.
-            if (o.isServico() && o.Controlar_Estoque)
+            // Service products must satisfy every rule in validProdutosTipoServico.
+            if (o.isServico())
                 validProdutosTipoServico(o);
 
             if (o.Fabricado && o.Desagregado)
@@ -183,7 +182,7 @@ namespace BLL
         /// </summary>
         public static void validConfirmacaoPeso(Entity.Produto produto, Entity.TabelaPreco tabelaPreco, Entity.Configs.Saida_Config.ETIQUETA_RETORNO tipoRetornoEtiqueta, decimal valorEtiqueta, decimal confirmada)
         {
-            var valEtiqueta = tipoRetornoEtiqueta.Equals(Entity.Configs.Saida_Config.ETIQUETA_RETORNO.PESO) ? (valorEtiqueta / produto.getPrecoTabela(tabelaPreco)).getRound(produto.Qtde_Decimal) : valorEtiqueta;
+            var valEtiqueta = tipoRetornoEtiqueta.Equals(Entity.Configs.Saida_Config.ETIQUETA_RETORNO.PESO) ? valorEtiqueta : (valorEtiqueta / produto.getPrecoTabela(tabelaPreco)).getRound(produto.Qtde_Decimal);
             
             if (Math.Abs(valEtiqueta - confirmada) > Entity.Login.get.PDV.MargemErroBalanca) throw new ExceptionFP("Peso incompatível com a etiqueta.");
         }
