@@ -31,13 +31,13 @@ namespace BLL
                         db.tbl.InformacaoNutricionalDR.allFields() + " ";
 
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.InformacaoNutricionalDR.TABLE_ALIAS, () => db.tbl.InformacaoNutricional__Ide, () => db.tbl.InformacaoNutricionalDR.Ide, db.tbl.TABLE_ALIAS) + " AND " +
-                      SqlFilter.notEqual(() => db.tbl.InformacaoNutricionalDR.Status);
+                      SqlFilter.equal(() => db.tbl.InformacaoNutricionalDR.Status);
 
             // Only active, registered products flagged for scale export are returned, sorted by
             // name.
             db.where = "(" + SqlFilter.equal(() => db.tbl.Exportar_Balanca) + ") AND \r\n" +
                        "(" + SqlFilter.equal(() => db.tbl.Inativo) + ") AND\r\n" +
-                       "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+                       "(" + SqlFilter.equal(() => db.tbl.Status) + ")";
 
             List<SqlParameter> param = new List<SqlParameter>();
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Exportar_Balanca), SqlDbType.Bit, true));
@@ -178,7 +178,7 @@ namespace BLL
                 {
                     // The department code is padded to twelve characters with spaces, not zeros.
                     string linha = item.Departamento.ToString().formatString(12, ' ');
-                    linha += item.getCodigo_PadraoFilial.formatString(6, '0', true);
+                    linha += item.getCodigo_PadraoFilial.formatString(6, '0');
                     linha += "0".formatString(4, '0');
                     linha += "0".formatString(3, '0');
 
