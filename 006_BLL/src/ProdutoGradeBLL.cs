@@ -256,9 +256,9 @@ namespace BLL
             // same Codigo is not re-linked here.
             ProdutoGrade grade_saved = get(grade.Codigo);
 
-            // If no active row has this Codigo, the Ide on the returned object is compared as it
-            // stands. Re-linking runs only when that Ide differs from the incoming one.
-            if (grade_saved.Ide.Equals(grade.Ide)) return;
+            // If no active row has this Codigo, the returned Ide is empty and nothing is re-linked.
+            // Re-linking runs only when that Ide differs from the incoming one.
+            if (grade_saved.Ide.isEmpty() || grade_saved.Ide.Equals(grade.Ide)) return;
 
             // The variant row is re-keyed first, then each dependent table is moved from the old
             // Ide to the new one. All of this runs on the connection of the current call, so under
