@@ -186,7 +186,6 @@ namespace BLL
                                 {
                                     cestExistente.Codigo = valorCest;
                                     cestExistente.NCM = obj.NCM;
-                                    cestExistente.NCM = valorCest;
                                     CESTBLL.SaveAndValidPermissao(cestExistente);
                                 }
 
@@ -214,10 +213,9 @@ namespace BLL
                                 // user picked in the header combo.
                                 var campoTabela = getIndexCampo("Tabela " + tabela.Nome);
                                 var campoLucroTabela = getIndexCampo("Lucro tabela " + tabela.Nome);
-                                // This skips only when the line is too short. An unmapped table
-                                // gives -1, so this check passes and line[-1] throws. The throw is
-                                // caught and recorded as a line error.
-                                if (line.Length < campoTabela) continue;
+                                // This skips when the table is unmapped (-1) or the line is too
+                                // short.
+                                if (line.Length < campoTabela || campoTabela < 0) continue;
 
                                 // An existing price row for the same table is updated in place. A
                                 // row whose Ide is empty is added below as a new price.
@@ -432,7 +430,7 @@ namespace BLL
                             {
                                 var campoEstoque = getIndexCampo("Estoque filial " + filial.Codigo);
                                 // Stock columns are found by the label "Estoque filial <code>".
-                                if (line.Length < campoEstoque) continue;
+                                if (line.Length < campoEstoque || campoEstoque < 0) continue;
                                 var estoqueLinha = line[campoEstoque].toDecimal();
 
                                 var estoqueAcutal = Estoque_AtualBLL.getEstoque__Qtde(filial.Codigo, obj);
@@ -642,9 +640,9 @@ namespace BLL
         /// <param name="index"></param>
         public static void fillCampoPadrao(DevExpress.Xpf.Editors.ComboBoxEdit cbe, int index, TabelaPreco custoPadrao, List<TabelaPreco> tabelaPrecos, List<Filial> filiais)
         {
-            // The default sale price label uses the first non-cost table. FirstOrDefault returns
-            // null when there is none, and reading Nome on it throws.
-            var tabelaPrecoPadrao = "Tabela " + tabelaPrecos.Where(i => !i.Custo).FirstOrDefault().Nome;
+            // The default sale price label uses the first non-cost table. When there is none, the
+            // label has no table name.
+            var tabelaPrecoPadrao = "Tabela " + tabelaPrecos.Where(i => !i.Custo).Select(i => i.Nome).FirstOrDefault();
 
             foreach (ProdutoImportCampos enumItem in Enum.GetValues(typeof(ProdutoImportCampos)))
             {
@@ -660,9 +658,9 @@ namespace BLL
                     else if (enumItem.Equals(ProdutoImportCampos.PrecoVenda))
                         cbe.SelectedText = tabelaPrecoPadrao;
                     else if (enumItem.Equals(ProdutoImportCampos.Lucro))
-                        cbe.SelectedText = "Lucro " + tabelaPrecoPadrao;
+                        cbe.SelectedText = "Lucro tabela" + tabelaPrecoPadrao.Substring("Tabela".Length);
                     else if (enumItem.Equals(ProdutoImportCampos.EstoqueAtualFilialDefault))
-                        cbe.SelectedText = string.Format("Estoque filial {0}", filiais.Where(i => i.Codigo.Equals(1)).FirstOrDefault().Codigo);
+                        cbe.SelectedText = string.Format("Estoque filial {0}", filiais.Where(i => i.Codigo.Equals(1)).Select(i => i.Codigo.ToString()).FirstOrDefault());
                     else
                         cbe.SelectedText = enumItem.toStringDescription();
 
