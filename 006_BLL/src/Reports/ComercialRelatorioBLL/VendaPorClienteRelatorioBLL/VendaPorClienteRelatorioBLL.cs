@@ -142,7 +142,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL
             else if (parameter.Ordem.Equals(VendaPorClienteRelatorioBaseParameter.ORDEM_REL_VENDA.RANKING_FORNECEDOR_RAZAO))
                 db.orderby += SqlOrderBy.ascending(() => db.tbl.Cli_ForDR.Nome);
             else
-                db.orderby += SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data);
+                db.orderby += "MAX(" + SqlField.tableAndField(() => db.tbl.MovimentoDR.Data) + ") DESC";
             db.orderby += ", " + SqlOrderBy.ascending(() => db.tbl.ProdutoDR.Codigo_Ordenacao);
 
             var l = db.listJoinGroupOrderBy();
