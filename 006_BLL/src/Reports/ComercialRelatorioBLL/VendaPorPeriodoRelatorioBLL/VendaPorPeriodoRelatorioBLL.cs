@@ -127,19 +127,19 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorPeriodoRelatorioBLL
                     " + SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo_EAN_Ordenacao) + @"
                     ";
 
-                // Rows from every range go into one list, so tagging must follow each AddRange.
-                // That way only rows whose date falls in this range get it.
-                list.AddRange(db.listJoinGroupBy());
-                incluirPeriodo(list, periodo);
+                // Rows from every range go into one list, so each range's rows are tagged before
+                // they are added. That way only rows fetched for this range get it.
+                List<VendaPorPeriodoRelatorio> rows = new List<VendaPorPeriodoRelatorio>(db.listJoinGroupBy());
+                incluirPeriodo(rows, periodo);
+                list.AddRange(rows);
             }
 
             return list;
         }
         private static void incluirPeriodo(List<VendaPorPeriodoRelatorio> listRel, DateRange periodo)
         {
-            // This scans the whole list, not just the rows just added. Where ranges overlap, a row
-            // from an earlier range whose date also falls here is retagged. Each row keeps the
-            // last matching range.
+            // This scans only the list it is given, which holds the rows fetched for this range.
+            // Rows from other ranges keep their own range even where ranges overlap.
             foreach (var i in listRel.Where(i => i.Data >= periodo.StartDate && i.Data <= periodo.EndDate)) 
                 i.Periodo = periodo;
         }
