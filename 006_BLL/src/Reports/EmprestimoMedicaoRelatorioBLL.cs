@@ -36,7 +36,7 @@ namespace BLL.Reports
             db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, "True"));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, "False"));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoEmprestimoDR.Tipo), SqlDbType.Int, 1));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Inativo.toInt()));
 
             // With an empty customer identifier, the report covers all customers of the branch.
             if (parameter.Cliente.Ide.isNotEmpty())
