@@ -59,7 +59,7 @@ namespace BLL.Reports.GerencialRelatorioBLL
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Efetivado),SqlDbType.Bit, true),
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Desefetivado),SqlDbType.Bit, false),
-                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Status),SqlDbType.Int, Util.Enumerators.Registro.Status.ATIVO.toInt())
+                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Status),SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                     
                };
          #region  Filter Data
