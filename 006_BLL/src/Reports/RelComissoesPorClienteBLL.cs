@@ -58,7 +58,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Cancelado.toInt())
             };
             //
             // Tipo Data -> DataEmissao | DataDePrevisaoOuEntrega | DataEfetivado -------------
@@ -75,13 +75,11 @@ namespace BLL.Reports
             }
             else if (parameter.TipoData.Equals(TipoData.DATA_PREVISAO_OU_ENTREGA))
             {
-                // This uses the same header date field as the issue-date option. Only the handling
-                // of the end date differs.
+                // This uses the same header date field, and the same end-of-day end date, as the
+                // issue-date option.
                 db.where += $" AND {SqlFilter.between(() => db.tbl.MovimentoDR.Data)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                // This branch passes the end date unchanged, so the range end is that exact time
-                // rather than the end of the day.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(TipoData.DATA_EFETIVADO))
             {
@@ -90,7 +88,7 @@ namespace BLL.Reports
                 // posted on different days.
                 db.where += $" AND {SqlFilter.between(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             //
             // Filtro do Cliente -------------------------------------------------------------
