@@ -58,7 +58,7 @@ namespace BLL.Reports
                         ";
 
             // Only effective, non-reversed movements of this branch and salesperson count,
-            // excluding the INVALIDO status. They are further limited to sale or return operations
+            // excluding cancelled ones. They are further limited to sale or return operations
             // and to entry/exit item types.
             db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND
@@ -76,7 +76,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Vendedor__Ide), System.Data.SqlDbType.UniqueIdentifier, parameter.Vendedor.Ide),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.INVALIDO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.Cancelado.toInt())
             };
 
             // When TipoData matches none of these branches, no date filter is added and every
@@ -85,22 +85,21 @@ namespace BLL.Reports
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, null, "IN", "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                // Only the emission-date filter extends the end date to the end of that day, so
-                // movements later on the last day are included. The other two date types compare
-                // against EndDate exactly as given.
+                // Each date filter extends the end date to the end of that day, so movements
+                // later on the last day are included.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(TipoData.DIGITACAO))
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, null, "IN", "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(TipoData.EFETIVACAO_ESTOQUE))
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, null, "IN", "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
 
             // A zero code means no filter, so each classification level narrows the result only
