@@ -57,7 +57,7 @@ namespace BLL.Reports
             { SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
               SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
               SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
-              SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt())
+              SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Cancelado.toInt())
             };
             if (parameter.TipoData.Equals(Util.Enumerators.TipoData.Emissao))
             {
@@ -69,19 +69,19 @@ namespace BLL.Reports
             }
             else if (parameter.TipoData.Equals(Util.Enumerators.TipoData.Saida))
             {
-                // This branch filters on the same field as the issue-date branch. The end date is
-                // used as given, so a time-of-day part cuts off later sales on the last day.
+                // This branch filters on the same field as the issue-date branch, with the end
+                // date moved to end of day the same way.
                 db.where += " AND " + between(() => db.tbl.MovimentoDR.Data, null, "IN", "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(Util.Enumerators.TipoData.EstoqueEfetivado))
             {
                 // This filters on the item's stock-posting date rather than the sale's date. The
-                // end date is used as given.
+                // end date is moved to end of day.
                 db.where += " AND " + between(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, null, "IN", "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             // The seller filter applies only when a seller is chosen. The check looks at Ide, but
             // the query filters by Codigo.
