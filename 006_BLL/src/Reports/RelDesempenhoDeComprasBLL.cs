@@ -36,12 +36,15 @@ namespace BLL.Reports
                 // Purchase figures come from the query narrowed to the chosen Sequencia. Sale
                 // figures are copied from a second query with no Sequencia filter, because sales
                 // are not tied to the entry being analysed.
+                var semSaidas = parameter.ShowProdutosSemSaidas;
+                parameter.ShowProdutosSemSaidas = false;
                 var list = listDb(parameter);
 
                 // This overwrites the caller's parameter. After list returns, Sequencia is zero,
                 // so reusing the same parameter object gives the unfiltered report.
                 parameter.Sequencia = 0;
                 var listSaida = listDb(parameter);
+                parameter.ShowProdutosSemSaidas = semSaidas;
 
                 foreach (var item in list)
                 {
@@ -55,6 +58,8 @@ namespace BLL.Reports
                     item.SaidaValorTotal = saida.SaidaValorTotal;
                     item.SaidaData = saida.SaidaData;
                 }
+
+                if (semSaidas) list = list.Where(i => i.SaidaQtde.isZero()).ToList();
 
                 return list;
             }
@@ -90,10 +95,10 @@ namespace BLL.Reports
             // the report's branch. Without the OR IS NULL, the LEFT join would act as an inner
             // join.
             db.where = "(" + SqlFilter.inForString(() => db.tbl.MovimentoProdutoDR.Tipo, new List<String> { Entity.Movimento_Produto.TIPO.PRODUTO.toStringDescription(), Entity.Movimento_Produto.TIPO.KIT.toStringDescription() }) + "\r\n                       AND " + SqlFilter.inForString(() => db.tbl.MovimentoDR.Tipo_Operacao, new List<String> { Entity.Operacao.TIPO.SAIDA.toStringDescription(), Entity.Operacao.TIPO.ENTRADA.toStringDescription(), Entity.Operacao.TIPO.DEVOLUCAO_DE_COMPRA.toStringDescription() }) + "\r\n                       AND " + SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + "\r\n                       AND " + SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status) + "\r\n                       AND " + SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado) + "\r\n                       AND " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado) + "\r\n                       AND (" + SqlFilter.equal(() => db.tbl.EstoqueAtualDR.Filial) + " OR " + SqlFilter.isNull(() => db.tbl.EstoqueAtualDR.Filial) + ") ) ";
-            // Status is bound to Desconhecido and used with notEqual, so movements in that status
+            // Status is bound to Apagado and used with notEqual, so deleted movements
             // are excluded. Only movements that are made effective and not undone are counted.
             db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
-                                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Desconhecido.toInt()),
+                                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
                                                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
                                                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                                                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.EstoqueAtualDR.Filial), SqlDbType.Int, parameter.ReportBase.Filial.Codigo)
@@ -181,8 +186,8 @@ namespace BLL.Reports
             List<RelDesempenhoDeCompras> result = db.listJoinGroupBy();
 
             // Applied after grouping, so it keeps only products whose net sales over the range
-            // total zero. With a Sequencia set, this tests the filtered query's sales before list
-            // overwrites them.
+            // total zero. With a Sequencia set, list turns this off here and applies the same
+            // test after copying the sales.
             if (parameter.ShowProdutosSemSaidas) result = result.Where(i => i.SaidaQtde.isZero()).ToList();
 
             // Loads each distinct grade code once and attaches its grade to every matching row.
