@@ -362,13 +362,13 @@ namespace BLL.Reports
                             " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final);
 
 
-            // This method also excludes movements and items whose status equals
-            // Registro.Status.ALL, which the detailed list does not do for movements.
+            // This method also excludes deleted movements, and items whose status equals
+            // Registro.Status.ALL; the detailed list does not filter movements by status.
             db.param = new List<SqlParameter>() {
                                                 SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.MovimentoDR.Tipo),          SqlDbType.VarChar, Movimento_Produto.TIPO.E.toStringDescription()),
                                                 SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.MovimentoDR.Efetivado),     SqlDbType.Bit, true),
                                                 SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.MovimentoDR.Desefetivado),  SqlDbType.Bit, false),
-                                                SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.MovimentoDR.Status),        SqlDbType.Int, Registro.Status.ALL.toInt()),
+                                                SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.MovimentoDR.Status),        SqlDbType.Int, Registro.Status.Apagado.toInt()),
                                                 SqlDbParameter.create(SqlFilter.get(()                                 => db.tbl.Movimento_ProdutoDR.Status),    SqlDbType.Int, Registro.Status.ALL.toInt())
             };
 
@@ -464,7 +464,7 @@ namespace BLL.Reports
             else if (parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.DATA_EMISSAO))
                 listEntradas = listEntradas.OrderBy(i => i.Movimento.Nota_Entrada_Emissao).ThenBy(i => i.Fornecedor.Nome).ThenBy(i => i.Movimento.Sequencia).ToList();
             else if (parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.CODIGO_FORNECEDOR))
-                listEntradas = listEntradas.OrderBy(i => i.Fornecedor.Nome).ThenBy(i => i.Movimento.Sequencia).ToList();
+                listEntradas = listEntradas.OrderBy(i => i.Fornecedor.Codigo).ThenBy(i => i.Movimento.Sequencia).ToList();
 
             return listEntradas;
         }
