@@ -109,7 +109,7 @@ namespace BLL.Reports
                     // by the signed quantity. For example, a price of 10.005 rounds to 10.01, and
                     // a return of 3 units gives 10.01 * -1 * 3 = -30.03.
                     var custo = ProdutoPrecoBLL.get(item.CodigoProduto, parameter.TabelaPrecoCusto.Ide).Preco.getRound(2);
-                    item.Custo = (item.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) ? custo : custo * -1) * item.Qtde;
+                    item.Custo = custo * item.Qtde;
                     item.Lucro = item.Valor - item.Custo;
                 }
             }
