@@ -66,7 +66,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, (Registro.Status.NONE).toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, (Registro.Status.Apagado).toInt()),
             };
 
             // The grouping must list exactly the non-aggregated select columns, or SQL Server
@@ -95,7 +95,7 @@ namespace BLL.Reports
                     // summed quantity; for example, price 4.555 rounds to 4.56, and with Qtde 3
                     // that gives 13.68.
                     decimal CustoOld = ProdutoPrecoBLL.get(item.Codigo_Produto, parameter.TabelaPrecoCusto.Ide).Preco.getRound(2, TipoArredondamento.Automatico) * item.Qtde;
-                    item.Custo = (item.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription())) ? CustoOld : CustoOld * -1;
+                    item.Custo = CustoOld;
                     item.Lucro = item.Valor - item.Custo;
                     // Skipping zero revenue avoids a division by zero; such rows keep the margin
                     // value they already had.
