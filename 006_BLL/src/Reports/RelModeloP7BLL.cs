@@ -65,8 +65,8 @@ namespace BLL.Reports
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.ClasseImposto__Ide, () => db.tbl.ClasseImpostoDR.Ide, "")}
                          LEFT JOIN ({db.tbl.Movimento_ProdutoDR.TABLE_ALIAS} INNER JOIN {db.tbl.MovimentoDR.TABLE_ALIAS} ON ({SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Movimento__Ide)} = {SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)} 
                          AND {SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Data, null, "IN", "FN")} AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque)} AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Desefetivado_Estoque)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)})) ON {SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)} = {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Produto__Codigo)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Relacionado__Ide, () => db.tbl.Movimento_ProdutoDR.Ide, "", null, "relacionado")} AND {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Relacionado__Ide)} <> '{Guid.Empty}'
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoComposicaoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Produto__Ide, () => db.tbl.ProdutoComposicaoDR.Produto__Ide, "", "relacionado")}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Relacionado__Ide, () => db.tbl.Movimento_ProdutoDR.Ide, "", null, "relacionado")} AND {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Relacionado__Ide)} <> '{Guid.Empty}'
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoComposicaoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Produto__Ide, () => db.tbl.ProdutoComposicaoDR.Produto__Ide, "", "relacionado")}
                         "
             ;
             db.where +=
@@ -83,7 +83,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Removido.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Desefetivado_Estoque), SqlDbType.Bit, false),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.Data.endOfDay()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.Data.AddDays(1).endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, DateTime.Now.Date.endOfDay())
             });
             // An empty tax class list means no filter, so all tax classes are included.
