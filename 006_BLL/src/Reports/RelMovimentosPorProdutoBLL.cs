@@ -47,13 +47,13 @@ namespace BLL.Reports
                                         SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
                                         SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())});
 
-            // Only these three search types add a finalisation filter; any other value of
-            // Efetivacao leaves finalised, reversed and open movements all in the result.
+            // Of these three search types only the finalised and open ones add a finalisation filter;
+            // any other value of Efetivacao leaves finalised, reversed and open movements all in the result.
             List<Movimento.TIPO_BUSCA_MOVIMENTO> listEfetivacao_Sefe = new List<Movimento.TIPO_BUSCA_MOVIMENTO>() { Entity.Movimento.TIPO_BUSCA_MOVIMENTO.TODOS,
                                                                                                                       Entity.Movimento.TIPO_BUSCA_MOVIMENTO.EFETIVADOS,
                                                                                                                       Entity.Movimento.TIPO_BUSCA_MOVIMENTO.EM_ABERTO_SEFAZ_AUTORIZADAS };
 
-            if (listEfetivacao_Sefe.Contains(parameter.Efetivacao))
+            if (listEfetivacao_Sefe.Contains(parameter.Efetivacao) && !parameter.Efetivacao.Equals(Movimento.TIPO_BUSCA_MOVIMENTO.TODOS))
             {
                 db.where = db.where + " AND " + SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado) + @"
                                 AND " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado);
