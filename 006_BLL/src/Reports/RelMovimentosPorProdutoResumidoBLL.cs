@@ -61,17 +61,18 @@ namespace BLL.Reports
 					create(get(()=>db.tbl.MovimentoDR.Status),SqlDbType.Int, Status.EXCLUIDO.toInt())
 		  });
 
-            // Only these three posting states add the posted and unposted conditions. Any other
-            // value leaves posting state unfiltered.
+            // Only the posted and unposted states add the posted and unposted conditions. The
+            // 'all' state and any other value leave posting state unfiltered.
             var TiposBuscaData = new List<TIPO_BUSCA_MOVIMENTO>() { TIPO_BUSCA_MOVIMENTO.TODOS, TIPO_BUSCA_MOVIMENTO.EFETIVADO, TIPO_BUSCA_MOVIMENTO.NAO_EFETIVADOS };
 
             if (TiposBuscaData.Contains(parameter.Efetivacao))
             {
 
-                // The condition is added once, and the branch below supplies the two bit values.
-                // Both parameters must be added, or the query will lack values for its
-                // placeholders.
-                db.where = db.where + " AND " + equal(() => db.tbl.MovimentoDR.Efetivado) + @"
+                // Except for the 'all' state, the condition is added once, and the branch below
+                // supplies the two bit values. Both parameters must be added, or the query will
+                // lack values for its placeholders.
+                if (!parameter.Efetivacao.Equals(TIPO_BUSCA_MOVIMENTO.TODOS))
+                    db.where = db.where + " AND " + equal(() => db.tbl.MovimentoDR.Efetivado) + @"
                                 AND " + equal(() => db.tbl.MovimentoDR.Desefetivado);
 
                 if (parameter.Efetivacao.Equals(TIPO_BUSCA_MOVIMENTO.TODOS))
