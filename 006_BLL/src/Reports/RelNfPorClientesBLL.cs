@@ -24,7 +24,7 @@ namespace BLL.Reports
             if (parameter.ReportBase.DateRange.StartDate.isDefaultDate())
                 throw new Exception("Data inicial é obrigatória.");
                 
-            if (parameter.ReportBase.DateRange.StartDate.isDefaultDate())
+            if (parameter.ReportBase.DateRange.EndDate.isDefaultDate())
                 throw new Exception("Data final é obrigatória.");
             
             // The branch access check runs after the required-field checks, so it always receives
