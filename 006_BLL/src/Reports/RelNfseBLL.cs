@@ -87,7 +87,7 @@ namespace BLL.Reports
                 if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.SoAutorizadas.toInt()))
                 {
                     db.where += $@" AND {SqlFilter.equal(()=> db.tbl.MovimentoDR.NFSeDR.Cancelado)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.NFSeDR.Cancelado), System.Data.SqlDbType.Bit, true));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.NFSeDR.Cancelado), System.Data.SqlDbType.Bit, false));
                 }
                 else if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.SoAutorizadasREJeitadasEOutroTipoEmissao.toInt()))
                 {
