@@ -110,14 +110,18 @@ namespace BLL.Reports
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Produto_FornecedorDR.Cli_For__Codigo), SqlDbType.Int, parameter.Fornecedor.Codigo));
             }
 
-            // The range applies when either end is nonzero, and both bounds are then sent. A start
-            // of 5 with an end of 0 gives "Qtde >= 5 AND Qtde <= 0", which matches nothing.
+            // The range applies when either end is nonzero; the upper bound is sent only when the
+            // end is nonzero, so a start of 5 with an end of 0 gives "Qtde >= 5".
             if (parameter.QtdeRange.StartInt.isNotZero() || parameter.QtdeRange.EndInt.isNotZero())
             {
-                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.Estoque_AtualDR.Qtde, "IN") + @"
-                                AND " + SqlFilter.lessEqual(() => db.tbl.Estoque_AtualDR.Qtde, "FN");
+                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.Estoque_AtualDR.Qtde, "IN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Estoque_AtualDR.Qtde, "IN"), SqlDbType.Decimal, parameter.QtdeRange.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Estoque_AtualDR.Qtde, "FN"), SqlDbType.Decimal, parameter.QtdeRange.EndInt));
+                if (parameter.QtdeRange.EndInt.isNotZero())
+                {
+                    db.where += @"
+                                AND " + SqlFilter.lessEqual(() => db.tbl.Estoque_AtualDR.Qtde, "FN");
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Estoque_AtualDR.Qtde, "FN"), SqlDbType.Decimal, parameter.QtdeRange.EndInt));
+                }
             }
 
             // Sorting is done in memory after the query; an order value not matched below leaves
