@@ -54,9 +54,9 @@ namespace BLL.Reports
             switch (parameter.TipoData)
             {
                 case TipoData.Emissao:
-                    // Only issue dates extend the end date to the end of that day, so sales made
-                    // during the final day are included. The other two date types compare against
-                    // the end date exactly as passed.
+                    // Issue dates and stock effectivation dates extend the end date to the end of
+                    // that day, so sales made during the final day are included. The creation date
+                    // type compares against the end date exactly as passed.
                     db.where = SqlFilter.between(() => db.tbl.MovimentoDR.Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
@@ -71,7 +71,7 @@ namespace BLL.Reports
                 case TipoData.EfetivacaoEstoque:
                     db.where = SqlFilter.between(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
                     break;
 
                 default:
@@ -106,7 +106,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             });
 
             #endregion
