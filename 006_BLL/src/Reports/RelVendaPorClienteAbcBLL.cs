@@ -105,13 +105,13 @@ namespace BLL.Reports
             
             decimal decAcumulado = 0;
             // The total uses Ordem, while the row order comes from OrdemRelatorioClienteAbc, so
-            // the running share follows the SQL order but measures quantity or value according to
+            // the running share is taken over the rows sorted by the quantity or value chosen in
             // Ordem. The nullable cast makes an empty list sum to 0.
             decimal decTotal = parameter.Ordem.Equals(Entity.Parameters.Reports.Comercial.RelVendaParameter.ORDEM_REL_VENDA.QUANTIDADE) ? lParam.Sum(x => (decimal?)x.Qtde) ?? 0 : lParam.Sum(x => (decimal?)x.ValorTotal) ?? 0;
-            foreach (RelVendaPorClienteAbc rel in lParam)
+            foreach (RelVendaPorClienteAbc rel in lParam.OrderByDescending(x => parameter.Ordem.Equals(Entity.Parameters.Reports.Comercial.RelVendaParameter.ORDEM_REL_VENDA.QUANTIDADE) ? x.Qtde : x.ValorTotal).ToList())
             {
-                // Rows are accumulated in the order the query returned them, so the classes depend
-                // on db.orderby being set above.
+                // Rows are accumulated from the largest to the smallest measured metric, while the
+                // returned list keeps the order set by db.orderby above.
                 decAcumulado += parameter.Ordem.Equals(Entity.Parameters.Reports.Comercial.RelVendaParameter.ORDEM_REL_VENDA.QUANTIDADE) ? rel.Qtde : rel.ValorTotal;
                 // When the total is zero or negative (returns outweigh sales), no class is
                 // assigned and Classificacao keeps whatever the DAL returned, which avoids
@@ -129,7 +129,7 @@ namespace BLL.Reports
                 lRetorno.Add(rel);
             }
 
-            return lRetorno;
+            return lParam;
 
         }
 
