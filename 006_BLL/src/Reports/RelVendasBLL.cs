@@ -123,7 +123,7 @@ namespace BLL.Reports
                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo, null, null), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado, null, null), System.Data.SqlDbType.Bit, true),
                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado, null, null), System.Data.SqlDbType.Bit, false),
-                                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status, null, null), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.NONE.toInt()),
+                                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status, null, null), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
                              });
 
             // A code of zero, or an empty Ide for brand, product and supplier, means no filter.
@@ -309,7 +309,7 @@ namespace BLL.Reports
             {
                 datasList.Add(new Entity.Reports.RelVendas()
                 {
-                    Data = tempData = tempData.AddDays(1)
+                    Data = (tempData = tempData.AddDays(1)).Date
                 });
             }
             #endregion
