@@ -34,7 +34,7 @@ namespace BLL.Reports
             // A row is kept when either its discount value or its promotional value is above the
             // zero parameter. Sales without either never show up.
             db.where = SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + @" AND
-                          " + SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status) + @" AND
+                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Status) + @" AND
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado) + @" AND
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado) + @" AND
                           " + SqlFilter.inForString(() => db.tbl.MovimentoDR.Tipo_Operacao, Entity.Movimento.tipoOperacaoVendaOuDevolucao()) + @" AND
