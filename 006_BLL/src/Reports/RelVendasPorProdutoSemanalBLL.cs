@@ -56,7 +56,7 @@ namespace BLL.Reports {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Status.Any.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Status.Apagado.toInt())
             };
 
             // A zero operation code means no single operation was chosen, so all operations
@@ -79,8 +79,6 @@ namespace BLL.Reports {
                             " + SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo_Fabricante2_Ordenacao) + @",
                             " + SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo_EAN) + @",
                             " + SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo_EAN_Ordenacao) + @",
-                            " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Qtde) + @",
-                            " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.Valor_Final) + @",
                             " + SqlField.tableAndField(() => db.tbl.Mov_ProdutoDR.ProdutoGrade__Ide) + @"
                             ";
 
