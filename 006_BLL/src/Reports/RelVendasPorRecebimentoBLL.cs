@@ -173,7 +173,7 @@ namespace BLL.Reports
                 // by Caixa.Codigo before calling this.
                 RelVendasPorRecebimentoDiario rec = listRec.FirstOrDefault(i => i.Data.Date.Equals(dev.Data.Date));
                 // A day with returns but no sales still gets a row. Its amounts start at zero, so
-                // after the subtraction below they are the negated return amounts.
+                // after the addition below they are the negated return amounts.
                 if (rec == null)
                 {
                     rec = new RelVendasPorRecebimentoDiario()
@@ -185,23 +185,23 @@ namespace BLL.Reports
                 }
 
                 // The SQL has already negated return amounts (Valor * -1), so the amounts in dev
-                // are negative. Subtracting them here adds the returned value back onto the day's
+                // are negative. Adding them here deducts the returned value from the day's
                 // sales row.
-                rec.Dinheiro -= dev.Dinheiro;
-                rec.Cheque -= dev.Cheque;
-                rec.Cartao -= dev.Cartao;
-                rec.CartaoDebito -= dev.CartaoDebito;
-                rec.Parcelado -= dev.Parcelado;
-                rec.Outro -= dev.Outro;
-                rec.Troco -= dev.Troco;
-                rec.Credito -= dev.Credito;
-                rec.Entrada_Dinheiro -= dev.Entrada_Dinheiro;
-                rec.Credito_Troca -= dev.Credito_Troca;
-                rec.Credito_Devolucao -= dev.Credito_Devolucao;
-                rec.ContaBancaria -= dev.ContaBancaria;
-                rec.ContaBancariaEntrada -= dev.ContaBancariaEntrada;
-                rec.TrocoEntrada -= dev.TrocoEntrada;
-                rec.ContaPagar -= dev.ContaPagar;
+                rec.Dinheiro += dev.Dinheiro;
+                rec.Cheque += dev.Cheque;
+                rec.Cartao += dev.Cartao;
+                rec.CartaoDebito += dev.CartaoDebito;
+                rec.Parcelado += dev.Parcelado;
+                rec.Outro += dev.Outro;
+                rec.Troco += dev.Troco;
+                rec.Credito += dev.Credito;
+                rec.Entrada_Dinheiro += dev.Entrada_Dinheiro;
+                rec.Credito_Troca += dev.Credito_Troca;
+                rec.Credito_Devolucao += dev.Credito_Devolucao;
+                rec.ContaBancaria += dev.ContaBancaria;
+                rec.ContaBancariaEntrada += dev.ContaBancariaEntrada;
+                rec.TrocoEntrada += dev.TrocoEntrada;
+                rec.ContaPagar += dev.ContaPagar;
             }
 
             return listRec;
