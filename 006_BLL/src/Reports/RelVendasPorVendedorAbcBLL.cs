@@ -89,14 +89,14 @@ namespace BLL.Reports
 
             // The total and the running sum must use the same measure, quantity or value, or the
             // percentages will not reach 100.
-            if (parameter.OrderBy.Equals(RelVendaParameter.ORDEM_REL_VENDA.QTD_VENDIDA))
+            if (parameter.OrderBy.Equals(RelComissaoParameter.ORDEM.QUANTIDADE.toInt()))
                 total = list.Sum(x => (decimal?)x.Qtde) ?? 0;
             else 
                 total = list.Sum(x => (decimal?)x.Valor) ?? 0;
 
             foreach (RelVendaPorVendedorAbc rel in list)
             {
-                acumulado += parameter.OrderBy.Equals(RelVendaParameter.ORDEM_REL_VENDA.QTD_VENDIDA) ? rel.Qtde : rel.Valor;
+                acumulado += parameter.OrderBy.Equals(RelComissaoParameter.ORDEM.QUANTIDADE.toInt()) ? rel.Qtde : rel.Valor;
 
                 // When the total is zero or negative, for example when negated rows outweigh the
                 // rest, no class is set and the row is added unclassified.
