@@ -56,12 +56,12 @@ namespace BLL.Reports
             db.where = SqlFilter.betweenOnlyDate<int>(() => db.tbl.MovimentoDR.Data, null, "IN", "FN") + @" AND
                           " + SqlFilter.equal<int>(() => db.tbl.MovimentoDR.Efetivado) + @" AND
                           " + SqlFilter.equal<int>(() => db.tbl.MovimentoDR.Desefetivado) + @" AND
-                          " + SqlFilter.notEqual<int>(() => db.tbl.MovimentoDR.Status) + @" AND
+                          " + SqlFilter.equal<int>(() => db.tbl.MovimentoDR.Status) + @" AND
                           " + SqlFilter.equal<int>(() => db.tbl.MovimentoDR.Tipo);
 
             // Every placeholder written into the where clause needs one parameter here with the
-            // same generated name. Status goes into a not-equal filter, so ATIVO is the value that
-            // gets excluded, not the one required.
+            // same generated name. Status goes into an equal filter, so ATIVO is the value that
+            // is required.
             db.param = new List<SqlParameter>()
             {
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.Data, "IN"),SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
