@@ -63,7 +63,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
-                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.NENHUM.toInt()),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.APAGADO.toInt()),
             });
 
             // The grouping expression must stay identical to the date expression in the select, or
