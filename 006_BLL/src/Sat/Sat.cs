@@ -539,9 +539,8 @@ namespace BLL.Sat
         /// </summary>
         public static string testarComunicacaoCFe()
         {
-            // The equipment model value is passed in the session-number slot, not a number from
-            // gerarNumeroSessao.
-            IntPtr Ret_SatEnviarDadosCfeEncapsulado = ConsultarStatusOperacional(Login.get.Filial.CFeModeloEquipamento,
+            // The session number comes from gerarNumeroSessao.
+            IntPtr Ret_SatEnviarDadosCfeEncapsulado = ConsultarStatusOperacional(gerarNumeroSessao(),
                                                                                    Login.get.Filial.CFeCodigoAtivacao);
 
             string retchar = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(Ret_SatEnviarDadosCfeEncapsulado);
