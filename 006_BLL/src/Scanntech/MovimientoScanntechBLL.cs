@@ -59,6 +59,9 @@ namespace BLL.Scanntech
                         ide = item.Ide.ToString();
                         sendMovimento(item, true);
                     }
+
+                    // Sent records leave the filtered set, so SKIP moves back by the number sent.
+                    ScanntechBLL.SKIP -= movimentos.Count;
                 }
 
                 ScanntechBLL.logHistory += $"{ScanntechBLL.step}{">------ Movimentos enviadas para a Scanntech com sucesso!"} ({count} registros) {Environment.NewLine}";
