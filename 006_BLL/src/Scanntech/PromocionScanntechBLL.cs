@@ -151,6 +151,7 @@ namespace BLL.Scanntech
                     // Set on the in-memory product as well, so updateTipoPromocao writes this
                     // value in the same transaction as the promotion.
                     produto.Tipo_Promocao = tipoPromocao.toInt();
+                    if (!produto.Promocao.Contains(promocao)) produto.Promocao.Add(promocao);
 
                     savePromocaoAndUpdateTipoPromocaoTransaction(promocao, produto);
                 }
