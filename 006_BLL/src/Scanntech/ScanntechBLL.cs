@@ -66,9 +66,9 @@ namespace BLL.Scanntech
             worker.ReportProgress(10);
             worker.ReportProgress(10);
 
-            // uploads is async but is neither awaited nor waited on here. Its body contains no
-            // await, so it runs synchronously up to its end before the next step starts.
-            uploads();
+            // uploads is async and is waited on here so any exception reaches this run. Its body
+            // contains no await, so it runs synchronously up to its end before the next step starts.
+            uploads().GetAwaiter().GetResult();
 
             step++;
             logHistory += step + "> Iniciando processo de solicitações de reenvio de informações." + Environment.NewLine;
