@@ -310,7 +310,7 @@ namespace BLL
                         OR (" + DALCore.Databases.SqlRecords.SqlFilter.like(() => db.tbl.Codigo) + "))";
                     // This is a prefix match. For example, "ab" is sent as "ab%".
                     db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, search_criteria + "%"));
+                    db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 
