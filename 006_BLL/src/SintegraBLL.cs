@@ -741,7 +741,7 @@ namespace BLL
                 Cnpj = Login.get.Filial.CNPJ.filterChar().formatString(14, '0'),
                 DataInventario = dataInventario,
                 CodigoProduto = gp.Key.cod,
-                Quantidade = gp.Sum(i => i.mps.Produto.Estoque_Atual),
+                Quantidade = gp.First().mps.Produto.Estoque_Atual,
                 ValorIcmsST = gp.Sum(i => i.mps.Valor_ICMS_ST),
                 ValorIcmsOperacoesProprias = gp.Sum(i => i.mps.getValorCreditoIcmsForSintegra),
                 Brancos = string.Empty
@@ -772,7 +772,7 @@ namespace BLL
                     CodigoProduto = mp.Produto.getCodigoForSintegra,
                     Cfop = mp.getCfopCorrigido,
                     Cst = mp.getCstOrCsosnForSintegra,
-                    Quantidade = mp.Produto.Estoque_Atual,
+                    Quantidade = mp.Qtde,
                     ValorProduto = mp.Valor_Total,
                     ValorDesconto = mp.getValorDescontoTotal,
                     BaseCalculoIcmsOp = mp.Base_ICMS_ST_Ret,
@@ -807,7 +807,8 @@ namespace BLL
             {
                 // The check runs before appending, so a line never grows past 95 characters. The
                 // first entry that does not fit stops this pass and is kept for the next call.
-                if ((registro + totRegTipo).Length > 95) //limite de registros por linha
+                // The last entry must also leave room for the 10-character file total.
+                if ((registro + totRegTipo).Length > (ltr.Count == 1 ? 85 : 95)) //limite de registros por linha
                     break;
 
                 ltr.Remove(totRegTipo);
@@ -913,9 +914,9 @@ namespace BLL
             {
                 Tool.createDirectory(caminho);
                 var path = caminho + @"\SINTEGRA_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
-                // The file name carries a timestamp to the second. OpenOrCreate reuses a file with
-                // the same name if one already exists.
-                var file = new StreamWriter(new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                // The file name carries a timestamp to the second. Create truncates a file with the
+                // same name if one already exists.
+                var file = new StreamWriter(new FileStream(path, FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
                 // The order of the write calls is the record order of the file: 10, 11, 50 to 75,
                 // then 88, with 90 last. The type-90 totals assume all the records above it.
@@ -1369,7 +1370,7 @@ namespace BLL
                     reg = Tool.inserirString(reg, 178, 181, r.AliquotaIcmsOp, 2, false);
                     reg = Tool.inserirString(reg, 178, 181, r.AliquotaIcmsOp, 2, false);
                     reg = Tool.inserirString(reg, 182, 193, r.ValorIpi, 2, false);
-                    reg = Tool.inserirString(reg, 192, 237, r.ChaveNfe);
+                    reg = Tool.inserirString(reg, 194, 237, r.ChaveNfe);
                     file.WriteLine(reg);
                 }
 
@@ -1394,7 +1395,7 @@ namespace BLL
                     reg = Tool.inserirString(reg, 22, 74, r.DescricaoProduto);
                     reg = Tool.inserirString(reg, 75, 80, r.UnidadeComercializacao);
                     reg = Tool.inserirString(reg, 81, 94, r.CodigoBarra);
-                    reg = Tool.inserirString(reg, 95, 126, r.CodigoBarra);
+                    reg = Tool.inserirString(reg, 95, 126, string.Empty);
                     file.WriteLine(reg);
                 }
 
