@@ -910,9 +910,9 @@ namespace BLL.Sped.EFD_Contribuicoes
                         sb.writeSPEDField(reg.NUM_008, false, 0);
                         sb.writeSPEDField(reg.COMPL_009, false, 60);
                         sb.writeSPEDField(reg.BAIRRO_010, false, 60);
-                        // The phone and fax strings are converted to numbers before being written
-                        // with width 11.
-                        sb.writeSPEDField(reg.FONE_011.toInt(), 11);
+                        // The phone string is written as its digits and the fax string is
+                        // converted to a number, both with width 11.
+                        sb.writeSPEDField(reg.FONE_011, false, 11);
                         sb.writeSPEDField(reg.FAX_012.toInt(), 11);
                         sb.writeSPEDField(reg.EMAIL_013, false, 0);
                         sb.writeSPEDField(reg.COD_MUN_014, 7);
