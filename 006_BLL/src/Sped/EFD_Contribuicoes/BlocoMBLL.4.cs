@@ -360,7 +360,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                                                 ALIQ_COFINS_005 = gp.gp.Key.COFINS_Perc,
                                                 QUANT_BC_COFINS_006 = 0,
                                                 ALIQ_COFINS_QUANT_007 = null,
-                                                VL_CRED_008 = 0,
+                                                VL_CRED_008 = gp.gp.Sum(i => i.contribuicoes.Base_COFINS * i.contribuicoes.COFINS_Perc / 100),
                                                 VL_AJUS_ACRES_009 = 0,
                                                 VL_AJUS_REDUC_010 = 0,
                                                 VL_CRED_DIFER_011 = 0,
@@ -375,11 +375,13 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // for the same groups.
                 bM.M500.AddRange(rM500);
 
-                // The loop covers every entry in bM.M500, including ones added before this call,
-                // so each of them gets an M505 load.
-                foreach (var item in bM.M500)
+                // Each M500 gets an M505 list built only from the entry products of its own
+                // CST and rate group.
+                var _gruposM500 = prodEntradas.Where(contribuicoes => codCst.Contains(contribuicoes.PIS_CST))
+                    .GroupBy(contribuicoes => new { contribuicoes.COFINS_CST, contribuicoes.COFINS_Perc }).ToList();
+                for (int i = 0; i < rM500.Count; i++)
                 {
-                    loadRegistroM505(item, prodEntradas);
+                    loadRegistroM505(rM500[i], _gruposM500[i].ToList());
                 }
 
             }
