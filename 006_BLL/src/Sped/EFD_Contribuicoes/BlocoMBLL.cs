@@ -95,7 +95,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                         ALIQ_PIS_005 = a.gp.Key.PIS_Perc,
                         QUANT_BC_PIS_006 = 0,
                         ALIQ_PIS_QUANT_007 = null,
-                        VL_CRED_008 = 0,
+                        VL_CRED_008 = a.gp.Sum(i => i.contribuicoes.Base_PIS * i.contribuicoes.PIS_Perc / 100),
                         VL_AJUS_ACRES_009 = 0,
                         VL_AJUS_REDUC_010 = 0,
                         VL_CRED_DIF_011 = 0,
@@ -106,12 +106,13 @@ namespace BLL.Sped.EFD_Contribuicoes
                     }).ToList();
                 bM.M100.AddRange(_lstM100);
 
-                // Each M100 gets an M105 list grouped by CST alone over all qualifying entry
-                // products. So every M100 carries the same breakdown, not one limited to its own
-                // CST and rate.
-                foreach (RegistroM100 m100 in bM.M100)
+                // Each M100 gets an M105 list built only from the entry products of its own
+                // CST and rate group.
+                var _gruposM100 = prodEntradas.Where(contribuicoes => cst.Contains(contribuicoes.PIS_CST))
+                    .GroupBy(contribuicoes => new { contribuicoes.PIS_CST, contribuicoes.PIS_Perc }).ToList();
+                for (int i = 0; i < _lstM100.Count; i++)
                 {
-                    loadRegistroM105(m100, prodEntradas);
+                    loadRegistroM105(_lstM100[i], _gruposM100[i].ToList());
                 }
             }
             catch (Exception ex)
