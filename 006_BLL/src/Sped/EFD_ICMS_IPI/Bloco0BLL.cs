@@ -448,11 +448,12 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 var unidades = new List<Unidades>();
                 // Inventory products take precedence. When they exist, the units used in movements
                 // are ignored entirely. This matches the product source rule in loadRegistro0200.
-                if (loProdutoInventario.Any()) unidades = loProdutoInventario.Select(i => i.Unidade).ToList(); 
+                if (loProdutoInventario.Any()) unidades = loProdutoInventario.Select(i => i.Unidade).Concat(loProdutoInventario.Where(i => i.Fator_Unidade.Ide.isNotEmpty()).Select(i => i.Fator_Unidade)).ToList(); 
                 else
                 {
                     movimentos.ForEach(i => list_movprod.AddRange(i.Produtos));
                     list_movprod.ForEach(i => unidades.Add(i.Produto.Unidade));
+                    list_movprod.Where(i => i.Produto.Fator_Unidade.Ide.isNotEmpty()).ToList().ForEach(i => unidades.Add(i.Produto.Fator_Unidade));
                 }
                 // One unit per Ide, first occurrence kept, in the order the units were gathered.
                 var un = unidades.GroupBy(i => i.Ide).ToList().Select(i => i.FirstOrDefault()).ToList();
