@@ -307,8 +307,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
             if (sped.BlocoD.d100.Count.isNotZero())
             {
-                // For each child type under D100, the record code is read from the first D100
-                // while the count is summed over all D100 records.
+                // For each child type under D100, the count is summed over all D100 records. The
+                // record code is read from the first child record of that type, or, for a single
+                // child, from the first D100.
                 createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().REG_001, sped.BlocoD.d100.Count);
 
                 /*d101*/
@@ -317,14 +318,14 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 /*d110*/
                 if (sped.BlocoD.d100.Sum(i => i.d110.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d110.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d110.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d110).First().REG_001, sped.BlocoD.d100.Sum(i => i.d110.Count));
                     /*d120*/
                     if (sped.BlocoD.d100.Sum(i => i.d110.Sum(j => j.d120.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d110.FirstOrDefault().d120.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d110.Sum(j => j.d120.Count)));
+                        createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d110).SelectMany(j => j.d120).First().REG_001, sped.BlocoD.d100.Sum(i => i.d110.Sum(j => j.d120.Count)));
                 }
                 /*d130*/
                 if (sped.BlocoD.d100.Sum(i => i.d130.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d130.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d130.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d130).First().REG_001, sped.BlocoD.d100.Sum(i => i.d130.Count));
                 /*d140*/
                 if (sped.BlocoD.d100.Sum(i => i.d140.QuantRegistros).isGreaterThanZero())
                     createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d140.REG_001, sped.BlocoD.d100.Sum(i => i.d140.QuantRegistros));
@@ -334,30 +335,30 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 /*160*/
                 if (sped.BlocoD.d100.Sum(i => i.d160.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d160.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d160.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d160).First().REG_001, sped.BlocoD.d100.Sum(i => i.d160.Count));
                     /*d161*/
                     if (sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d161.QuantRegistros)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d160.FirstOrDefault().d161.REG_001, sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d161.QuantRegistros)));
+                        createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d160).First().d161.REG_001, sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d161.QuantRegistros)));
                     /*d162*/
                     if (sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d162.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d160.FirstOrDefault().d162.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d162.Count)));
+                        createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d160).SelectMany(j => j.d162).First().REG_001, sped.BlocoD.d100.Sum(i => i.d160.Sum(j => j.d162.Count)));
                 }
                 /*d170*/
                 if (sped.BlocoD.d100.Sum(i => i.d170.QuantRegistros).isGreaterThanZero())
                     createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d170.REG_001, sped.BlocoD.d100.Sum(i => i.d170.QuantRegistros));
                 /*d180*/
                 if (sped.BlocoD.d100.Sum(i => i.d180.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d180.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d180.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d180).First().REG_001, sped.BlocoD.d100.Sum(i => i.d180.Count));
                 /*d190*/
                 if (sped.BlocoD.d100.Sum(i => i.d190.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d190.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d190.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d190).First().REG_001, sped.BlocoD.d100.Sum(i => i.d190.Count));
                 /*195*/
                 if (sped.BlocoD.d100.Sum(i => i.d195.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d195.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d195.Count));
+                    createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d195).First().REG_001, sped.BlocoD.d100.Sum(i => i.d195.Count));
                     /*d197*/
                     if (sped.BlocoD.d100.Sum(i => i.d195.Sum(j => j.d197.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d100.FirstOrDefault().d195.FirstOrDefault().d197.FirstOrDefault().REG_001, sped.BlocoD.d100.Sum(i => i.d195.Sum(j => j.d197.Count)));
+                        createRegistro(b9, sped.BlocoD.d100.SelectMany(i => i.d195).SelectMany(j => j.d197).First().REG_001, sped.BlocoD.d100.Sum(i => i.d195.Sum(j => j.d197.Count)));
                 }
             }
 
@@ -367,10 +368,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 createRegistro(b9, sped.BlocoD.d300.FirstOrDefault().REG_001, sped.BlocoD.d300.Count);
 
                 if (sped.BlocoD.d300.Sum(i => i.d301.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d300.FirstOrDefault().d301.FirstOrDefault().REG_001, sped.BlocoD.d300.Sum(i => i.d301.Count));
+                    createRegistro(b9, sped.BlocoD.d300.SelectMany(i => i.d301).First().REG_001, sped.BlocoD.d300.Sum(i => i.d301.Count));
 
                 if (sped.BlocoD.d300.Sum(i => i.d310.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d300.FirstOrDefault().d310.FirstOrDefault().REG_001, sped.BlocoD.d300.Sum(i => i.d310.Count));
+                    createRegistro(b9, sped.BlocoD.d300.SelectMany(i => i.d310).First().REG_001, sped.BlocoD.d300.Sum(i => i.d310.Count));
             }
 
             /*d350*/
@@ -380,23 +381,23 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                 if (sped.BlocoD.d350.Sum(i => i.d355.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d350.FirstOrDefault().d355.FirstOrDefault().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Count));
+                    createRegistro(b9, sped.BlocoD.d350.SelectMany(i => i.d355).First().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Count));
 
                     // D360, D365 and D390 are counted only when some D355 exists. D370
                     // additionally needs some D365.
                     if (sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d360.QuantRegistros)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d350.FirstOrDefault().d355.FirstOrDefault().d360.REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d360.QuantRegistros)));
+                        createRegistro(b9, sped.BlocoD.d350.SelectMany(i => i.d355).First().d360.REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d360.QuantRegistros)));
 
                     if (sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Count)).isGreaterThanZero())
                     {
-                        createRegistro(b9, sped.BlocoD.d350.FirstOrDefault().d355.FirstOrDefault().d365.FirstOrDefault().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Count)));
+                        createRegistro(b9, sped.BlocoD.d350.SelectMany(i => i.d355).SelectMany(j => j.d365).First().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Count)));
 
                         if (sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Sum(k => k.d370.Count))).isGreaterThanZero())
-                            createRegistro(b9, sped.BlocoD.d350.FirstOrDefault().d355.FirstOrDefault().d365.FirstOrDefault().d370.FirstOrDefault().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Sum(k => k.d370.Count))));
+                            createRegistro(b9, sped.BlocoD.d350.SelectMany(i => i.d355).SelectMany(j => j.d365).SelectMany(k => k.d370).First().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d365.Sum(k => k.d370.Count))));
                     }
 
                     if (sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d390.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d350.FirstOrDefault().d355.FirstOrDefault().d390.FirstOrDefault().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d390.Count)));
+                        createRegistro(b9, sped.BlocoD.d350.SelectMany(i => i.d355).SelectMany(j => j.d390).First().REG_001, sped.BlocoD.d350.Sum(i => i.d355.Sum(j => j.d390.Count)));
                 }
             }
 
@@ -407,15 +408,15 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                 if (sped.BlocoD.d400.Sum(i => i.d410.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d400.FirstOrDefault().d410.FirstOrDefault().REG_001, sped.BlocoD.d400.Sum(i => i.d410.Count));
+                    createRegistro(b9, sped.BlocoD.d400.SelectMany(i => i.d410).First().REG_001, sped.BlocoD.d400.Sum(i => i.d410.Count));
 
                     // D411 is counted only when some D410 exists.
                     if (sped.BlocoD.d400.Sum(i => i.d410.Sum(j => j.d411.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d400.FirstOrDefault().d410.FirstOrDefault().d411.FirstOrDefault().REG_001, sped.BlocoD.d400.Sum(i => i.d410.Sum(j => j.d411.Count)));
+                        createRegistro(b9, sped.BlocoD.d400.SelectMany(i => i.d410).SelectMany(j => j.d411).First().REG_001, sped.BlocoD.d400.Sum(i => i.d410.Sum(j => j.d411.Count)));
                 }
 
                 if (sped.BlocoD.d400.Sum(i => i.d420.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d400.FirstOrDefault().d420.FirstOrDefault().REG_001, sped.BlocoD.d400.Sum(i => i.d420.Count));
+                    createRegistro(b9, sped.BlocoD.d400.SelectMany(i => i.d420).First().REG_001, sped.BlocoD.d400.Sum(i => i.d420.Count));
 
 
             }
@@ -427,13 +428,13 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 createRegistro(b9, sped.BlocoD.d500.FirstOrDefault().REG_001, sped.BlocoD.d500.Count);
 
                 if (sped.BlocoD.d500.Sum(i => i.d510.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d500.FirstOrDefault().d510.FirstOrDefault().REG_001, sped.BlocoD.d500.Sum(i => i.d510.Count));
+                    createRegistro(b9, sped.BlocoD.d500.SelectMany(i => i.d510).First().REG_001, sped.BlocoD.d500.Sum(i => i.d510.Count));
 
                 if (sped.BlocoD.d500.Sum(i => i.d530.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d500.FirstOrDefault().d530.FirstOrDefault().REG_001, sped.BlocoD.d500.Sum(i => i.d530.Count));
+                    createRegistro(b9, sped.BlocoD.d500.SelectMany(i => i.d530).First().REG_001, sped.BlocoD.d500.Sum(i => i.d530.Count));
 
                 if (sped.BlocoD.d500.Sum(i => i.d590.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d500.FirstOrDefault().d590.FirstOrDefault().REG_001, sped.BlocoD.d500.Sum(i => i.d590.Count));
+                    createRegistro(b9, sped.BlocoD.d500.SelectMany(i => i.d590).First().REG_001, sped.BlocoD.d500.Sum(i => i.d590.Count));
             }
 
             if (sped.BlocoD.d600.Count.isNotZero())
@@ -441,10 +442,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 createRegistro(b9, sped.BlocoD.d600.FirstOrDefault().REG_001, sped.BlocoD.d600.Count);
 
                 if (sped.BlocoD.d600.Sum(i => i.d610.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d600.FirstOrDefault().d610.FirstOrDefault().REG_001, sped.BlocoD.d600.Sum(i => i.d610.Count));
+                    createRegistro(b9, sped.BlocoD.d600.SelectMany(i => i.d610).First().REG_001, sped.BlocoD.d600.Sum(i => i.d610.Count));
 
                 if (sped.BlocoD.d600.Sum(i => i.d690.Count).isGreaterThanZero())
-                    createRegistro(b9, sped.BlocoD.d600.FirstOrDefault().d690.FirstOrDefault().REG_001, sped.BlocoD.d600.Sum(i => i.d690.Count));
+                    createRegistro(b9, sped.BlocoD.d600.SelectMany(i => i.d690).First().REG_001, sped.BlocoD.d600.Sum(i => i.d690.Count));
             }
 
             if (sped.BlocoD.d695.Count.isNotZero())
@@ -453,11 +454,11 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
                 if (sped.BlocoD.d695.Sum(i => i.d696.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.d695.FirstOrDefault().d696.FirstOrDefault().REG_001, sped.BlocoD.d695.Sum(i => i.d696.Count));
+                    createRegistro(b9, sped.BlocoD.d695.SelectMany(i => i.d696).First().REG_001, sped.BlocoD.d695.Sum(i => i.d696.Count));
 
                     // D697 is counted only when some D696 exists.
                     if (sped.BlocoD.d695.Sum(i => i.d696.Sum(j => j.d697.Count)).isGreaterThanZero())
-                        createRegistro(b9, sped.BlocoD.d695.FirstOrDefault().d696.FirstOrDefault().d697.FirstOrDefault().REG_001, sped.BlocoD.d695.Sum(i => i.d696.Sum(j => j.d697.Count)));
+                        createRegistro(b9, sped.BlocoD.d695.SelectMany(i => i.d696).SelectMany(j => j.d697).First().REG_001, sped.BlocoD.d695.Sum(i => i.d696.Sum(j => j.d697.Count)));
                 }
             }
 
