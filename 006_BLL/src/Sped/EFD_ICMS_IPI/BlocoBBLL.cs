@@ -49,10 +49,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
         {
             try
             {
-                int intFlag = RegistroC001.IND_MOV.Com_Dados_de_Bloco.toInt();
+                int intFlag = RegistroB001.IND_MOV.Sem_Dados.toInt();
 
                 if (!(bb.b020.Count <= 0 && bb.b030.Count <= 0 && bb.b350.Count <= 0 && bb.b420.Count <= 0 && bb.b440.Count <= 0 && bb.b460.Count <= 0 && bb.b470.QuantRegistros <= 0) || bb.b500.QuantRegistros > 0)
-                    intFlag = RegistroB001.IND_MOV.Sem_Dados.toInt();
+                    intFlag = RegistroC001.IND_MOV.Com_Dados_de_Bloco.toInt();
 
                 RegistroB001 registro = new RegistroB001()
                 {
