@@ -98,9 +98,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     rg.VL_COFINS_036 = _mp.Valor_COFINS;
                     rg.COD_CTA_037 = string.Empty;
                     rg.VL_ABAT_NT_038 = 0.0m;
-                    // The reduced portion is computed from the already reduced ICMS base and
-                    // pRedBC as a percent. For example, a base of 1000 with pRedBC 10 gives 100.
-                    rg.VL_RED_BC = _mp.Base_ICMS * _mp.pRedBC / 100;                                 
+                    // The reduced portion is derived from the already reduced ICMS base by going
+                    // back to the original base. For example, a reduced base of 900 with pRedBC 10 gives 100.
+                    rg.VL_RED_BC = _mp.pRedBC < 100 ? _mp.Base_ICMS * _mp.pRedBC / (100 - _mp.pRedBC) : 0;                                 
                 }
                     
                // Items outside the tax branch are still added, with only the common fields set.
