@@ -354,7 +354,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                             regC800.DT_DOC_005 = m.Data;
                             regC800.VL_CFE_006 = m.Total_Final;
                             regC800.VL_PIS_007 = m.Valor_PIS;
-                            regC800.VL_COFINS_008 = m.Base_COFINS;
+                            regC800.VL_COFINS_008 = m.Valor_COFINS;
                             regC800.CNPJ_CPF_009 = m.Cli_For.CNPJ.filterNumbers();
                             regC800.VL_DESC_012 = m.Total_Desconto;
                             regC800.VL_MERC_013 = m.Total_Produtos;
