@@ -201,7 +201,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                    .Sum(i =>
                         i.C195.Sum(j => j.C197.Sum(k =>
                                                       (
-                                                        (((k.COD_AJ_002.Substring(2, 1)).Equals("0")) || ((k.COD_AJ_002.Substring(2, 1)).Equals("1")) || ((k.COD_AJ_002.Substring(2, 1)).Equals("2"))
+                                                        ((((k.COD_AJ_002.Substring(2, 1)).Equals("0")) || ((k.COD_AJ_002.Substring(2, 1)).Equals("1")) || ((k.COD_AJ_002.Substring(2, 1)).Equals("2")))
                                                       && ((k.COD_AJ_002.Substring(3, 1)).Equals("0") || (k.COD_AJ_002.Substring(3, 1)).Equals("3") || (k.COD_AJ_002.Substring(3, 1)).Equals("4") || (k.COD_AJ_002.Substring(3, 1)).Equals("5") || (k.COD_AJ_002.Substring(3, 1)).Equals("6") || (k.COD_AJ_002.Substring(3, 1)).Equals("7") || (k.COD_AJ_002.Substring(3, 1)).Equals("8")))
                                                     ? k.VL_ICMS_007 : 0)
                                                   )
@@ -690,7 +690,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
                                         && !j.CFOP_003.Equals(2415)
                                         && !j.CFOP_003.Equals(2660)
                                         && !j.CFOP_003.Equals(2661)
-                                        && !j.CFOP_003.Equals(2662)).Sum(k => k.VL_ICMS_ST_009));
+                                        && !j.CFOP_003.Equals(2662)
+                                        && !j.CFOP_003.Equals(1603)
+                                        && !j.CFOP_003.Equals(2603)).Sum(k => k.VL_ICMS_ST_009));
         }
 
         private static decimal calcRE210_008(SpedEFD sped, Util.Enumerators.UF uf)
