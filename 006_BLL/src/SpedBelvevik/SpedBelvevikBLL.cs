@@ -290,12 +290,12 @@ namespace BLL.SpedBelvevik
                     foreach (Movimento_ProdutoWrapper prod in m.Mov_ProdWrapper)
                     {
                         //recupera os dados de entrada gerados inicialmente para pegar as informações
-                        int itemDesdobramentoEntrada = entradas.Where(i => i.CfopNovo4digitos_0624 == cfopFinal(prod.Movimento_Produto.CFOP_Original) && i.CST == prod.Movimento_Produto.ICMS_CST && i.AliquotaIcms_0136 == prod.Movimento_Produto.ICMS_Perc).Select(i => i.ItensDesdobramento_0043).FirstOrDefault();
+                        int itemDesdobramentoEntrada = entradas.Where(i => i.ideMovimento == m.Mov.Ide && i.CfopNovo4digitos_0624 == cfopFinal(prod.Movimento_Produto.CFOP_Original) && i.CST == prod.Movimento_Produto.ICMS_CST && i.AliquotaIcms_0136 == prod.Movimento_Produto.ICMS_Perc).Select(i => i.ItensDesdobramento_0043).FirstOrDefault();
                         // Same filter as the line above, repeated to take the I/O/T indicator. The
-                        // match uses only CFOP, CST and rate, not the note's Ide, so the first
-                        // entry in list order with those three values wins. With no match, the
+                        // match uses the note's Ide together with CFOP, CST and rate, so only
+                        // entries of the same note are considered. With no match, the
                         // indicator is null and the breakdown number is 0.
-                        string indicadorTrib = entradas.Where(i => i.CfopNovo4digitos_0624 == cfopFinal(prod.Movimento_Produto.CFOP_Original) && i.CST == prod.Movimento_Produto.ICMS_CST && i.AliquotaIcms_0136 == prod.Movimento_Produto.ICMS_Perc).Select(i => i.IndicadorTrib).FirstOrDefault();
+                        string indicadorTrib = entradas.Where(i => i.ideMovimento == m.Mov.Ide && i.CfopNovo4digitos_0624 == cfopFinal(prod.Movimento_Produto.CFOP_Original) && i.CST == prod.Movimento_Produto.ICMS_CST && i.AliquotaIcms_0136 == prod.Movimento_Produto.ICMS_Perc).Select(i => i.IndicadorTrib).FirstOrDefault();
 
                         // BaseCalculoIcms and the ST base are written only when the matching tax
                         // value is nonzero. OutrasICMS holds the item's final value only for CST
@@ -741,7 +741,7 @@ namespace BLL.SpedBelvevik
             {
                 // The writer is closed only after the whole loop ends; an exception before Close
                 // leaves it open until finalization.
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
                 foreach (SpedBelvevikEntrada item in spedEntradas)
                 {
                     //cria um espaco para inserir as informacoes nas posicoes
@@ -899,7 +899,7 @@ namespace BLL.SpedBelvevik
             string caminhoAndNome = caminho + "\\EntradaProdutos_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
             try
             {
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
                 foreach (SpedBelvevikEntradaProduto item in spedEntradaProdutos)
                 {
                     //cria um espaco para inserir as informacoes nas posicoes
@@ -1080,7 +1080,7 @@ namespace BLL.SpedBelvevik
             string caminhoAndNome = caminho + "\\Produtos_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
             try
             {
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
                 foreach (SpedBelvevikProduto item in spedProdutos)
                 {
                     //cria um espaco para inserir as informacoes nas posicoes
@@ -1181,7 +1181,7 @@ namespace BLL.SpedBelvevik
             string caminhoAndNome = caminho + "\\Terceiros_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
             try
             {
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
                 foreach (SpedBelvevikTerceiro item in spedTerceiros)
                 {
                     //cria um espaco para inserir as informacoes nas posicoes
@@ -1246,7 +1246,7 @@ namespace BLL.SpedBelvevik
             string caminhoAndNome = caminho + "\\Faturas_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
             try
             {
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.OpenOrCreate,
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoAndNome, System.IO.FileMode.Create,
                     System.IO.FileAccess.ReadWrite), System.Text.Encoding.Default);
                 foreach (SpedBelvevikFatura item in spedFaturas)
                 {
