@@ -28,14 +28,15 @@ namespace BLL
         {
             TabelaSimplesNacionalDAL db = new TabelaSimplesNacionalDAL();
             // Reports a conflict when another non-deleted bracket in the same annex contains the
-            // new lower bound or the new upper bound. Bounds are inclusive, so brackets that share
+            // new lower bound or the new upper bound, or lies entirely inside the new range. Bounds are inclusive, so brackets that share
             // an endpoint also conflict. Excluding the record's own Ide lets an update pass
             // against itself.
             db.where = $@"{SqlFilter.notEqual(() => db.tbl.Ide)} AND 
                           {SqlFilter.notEqual(() => db.tbl.Status)} AND
                           {SqlFilter.equal(() => db.tbl.Anexo)} AND 
                           (({SqlFilter.lessEqual(() => db.tbl.LimiteInferior, null, "liInferior")} AND {SqlFilter.greaterEqual(() => db.tbl.LimiteSuperior, null, "liSuperior")}) OR 
-                          (({SqlFilter.lessEqual(() => db.tbl.LimiteInferior, null, "lsInferior")} AND {SqlFilter.greaterEqual(() => db.tbl.LimiteSuperior, null, "lsSuperior")})))";
+                          ({SqlFilter.lessEqual(() => db.tbl.LimiteInferior, null, "lsInferior")} AND {SqlFilter.greaterEqual(() => db.tbl.LimiteSuperior, null, "lsSuperior")}) OR
+                          ({SqlFilter.greaterEqual(() => db.tbl.LimiteInferior, null, "enInferior")} AND {SqlFilter.lessEqual(() => db.tbl.LimiteSuperior, null, "enSuperior")}))";
             // Parameter names must match the suffixes used in the filter. Both "li" parameters
             // carry LimiteInferior and both "ls" parameters carry LimiteSuperior, one value per
             // endpoint test.
@@ -47,6 +48,8 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.LimiteSuperior, null, "liSuperior"), System.Data.SqlDbType.Decimal, obj.LimiteInferior),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.LimiteInferior, null, "lsInferior"), System.Data.SqlDbType.Decimal, obj.LimiteSuperior),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.LimiteSuperior, null, "lsSuperior"), System.Data.SqlDbType.Decimal, obj.LimiteSuperior),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.LimiteInferior, null, "enInferior"), System.Data.SqlDbType.Decimal, obj.LimiteInferior),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.LimiteSuperior, null, "enSuperior"), System.Data.SqlDbType.Decimal, obj.LimiteSuperior),
             };
             if (db.exists())
                 throw new Exception("Faixa de limites conflitaram.");
