@@ -227,8 +227,8 @@ namespace BLL
                 foreach (string palavra in letras)
                 {
                     palavra.TrimStart();
-                    if (texto.Length > width)
-                        linhaTamanhoMaximo = width;
+                    if (texto.Length - texto.LastIndexOf('\n') - 1 > width)
+                        linhaTamanhoMaximo = 0;
 
                     // A word holding a line break is appended with no separating space, and the
                     // next line's budget becomes width - 4.
