@@ -109,6 +109,7 @@ namespace BLL {
         private static IEnumerator<Tuple<string, string>> printItensCommon( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado, MODO modo ) {
             Movimento mov = movimentado;
             List<Movimento_Produto> list = itens;
+            var qtdeOriginal = ( itens == null ) ? null : itens.GroupBy( x => x.Ide ).ToDictionary( grp => grp.Key, grp => grp.First().Qtde );
 
             // This hook supplies the Graphics each page draws on: the event args get the
             // document's default page settings, and the returned Graphics comes from a 10x10
@@ -167,7 +168,7 @@ namespace BLL {
                             // Products marked ImpressaoIndividual get quantity 1. The others keep
                             // their own Qtde, taken from the snapshot made just above. This writes
                             // to the shared Movimento_Produto objects.
-                            list.ForEach( j => j.Qtde = j.Produto.ImpressaoIndividual == true ? 1.0M : produtos.FirstOrDefault( x => x.Ide.Equals( j.Ide ) ).Qtde );
+                            list.ForEach( j => j.Qtde = j.Produto.ImpressaoIndividual == true ? 1.0M : qtdeOriginal[j.Ide] );
                             // Keeps top-level rows (an empty Relacionado__Ide) and rows whose
                             // parent is not in the list. Children of a listed parent are printed
                             // through that parent.
@@ -259,6 +260,11 @@ namespace BLL {
                             }
                             using( PrintDocument document = new PrintDocument() ) {
                                 document.PrintController = printController;
+                                document.PrintPage += delegate ( object sender1, PrintPageEventArgs e ) {
+                                g = e.Graphics;
+                                marginWidth = e.MarginBounds.Width;
+                                marginLeft = e.MarginBounds.Left;
+                                height = 10;
 
                                 if( cancelado == true ) {
                                     printCenter( "*** CANCELAMENTO DE ITEM ***", tipoImpressora );
@@ -285,6 +291,7 @@ namespace BLL {
                                         printDash( new string( '.', width ), tipoImpressora );
                                     }
                                 }
+                                };
 
                                 document.Print();
                             }
