@@ -636,8 +636,14 @@ namespace BLL
                 var prtPageBoundHeight = alturaPagina - prtPageBoundDefaultHeight;
                 do
                 {
-                    // Unlike the sales ticket, this loop has no rewind, so it relies on the
-                    // enumerator being positioned on the first line when printing starts.
+                    // As in the sales ticket, a print preview followed by printing runs the pages
+                    // again with the enumerator already past the end, so it is rewound here.
+                    if (enuLinhas.Current == null)
+                    {
+                        enuLinhas.Reset();
+                        enuLinhas.MoveNext();
+                    }
+
                     Linha linha = enuLinhas.Current;
 
                     if (height > prtPageBoundHeight)
