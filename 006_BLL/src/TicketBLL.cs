@@ -204,9 +204,9 @@ namespace BLL
                 if (itemMov.Operacao.Solicitar_Ticket && layImpressao.Ide.isNotEmpty())
                     itemMov.Operacao.Layout_Ticket = layImpressao;
 
-                // The tipoImpressao argument is not passed on, so every item prints as a Normal
-                // ticket.
-                TicketBLL.printTermica_Ticket(itemMov, printName);
+                // The tipoImpressao argument is passed on, so every item prints with the requested
+                // ticket type.
+                TicketBLL.printTermica_Ticket(itemMov, printName, tipoImpressao);
 
             }
         }
