@@ -53,7 +53,7 @@ namespace BLL {
 
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.TipoVariacao__Ide), SqlDbType.UniqueIdentifier, tipoVariacaoIde),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             return db.exists();
@@ -75,7 +75,7 @@ namespace BLL {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.TipoVariacao1__Ide), SqlDbType.UniqueIdentifier, tipoVariacaoIde),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.TipoVariacao2__Ide), SqlDbType.UniqueIdentifier, tipoVariacaoIde),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.TipoVariacao3__Ide), SqlDbType.UniqueIdentifier, tipoVariacaoIde),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             return db.exists();
@@ -221,14 +221,15 @@ namespace BLL {
 
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             return db.get();
         }
 
         /// <summary>
-        /// Same lookup as above, but by the numeric Codigo shown to users.
+        /// Same lookup as above, but by the numeric Codigo shown to users, and deleted rows are
+        /// found too.
         /// </summary>
         public static TipoVariacao get(Int32 codigo) {
             var db = new TipoVariacaoDAL();
@@ -272,7 +273,7 @@ namespace BLL {
             db.where = $@"({ SqlFilter.notEqual(() => db.tbl.Status) })";
 
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             db.orderby = SqlOrderBy.ascending(() => db.tbl.Nome) ?? "";
@@ -296,7 +297,7 @@ namespace BLL {
             db.where = $@"({ SqlFilter.notEqual(() => db.tbl.Status) })";
 
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
             return db.list();
