@@ -117,7 +117,7 @@ namespace BLL
                 lTransfProd.ForEach(i =>
                 {
                     i.Tipo = 'C'.ToString();
-                    dbTP.Update(i, unitOfWork.Context);
+                    dbTP.Update(i, unitOfWork?.Context ?? dbTP.Context);
                 });
                 dbTP.Commit();
             }
