@@ -63,13 +63,15 @@ namespace BLL
 
           db.where = SqlFilter.equal(() => db.tbl.Nome) + @" AND 
                           " + SqlFilter.equal(() => db.tbl.TipoVariacao__Ide) + @" AND 
-                          " + SqlFilter.notEqual(() => db.tbl.Status);
+                          " + SqlFilter.notEqual(() => db.tbl.Status) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Ide);
 
           db.param = new List<SqlParameter>()
           {
              SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, obj.Nome.ToUpper()),
              SqlDbParameter.create(SqlFilter.get(() => db.tbl.TipoVariacao__Ide), SqlDbType.UniqueIdentifier, obj.TipoVariacao__Ide),
-             SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Removido.toInt())
+             SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Removido.toInt()),
+             SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
           };
 
           return db.notExists();
