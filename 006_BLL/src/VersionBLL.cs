@@ -38,9 +38,9 @@ namespace BLL {
                     return 0;
 
                 // Expects a dotted version and returns its second part; a value without a dot
-                // throws an index error.
+                // is returned as a whole.
                 string[] versoes = versao.Split('.');
-                return int.Parse(versoes[1]);
+                return int.Parse(versoes.Length > 1 ? versoes[1] : versoes[0]);
             }
         }
         /// <summary>
