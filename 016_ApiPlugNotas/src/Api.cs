@@ -388,7 +388,7 @@ namespace ApiPlugNotas
             // This replaces the client created just above.
             httpClient = MessageHandler == null
                 ? new HttpClient()
-                : new HttpClient(MessageHandler);
+                : new HttpClient(MessageHandler, false);
 
             // Setup.
             httpClient.Timeout = this.TIMEOUT;
