@@ -34,10 +34,10 @@ namespace BLL.Cnab.Cnab240.Sicoob
             // the same folder get the same name.
             string nomeArquivo = DateTime.Now.ToString("yyMMddHHmmss");
 
-            // OpenOrCreate does not truncate. If a longer file with the same name already exists,
-            // its tail bytes remain after the new content. The file is written in the system's
+            // Create truncates a file that already has this name, so none of its old content
+            // remains after the new content. The file is written in the system's
             // default ANSI code page.
-            StreamWriter _arquivoGerado = new StreamWriter(new FileStream(caminho + "\\" + nomeArquivo + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+            StreamWriter _arquivoGerado = new StreamWriter(new FileStream(caminho + "\\" + nomeArquivo + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
             string _linha;
 
