@@ -25,9 +25,9 @@ namespace BLL.Cnab.Cnab400.BancoBrasil
                 // Code page 28591 is ISO-8859-1, one byte per character, so accented names keep
                 // each line at 400 bytes.
                 Encoding objEncoding = Encoding.GetEncoding(28591);
-                // OpenOrCreate does not truncate, so writing a shorter file over an existing one
-                // of the same name would leave its old tail in place.
-                StreamWriter arq = new StreamWriter(new FileStream((caminho + "\\" + nomeArq) + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite), objEncoding);
+                // Create truncates, so writing a shorter file over an existing one of the same
+                // name leaves none of its old tail in place.
+                StreamWriter arq = new StreamWriter(new FileStream((caminho + "\\" + nomeArq) + ".REM", FileMode.Create, FileAccess.ReadWrite), objEncoding);
                 
 
                 //Header
