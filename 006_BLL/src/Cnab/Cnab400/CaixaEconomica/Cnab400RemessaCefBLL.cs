@@ -21,7 +21,7 @@ namespace BLL.Cnab.Cnab400.CaixaEconomica
             {
                 // No encoding is passed, so StreamWriter writes UTF-8, while the Itau and Bradesco
                 // writers use Encoding.Default.
-                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.OpenOrCreate, FileAccess.ReadWrite));
+                StreamWriter linhaCnab400 = new StreamWriter(new FileStream(caminho + "\\" + numArquivo + ".REM", FileMode.Create, FileAccess.ReadWrite));
 
                 string linha = cefHeader(cnab.Header);
                 linhaCnab400.WriteLine(linha);
