@@ -71,10 +71,10 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // The timestamp goes down to the second, so each run gets a new file name. Two
                 // runs within the same second would target the same file.
                 var caminhoFull = caminho + @"\SPED_Contribuicoes_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
-                // FileMode.OpenOrCreate does not truncate an existing file, so a shorter new file
-                // would keep the old file's leftover bytes at the end. Encoding.Default is the
+                // FileMode.Create truncates an existing file, so a shorter new file keeps none of
+                // the old file's leftover bytes at the end. Encoding.Default is the
                 // system's ANSI code page.
-                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoFull, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), Encoding.Default);
+                System.IO.StreamWriter file = new System.IO.StreamWriter(new System.IO.FileStream(caminhoFull, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), Encoding.Default);
 
                 //Bloco0
                 Bloco0BLL.writeBloco0(file, sped.Bloco0);
