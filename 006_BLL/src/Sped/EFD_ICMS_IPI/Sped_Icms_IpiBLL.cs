@@ -66,9 +66,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 caminho.createDirectory();
                 String pathArq = caminho + @"\SPED_ICMS_IPI_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
 
-                // OpenOrCreate does not truncate. The time-stamped name to the second keeps each
-                // run in its own new file.
-                StreamWriter arq = new StreamWriter(new FileStream(pathArq, FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                // Create truncates a file that already has this name. The time-stamped name to the
+                // second keeps each run in its own new file.
+                StreamWriter arq = new StreamWriter(new FileStream(pathArq, FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
                 Bloco0BLL.writeBloco0(arq, sped.Bloco0);
                 BlocoBBLL.writeBlocoB(arq, sped.BlocoB);
