@@ -1621,17 +1621,17 @@ namespace Entity
         {
             get
             {
-                if (ClasseImpostoOperacao.cstPISCOFINS_Outros_Sat.Any(i => i.Equals(PIS_CST)))
+                if (ClasseImpostoOperacao.cstPISCOFINS_Outros_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSOutr";
-                else if (ClasseImpostoOperacao.cstPISCOFINS_NT_Sat.Any(i => i.Equals(PIS_CST)))
+                else if (ClasseImpostoOperacao.cstPISCOFINS_NT_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSNT";
-                else if (ClasseImpostoOperacao.cstPISCOFINS_Aliq_Sat.Any(i => i.Equals(PIS_CST)))
+                else if (ClasseImpostoOperacao.cstPISCOFINS_Aliq_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSAliq";
-                else if (ClasseImpostoOperacao.cstPISCOFINS_Qtde_Sat.Any(i => i.Equals(PIS_CST)))
+                else if (ClasseImpostoOperacao.cstPISCOFINS_Qtde_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSQtde";
-                else if (ClasseImpostoOperacao.cstPISCOFINS_SN_Sat.Any(i => i.Equals(PIS_CST)))
+                else if (ClasseImpostoOperacao.cstPISCOFINS_SN_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSSN";
-                else if (ClasseImpostoOperacao.cstPISCOFINS_ST_Sat.Any(i => i.Equals(PIS_CST)))
+                else if (ClasseImpostoOperacao.cstPISCOFINS_ST_Sat.Any(i => i.Equals(COFINS_CST)))
                     return "COFINSST";
                 else
                     return "ErroTagCOFINS";
