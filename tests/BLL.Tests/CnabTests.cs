@@ -149,5 +149,35 @@ namespace BLL.Tests
             Assert.Equal("2213032024", lines[2].Substring(0, 10));
             Assert.Equal("0000000000200", lines[2].Substring(10, 13));
         }
+
+        // A title of 100.00 in a CNAB 400 wallet of the given bank.
+        static Financeiro_Conta titulo400(int banco) => new Financeiro_Conta
+        {
+            ContaCorrenteCarteira = new ContaBancariaCarteira
+            {
+                LayoutCnab = (int)ContaBancariaCarteira.Layout.CNAB400, Carteira = "109", CarteiraRemessa = "I",
+                Convenio = "0", CodTransmissao = "", Cedente = "",
+                ContaBancaria = new ContaBancaria { Banco = new Banco { Codigo = banco }, Agencia = "1234", Conta = "56789", ContaDigito = "0" }
+            },
+            Nosso_Numero = "12345678", Valor_Final = 100m,
+            Vencimento = new DateTime(2024, 3, 10), Data_Alteracao = new DateTime(2024, 3, 1),
+            Filial = new Filial { Razao = "LOJA TESTE", CNPJ = "12.345.678/0001-95" },
+            Cliente = new Cli_For { FisicaJuridica = "F", CNPJ = "123.456.789-09", Nome = "CLIENTE", CEP = "80000-123", UF = "PR" }
+        };
+
+        [Fact]
+        public void Cnab400RemittanceWrittenAgainWithinTheHourKeepsNoLineOfTheEarlierOne()
+        {
+            // Itau names the file by the hour, so the second remittance goes to the same file.
+            Login.get.Filial = new Filial { Carencia = 3, Multa = 2, Juros = 3 };
+            var caminho = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "r");
+            var dois = new[] { titulo400(341), titulo400(341) }.ToList();
+            CnabRemessaBLL.gerarCNAB(dois[0].ContaCorrenteCarteira, dois, caminho);
+            var um = new[] { titulo400(341) }.ToList();
+
+            var nome = CnabRemessaBLL.gerarCNAB(um[0].ContaCorrenteCarteira, um, caminho);
+
+            Assert.Equal(new[] { "0", "1", "2", "9" }, File.ReadAllLines(caminho + "\\" + nome + ".REM").Select(l => l.Substring(0, 1)));
+        }
     }
 }
