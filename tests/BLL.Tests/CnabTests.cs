@@ -179,5 +179,18 @@ namespace BLL.Tests
 
             Assert.Equal(new[] { "0", "1", "2", "9" }, File.ReadAllLines(caminho + "\\" + nome + ".REM").Select(l => l.Substring(0, 1)));
         }
+
+        [Fact]
+        public void Cnab400FineValueOfCaixaIsThePercentageOfTheTitle()
+        {
+            Login.get.Filial = new Filial { Carencia = 3, Multa = 2, Juros = 3 };
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var titulos = new[] { titulo400(104) }.ToList();
+
+            CnabRemessaBLL.gerarCNAB(titulos[0].ContaCorrenteCarteira, titulos, Path.Combine(dir, "r"));
+
+            // Columns 358-367 of the title: 2% of 100.00.
+            Assert.Equal("0000000200", File.ReadAllLines(Directory.GetFiles(dir).Single())[1].Substring(357, 10));
+        }
     }
 }
