@@ -46,5 +46,13 @@ namespace Api.Tests
             Assert.Equal(400, ex.HTTPStatusCode);
             Assert.Equal("Informe ao menos uma UF", ex.Error.ExceptionMessage);
         }
+
+        [Fact]
+        public void AHandlerSetOnTheProviderServesASecondRequest()
+        {
+            var provider = new ApiIMendes.Providers.TributosProvider { MessageHandler = new System.Net.Http.HttpClientHandler() };
+            provider.postTributos(request("7891000100103"));
+            Assert.Equal("060", provider.postTributos(request("7891000100103")).grupo.Single().getRegra("SC").cst);
+        }
     }
 }
