@@ -187,5 +187,14 @@ namespace Entity.Tests
             calcular(mp, c);
             Assert.Equal(0m, mp.IssValor);
         }
+
+        [Fact]
+        public void SatCofinsGroupFollowsTheCofinsCode()
+        {
+            var mp = item(100);
+            mp.PIS_CST = "04"; mp.COFINS_CST = "01";
+            Assert.Equal("PISNT", mp.getGrupo_PIS_TipoSat);
+            Assert.Equal("COFINSAliq", mp.getGrupo_COFINS_TipoSat);
+        }
     }
 }
