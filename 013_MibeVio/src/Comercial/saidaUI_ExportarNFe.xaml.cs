@@ -101,8 +101,8 @@ namespace MibeVio.Comercial
 					NFeXML = selMov.Dados_NFe.Chave_Acesso.isEmpty() ? NFeBLL.getXML(selMov) : selMov.Dados_NFe.getXML_Full;
 
 
-				// Encoded as ASCII, so any character outside ASCII is written as '?'.
-				MemoryStream memoryStream = new MemoryStream(Encoding.ASCII.GetBytes(NFeXML));
+				// Encoded as UTF-8, so accented characters are kept.
+				MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(NFeXML));
 				// FileMode.Create overwrites an existing file of the same name.
 				using (FileStream fileStream = new FileStream(strDestino + "\\" + valAmbiente + nomeArquivo + ".xml", FileMode.Create, FileAccess.Write))
 				{
@@ -122,7 +122,7 @@ namespace MibeVio.Comercial
 					
 					if(selMov.Dados_NFe.Modelo == 59)
 						nomeArquivoCanc = "ADC";
-					memoryStream = new MemoryStream(Encoding.ASCII.GetBytes(selMov.Dados_NFe.getXML_Full_Canc));
+					memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(selMov.Dados_NFe.getXML_Full_Canc));
 					using (FileStream fileStream = new FileStream(strDestino + "\\" + nomeArquivoCanc + nomeArquivo + ".xml", FileMode.Create, FileAccess.Write))
 					{
 						Byte[] bytes = new Byte[memoryStream.Length];
