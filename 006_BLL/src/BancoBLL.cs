@@ -58,8 +58,8 @@ namespace BLL
         public static int nextCodigo()
         {
             // Casting to int? makes Max return null on an empty table instead of throwing, so the
-            // first code is 1.
-            int? max = db.GetAll().Max(e => (int?)e.Codigo);
+            // first code is 1. The reserved 9999 is left out, so the next code stays below it.
+            int? max = db.GetAll().Where(e => e.Codigo < 9999).Max(e => (int?)e.Codigo);
             if (max == null) return 1;
             return (int)max + 1;
         }
