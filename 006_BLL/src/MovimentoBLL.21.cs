@@ -29,8 +29,8 @@ namespace BLL
 
             if (movimento.isNotOnlyTroca())
             {
-                // An empty cash-session Ide keeps whatever session the movement already holds.
-                if (Login.get.CaixaMov.Ide.isNotEmpty()) movimento.Caixa_MovIde = Login.get.CaixaMov.Ide;
+                // No cash session, or one with an empty Ide, keeps whatever session the movement already holds.
+                if (Login.get.CaixaMov != null && Login.get.CaixaMov.Ide.isNotEmpty()) movimento.Caixa_MovIde = Login.get.CaixaMov.Ide;
 
                 //Salvando o movimento para gerar a Sequencia antes do lançamento da Nota Fiscal rallenor
                 saveOnlyMovimentoWithGenSeq(movimento);
