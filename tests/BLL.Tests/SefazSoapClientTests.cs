@@ -101,5 +101,15 @@ namespace BLL.Tests
             Assert.Equal("eventoMDFe", enviado.GetElementsByTagName("mdfeDadosMsg", ns)[0].FirstChild.LocalName);
             Assert.Equal("135", doc(retorno.OuterXml).GetElementsByTagName("cStat")[0].InnerText);
         }
+
+        [Fact]
+        public void RequestWebServicePostsTheBodyInTheUtf8ItsHeaderDeclares()
+        {
+            const string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\"><soap:Body><xNome>Padaria S\u00e3o Jo\u00e3o</xNome></soap:Body></soap:Envelope>";
+            string pedido = call("<retorno/>", url => { NFe.XML.NfBLL.RequestWebService(new Entity.Filial { NFe_SSL = true }, url, envelope, new X509Certificate2()); return null; }, out string contentType, out _);
+
+            Assert.Contains("charset=utf-8", contentType);
+            Assert.Equal(envelope, pedido);
+        }
     }
 }
