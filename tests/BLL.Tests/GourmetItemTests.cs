@@ -69,6 +69,20 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void AManufacturedLinesCompositionHoldsOnlyItsIngredientLines()
+        {
+            var lanche = linha(1);
+            lanche.Composicao = new ProdutoComposicao { Ide = Guid.NewGuid() };
+            var pao = linha(1, lanche, Movimento_Produto.TIPO.INDUSTRIA);
+            var semQueijo = linha(1, lanche, Movimento_Produto.TIPO.INDUSTRIA_CANCELADO);
+            var bacon = linha(1, lanche, Movimento_Produto.TIPO.ADICIONAL);
+
+            var composicao = Movimento_ProdutoBLL.criaComposicaoForItemFabricado(lanche, new List<Movimento_Produto> { lanche, pao, semQueijo, bacon });
+
+            Assert.Equal(new[] { 1, 0 }, composicao.Insumos.Select(i => i.Linha));
+        }
+
+        [Fact]
         public void DeliveryStatusAndCourierChangesNeedPickedOrdersThatAreStillOpen()
         {
             var semPedidos = Assert.Throws<ExceptionFP>(() => DeliveryBLL.setProntoPraEntregaTransaction(new List<Movimento>()));
