@@ -22,8 +22,9 @@ namespace BLL
             // The stored product is found by Codigo, so a matching code with a different Ide means
             // the same product arrived with a new identity.
             var prodReal = getOnlyProduto(produto.Codigo);
-            // Nothing to move when both Ides already agree.
-            if (prodReal.Ide.Equals(produto.Ide)) return;
+            // Nothing to move when no stored product has the code (empty Ide) or both Ides
+            // already agree.
+            if (prodReal.Ide.isEmpty() || prodReal.Ide.Equals(produto.Ide)) return;
 
             // Every table below is rewritten from the stored Ide to the incoming one, so no
             // related row keeps pointing at the old identity.
