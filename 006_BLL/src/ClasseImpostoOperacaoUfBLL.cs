@@ -75,9 +75,9 @@ namespace BLL
             if (!Login.get.IsSyncBridge || valExists(classeImpostoOperacaoUf)) return;
 
             ClasseImpostoOperacaoUf cioOld = getByClasseImpostoOperacaoIdeAndUf(classeImpostoOperacaoUf.ClasseImpostoOperacao__Ide, classeImpostoOperacaoUf.Uf);
-            // If the lookup found no row, or the row already carries the incoming Ide, the ids
-            // already agree and nothing is rewritten.
-            if (cioOld.Ide.Equals(classeImpostoOperacaoUf.Ide)) return;
+            // If the lookup found no row (empty Ide), or the row already carries the incoming
+            // Ide, nothing is rewritten.
+            if (cioOld.Ide.isEmpty() || cioOld.Ide.Equals(classeImpostoOperacaoUf.Ide)) return;
 
             updateClasseImpostoOperacaoUfIde(cioOld.Ide, classeImpostoOperacaoUf.Ide);
         }
