@@ -50,7 +50,7 @@ namespace BLL.Reports
             pList.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false));
             pList.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo));
             // The status filter is notEqual, so this value is the excluded status.
-            pList.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.DESCONHECIDO.toInt()));
+            pList.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Cancelado.toInt()));
             p.AddRange(pList);
 
 
