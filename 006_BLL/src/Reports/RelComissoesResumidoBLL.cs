@@ -54,9 +54,8 @@ namespace BLL.Reports
             p.AddRange(pList);
 
 
-            // Only the issue-date range extends the end date to end of day; with exit or
-            // stock-exit dates the end bound is passed as given, so rows later on the last day may
-            // be missed if it carries no time.
+            // Each date option extends the end date to end of day, so rows later on the last day
+            // are included.
             if (parameter.TipoData.Equals(TipoData.EMISSAO))
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, IN: "IN", FN: "FN");
@@ -67,7 +66,7 @@ namespace BLL.Reports
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, IN: "IN", FN: "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, IN: "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(TipoData.SAIDA_DO_ESTOQUE))
             {
@@ -75,7 +74,7 @@ namespace BLL.Reports
                 // date.
                 db.where += " AND " + SqlFilter.between(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, IN: "IN", FN: "FN");
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, IN: "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
 
             // A zero salesperson code means all salespeople.
