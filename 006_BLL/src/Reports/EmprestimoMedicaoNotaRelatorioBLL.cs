@@ -39,7 +39,7 @@ namespace BLL.Reports
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.Venda.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoEmprestimoDR.Tipo), SqlDbType.Int, MovimentoEmprestimo.TIPO.Medicao.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.All.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Inativo.toInt())
             };
 
             // A positive Sequencia limits the report to one loan id; zero or less lists all.
