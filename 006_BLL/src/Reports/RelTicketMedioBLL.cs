@@ -150,7 +150,7 @@ namespace BLL.Reports
                 if (normal == null)
                 {
                     // The new row starts with all totals and counts at their defaults. The
-                    // subtractions below then become its only content.
+                    // additions below then become its only content.
                     normal = new RelTicketMedio
                     {
                         Data = devolucao.Data
@@ -160,41 +160,41 @@ namespace BLL.Reports
                     listTicketMedioAux.Add(normal);
                 }
 
-                // Each field of the return row is subtracted from the same field of the sale row.
-                // The return values arrive from the query already negated. A field left out here
-                // is left out of the netting.
-                normal.Dinheiro -= devolucao.Dinheiro;
-                normal.Cheque -= devolucao.Cheque;
-                normal.Cartao -= devolucao.Cartao;
-                normal.CartaoDebito -= devolucao.CartaoDebito;
-                normal.Parcelado -= devolucao.Parcelado;
-                normal.Outro -= devolucao.Outro;
-                normal.Troco -= devolucao.Troco;
-                normal.Credito -= devolucao.Credito;
-                normal.Entrada_Dinheiro -= devolucao.Entrada_Dinheiro;
-                normal.Credito_Troca -= devolucao.Credito_Troca;
-                normal.Credito_Devolucao -= devolucao.Credito_Devolucao;
-                normal.ContaBancaria -= devolucao.ContaBancaria;
-                normal.ContaBancariaEntrada -= devolucao.ContaBancariaEntrada;
-                normal.TrocoEntrada -= devolucao.TrocoEntrada;
-                normal.ContaPagar -= devolucao.ContaPagar;
+                // Each field of the return row is added to the same field of the sale row.
+                // The return values arrive from the query already negated, so this deducts them.
+                // A field left out here is left out of the netting.
+                normal.Dinheiro += devolucao.Dinheiro;
+                normal.Cheque += devolucao.Cheque;
+                normal.Cartao += devolucao.Cartao;
+                normal.CartaoDebito += devolucao.CartaoDebito;
+                normal.Parcelado += devolucao.Parcelado;
+                normal.Outro += devolucao.Outro;
+                normal.Troco += devolucao.Troco;
+                normal.Credito += devolucao.Credito;
+                normal.Entrada_Dinheiro += devolucao.Entrada_Dinheiro;
+                normal.Credito_Troca += devolucao.Credito_Troca;
+                normal.Credito_Devolucao += devolucao.Credito_Devolucao;
+                normal.ContaBancaria += devolucao.ContaBancaria;
+                normal.ContaBancariaEntrada += devolucao.ContaBancariaEntrada;
+                normal.TrocoEntrada += devolucao.TrocoEntrada;
+                normal.ContaPagar += devolucao.ContaPagar;
                 // Counts are netted in the same way as amounts, so the count of a day reflects
                 // sales minus returns per payment type.
-                normal.QtdDinheiro -= devolucao.QtdDinheiro;
-                normal.QtdCheque -= devolucao.QtdCheque;
-                normal.QtdCartao -= devolucao.QtdCartao;
-                normal.QtdCartaoDebito -= devolucao.QtdCartaoDebito;
-                normal.QtdParcelado -= devolucao.QtdParcelado;
-                normal.QtdOutro -= devolucao.QtdOutro;
-                normal.QtdTroco -= devolucao.QtdTroco;
-                normal.QtdCredito -= devolucao.QtdCredito;
-                normal.QtdEntrada_Dinheiro -= devolucao.QtdEntrada_Dinheiro;
-                normal.QtdCredito_Troca -= devolucao.QtdCredito_Troca;
-                normal.QtdCredito_Devolucao -= devolucao.QtdCredito_Devolucao;
-                normal.QtdContaBancaria -= devolucao.QtdContaBancaria;
-                normal.QtdContaBancariaEntrada -= devolucao.QtdContaBancariaEntrada;
-                normal.QtdTrocoEntrada -= devolucao.QtdTrocoEntrada;
-                normal.QtdContaPagar -= devolucao.QtdContaPagar;
+                normal.QtdDinheiro += devolucao.QtdDinheiro;
+                normal.QtdCheque += devolucao.QtdCheque;
+                normal.QtdCartao += devolucao.QtdCartao;
+                normal.QtdCartaoDebito += devolucao.QtdCartaoDebito;
+                normal.QtdParcelado += devolucao.QtdParcelado;
+                normal.QtdOutro += devolucao.QtdOutro;
+                normal.QtdTroco += devolucao.QtdTroco;
+                normal.QtdCredito += devolucao.QtdCredito;
+                normal.QtdEntrada_Dinheiro += devolucao.QtdEntrada_Dinheiro;
+                normal.QtdCredito_Troca += devolucao.QtdCredito_Troca;
+                normal.QtdCredito_Devolucao += devolucao.QtdCredito_Devolucao;
+                normal.QtdContaBancaria += devolucao.QtdContaBancaria;
+                normal.QtdContaBancariaEntrada += devolucao.QtdContaBancariaEntrada;
+                normal.QtdTrocoEntrada += devolucao.QtdTrocoEntrada;
+                normal.QtdContaPagar += devolucao.QtdContaPagar;
             }
 
             // Rows created for return-only days were appended at the end, so the list is sorted
