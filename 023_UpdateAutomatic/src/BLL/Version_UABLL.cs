@@ -44,13 +44,13 @@ namespace BLL
             {
                 //Version da DB será formatada para X.Y, onde X é a versão Major e Y é a versão Minor.
                 string Version = DAL.Configuracao_UADAL.get(0, "Version");
-                // Expects "X.Y"; a value without a dot throws on x[1].
+                // Expects "X.Y"; a value without a dot is returned as a whole.
                 if (String.IsNullOrEmpty(Version) || Version.Equals("0"))
                     return 0;
                 else
                 {
                     string[] x = Version.Split('.');
-                    return int.Parse(x[1]);
+                    return int.Parse(x.Length > 1 ? x[1] : x[0]);
                 }
             }
         }
