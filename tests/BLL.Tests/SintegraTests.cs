@@ -57,5 +57,27 @@ namespace BLL.Tests
             Assert.Contains("8800000001", totais);
             Assert.All(r90, i => Assert.Equal(r90.Count, i.NumeroRegistrosTipo90));
         }
+
+        [Fact]
+        public void Record90LeavesRoomForTheFileTotalOnItsLastLine()
+        {
+            Login.get.Filial = filial();
+            var sintegra = new Sintegra();
+            sintegra.ListRegistro50.Add(new Registro50());
+            sintegra.ListRegistro51.Add(new Registro51());
+            sintegra.ListRegistro53.Add(new Registro53());
+            sintegra.ListRegistro54.Add(new Registro54());
+            sintegra.ListRegistro61.Add(new Registro61());
+            sintegra.ListRegistro70.Add(new Registro70());
+            sintegra.ListRegistro74.Add(new Registro74());
+            sintegra.ListRegistro75.Add(new Registro75());
+            sintegra.ListRegistro88Ean.Add(new Registro88Ean());
+
+            var r90 = SintegraBLL.loadRegistro90(sintegra);
+
+            // The last line also carries the 10-character "99" file total in its 95 columns.
+            Assert.Equal(90, string.Concat(r90.Select(i => i.RegistrosTotalizados)).Length);
+            Assert.True(r90.Last().RegistrosTotalizados.Length + 10 <= 95);
+        }
     }
 }
