@@ -84,5 +84,21 @@ namespace BLL.Tests
             Assert.Single(SpedBLL.errorHistory);
             Assert.StartsWith("Bloco9: ", SpedBLL.errorHistory[0]);
         }
+
+        [Fact]
+        public void Block9CountsAChildRecordThatOnlyALaterParentHolds()
+        {
+            var sped = emptySped();
+            sped.BlocoD.d100.Add(new RegistroD100 { REG_001 = "D100" });
+            var d100 = new RegistroD100 { REG_001 = "D100" };
+            d100.d190.Add(new RegistroD190 { REG_001 = "D190" });
+            sped.BlocoD.d100.Add(d100);
+
+            Bloco9BLL.loadBloco9(sped);
+            var lines = write(f => Bloco9BLL.writeBloco9(f, sped));
+
+            Assert.Contains("|9900|D100|2|", lines);
+            Assert.Contains("|9900|D190|1|", lines);
+        }
     }
 }
