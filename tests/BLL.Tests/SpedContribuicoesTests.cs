@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -18,6 +19,14 @@ namespace BLL.Tests
             return Encoding.UTF8.GetString(ms.ToArray()).Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
         }
 
+        static Entity.Movimento entrada(params (string cst, decimal perc, decimal bc)[] itens)
+        {
+            var mov = new Entity.Movimento { TotalizaSPED = true, Tipo = "E", Produtos = new List<Entity.Movimento_Produto>() };
+            foreach (var i in itens)
+                mov.Produtos.Add(new Entity.Movimento_Produto { Tipo = "E", PIS_CST = i.cst, PIS_Perc = i.perc, Base_PIS = i.bc, COFINS_CST = i.cst, COFINS_Perc = i.perc, Base_COFINS = i.bc });
+            return mov;
+        }
+
         [Fact]
         public void Block9CountsTheLoadedRecordsAndTheFileTotal()
         {
@@ -34,5 +43,17 @@ namespace BLL.Tests
             var total = lines.Where(i => i.StartsWith("|9900|")).Sum(i => int.Parse(i.Split('|')[3]));
             Assert.Equal($"|9999|{total}|", lines.Last());
         }
+
+        [Fact]
+        public void EachCreditRecordDetailsOnlyTheBasesOfItsOwnCstAndRate()
+        {
+            var sped = new SpedEFD();
+            BlocoMBLL.loadBlocoM(sped, new List<Entity.Movimento> { entrada(("50", 1.65m, 100m), ("56", 1.65m, 50m)) });
+
+            Assert.Equal(2, sped.BlocoM.M100.Count);
+            Assert.All(sped.BlocoM.M100, i => Assert.Equal(i.VL_BC_PIS_004, i.M105.Sum(j => j.VL_BC_PIS_TOT_004)));
+            Assert.All(sped.BlocoM.M500, i => Assert.Equal(i.VL_BC_COFINS_004, i.M505.Sum(j => j.VL_BC_COFINS_TOT_004)));
+        }
+
     }
 }
