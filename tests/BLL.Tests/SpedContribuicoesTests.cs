@@ -55,5 +55,13 @@ namespace BLL.Tests
             Assert.All(sped.BlocoM.M500, i => Assert.Equal(i.VL_BC_COFINS_004, i.M505.Sum(j => j.VL_BC_COFINS_TOT_004)));
         }
 
+        [Fact]
+        public void CofinsCreditIsTheBaseTimesTheRate()
+        {
+            var sped = new SpedEFD();
+            BlocoMBLL.loadBlocoM(sped, new List<Entity.Movimento> { entrada(("50", 7.6m, 200m)) });
+
+            Assert.Equal(15.2m, sped.BlocoM.M500.Single().VL_CRED_008);
+        }
     }
 }
