@@ -67,7 +67,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorPlataformaRelatorioBLL
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.TODOS.toInt()),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
             };
 
             // Grouping by the date cast, not the full timestamp, gives one row per calendar day.
