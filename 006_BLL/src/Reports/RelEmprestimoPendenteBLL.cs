@@ -38,7 +38,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, "True"),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, "False"),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoProdutoDR.EmprestimoTotalPendente), System.Data.SqlDbType.Decimal, 0),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
             if (parameter.Cliente.Ide.isNotEmpty())
             {
