@@ -51,7 +51,7 @@ namespace BLL.Reports
 
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Nenhum.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Tipo), SqlDbType.VarChar, Produto.TIPO.Servico.toStringDescription()),
             };
 
