@@ -78,7 +78,7 @@ namespace BLL.Reports
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.Status, "Custo"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Preco"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoVenda.Ide),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Custo"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoCusto.Ide),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
             };
 
             // A zero code means no filter on that level. Each filter appends its where clause and
