@@ -49,7 +49,7 @@ namespace BLL.Reports
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
-                SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, (Registro.Status.NAO_SELECIONADO).toInt()),
+                SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, (Registro.Status.Apagado).toInt()),
                 SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
                 SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
                 SqlDbParameter.create(get(() => db.tbl.MovimentoDR.Tipo_Operacao), System.Data.SqlDbType.VarChar, (Operacao.TIPO.VENDA).toStringDescription()),
