@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Xunit;
 
@@ -12,18 +10,7 @@ namespace BLL.Tests
         public void ListsTheBranchLogosWithTheColumnsTheRecordReads()
         {
             // As EtiquetaBLL does for the carnê: the logos of the branches of the accounts.
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => Filial_FotoBLL.listLogoFilialByCodigo(new List<int> { 1, 2 }));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => Filial_FotoBLL.listLogoFilialByCodigo(new List<int> { 1, 2 }));
 
             // The columns carry the names Filial_FotoCoreDR.buildIndex reads.
             Assert.StartsWith("SELECT Filial_FotoCoreDR.Filial AS Filial_FotoCoreDR_Filial, Filial_FotoCoreDR.Foto AS Filial_FotoCoreDR_Foto, " +

@@ -1,5 +1,3 @@
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Xunit;
@@ -11,18 +9,7 @@ namespace BLL.Tests
         [Fact]
         public void ExportListsTheRegisteredProductsAndNutritionRecords()
         {
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => ProdutoExportarBalancaBLL.listProdBalanca(new TabelaPreco()));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => ProdutoExportarBalancaBLL.listProdBalanca(new TabelaPreco()));
 
             // Status 0 is the registered state of a live product and of its nutrition record.
             Assert.Contains("InformacaoNutricionalCoreDR.Status = @InformacaoNutricional_Status WHERE", rec.Sql);

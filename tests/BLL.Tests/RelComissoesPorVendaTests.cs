@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using BLL.Reports;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
@@ -18,18 +16,7 @@ namespace BLL.Tests
         {
             var parameter = new RelComissaoPorVendaParameter(new Filial { Codigo = 1 },
                 new DateRange(new DateTime(2024, 8, 1), new DateTime(2024, 8, 31)), new Funcionario(), TipoData.Emissao);
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => RelComissoesPorVendaBLL.list(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => RelComissoesPorVendaBLL.list(parameter));
 
             // Status 2 marks a cancelled (deleted) movement.
             Assert.Contains(" AND MovimentoCoreDR.Status <> @Movimento_Status AND ", rec.Sql);

@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using BLL.Reports.GerencialRelatorioBLL;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameters.Reports.Gourmet;
@@ -17,18 +15,7 @@ namespace BLL.Tests
         {
             Login.get.Filial = new Filial { Codigo = 5 };
             var parameter = new RelEntregaParameter(new DateRange(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31)));
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => Rel_Entregas_DetalhadoBLL.listEntregaDetalhado(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => Rel_Entregas_DetalhadoBLL.listEntregaDetalhado(parameter));
 
             Assert.Contains(" AND MovimentoCoreDR.Status <> @Movimento_Status AND ", rec.Sql);
             Assert.Equal(2, rec.Value("@Movimento_Status"));

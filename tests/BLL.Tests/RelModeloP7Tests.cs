@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using BLL.Reports;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameters.Reports.Estoque;
@@ -16,18 +14,7 @@ namespace BLL.Tests
         public void KeepsProductsWithoutARelatedMovementAndTakesBackOnlyTheMovementsAfterTheChosenDay()
         {
             var parameter = new RelModeloP7Parameter(new Filial { Codigo = 2 }, new DateTime(2024, 4, 30), new TabelaPreco { Ide = Guid.NewGuid() }, new List<ClasseImposto>(), false, false, 0, false);
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => RelModeloP7BLL.list(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => RelModeloP7BLL.list(parameter));
 
             Assert.Contains("LEFT JOIN Movimento_Produto AS Movimento_ProdutoCoreDRrelacionado ON", rec.Sql);
             Assert.Contains("LEFT JOIN ProdutoComposicao AS ProdutoComposicaoCoreDR ON", rec.Sql);

@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using BLL.Reports;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
@@ -19,18 +17,7 @@ namespace BLL.Tests
             // The parameter's default Efetivacao is TODOS, as the report window starts with it.
             var parameter = new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, new Filial { Codigo = 1 },
                 new DateRange(new DateTime(2024, 2, 1), new DateTime(2024, 2, 29)));
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => RelMovimentosPorProdutoBLL.listMovimentos(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => RelMovimentosPorProdutoBLL.listMovimentos(parameter));
 
             Assert.DoesNotContain("MovimentoCoreDR.Efetivado = @", rec.Sql);
             Assert.DoesNotContain(rec.Parameters, p => p.ParameterName.Contains("Efetivado"));

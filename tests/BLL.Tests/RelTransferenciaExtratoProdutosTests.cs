@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using BLL.Reports;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameters.Reports.Estoque;
@@ -18,18 +16,7 @@ namespace BLL.Tests
             // As RelTransferenciaUI.callExtratoProdutos builds it: origin branch and dates, no destination.
             var parameter = new RelTransferenciaExtratoProdutoParameter(new Filial { Codigo = 3 },
                 new DateRange(new DateTime(2024, 5, 1, 9, 0, 0), new DateTime(2024, 5, 31, 8, 0, 0)));
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => RelTransferenciaExtratoProdutosBLL.list(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => RelTransferenciaExtratoProdutosBLL.list(parameter));
 
             // The columns carry the names RelTransferenciaExtratoProdutosDR.buildIndex reads.
             Assert.Equal("SELECT ProdutoCoreDR.Nome AS ProdutoCoreDR_Nome, ProdutoCoreDR.Codigo AS ProdutoCoreDR_Codigo, " +

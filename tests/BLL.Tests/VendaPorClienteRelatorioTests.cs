@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using BLL.Reports.ComercialRelatorioBLL.VendaPorClienteRelatorioBLL;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorClienteParameter;
@@ -17,18 +15,7 @@ namespace BLL.Tests
         {
             var parameter = new VendaPorClienteRelatorioBaseParameter(new Filial { Codigo = 2 },
                 new DateRange(new DateTime(2024, 6, 1), new DateTime(2024, 6, 30)));
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => VendaPorClienteRelatorioBLL.list(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => VendaPorClienteRelatorioBLL.list(parameter));
 
             // The movement date is neither grouped nor summed, so the order takes each group's latest.
             Assert.EndsWith(" ORDER BY MAX(MovimentoCoreDR.Data) DESC, ProdutoCoreDR.Codigo_Ordenacao ASC", rec.Sql);

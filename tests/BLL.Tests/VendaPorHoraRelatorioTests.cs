@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using BLL.Reports;
 using DALCore.Databases;
 using DALCore.Tests;
@@ -17,22 +16,11 @@ namespace BLL.Tests
         public void ListsTheBranchsSalesOfThePeriodPerHourWithItsValuesAsParameters()
         {
             // DataWorker builds its database from the connection file (ArqIdDeTeste); a RecordingDatabase takes its place.
-            var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
             Login.get.User = new Funcionario { Permissao_Grupo = new Permissao_Grupo { Acessa_Todas_Filiais = true } };
             var parameter = new VendaPorHoraRelatorioParameter(new Filial { Codigo = 4 },
                 new DateRange(new DateTime(2024, 3, 1, 10, 30, 0), new DateTime(2024, 3, 31, 18, 0, 0)), GraficoRelatorioBaseParameter.ExibirGrafico.Valor);
 
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<RecordingDatabase.Stopped>(() => VendaPorHoraRelatorioBLL.list(parameter));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            var rec = RecordingDatabase.recordUntilStopped(() => VendaPorHoraRelatorioBLL.list(parameter));
 
             // The columns carry the names the record's buildIndex reads; a return takes its value off.
             const string hora = "RIGHT(100 + DATEPART(HOUR, MovimentoCoreDR.Data) , 2)";

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using DALCore.Databases;
+using Xunit;
 
 namespace DALCore.Tests
 {
@@ -29,5 +31,26 @@ namespace DALCore.Tests
         public override void executeNonQuery(SqlCommand cmd) { keep(cmd); }
         public override SqlDataReader executeQuery(SqlCommand cmd) { keep(cmd); throw new Stopped(); }
         public override object executeScalar(SqlCommand cmd) { keep(cmd); return null; }
+
+        /// <summary>
+        /// Puts a RecordingDatabase in DataWorker's place while query runs until its first query
+        /// stops, then puts the earlier database back and returns the recording.
+        /// </summary>
+        public static RecordingDatabase recordUntilStopped(Action query)
+        {
+            var rec = new RecordingDatabase();
+            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
+            var anterior = DataWorker.db;
+            dbAtual.SetValue(null, rec);
+            try
+            {
+                Assert.Throws<Stopped>(query);
+            }
+            finally
+            {
+                dbAtual.SetValue(null, anterior);
+            }
+            return rec;
+        }
     }
 }
