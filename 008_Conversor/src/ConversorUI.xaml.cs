@@ -370,12 +370,11 @@ namespace Conversor
         #region @CoresTamanhos
 
         /// <summary>
-        /// Shop only. The loop bound uses SubClasseShopDAL.count(), while the pages come from
-        /// CorShopDAL.
+        /// Shop only. The loop bound uses CorShopDAL.count(), the table the pages come from.
         /// </summary>
         private void importCores()
         {
-            for (int i = 0; i <= ShopDAL.SubClasseShopDAL.count(); i += 1000)
+            for (int i = 0; i <= ShopDAL.CorShopDAL.count(); i += 1000)
             {
                 var fim = (i + 1000);
                 strHistory = $"Buscando cores de {i} até {fim}";
