@@ -75,7 +75,7 @@ namespace Conversor.FacilDAL
             String query = "SELECT * " +
                            "FROM " +
                            "`" + tabela.Replace("`", "``") + "` " +
-                           "ORDER BY @cod " +
+                           "ORDER BY `" + cod.Replace("`", "``") + "` " +
                            "LIMIT @InitialRow, @EndRow";
             using (var conn = new MySqlConnection(ConnectionFacilDAL.getCon()))
             {
@@ -84,7 +84,6 @@ namespace Conversor.FacilDAL
                     var command = new MySqlCommand(query, conn);
                     command.Parameters.AddWithValue("@InitialRow", initialrow);
                     command.Parameters.AddWithValue("@EndRow", finalrow);
-                    command.Parameters.AddWithValue("@cod", cod);
                     // A ten-minute timeout allows for slow reads of large category tables.
                     command.CommandTimeout = 600;
                     conn.Open();
@@ -122,7 +121,7 @@ namespace Conversor.FacilDAL
                                 });
                                 break;
                             // A classification row holds only the four category codes. The cod and
-                            // desc arguments are not used for this table.
+                            // desc arguments are not read for this table; cod only orders it.
                             case "classificacao_mercadologica":
                                 produtos.Add(new Classificacao_Mercadologica()
                                 {                                
