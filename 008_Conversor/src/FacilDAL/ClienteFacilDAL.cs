@@ -40,14 +40,14 @@ namespace Conversor.FacilDAL
         {
             List<Entity.Cli_For> retorno = new List<Entity.Cli_For>();
             MySqlDataReader reader = null;
-            // The inner join to ufs comes after the left join to cidades, so a customer without a
-            // matching city has null state columns and the join drops the row.
+            // The left join to ufs comes after the left join to cidades, so a customer without a
+            // matching city has null city and state columns and the row is still kept.
             String query = "SELECT * " +
                            "FROM" +
                            "  clientes " +
                            "  LEFT JOIN `cidades` " +
                            "    ON `clientes`.`Cod_Cidade` = `cidades`.`Cod_Cidade` " +
-                           "  JOIN `ufs` " +
+                           "  LEFT JOIN `ufs` " +
                            "    ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF` " +
                            "LIMIT @InitialRow, @EndRow"; 
             using (var conn = new MySqlConnection(ConnectionFacilDAL.getCon()))
