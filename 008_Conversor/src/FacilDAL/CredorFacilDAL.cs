@@ -48,7 +48,7 @@ namespace Conversor.FacilDAL
                            "                                          credores \r\n" +
                            "                                          LEFT JOIN `cidades` \r\n" +
                            "                                            ON `credores`.`Cod_Cidade` = `cidades`.`Cod_Cidade` \r\n" +
-                           "                                          JOIN `ufs` \r\n" +
+                           "                                          LEFT JOIN `ufs` \r\n" +
                            "                                            ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF` " +
                            "LIMIT @InitialRow, @EndRow";
             using (var conn = new MySqlConnection(ConnectionFacilDAL.getCon()))
