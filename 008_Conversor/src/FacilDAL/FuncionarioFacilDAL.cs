@@ -61,6 +61,7 @@ namespace Conversor.FacilDAL
                                             ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF`  
                                         JOIN `cargos` 
                                             ON `cargos`.`Cod_Cargo` = `funcionarios`.`Cod_Cargo` 
+                                        ORDER BY `funcionarios`.`Cod_Funcionario` 
                                         LIMIT @InitialRow, @EndRow", objConn);
 
 					// As in the other readers, the second LIMIT value is the row count, not the
