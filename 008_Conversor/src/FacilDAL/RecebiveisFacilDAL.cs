@@ -62,8 +62,8 @@ namespace Conversor.FacilDAL
 			{
 				try
 				{
-					// There is no ORDER BY, so MySQL does not guarantee a stable row order between
-					// pages.
+					// Rows are ordered by movement and instalment number so the row order stays
+					// stable between pages.
 					MySqlCommand objSQL = new MySqlCommand(@"SELECT
                                             *
                                          FROM
@@ -73,6 +73,7 @@ namespace Conversor.FacilDAL
                                          WHERE
                                             ISNULL(pardt_pagamento) AND (tmvEntrada_Saida_Valor = 1 OR movimentos.Cod_Tipo_Movimento IN (-17, -1)) 
                                             AND movimentos.movCancelado = 0 AND parValor > 0
+                                         ORDER BY parcelas.Cod_Movimento, parcelas.Num_Parcela
                                          LIMIT @InitialRow, @EndRow", objConn);
 
 					// MySQL reads LIMIT a, b as offset a and row count b, so finalrow is the page
