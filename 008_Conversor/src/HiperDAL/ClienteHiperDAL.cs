@@ -55,14 +55,14 @@ namespace Conversor.HiperDAL
             {
                 try
                 {
-                    // The INNER JOIN on cidade drops entities without a city, so count() can be
-                    // higher than the rows paging returns.
+                    // The LEFT JOIN on cidade keeps entities without a city, so count() matches
+                    // the rows paging returns.
                     var sql =
                         $@"
                         SELECT entidade.*, pessoa_fisica.*, pessoa_juridica.*, cidade.Nome as cidadeNome, cidade.uf as cidadeUF FROM entidade
                         left join pessoa_fisica on entidade.id_entidade=pessoa_fisica.id_entidade
                         left join pessoa_juridica on entidade.id_entidade=pessoa_juridica.id_entidade
-                        iNNER JOIN cidade ON cidade.id_cidade = entidade.id_cidade order by entidade.id_entidade
+                        left join cidade ON cidade.id_cidade = entidade.id_cidade order by entidade.id_entidade
                         OFFSET @InitialRow ROWS FETCH NEXT 1000 ROWS ONLY";
                     SqlCommand cmd = new SqlCommand(sql, con);
                     // OFFSET is passed as a parameter and the order is on id_entidade, which keeps
