@@ -57,7 +57,7 @@ namespace Conversor.HiperDAL
                 {
                     var sql =
                         $@"
-                        SELECT id_produto, quantidade FROM view_hiperpdv_saldo_estoque ORDER BY id_produto
+                        SELECT id_produto, quantidade FROM view_hiperpdv_saldo_estoque WHERE (id_produto <> '0') ORDER BY id_produto
                         OFFSET @InitialRow ROWS FETCH NEXT 1000 ROWS ONLY";
                     SqlCommand cmd = new SqlCommand(sql, con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
