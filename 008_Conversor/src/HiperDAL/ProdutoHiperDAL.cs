@@ -107,8 +107,9 @@ namespace Conversor.HiperDAL
                         objProd = new Entity.Produto();
                         objProd.Codigo = dr["id_produto"].ToString();
                         objProd.Nome = (dr["nome"].ToString());
-                        // int.Parse throws if id_marca_produto is null, failing the whole page.
-                        objProd.objMarca.Codigo = int.Parse(dr["id_marca_produto"].ToString());
+                        // A product without a brand keeps the default brand code.
+                        if (dr["id_marca_produto"] != DBNull.Value)
+                            objProd.objMarca.Codigo = int.Parse(dr["id_marca_produto"].ToString());
                         objProd.ClasseImposto.Codigo = int.Parse(dr["CLASSE_DE_IMPOSTO"].ToString());
                         objProd.Unidade.Unidade = (dr["UNIDADE"].ToString());
                         objProd.Codigo_Fabricante1 = (dr["Codigo_Fornecedor1"].ToString());
