@@ -88,9 +88,9 @@ namespace Conversor.HiperDAL
                         objreceber.Descricao = (dr["descricao"].ToString() + " " + dr["numero_documento_receber"].ToString()).formatMaxLenght(100);
                         objreceber.Emissao = (dr["data_emissao"] ?? DateTime.Now).ToString().toDateTime();
                         objreceber.Vencimento = (dr["data_vencimento"] ?? DateTime.Now).ToString().toDateTime();
-                        // This second assignment overwrites the due date with the original due
-                        // date.
-                        objreceber.Vencimento = (dr["data_vencimento_original"] ?? DateTime.Now).ToString().toDateTime();
+                        // The original due date is used only when no current due date is set.
+                        if (dr["data_vencimento"] == DBNull.Value)
+                            objreceber.Vencimento = (dr["data_vencimento_original"] ?? DateTime.Now).ToString().toDateTime();
                         objreceber.Valor = dr["valor"].ToString().toDecimal();
                         // The full amount is taken as the final value.
                         objreceber.Valor_Final = objreceber.Valor;
