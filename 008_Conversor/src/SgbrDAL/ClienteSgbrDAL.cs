@@ -127,7 +127,7 @@ namespace Conversor.SgbrDAL
                             }
                         }
 
-                        cliFor.Inativo = (dr["ativo"] ?? string.Empty).ToString().ToUpper().StartsWith("S");
+                        cliFor.Inativo = (dr["ativo"] ?? string.Empty).ToString().ToUpper().StartsWith("N");
 
                         ret.Add(cliFor);
                     }
