@@ -56,10 +56,10 @@ namespace Conversor.SgbrDAL
             {
                 try
                 {
-                    // This query has no ORDER BY, so Firebird does not promise the same row order
-                    // on each call and pages may overlap or miss rows.
+                    // Ordered by controle so Firebird returns the same row order on each call
+                    // and pages neither overlap nor miss rows.
                     string strSql = string.Format(@"SELECT FIRST 1000 SKIP {0} 
-                        controle,qtde, qtdeminima, qtdemaxima FROM testoque", initialrow);
+                        controle,qtde, qtdeminima, qtdemaxima FROM testoque ORDER BY controle", initialrow);
 
                     FbCommand sqlCmd = new FbCommand(strSql, con);
 
