@@ -63,11 +63,10 @@ namespace Conversor.SgbrDAL
             {
                 try
                 {
-                    // This query has no ORDER BY, so the order that FIRST/SKIP pages over is not
-                    // fixed by the statement itself.
+                    // The ORDER BY gives FIRST/SKIP the same row order on every page.
                     var sql =
                         $@"SELECT FIRST 1000 SKIP {initialrow} 
-                        controle,nparcela,qtdeparcela,datahoracadastro,datavencimento,codcliente,especie,valororiginal,valorpago,descricaolancamento,quitada FROM treceber WHERE valorpago = '0' AND valororiginal > '0'";
+                        controle,nparcela,qtdeparcela,datahoracadastro,datavencimento,codcliente,especie,valororiginal,valorpago,descricaolancamento,quitada FROM treceber WHERE valorpago = '0' AND valororiginal > '0' ORDER BY controle, nparcela, RDB$DB_KEY";
 
                     FbCommand cmd = new FbCommand(sql, con);
 
