@@ -226,13 +226,14 @@ namespace Conversor.ShopDAL
             {
                 try
                 {
-                    // Unlike listAll, this filter has no Data_Alteracao_Preco, so a change to the
-                    // price date alone does not include a product.
+                    // As in listAll, this filter has Data_Alteracao_Preco, so a change to the
+                    // price date alone includes a product.
                     var filtroAdicional = ultimosDias > 0 ?
                                                 @" AND(Produtos.Data_WEB >= '" + DateTime.Now.AddDays(-ultimosDias).ToString("yyyy-MM-dd") +
                                                 @"'
 										OR Produtos.Data_Cadastro >= '" + DateTime.Now.AddDays(-ultimosDias).ToString("yyyy-MM-dd") +
                                                 @"'
+										OR Produtos.Data_Alteracao_Preco >= @DataAlteracaoPreco
 										OR Produtos.Data_Alteracao >= '" + DateTime.Now.AddDays(-ultimosDias).ToString("yyyy-MM-dd") + "') "
                       : string.Empty;
 
@@ -247,6 +248,7 @@ namespace Conversor.ShopDAL
                         "\nOFFSET @InitialRow ROWS FETCH NEXT 1000 ROWS ONLY";
                     SqlCommand cmd = new SqlCommand(sSQL, con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
+                    cmd.Parameters.AddWithValue("@DataAlteracaoPreco", DateTime.Now.AddDays(-ultimosDias).ToString("yyyy-MM-dd"));
                     con.Open();
                     reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                     while (reader.Read())
