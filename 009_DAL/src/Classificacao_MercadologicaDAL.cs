@@ -220,7 +220,7 @@ namespace DAL
                                      " + join<int>(TIPO_JOIN.INNER, tbl.FamiliaDR.TABLE_ALIAS, () => tbl.FamiliaId, () => tbl.FamiliaDR.Codigo) + @"
                                      " + join<int>(TIPO_JOIN.INNER, tbl.FamiliaDR.Familia_FotoDR.TABLE_ALIAS, () => tbl.FamiliaDR.Familia_FotoDR.CodigoFamilia, () => tbl.FamiliaDR.Codigo) + @"
                                 WHERE " + where + @" 
-                                ORDER BY " + ascending(() => tbl.GrupoDR.Nome);
+                                ORDER BY " + ascending(() => tbl.FamiliaDR.Nome);
 
                 using (var rs = DataWorker.db.executeQuery(query, param.ToArray()))
                 {
