@@ -186,9 +186,9 @@ namespace DAL.DataRecords
             NFeDR.Chave_Acesso = SqlFunction.getIndex(() => NFeDR.Chave_Acesso, dr, alias);
             NFeDR.Numero_Nota = SqlFunction.getIndex(() => NFeDR.Numero_Nota, dr, alias);
             NFeDR.Protocolo_Autorizacao = SqlFunction.getIndex(() => NFeDR.Protocolo_Autorizacao, dr, alias);
-            // The branch code ordinal is found by the transaction's Filial__Codigo column but
-            // stored in FilialDR.Codigo, which the fill method does not read.
-            FilialDR.Codigo = SqlFunction.getIndex(() => Filial__Codigo, dr, alias);
+            // The branch code ordinal is found by the transaction's Filial__Codigo column and
+            // stored in Filial__Codigo, which the fill method reads.
+            Filial__Codigo = SqlFunction.getIndex(() => Filial__Codigo, dr, alias);
             NFeDR.Modelo = SqlFunction.getIndex(() => NFeDR.Modelo, dr, alias);
             NFeDR.Cancelado = SqlFunction.getIndex(() => NFeDR.Cancelado, dr, alias);
             NFeDR.Inutilizada = SqlFunction.getIndex(() => NFeDR.Inutilizada, dr, alias);
