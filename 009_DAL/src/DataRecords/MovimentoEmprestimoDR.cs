@@ -77,8 +77,8 @@ namespace DAL.DataRecords
                                                 ";
         /// <summary>
         /// The order matters: each join refers to an alias brought in by an earlier one. The client
-        /// joins are inner joins that come after left joins, so when a return, sale or measurement
-        /// movement is missing, the whole row can drop out.
+        /// joins are inner joins on the client of the settled product's movement, not of the
+        /// return, sale or measurement movement, so a missing one of those does not drop the row.
         /// </summary>
         public string joinToAcertoView() =>
             $@"
@@ -161,8 +161,8 @@ namespace DAL.DataRecords
                   () => MovimentoVendaDR.Movimento_ProdutoDR.Movimento__Ide, MovimentoVendaDR.TABLE_ALIAS)
               }
                                                     {join(TIPO_JOIN.LEFT_JOIN,
-                                                        MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => MovimentoVendaDR.Ide,
-                                                        () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
+                                                        MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => MovimentoVendaDR.Movimento_ProdutoDR.Ide,
+                                                        () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide)}
                                                     ";
         /// <summary>
         /// Same as joinMovimentoToMedicao without the settlement join.
