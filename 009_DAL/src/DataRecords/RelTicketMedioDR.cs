@@ -160,8 +160,8 @@ namespace DAL.DataRecords
             rel.QtdTroco = dr.toInt(this.QtdTroco);
             rel.QtdOutro = dr.toInt(this.QtdOutro);
             rel.QtdCredito = dr.toInt(this.QtdCredito);
-            // QtdCredito_Troca has an ordinal but is not copied, so that count stays at its
-            // default on the entity.
+            // QtdCredito_Troca is copied with the same ordinal that buildIndex resolved for it.
+            rel.QtdCredito_Troca = dr.toInt(this.QtdCredito_Troca);
             rel.QtdEntrada_Dinheiro = dr.toInt(this.QtdEntrada_Dinheiro);
             rel.QtdCredito_Devolucao = dr.toInt(this.QtdCredito_Devolucao);
             rel.QtdCartaoDebito = dr.toInt(this.QtdCartaoDebito);
