@@ -21,10 +21,10 @@ namespace DAL.DataRecords
 		}
 		public override string TABLE_NAME { get; } = "RelTransferenciasPorFilialResumido";
 		/// <summary>
-		/// The alias names a different source table than TABLE_NAME, so queries that use
+		/// The alias names the same source table as TABLE_NAME, so queries that use
 		/// TABLE_ALIAS select from that table.
 		/// </summary>
-		public override string TABLE_ALIAS { get; } = "RelVendasPorRecebimentoDiario AS RelTransferenciaPorFilialResumidoDR";
+		public override string TABLE_ALIAS { get; } = "RelTransferenciasPorFilialResumido AS RelTransferenciaPorFilialResumidoDR";
 
 		public FilialDR FilialDR = new FilialDR();
 		public TransferenciaDR TransferenciaDR = new TransferenciaDR();
