@@ -58,7 +58,7 @@ namespace DAL.DataRecords
                 },
                 Sequencia = dr.toInt(Sequencia),
                 Data = dr.toDateTime(Data),
-                ValorNormal = dr.toDecimal(ValorNormal),
+                ValorNormal = dr.toDecimal(ValorFinal) - dr.toDecimal(ValorAcrescimo),
                 ValorAcrescimo = dr.toDecimal(ValorAcrescimo),
                 ValorFinal = dr.toDecimal(ValorFinal),
             };
@@ -88,8 +88,9 @@ namespace DAL.DataRecords
             ProdutoDR.Tipo = SqlFunction.getIndex(() => ProdutoDR.Tipo, dr, alias);
             Sequencia = SqlFunction.getIndex(() => MovimentoDR.Sequencia, dr, alias);
             Data = SqlFunction.getIndex(() => MovimentoDR.Data, dr, alias);
-            // ValorNormal is the unit value, ValorAcrescimo the item's other value, ValorFinal the
-            // final value.
+            // ValorNormal is the unit value (fill does not read it: the normal value is the final
+            // value less the surcharge), ValorAcrescimo the item's other value, ValorFinal the final
+            // value.
             ValorNormal = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Unit, dr, alias);
             ValorAcrescimo = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Outro, dr, alias);
             ValorFinal = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Final, dr, alias);
