@@ -91,7 +91,7 @@ namespace DAL.DataRecords.RelatorioDR
         {
             EmprestimoMedicaoRelatorio EmprestimoMedicaoRelatorio = new EmprestimoMedicaoRelatorio()
             {
-				Sequencia = dr.toInt(MovimentoDR.Sequencia),
+				Sequencia = dr.toInt(this.Sequencia),
 			};
 
             return EmprestimoMedicaoRelatorio;
