@@ -43,9 +43,9 @@ namespace DAL.DataRecords.Reports
         #region [PK's]
 
         /// <summary>
-        /// Key filter covers only Data, so rows that share a date are not told apart by it.
+        /// Key filter covers the sale (Data and Sequencia) and the commissioned client, so each row is told apart.
         /// </summary>
-        public override string PK { get => SqlFilter.equalOnlyField(() => Data); }
+        public override string PK { get => $"{SqlFilter.equalOnlyField(() => Data)} AND {SqlFilter.equalOnlyField(() => Sequencia)} AND {SqlFilter.equalOnlyField(() => ClienteComissionadoCodigo)}"; }
 
         #endregion
 
