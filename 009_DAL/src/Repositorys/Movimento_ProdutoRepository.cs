@@ -20,6 +20,11 @@ namespace DAL.Repositorys
         {
             Context = unitOfWork.Context;
 
+            // A line still pending insert in this context keeps its values and is written by that
+            // insert.
+            if (Context.Entry(o).State == EntityState.Added)
+                return;
+
             // This checks the database, not the change tracker. When no row has this Ide, the
             // detached object is attached and only the chosen columns are marked. This branch does
             // not call SaveChanges.
@@ -197,8 +202,11 @@ namespace DAL.Repositorys
 
             if (!Context.Movimento_Produto.Where(i => i.Ide.Equals(obj.Ide)).Any())
             {
-                Context.Movimento_Produto.Attach(obj);
-                Context.Entry(obj).Property(i => i.Linha).IsModified = true;
+                if (Context.Entry(obj).State != EntityState.Added)
+                {
+                    Context.Movimento_Produto.Attach(obj);
+                    Context.Entry(obj).Property(i => i.Linha).IsModified = true;
+                }
             }
             else
             {
