@@ -66,21 +66,19 @@ namespace DAL
             {
                 try
                 {
-                    // The four fragments must come from the same branch so the selected, grouped
+                    // The date fragments must come from the same branch so the selected, grouped
                     // and ordered date expressions stay identical, as GROUP BY requires.
-                    string colunaData, groupbyFull, whereDate, groupbyOnly, whereStatus;
+                    string colunaData, whereDate, groupbyOnly, whereStatus;
 
                     if (tipoDataRelatorio.Equals(Movimento_NFe.TIPO_DATA_RELATORIO.DATA_MOVIMENTO))
                     {
                         colunaData = "CAST(Movimento.Data AS DATE) AS Data, ";
-                        groupbyFull = "CAST(Movimento.Data AS DATE), ";
                         whereDate = "(CAST(Movimento.Data AS DATE) BETWEEN @DataIN AND @DataFN)";
                         groupbyOnly = "CAST(Movimento.Data AS DATE)";
                     }
                     else if (tipoDataRelatorio.Equals(Movimento_NFe.TIPO_DATA_RELATORIO.DATA_AUTORIZACAO) && Movimento_NFe.listStatusSemAutorizacao.Contains(status))
                     {
                         colunaData = "IIF(YEAR(Data_Autorizacao) = 1900, CAST(NF.Data_Emissao AS DATE),CAST(NF.Data_Autorizacao AS DATE)) AS Data, ";
-                        groupbyFull = "IIF(YEAR(Data_Autorizacao) = 1900, CAST(NF.Data_Emissao AS DATE),CAST(NF.Data_Autorizacao AS DATE)), ";
                         // A row matches if its authorization date is in range, or if it is
                         // unauthorized (1900-01-01) and its issue date is in range.
                         whereDate = "(CAST(NF.Data_Autorizacao AS DATE) BETWEEN @DataIN AND @DataFN OR (CAST(NF.Data_Emissao AS DATE) BETWEEN @DataIN AND @DataFN AND CAST(NF.Data_Autorizacao AS DATE) = '1900-01-01')) ";
@@ -89,14 +87,12 @@ namespace DAL
                     else if (tipoDataRelatorio.Equals(Movimento_NFe.TIPO_DATA_RELATORIO.DATA_AUTORIZACAO))
                     {
                         colunaData = "CAST(NF.Data_Autorizacao AS DATE) AS Data, ";
-                        groupbyFull = "CAST(NF.Data_Autorizacao AS DATE), ";
                         whereDate = "(CAST(NF.Data_Autorizacao AS DATE) BETWEEN @DataIN AND @DataFN)";
                         groupbyOnly = "CAST(NF.Data_Autorizacao AS DATE)";
                     }
                     else
                     {
                         colunaData = "CAST(NF.Data_Emissao AS DATE) AS Data, ";
-                        groupbyFull = "CAST(NF.Data_Emissao AS DATE), ";
                         whereDate = "(CAST(NF.Data_Emissao AS DATE) BETWEEN @DataIN AND @DataFN)";
                         groupbyOnly = "CAST(NF.Data_Emissao AS DATE)";
                     }
@@ -153,8 +149,9 @@ namespace DAL
                         LEFT JOIN AdministradoraCartao AS AdminCartao ON Movimento_Financeiro_1.AdministradoraCartao__Codigo = AdminCartao.Codigo
                         INNER JOIN Movimento_NFe AS NF ON Movimento." + modelo + @" = NF.Ide
                         WHERE " + whereDate + whereStatus + @" AND (Movimento_Financeiro_1.Tipo NOT IN ('E', 'W', 'B'))
-                        GROUP BY " + groupbyFull + @" Movimento.Filial__Codigo, Movimento.Tipo_Operacao, Movimento.Efetivado, Movimento.Desefetivado, Movimento_Financeiro_1.Status
-                        HAVING (Movimento.Filial__Codigo = @Filial__Codigo) AND (Movimento_Financeiro_1.Status != @StatusMF) AND Movimento.Tipo_Operacao = @Tipo_op
+                        AND (Movimento.Filial__Codigo = @Filial__Codigo) AND (Movimento_Financeiro_1.Status != @StatusMF) AND Movimento.Tipo_Operacao = @Tipo_op
+                        AND Movimento.Efetivado = @Efetivado AND Movimento.Desefetivado = @Desefetivado
+                        GROUP BY " + groupbyOnly + @"
                         ORDER BY " + groupbyOnly;
 
                     SqlCommand cmd = new SqlCommand(cmdSql, con);
@@ -162,8 +159,8 @@ namespace DAL
                     cmd.Parameters.Add("@Filial__Codigo", SqlDbType.Int).Value = filial.Codigo;
                     cmd.Parameters.Add("@DataIN", SqlDbType.DateTime).Value = datain;
                     cmd.Parameters.Add("@DataFN", SqlDbType.DateTime).Value = datafn;
-                    // @Efetivado and @Desefetivado are sent but the query text never references
-                    // them.
+                    // @Efetivado and @Desefetivado restrict the query to effected, non-reversed
+                    // movements.
                     cmd.Parameters.Add("@Efetivado", SqlDbType.Bit).Value = true;
                     cmd.Parameters.Add("@Desefetivado", SqlDbType.Bit).Value = false;
                     cmd.Parameters.Add("@StatusMF", SqlDbType.Int).Value = Util.Enumerators.Registro.Status.TODOS.toInt();
