@@ -101,9 +101,9 @@ namespace DAL
                 }
                 finally
                 {
-                    // dr is still null if the query throws before ExecuteReader, and the Close
-                    // call here would then raise its own exception in place of the first one.
-                    dr.Close();
+                    // dr is still null if the query throws before ExecuteReader, so the Close
+                    // call here is made only once the reader exists.
+                    if (dr != null) dr.Close();
                     con.Close();
                 }
             }
