@@ -90,7 +90,8 @@ namespace DALCore.DataRecords
                     {SqlField.onlyField<int>(() => AliqEstadual)},
                     {SqlField.onlyField<int>(() => AliqMunicipal)},
                     {SqlField.onlyField<int>(() => InicioVigencia)},
-                    {SqlField.onlyField<int>(() => FimVigencia)}
+                    {SqlField.onlyField<int>(() => FimVigencia)},
+                    {SqlField.onlyField<int>(() => Status)}
                     ";
         }
         public override string allInsertValues()
@@ -108,7 +109,8 @@ namespace DALCore.DataRecords
                     {SqlFilter.get<int>(() => AliqEstadual)},
                     {SqlFilter.get<int>(() => AliqMunicipal)},
                     {SqlFilter.get<int>(() => InicioVigencia)},
-                    {SqlFilter.get<int>(() => FimVigencia)}
+                    {SqlFilter.get<int>(() => FimVigencia)},
+                    {SqlFilter.get<int>(() => Status)}
                     ";
         }
         public override string allUpdateValues()
