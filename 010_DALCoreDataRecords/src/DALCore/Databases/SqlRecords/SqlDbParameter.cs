@@ -19,15 +19,14 @@ namespace DALCore.Databases.SqlRecords
         }
 
         /// <summary>
-        /// paramValue must not be null, since its runtime type name is read. A value whose type
-        /// getTypeSql does not list throws here. The parameter actually returned gets its SqlDbType
+        /// The parameter returned gets its SqlDbType
         /// inferred by SqlParameter from the value.
         /// </summary>
         protected static SqlParameter createParameter(String paramName, Object paramValue)
         {
-            SqlParameter parametro = new SqlParameter(paramName, getTypeSql(paramValue.GetType().Name));
+            SqlParameter parametro = new SqlParameter(paramName, paramValue);
             parametro.Value = paramValue;
-            return new SqlParameter(paramName, paramValue);
+            return parametro;
         }
 
         /// <summary>
