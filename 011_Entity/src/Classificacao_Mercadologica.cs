@@ -232,7 +232,7 @@ namespace Entity
                         item.Status = (int)Util.Enumerators.Registro.Status.Apagado;
                 }
                 else
-                    Adicionais.First(i => i.Ordem.Equals(ordem)).Status = (int)Util.Enumerators.Registro.Status.Apagado;
+                    Adicionais.First(i => i.Ordem.Equals(ordem) && !i.Status.Equals((int)Util.Enumerators.Registro.Status.Apagado)).Status = (int)Util.Enumerators.Registro.Status.Apagado;
 
                 // Run after removal so the remaining active add-ons are numbered 1..n again.
                 recalculeOrdemAdicionais();
