@@ -438,7 +438,7 @@ namespace Entity
         /// Items whose Status is marked as deleted stay in the list but are filtered out here.
         /// </summary>
         public List<EnderecoPessoa> EnderecosOnlyAtivo() => Enderecos.Where(i => i.Status.isNotApagado()).ToList();
-        public bool hasEnderecoPrincipalPreenchido() => (EnderecoPrincipal.Logradouro.isNotEmpty() || EnderecoPrincipal.Numero.isNotEmpty()) || EnderecoPrincipal.Bairro.isEmpty();
+        public bool hasEnderecoPrincipalPreenchido() => (EnderecoPrincipal.Logradouro.isNotEmpty() || EnderecoPrincipal.Numero.isNotEmpty()) || EnderecoPrincipal.Bairro.isNotEmpty();
         /// <summary>
         /// Delivery addresses are the active ones that are not of billing type.
         /// </summary>
