@@ -800,6 +800,7 @@ namespace Entity.Configs
             // so a change made to that object through one key shows under every key still holding
             // it. A key gets its own object only when a new ButtonItem is assigned to it.
             this.FuncaoF11 = this.FuncaoF12 = this.FuncaoF10 = this.FuncaoF9 = this.FuncaoF8 = this.FuncaoF7 = this.FuncaoF6 = new ButtonItem();
+            this.FuncaoF4 = new ButtonItem();
             this.ExibirObsCliente = false;
             this.TrabalharComMultiNf = false;
             this.IntervaloConsultaMultiNf = 0;
