@@ -14,7 +14,7 @@ namespace Entity.Enumerators {
         Insumo,
         [Description("Busca de adicional")]
         Adicional,
-        [Description("Busca de adicional")]
+        [Description("Busca de couvert")]
         Couvert,
         [Description("Serviço")]
         Servico,
