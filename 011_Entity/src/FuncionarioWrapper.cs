@@ -7,13 +7,15 @@ namespace Entity
     public class FuncionarioWrapper
     {
         /// <summary>
-        /// The getter reads Funcionario without checking it, so it throws when Funcionario is null.
-        /// Only the setter creates it.
+        /// The getter and the setter both create Funcionario when it is null.
+        /// The getter also creates the Veiculo when it is null.
         /// </summary>
         public Veiculo Veiculo
         {
             get
             {
+                if (Funcionario == null)
+                    Funcionario = new Funcionario();
                 if (Funcionario.Veiculo == null)
                     Funcionario.Veiculo = new Veiculo();
                 return Funcionario.Veiculo;
