@@ -141,11 +141,11 @@ namespace Entity
             }
             else
             {
-                // The field is ordinary: only the first exclusive header field found is compared,
-                // so a second exclusive field elsewhere is not checked against this line. An empty
-                // field with an empty Ide stands in when none is found.
+                // The field is ordinary: the first exclusive header field found on the same line
+                // is compared. An empty field with an empty Ide stands in when none is found.
                 var fieldExclusivo = this.FieldsOnlyAtivo().FirstOrDefault(i =>
                                         camposExclusivos.Select(j => j.Key).Contains(i.Nome) &&
+                                        i.Linha.Equals(field.Linha) &&
                                         i.Grupo.Equals(GRUPO.CABECALHO.toInt()) &&
                                         !i.Ide.Equals(field.Ide)) ??
                                         new LayoutImpressaoField();
@@ -206,6 +206,7 @@ namespace Entity
                 // Unlike the branch above, orphaned fields are excluded here.
                 var fieldExclusivo = this.FieldsOnlyAtivo()
                     .FirstOrDefault(i => camposExclusivos.Select(j => j.Value).Contains(i.Nome) &&
+                        i.Linha.Equals(field.Linha) &&
                         i.Grupo.Equals(grupo.toInt()) &&
                         !i.Ide.Equals(field.Ide) &&
                         !i.Status.Equals(EnumRegistro.Status.ORFAO.toInt())) ?? new LayoutImpressaoField();
