@@ -29,19 +29,19 @@ namespace Entity
         public Funcionario FuncionarioObj { get; set; }
 
         /// <summary>
-        /// FuncionarioObj is not replaced when null, so reading or writing Funcionario or
-        /// Funcionario__Ide with no employee throws NullReferenceException.
+        /// FuncionarioObj is replaced by a new Funcionario when null, before Funcionario or
+        /// Funcionario__Ide is read or written.
         /// </summary>
         public int Funcionario
         {
             get
             {
-                if (FuncionarioObj == null) FuncionarioObj = null;
+                if (FuncionarioObj == null) FuncionarioObj = new Funcionario();
                 return FuncionarioObj.Codigo;
             }
             set
             {
-                if (FuncionarioObj == null) FuncionarioObj = null;
+                if (FuncionarioObj == null) FuncionarioObj = new Funcionario();
                 FuncionarioObj.Codigo = value;
             }
          }
@@ -50,12 +50,12 @@ namespace Entity
         {
             get
             {
-                if (FuncionarioObj == null) FuncionarioObj = null;
+                if (FuncionarioObj == null) FuncionarioObj = new Funcionario();
                 return FuncionarioObj.Ide;
             }
             set
             {
-                if (FuncionarioObj == null) FuncionarioObj = null;
+                if (FuncionarioObj == null) FuncionarioObj = new Funcionario();
                 FuncionarioObj.Ide = value;
             }
          }
