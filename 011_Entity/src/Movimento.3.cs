@@ -292,9 +292,9 @@ namespace Entity
                 List<string> tipoNaoPermitidosNaSoma = new List<string>() { Financeiro_Conta.TIPO.TROCO.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_DE_TROCA.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_DE_DEVOLUCAO.toStringDescription(), Financeiro_Conta.TIPO.GERAR_CREDITO.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_GERADO_TROCA_MAIOR.toStringDescription() };
                 decimal vlrRecebido = FinanceiroOnlyAtivos.Where(i => !tipoNaoPermitidosNaSoma.Contains(i.Tipo)).Sum(i => i.Valor).getRound(2, TipoArredondamento.SEMPRE_PARA_CIMA);
                 // With nothing received, change is 0. Otherwise it is the amount received minus
-                // the sale and the exchange total. For example, 150 received, sale 120 and
-                // exchange 10 give 20.
-                decimal vlr = vlrRecebido.isGreaterThanZero() ? vlrRecebido - Total_Final - getTroca__Total_Final : 0;
+                // the sale, with the exchange total reducing the sale. For example, 150 received,
+                // sale 120 and exchange 10 give 40.
+                decimal vlr = vlrRecebido.isGreaterThanZero() ? vlrRecebido - (Total_Final - getTroca__Total_Final) : 0;
                 // A negative result, meaning money still owed, is reported as 0.
                 return vlr.isGreaterThanEqualToZero() ? vlr : 0;
             }
@@ -304,7 +304,11 @@ namespace Entity
             get => getTrocoGourmet.ToString("n2");
         }
         public string getStrTrocoOrFaltaDelivery {
-            get => getTrocoGourmet.isGreaterThanEqualToZero() ? "Troco: " : "Falta: ";
+            get {
+                List<string> tipoNaoPermitidosNaSoma = new List<string>() { Financeiro_Conta.TIPO.TROCO.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_DE_TROCA.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_DE_DEVOLUCAO.toStringDescription(), Financeiro_Conta.TIPO.GERAR_CREDITO.toStringDescription(), Financeiro_Conta.TIPO.CREDITO_GERADO_TROCA_MAIOR.toStringDescription() };
+                decimal vlrRecebido = FinanceiroOnlyAtivos.Where(i => !tipoNaoPermitidosNaSoma.Contains(i.Tipo)).Sum(i => i.Valor).getRound(2, TipoArredondamento.SEMPRE_PARA_CIMA);
+                return (vlrRecebido - (Total_Final - getTroca__Total_Final)).isGreaterThanEqualToZero() ? "Troco: " : "Falta: ";
+            }
         }
 
         public object Clone()
