@@ -302,7 +302,7 @@ namespace Entity
 				getIndIEDest.Equals(INDICADOR_IE.CONTRIBUINTE_ISENTO.toInt()) ||
                 Produtos.Any(i => i.Produto.Produto_Especifico.Equals(Produto.PRODUTO_ESPECIFICO.COMBUSTIVEL.toInt())
                             && !listCodANP.Contains(i.Produto.CProdANP))) ?
-                (Dados_NFe.Finalidade.Equals(Movimento_NFe.FINALIDADE.DEVOLUCAO) &&
+                (Dados_NFe.Finalidade.Equals(Movimento_NFe.FINALIDADE.DEVOLUCAO.toInt()) &&
 				getIndIEDest.Equals(INDICADOR_IE.CONTRIBUINTE_ISENTO.toInt())) :
                 true;
 
