@@ -22,14 +22,12 @@ namespace Entity
                     if (m.Tipo.Equals("D"))
                         ret += m.Valor;
                  
-                // The cash sum above is only a starting value; the subtraction that follows
-                // discards it.
+                // The cash sum above is limited to what remains after the other receipts.
                 decimal parcial = Recebido_Cartao + Recebido_Cheques + Recebido_Outro + Recebido_Parcelamento;
 
-                // ret - (ret - x) reduces to x, so the result is always Total_Final minus the
-                // card, cheque, other and instalment receipts, whatever cash was summed above; it
-                // goes negative when those exceed the total.
-                ret -= (ret - (Total_Final - parcial));
+                // Cash is capped at Total_Final minus the card, cheque, other and instalment
+                // receipts, and never goes below zero.
+                ret = Math.Min(ret, Math.Max(0, Total_Final - parcial));
 
                 return ret;
             }
@@ -282,16 +280,16 @@ namespace Entity
             string descricao = string.Empty;
             // At most ten keyed documents and ten unkeyed ones are listed, each followed by a
             // comma.
-            if (DocumentosReferenciados.Where(i => i.ChaveAcesso.isNotEmpty()).Any())
+            if (DocumentosReferenciadosOnlyAtivos.Where(i => i.ChaveAcesso.isNotEmpty()).Any())
             {
                 descricao += "Chave NF referenciada: ";
-                foreach (var item in DocumentosReferenciados.Where(i=>i.ChaveAcesso.isNotEmpty()).Take(10))
+                foreach (var item in DocumentosReferenciadosOnlyAtivos.Where(i=>i.ChaveAcesso.isNotEmpty()).Take(10))
                     descricao += item.ChaveAcesso + ",";
             }
 
-            if (DocumentosReferenciados.Where(i => i.ChaveAcesso.isEmpty()).Any())
+            if (DocumentosReferenciadosOnlyAtivos.Where(i => i.ChaveAcesso.isEmpty()).Any())
             {
-                foreach (var item1 in DocumentosReferenciados.Where(i => i.ChaveAcesso.isEmpty()).Take(10))
+                foreach (var item1 in DocumentosReferenciadosOnlyAtivos.Where(i => i.ChaveAcesso.isEmpty()).Take(10))
                     descricao += $"Nota: {item1.Numero} {item1.getDescricaoCpfCnpj()},";
             }
 
