@@ -150,8 +150,8 @@ namespace Entity
                 throw new ExceptionFP("Nota precisa estar autorizada para ser adicionada.");
             // Duplicate check is by the linked movement's Ide among non-excluded INF_NFE rows.
             if (MovMDFe.Any(i =>
-                i.Movimento__Ide.Equals(mov.Ide) &&
                 i.Tipo.Equals(MovimentoMDFe.TIPO.INF_NFE.toInt()) &&
+                i.MovimentoRelacionado != null && i.MovimentoRelacionado.Ide.Equals(mov.Ide) &&
                 !i.Status.Equals(Registro.Status.EXCLUIDO.toInt()))) throw new ExceptionFP("Movimento já foi adicionado");
 
             // Unlike validMDFeNotaAvulsa, this compares against the client's Cli_For.UF, while the
