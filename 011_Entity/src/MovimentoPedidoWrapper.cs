@@ -300,10 +300,10 @@ namespace Entity
 
                 for (int meses = 0; meses < lmes.Count(); meses++)
                 {
-                    mediaPonderada += (meses - x) * (lmes [meses] - y);
+                    mediaPonderada += (meses + 1 - x) * (lmes [meses] - y);
                     // The square goes through double and string conversions, so it depends on the
                     // current culture's number format.
-                    mediasQuadradas += decimal.Parse(Math.Pow(double.Parse((meses - x).ToString()), 2).ToString ());
+                    mediasQuadradas += decimal.Parse(Math.Pow(double.Parse((meses + 1 - x).ToString()), 2).ToString ());
                 }
 
                 // This guard avoids dividing by zero when the deviations sum to zero.
