@@ -736,7 +736,7 @@ namespace Entity
                     return this.getTipo_Parcelamento;
 
                 else if (this.isContaBancaria())
-                    return "Conta: " + this.Conta_Corrente.Nome + " - Data: " + this.Vencimento.ToShortDateString();
+                    return "Conta: " + this.Conta_Corrente?.Nome + " - Data: " + this.Vencimento.ToShortDateString();
 
                 else if (this.isContaPagar())
                     return "Conta a pagar";
