@@ -97,8 +97,10 @@ namespace Entity
 
             if (postRelease.Length > 2 && releaseAppAtual.Length > 2)
             {
-                if (int.Parse(postRelease[1]) > int.Parse(releaseAppAtual[1]))
-                    return 1;                
+                if (int.Parse(postRelease[0]) != int.Parse(releaseAppAtual[0]))
+                    return int.Parse(postRelease[0]) > int.Parse(releaseAppAtual[0]) ? 1 : 0;
+                if (int.Parse(postRelease[1]) != int.Parse(releaseAppAtual[1]))
+                    return int.Parse(postRelease[1]) > int.Parse(releaseAppAtual[1]) ? 1 : 0;
                 else if (int.Parse(postRelease[2]) > int.Parse(releaseAppAtual[2]))
                     return 2;                
             }
