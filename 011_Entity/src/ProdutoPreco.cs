@@ -303,8 +303,8 @@ namespace Entity
         {
             this.calcCustoBase();
             this.Preco = Common.calcPrecoFinalByMarkup(this.CustoReposicao, this.Markup);
-            // The second branch subtracts Frete as a raw field, not FreteValor.
-            this.Margem = Login.get.Filial.Calculo_Custo.Equals(0) ? Common.calcPercByValor(this.CustoReposicao, this.Preco - this.CustoReposicao) : Common.calcPercByValor((this.CustoReposicao - this.Frete), (this.Preco - this.CustoReposicao));
+            // The second branch subtracts the freight value, FreteValor.
+            this.Margem = Login.get.Filial.Calculo_Custo.Equals(0) ? Common.calcPercByValor(this.CustoReposicao, this.Preco - this.CustoReposicao) : Common.calcPercByValor((this.CustoReposicao - this.FreteValor), (this.Preco - this.CustoReposicao));
         }
 
         /// <summary>
