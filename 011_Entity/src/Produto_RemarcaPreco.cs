@@ -111,6 +111,7 @@ namespace Entity
             this.Produto = new Entity.Produto();
             this.Tabela_Preco = new Entity.TabelaPreco();
             this.Produto_Preco = new Entity.ProdutoPreco();
+            this.Funcionario = new Entity.Funcionario();
             this.Margem_Novo = this.Preco_Novo = 0;
         }
         #endregion
@@ -150,7 +151,7 @@ namespace Entity
         }
 
         /// <summary>
-        /// Throws if Funcionario was set to null. It is only created through Funcionario__Ide.
+        /// Throws if Funcionario was set to null. It is created by the constructor.
         /// </summary>
         public string Funcionario__Nome
         {
