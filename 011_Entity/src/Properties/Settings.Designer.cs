@@ -28,7 +28,7 @@ namespace Entity.Properties {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=localhost\\sql2014;Initial Catalog=MibeVio;Persist Security Info=True" +
-            ";User ID=sa;Password=senha")]
+            ";User ID=sa")]
         public string MibeVioConnectionString {
             get {
                 return ((string)(this["MibeVioConnectionString"]));
