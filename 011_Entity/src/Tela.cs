@@ -84,12 +84,12 @@ namespace Entity
         }
 
         /// <summary>
-        /// This uses ToString, not Nome, so converting a Tela to a string and back does not
-        /// necessarily find the same entry.
+        /// This uses Nome, so converting a registered Tela to a string and back finds the entry
+        /// with that name.
         /// </summary>
         public static implicit operator string(Tela val)
         {
-            return val == null ? null : val.ToString();
+            return val == null ? null : val.Nome;
         }
 
         /// <summary>
