@@ -159,9 +159,10 @@ namespace MibeVio
             {
                 
                 MessageBox.Show(ex.getExceptionMessage());
-                // Shutdown does not end this method; the module check below still runs.
+                // Shutdown does not end this method, so the error is passed on to the caller.
                 if(!Environment.HasShutdownStarted)
                     Application.Current.Shutdown();
+                throw;
             }
 
             try
@@ -195,6 +196,7 @@ namespace MibeVio
                 MessageBox.Show(ex.getExceptionMessage());
                 if (!Environment.HasShutdownStarted)
                     Application.Current.Shutdown();
+                throw;
             }
 
             try
