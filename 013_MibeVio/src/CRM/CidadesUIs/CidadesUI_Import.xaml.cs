@@ -20,15 +20,16 @@ namespace MibeVio.CRM.CidadesUIs
             CommonBLL.verifBlockedByModoBridge();
             InitializeComponent();
             btnFechar.Visibility = Visibility.Hidden;
-            // Handlers are added on each construction of the shared worker, so a second window
-            // adds a second set and each event runs every set.
+            // Handlers are added on each construction of the shared worker; each window removes
+            // its set when the work completes.
             worker.DoWork += worker_DoWork;
             worker.WorkerReportsProgress = true;
             worker.ProgressChanged += OnProgressChanged;
             worker.RunWorkerCompleted += worker_RunWorkerCompleted;
             // RunWorkerAsync throws InvalidOperationException if the shared worker is still busy
             // from an earlier window.
-            worker.RunWorkerAsync();
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync();
             worker.WorkerSupportsCancellation = true;
         }
 
@@ -46,10 +47,12 @@ namespace MibeVio.CRM.CidadesUIs
                 catch (Util.Exceptions.ExceptionFP ExceptionFP)
                 {
                     status = "Erro: " + ExceptionFP.getExceptionMessage();
+                    e.Result = status;
                 }
                 catch (Exception ex)
                 {
                     status = "Error: " + ex.getExceptionMessage();
+                    e.Result = status;
                 }
             }
             finally
@@ -68,8 +71,11 @@ namespace MibeVio.CRM.CidadesUIs
 
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            worker.DoWork -= worker_DoWork;
+            worker.ProgressChanged -= OnProgressChanged;
+            worker.RunWorkerCompleted -= worker_RunWorkerCompleted;
             btnFechar.Visibility = Visibility.Visible;
-            lblStatus.Content = "Processo concluído";
+            lblStatus.Content = e.Result as string ?? "Processo concluído";
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e)
