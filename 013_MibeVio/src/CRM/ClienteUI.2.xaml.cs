@@ -66,7 +66,7 @@ namespace MibeVio.CRM
             gcCartao.ShowLoadingPanel = false;
             gcParcelamento.ShowLoadingPanel = false;
 
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((o, e) => this.InvokeIfRequired(() =>
+            this.AddHandler(GotFocusEvent, new RoutedEventHandler((o, e) => this.InvokeIfRequired(() =>
             {
             })));
             // Runs during initialization as well as in fillForm, so the OS labels are set even
@@ -222,6 +222,7 @@ namespace MibeVio.CRM
                     // one has no check date. The validity date is only written when a check date
                     // exists.
                     txtDataConsultaSpc.Text = string.Empty;
+                    txtDataValidadeConsultaSpc.Text = string.Empty;
                     if (!selectedObject.DataConsultaSpc.isDefaultDate()) {
                         txtDataConsultaSpc.EditValue = selectedObject.DataConsultaSpc.Date;
                         if (!selectedObject.DataValidadeConsultaSpc.isDefaultDate())
