@@ -116,6 +116,8 @@ namespace MibeVio.CRM {
             // instance, so the next save starts from a blank entity instead of overwriting the
             // customer shown before.
             selectedObject = new Cli_For();
+            selVeiculo = selectedObject.Veiculo;
+            selPais = selectedObject.Pais;
             
             // The groups grid is bound to this same list, and saveForm assigns it to Grupos.
             // Changes made through the grid therefore reach the saved object.
