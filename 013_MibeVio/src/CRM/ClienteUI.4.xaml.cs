@@ -19,9 +19,9 @@ namespace MibeVio.CRM {
             if (addExterno == false) {
                 // A code typed into an empty form (Ide still Guid.Empty) loads that record with
                 // its photo. A record already loaded is kept, so editing the code field does not
-                // replace it. long.Parse throws on text that is not a number.
-                if (selectedObject.Ide.Equals(Guid.Empty) && !string.IsNullOrEmpty(txtCodigo.Text))
-                    selectedObject = BLL.Cli_ForBLL.getWithFoto(long.Parse(txtCodigo.Text));
+                // replace it. Text that is not a number loads nothing.
+                if (selectedObject.Ide.Equals(Guid.Empty) && !string.IsNullOrEmpty(txtCodigo.Text) && long.TryParse(txtCodigo.Text, out long codigo))
+                    selectedObject = BLL.Cli_ForBLL.getWithFoto(codigo);
 
                 if (selectedObject.Codigo > 0) {
                     bStatus.Content = string.Empty;
@@ -37,8 +37,8 @@ namespace MibeVio.CRM {
             } else {
                 // When the window is opened for an external add, every code entered is looked up
                 // again, even over a loaded record, but never in bridge mode.
-                if (!string.IsNullOrEmpty(txtCodigo.Text) && !Login.get.ModoBridge) {
-                    selectedObject = BLL.Cli_ForBLL.getWithFoto(long.Parse(txtCodigo.Text));
+                if (!string.IsNullOrEmpty(txtCodigo.Text) && !Login.get.ModoBridge && long.TryParse(txtCodigo.Text, out long codigo)) {
+                    selectedObject = BLL.Cli_ForBLL.getWithFoto(codigo);
                     if (selectedObject.Codigo > 0)
                         fillForm();
                 }
@@ -115,8 +115,9 @@ namespace MibeVio.CRM {
                 int codgmd = (cbGrupo.SelectedItem as Grupo_Mala_Direta ?? new Grupo_Mala_Direta()).Codigo;
                 Cli_For_Grupo_Mala_Direta selGrupo = new Cli_For_Grupo_Mala_Direta();
 
-                // Nothing is added until the list of mailing groups has been loaded.
-                if (selGrupos.Any()) {
+                // Nothing is added until the list of mailing groups has been loaded and a group is
+                // selected.
+                if (selGrupos.Any() && cbGrupo.SelectedItem is Grupo_Mala_Direta) {
                     selGrupo.Grupo_Mala_DiretaObj = cbGrupo.SelectedItem as Grupo_Mala_Direta;
                     if (!selGruposAdd.Any(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd)) {
                         selGruposAdd.Add(selGrupo);
@@ -145,10 +146,10 @@ namespace MibeVio.CRM {
                         // saved later. The row replaces the list entry only when it has a stored
                         // Ide.
                         grupomd.Status = Util.Enumerators.Registro.Status.Apagado.toInt();
-                        int idx = selGruposAdd.FindIndex(i => i.Ide.Equals(grupomd.Ide));
+                        int idx = grupomd.Ide.isEmpty() ? selGruposAdd.FindIndex(i => object.ReferenceEquals(i, grupomd)) : selGruposAdd.FindIndex(i => i.Ide.Equals(grupomd.Ide));
                         if (idx != -1 && !grupomd.Ide.isEmpty())
                             selGruposAdd[idx] = grupomd;
-                        else
+                        else if (idx != -1)
                             selGruposAdd.RemoveAt(idx);
                     }
                     gridGrupos.RefreshData();
@@ -257,10 +258,11 @@ namespace MibeVio.CRM {
             try {
                 // One handler both adds and edits. It edits the contact picked by double-click
                 // when contatoSelecionado matches, and otherwise it starts a new one.
-                var contato = selContatos.FirstOrDefault(i => i.Ide == contatoSelecionado) ?? new Cli_For_Contato();
+                var existente = selContatos.FirstOrDefault(i => i.Ide == contatoSelecionado);
+                var contato = new Cli_For_Contato();
                 // An Ide is generated on first save so the contact can be found again for editing
                 // and deleting.
-                contato.Ide = contato.Ide.genGuidIfEmpty();
+                contato.Ide = (existente ?? contato).Ide.genGuidIfEmpty();
                 contato.Tipo = Extensions.getIntValue(cbTipo_Contato);
                 contato.Nome = txtContatoNome.DisplayText;
                 contato.TipoFisicaOuJuridica = Extensions.getIntValue(cbeContatoTipoFisicaOuJuridica);
@@ -272,7 +274,16 @@ namespace MibeVio.CRM {
                 // Validation runs before the list is touched, so an invalid contact is never added
                 // and the form keeps what was typed.
                 BLL.Cli_For_ContatoBLL.isValid(contato);
-                if (!selContatos.Any(i => i.Ide.Equals(contato.Ide)))
+                if (existente != null) {
+                    existente.Tipo = contato.Tipo;
+                    existente.Nome = contato.Nome;
+                    existente.TipoFisicaOuJuridica = contato.TipoFisicaOuJuridica;
+                    existente.Cnpj = contato.Cnpj;
+                    existente.InscricaoEstadual = contato.InscricaoEstadual;
+                    existente.Telefone = contato.Telefone;
+                    existente.Email = contato.Email;
+                    existente.NascimentoDependente = contato.NascimentoDependente;
+                } else if (!selContatos.Any(i => i.Ide.Equals(contato.Ide)))
                     selContatos.Add(contato);
                 // Only contacts with a non-negative status are shown, which hides deleted ones.
                 gridContatos.ItemsSource = selContatos.Where(i => i.Status >= 0).ToList();
