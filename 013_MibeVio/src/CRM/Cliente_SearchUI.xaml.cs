@@ -691,7 +691,10 @@ namespace MibeVio.CRM
                 else if (e.Key.Equals(Key.B) && Keyboard.Modifiers.Equals(ModifierKeys.Control))
                     this.callSuperBusca();
                 else if (e.Key.Equals(Key.Escape) && modoAdicionarCliente == true)
+                {
+                    modoEditarCliente = false;
                     this.habilitaComponentes(false);
+                }
                 else if (e.Key.Equals(Key.Escape) && modoAdicionarCliente == false)
                 {
                     this.DialogResult = false;
@@ -1133,9 +1136,11 @@ namespace MibeVio.CRM
             }
             catch (Exception ex)
             {
-                // On any failure selectedObject is replaced with an empty Cli_For, so a caller
-                // reading it after a failed save never receives a half-built customer.
-                selectedObject = new Cli_For() ;
+                // On a failure outside edit mode selectedObject is replaced with an empty Cli_For,
+                // so a caller reading it after a failed save never receives a half-built customer.
+                // In edit mode the existing customer is kept so a retry still updates it.
+                if (modoEditarCliente == false)
+                    selectedObject = new Cli_For() ;
                 this.bStatus.Content = ex.getExceptionMessage();
             }
         }
