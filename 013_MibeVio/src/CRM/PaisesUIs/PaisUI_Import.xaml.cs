@@ -56,6 +56,7 @@ namespace MibeVio.CRM.PaisesUIs
                 // Only ExceptionFP is caught here; the finally still reports 100 so the label
                 // shows the error text before completion.
                 status = "Erro: " + ex.getExceptionMessage();
+                e.Result = status;
             }
             
             finally
@@ -69,13 +70,16 @@ namespace MibeVio.CRM.PaisesUIs
             App.DoEvents();
         }
         /// <summary>
-        /// Runs after the finally block, so "Processo concluído" replaces any error message once
-        /// the close button appears.
+        /// Runs after the finally block: "Processo concluído" shows only when the import ended
+        /// without error; a caught ExceptionFP message or any other error from the worker is shown instead.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
                 btnFechar.Visibility = Visibility.Visible;
-                lblStatus.Content = "Processo concluído";
+                if (e.Error != null)
+                    lblStatus.Content = "Erro: " + e.Error.Message;
+                else
+                    lblStatus.Content = e.Result as string ?? "Processo concluído";
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e)
