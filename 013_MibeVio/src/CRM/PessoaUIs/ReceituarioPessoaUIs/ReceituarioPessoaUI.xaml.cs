@@ -158,12 +158,10 @@ namespace MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs
 
             // Every saved prescription is marked for printing.
             receituario.Imprimir = true;
-            // Only when both addition fields have text is the addition stored, and it is taken
-            // from the left field. The handlers keep the two fields mirrored, so one value covers
-            // both eyes. If either field is empty, Adicao keeps whatever value the prescription
-            // already had.
-            if (txtAdicaoEsquerdo.DisplayText.isNotEmpty() && txtAdicaoDireito.DisplayText.isNotEmpty())
-                receituario.Adicao = txtAdicaoEsquerdo.getStringValue();
+            // The addition is taken from the left field, or from the right field when the left
+            // one is empty. The handlers keep the two fields mirrored, so one value covers both
+            // eyes. When both are empty, the stored addition is cleared.
+            receituario.Adicao = txtAdicaoEsquerdo.DisplayText.isNotEmpty() ? txtAdicaoEsquerdo.getStringValue() : txtAdicaoDireito.getStringValue();
 
             // Reuses the detail already stored for this eye, so editing updates that object in
             // place. A new detail is created only when the eye has none yet.
