@@ -117,15 +117,26 @@ namespace MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs
 
         private void closeAndSave()
         {
-            // Moving focus to the grid first makes a pending cell edit, such as an unconfirmed
-            // Imprimir checkbox, commit to its item before the save reads the data.
-            tableViewReceituario.Focus();
+            try
+            {
+                // Moving focus to the grid first makes a pending cell edit, such as an unconfirmed
+                // Imprimir checkbox, commit to its item before the save reads the data.
+                tableViewReceituario.Focus();
 
-            // If this throws, the status message and Close never run, and the window stays open.
-            Cli_ForBLL.saveWithValidPermission(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.RECEITUARIO);
+                // If this throws, the status message and Close never run, and the window stays open.
+                Cli_ForBLL.saveWithValidPermission(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.RECEITUARIO);
 
-            bStatus.Content = "Gravado com sucesso!";
-            this.Close();
+                bStatus.Content = "Gravado com sucesso!";
+                this.Close();
+            }
+            catch (ExceptionFP ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
         }
 
         private void btnDesmarcarTodos_Click(object sender, RoutedEventArgs e)
