@@ -34,7 +34,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         /// These fields are static, so they are shared by every open instance of this window and
         /// keep their values after it closes. The second constructor depends on this: it sets
         /// selObj before initializeWindow runs. A new window built with the first constructor
-        /// starts from whatever the last window left until clearForm resets the fields.
+        /// starts with a new selObj and the other fields as the last window left them until
+        /// clearForm resets the fields.
         /// </summary>
         private static MovimentoEmprestimo selObj                         = new MovimentoEmprestimo();
         private static Entity.Cli_For selCliFor                           = new Entity.Cli_For();
@@ -65,6 +66,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         public AcertoEmprestimoUI(Operacao.ENTRADA_SAIDA tipoEntradaOuSaida)
         {
             selTipoEntradaOuSaida = tipoEntradaOuSaida;
+            selObj = new MovimentoEmprestimo();
 
             initializeWindow();
             clearForm();
@@ -1196,7 +1198,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
                     txtOperacao.IsEnabled =
                     txtOperacaoDevolucao.IsEnabled = false;
 
-                if (selObj.hasVendaPendente)    txtOperacaoDevolucao.IsEnabled = true;
+                if (selObj.hasVendaPendente)    txtOperacao.IsEnabled = true;
                 if (selObj.hasDevolucaoPendente) txtOperacaoDevolucao.IsEnabled = true;
                 // The new-date editor reopens only when sale or return items are still pending.
                 if (selObj.hasAnyPendente && !selObj.Efetivado && (selObj.hasVendaPendente || selObj.hasDevolucaoPendente))
