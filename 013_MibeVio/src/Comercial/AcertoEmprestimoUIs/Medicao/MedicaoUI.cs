@@ -255,6 +255,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
 
             // Any change of client unbinds the grid so items of the previous client cannot be
             // saved against the new one.
+            this.ListProdutos = new ObservableCollection<Movimento_ProdutoWrapper>();
             this.gcProduto.ItemsSource = null;
             this.gcProduto.RefreshData();
         }
