@@ -26,23 +26,23 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
         #region Enums
 
         /// <summary>
-        /// Static fields are shared by every instance of this view. FetchRows is static and reads
-        /// them, so a newer view overwrites the filters and direction of any open one.
+        /// Instance fields belong to each view. FetchRows reads them, so every open view keeps
+        /// its own filters and direction.
         /// </summary>
-        static Operacao.ENTRADA_SAIDA tipoEntradaOuSaida;
+        Operacao.ENTRADA_SAIDA tipoEntradaOuSaida;
 
         #endregion
 
         #region Objects
 
-        static Principal winPai;
-        static DateRange selDateRange;
+        Principal winPai;
+        DateRange selDateRange;
 
         #endregion
 
         #region Variables
 
-        static int selSearchSeq;
+        int selSearchSeq;
 
         #endregion
 
@@ -272,7 +272,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
             return string.Empty;
         }
 
-        static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
             List<MovimentoEmprestimo> resultList = MovimentoEmprestimoBLL.list(selDateRange, selSearchSeq, tipoEntradaOuSaida.toStringDescription(), customOrderBy(e), e.Skip);
             object[] result = resultList.ToArray();
