@@ -726,6 +726,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 var listSelectedRows = ((GridViewBase)tblNFAdicionada).GetSelectedRows().Select(i => (MovimentoMDFe)i.Row).ToList();
 
                 obj.removeMDFeMovimento(listSelectedRows);
+                listIdeMovAdicinados = obj.MDFeOnlyAtivos.Where(i => i.Tipo.Equals((int)MovimentoMDFe.TIPO.MOVIMENTO_RELACIONADO)).Select(i => i.MovimentoRelacionado.Ide).ToList();
 
                 // Removed movements go back into the search list, so they can be added again
                 // without a new search.
