@@ -273,6 +273,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             // it.
             if (e.Key.Equals(Key.Return) && !btnFechar.IsFocused)
             {
+                e.Handled = true;
                 try
                 {
                     this.confirmForm();
