@@ -755,6 +755,8 @@ namespace MibeVio.Comercial.RelatorioUIs
                 this.llyVendedor.Visibility = System.Windows.Visibility.Visible;
                 this.llyOperadorCaixa.Visibility = System.Windows.Visibility.Collapsed;
                 this.llyCliente.Visibility = System.Windows.Visibility.Collapsed;
+                this.layMotivo.Visibility = System.Windows.Visibility.Visible;
+                this.carregarListaMotivos(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTO_PRODUTO);
 
                 this.fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.VendasPorProdutoComAcrescimo.Codigo));
                 return;
@@ -769,6 +771,8 @@ namespace MibeVio.Comercial.RelatorioUIs
                 this.llyVendedor.Visibility = System.Windows.Visibility.Collapsed;
                 this.llyOperadorCaixa.Visibility = System.Windows.Visibility.Collapsed;
                 this.llyCliente.Visibility = System.Windows.Visibility.Collapsed;
+                this.layMotivo.Visibility = System.Windows.Visibility.Visible;
+                this.carregarListaMotivos(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTO);
                 this.fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.VendasDiariasComDesconto.Codigo));
             }
             else if (cbTipo.getIntValue().Equals(MenuReportItem.VendasPorPordutoDiario.Codigo))
