@@ -166,8 +166,9 @@ namespace MibeVio.Comercial {
                 if (!string.IsNullOrEmpty(txtVendedor.Text)) {
                     int valor;
                     if (int.TryParse(txtVendedor.Text, out valor)) {
-                        selObject.Vendedor = BLL.FuncionarioBLL.get(int.Parse(txtVendedor.Text));
-                        BLL.Cli_ForBLL.validAlterarFuncionario(selObject.Cli_For, selObject.Vendedor);
+                        var vendedor = BLL.FuncionarioBLL.get(int.Parse(txtVendedor.Text));
+                        BLL.Cli_ForBLL.validAlterarFuncionario(selObject.Cli_For, vendedor);
+                        selObject.Vendedor = vendedor;
                         if (selObject.Vendedor.Inativo) {
                             selObject.Vendedor = new Funcionario();
                             fillVendedor();
