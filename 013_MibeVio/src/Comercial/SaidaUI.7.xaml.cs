@@ -265,8 +265,8 @@ namespace MibeVio.Comercial
                     this.selObject.Liberar_Movimento != (int)Movimento.LIBERAR_MOVIMENTO.VAZIO)
                     throw new Exception("Só é possivel liberar movimentos bloqueados");
 
-                BLL.MovimentoBLL.saveTransaction(this.selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR, true, false);
                 BLL.CommonBLL.valPermissao(Tela.Liberar_Edicao_Servidor, BLL.Tipo.MOVIMENTO);
+                BLL.MovimentoBLL.saveTransaction(this.selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR, true, false);
 
                 BLL.LogBLL.save(BLL.Tipo.MOVIMENTO, string.Format("Funcionário {0} liberou o movimento {1}", Login.get.copyUser.Apelido, this.selObject.Ide), Tela.Liberar_Edicao_Servidor);
                 bStatus.Content = "Alterações no movimento liberadas para o servidor";
@@ -294,8 +294,8 @@ namespace MibeVio.Comercial
                 if (!(this.selObject.Liberar_Movimento == (int)Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR))
                     throw new Exception("Só é possivel cancelar a liberação de movimentos liberados para o servidor");
 
-                BLL.MovimentoBLL.saveTransaction(this.selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO_SERVIDOR, true, false);
                 BLL.CommonBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, BLL.Tipo.MOVIMENTO);
+                BLL.MovimentoBLL.saveTransaction(this.selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO_SERVIDOR, true, false);
 
                 BLL.LogBLL.save(BLL.Tipo.MOVIMENTO, string.Format("Funcionário {0} cancelou a liberação do movimento {1}", Login.get.copyUser.Apelido, this.selObject.Ide), Tela.Cancelar_Edicao_Servidor);
                 bStatus.Content = "Alterações no movimento bloqueadas no servidor";
@@ -620,7 +620,8 @@ namespace MibeVio.Comercial
                     }
                 }
 
-                bStatus.Content = "Efetivado estoque com sucesso";
+                if (string.IsNullOrEmpty(bStatus.Content as string))
+                    bStatus.Content = "Efetivado estoque com sucesso";
             }
             catch (Exception ex)
             {
@@ -653,7 +654,8 @@ namespace MibeVio.Comercial
                     }
                 }
 
-                bStatus.Content = "Estornado estoque com sucesso";
+                if (string.IsNullOrEmpty(bStatus.Content as string))
+                    bStatus.Content = "Estornado estoque com sucesso";
             }
             catch (Exception ex)
             {
