@@ -309,7 +309,7 @@ namespace MibeVio.Comercial {
                 // The own-operation ICMS comes from the line totals and the class flags, not from
                 // the editable txtvBC field. Editing the ICMS base therefore does not change the
                 // amount deducted here.
-                decimal valorIcmsOperacao = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).calcSomaPercValor(txtpICMS.getDecimalValue());
+                decimal valorIcmsOperacao = movimentoProduto.TotalBaseIcms(classeImpostoOperacaoItem.BcIcmsSomaFrete, classeImpostoOperacaoItem.BcIcmsSomaIpi, classeImpostoOperacaoItem.BcIcmsSomaDespesasAcessorias).calcSomaPercValor(txtpICMS.getDecimalValue());
                 // The ST due is the ST tax minus the ICMS of the operation itself, never below
                 // zero. For example, 14.00 of ST tax against 18.00 of own ICMS gives 0.00.
                 txtvICMSST.EditValue = (valorSt - valorIcmsOperacao).toPositiveValue();
