@@ -26,6 +26,7 @@ namespace MibeVio.Comercial
         private Movimento obj;
         private Int32 sequenciaCartaEnviada;
         private Task initialTask;
+        private Boolean envioFalhou;
 
         public SaidaUI_CartaCorrecaoNFe(Movimento obj)
         {
@@ -106,9 +107,9 @@ namespace MibeVio.Comercial
             catch (Exception ex)
             {
                 MessageBox.Show(ex.getExceptionMessage());
+                this.btnEnviar.IsEnabled = true;
             }
 
-            this.btnEnviar.IsEnabled = true;
             App.DoEvents();
         }
 
@@ -181,10 +182,12 @@ namespace MibeVio.Comercial
             {
                 // strHistory is passed by ref so the send can append its log lines. asyncProgress
                 // only reads the field on each report and copies it to the label.
+                this.envioFalhou = false;
                 this.sequenciaCartaEnviada = MovimentoNFeCartaCorrecaoBLL.sendCartaCorrecao(this.strCartaCorrecao, obj, progress, ref this.strHistory);
             }
             catch (Exception ex)
             {
+                this.envioFalhou = true;
                 this.strHistory += $"Error: {ex.getExceptionMessage()}";
                 // Reporting here makes the appended error text reach lblHistorico; without a
                 // report it would not be shown.
@@ -202,7 +205,8 @@ namespace MibeVio.Comercial
         private void asyncComplete()
         {
             this.btnEnviar.IsEnabled = true;
-            this.txtCartaCorrecao.EditValue = string.Empty;
+            if (!this.envioFalhou)
+                this.txtCartaCorrecao.EditValue = string.Empty;
             // This rebinds CartasCorrecao and refreshes the grid. showSendPrint then rechecks
             // Print visibility using the new sequence.
             this.updateGrid();
