@@ -241,9 +241,11 @@ namespace MibeVio.Comercial
         }
         private void btnConfirmar_Click(object sender, RoutedEventArgs e)
         {
-            // No catch here, unlike btnEnviar_Click, so a validation error raised by confirmForm
-            // propagates out of the click handler.
-            confirmForm();
+            // As in btnEnviar_Click, a validation error raised by confirmForm is shown to the
+            // user.
+            try { confirmForm(); }
+            catch (ExceptionFP pEx) { MessageBox.Show(pEx.getExceptionMessage()); }
+            catch (Exception pEx) { MessageBox.Show(pEx.getExceptionMessage()); }
         }
         private void btnFechar_Click(object sender, RoutedEventArgs e)
         {
