@@ -163,9 +163,9 @@ namespace MibeVio.Comercial
             }
             finally
             {
-                // This re-enables the button as soon as the worker has started, not when it
-                // finishes.
-                btnEnviar.IsEnabled = true;
+                // The button stays disabled while the worker runs; worker_RunWorkerCompleted
+                // re-enables it when the send finishes.
+                btnEnviar.IsEnabled = !worker.IsBusy;
                 App.DoEvents();
             }
         }
