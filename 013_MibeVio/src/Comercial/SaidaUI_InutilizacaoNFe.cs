@@ -285,7 +285,7 @@ namespace MibeVio.Comercial
                     MessageBox.Show(ex.getExceptionMessage());
                 }
             }
-            btnEnviar.IsEnabled = true;
+            btnEnviar.IsEnabled = !worker.IsBusy;
             App.DoEvents();
         }
 
