@@ -181,6 +181,7 @@ namespace MibeVio.Comercial
             {
                 bStatus.Content = string.Empty;
 
+                calculeRecebidos();
                 validForm();
 
                 // The financial lines are rebuilt from scratch on every confirmation, so a retry
