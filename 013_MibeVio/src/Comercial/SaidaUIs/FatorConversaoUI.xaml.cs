@@ -23,12 +23,14 @@ namespace MibeVio.Comercial.SaidaUIs
     {
 		private Produto selObject;
 		private decimal qtdeInicial;
+		private decimal fatorInicial;
         public decimal qtdeConvertida = 0;
 
         public FatorConversaoUI(Produto p,decimal qtde)
         {
             this.InitializeComponent();
             this.selObject = p;
+            this.fatorInicial = p.Fator;
             this.qtdeInicial = qtde;
             this.fillForm();
             txtQtde.Focus();
@@ -86,7 +88,7 @@ namespace MibeVio.Comercial.SaidaUIs
 				decimal qtdeInicial = txtQtdeCalculado.getDecimalValue();
 				this.qtdeConvertida = txtUnidadeConvertidaCalculado.getDecimalValue();
                 // Setting the factor on selObject changes the product before the user confirms.
-                // Closing with Cancel or Escape does not undo it here.
+                // Closing with Cancel or Escape restores the original factor.
                 selObject.Fator = selObject.getFatorViaQtdeConvertida(qtdeInicial, qtdeConvertida);
                 txtFatorCalculado.EditValue = selObject.Fator;
 				// Recalculates qtdeConvertida from the new factor, replacing the value read from
@@ -189,6 +191,7 @@ namespace MibeVio.Comercial.SaidaUIs
 			{
 				if (e.Key.Equals(Key.Escape))
 				{
+					selObject.Fator = fatorInicial;
 					this.Close();
 				}
 			}
@@ -200,6 +203,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
 		private void btnCancelar_Click(object sender, RoutedEventArgs e)
 		{			
+			selObject.Fator = fatorInicial;
 			this.Close();
 		}
 
