@@ -11,6 +11,7 @@ namespace MibeVio.Comercial.SaidaUIs
     {
         public Entity.Movimento selMovimento = new Entity.Movimento();
         private System.Collections.Generic.List<string> autorizadosDownload = new System.Collections.Generic.List<string>();
+        private bool saveSucceeded;
 
         /// <summary>
         /// Works on a deep clone, so grid loads, saves and deletes never change the caller's
@@ -73,6 +74,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 fillGridAutorizados();
 
                 bStatus.Content = "Gravado com sucesso!";
+                saveSucceeded = true;
             }
             catch (Exception ex)
             {
@@ -129,12 +131,15 @@ namespace MibeVio.Comercial.SaidaUIs
         }
 
         /// <summary>
-        /// The window closes with DialogResult true even when saveForm fails, because saveForm
-        /// catches its own errors.
+        /// The window closes with DialogResult true only when saveForm succeeds or nothing was
+        /// typed; a typed entry that fails keeps it open with the error shown in the status bar.
         /// </summary>
         private void saveAndClose()
         {
+            saveSucceeded = false;
             saveForm();
+            if (!saveSucceeded && txtAutorizadoCnpj.getStringValue().clearCaracteresEspeciais().isNotEmpty())
+                return;
             DialogResult = true;
             Close();
         }
