@@ -97,12 +97,21 @@ namespace MibeVio.Comercial.SaidaUIs
          }
 
          // Enter both resolves the typed code and applies the filter. Errors from this lookup are
-         // not caught here, unlike in the LostFocus handler.
+         // caught here, as in the LostFocus handler.
          if (e.Key.Equals(Key.Return))
          {
-            selOperacao = OperacaoBLL.get(txtOperacao.getIntValue(), Operacao.ENTRADA_SAIDA.SAIDA);
-            fillOperacao();
-            filterMovimentos();
+            try
+            {
+               selOperacao = OperacaoBLL.get(txtOperacao.getIntValue(), Operacao.ENTRADA_SAIDA.SAIDA);
+               fillOperacao();
+               filterMovimentos();
+            }
+            catch (Exception _erro)
+            {
+               selOperacao = new Operacao();
+               fillOperacao();
+               bStatus.Content = _erro.getExceptionMessage();
+            }
          }
       }
 
