@@ -114,6 +114,8 @@ namespace MibeVio.Comercial.SaidaUIs {
             selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).ValorAproximadoTributosMunicipal = selMovProd.ValorAproximadoTributosMunicipal;
             selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Total_Custo = selMovProd.Total_Custo;
             selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Desc_Valor = selMovProd.Desc_Valor;
+            selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Valor_IPI = selMovProd.Valor_IPI;
+            selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Valor_ICMS_ST = selMovProd.Valor_ICMS_ST;
             selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Valor_Promocao = selMovProd.Valor_Promocao;
             selObjMov_Novo.Produtos.Find(i => i.Linha.Equals(selMovProd.Linha)).Valor_Final = selMovProd.Valor_Final;
         }
@@ -140,6 +142,7 @@ namespace MibeVio.Comercial.SaidaUIs {
                 selMovProd.Valor_Final = App.getDecimalTextBox(txtTotal_Final.DisplayText) - App.getDecimalTextBox(txtIPI.DisplayText) - App.getDecimalTextBox(txtST.DisplayText);
 
                 refreshListaMovimento();
+                selObjMov_Novo.calcTotais();
                 fillListProdutos();
                 // Clears both selProduto and selMovProd. Another edit needs a row to be loaded
                 // again through fillProduto.
@@ -189,7 +192,7 @@ namespace MibeVio.Comercial.SaidaUIs {
         private void validSelectedRow() {
             // Exactly one row must be selected. No selection and multiple selection are both
             // rejected.
-            if (tableView1.Grid.GetSelectedRowHandles().Length != 1) throw new Exception("Selecione um registro.");
+            if (tableView1.Grid.GetSelectedRowHandles().Length != 1) throw new ExceptionFP("Selecione um registro.");
         }
 
         private void fillListProdutos() {
