@@ -29,8 +29,8 @@ namespace MibeVio.Comercial.SaidaUIs
         {
         }
         /// <summary>
-        /// Weight read from the scale once, in the constructor; later edits to txtPeso are
-        /// validated but never copied back here.
+        /// Weight read from the scale once, in the constructor; replaced by the validated value
+        /// of txtPeso when confirmation succeeds.
         /// </summary>
         public decimal dcmPeso = 0;
         /// <summary>
@@ -73,6 +73,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (String.IsNullOrEmpty(this.selProduto.Codigo)) throw new ExceptionFP("Produto não encontrado");
                 // Only divisible products can be sold by weight.
                 if (!this.selProduto.Fracionado) throw new ExceptionFP("Produto não possui fracionamento");
+                this.dcmPeso = decimal.Parse(this.txtPeso.DisplayText);
                 this.Close();
             }
             catch (Util.Exceptions.ExceptionFP f)
