@@ -45,11 +45,12 @@ namespace MibeVio.Comercial.SaidaUIs
             listTickets.AddRange(BLL.LayoutImpressaoBLL.listTicket(Entity.LayoutImpressao.TIPO_IMPRESSAO_TICKET.SEM_IMG_LAYOUT));
             cbxModeloTicket.ItemsSource = listTickets;
             cbxModeloTicket.RefreshData();
+            cbxModeloTicket.SelectedIndex = 0;
 
-            // Find returns null when the operation's layout is not in the list, leaving the combo
-            // box with no selection.
+            // Find returns null when the operation's layout is not in the list, so the default
+            // model is kept selected in that case.
             if (!obj.Operacao.Layout_Ticket.Ide.isEmpty())
-                cbxModeloTicket.SelectedItem = listTickets.Find(delegate (Entity.LayoutImpressao i) { return i.Ide.Equals(obj.Operacao.Layout_Ticket.Ide); });
+                cbxModeloTicket.SelectedItem = listTickets.Find(delegate (Entity.LayoutImpressao i) { return i.Ide.Equals(obj.Operacao.Layout_Ticket.Ide); }) ?? listTickets[0];
         }
 
         public SaidaUI_Enviar_EmailOrcamento(Entity.Movimento obj)
