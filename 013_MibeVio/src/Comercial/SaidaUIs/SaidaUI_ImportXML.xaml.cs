@@ -236,7 +236,14 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void btnLocalizarProduto_Click(object sender, RoutedEventArgs e)
         {
-            callSearchProduto();
+            try
+            {
+                callSearchProduto();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         #region localizar produto
@@ -406,13 +413,13 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void fillItem()
         {
-            // If no row is selected, GetValue(0) throws. The mouse handler has no catch around it.
+            // If no row is selected there is nothing to show, so the mouse handler returns early.
+            if (tableView1.Grid.GetSelectedRowHandles().Length == 0) return;
             Int32 item = Int32.Parse(gridProdutos.GetCellDisplayText(Int32.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString());
 
-            // The visible index is then used as an index into selObj.Produtos, not into the grid's
-            // source. This only lines up while the grid is unsorted, unfiltered and shows the same
-            // rows in the same order as Produtos.
-            Int32 vIndex = Int32.Parse(gridProdutos.GetRowVisibleIndexByHandle(tableView1.FocusedRowData.RowHandle.Value).ToString()); //Value: Gets a DevExpress.Xpf.Grid.RowData.RowHandle.Value of a focused row
+            // The index into selObj.Produtos is found by the invoice line number, so it does not
+            // depend on the grid's sorting, filtering or row subset.
+            Int32 vIndex = selObj.Produtos.FindIndex(i => i.Linha.Equals(item));
 
             txtItem.EditValue = item;
             if (selObj.Produtos[vIndex].listProdutosXML.Count > 0)
