@@ -164,14 +164,16 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             using (ProdutoSearchUI formBusca = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter))
             {
+                // Set while the dialog is open so a LostFocus raised meanwhile keeps the chosen
+                // product. See txtCodigo_LostFocus.
+                _handler = true;
                 formBusca.ShowDialog();
                 this.selProduto = formBusca.selectedObject;
                 txtCodigo.Text = selProduto.getCodigo_PadraoFilial.ToString();
                 fillItem();
 
-                // Set after fillItem so the LostFocus raised when the dialog closes keeps the
-                // chosen product. See txtCodigo_LostFocus.
-                _handler = true;
+                // Cleared after fillItem so the user's next edit of the code box is looked up.
+                _handler = false;
             }
         }
 
