@@ -162,8 +162,8 @@ namespace MibeVio.Comercial.SaidaUIs
             // Insumos are re-sorted by Linha on every refresh so the grid and the line numbers
             // given to Popup_Remove stay in the same order.
             this.selObject.Insumos = this.selObject.Insumos.OrderBy(i => i.Linha).ToList();
-            // Status -1 marks a removed input. It stays in the list but is hidden from the grid.
-            this.gridInsumos.DataContext = this.selObject.Insumos.Where(i => i.Status != -1);
+            // Inativo marks a removed input. It stays in the list but is hidden from the grid.
+            this.gridInsumos.DataContext = this.selObject.Insumos.Where(i => !i.Status.Equals((Int32)Util.Enumerators.Registro.Status.Inativo));
             this.gridInsumos.RefreshData();
         }
         #endregion
@@ -255,7 +255,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (this.selProduto == null || string.IsNullOrEmpty(selProduto.Codigo))
                 throw new ExceptionFP("O código do produto a fabricar é obrigatório");
 
-            if (this.selObject.Insumos.Count == 0)
+            if (!this.selObject.Insumos.Any(i => !i.Status.Equals((Int32)Util.Enumerators.Registro.Status.Inativo)))
                 throw new ExceptionFP("É necessário informar ao menos um insumo");
 
             // A composition cannot be both stock-deducting and alterable here.
