@@ -190,6 +190,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void captureDigital()
         {
+            while (!worker.CancellationPending)
+            {
             try
             {
                 int usuario;
@@ -208,11 +210,12 @@ namespace MibeVio.Comercial.SaidaUIs
                         confirmFormDigital(usuario);
                 }
                 while (usuario.isZero());
+                return;
             }
             catch (Exception exc)
             {
                 setResult(exc.getExceptionMessage());
-                captureDigital();
+            }
             }
         }
 
