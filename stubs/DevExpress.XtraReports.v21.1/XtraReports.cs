@@ -132,6 +132,7 @@ namespace DevExpress.XtraReports.UI
         public int Width { get => (int)SizeF.Width; set => SizeF = new SizeF(value, SizeF.Height); }
         public int Height { get => (int)SizeF.Height; set => SizeF = new SizeF(SizeF.Width, value); }
         public Point Location { get => new Point((int)LocationFloat.X, (int)LocationFloat.Y); set => LocationFloat = new PointFloat(value.X, value.Y); }
+        public Size Size { get => new Size((int)SizeF.Width, (int)SizeF.Height); set => SizeF = new SizeF(value.Width, value.Height); }
         public int Bottom => (int)(LocationFloat.Y + SizeF.Height);
         public Collection<FormattingRule> FormattingRules { get; } = new Collection<FormattingRule>();
         public XRControl Parent { get; internal set; }

@@ -51,6 +51,7 @@ namespace MibeVio.Comercial
                 pictureBox.Image = pageInfos[i].Image;
                 pictureBox.Sizing = DevExpress.XtraPrinting.ImageSizeMode.StretchImage;
                 pictureBox.Location = new System.Drawing.Point(0, currentTop);
+                pictureBox.Size = pageInfos[i].PhysicalSize;
                 detailband.Controls.Add(pictureBox);
                 // With one page the top stays 0; with several, each picture starts at the previous
                 // picture's bottom, so pages stack vertically without overlap.
