@@ -622,7 +622,7 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
         {
             try
             {
-                if (obj.Ide.isNotEmpty())
+                if (obj.Ide.isNotEmpty() || modoTela.Equals(MODO_TELA_ROMANEIO.LOCALIZAR))
                 {
                     bStatus.Content = string.Empty;
 
