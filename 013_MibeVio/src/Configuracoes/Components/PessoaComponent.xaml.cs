@@ -226,6 +226,7 @@ namespace MibeVio.Configuracoes.Components
 				// than from the displayed object.
 				ClienteUI frmPessoa = new ClienteUI(Cli_ForBLL.get(pessoa.Ide), false, true, false);
 				frmPessoa.ShowDialog();
+				pessoa = Cli_ForBLL.get(pessoa.Ide);
 				fillCliente();
 			}
 			catch (Exception erro)
