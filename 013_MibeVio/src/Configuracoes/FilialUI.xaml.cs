@@ -823,7 +823,7 @@ namespace MibeVio.Configuracoes
                 cbSPED_TipoContribuicaoApurada.selectIndexFromIntValue(obj.TipoContribuicaoApurada);
 
                 //filial contador
-                fillContador();
+                fillContador(obj);
 
                 //filial socio
                 filial.FilialSocios = obj.FilialSocios;
@@ -906,10 +906,10 @@ namespace MibeVio.Configuracoes
                 //fim de controle de pendencia
 
                 //backup xml
-                txtXmlBackupUrl.EditValue = filial.XmlBackupUrl;
+                txtXmlBackupUrl.EditValue = obj.XmlBackupUrl;
                 // An empty backup path falls back to the XmlBackup folder under the application
                 // directory, the same default used by clearForm.
-                txtXmlPathBackup.EditValue = Util.Extensions.StringExtension.isEmpty(filial.XmlPathBackup) ? Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\XmlBackup\\") : filial.XmlPathBackup;
+                txtXmlPathBackup.EditValue = Util.Extensions.StringExtension.isEmpty(obj.XmlPathBackup) ? Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\XmlBackup\\") : obj.XmlPathBackup;
                 chkForcarEnvioLink.IsChecked = obj.ForcarEnvioLink;
                 //fim de backup xml
                 cbxNfceLayout.SelectedItem = listLayoutNfce.Find(f => f.Ide.Equals(obj.LayoutImpressaoNfce.Ide));
@@ -978,6 +978,7 @@ namespace MibeVio.Configuracoes
 
                 cbxLayoutRecebivel.SelectedItem = listLayoutReceb.Find(f => f.Ide.Equals(obj.LayoutImpressaoRecebivel.Ide));
 
+                filial.AutorizadoDefaultDownloadXmlNfe = obj.AutorizadoDefaultDownloadXmlNfe;
                 fillAutorizadosDownload();
                 // The code is locked once a record is loaded so edits cannot be saved under a
                 // different key.
@@ -1135,21 +1136,21 @@ namespace MibeVio.Configuracoes
                 !Entity.Login.get.ModoBridge;
         }
 
-        private void fillContador()
+        private void fillContador(Entity.Filial obj)
         {
-            txtNomeContador.EditValue = filial.Nome_Contador;
-            txtCPFContador.EditValue = filial.CPF_Contador;
-            txtCNPJContador.EditValue = filial.CNPJ_Contador;
-            txtCRCContador.EditValue = filial.CRC_Contador;
-            txtEnderecoContador.EditValue = filial.Endereco_Contador;
-            txtNumContador.EditValue = filial.Numero_Contador;
-            txtCompContador.EditValue = filial.Complemento_Contador;
-            txtBairroContador.EditValue = filial.Bairro_Contador;
-            txtCidadeContador.EditValue = filial.Cidade_Contador;
-            txtUFContador.EditValue = filial.UF_Contador;
-            txtCepContador.EditValue = filial.CEP_Contador;
-            txtTelefoneContador.EditValue = filial.Telefone_Contador;
-            txtContadorEmail.EditValue = filial.Email_Contador;
+            txtNomeContador.EditValue = obj.Nome_Contador;
+            txtCPFContador.EditValue = obj.CPF_Contador;
+            txtCNPJContador.EditValue = obj.CNPJ_Contador;
+            txtCRCContador.EditValue = obj.CRC_Contador;
+            txtEnderecoContador.EditValue = obj.Endereco_Contador;
+            txtNumContador.EditValue = obj.Numero_Contador;
+            txtCompContador.EditValue = obj.Complemento_Contador;
+            txtBairroContador.EditValue = obj.Bairro_Contador;
+            txtCidadeContador.EditValue = obj.Cidade_Contador;
+            txtUFContador.EditValue = obj.UF_Contador;
+            txtCepContador.EditValue = obj.CEP_Contador;
+            txtTelefoneContador.EditValue = obj.Telefone_Contador;
+            txtContadorEmail.EditValue = obj.Email_Contador;
         }
 
         private void clearContador()
