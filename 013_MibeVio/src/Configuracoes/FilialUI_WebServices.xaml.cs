@@ -2,6 +2,7 @@ using BLL;
 using DevExpress.Xpf.Editors;
 using Entity;
 using System;
+using System.Globalization;
 using System.Windows;
 using Util;
 using Util.Extensions;
@@ -258,9 +259,9 @@ namespace MibeVio.Configuracoes
                 // filters by it.
                 nFe_WebService.CodCidade = this.selectedObject.Cidades.Cod_Cidade;
                 nFe_WebService.Servico = servico.ToString();
-                // decimal.Parse uses the current culture. "3,1" reads as 3.1 only where the comma
-                // is the decimal separator.
-                nFe_WebService.Versao = decimal.Parse("3,1");
+                // decimal.Parse uses the invariant culture here, so "3.1" reads as 3.1 on every
+                // machine.
+                nFe_WebService.Versao = decimal.Parse("3.1", CultureInfo.InvariantCulture);
             }
 
             nFe_WebService.URL = url;
