@@ -157,10 +157,11 @@ namespace MibeVio.Configuracoes.FilialUIs
             {
                 txtProcuradorInscricao.EditValue = string.Empty;
 
-                // The IE/RG field is shown only for a company (jurídica) whose Tipo IE is Não
-                // Contribuinte. In every other combination it is collapsed, and the inscription is
-                // always cleared before this check.
-                if (cbxProcuradorFisicaJuridica.getStringValue().Equals(Cli_For.FISICA_JURIDICA.JURIDICA.toStringDescription()) && cbxProcuradorTipo_IE.getStringValue().Equals(Cli_For.TIPO_IE.Não_Contribuinte.toStringDescription()))
+                // The IE/RG field is shown for a person (física), and for a company (jurídica)
+                // whose Tipo IE is Contribuinte, as in the customer window. In every other
+                // combination it is collapsed, and the inscription is always cleared before this
+                // check.
+                if (cbxProcuradorFisicaJuridica.getStringValue().Equals(Cli_For.FISICA_JURIDICA.FISICA.toStringDescription()) || (cbxProcuradorFisicaJuridica.getStringValue().Equals(Cli_For.FISICA_JURIDICA.JURIDICA.toStringDescription()) && cbxProcuradorTipo_IE.getStringValue().Equals(Cli_For.TIPO_IE.CONTRIBUINTE.toStringDescription())))
                     lblProcuradorRG.Visibility = Visibility.Visible;
                 else
                     lblProcuradorRG.Visibility = Visibility.Collapsed;
