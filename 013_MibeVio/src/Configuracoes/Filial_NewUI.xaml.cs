@@ -166,9 +166,13 @@ namespace MibeVio.Configuracoes
         {
             // F2 saves and closes, F3 saves and keeps the window open.
             if (e.Key == Key.F2)
-                saveForm(true);
+            {
+                if (btnGravar.IsEnabled) saveForm(true);
+            }
             else if (e.Key == Key.F3)
-                saveForm(false);
+            {
+                if (btnGravar.IsEnabled) saveForm(false);
+            }
             else if (e.Key == Key.F5)
                 clearForm();
         }
