@@ -87,12 +87,12 @@ namespace MibeVio.Configuracoes
         }
 
         /// <summary>
-        /// Assumes GetQueryable stored a context in Tag; if GetQueryable threw before that, Tag is
-        /// null and this cast-and-dispose throws.
+        /// Disposes the context GetQueryable stored in Tag; if GetQueryable threw before that, Tag
+        /// is null and nothing is disposed.
         /// </summary>
         private void linq_DismissQueryable(object sender, GetQueryableEventArgs e)
         {
-            ((ormDataContext)e.Tag).Dispose();
+            ((ormDataContext)e.Tag)?.Dispose();
         }
 
         private void validSelectedRow()
