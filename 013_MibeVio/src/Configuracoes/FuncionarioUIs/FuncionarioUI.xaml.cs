@@ -221,7 +221,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             txtLinhas.EditValue = 50;
             selCaixa = new Caixa();
             fillCaixa();
-            chkVendedor.IsChecked = false;
+            chkEntregador.IsChecked = false;
             selVeiculo = new Veiculo();
             fillVeiculo();
             selPermissaoGrupo = new Permissao_Grupo();
@@ -376,8 +376,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             try
             {
                 // A new lookup happens only while no employee is loaded (empty Ide) and the code
-                // text is empty. Otherwise selObj is kept as it is before the Codigo test below.
-                if (selObj.Ide.isEmpty() && txtCodigo.DisplayText.isEmpty())
+                // text is not empty. Otherwise selObj is kept as it is before the Codigo test below.
+                if (selObj.Ide.isEmpty() && txtCodigo.DisplayText.isNotEmpty())
                     selObj = FuncionarioBLL.getFullFuncionario(txtCodigo.getIntValue());
 
                 if (selObj.Codigo.isGreaterThanZero())
