@@ -271,8 +271,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs {
         /// chronological, so keep it when editing.
         /// </summary>
         private void fillCamposHoraTotal() {
-            // The entity is passed in, so TipoIntervalo must already be current. fillTipoIntervalo
-            // guarantees this whenever the combo changes.
+            // The entity is passed in, so TipoIntervalo is copied from the combo first.
+            jornadaTrabalho.TipoIntervalo = cbxIntervalo.getIntValue();
             txtHoraTotalSegunda.EditValue = JornadaTrabalhoBLL.calcTotais(jornadaTrabalho, txtIntervaloInicioSegunda.getDateTimeValue().TimeOfDay, txtEntradaSegunda.getDateTimeValue().TimeOfDay, txtSaidaSegunda.getDateTimeValue().TimeOfDay, txtIntervaloFimSegunda.getDateTimeValue().TimeOfDay, txtTotalIntervaloSegunda.getDecimalValue());
             txtHoraTotalTerca.EditValue = JornadaTrabalhoBLL.calcTotais(jornadaTrabalho, txtIntervaloInicioTerca.getDateTimeValue().TimeOfDay, txtEntradaTerca.getDateTimeValue().TimeOfDay, txtSaidaTerca.getDateTimeValue().TimeOfDay, txtIntervaloFimTerca.getDateTimeValue().TimeOfDay, txtTotalIntervaloTerca.getDecimalValue());
             txtHoraTotalQuarta.EditValue = JornadaTrabalhoBLL.calcTotais(jornadaTrabalho, txtIntervaloInicioQuarta.getDateTimeValue().TimeOfDay, txtEntradaQuarta.getDateTimeValue().TimeOfDay, txtSaidaQuarta.getDateTimeValue().TimeOfDay, txtIntervaloFimQuarta.getDateTimeValue().TimeOfDay, txtTotalIntervaloQuarta.getDecimalValue());
@@ -291,8 +291,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs {
             try {
                 jornadaTrabalho.Codigo = txtCodigo.getIntValue();
                 jornadaTrabalho.Descricao = txtDescricao.getStringValue();
-                // TipoIntervalo is not read here, because fillTipoIntervalo already keeps it in
-                // the entity.
+                // TipoIntervalo is read from the combo, since the entity may have been replaced.
+                jornadaTrabalho.TipoIntervalo = cbxIntervalo.getIntValue();
                 jornadaTrabalho.Periodicidade = cbxPeriodicidade.getIntValue();
 
                 jornadaTrabalho.EntradaDomingo = txtEntradaDomingo.getDateTimeValue();
