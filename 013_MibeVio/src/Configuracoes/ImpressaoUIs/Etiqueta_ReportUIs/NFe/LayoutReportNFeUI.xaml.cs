@@ -22,8 +22,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.NFe
       LayoutReportNFeView formPai;
       EtiquetaReport selObject;
       /// <summary>
-      /// Replaced in clearForm by a fresh empty XtraReport, so Edit always opens a design, blank if
-      /// none was loaded.
+      /// Replaced in clearForm by a fresh empty XtraReport, so Edit opens a design, blank if none
+      /// was loaded; it is null when a stored design failed to load.
       /// </summary>
       XtraReport selReport = new XtraReport();
 
@@ -102,6 +102,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.NFe
          }
          catch (Exception ex)
          {
+            selReport = null;
             bStatus.Content = ex.getExceptionMessage();
          }
       }
