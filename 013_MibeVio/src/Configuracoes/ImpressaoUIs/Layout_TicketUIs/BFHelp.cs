@@ -375,6 +375,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto
                
                 fillReport();
             } catch (Exception x) {
+                this.selReport = null;
                 this.bStatus.Content = x.getExceptionMessage();
             }
         }
