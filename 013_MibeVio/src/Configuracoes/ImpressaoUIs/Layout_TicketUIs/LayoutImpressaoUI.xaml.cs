@@ -757,7 +757,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
                 else
                 {
                     newItem.Tamanho = 0;
-                    tableViews.Grid.SetCellValue(e.RowHandle, tableViews.Grid.Columns["Tamanho"], string.Empty);
+                    tableViews.Grid.SetCellValue(e.RowHandle, tableViews.Grid.Columns["Tamanho"], 0);
                 }
 
                 // isValid is expected to throw when the field is invalid, so addFieldItem is
