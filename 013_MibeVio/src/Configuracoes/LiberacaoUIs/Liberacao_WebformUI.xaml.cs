@@ -32,10 +32,10 @@ namespace MibeVio.Configuracoes.LiberacaoUIs {
         }
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e) {
-            // Document is null until a page has loaded, so the cast result is used without a
-            // fallback here.
+            // Document is null until a page has loaded, so printing is skipped until then.
             IHTMLDocument2 document = this.Browser.Document as IHTMLDocument2;
-            document.execCommand("Print", true, (object)null);
+            if (document != null)
+                document.execCommand("Print", true, (object)null);
         }
 
         private void btnEnviarEmail_Click(object sender, RoutedEventArgs e) {
