@@ -103,11 +103,11 @@ namespace MibeVio.Configuracoes.MenuUIs
         /// </summary>
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
+            fillVenda();
+            updateGraficoSetor();
+            updateGraficoFuncionario();
             if (Login.get.Filial.isInicializarGraficoComercial())
             {
-                fillVenda();
-                updateGraficoSetor();
-                updateGraficoFuncionario();
                 firstTime = false;
             }
         }
@@ -117,6 +117,11 @@ namespace MibeVio.Configuracoes.MenuUIs
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                principal.setResult(e.Error.getExceptionMessage());
+                return;
+            }
             lblHojeWidget.Text = totalHoje.ToString("$ #,##0.00");
             lblOntemWidget.Text = totalOntem.ToString("$ #,##0.00");
             lblSemanaWidget.Text = totalSemana.ToString("$ #,##0.00");
