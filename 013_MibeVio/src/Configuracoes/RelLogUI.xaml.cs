@@ -148,7 +148,7 @@ namespace MibeVio.Configuracoes {
                     App.getDateTimeEdit(txtDataFN.DisplayText),
                     int.Parse(string.IsNullOrEmpty(txtFilial.Text) ? "0" : txtFilial.Text),
                     FuncionarioBLL.get(txtFuncionario.getIntValue()).Ide,
-                    ((System.Windows.Controls.ComboBoxItem)cbTipo.SelectedItem ?? new System.Windows.Controls.ComboBoxItem()).Tag.ToString(),
+                    Convert.ToString(((System.Windows.Controls.ComboBoxItem)cbTipo.SelectedItem ?? new System.Windows.Controls.ComboBoxItem()).Tag),
                     ((Tela)cbTela.SelectedItem ?? new Tela()).Nome,
                     txtDescricao.Text);
                 obj.Show();
