@@ -310,6 +310,8 @@ namespace MibeVio.Estoque
             this.cbIPI_Tipo.SelectedIndex = 0;
             this.txtICMS_BC_MVA.EditValue = this.txtICMS_Perc.EditValue = this.txtICMS_Perc_ST.EditValue = this.txtICMS_Perc_ST_Ret.EditValue = this.txtICMS_BCST_MVA.EditValue = this.txtFCP_Perc.EditValue = this.txtFCP_Perc_ST.EditValue = this.txtFCP_Perc_ST_Ret.EditValue = this.txtIcmsEfetivoPerc.EditValue = this.txtIcmsEfetivoRedBc.EditValue = this.txtPIS_Perc.EditValue = this.txtPIS_Perc_ST.EditValue = this.txtCOFINS_Perc.EditValue = this.txtCOFINS_Perc_ST.EditValue = this.txtIPI_Perc.EditValue = 0M;
             this.txtCodEnq.EditValue = 0;
+            this.txtICMS_Perc_ST_Ret_UF_Dest.EditValue = 0M;
+            this.txtDctfNatRecPIS.EditValue = this.txtDctfNatRecCofins.EditValue = string.Empty;
             this.chkBcIcmsSomaFrete.IsChecked = false;
             this.chkBcIcmsSomaIPI.IsChecked = false;
             this.chkBcIcmsStSomaFrete.IsChecked = false;
@@ -681,6 +683,7 @@ namespace MibeVio.Estoque
                     this.gbICMS.Visibility = this.gbICMS_ST.Visibility = this.gbFCP.Visibility = this.lygFCP_ST.Visibility = this.txtFCP_Perc_ST_Ret.Visibility = this.gbPerc_Red_BC.Visibility = this.lygPerc_Red_BC.Visibility = this.lygPerc_Red_BC_ST.Visibility = this.llcImpostoIntegraBc.Visibility = Visibility.Visible;
 
                     this.clearDiferimento();
+                    this.clearFCPSTRet();
                     this.clearICMS_ST_Ret();
                     this.clearIcmsEfetivo();
 
@@ -1109,6 +1112,7 @@ namespace MibeVio.Estoque
                 // Pasting replaces the current entity with the one returned from the BLL and
                 // reloads the whole form from it.
                 this.classeImpostoOperacao = ClasseImpostoOperacaoBLL.colarClasseImpostoOperacao(this.classeImposto, this.classeImpostoOperacao);
+                this.clearUFs();
                 this.fillForm();
 
                 this.bStatus.Content = "Colado com sucesso!";
