@@ -120,7 +120,8 @@ namespace MibeVio.Estoque
         private void saveFormAndClose()
         {
             this.saveForm();
-            this.Close();
+            if ("Gravado.".Equals(bStatus.Content))
+                this.Close();
         }
         #endregion
 
