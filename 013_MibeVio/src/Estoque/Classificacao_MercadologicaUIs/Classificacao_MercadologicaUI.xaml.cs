@@ -289,13 +289,13 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs {
         }
 
         /// <summary>
-        /// The record built in ClasseUI replaces the current class whenever ShowDialog returns a
-        /// value.
+        /// ClasseUI never sets DialogResult, so the record it holds replaces the current class only
+        /// when it has a code, once saved there; cancelling keeps the current class.
         /// </summary>
         private void newClasse_Click(object sender, RoutedEventArgs e) {
             using (ClasseUI ui = new ClasseUI()) {
-                var resultado = ui.ShowDialog();
-                if (resultado.HasValue) {
+                ui.ShowDialog();
+                if (ui.obj.Codigo > 0) {
                     this.obj.Classe = ui.obj;
                     this.txtCodigo_Classe.EditValue = this.obj.Classe.Codigo;
                     this.lblClasse_Nome.Label = this.obj.Classe.Nome;
@@ -305,8 +305,8 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs {
 
         private void newSubclasse_Click(object sender, RoutedEventArgs e) {
             using (SubclasseUI ui = new SubclasseUI()) {
-                var resultado = ui.ShowDialog();
-                if (resultado.HasValue) {
+                ui.ShowDialog();
+                if (ui.obj.Codigo > 0) {
                     this.obj.Subclasse = ui.obj;
                     this.txtCodigo_Subclasse.EditValue = this.obj.Subclasse.Codigo;
                     this.lblSubclasse_Nome.Label = this.obj.Subclasse.Nome;
@@ -316,8 +316,8 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs {
 
         private void newFamilia_Click(object sender, RoutedEventArgs e) {
             using (FamiliaUI ui = new FamiliaUI()) {
-                var resultado = ui.ShowDialog();
-                if (resultado.HasValue) {
+                ui.ShowDialog();
+                if (ui.obj.Codigo > 0) {
                     this.obj.Familia = ui.obj;
                     this.txtCodigo_Familia.EditValue = this.obj.Familia.Codigo;
                     this.lblFamilia_Nome.Label = this.obj.Familia.Nome;
@@ -327,8 +327,8 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs {
 
         private void newGrupo_Click(object sender, RoutedEventArgs e) {
             using (GrupoUI ui = new GrupoUI()) {
-                var resultado = ui.ShowDialog();
-                if (resultado.HasValue) {
+                ui.ShowDialog();
+                if (ui.obj.Codigo > 0) {
                     this.obj.Grupo = ui.obj;
                     this.txtCodigo_Grupo.EditValue = this.obj.Grupo.Codigo;
                     this.lblGrupo_Nome.Label = this.obj.Grupo.Nome;
