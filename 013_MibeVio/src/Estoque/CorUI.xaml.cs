@@ -113,9 +113,10 @@ namespace MibeVio.Estoque
         }
         private void fillForm()
         {
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (Int32.TryParse(txtCodigo.Text, out codigo))
             {
-                Entity.Cor o = BLL.CorBLL.get(Int32.Parse(txtCodigo.Text));
+                Entity.Cor o = BLL.CorBLL.get(codigo);
                 fillForm(o);
             }
         }
