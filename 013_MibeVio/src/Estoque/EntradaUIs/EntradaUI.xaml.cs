@@ -449,12 +449,14 @@ namespace MibeVio.Estoque.EntradaUIs
             // Code 0 means no supplier is set, so the field is shown empty instead of "0".
             if (selObject.Cli_For.Codigo == 0) txtCliente.Text = string.Empty;
             // A supplier with a mandatory price table forces that table and locks the combo.
-            // Nothing in this method unlocks the combo again.
+            // Any other supplier unlocks the combo again.
             if (!selObject.Cli_For.Tabela_Obrigatoria.Ide.Equals(Guid.Empty))
             {
                 cbxTabela.SelectedItem = selTabelaPreco.Find(i => i.Ide.Equals(selObject.Cli_For.Tabela_Obrigatoria.Ide));
                 cbxTabela.IsEnabled = false;
             }
+            else
+                cbxTabela.IsEnabled = true;
             verificaVendedorObrigatorio();
         }
         /// <summary>
