@@ -84,14 +84,16 @@ namespace MibeVio.Estoque.EntradaUIs
         }
 
         /// <summary>
-        /// int.Parse throws on an empty series or number field, and nothing here catches it, so
-        /// confirming with those fields blank fails.
+        /// int.Parse throws on an empty series or number field before anything is copied, and the
+        /// confirm handler shows the message, so confirming with those fields blank fails.
         /// </summary>
         private void fillNF()
         {
+            int serie = int.Parse(txtSerie.Text);
+            int nota = int.Parse(txtNota.Text);
             selObj.Nota_Entrada_Modelo = cbTipoNF.getIntValue();
-            selObj.Nota_Entrada_Serie = int.Parse(txtSerie.Text);
-            selObj.Nota_Entrada = int.Parse(txtNota.Text);
+            selObj.Nota_Entrada_Serie = serie;
+            selObj.Nota_Entrada = nota;
             selObj.Nota_Entrada_Emissao = txtData_Original.getDateTimeValue();
             selObj.Nota_Entrada_Chave_Acesso = txtChave.Text;
             selObj.NotaEntradaRecebimento = txtNotaEntradaRecebimento.getDateTimeValue();
@@ -104,7 +106,16 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         private void btnConfirmar_Click(object sender, RoutedEventArgs e)
         {
-            fillNF();
+            try
+            {
+                bStatus.Content = string.Empty;
+                fillNF();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.Message;
+                return;
+            }
             DialogResult = true;
             Close();
         }
