@@ -96,6 +96,11 @@ namespace MibeVio.Estoque.EntradaUIs
                 bStatus.Content = string.Empty;
                 validForm();
 
+                // Bank details are checked only when a bank amount was typed, and before the
+                // current lines are destroyed, so a failed confirm leaves them for the retry.
+                if (App.getDecimalTextBox(this.txtContaValor.DisplayText) > 0)
+                    validContaCorrente();
+
                 // destruindo atuais
                 BLL.Movimento_FinanceiroBLL.delAll(selObject.FinanceiroOnlyAtivosByFinalidade(finalidade));
 
@@ -177,9 +182,6 @@ namespace MibeVio.Estoque.EntradaUIs
                 decimal valorBN = App.getDecimalTextBox(this.txtContaValor.DisplayText);
                 if (valorBN > 0)
                 {
-                    // Bank details are checked only when a bank amount was typed.
-                    validContaCorrente();
-
                     Movimento_Financeiro obj = new Movimento_Financeiro();
                     obj.Movimento__Ide = selObject.Ide;
                     obj.Tipo = Movimento_Financeiro.TIPO.CONTA_BANCARIA_ENTRADA.toStringDescription();
@@ -200,9 +202,9 @@ namespace MibeVio.Estoque.EntradaUIs
                     // account from the entry config read in the constructor.
                     selObject.FinanceiroOnlyAtivosByFinalidade(Movimento_Financeiro.FINALIDADE.FRETE).ForEach(i => i.CodContaFrete = contaFrete);
                     selObject.Caixa = selCaixa;
-                    // The open cash movement is looked up only when the entry has none yet. An
-                    // entry that already has one gets Guid.Empty here.
-                    selObject.Caixa_MovIde = selObject.Caixa_MovIde.isEmpty() ? BLL.Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(selObject.Caixa.Codigo, selObject.Filial.Codigo) : System.Guid.Empty;
+                    // The entry is linked to the cash movement open now for its cash box, also when
+                    // it kept one from an earlier posting, which may be closed by now.
+                    selObject.Caixa_MovIde = BLL.Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(selObject.Caixa.Codigo, selObject.Filial.Codigo);
 
                     BLL.MovimentoBLL.efetivarEntrada(selObject, this.ignorarDescontoCusto, this.adicionarDifalAntecipacaoIcmsCusto);
                     // The entry is reloaded after posting so selObject reflects what the server
