@@ -314,7 +314,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 (listaProdutoPrecoCore.Find(i => i.TabelaPreco.Ide.Equals(Tabela_Preco_ConfigBLL.get().Tabela_Padrao_Custo)) ?? new ProdutoPreco()).Preco = newProduto_Preco.PrecoCustoAtual;
                 newProduto_Preco.Preco = oldProduto_Preco.PrecoNovo;
 
-                using (MibeVio.Estoque.ProdutoUIs.ProdutosUI_ComposicaoPreco composicaoPreco = new MibeVio.Estoque.ProdutoUIs.ProdutosUI_ComposicaoPreco(oldProduto_Preco, listaProdutoPrecoCore))
+                using (MibeVio.Estoque.ProdutoUIs.ProdutosUI_ComposicaoPreco composicaoPreco = new MibeVio.Estoque.ProdutoUIs.ProdutosUI_ComposicaoPreco(newProduto_Preco, listaProdutoPrecoCore))
                     if (composicaoPreco.ShowDialog().Value)
                     {
                         // The result is copied to every line of the movement with the same product
