@@ -45,7 +45,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         #region Local Variables
 
         //Filtros
-        private static PedidoParameter parameter;
+        private PedidoParameter parameter;
         public virtual ObservableCollection<MovimentoPedidoWrapper> items { get; set; } = new ObservableCollection<MovimentoPedidoWrapper>();
         private Classe selClasse = new Classe();
         private Subclasse selSubclasse = new Subclasse();
@@ -316,7 +316,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             try
             {
                 bStatus.Content = string.Empty;
-                // Stored in the static field so FetchRowsAsync, which is static, can read it. It
+                // Stored in this window's field so FetchRowsAsync can read it. It
                 // has to be assigned before ItemsSource is set, because the fetch can start right
                 // after that.
                 parameter = new PedidoParameter(new DateRange(this.txtDataIN.getDateTimeValue(), this.txtDataFN.getDateTimeValue()),
@@ -374,11 +374,11 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         }
 
         /// <summary>
-        /// Runs on the grid's fetch thread and reads the static parameter, so every open PedidoUI
-        /// shares the filter of whichever window called callProsseguir last. Each page asks for
+        /// Runs on the grid's fetch thread and reads this window's parameter, as set by its last
+        /// call to callProsseguir. Each page asks for
         /// Login.get.User.Linhas rows starting at e.Skip.
         /// </summary>
-        private static async Task<FetchRowsResult> FetchRowsAsync(FetchRowsAsyncEventArgs e)
+        private async Task<FetchRowsResult> FetchRowsAsync(FetchRowsAsyncEventArgs e)
         {
             List<MovimentoPedidoWrapper> issues = await MovimentoPedidoWrapperBLL.listForPedido(parameter, string.Empty, e.Skip, Login.get.User.Linhas);
             object[] array = issues.ToArray();
