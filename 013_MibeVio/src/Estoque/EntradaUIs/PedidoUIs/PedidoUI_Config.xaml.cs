@@ -80,13 +80,13 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             try
             {
                 #region Permissão e Validação
-                CommonBLL.valPermissao(Tela.Configurar_Busca_Produto, Tipo.Gravar);
+                CommonBLL.valPermissao(Tela.Configurar_Pedido, Tipo.Gravar);
 
                 #endregion
                 Pedido_ConfigBLL.save(obj);
 
                 #region Log
-                LogBLL.save(Tipo.Gravar, Tela.Configurar_Busca_Produto.logGravou("Gravou configurações da busca de produto"), Tela.Configurar_Busca_Produto);
+                LogBLL.save(Tipo.Gravar, Tela.Configurar_Pedido.logGravou("Gravou configurações do pedido"), Tela.Configurar_Pedido);
                 #endregion
 
                 bStatus.Content = "Gravado";
