@@ -136,11 +136,12 @@ namespace MibeVio.Estoque.FamiliaUIs
         }
         private void fillForm()
         {
-            if (!string.IsNullOrEmpty(this.txtCodigo.Text))
+            int codigo;
+            if (int.TryParse(this.txtCodigo.Text, out codigo))
             {
                 // Leaving the code field loads any family that already has that code, together
                 // with its photo, into the form.
-                Familia o = FamiliaBLL.getWithFoto(int.Parse(this.txtCodigo.Text));
+                Familia o = FamiliaBLL.getWithFoto(codigo);
                 fillForm(o);
             }
         }
