@@ -61,16 +61,18 @@ namespace MibeVio.Estoque.ImpostoUIs
             }
             catch(Util.Exceptions.ExceptionFP ex)
             {
+                e.Result = true;
                 status = "Erro: " + ex.getExceptionMessage(); 
             }
             catch (Exception ex)
             {
+                e.Result = true;
                 status = "Error: "+ ex.getExceptionMessage();
             }
             finally
             {
                 // Reports from finally so the last status, including an error message, always
-                // reaches the label before RunWorkerCompleted replaces it.
+                // reaches the label before RunWorkerCompleted runs.
                 worker.ReportProgress(100);
             }
         }
@@ -85,7 +87,8 @@ namespace MibeVio.Estoque.ImpostoUIs
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnFechar.Visibility = Visibility.Visible;
-            lblStatus.Content = "Processo concluído";
+            if (e.Result == null)
+                lblStatus.Content = "Processo concluído";
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e)
