@@ -84,8 +84,8 @@ namespace MibeVio.Estoque.ImpostoUIs
             gridFaturamento.RefreshData();
         }
         /// <summary>
-        /// Marks the selected record as deleted in memory and hides it. It is not saved here, so
-        /// the change lasts only as long as the object in listFaturamentos.
+        /// Marks the selected record as deleted, saves it and hides it, as other changes in this
+        /// window are saved at once.
         /// </summary>
         private void delFaturamento()
         {
@@ -99,6 +99,8 @@ namespace MibeVio.Estoque.ImpostoUIs
                     c.Status = Registro.Status.Excluído.toInt();
                 else
                     throw new ExceptionFP("Selecione um registro para deletar.");
+
+                TabelaSimplesNacionalFaturamentoBLL.saveTransaction(c);
 
                 this.fillGrid();
             }
@@ -240,8 +242,8 @@ namespace MibeVio.Estoque.ImpostoUIs
             }
         }
         /// <summary>
-        /// Reloads all records for the branch. Unsaved soft deletes made in the session are lost
-        /// because the list is read again.
+        /// Reloads all records for the branch. The list is read again, so the grid shows what is
+        /// saved.
         /// </summary>
         private void biCarregarTodos_ItemClick(object sender, ItemClickEventArgs e)
         {
