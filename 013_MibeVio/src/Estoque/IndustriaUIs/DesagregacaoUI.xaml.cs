@@ -128,10 +128,13 @@ namespace MibeVio.Estoque.IndustriaUIs
         {
             try
             {
+                bool alteradoAntes = blnAlterado;
+                blnAlterado = true;
                 saveForm();
                 // Posting always saves first, so the stock movements are built from the current
-                // screen values. A failed save does not stop posting, because saveForm catches its
-                // own exceptions.
+                // screen values. saveForm catches its own exceptions and only clears blnAlterado
+                // when the save succeeds, so a failed save stops posting here.
+                if (blnAlterado) { blnAlterado = alteradoAntes; return; }
                 ProducaoBLL.efetivarDesagregacao(ref selObject, selOperacaoDesagregacao, selOperacaoProdutoFinal, selOperacaoPerda, Cli_ForBLL.get(configTela.Cliente), Cli_ForBLL.get(configTela.Fornecedor));
                 // Sequence numbers exist only after posting creates the movements, so they are
                 // refreshed here.
@@ -320,8 +323,9 @@ namespace MibeVio.Estoque.IndustriaUIs
         {
             try
             {
-                // Leaving the product field always starts a brand-new record, even when the code
-                // is the same as before, so any items not yet saved are dropped.
+                // Leaving the product field with the same code keeps the current record; a
+                // different code starts a brand-new record.
+                if (Equals(this.txtCodProduto.DisplayText, this.selObject.Produto.getCodigo_PadraoFilial)) return;
                 this.selObject = new Producao();
                 selecionaProdutoPorCodigo();
             }
@@ -415,12 +419,13 @@ namespace MibeVio.Estoque.IndustriaUIs
             this.bStatus.Content = string.Empty;
             try
             {
+                Produto produtoAnterior = this.selObject.Produto;
                 this.callSearchProduto(this.txtCodProduto.Text);
 
                 // The composition is only loaded when the search actually returned a product. If
                 // the search dialog is cancelled, whatever product was there before stays in
                 // place.
-                if (this.selObject.Produto.Codigo.isNotEmpty()) carregaComposicao();
+                if (!ReferenceEquals(this.selObject.Produto, produtoAnterior) && this.selObject.Produto.Codigo.isNotEmpty()) carregaComposicao();
             }
             catch (Exception ex)
             {
