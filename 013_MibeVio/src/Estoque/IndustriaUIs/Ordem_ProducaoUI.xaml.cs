@@ -185,10 +185,10 @@ namespace MibeVio.Estoque.IndustriaUIs
                 selObject.DataProducao = txtDTProducao.getDateTimeValue();
                 selObject.DataValidade = txtDTValidade.getDateTimeValue();
                 selObject.Qtde = txtQtdeProduto.getDecimalValue();
-                // QtdeEstimada is stored as the production quantity times the value shown in
-                // txtEstProd, which fillForm already multiplied by the quantity. Example: recipe
-                // yield 2, quantity 3 shows 6 in txtEstProd, and 18 is saved here.
-                selObject.QtdeEstimada = selObject.Qtde * txtEstProd.getDecimalValue();
+                // QtdeEstimada is stored as the value shown in txtEstProd, which fillForm already
+                // multiplied by the quantity. Example: recipe yield 2, quantity 3 shows 6 in
+                // txtEstProd, and 6 is saved here.
+                selObject.QtdeEstimada = txtEstProd.getDecimalValue();
                 selObject.QtdeProduzida = txtProducao.getDecimalValue();
                 selObject.Ordem = txtOrdem.DisplayText;
                 selObject.Produto = selProduto as Produto;
