@@ -94,7 +94,7 @@ namespace MibeVio.Estoque.MarcaUIs
             }
             catch (Exception ex)
             {
-                // Errors stay in the status bar, but saveFormAndClose still closes the window
+                // Errors stay in the status bar, and saveFormAndClose keeps the window open
                 // after a failed save.
                 bStatus.Content = ex.getExceptionMessage();
             }
@@ -104,7 +104,8 @@ namespace MibeVio.Estoque.MarcaUIs
         {
             saveForm();
 
-            Close();
+            if (Equals(bStatus.Content, "Gravado."))
+                Close();
         }
 
         private void fillForm()
