@@ -102,6 +102,7 @@ namespace MibeVio.Estoque.MotivoCancelamentoUIs
             if (obj.Codigo.isNotZero())
             {
                 MotivoCancelamento MCancelamento = MotivoCancelamentoBLL.get(obj.Codigo);
+                this.selObject = MCancelamento;
                 this.txtCodigo.EditValue = MCancelamento.Codigo;
                 this.txtNome.EditValue = MCancelamento.Nome;
                 // The type comes from the passed object, while name, code and inactive flag come
