@@ -158,7 +158,8 @@ namespace MibeVio.Estoque
 
             // Every fetched product is kept for the life of the window and passed to the
             // display-text handler, so the set grows with each page and each new search.
-            searchProdutosResult.ForEach(i => issuesHistory.Add(i));
+            lock (issuesHistory)
+                searchProdutosResult.ForEach(i => issuesHistory.Add(i));
 
 
             object[] data = searchProdutosResult.ToArray();
@@ -295,7 +296,8 @@ namespace MibeVio.Estoque
         {
             try
             {
-                BLL.GridConfig.GridProdutoConfigBLL.customColumnDisplayText(e, gcProduto, issuesHistory);
+                lock (issuesHistory)
+                    BLL.GridConfig.GridProdutoConfigBLL.customColumnDisplayText(e, gcProduto, issuesHistory);
             }
             catch (Exception exe)
             {
