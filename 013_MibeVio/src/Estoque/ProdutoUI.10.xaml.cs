@@ -397,9 +397,15 @@ namespace MibeVio.Estoque {
         }
 
         private async void fillTiles() {
-            this.Dispatcher.Invoke(new Action(() => {
-                gridTilesGrafico.ItemsSource = ProdutoBLL.cardGraficoProduto(txtCodigo.DisplayText);
-            }), DispatcherPriority.Background);
+            try {
+                this.Dispatcher.Invoke(new Action(() => {
+                    gridTilesGrafico.ItemsSource = ProdutoBLL.cardGraficoProduto(txtCodigo.DisplayText);
+                }), DispatcherPriority.Background);
+            } catch (Exception ex) {
+                this.Dispatcher.Invoke(new Action(() => {
+                    bStatus.Content = ex.getCompleteExceptionMessage();
+                }));
+            }
         }
 
         private async void fillGraphics() {
@@ -481,7 +487,11 @@ namespace MibeVio.Estoque {
         private void gcValidade_PreviewKeyDown(object sender, KeyEventArgs e) {
             // Delete is ignored while a cell is being edited or on the new-item row, so the key
             // still works inside the editor.
-            if (e.Key.Equals(Key.Delete) && !((DataViewBase)tableValidade).IsEditing && !(((DataViewBase)tableValidade).FocusedRowHandle == DataControlBase.NewItemRowHandle)) delValidade();
+            try {
+                if (e.Key.Equals(Key.Delete) && !((DataViewBase)tableValidade).IsEditing && !(((DataViewBase)tableValidade).FocusedRowHandle == DataControlBase.NewItemRowHandle)) delValidade();
+            } catch (Exception ex) {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void tableValidade_ValidateCell(object sender, GridCellValidationEventArgs e) {
