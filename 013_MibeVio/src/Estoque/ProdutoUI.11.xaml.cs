@@ -298,12 +298,14 @@ namespace MibeVio.Estoque
         {
             try
             {
+                byte[] imagemBytes = e.NewValue as byte[];
                 BitmapImage imagem = e.NewValue as BitmapImage;
-                if (imagem == null) return;
+                if (imagem == null && imagemBytes == null) return;
 
-                // The limit is 250000 bytes of the source stream. Cancelling the change keeps the
+                // The limit is 250000 bytes of the image data. Cancelling the change keeps the
                 // previous image, and the message is shown in the status bar.
-                if (imagem.StreamSource.Length > 250000)
+                long tamanho = imagemBytes != null ? imagemBytes.Length : imagem.StreamSource.Length;
+                if (tamanho > 250000)
                 {
                     e.IsCancel = true;
                     e.Handled = true;
