@@ -51,6 +51,7 @@ namespace MibeVio.Estoque
         #endregion
 
         bool inicializando = true;
+        private static bool textEditSelectAllRegistrado = false;
 
         #region | Não Maximizar Imagem |
         /// <summary>
@@ -166,9 +167,12 @@ namespace MibeVio.Estoque
             gcMovimento.ShowLoadingPanel = false;
             clearForm();
             // Registered at class level, so the select-all-on-focus handler applies to every
-            // TextEdit in the application. Because this runs each time a window is created, it
-            // registers again every time.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler(TextEditSelectAll));
+            // TextEdit in the application. It is registered only once, by the first window created.
+            if (!textEditSelectAllRegistrado)
+            {
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler(TextEditSelectAll));
+                textEditSelectAllRegistrado = true;
+            }
 
             fillGeracaoRallenorCodigo();
 
