@@ -600,16 +600,33 @@ namespace MibeVio.Estoque
                 {
                     // The previous margins are kept so the edit can be validated against the old
                     // range. The entity is already changed when validation runs, so if it throws,
-                    // the changes stay in place.
+                    // the previous values are put back.
                     decimal _margemIni = cmm.Margem_Inicial;
                     decimal _margemFin = cmm.Margem_Final;
+                    var _valorIni = cmm.Valor_Inicial;
+                    var _valorFin = cmm.Valor_Final;
+                    var _comissaoPerc = cmm.Comissao_Perc;
+                    var _comissaoValor = cmm.Comissao_Valor;
                     cmm.Margem_Inicial = margemIni;
                     cmm.Margem_Final = margemFin;
                     cmm.Valor_Inicial = (1 + (margemIni / 100)) * Custo;
                     cmm.Valor_Final = (1 + (margemFin / 100)) * Custo;
                     cmm.Comissao_Perc = Comissao_Perc > 0 ? Comissao_Perc : 0;
                     cmm.Comissao_Valor = Comissao_Valor > 0 ? Comissao_Valor : 0;
-                    validEditComissaoVariavel(cmm, Custo, _margemIni, _margemFin);
+                    try
+                    {
+                        validEditComissaoVariavel(cmm, Custo, _margemIni, _margemFin);
+                    }
+                    catch
+                    {
+                        cmm.Margem_Inicial = _margemIni;
+                        cmm.Margem_Final = _margemFin;
+                        cmm.Valor_Inicial = _valorIni;
+                        cmm.Valor_Final = _valorFin;
+                        cmm.Comissao_Perc = _comissaoPerc;
+                        cmm.Comissao_Valor = _comissaoValor;
+                        throw;
+                    }
 
                 }
 
