@@ -399,7 +399,7 @@ namespace MibeVio.Estoque {
         using (ClienteUI w = new ClienteUI(true)) {
           var result = w.ShowDialog();
           selFornecedor = w.selectedObject;
-          fillFornecedor(false);
+          fillFornecedor(true);
         }
       }
       catch (Exception ex) {
