@@ -242,7 +242,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                     ProdutoBLL.updateCamposEmLote(campos, selCEST, novaCEST, loProdutos);
                 //Alterar NCM
                 else if (campos.Equals(CAMPOS_FOR_ALTERACAO_LOTE.NCM))
-                    ProdutoBLL.updateCamposEmLote(campos, selNCM, novaNCM, loProdutos);
+                    ProdutoBLL.updateCamposEmLote(campos, selNCM = this.txtNCM.Text, novaNCM = this.txtNovaNCM.Text, loProdutos);
                 //Alterar Nome 
                 else if (campos.Equals(CAMPOS_FOR_ALTERACAO_LOTE.NOME))
                     ProdutoBLL.updateCamposEmLote(campos, null, txtNovoNomeProduto.DisplayText, loProdutos);
@@ -1606,7 +1606,8 @@ namespace MibeVio.Estoque.ProdutoUIs
         }
 
         /// <summary>
-        /// The NCM is plain text with no lookup; the value is only taken when the box loses focus.
+        /// The NCM is plain text with no lookup; the value is taken when the box loses focus and
+        /// again on saving.
         /// </summary>
         private void TxtNCM_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -1614,8 +1615,8 @@ namespace MibeVio.Estoque.ProdutoUIs
         }
 
         /// <summary>
-        /// The new NCM is also read only on lost focus. Saving with F3 while the box still has
-        /// focus uses the value from the last time it lost focus.
+        /// The new NCM is also read on lost focus. Saving reads the box again, so F3 while the box
+        /// still has focus uses the typed value.
         /// </summary>
         private void TxtNovaNCM_LostFocus(object sender, RoutedEventArgs e)
         {
