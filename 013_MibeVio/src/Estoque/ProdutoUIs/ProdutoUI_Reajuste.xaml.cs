@@ -185,7 +185,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
         /// <summary>
         /// Runs the adjustment now or schedules it, for every product in the grid. The splash
-        /// screen is closed here only on failure. The "now" path passes the cost-checkbox state to
+        /// screen is closed here on success and on failure. The "now" path passes the cost-checkbox state to
         /// the BLL, so whether cost columns are shown changes what gets updated.
         /// </summary>
         private void reajustar(bool agendar)
@@ -206,6 +206,8 @@ namespace MibeVio.Estoque.ProdutoUIs
                     Produto_RemarcaPrecoBLL.reajustarPrecosNow(listProdutoLancados, chkExibirCustoPadrao.IsChecked.Value);
                     bStatus.Content = "Preços remarcados";
                 }
+                if (DXSplashScreen.IsActive)
+                    DXSplashScreen.Close();
             }
             catch (Exception ex)
             {
@@ -640,9 +642,9 @@ namespace MibeVio.Estoque.ProdutoUIs
         private void txtExPreco_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             decimal precoBase;
-            // Parsed with the invariant culture, so a text value with a comma decimal separator
-            // may not parse as intended. Anything that cannot be parsed becomes 0.
-            precoBase = decimal.TryParse(e.NewValue.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out precoBase) ? precoBase : 0;
+            // Parsed with the current culture, matching how the value is typed. An empty value or
+            // anything that cannot be parsed becomes 0.
+            precoBase = decimal.TryParse(Convert.ToString(e.NewValue), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out precoBase) ? precoBase : 0;
             this.txtExCalculado.EditValue = ProdutoPrecoBLL.calculaReajusteArredondamentoProdutoPreco
                 (
                     new Produto(),
