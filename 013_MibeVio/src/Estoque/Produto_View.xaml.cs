@@ -110,7 +110,8 @@ namespace MibeVio.Estoque
 		{
 			try
 			{
-				GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
+				lock (issuesHistory)
+					GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
 			}
 			catch (Exception ex)
 			{
@@ -165,8 +166,11 @@ namespace MibeVio.Estoque
 				// Keeps one entry per Codigo, the most recently fetched one. HashSet equality on
 				// Produto alone would not replace a reloaded product with the same Codigo.
 				// customColumnDisplayText reads this set.
-				issuesHistory.RemoveWhere(i => i.Codigo.Equals(issue.Codigo));
-				issuesHistory.Add(issue);
+				lock (issuesHistory)
+				{
+					issuesHistory.RemoveWhere(i => i.Codigo.Equals(issue.Codigo));
+					issuesHistory.Add(issue);
+				}
 			}
 			object[] rows = items.ToArray();
 			// A full page means more rows may exist. With Linhas = 50, a page of 50 asks for
