@@ -212,15 +212,20 @@ namespace MibeVio.Estoque.SubclasseUIs
 
         private void imgSubClasse_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
-            // Only BitmapImage values are size-checked; clearing the image or other value types
-            // pass through.
-            if (!(e.NewValue is BitmapImage bitmapImage))
+            // Byte array and BitmapImage values are size-checked; clearing the image or other value
+            // types pass through.
+            long photoSize;
+            if (e.NewValue is byte[] photoBytes)
+                photoSize = photoBytes.Length;
+            else if (e.NewValue is BitmapImage bitmapImage)
+                photoSize = bitmapImage.StreamSource.Length;
+            else
             {
                 return;
             }
-            // 250,000 bytes of the source stream, checked before the value is accepted.
+            // 250,000 bytes of image data, checked before the value is accepted.
             const long maxPhotoSizeInBytes = 250000;
-            if (bitmapImage.StreamSource.Length > maxPhotoSizeInBytes)
+            if (photoSize > maxPhotoSizeInBytes)
             {
                 e.IsCancel = true;
                 e.Handled = true;
