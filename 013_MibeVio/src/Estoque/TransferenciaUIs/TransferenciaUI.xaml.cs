@@ -842,13 +842,13 @@ namespace MibeVio.Estoque.TransferenciaUIs
         }
         
         /// <summary>
-        /// fillItem runs outside the try block, so its grade exception is not caught here.
+        /// fillItem runs inside the try block, so its grade exception is shown on the status bar.
         /// </summary>
         private void cbxTabela_KeyUp(object sender, KeyEventArgs e)
         {
-            fillItem();
             try
             {
+                fillItem();
                 if (e.Key.Equals(Key.Return))
                 {
                     addItem();
@@ -969,7 +969,14 @@ namespace MibeVio.Estoque.TransferenciaUIs
 
         private void cbTabela_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            fillItem();
+            try
+            {
+                fillItem();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         /// <summary>
