@@ -68,10 +68,12 @@ namespace MibeVio.Estoque.UnidadesUI
             catch (ExceptionFP ex)
             {
                 status = "Erro: " + ex.getExceptionMessage();
+                e.Result = true;
             }
             catch (Exception ex)
             {
                 status = "Error: " + ex.getExceptionMessage();
+                e.Result = true;
             }
             finally
             {
@@ -95,7 +97,8 @@ namespace MibeVio.Estoque.UnidadesUI
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnFechar.Visibility = System.Windows.Visibility.Visible;
-            lblStatus.Content = "Processo concluído";
+            if (e.Result == null)
+                lblStatus.Content = "Processo concluído";
 
             // A fresh worker means the next import window attaches its handlers to a worker with
             // none.
