@@ -199,9 +199,12 @@ namespace MibeVio.Estoque.VarianteUIs
 
         private void txtCodigo_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Leaving the code field replaces the whole entity, including any type already picked.
-            // An unknown code gives an empty entity, which is then saved as a new record.
+            // Leaving the code field replaces the whole entity. An unknown code gives an empty
+            // entity, which keeps any type already picked and is then saved as a new record.
+            var tipoVariacao = variacao.TipoVariacao;
             variacao = VariacaoBLL.get(txtCodigo.getIntValue());
+            if (variacao.Ide.isEmpty())
+                variacao.TipoVariacao = tipoVariacao;
 
             this.txtCodigo.IsEnabled = variacao.Ide.isEmpty();
 
