@@ -48,6 +48,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
             winPai = pai;
             strNome = string.Empty;
+            tipoVariacao = new Entity.TipoVariacao();
 
             var comboBoxSource = BLL.TipoVariacaoBLL.listAll();
             // An empty TipoVariacao is inserted at index 0 so the combo has a blank first entry
