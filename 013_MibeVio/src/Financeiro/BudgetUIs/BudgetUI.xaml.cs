@@ -71,7 +71,7 @@ namespace MibeVio.Financeiro.BudgetUIs
             }
         }
 
-        private async void setGrid()
+        private void setGrid()
         {
             this.loBudget = BudgetBLL.listBudget(this.dataBaseBudget, this.budgetConfig);
             // This runs on a worker thread through Task.Run. It reloads the full list into
