@@ -88,6 +88,7 @@ namespace MibeVio.Financeiro.CaixaUIs
             chkResumoFormaPagamento.IsChecked = true;
             chkResumoFormaPagamentoTrocoAbateDinheiro.IsChecked = true;
             chkDetalhamentoRetiradas.IsChecked = true;
+            chkResumoDelivery.IsChecked = false;
             chkCaixaPadraoBridge.IsChecked = false;
             chkBloquearFechamentoMesaAberto.IsChecked = false;
             chkBloquearFechamentoPedidoAberto.IsChecked = false;
