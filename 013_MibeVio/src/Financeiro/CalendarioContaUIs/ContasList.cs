@@ -49,8 +49,7 @@ namespace MibeVio.Financeiro.CalendarioContaUIs
             {
                 contasSource = CalendarioUI.itemCache.ItemList.Where(i => i.Data.Equals(context.Interval.Start) && !i.IsVisible).ToList();
 
-                // On an empty match ItemsSource is left as it was, so a cell can keep showing its
-                // earlier list.
+                // On an empty match ItemsSource is kept only while it still holds this day's items.
                 if (contasSource.Count.isGreaterThanZero())
                 {
                     this.ItemsSource = contasSource;
@@ -59,6 +58,10 @@ namespace MibeVio.Financeiro.CalendarioContaUIs
                     {
                         ip.IsVisible = true;
                     }
+                }
+                else if (this.ItemsSource is IEnumerable<ContaPagarReceberCalendario> atual && atual.Any(i => !i.Data.Equals(context.Interval.Start)))
+                {
+                    this.ItemsSource = null;
                 }
             }            
         }
