@@ -55,9 +55,9 @@ namespace MibeVio.Financeiro.CalendarioContaUIs
                 decimal valorAReceber = contasSource.Where(i => i.Tipo.Equals(FinanceiroContaEnumerators.TipoItemCalendario.ValorReceberAprazo.toStringDescription()) && i.Data.Equals(context.Interval.Start))
                     .Sum(i => i.Valor.toDecimal());
 
-                // A balance is computed only when both sums are non-zero. With receivables 500 and
-                // payables 0 the balance stays 0, and the cell shows empty text in blue.
-                if (valorPReceber.isNotZero() && valorAReceber.isNotZero())
+                // A balance is computed when either sum is non-zero. With receivables 500 and
+                // payables 0 the balance is 500, shown in blue.
+                if (valorPReceber.isNotZero() || valorAReceber.isNotZero())
                 {
                     saldoDecimal = valorAReceber - valorPReceber;
                 }
