@@ -1309,9 +1309,9 @@ namespace Entity
 
         /// <summary>
         /// An explicit credit wins. Without one, Simples filiais get 0 and the others get the base
-        /// times the filial's use percentage times 100.
+        /// times the filial's use percentage divided by 100.
         /// </summary>
-        public decimal getValorCreditoIcmsForSintegra => Valor_Cred_ICMS > 0 ? Valor_Cred_ICMS : (Login.get.Filial.OptanteSimples ? 0 : Base_ICMS * Login.get.Filial.Simples_Perc_Aprov * 100);
+        public decimal getValorCreditoIcmsForSintegra => Valor_Cred_ICMS > 0 ? Valor_Cred_ICMS : (Login.get.Filial.OptanteSimples ? 0 : Base_ICMS * Login.get.Filial.Simples_Perc_Aprov / 100);
 
         /// <summary>
         /// True for combo or kit ingredients (active, cancelled or moved) whose classification is
@@ -2452,8 +2452,8 @@ namespace Entity
                 else if (this.Produto.Tipo_Comissao.Equals(Produto.TIPO_COMISSAO.VARIAVEL.toInt()))//Comissão Variavel
                 {
                     // Margin over cost. For example, a net 150 with a cost of 100 gives 50.
-                    // Total_Custo must not be zero here, because decimal division by zero throws.
-                    decimal margem = ((Total_Liquido - Total_Custo) / Total_Custo) * 100;
+                    // A zero Total_Custo gives a margin of 0, since decimal division by zero throws.
+                    decimal margem = Total_Custo == 0 ? 0 : ((Total_Liquido - Total_Custo) / Total_Custo) * 100;
                     var prod = this.Produto.Comissoes.FirstOrDefault(i => i.Margem_Inicial <= margem && i.Margem_Final >= margem) ?? new Produto_Comissao();
                     Comissao = Total_Liquido.calcValorDesconto(prod.Comissao_Perc) + (prod.Comissao_Valor * Qtde).getRound(2);
                 }
@@ -2566,9 +2566,9 @@ namespace Entity
             {
                 var cancelado = 'C'.ToString();
 
-                // Adds the final values of "com" add-ons (type 1). Only Tipo "C" is excluded, so
-                // add-ons cancelled as "O" are still counted.
-                return Adicionais.Where(i => i.Adicional__Tipo.Equals(1) && !i.Tipo.Equals(cancelado)).Sum(i => i.Valor_Final);
+                // Adds the final values of "com" add-ons (type 1). Tipo "C" and add-ons cancelled
+                // as "O" are excluded.
+                return Adicionais.Where(i => i.Adicional__Tipo.Equals(1) && !i.Tipo.Equals(cancelado) && !i.Tipo.Equals(TIPO.ADICIONAL_CANCELADO.toStringDescription())).Sum(i => i.Valor_Final);
             }
         }
 
