@@ -117,7 +117,7 @@ namespace DAL
                 }
                 finally
                 {
-                    dr.Close();
+                    if (dr != null) dr.Close();
                     con.Close();
                 }
             }
@@ -150,7 +150,7 @@ namespace DAL
                 }
                 finally
                 {
-                    dr.Close();
+                    if (dr != null) dr.Close();
                     con.Close();
                 }
             }
