@@ -127,7 +127,7 @@ namespace DAL
                 }
                 finally
                 {
-                    dr.Close();
+                    if (dr != null) dr.Close();
                     con.Close();
                 }
             }
@@ -160,7 +160,7 @@ namespace DAL
                 }
                 finally
                 {
-                    dr.Close();
+                    if (dr != null) dr.Close();
                     con.Close();
                 }
             }
