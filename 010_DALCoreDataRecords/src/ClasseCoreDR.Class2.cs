@@ -13,8 +13,6 @@ namespace DALCore.DataRecords
     {
         public override SqlParameter[] getParameters(Classe obj)
         {
-            // Status is among these parameters even though the insert lists skip it, so the insert
-            // does not reference that parameter.
             var parameters = new SqlParameter[]
             {
                 SqlDbParameter.create(SqlFilter.get(() => Codigo),SqlDbType.Int, obj.Codigo),
@@ -30,12 +28,12 @@ namespace DALCore.DataRecords
 
         public override string allInsert()
         {
-            // The five columns here must line up with the five values in allInsertValues, and
-            // Status is absent from both lists.
+            // The columns here must line up with the values in allInsertValues.
             return $@"
                     {SqlField.onlyField<int>(() => @Codigo)},
                     {SqlField.onlyField<int>(() => @Nome)},
                     {SqlField.onlyField<int>(() => @DataAlteracao)},
+                    {SqlField.onlyField<int>(() => @Status)},
                     {SqlField.onlyField<int>(() => @IdMercos)},
                     {SqlField.onlyField<int>(() => @IdNuvemShop)}
                     ";
@@ -47,6 +45,7 @@ namespace DALCore.DataRecords
                     {SqlFilter.get(() => Codigo)},
                     {SqlFilter.get(() => Nome)},
                     {SqlFilter.get(() => DataAlteracao)},
+                    {SqlFilter.get(() => Status)},
                     {SqlFilter.get(() => IdMercos)},
                     {SqlFilter.get(() => IdNuvemShop)}
                     ";
