@@ -171,6 +171,16 @@ namespace Entity.Tests
         }
 
         [Fact]
+        public void SintegraIcmsCreditIsTheBranchPercentageOfTheBase()
+        {
+            Login.get.Filial = new Filial { Simples_Perc_Aprov = 2.5m, RegimeTributario = Filial.TIPO_REGIME_TRIBUTARIO.NORMAL.toInt() };
+            var mp = item(200);
+            mp.Base_ICMS = 200;
+            Assert.Equal(5m, mp.getValorCreditoIcmsForSintegra);
+            Login.get.Filial = new Filial();
+        }
+
+        [Fact]
         public void IssOfAServiceWithWithholdings()
         {
             var mp = item(200);
