@@ -85,6 +85,15 @@ namespace DALCore.Tests
         }
 
         [Fact]
+        public void TaxLoadInsertStoresItsStatus()
+        {
+            new DbRepository<Carga_Tributaria, Carga_TributariaCoreDR> { db = rec }.insert(new Carga_Tributaria { Status = 2 });
+            Assert.Contains("FimVigencia, Status ) VALUES (", rec.Sql);
+            Assert.EndsWith("@Carga_Tributaria_FimVigencia, @Carga_Tributaria_Status )", rec.Sql);
+            Assert.Equal(2, rec.Value("@Carga_Tributaria_Status"));
+        }
+
+        [Fact]
         public void DeleteAndUpdateFieldWorkOnTheAliasedTable()
         {
             var db = bancos();
