@@ -104,6 +104,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             // Return while Fechar has focus does not trigger a print.
             if (e.Key.Equals(Key.Return) && !btnFechar.IsFocused)
             {
+                e.Handled = true;
                 try
                 {
                     this.confirmForm();
