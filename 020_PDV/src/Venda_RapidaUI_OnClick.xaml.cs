@@ -324,9 +324,9 @@ namespace PDV
                 if (selObject.Liberar_Movimento != (int)Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR)
                     throw new ExceptionFP("Só é possivel cancelar a liberação de movimentos liberados para o servidor");
 
-                MovimentoBLL.saveTransaction(selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO, true, false);
-
                 CommonBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, Tipo.ALTERAR);
+
+                MovimentoBLL.saveTransaction(selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO, true, false);
 
                 LogBLL.save(Tipo.ALTERAR, $"Funcionário {Login.get.copyUser.Apelido} cancelou a liberação do movimento {selObject.Ide}", Tela.Cancelar_Edicao_Servidor);
 
@@ -347,9 +347,9 @@ namespace PDV
                 if (selObject.Liberar_Movimento != 1 && selObject.Liberar_Movimento != 0)
                     throw new ExceptionFP("Só é possivel liberar movimentos bloqueados");
 
-                MovimentoBLL.saveTransaction(selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR, true, false);
-
                 CommonBLL.valPermissao(Tela.Liberar_Edicao_Servidor, Tipo.ALTERAR);
+
+                MovimentoBLL.saveTransaction(selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO_SERVIDOR, true, false);
 
                 LogBLL.save(Tipo.ALTERAR, $"Funcionário {Login.get.copyUser.Apelido} liberou o movimento {selObject.Ide}", Tela.Liberar_Edicao_Servidor);
 
