@@ -239,6 +239,8 @@ namespace MibeVio.Comercial
 		private void btnAbrirDestino_Click(object sender, RoutedEventArgs e)
 		{
 			// Opens strDestino, which is empty until an export has been started.
+			if (string.IsNullOrEmpty(strDestino))
+				return;
 			Process.Start(strDestino);
 		}
 
