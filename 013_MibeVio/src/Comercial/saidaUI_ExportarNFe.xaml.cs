@@ -229,9 +229,9 @@ namespace MibeVio.Comercial
 				strHistory += "=== ERROR ===" + Environment.NewLine + f.getExceptionMessage();
 				lblHistorico.Text = strHistory;
 			}
-			// Runs right after RunWorkerAsync returns, so the button is enabled again while the
-			// export is still running.
-			btnExportar.IsEnabled = true;
+			// The button stays disabled while the worker runs; worker_RunWorkerCompleted
+			// re-enables it when the export finishes.
+			btnExportar.IsEnabled = !worker.IsBusy;
 			btnAbrirDestino.Visibility = Visibility.Visible;
 			App.DoEvents();
 		}
