@@ -77,9 +77,9 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
                 System.Windows.MessageBox.Show(ex.getExceptionMessage());
             }
 
-            // This runs right after the worker starts, so the button is enabled again while the
-            // send is still in progress.
-            btnEnviar.IsEnabled = true;
+            // The button stays disabled while the worker runs; worker_RunWorkerCompleted
+            // re-enables it when the send finishes.
+            btnEnviar.IsEnabled = !worker.IsBusy;
             App.DoEvents();
         }
 
