@@ -292,6 +292,7 @@ namespace MibeVio.Estoque
                 using (GrupoUI Frm = new GrupoUI())
                 {
                     bool? resp = Frm.ShowDialog();
+                    if (Frm.obj.Codigo <= 0) return;
                     this.selGrupo = Frm.obj;
                     txtGrupo.Text = selGrupo.Codigo.ToString();
                     lblGrupo__Nome.Label = selGrupo.Nome;
@@ -480,6 +481,7 @@ namespace MibeVio.Estoque
                 using (ClasseUI Frm = new ClasseUI())
                 {
                     bool? resp = Frm.ShowDialog();
+                    if (Frm.obj.Codigo <= 0) return;
                     this.selClasse = Frm.obj;
                     txtClasse.Text = selClasse.Codigo.ToString();
                     lblClasse__Nome.Label = selClasse.Nome;
