@@ -128,9 +128,10 @@ namespace MibeVio.Estoque
 
         void fillForm()
         {
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (Int32.TryParse(txtCodigo.Text, out codigo))
             {
-                Entity.Tamanho o = TamanhoBLL.get(Int32.Parse(txtCodigo.Text));
+                Entity.Tamanho o = TamanhoBLL.get(codigo);
                 fillForm(o);
             }
         }
