@@ -181,9 +181,10 @@ namespace MibeVio.Estoque.ClasseUIs
         /// </summary>
         void fillForm()
         {
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (int.TryParse(txtCodigo.Text, out codigo))
             {
-                Classe obj = ClasseBLL.getWithFoto(int.Parse(txtCodigo.Text));
+                Classe obj = ClasseBLL.getWithFoto(codigo);
                 fillForm(obj);
             }
         }
