@@ -175,9 +175,10 @@ namespace MibeVio.Estoque.SubclasseUIs
         {
             // Leaving the code box with a value loads any existing record with that code into the
             // form, which turns a new entry into an edit.
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (int.TryParse(txtCodigo.Text, out codigo))
             {
-                obj = BLL.SubclasseBLL.getWithFoto(int.Parse(txtCodigo.Text));
+                obj = BLL.SubclasseBLL.getWithFoto(codigo);
                 fillForm(obj);
             }
         }
