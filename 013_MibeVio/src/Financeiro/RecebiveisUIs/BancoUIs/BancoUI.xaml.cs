@@ -173,9 +173,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs
         /// </summary>
         private void fillForm()
         {
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (int.TryParse(txtCodigo.Text, out codigo))
             {
-                Banco banco = BancoBLL.get(int.Parse(txtCodigo.Text));
+                Banco banco = BancoBLL.get(codigo);
                 fillForm(banco);
             }
         }
