@@ -149,8 +149,9 @@ namespace MibeVio.CRM
 
         private void fillForm()
         {
-            if (!String.IsNullOrEmpty(txtCodigo.Text))
-                fillForm(Grupo_Mala_DiretaBLL.get(int.Parse(txtCodigo.Text)));
+            int codigo;
+            if (int.TryParse(txtCodigo.Text, out codigo))
+                fillForm(Grupo_Mala_DiretaBLL.get(codigo));
         }
         private void txtCodigo_LostFocus(object sender, RoutedEventArgs e)
         {
