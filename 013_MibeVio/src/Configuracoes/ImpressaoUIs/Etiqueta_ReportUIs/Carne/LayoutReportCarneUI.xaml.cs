@@ -81,12 +81,14 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
 				chkPreVisualizar.IsChecked = etiquetaReport.PreVisualizar;
 				selReport = new XtraReport();
 				// If the stored bytes cannot be read, the catch shows the message while name and
-				// preview flag stay filled.
+				// preview flag stay filled, and leaves selReport null so saving keeps the stored
+				// design.
 				selReport.fromByteArray(etiquetaReport.Report);
 				fillReport();
 			}
 			catch (Exception er)
 			{
+				selReport = null;
 				bStatus.Content = er.getExceptionMessage();
 			}
 		}
@@ -106,7 +108,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
 				// the loaded record had.
 				etiquetaReport.Tipo = (int)Entity.EtiquetaReport.TIPO.CARNE;
 
-				if (!selReport.Equals(null))
+				if (selReport != null)
 					etiquetaReport.Report = selReport.toByteArray();
 
 				BLL.EtiquetaReportBLL.saveTransaction(etiquetaReport);
