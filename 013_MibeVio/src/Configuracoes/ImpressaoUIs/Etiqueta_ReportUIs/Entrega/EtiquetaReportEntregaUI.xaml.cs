@@ -94,10 +94,12 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega {
             chkPreVisualizar.IsChecked = o.PreVisualizar;
             selReport = new XtraReport();
             // A failure here leaves name and preview filled but the design field empty, with the
-            // error shown in the status bar.
+            // error shown in the status bar; selReport is left null so saving keeps the stored
+            // design.
             selReport.fromByteArray(o.Report);
             fillReport();
          } catch (Exception ex) {
+            selReport = null;
             bStatus.Content = ex.getExceptionMessage();
          }
       }
