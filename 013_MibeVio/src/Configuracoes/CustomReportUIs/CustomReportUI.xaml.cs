@@ -96,8 +96,10 @@ namespace MibeVio.Configuracoes.CustomReportUIs
             {
                 txtNome.EditValue = selObject.Nome;
                 txtComandoSql.EditValue = selObject.ComandoSql;
-                // The stored report bytes are loaded into the same XtraReport instance, so
-                // fillReport shows the name from this design.
+                // The stored report bytes are loaded into a fresh XtraReport, so fillReport shows
+                // the name from this design; if they cannot be read, selReport is left null so
+                // saving keeps the stored design.
+                selReport = new XtraReport();
                 selReport.fromByteArray(selObject.Report);
                 fillReport();
 
@@ -106,6 +108,7 @@ namespace MibeVio.Configuracoes.CustomReportUIs
             }
             catch (Exception ex) 
             { 
+                selReport = null;
                 setStatus(ex.getExceptionMessage()); 
             }
         }
