@@ -127,7 +127,8 @@ namespace Gourmet
             // Every fetched product is kept in issuesHistory so
             // gridControl_CustomColumnDisplayText can build display text for rows already loaded;
             // the list only grows while this view lives.
-            issues.ForEach(i => issuesHistory.Add(i));
+            lock (issuesHistory)
+                issues.ForEach(i => issuesHistory.Add(i));
             var rows = issues.ToArray();
             // A full page (exactly Login.get.User.Linhas rows) is taken to mean more rows may
             // follow, so the grid asks for the next page; a short page ends paging. When the total
@@ -464,7 +465,8 @@ namespace Gourmet
         {
             try
             {
-                GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
+                lock (issuesHistory)
+                    GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
             }
             catch (ExceptionFP msg)
             {
