@@ -180,7 +180,8 @@ namespace PDV {
                                     listFields,
                                     superBuscaProdutoParameter);
 
-            list.ForEach(i => issuesHistory.Add(i));
+            lock (issuesHistory)
+                list.ForEach(i => issuesHistory.Add(i));
 
             object[] rows = list.ToArray();
             // A short page ends paging. With Linhas = 50, a 50-row page asks for another fetch and
@@ -340,7 +341,8 @@ namespace PDV {
 
         private void gcProduto_CustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e) {
             try {
-                GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
+                lock (issuesHistory)
+                    GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
             } catch (Util.Exceptions.ExceptionFP exFP) {
                 bStatus.Content = exFP.getExceptionMessage();
             } catch (Exception ex) {
