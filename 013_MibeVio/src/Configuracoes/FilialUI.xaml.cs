@@ -1026,16 +1026,17 @@ namespace MibeVio.Configuracoes
         //Valida tamanho da imagem inserida no campo. Maxino de 250kb
         private void imgLogo_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
-            // Only BitmapImage values are checked. Any other new value, including null when the
-            // image is cleared, is let through.
+            // Only byte array and BitmapImage values are checked. Any other new value, including
+            // null when the image is cleared, is let through.
+            byte[] bytes = e.NewValue as byte[];
             BitmapImage img = e.NewValue as BitmapImage;
 
-            if (img == null)
+            if (img == null && bytes == null)
                 return;
 
-            // The limit is 250000 bytes of the source stream, a little under 245 KiB. A larger
+            // The limit is 250000 bytes of the image data, a little under 245 KiB. A larger
             // image is rejected and the editor keeps its previous value.
-            if (img.StreamSource.Length > 250000)
+            if ((bytes != null ? bytes.Length : img.StreamSource.Length) > 250000)
             {
                 e.IsCancel = true;
                 e.Handled = true;
