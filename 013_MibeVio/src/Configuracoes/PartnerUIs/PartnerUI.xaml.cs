@@ -100,14 +100,15 @@ namespace MibeVio.Configuracoes.PartnerUIs
 
         private void imgLogo_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
+            var bytes = e.NewValue as byte[];
             var image = e.NewValue as BitmapImage;
 
-            if (image == null)
+            if (image == null && bytes == null)
                 return;
 
-            // The limit is 250000 bytes in the source stream. A larger image is rejected before it
+            // The limit is 250000 bytes of image data. A larger image is rejected before it
             // reaches the editor, so the stored logo never exceeds it.
-            if (image.StreamSource.Length > 250000)
+            if ((bytes != null ? bytes.Length : image.StreamSource.Length) > 250000)
             {
                 e.IsCancel = true;
                 e.Handled = true;
