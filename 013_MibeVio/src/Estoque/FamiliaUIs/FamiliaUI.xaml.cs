@@ -176,11 +176,12 @@ namespace MibeVio.Estoque.FamiliaUIs
 
         private void imgFamilia_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
-            // Values that are not BitmapImage, such as a cleared image, skip the size check.
-            if (!(e.NewValue is BitmapImage)) return;
+            // Values that are neither a byte array nor a BitmapImage, such as a cleared image, skip
+            // the size check.
+            if (!(e.NewValue is byte[]) && !(e.NewValue is BitmapImage)) return;
             
-            // The limit is 250000 bytes of the source stream. Cancelling keeps the previous image.
-            if (((BitmapImage)e.NewValue).StreamSource.Length > 250000)
+            // The limit is 250000 bytes of the image data. Cancelling keeps the previous image.
+            if ((e.NewValue is byte[] bytes ? bytes.Length : ((BitmapImage)e.NewValue).StreamSource.Length) > 250000)
             {
                 e.IsCancel = true;
                 e.Handled = true;
