@@ -207,12 +207,13 @@ namespace MibeVio.Estoque.GrupoUIs
 
         private void imgGrupo_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
+            byte[] UploadedBytes = e.NewValue as byte[];
             BitmapImage UploadedImage = e.NewValue as BitmapImage;
-            if (UploadedImage != null)
+            if (UploadedImage != null || UploadedBytes != null)
             {
-                // The limit is 250000 bytes of the image stream; a larger image is refused and the
+                // The limit is 250000 bytes of the image data; a larger image is refused and the
                 // previous picture stays.
-                if (UploadedImage.StreamSource.Length > 250000)
+                if ((UploadedBytes != null ? UploadedBytes.Length : UploadedImage.StreamSource.Length) > 250000)
                 {
                     e.IsCancel = true;
                     e.Handled = true;
