@@ -229,14 +229,15 @@ namespace MibeVio.Estoque.ClasseUIs
 
         private void imgClasse_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
+            var bytes = e.NewValue as byte[];
             var img = e.NewValue as System.Windows.Media.Imaging.BitmapImage;
 
-            if (img == null)
+            if (img == null && bytes == null)
                 return;
 
-            // Rejects images larger than 250000 bytes before they reach the editor; only
-            // BitmapImage values are checked.
-            if(img.StreamSource.Length > 250000)
+            // Rejects images larger than 250000 bytes before they reach the editor; only byte
+            // array and BitmapImage values are checked.
+            if((bytes != null ? bytes.Length : img.StreamSource.Length) > 250000)
             {
                 e.IsCancel = true;
                 e.Handled = true;
