@@ -46,6 +46,15 @@ namespace BLL
                 throw new ExceptionFP("Imagem muito grande. O tamanho máximo permitido é 1mb.");
         }
 
+        /// <summary>
+        /// The same 1,000,000-byte limit for an image given as its bytes.
+        /// </summary>
+        public static void validImage(byte[] img)
+        {
+            if (img.Length > 1000000)
+                throw new ExceptionFP("Imagem muito grande. O tamanho máximo permitido é 1mb.");
+        }
+
         public static void save(Foto obj)
         {
             // The Ide is fixed before the existence check, so a new photo gets a GUID and is

@@ -37,12 +37,16 @@ namespace MibeVio.CRM
         {
             try
             {
+                var imgBytes = e.NewValue as byte[];
                 var imgSource = e.NewValue as System.Windows.Media.Imaging.BitmapImage;
-                // A value that is not a BitmapImage, such as a cleared photo, passes without
-                // validation.
-                if (imgSource == null)
+                // A value that is neither a byte array nor a BitmapImage, such as a cleared photo,
+                // passes without validation.
+                if (imgSource == null && imgBytes == null)
                     return;
-                FotoBLL.validImage(imgSource);
+                if (imgBytes != null)
+                    FotoBLL.validImage(imgBytes);
+                else
+                    FotoBLL.validImage(imgSource);
             }
             catch (Exception ex)
             {
