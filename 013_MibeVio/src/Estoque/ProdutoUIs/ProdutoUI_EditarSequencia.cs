@@ -534,6 +534,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (ClasseUI form = new ClasseUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.selClasse = form.obj;
                     this.txtClasse.Text = this.selClasse.Codigo.ToString();
                     this.lblClasse__Nome.Label = this.selClasse.Nome;
@@ -612,6 +613,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (ClasseUI form = new ClasseUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.novaClasse = form.obj;
                     this.txtNovaClasse.Text = novaClasse.Codigo.ToString();
                     this.lblNovaClasse__Nome.Label = novaClasse.Nome;
@@ -686,6 +688,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (SubclasseUI form = new SubclasseUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.selSubclasse = form.obj;
                     this.txtSubclasse.Text = this.selSubclasse.Codigo.ToString();
                     this.lblSubclasse__Nome.Label = this.selSubclasse.Nome;
@@ -759,6 +762,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (SubclasseUI form = new SubclasseUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.novaSubclasse = form.obj;
                     this.txtNovaSubclasse.Text = novaSubclasse.Codigo.ToString();
                     this.lblNovaSubclasse__Nome.Label = novaSubclasse.Nome;
@@ -829,6 +833,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (GrupoUI form = new GrupoUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.selGrupo = form.obj;
                     this.txtGrupo.Text = this.selGrupo.Codigo.ToString();
                     this.lblGrupo__Nome.Label = this.selGrupo.Nome;
@@ -899,6 +904,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (GrupoUI form = new GrupoUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.novoGrupo = form.obj;
                     this.txtNovoGrupo.Text = novoGrupo.Codigo.ToString();
                     this.lblNovoGrupo__Nome.Label = novoGrupo.Nome;
@@ -969,6 +975,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (FamiliaUI form = new FamiliaUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     this.selFamilia = form.obj;
                     this.txtFamilia.Text = this.selFamilia.Codigo.ToString();
                     this.lblFamilia__Nome.Label = this.selFamilia.Nome;
@@ -1039,6 +1046,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (FamiliaUI form = new FamiliaUI())
                 {
                     form.ShowDialog();
+                    if (form.obj.Codigo <= 0) return;
                     novaFamilia = form.obj;
                     this.txtNovaFamilia.Text = novaFamilia.Codigo.ToString();
                     this.lblNovaFamilia__Nome.Label = novaFamilia.Nome;
@@ -1109,6 +1117,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (MarcaUI form = new MarcaUI())
                 {
                     form.ShowDialog();
+                    if (form.marca.Codigo <= 0) return;
                     this.selMarca = form.marca;
                     this.txtMarca.Text = this.selMarca.Codigo.ToString();
                     this.lblMarca__Nome.Label = this.selMarca.Nome;
@@ -1179,6 +1188,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (MarcaUI form = new MarcaUI())
                 {
                     form.ShowDialog();
+                    if (form.marca.Codigo <= 0) return;
                     novaMarca = form.marca;
                     this.txtNovaMarca.Text = novaMarca.Codigo.ToString();
                     this.lblNovaMarca__Nome.Label = novaMarca.Nome;
