@@ -169,10 +169,10 @@ namespace BLL
             {
                 if (produto.Bloqueado)
                 {
-                    // A blocked product is still allowed as an ingredient whose status is -1,
+                    // A blocked product is still allowed as an ingredient removed (Inativo),
                     // since such an ingredient line is cancelled right after it is added.
                     if (insumo == null) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
-                    else if (!insumo.Status.Equals(-1)) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
+                    else if (!insumo.Status.Equals((int)Util.Enumerators.Registro.Status.Inativo)) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
                 }
 
                 if (produto.BloqueadoParaVenda && movimento.Operacao.Tipo.Equals(TIPO.SAIDA.toStringDescription()))
@@ -317,7 +317,7 @@ namespace BLL
             if (!Login.get.IsSyncBridge) {
                 if (produto.Bloqueado) {
                     if (insumo == null) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
-                    else if (!insumo.Status.Equals(-1)) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
+                    else if (!insumo.Status.Equals((int)Util.Enumerators.Registro.Status.Inativo)) throw new ExceptionFP("Produto " + produto.getCodigo_PadraoFilial + " encontra-se bloqueado para movimento.");
                 }
 
                 if (produto.BloqueadoParaVenda && movimento.Operacao.Tipo.Equals(TIPO.SAIDA.toStringDescription()))
@@ -458,7 +458,7 @@ namespace BLL
                             estAtual = Estoque_AtualBLL.oldgetEstoque__Qtde(Login.get.Filial.Codigo, item.Produto, unitOfWork);
 
                         // Ingredients are validated with price checks skipped, insumo sale allowed
-                        // and kits allowed, passing the ingredient so a status -1 ingredient may
+                        // and kits allowed, passing the ingredient so a removed (Inativo) ingredient may
                         // be blocked.
                         old_validAddOutgoingItem(item.Produto, movimento, vendedor, valorTotal, permiteSaidaSemEstoque, false, item.Qtde * mvtoProduto.Qtde, estAtual, composicao, true, true, unitOfWork, item, 0, null, true);
                     }
@@ -482,9 +482,9 @@ namespace BLL
                     };
 
                     MovimentoBLL.addItem(movimento, insumo, 'N'.ToString(), true, false, false, true, true, skipCalcImposto);
-                    // Status -1 ingredients are added and then cancelled at once as an internal
+                    // Removed (Inativo) ingredients are added and then cancelled at once as an internal
                     // exclusion, so they appear as removed.
-                    if (item.Status.Equals(-1)) old_cancelaItem(movimento, insumo, Login.get.copyUser, null, false, Movimento_Produto.TIPO.EXCLUSAO_INTERNA, unitOfWork);
+                    if (item.Status.Equals((int)Util.Enumerators.Registro.Status.Inativo)) old_cancelaItem(movimento, insumo, Login.get.copyUser, null, false, Movimento_Produto.TIPO.EXCLUSAO_INTERNA, unitOfWork);
                 }
             }
 

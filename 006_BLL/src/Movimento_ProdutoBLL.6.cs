@@ -309,7 +309,7 @@ namespace BLL
         /// After the composition of a manufactured line changes, its ingredient lines are made
         /// again from it as old_genMovimentoProduto makes them: the old ones leave the movement,
         /// each ingredient's stock is checked unless the sale may go without stock, and an
-        /// ingredient removed from the composition (Status -1) is added already cancelled.
+        /// ingredient removed from the composition (Inativo) is added already cancelled.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto mvtoProduto, bool permiteSaidaSemEstoque)
         {
@@ -319,7 +319,7 @@ namespace BLL
                 foreach (ProdutoInsumo item in mvtoProduto.Composicao.Insumos)
                 {
                     decimal qtdeInsumo = item.Qtde * mvtoProduto.Qtde;
-                    if (!permiteSaidaSemEstoque && item.Produto.Controlar_Estoque && !item.Status.Equals(-1))
+                    if (!permiteSaidaSemEstoque && item.Produto.Controlar_Estoque && !item.Status.Equals((int)Util.Enumerators.Registro.Status.Inativo))
                         ProdutoBLL.validBaixarEstoque(item.Produto, Estoque_AtualBLL.getEstoque__Qtde(Login.get.Filial.Codigo, item.Produto), qtdeInsumo, mvtoProduto.Composicao);
 
                     Movimento_Produto insumo = new Movimento_Produto() {
@@ -338,7 +338,7 @@ namespace BLL
                         Total_Custo = item.Produto.Custo1 * qtdeInsumo
                     };
                     MovimentoBLL.addItem(movimento, insumo, 'N'.ToString(), true, false, false, true, true);
-                    if (item.Status.Equals(-1)) MovimentoBLL.old_cancelaItem(movimento, insumo, Login.get.copyUser, null, false, Movimento_Produto.TIPO.EXCLUSAO_INTERNA);
+                    if (item.Status.Equals((int)Util.Enumerators.Registro.Status.Inativo)) MovimentoBLL.old_cancelaItem(movimento, insumo, Login.get.copyUser, null, false, Movimento_Produto.TIPO.EXCLUSAO_INTERNA);
                 }
             }
             movimento.calcTotais();
