@@ -49,15 +49,15 @@ namespace Conversor.FacilDAL
 			{
 				try
 				{
-					// The inner joins to ufs and cargos drop employees with no city or no job
-					// title, so listAll can return fewer rows than count reports.
+					// The inner join to cargos drops employees with no job title, so listAll can
+					// return fewer rows than count reports.
 					MySqlCommand objSQL = new MySqlCommand(@"SELECT 
                                         * 
                                         FROM
                                             funcionarios 
                                         LEFT JOIN `cidades` 
                                             ON `funcionarios`.`Cod_Cidade` = `cidades`.`Cod_Cidade` 
-                                        JOIN `ufs` 
+                                        LEFT JOIN `ufs` 
                                             ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF`  
                                         JOIN `cargos` 
                                             ON `cargos`.`Cod_Cargo` = `funcionarios`.`Cod_Cargo` 
