@@ -49,6 +49,7 @@ namespace Conversor.FacilDAL
                            "    ON `clientes`.`Cod_Cidade` = `cidades`.`Cod_Cidade` " +
                            "  LEFT JOIN `ufs` " +
                            "    ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF` " +
+                           "ORDER BY `clientes`.`Cod_Cliente` " +
                            "LIMIT @InitialRow, @EndRow"; 
             using (var conn = new MySqlConnection(ConnectionFacilDAL.getCon()))
             {
