@@ -50,11 +50,11 @@ namespace Conversor.FacilDAL
         {
             List<ClasseImposto> classImposto = new List<ClasseImposto>();
             MySqlDataReader reader = null;
-            // The query has no ORDER BY, so the row order between pages is left to the server, and
-            // pages may overlap or skip rows.
+            // Rows are ordered by their key, so the row order stays the same between pages.
             String query = "SELECT * " +
                            "FROM " +
                            "`situacao_tributaria` " +
+                           "ORDER BY `Cod_Situacao_Tributaria` " +
                            "LIMIT @InitialRow, @EndRow";
             using (var conn = new MySqlConnection(ConnectionFacilDAL.getCon()))
             {
