@@ -272,9 +272,9 @@ namespace Entity {
         }
 
         /// <summary>
-        /// Change owed is active payments, minus change and credits, less the delivery totals and
-        /// exchange totals. With 120.00 received against 100.00 due and no exchanges, that gives
-        /// 20.00. With no payments, or a shortfall, the result is clamped to 0.
+        /// Change owed is active payments, minus change and credits, less the delivery totals
+        /// reduced by their exchange totals. With 120.00 received against 100.00 due and no
+        /// exchanges, that gives 20.00. With no payments, or a shortfall, the result is clamped to 0.
         /// </summary>
         public decimal getTrocoDelivery {
             get {
@@ -288,17 +288,28 @@ namespace Entity {
                 decimal totalValorDelivery = this.listOnlyDeliveryAtivos.Sum(i => i.Total_Final);
                 decimal totalValorTroca = this.listOnlyDeliveryAtivos.Sum(i => i.getTroca__Total_Final);
 
-                decimal retorno = totalValorRecebido.isGreaterThanZero() ? (totalValorRecebido - totalValorDelivery - totalValorTroca) : 0;
+                decimal retorno = totalValorRecebido.isGreaterThanZero() ? (totalValorRecebido - (totalValorDelivery - totalValorTroca)) : 0;
                 return retorno.isGreaterThanEqualToZero() ? retorno : 0;
             }
         }
         public string getStrTrocoDelivery => getTrocoDelivery.ToString("n2");
         /// <summary>
-        /// getTrocoDelivery is never negative, so this always reads "Troco:" and the "Falta:"
-        /// branch is never reached.
+        /// "Falta:" while the payments, counted as in getTrocoDelivery, are below the delivery
+        /// totals reduced by their exchange totals.
         /// </summary>
-        public string getStrTrocoOrFaltaDelivery => getTrocoDelivery.isGreaterThanEqualToZero() ? "Troco:" : 
-            "Falta:";
+        public string getStrTrocoOrFaltaDelivery {
+            get {
+                List<string> tipoNaoPermitidosNaSoma = new List<string>();
+                tipoNaoPermitidosNaSoma.Add(Financeiro_Conta.TIPO.TROCO.toStringDescription());
+                tipoNaoPermitidosNaSoma.Add(Financeiro_Conta.TIPO.CREDITO_DE_TROCA.toStringDescription());
+                tipoNaoPermitidosNaSoma.Add(Financeiro_Conta.TIPO.CREDITO_DE_DEVOLUCAO.toStringDescription());
+                tipoNaoPermitidosNaSoma.Add(Financeiro_Conta.TIPO.GERAR_CREDITO.toStringDescription());
+                tipoNaoPermitidosNaSoma.Add(Financeiro_Conta.TIPO.CREDITO_GERADO_TROCA_MAIOR.toStringDescription());
+                decimal totalValorRecebido = this.listOnlyDeliveryAtivos.Sum(i => i.FinanceiroOnlyAtivos.Where(j => !tipoNaoPermitidosNaSoma.Contains(j.Tipo)).Sum(j => j.Valor).getRound(2, TipoArredondamento.PADRAO));
+
+                return (totalValorRecebido - this.listOnlyDeliveryAtivos.Sum(i => i.Total_Final - i.getTroca__Total_Final)).isGreaterThanEqualToZero() ? "Troco:" : "Falta:";
+            }
+        }
         #endregion
 
         #region Binding Entregador
