@@ -192,7 +192,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
 				{
 					using (ContaPagar_LancUI cli = new ContaPagar_LancUI(
 						ContaBancariaMovBLL.convertToFinanceiro_Conta(newItem,
-							Financeiro_Conta.TIPO.CONTASRECEBER, true), true))
+							Financeiro_Conta.TIPO.CONTA_PAGAR, true), true))
 					{
 						cli.Owner = this;
 						cli.ShowDialog();
