@@ -376,8 +376,6 @@ namespace MibeVio.Financeiro.ContaBancariaUIs {
             txtMensagem_Boleto2.EditValue = string.Empty;
             txtMensagem_Boleto3.EditValue = string.Empty;
 
-            txtCodigo.IsEnabled = true;
-
             bStatus.Content = string.Empty;
 
             txtCodigoCarteira.Focus();
