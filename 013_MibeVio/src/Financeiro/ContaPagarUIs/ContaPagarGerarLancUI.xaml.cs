@@ -345,15 +345,21 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         /// <summary>
         /// The function keys mirror the status bar buttons: F2 generates, F3 confirms, F5 starts a
-        /// new form, F6 clears the instalments and F12 closes. They are not blocked when the
+        /// new form, F6 clears the instalments and F12 closes. F2 and F3 do nothing while their
         /// buttons are disabled.
         /// </summary>
         private void DXRibbonWindow_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key.Equals(Key.F2))
-                callGerar();
+            {
+                if (biGerar.IsEnabled)
+                    callGerar();
+            }
             else if (e.Key.Equals(Key.F3))
-                saveForm();
+            {
+                if (biConfirmar.IsEnabled)
+                    saveForm();
+            }
             else if (e.Key.Equals(Key.F5))
                 clearForm();
             else if (e.Key.Equals(Key.F6))
