@@ -54,6 +54,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         private delegate void SimpleDelegate();
 
+        private Action restoreSelection;
+
         #endregion
 
         #region construtoras
@@ -80,6 +82,18 @@ namespace MibeVio.Financeiro.ContaPagarUIs
             selEmissao = dateEmissao;
             selEntrada = dateEntrada;
             selCentroCusto = centroCusto;
+            Cli_For origCliente = selCliente;
+            Filial origFilial = selFilial;
+            PlanoConta1 origPlano = selPlano_Conta;
+            Caixa origCaixa = selCaixa;
+            Cfop origCfop = selCfop;
+            restoreSelection = () =>
+            {
+                selCliente = origCliente; selFilial = origFilial; selPlano_Conta = origPlano;
+                selCaixa = origCaixa; selCfop = origCfop; selCentroCusto = centroCusto;
+                selControle = intControle; selNota = intNota; selFatura = intFatura;
+                selEmissao = dateEmissao; selEntrada = dateEntrada;
+            };
 
             fillForm();
             // Registered on the TextEdit class, not on this window, so every TextEdit in the
@@ -176,6 +190,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
+            restoreSelection();
             this.Close();
         }
         #endregion
