@@ -19,6 +19,7 @@ namespace MibeVio.Financeiro.CreditoUIs {
 
         Financeiro_Conta creditoCliente;
         Boolean skipLostFocusCliente = false;
+        Boolean saveSucceeded = false;
 
         delegate void SimpleDelegate();
 
@@ -71,12 +72,15 @@ namespace MibeVio.Financeiro.CreditoUIs {
             // An empty date reads as 1900-01-01, which counts as missing.
             if (App.getDateTimeEdit (txtData.DisplayText) == new DateTime(1900,1,1))
                 throw new ExceptionFP("Data é obrigatório");
-            // Only zero is rejected here; other values pass this check.
-            if (App.getDecimalTextBox(txtValor.DisplayText) == decimal.Zero)
+            // Zero is rejected here, and a negative value on a new credit; a stored credit used in
+            // a movement holds a negative value and can still be saved or printed.
+            if (App.getDecimalTextBox(txtValor.DisplayText) == decimal.Zero
+                || (creditoCliente.Ide == Guid.Empty && App.getDecimalTextBox(txtValor.DisplayText) < decimal.Zero))
                 throw new ExceptionFP("Valor deve ser maior que zero");
          }
 
         void saveForm () {
+            saveSucceeded = false;
             try {
                 validForm ();
                 // Fixed type and status codes and original dates are set only for a new record, so
@@ -131,6 +135,7 @@ namespace MibeVio.Financeiro.CreditoUIs {
                     creditoCliente = Financeiro_ContaBLL.old_get(creditoCliente.Ide);
                     fillForm();
                 }
+                saveSucceeded = true;
             }
             catch (ExceptionFP ex) {
                 bStatus.Content = ex.getExceptionMessage ();
@@ -310,12 +315,13 @@ namespace MibeVio.Financeiro.CreditoUIs {
 
         /// <summary>
         /// Saves first so the printout reflects the current form. saveForm shows its own errors and
-        /// does not rethrow, so printing still runs with whatever record remains after a failed
-        /// save.
+        /// does not rethrow, so printing is skipped when the save did not succeed.
         /// </summary>
         private void callImpressao() {
             try {
                 saveForm();
+                if (!saveSucceeded)
+                    return;
                 Financeiro_ContaBLL.imprimirCreditoCliente(creditoCliente);
             }
             catch (Exception ex) {
