@@ -148,8 +148,9 @@ namespace MibeVio.Financeiro
             {
                 using (FinanceiroContaSuperBuscaUI financeiroContaSuperBuscaUI = new FinanceiroContaSuperBuscaUI(ideCliente, intFilial, intPlano))
                 {
-                    financeiroContaSuperBuscaUI.ShowDialog();
-                    // These values are read even when the dialog is dismissed. Whatever
+                    if (financeiroContaSuperBuscaUI.ShowDialog() != true)
+                        return;
+                    // These values are read only when the dialog is confirmed. Whatever
                     // selCliente, selFilial and selPlano_Conta hold at that moment replaces the
                     // current filters.
                     ideCliente = financeiroContaSuperBuscaUI.selCliente.Ide;

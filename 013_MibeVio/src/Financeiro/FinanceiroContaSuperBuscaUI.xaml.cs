@@ -50,6 +50,7 @@ namespace MibeVio.Financeiro {
             // A branch code of zero means none was chosen, so the signed-in user's branch is used;
             // customer and account may stay empty.
             if (selFilial.Codigo.isZero()) selFilial = Login.get.Filial;
+            this.DialogResult = true;
             this.Close();
         }
         /// <summary>
