@@ -57,6 +57,7 @@ namespace MibeVio.Financeiro
         }
         private void clearForm()
         {
+            planoConta = new PlanoConta1();
             txtCodigo.EditValue = string.Empty;
             txtCodigo.IsEnabled = true;
             txtNome.EditValue = string.Empty;
@@ -123,7 +124,9 @@ namespace MibeVio.Financeiro
             {
                 // Leaving the code field loads that group with its joins; an unknown code gives a
                 // record with zero code and the form is left untouched.
-                planoConta = PlanoConta1BLL.getFullJoin(txtCodigo.DisplayText.toInt());
+                PlanoConta1 encontrado = PlanoConta1BLL.getFullJoin(txtCodigo.DisplayText.toInt());
+                if (encontrado.Codigo.isNotZero())
+                    planoConta = encontrado;
                 fillForm();
                 // Deferred to ContextIdle so focus moves after the LostFocus handling finishes; an
                 // immediate Focus call could be overridden by the focus change still under way.
