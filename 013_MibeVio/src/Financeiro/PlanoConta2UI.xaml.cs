@@ -53,6 +53,7 @@ namespace MibeVio.Financeiro
 
         private void clearForm()
         {
+            selObject = new Entity.PlanoConta2();
             txtCodigo.EditValue = string.Empty;
             txtCodigo.IsEnabled = true;
             txtNome.EditValue = string.Empty;
@@ -98,6 +99,7 @@ namespace MibeVio.Financeiro
             // they are.
             if (selObject.Codigo.isNotZero()) {
                 Entity.PlanoConta2 objCob = BLL.PlanoConta2BLL.getTipo(selObject.Codigo);
+                this.selObject = objCob;
                 txtCodigo.EditValue = objCob.Codigo.ToString();
                 txtNome.EditValue = objCob.Nome;
                 txtPlano3.EditValue = objCob.PlanoConta3.Codigo.ToString();
