@@ -133,6 +133,7 @@ namespace MibeVio.Financeiro
             if (txtCodigo.DisplayText.isNotEmpty())
             {
                 PlanoConta3 obj = PlanoConta3BLL.get(txtCodigo.DisplayText.toInt());
+                if (obj.Codigo.isNotZero()) this.selObject = obj;
                 this.fillForm(obj);
             }
         }
