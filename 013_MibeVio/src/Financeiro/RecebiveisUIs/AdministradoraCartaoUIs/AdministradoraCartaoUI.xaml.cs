@@ -188,6 +188,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
             if (Util.Extensions.StringExtension.isNotEmpty(txtCodigo.DisplayText))
             {
                 AdministradoraCartao o = BLL.AdministradoraCartaoBLL.get(txtCodigo.getIntValue());
+                if (o.Codigo > 0)
+                    selectedObject = o;
                 fillForm(o);
             }
         }
