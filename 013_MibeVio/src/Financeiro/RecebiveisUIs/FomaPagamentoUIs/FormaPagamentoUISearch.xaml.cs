@@ -69,6 +69,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
         static FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
             // Returns every matching active item in one call, with no skip or page size.
+            if (e.Skip > 0)
+                return new FetchRowsResult(new object[0], false, null);
             var items = FormaPagamentoBLL.listOnlyAtivo(searchCriteria, filtrarTef);
 
             return new FetchRowsResult(
