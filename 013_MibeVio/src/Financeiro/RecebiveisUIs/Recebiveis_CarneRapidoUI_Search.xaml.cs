@@ -54,9 +54,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // then runs with the empty key.
                 Guid ide_parteUnica = Guid.Empty;
 
-                // barCodeParte1 is only filled when Enter is pressed in the first box, so editing
-                // txtSeq afterwards without Enter leaves the older first part in use.
-                string ide_parte1_parte2 = barCodeParte1 + txtSeq2.EditValue.ToString();
+                // Combines the current text of the first box with the check digit box.
+                string ide_parte1_parte2 = txtSeq.Text + txtSeq2.EditValue.ToString();
                 if (ide_parte1_parte2 != null)
                 {
                     // Guid's byte-array constructor needs exactly 16 bytes; ToByteArray returns
