@@ -36,6 +36,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         public Recebiveis_LancUI(Financeiro_Conta financeiroConta, bool herdaccmov = false)
         {
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
+            if (Entity.Login.get.ModoBridge && !financeiroConta.Ide.Equals(Guid.Empty))
+                throw new Util.Exceptions.ExceptionFP("Operação bloqueada no modo Bridge.");
             // Every constructor step below runs in this order on purpose. The window is built and
             // cleared first, then the passed entry replaces the blank one so that the option list
             // and the form are filled from it.
