@@ -778,7 +778,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
         private void validContaCorrente()
         {
-            if (selConta_Corrente.Ide.Equals(Guid.Empty)) throw new ExceptionFP("Informe a conta bancária");
+            if (selConta_Corrente == null || selConta_Corrente.Ide.Equals(Guid.Empty)) throw new ExceptionFP("Informe a conta bancária");
 
             if (App.getDecimalTextBox(txtContaValor.DisplayText) == 0) throw new ExceptionFP("Valor de conta bancária deve ser maior que zero");
 
@@ -827,6 +827,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                     throw new ExceptionFP("Selecione um Fornecedor para as novas parcelas");
                 }
             }
+
+            if (Entity.Extensions.getDecimalValue(txtContaValor).isGreaterThanZero())
+                validContaCorrente();
 
         }
 
