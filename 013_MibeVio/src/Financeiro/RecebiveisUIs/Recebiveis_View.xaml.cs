@@ -224,6 +224,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                         Financeiro_ContaBLL.del(IdReceber);
                         //Log
                         LogBLL.save(Tipo.Excluir, Tela.Recebiveis_Lanc.logApagou($"Ide: {IdReceber} - Data: {Vencimento} - Cli/For: {NomeFornecedor} - Valor: {Valor}"), Tela.Recebiveis_Lanc);
+                        updateLinq();
 
                         winPai.bResult.Content = "Recebível removido com sucesso";
                     }
