@@ -226,7 +226,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
         private void callFluxoCaixaAbertoResumido()
         {
             var paramet = new Entity.Parameters.Reports.Financeiro.RelAnaliseFinanceiraFluxoCaixaAbertoResumidoParameter(
-                Entity.Reports.MenuReportItem.AnaliseFinanceiraFluxoCaixaResumido.Codigo,
+                Entity.Reports.MenuReportItem.AnaliseFinanceiraFluxoCaixaEmAbertoResumido.Codigo,
                 selFilial,
                 new Util.Collections.DateRange(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()))
             {
