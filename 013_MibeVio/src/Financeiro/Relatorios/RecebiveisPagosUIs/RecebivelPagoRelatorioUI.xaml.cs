@@ -460,6 +460,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
             if (cbTipo.getStringValue().Equals(Movimento_Financeiro.TIPO.A_RECEBER.toStringDescription()))
             {
                 this.llyCartao.Visibility = Visibility.Visible;
+                this.llgAdministradora.Visibility = Visibility.Visible;
                 // Receivables hide card filter value 3 from cbCartao.
                 this.cbCartao.FilterCriteria = CriteriaOperator.Parse("Not(Value='3')");
                 // Receivables cannot pick the "paid after due date" report; the receivables
