@@ -388,7 +388,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs
                                                                     selFuncionario,
                                                                     selAdministradora,
                                                                     Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(),
-                                                                    MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo,
+                                                                    MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo,
                                                                     cbTipo.getStringValue(),
                                                                     listTiposParcelamento,
                                                                     cbCartao.getIntValue(),
