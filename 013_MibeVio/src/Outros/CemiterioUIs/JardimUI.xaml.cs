@@ -139,8 +139,10 @@ namespace MibeVio.Outros.CemiterioUIs
                 // The plot list is loaded in a second call by the Ide from the first.
                 obj = JardimBLL.getWithJazigo(obj.Ide);
 
-                // Only the form fields are filled from obj. selectedObject is not replaced here,
-                // and the grid in fillForm(Jardim) is bound to selectedObject.Jazigo.
+                // A found section becomes selectedObject, and the grid in fillForm(Jardim) is
+                // bound to selectedObject.Jazigo. An unknown code keeps the section being typed.
+                if (!obj.Ide.Equals(Guid.Empty))
+                    selectedObject = obj;
                 fillForm(obj);
             }
         }
@@ -149,8 +151,8 @@ namespace MibeVio.Outros.CemiterioUIs
         {
             try
             {
-                // The save is not saved if isValid throws. Only ExceptionFP is caught, so any
-                // other exception escapes the handler after the finally block has hidden the
+                // The save is not saved if isValid throws. ExceptionFP is shown in the status
+                // bar and any other exception in a message box; the finally block hides the
                 // splash.
                 selectedObject.Codigo = txtCodigo.getIntValue();
                 selectedObject.Nome = txtNome.Text;
@@ -170,6 +172,10 @@ namespace MibeVio.Outros.CemiterioUIs
             catch (ExceptionFP xb)
             {
                 bStatus.Content = xb.getExceptionMessage();
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show(x.getExceptionMessage());
             }
             finally
             { App.hideSplashScreen(); }
@@ -484,6 +490,8 @@ namespace MibeVio.Outros.CemiterioUIs
             if (!obj.Ide.Equals(Guid.Empty))
             {
                 txtCodigoJazigoIndividual.EditValue = obj.Codigo;
+                chkLiberaVenda.IsChecked = obj.Liberado_Para_Venda;
+                chkConstruido.IsChecked = obj.Construcao_Concluida;
                 txtData_Construcao.EditValue = obj.Data_Construcao;
 
                 // A plot with no construction date appears to carry this sentinel value. The
@@ -494,8 +502,6 @@ namespace MibeVio.Outros.CemiterioUIs
 
                 txtValor.EditValue = obj.Valor;
                 txtOcupantes.EditValue = obj.Ocupantes;
-                chkLiberaVenda.IsChecked = obj.Liberado_Para_Venda;
-                chkConstruido.IsChecked = obj.Construcao_Concluida;
             }
         }
 
