@@ -44,6 +44,8 @@ namespace MibeVio.Outros.CemiterioUIs
         {
             InitializeComponent();
             App.valCurrentUserActive();
+            CommonBLL.valPermissao(Tela.Jardim, BLL.Tipo.Visualizar);
+            LogBLL.save(BLL.Tipo.Acessar, Tela.Jardim.logAcessou(), Tela.Jardim);
             gridControl.ShowLoadingPanel = false;
             winPai = p;
             strNome = string.Empty;
