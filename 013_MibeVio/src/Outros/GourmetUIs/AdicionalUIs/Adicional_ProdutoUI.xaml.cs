@@ -413,7 +413,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs {
                 // updated in place instead of adding a second row with the same add-on. A code
                 // present only as an inactive entry gets a new entry with a new Ordem.
                 if (list.Any(i => i.Adicional__Codigo.Equals(produto_Item.Codigo) && !i.Status.Equals(Registro.Status.INATIVO.toInt()))) {
-                    Adicional adicional = list.Where(i => i.Adicional__Codigo.Equals(produto_Item.Codigo)).FirstOrDefault();
+                    Adicional adicional = list.Where(i => i.Adicional__Codigo.Equals(produto_Item.Codigo) && !i.Status.Equals(Registro.Status.INATIVO.toInt())).FirstOrDefault();
                     adicional.Tipo = cbTipo.getIntValue();
                     adicional.SolicitarObservacao = chkSolicitar_Observacao.IsChecked == true ? true : false;
                     adicional.SolicitarQtde = chkSolicitar_Quantidade.IsChecked == true ? true : false;
@@ -592,7 +592,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs {
                 Estoque.Classificacao_MercadologicaUIs.Classificacao_MercadologicaUI window = new Estoque.Classificacao_MercadologicaUIs.Classificacao_MercadologicaUI();
                 bool? showDialog = window.ShowDialog();
                 selObject_ClassMercad = window.obj;
-                fillClasseMercad();
+                fillForm();
             }
             catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
