@@ -296,7 +296,7 @@ namespace MibeVio.Outros.GourmetUIs.AreaEntregaUIs
                     throw new ExceptionFP("Selecione a UF");
                 if (cbCidade.SelectedIndex.Equals(-1))
                     throw new ExceptionFP("Selecione a cidade");
-                if (cbBairro.SelectedIndex.Equals(-1))
+                if (cbBairro.SelectedIndex.Equals(-1) || string.IsNullOrWhiteSpace((cbBairro.SelectedItem as AreaEntrega ?? new AreaEntrega()).Bairro))
                     throw new ExceptionFP("Selecione o bairro");
             }
             catch (Exception)
