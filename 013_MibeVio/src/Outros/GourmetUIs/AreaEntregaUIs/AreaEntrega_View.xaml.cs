@@ -54,11 +54,11 @@ namespace MibeVio.Outros.GourmetUIs.AreaEntregaUIs {
         }
 
         /// <summary>
-        /// Every fetch requests the same query with zeros, whatever e.Skip holds, so each page asks
-        /// for the same set of rows.
+        /// Each fetch starts at e.Skip and asks for up to the user's row limit, so each page asks
+        /// for the next set of rows.
         /// </summary>
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e) {
-            List<AreaEntrega> linha = AreaEntregaBLL.listAllAreasValor(0, 0);
+            List<AreaEntrega> linha = AreaEntregaBLL.listAllAreasValor(e.Skip, Login.get.User.Linhas);
             // More rows are reported only when the page is exactly the user's row limit; a shorter
             // page ends loading. With a limit of 50, 50 rows ask for another fetch and 49 stop it.
             return new FetchRowsResult(linha.ToArray(), linha.Count == Login.get.User.Linhas);
