@@ -86,7 +86,7 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
             txtCodigoProduto.Text = txtCodSetor.Text
              = string.Empty;
             lblSetor.Label = lblProduto_Item.Label = string.Empty;
-            cbOrdenacao.SelectedIndex = 0;
+            cbOrdenacao.selectIndexFromStringValue(Gourmet_ConfigBLL.getOrdemPadrao());
 
             bStatus.Content = string.Empty;
             txtCodSetor.Focus();
@@ -272,6 +272,8 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
                 //valida o campo ordem
                 valida();
                 atualizaProduto_Item();
+                if (selProduto == null || string.IsNullOrEmpty(selProduto.Codigo) || selProduto.Codigo != txtCodigoProduto.Text)
+                    throw new ExceptionFP("Informe o produto.");
 
                 selObj = new Favorito_Produto();
 
@@ -497,7 +499,8 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
                         // position, because the grid order can differ from the list order.
                         var cellSelected = gridFavorito.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[1]).ToString();
                         var uso = selSetor.Lst_F_Produto.FindIndex(i => i.Produto__Codigo == cellSelected);
-                        removeLinha(uso);
+                        if (uso >= 0)
+                            removeLinha(uso);
                     }
                 }
                 catch (Exception exc)
@@ -572,6 +575,7 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
             {
                 try
                 {
+                    CommonBLL.valPermissao(Tela.Favorito, Tipo.Editar);
                     BLL.ConfiguracaoBLL.save(new Entity.Configuracao
                     {
                         Filial = Entity.Login.get.Filial.Codigo,
