@@ -76,8 +76,8 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
 
             InitializeComponent();
 
-            CommonBLL.valPermissao(Tela.Setor, Tipo.READ);
-            LogBLL.save(Tipo.READ, Tela.Setor.logAcessou(), Tela.Setor);
+            CommonBLL.valPermissao(Tela.Mesa, Tipo.READ);
+            LogBLL.save(Tipo.READ, Tela.Mesa.logAcessou(), Tela.Mesa);
 
             // clearForm must run before fillTela: fillTela may switch labels and buttons to
             // sequence mode, and clearForm would restore the single-entry texts.
