@@ -524,6 +524,8 @@ namespace MibeVio
                 // Saving datafn moves the next export's start. It comes after the mail so an
                 // unsent period is not skipped.
                 BLL.BotXmlBLL.upLastDateExportXML(datafn);
+                runExport = false;
+                runPendencias = false;
                 passo++;
                 strExportXML = passo.ToString() + ">   Limpando arquivos temporários ";
                 progress.Report(20);
@@ -555,6 +557,7 @@ namespace MibeVio
                                                      BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.CFe, tipoDataRelatorio, false),
                                                      BLL.MovimentoBLL.listNFe_BySituacao(Login.get.Filial, tipo, status, datain, datafn, Movimento_NFe.MODELO.NFSe, tipoDataRelatorio, false),
                                                      datain, datafn);
+                runPendencias = false;
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Processo concluído. Nos vemos em breve :)";
