@@ -56,7 +56,7 @@ namespace Util.Tests
             var quarta = new DateTime(2024, 2, 14, 15, 30, 0);
 
             Assert.Equal(new DateTime(2024, 2, 12), quarta.startOfWeek(DayOfWeek.Monday));
-            Assert.Equal(new DateTime(2024, 2, 18, 23, 59, 59), quarta.endOfWeek(DayOfWeek.Sunday));
+            Assert.Equal(new DateTime(2024, 2, 17, 23, 59, 59), quarta.endOfWeek(DayOfWeek.Sunday));
             Assert.Equal(new DateTime(2024, 2, 29), quarta.endOfMonth());
             Assert.Equal(new DateTime(2024, 2, 14, 23, 59, 59), quarta.endOfDay());
             Assert.Equal(14, new DateTime(2024, 3, 1).totalMonths(new DateTime(2023, 1, 31)));

@@ -20,8 +20,8 @@ namespace Util.Extensions
 
         public static DateTime endOfWeek(this DateTime dt, DayOfWeek startOfWeek)
         {
-            // Always uses Monday, ignoring the parameter; result is Sunday 23:59:59.
-            DateTime val = dt.startOfWeek(DayOfWeek.Monday).AddDays(7);
+            // Uses the given week start; result is the last day of that week at 23:59:59.
+            DateTime val = dt.startOfWeek(startOfWeek).AddDays(7);
             return val.AddSeconds(-1);
         }
 
@@ -169,10 +169,10 @@ namespace Util.Extensions
 
         public static int generateRandomNumber(this DateTime date, int substring = 3)
         {
-            // The remainder mod 7 is below 7, so the text is short and Substring with length 3 can
-            // throw.
+            // The remainder mod 7 is below 7, so the text can be shorter than the requested length;
+            // then the whole text is used.
             string val = (date.Subtract(new DateTime(1970, 1, 1)).TotalSeconds % 7).ToString();
-            return val.Substring(val.Length - substring).toInt();
+            return val.Substring(Math.Max(0, val.Length - substring)).toInt();
         }
 
         public static int totalMonths(this DateTime majorDate, DateTime minorDate)
