@@ -193,11 +193,11 @@ namespace Util.Extensions
         public static bool isNotValidPrecisionAndScale(this decimal value, int precisionMax, int scaleMax)
         {
             // Integer digits of the value are compared against the column's allowed integer
-            // digits; e.g. precision 5, scale 2 rejects 123.4 since 3 >= 3.
+            // digits; e.g. precision 5, scale 2 accepts 123.4 but rejects 1234.5 since 4 > 3.
             SqlDecimal decimalValue = new SqlDecimal(value);
             int precision = decimalValue.Precision - decimalValue.Scale;
             int scale = precisionMax - scaleMax;
-            return precision >= scale ? true : false;
+            return precision > scale ? true : false;
         }
 
         public static decimal toPercent(this decimal value)
