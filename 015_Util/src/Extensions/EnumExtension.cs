@@ -18,8 +18,8 @@ namespace Util.Extensions
 
         public static int toInt(this Enum val)
         {
-            // Works for any underlying integer type via the raw constant.
-            return val.GetType().GetField(val.ToString()).GetRawConstantValue().toInt();
+            // Works for any underlying integer type via the underlying value.
+            return Convert.ChangeType(val, Enum.GetUnderlyingType(val.GetType())).toInt();
         }
 
         public static short toShort(this Enum val)
