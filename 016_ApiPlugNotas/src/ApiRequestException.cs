@@ -66,7 +66,7 @@ namespace ApiPlugNotas
         public bool showConfigurationDB()
         {
             List<TYPEApiException> Lista = new List<TYPEApiException>() {TYPEApiException.CONNECTION_WS, TYPEApiException.TIMEOUT };
-            return Lista.Contains(TypeException);
+            return Lista.Contains(TypeException) && HTTPStatusCode == (int)TypeException;
         }
     }
 }
