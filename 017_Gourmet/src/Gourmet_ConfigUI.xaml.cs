@@ -1250,7 +1250,6 @@ namespace Gourmet
             {
 
                 MessageBox.Show(ex.Message);
-                throw;
             }
         }
 
