@@ -327,6 +327,7 @@ namespace Gourmet.InputView
                     // be assigned after fillTipoPessoa.
                     cbFisica.selectIndexFromStringValue(selCliFor.FisicaJuridica);                    
                     fillTipoPessoa();
+                    cbTipo_IE.selectIndexFromStringValue(selCliFor.Tipo_IE);
                     txtCNPJ.EditValue = selCliFor.CNPJ;
                     txtInscricao.EditValue = selCliFor.Inscricao;
                     // The bairro list is loaded before cbBairro is set, so the stored bairro is
