@@ -585,7 +585,7 @@ namespace Gourmet
                 // credit generation.
                 if(Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY) && selCliente.Obs.isNotEmpty())
                     principal.callInputObsParaCliente(false);
-                else if (!Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_GERAR_CREDITO) && (Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY) || !principal.vendaRapidaView.selObject.isNotDelivery()))
+                else if (!Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_GERAR_CREDITO) && (Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY) || (principal.vendaRapidaView != null && !principal.vendaRapidaView.selObject.isNotDelivery())))
                     new InputView.CadastrarClienteUI(principal, this, InputView.CadastrarClienteUI.FINALIDADE.DEFINIR_DELIVERY, cliente: selCliente);
                 else
                     principal.confirmAndCloseInput();
