@@ -1125,7 +1125,7 @@ namespace Gourmet
                 if (CommonBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, Tipo.PDVGourmet, Login.get.User))
                     callGerarCreditoCliente(Login.get.User);
                 else
-                    principal.callInputUserAndPassword("Gerar crédito para cliente", Input_View.TIPO_INPUT.LIBERA_GERAR_CREDITO_CLIENTE, Tela.Retirada_Caixa, Tipo.PDVGourmet, false);
+                    principal.callInputUserAndPassword("Gerar crédito para cliente", Input_View.TIPO_INPUT.LIBERA_GERAR_CREDITO_CLIENTE, Tela.Gerar_Credito_Via_Entrada_PDV, Tipo.PDVGourmet, false);
             }
             catch (Exception ex)
             {
