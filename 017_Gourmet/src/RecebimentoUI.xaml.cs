@@ -355,6 +355,7 @@ namespace Gourmet
         {
             try
             {
+                MovimentoBLL.validMovimentoEfetivadoOuMesclado(selMovimento);
                 if (vendaRapida.desmembramentoMesaAtivo)
                 {
                     selMovimento.Financeiro.Clear();
