@@ -222,7 +222,7 @@ namespace Gourmet
             // This matches on Funcionario__Ide, the driver's employee id, rather than Mesa.Ide as
             // in marcaBotaoEntregador.
             var item_ = App.FindVisualChildren<DevExpress.Xpf.LayoutControl.Tile>(icEntregador).FirstOrDefault(i => ((Mesa)i.Content).Funcionario__Ide.Equals(ide)) ?? new DevExpress.Xpf.LayoutControl.Tile();
-            this.mesaSelecionada = (Mesa)item_.Content;
+            this.mesaSelecionada = (Mesa)item_.Content ?? new Mesa();
             item_.Background = colorMarcada;
             item_.Foreground = colorDesmarcada;
         }
