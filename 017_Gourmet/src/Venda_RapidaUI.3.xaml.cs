@@ -536,7 +536,7 @@ namespace Gourmet
                 if (conferencia && mesaAssociada)
                 {
                     //Imprime Conferência
-                    if (!Login.get.Gourmet.ImprimeConferenciaAuto)
+                    if (Login.get.Gourmet.ImprimeConferenciaAuto)
                     {
                         Movimento mov_printer;
                         foreach (Movimento mov in listComandas)
@@ -620,7 +620,7 @@ namespace Gourmet
                 }
                 else
                 {
-                    this.principal.callInputUserAndPassword("Cancelar fechamento de mesa associada", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CONFERENCIA_MESA_ASSOCIADA, Tela.Fechar_Mesa, Tipo.Gourmet);
+                    this.principal.callInputUserAndPassword("Cancelar fechamento de mesa associada", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CONFERENCIA_MESA_ASSOCIADA, Tela.Cancelar_Fechar_Mesa, Tipo.Gourmet);
                 }
                 this.setTxtBarCode(false, true, true, false, true);
             }
