@@ -266,7 +266,9 @@ namespace Patrol
             {
                 eventLog.WriteEntry($"Alerta do Patrol: {Utilitaries.getExceptionCustomMessage(ex)}", EventLogEntryType.Warning, UpdateServiceBLL.EventID);
                 MessageBox.Show(Utilitaries.getExceptionCustomMessage(ex));
-                workerDownload.ReportProgress(100);
+                workerCopyFiles.ReportProgress(100);
+                PatrolBLL.restartOpenProcesses(openProcesses, eventLog);
+                Environment.Exit(0);
             }
         }
 
