@@ -18,6 +18,7 @@ namespace PDV
     public partial class CaixaFechado : UserControl
     {
         Principal principal;
+        private bool loginOk;
         /// <summary>
         /// Expects principal to be fully built: it fills the header labels here and is the Owner of
         /// every dialog this screen opens.
@@ -123,6 +124,8 @@ namespace PDV
             try
             {
                 login();
+                if (!loginOk)
+                    return;
 
                 TotemUI totem = new TotemUI(principal)
                 {
@@ -158,6 +161,7 @@ namespace PDV
 
         private void login()
         {
+            loginOk = false;
             try
             {
                 // Login proceeds only when no database update is pending.
@@ -181,6 +185,7 @@ namespace PDV
                             Environment.Exit(0);
                         }
                     }
+                    loginOk = true;
                 }
             }
             catch (Util.Exceptions.ExceptionFP ex)
@@ -199,8 +204,8 @@ namespace PDV
         }
 
         /// <summary>
-        /// Returns true only when no database update is pending. When one is pending, it always
-        /// returns false, whether the updater was launched or the user declined. A missing updater
+        /// Returns true only when no database update is pending. When one is pending, the process
+        /// exits, whether the updater was launched or the user declined. A missing updater
         /// throws, and login() reports it.
         /// </summary>
         private bool checkVersion()
@@ -218,6 +223,7 @@ namespace PDV
                         // on.
                         Process.Start(autoUpdate ? new ProcessStartInfo(atualizador, "-a") : new ProcessStartInfo(atualizador));
 
+                        Environment.Exit(0);
                         return false;
                     }
                     else
@@ -226,6 +232,7 @@ namespace PDV
                 else
                 {
                     MessageBox.Show("O sistema será encerrado!");
+                    Environment.Exit(0);
                     return false;
                 }
             }
