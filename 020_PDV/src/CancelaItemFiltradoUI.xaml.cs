@@ -75,6 +75,7 @@ namespace PDV
             }
             catch (Exception ex)
             {
+                cancelaTodos = false;
                 MessageBox.Show(ex.getExceptionMessage());
             }
         }
