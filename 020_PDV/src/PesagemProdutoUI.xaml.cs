@@ -76,7 +76,7 @@ namespace PDV {
         }
 
         public Task callInitialTask() {
-            skipKeyUp = false;//backup skip in case of error
+            if (!Keyboard.IsKeyDown(Key.Return)) skipKeyUp = false;//backup skip in case of error
             // Returns the read already in progress, so a repeated call does not open a second read
             // on the scale.
             if(initialTask != null) return initialTask;
