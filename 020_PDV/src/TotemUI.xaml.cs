@@ -111,9 +111,12 @@ namespace PDV {
         /// </summary>
         private void startTimerResetBusca() {
             timerResetBusca.Stop();
+            timerResetBusca.Tick -= timerResetBuscaTick;
             timerResetBusca.Tick += timerResetBuscaTick;
-            timerResetBusca.Interval = new TimeSpan(0, 0, tempoOciosidade);
-            if (tempoOciosidade.isGreaterThanZero()) timerResetBusca.Start();
+            if (tempoOciosidade.isGreaterThanZero()) {
+                timerResetBusca.Interval = new TimeSpan(0, 0, tempoOciosidade);
+                timerResetBusca.Start();
+            }
         }
 
         /// <summary>
@@ -166,7 +169,8 @@ namespace PDV {
                 } else focusAndSelectCodigo();
             } catch (Exception e) {
                 focusAndSelectCodigo();
-                vendaUI.mensagemPdv(e.getExceptionMessage(), "", MessageBoxImage.Hand, true);
+                if (vendaUI != null) vendaUI.mensagemPdv(e.getExceptionMessage(), "", MessageBoxImage.Hand, true);
+                else MessageBox.Show(e.getExceptionMessage(), "", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 
