@@ -421,7 +421,7 @@ namespace PDV
 
         private void btnGridExceptionOk_MouseUP(object sender, MouseButtonEventArgs e)
         {
-            if (e.LeftButton.Equals(MouseButtonState.Pressed))
+            if (e.ChangedButton == MouseButton.Left)
                 fecharGridExcpetion();
         }
 
