@@ -258,6 +258,11 @@ namespace PDV
 
                         prodSel = ProdutoBLL.getAllCodigoForMovimento(strProdCodigo);
                     }
+                    else
+                    {
+                        strProdCodigo = itemOfStrings;
+                        prodSel = ProdutoBLL.getAllCodigoForMovimento(strProdCodigo);
+                    }
 
                     if (string.IsNullOrEmpty(prodSel.Codigo))
                     {
