@@ -692,10 +692,10 @@ namespace PDV
             // The tax-number prompt runs only for sales not yet effective, and only when the
             // number is mandatory or driver and vehicle data are required.
             if (selObject.isNotEfetivado() && (verificaCPFObrigatorio() || Login.get.PDV.Solicita_Dados_Condutor_E_Veiculo))
-                callSolicitaCpfUI();
+                callSolicitaCpfUI(rethrow: true);
         }
 
-        public void callSolicitaCpfUI(bool showObs = false)
+        public void callSolicitaCpfUI(bool showObs = false, bool rethrow = false)
             {
             try
             {
@@ -717,9 +717,11 @@ namespace PDV
                     callGravar(false);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                throw;
+                // The payment paths call through solicitaCPF and must stop on a failure.
+                if (rethrow) throw;
+                mensagemPdv(ex.getExceptionMessage(), "", MessageBoxImage.Error, true);
             }
         }
 
