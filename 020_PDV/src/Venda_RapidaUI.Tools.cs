@@ -301,7 +301,7 @@ namespace PDV
 
         private void gerarCreditoCliente(Funcionario func, decimal valor)
         {
-            CommonBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, Tipo.PDV, func);
+            if (!CommonBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, Tipo.PDV, func)) throw new ExceptionFP("Funcionário sem permissão para gerar crédito ao cliente.");
 
             Entity.Financeiro_Caixa_Mov movCx = Login.get.CaixaMov;
 
@@ -481,7 +481,7 @@ namespace PDV
                         try
                         {
                             // Passing validarPermissao as false skips the check; the batch cancel
-                            // above uses this for every item after the first. An ExceptionFP from
+                            // above uses this for later items once the first is removed. An ExceptionFP from
                             // this block falls back to the supervisor password prompt.
                             if (validarPermissao) CommonBLL.valPermissao(Tela.Excluir_Ultimo_Produto_PDV, Tipo.PDV);
                             callRemoveItem(linha, Tela.Excluir_Ultimo_Produto_PDV, Login.get.User, obs, motivoIde);
@@ -586,13 +586,13 @@ namespace PDV
                                 {
                                     // Each item is looked up again by Ide because removing a line
                                     // renumbers the rest, so line numbers read before the loop
-                                    // would go stale. The permission flag is true only for the
-                                    // first item, so the permission check runs once for the whole
-                                    // batch.
+                                    // would go stale. The permission check is skipped for later
+                                    // items only once the first item has actually been removed.
                                     movimentoToCancelByCodigo.ForEach(i => executaCancelamentoItem(movimento.ProdutosOnlyEntradaSaida.Where(j => j.Ide.Equals(i.Ide)).FirstOrDefault().Linha,
                                                                                                    itemFiltradoUI.MotivoCancelamento.Ide,
                                                                                                    itemFiltradoUI.Obs,
-                                                                                                   i.Ide.Equals(movimentoToCancelByCodigo.FirstOrDefault().Ide)));
+                                                                                                   i.Ide.Equals(movimentoToCancelByCodigo.FirstOrDefault().Ide) ||
+                                                                                                   movimento.ProdutosOnlyEntradaSaida.Any(j => j.Ide.Equals(movimentoToCancelByCodigo.FirstOrDefault().Ide))));
                                 }
                                 else executaCancelamentoItem(itemFiltradoUI.linha, itemFiltradoUI.MotivoCancelamento.Ide, itemFiltradoUI.Obs);
                             }
