@@ -571,7 +571,7 @@ namespace PDV {
             fillOperacao(TIPO_BUSCA_OPERACAO.OPERACAO_RETORNO_RESERVA);
         }
         private void txtOperacaoBaixaReserva_LostFocus(object sender, RoutedEventArgs e) {
-            ((Saida_Config)Login.get.PDV).OperacaoBaixaReserva = OperacaoBLL.get(txtOperacaoBaixaReserva.getIntValue(), Operacao.ENTRADA_SAIDA.Saída);
+            Login.get.PDV.OperacaoBaixaReservaPDV = OperacaoBLL.get(txtOperacaoBaixaReserva.getIntValue(), Operacao.ENTRADA_SAIDA.Saída);
             fillOperacao(TIPO_BUSCA_OPERACAO.OPERACAO_BAIXA_RESERVA);
         }
 
@@ -970,7 +970,6 @@ namespace PDV {
                 fillAreaImpressao();
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message);
-                throw;
             }
         }
 
