@@ -354,7 +354,7 @@ namespace PDV
                 e.Handled = true;
                 callReimprimirTef();
             }
-            else if (e.SystemKey == Key.A && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
+            else if (e.Key == Key.A && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
                  & e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))
             {  // Alt+Ctrl+A            
                 // Reached only because the plain Alt+A branch above demands Alt alone. With Ctrl
