@@ -16,7 +16,17 @@ namespace ProgramaBackup
         {
             // Waiting up to two seconds lets a closing instance release the mutex before this one
             // gives up.
-            if (mutex.WaitOne(TimeSpan.FromSeconds(2), true))
+            bool acquired;
+            try
+            {
+                acquired = mutex.WaitOne(TimeSpan.FromSeconds(2), true);
+            }
+            catch (System.Threading.AbandonedMutexException)
+            {
+                // The previous owner exited without releasing it; ownership passes to this instance.
+                acquired = true;
+            }
+            if (acquired)
             {
                 ApplicationThemeHelper.UpdateApplicationThemeName();
             }
