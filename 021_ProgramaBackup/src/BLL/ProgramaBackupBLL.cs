@@ -113,7 +113,8 @@ namespace ProgramaBackup.BLL
             svrConn.KillAllProcesses(restore.Database);
 
             Database db = svrConn.Databases[restore.Database];
-            db.DatabaseOptions.UserAccess = DatabaseUserAccess.Single;
+            if (db != null)
+                db.DatabaseOptions.UserAccess = DatabaseUserAccess.Single;
             restore.SqlRestore(svrConn);
             // The database object is fetched again after the restore before bringing it online.
             db = svrConn.Databases[restore.Database];
