@@ -64,6 +64,8 @@ namespace SPED
 
         private Entity.Configs.SPED_Config config = new Entity.Configs.SPED_Config();
 
+        private bool saveFailed;
+
         public SpedFieldConfigUI(DateTime dataIN, DateTime dataFN)
         {
             // The range is fixed for the lifetime of the window. Querying, saving and applying all
@@ -138,6 +140,7 @@ namespace SPED
 
         private void saveConfigSped()
         {
+            this.saveFailed = false;
             try
             {
                 this.createAllConfigFields();
@@ -152,6 +155,7 @@ namespace SPED
                 // Saving and applying share one handler. The error text goes to the status bar,
                 // and nothing after the failing step runs.
                 this.bStatus.Content = ex.getExceptionMessage();
+                this.saveFailed = true;
             }
         }
 
@@ -159,11 +163,11 @@ namespace SPED
         {
             if (MessageBox.Show("As configurações serão salvas e aplicadas nos registros entre " + this.periodo.StartDate.toStringOrEmpty() + " e " + this.periodo.EndDate.toStringOrEmpty() + ". Este processo é irreversível, tem certeza que deseja prosseguir?", "ATENÇÃO!", MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Exclamation).Equals(MessageBoxResult.OK))
             {
-                // The window closes after the attempt even when saveConfigSped reported an error
-                // in the status bar.
+                // The window stays open when saveConfigSped reported an error in the status bar.
                 this.saveConfigSped();
 
-                this.Close();
+                if (!this.saveFailed)
+                    this.Close();
             }
         }
 
@@ -233,8 +237,8 @@ namespace SPED
         /// <summary>
         /// Merges one grid row into the saved list. If the list holds the reverse pair, it is
         /// turned around in place: a saved 5102→5405 becomes 5405→5102 when the row maps 5405 to
-        /// 5102. An exact duplicate is ignored. Anything else is appended, so the same From can
-        /// appear with two different To values.
+        /// 5102. Otherwise entries with the same From and another To are removed, and the row is
+        /// appended unless an exact duplicate is already present.
         /// </summary>
         private void changeConfiguracaoSalva(FromToCollection obj, FromToCollection fromTo, List<FromToCollection> lo, ObservableCollection<FromToCollection> query)
         {
@@ -247,8 +251,12 @@ namespace SPED
                 obj.From = fromTo.From;
                 obj.To = fromTo.To;
             }
-            else if (!lo.Any(l => l.From.Equals(fromTo.From) && l.To.Equals(fromTo.To)))
-                lo.Add(fromTo);
+            else
+            {
+                lo.RemoveAll(l => l.From.Equals(fromTo.From) && !l.To.Equals(fromTo.To));
+                if (!lo.Any(l => l.From.Equals(fromTo.From) && l.To.Equals(fromTo.To)))
+                    lo.Add(fromTo);
+            }
         }
 
         #endregion CreateConfigFields
