@@ -167,7 +167,8 @@ namespace BLL
             // The next Codigo is read just before the insert, so two migrations running together
             // could pick the same number.
             string sqlIns = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'Permissao_Grupo') " +
-                            "BEGIN INSERT INTO Permissao_Grupo (Ide, Codigo, Nome, Superusuario, Padrao, Data_Alteracao, Status, Acessa_Todas_Filiais) VALUES " +
+                            "BEGIN IF NOT EXISTS(SELECT * FROM Permissao_Grupo WHERE Nome = 'Permissões funcionário " + selObj.Codigo.ToString() + "') " +
+                            "INSERT INTO Permissao_Grupo (Ide, Codigo, Nome, Superusuario, Padrao, Data_Alteracao, Status, Acessa_Todas_Filiais) VALUES " +
                             "(NEWID(), " + getLastCodigoPermissaoGrupo().ToString() + ", 'Permissões funcionário " + selObj.Codigo.ToString() + "', 'False', 'False', SYSDATETIME(), 0, '" + selObj.Acessa_Todas_Filiais.ToString() + "') " +
                             "END";
             // The group must exist before the child rows, because its Ide is read back by name and
