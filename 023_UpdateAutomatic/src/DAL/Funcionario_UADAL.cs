@@ -123,15 +123,14 @@ namespace DAL
 
                         FuncionarioPermissao obj = new FuncionarioPermissao();
 
-                        // Unlike the employee query, GetOrdinal is called without a hasColumn
-                        // check. If any of these columns is missing, an exception is thrown before
-                        // fillPermissoes can skip it.
-                        fp_PermissaoID = dr.GetOrdinal("PermissaoID");
-                        fp_Acessar = dr.GetOrdinal("Acessar");
-                        fp_Gravar = dr.GetOrdinal("Gravar");
-                        fp_Apagar = dr.GetOrdinal("Apagar");
-                        fp_Permitir = dr.GetOrdinal("Permitir");
-                        fp_Funcionario__Ide = dr.GetOrdinal("Funcionario__Ide");
+                        // As in the employee query, GetOrdinal is called only after a hasColumn
+                        // check, so fillPermissoes can skip any column that is missing.
+                        if (dr.hasColumn("PermissaoID")) fp_PermissaoID = dr.GetOrdinal("PermissaoID");
+                        if (dr.hasColumn("Acessar")) fp_Acessar = dr.GetOrdinal("Acessar");
+                        if (dr.hasColumn("Gravar")) fp_Gravar = dr.GetOrdinal("Gravar");
+                        if (dr.hasColumn("Apagar")) fp_Apagar = dr.GetOrdinal("Apagar");
+                        if (dr.hasColumn("Permitir")) fp_Permitir = dr.GetOrdinal("Permitir");
+                        if (dr.hasColumn("Funcionario__Ide")) fp_Funcionario__Ide = dr.GetOrdinal("Funcionario__Ide");
 
                         obj = fillPermissoes(dr);
                         list.Add(obj);
@@ -199,11 +198,11 @@ namespace DAL
 
                         Funcionario_Operacao obj = new Funcionario_Operacao();
 
-                        // GetOrdinal throws if the column is missing, despite the hasColumn checks
-                        // inside the fill method.
-                        fo_Operacao__Codigo = dr.GetOrdinal("Operacao__Codigo");
-                        fo_Status = dr.GetOrdinal("Status");
-                        fo_Funcionario__Ide = dr.GetOrdinal("Funcionario__Ide");
+                        // GetOrdinal is called only for existing columns, matching the hasColumn
+                        // checks inside the fill method.
+                        if (dr.hasColumn("Operacao__Codigo")) fo_Operacao__Codigo = dr.GetOrdinal("Operacao__Codigo");
+                        if (dr.hasColumn("Status")) fo_Status = dr.GetOrdinal("Status");
+                        if (dr.hasColumn("Funcionario__Ide")) fo_Funcionario__Ide = dr.GetOrdinal("Funcionario__Ide");
 
                         obj = fillPermissoesOperacao(dr);
                         list.Add(obj);
@@ -268,11 +267,11 @@ namespace DAL
 
                         Funcionario_Filial obj = new Funcionario_Filial();
 
-                        // GetOrdinal throws if the column is missing, despite the hasColumn checks
-                        // inside the fill method.
-                        ff_Filial__Codigo = dr.GetOrdinal("Filial__Codigo");
-                        ff_Apenas_Relatorio = dr.GetOrdinal("Apenas_Relatorio");
-                        ff_Status = dr.GetOrdinal("Status");
+                        // GetOrdinal is called only for existing columns, matching the hasColumn
+                        // checks inside the fill method.
+                        if (dr.hasColumn("Filial__Codigo")) ff_Filial__Codigo = dr.GetOrdinal("Filial__Codigo");
+                        if (dr.hasColumn("Apenas_Relatorio")) ff_Apenas_Relatorio = dr.GetOrdinal("Apenas_Relatorio");
+                        if (dr.hasColumn("Status")) ff_Status = dr.GetOrdinal("Status");
 
                         obj = fillPermissoesFilial(dr);
                         list.Add(obj);
