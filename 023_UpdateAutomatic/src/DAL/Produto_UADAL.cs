@@ -70,7 +70,8 @@ namespace DAL
             {
                 try
                 {
-                    // The IF EXISTS guard keeps the query valid on databases without the unit
+                    // The IF EXISTS guard, with the SELECT run as dynamic SQL so it is compiled only
+                    // when the columns exist, keeps the query valid on databases without the unit
                     // column: the batch then returns no result set and the loop below reads
                     // nothing.
                     string query =
@@ -80,15 +81,17 @@ namespace DAL
                                             TABLE_NAME = 'Produtos'
                                             AND (COLUMN_NAME = 'Unidade_Venda__Ide'))
                                             BEGIN
-                        SELECT Codigo, Unidade_Venda__Ide, (CASE WHEN EXISTS (SELECT *
+                        DECLARE @sql nvarchar(max);
+                        SET @sql = N'SELECT Codigo, Unidade_Venda__Ide, ' + (CASE WHEN EXISTS (SELECT *
                                                FROM INFORMATION_SCHEMA.COLUMNS
                                                WHERE TABLE_NAME = 'Produtos' and
                                                      COLUMN_NAME = 'Unidade_Venda'
                                               )
-                                  THEN 'Unidade_Venda'
-                                  ELSE ''' AS Unidade_Venda'
-                             END) 
-                            FROM Produtos WHERE (Unidade_Venda__Ide = @Unidade_Venda__Ide)
+                                  THEN N'Unidade_Venda'
+                                  ELSE N''''''
+                             END)
+                            + N' AS Unidade_Venda FROM Produtos WHERE (Unidade_Venda__Ide = @Unidade_Venda__Ide)';
+                        EXEC sp_executesql @sql, N'@Unidade_Venda__Ide uniqueidentifier', @Unidade_Venda__Ide;
                                             END";               
 
                     SqlCommand cmd = new SqlCommand(query, con);
@@ -101,7 +104,7 @@ namespace DAL
                         o.Codigo = dr.GetString(0).ToUpper();
                         o.Unidade.Ide = dr.GetGuid(1);
                         var values = dr[2];
-                        if (values != null)
+                        if (values != DBNull.Value)
                             o.Unidade.Unidade = dr.GetString(2);
                         lista.Add(o);
                     }
