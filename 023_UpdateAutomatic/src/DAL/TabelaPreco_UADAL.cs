@@ -77,7 +77,7 @@ namespace DAL
                         @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                                         TABLE_NAME = 'Tabela_Precos' AND COLUMN_NAME = 'Data_Alteracao')
                                         BEGIN
-                                        UPDATE TabelaPreco SET Nome = @Nome, 
+                                        UPDATE Tabela_Precos SET Nome = @Nome, 
                                             Custo = @Custo, Data_Alteracao = @Data_Alteracao 
                                         WHERE (Ide = @Ide)
                                         END",                                                 
@@ -106,7 +106,7 @@ namespace DAL
                     SqlCommand cmd = new SqlCommand(@"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                                         TABLE_NAME = 'Tabela_Precos' AND COLUMN_NAME = 'Data_Alteracao')
                                         BEGIN
-                                            SELECT Ide, Nome, Custo, Data_Alteracao FROM TabelaPreco WHERE Nome = @Nome
+                                            SELECT Ide, Nome, Custo, Data_Alteracao FROM Tabela_Precos WHERE Nome = @Nome
                                         END", con);
                     cmd.Parameters.AddWithValue("@Nome", nome);
                     con.Open();
