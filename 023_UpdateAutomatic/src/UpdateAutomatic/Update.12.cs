@@ -396,15 +396,16 @@ namespace UpdateAutomatic
                 // from characters 3 to 6, Modelo from 21 to 22, Serie from 23 to 25 and Numero
                 // from 26 to 34. For example, SUBSTRING(s, 26, 9) returns the nine characters
                 // starting at the 26th. Serie and Numero are INT columns, so those pieces must
-                // convert to numbers. The INNER JOIN copies only movements whose Cli_For__Ide
-                // matches a Cli_For row. Empty references are skipped. NOT IN skips movements that
-                // already have a row, so a rerun adds no duplicates. Tipo is always 1, UF is
-                // always empty, and TokenBridge is the all-zero identifier.
+                // convert to numbers. The LEFT JOIN also copies movements whose Cli_For__Ide
+                // matches no Cli_For row, with empty CNPJ and Inscricao. Empty references are
+                // skipped. NOT IN skips movements that already have a row, so a rerun adds no
+                // duplicates. Tipo is always 1, UF is always empty, and TokenBridge is the
+                // all-zero identifier.
                 commandText = @"INSERT INTO MovimentoDocumentoReferenciado(Ide, Movimento__Ide, Tipo, ChaveAcesso, UF, AnoMes, CNPJ, Inscricao, Modelo, Serie, Numero, FunRural, OrdemECF, COO, TokenBridge, DataAlteracao, Status) 
-                                    SELECT NEWID(), Movimento.Ide, 1, Movimento.Doc_Referenciado, '', SUBSTRING(Movimento.Doc_Referenciado, 3, 4), Cli_For.CNPJ,
-                                        Cli_For.Inscricao, SUBSTRING(Movimento.Doc_Referenciado, 21, 2), SUBSTRING(Movimento.Doc_Referenciado, 23, 3), 
+                                    SELECT NEWID(), Movimento.Ide, 1, Movimento.Doc_Referenciado, '', SUBSTRING(Movimento.Doc_Referenciado, 3, 4), ISNULL(Cli_For.CNPJ, ''),
+                                        ISNULL(Cli_For.Inscricao, ''), SUBSTRING(Movimento.Doc_Referenciado, 21, 2), SUBSTRING(Movimento.Doc_Referenciado, 23, 3), 
                                         SUBSTRING(Movimento.Doc_Referenciado, 26, 9), 0, 0, 0, CAST(CAST(0 AS BINARY) AS UNIQUEIDENTIFIER), GETDATE(), 0
-                                    FROM Movimento INNER JOIN Cli_For ON Movimento.Cli_For__Ide = Cli_For.Ide
+                                    FROM Movimento LEFT JOIN Cli_For ON Movimento.Cli_For__Ide = Cli_For.Ide
                                     WHERE Movimento.Doc_Referenciado <> '' AND Movimento.Ide NOT IN (SELECT Movimento__Ide FROM MovimentoDocumentoReferenciado)";
                 BLL.AtualizaBancoBLL.runCommandDB(commandText);
                 // The column is dropped only after the INSERT has copied its values.
