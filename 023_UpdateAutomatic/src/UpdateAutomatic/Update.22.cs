@@ -237,7 +237,8 @@ namespace UpdateAutomatic
             AtualizaBancoBLL.dropPrimaryKey("ClasseImpostoOperacao", "Ide");
             // REPLACE turns the all-zero template into a LIKE pattern of 36 positions. Each hex
             // digit becomes [0-9a-fA-F] and the dashes stay in place. Any Ide not in that text
-            // shape gets a new NEWID(); values already shaped like a GUID are kept. After this,
+            // shape gets a GUID taken from an MD5 hash of its old text, so the same text always
+            // gives the same GUID; values already shaped like a GUID are kept. After this,
             // the conversion to uniqueidentifier below cannot fail on bad text. The UPDATE sits
             // inside EXEC so that the batch still compiles when the Ide column is absent.
             sqlCmd = @"IF EXISTS(
@@ -246,7 +247,7 @@ namespace UpdateAutomatic
                             AND COLUMN_NAME = 'Ide')
                         BEGIN
                             EXEC ('UPDATE ClasseImpostoOperacao
-                                SET Ide = NEWID()
+                                SET Ide = CONVERT(uniqueidentifier, HASHBYTES(''MD5'', CAST(Ide AS NVARCHAR(4000))))
                                 WHERE (Ide NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]''))')
                         END";
             AtualizaBancoBLL.runCommandDB(sqlCmd);
@@ -274,15 +275,15 @@ namespace UpdateAutomatic
             // change, because either column may be covered by the existing key.
             AtualizaBancoBLL.dropPrimaryKey("ClasseImpostoOperacaoUf", "ClasseImpostoOperacao__Ide");
             AtualizaBancoBLL.dropPrimaryKey("ClasseImpostoOperacaoUf", "UF");
-            // This uses the same shape test as for ClasseImpostoOperacao. NEWID() is evaluated per
-            // row, so each replaced value is a new GUID of its own.
+            // This uses the same shape test and the same hash as for ClasseImpostoOperacao, so each
+            // replaced value gets the same GUID as the Ide it refers to.
             sqlCmd = @"IF EXISTS(
                             SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                             TABLE_NAME = 'ClasseImpostoOperacaoUf' 
                             AND COLUMN_NAME = 'ClasseImpostoOperacao__Ide')
                         BEGIN
                             EXEC ('UPDATE ClasseImpostoOperacaoUf
-                                SET ClasseImpostoOperacao__Ide = NEWID()
+                                SET ClasseImpostoOperacao__Ide = CONVERT(uniqueidentifier, HASHBYTES(''MD5'', CAST(ClasseImpostoOperacao__Ide AS NVARCHAR(4000))))
                                 WHERE (ClasseImpostoOperacao__Ide NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]''))')
                         END";
             AtualizaBancoBLL.runCommandDB(sqlCmd);
