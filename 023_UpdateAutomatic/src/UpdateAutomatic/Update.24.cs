@@ -181,15 +181,14 @@ namespace UpdateAutomatic
                            OR mp.tipo = '" + 'A' + @"')";
             BLL.AtualizaBancoBLL.runCommandDB(strMigracao);
 
-            // Desefetivado_Estoque_Por is filled from the movement's Efetivado_Estoque_Por__Ide
-            // column, the same source the posting step uses, so both Por columns of a line end up
-            // with the same value. This runs after the posting copy but touches only
-            // Desefetivado_* columns, so the two updates can be swapped without either one
-            // changing the other's result.
+            // Desefetivado_Estoque_Por is filled from the movement's Desefetivado_Por__Ide
+            // column, so each Por column of a line keeps its own user. This runs after the
+            // posting copy but touches only Desefetivado_* columns, so the two updates can be
+            // swapped without either one changing the other's result.
             strMigracao = @"UPDATE mp
                          SET mp.Desefetivado_Estoque = m.Desefetivado,
                              mp.Desefetivado_Estoque_Data = m.Desefetivado_Data,
-                             mp.Desefetivado_Estoque_Por = m.Efetivado_Estoque_Por__Ide,
+                             mp.Desefetivado_Estoque_Por = m.Desefetivado_Por__Ide,
                              mp.Desefetivado_Estoque_Machine_Name = m.Desefetivado_Machine_Name,
                              mp.Desefetivado_Estoque_Machine_Mac = m.Desefetivado_Machine_Mac,
                              mp.Desefetivado_Estoque_Versao = m.Desefetivado_Versao
