@@ -15,8 +15,9 @@ namespace UpdateAutomatic
             // The guard lets this step run again without error: if the column already exists,
             // nothing is altered. DEFAULT(0) fills existing rows, so current payment methods start
             // with Inativo = 0.
-            commandtext = @"IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE
-                            (TABLE_NAME = 'Formas_Pagamento' OR TABLE_NAME = 'FormaPagamento')
+            commandtext = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'Formas_Pagamento')
+                            AND NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE
+                            TABLE_NAME = 'Formas_Pagamento'
                             AND COLUMN_NAME = 'Inativo')
                         BEGIN
                             ALTER TABLE Formas_Pagamento ADD Inativo BIT NOT NULL DEFAULT(0)
