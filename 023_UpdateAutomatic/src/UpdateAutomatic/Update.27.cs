@@ -602,7 +602,7 @@ namespace UpdateAutomatic
             cmdSQL = @"UPDATE Delivery SET 
                         Retorno_Por__Ide = Funcionario.Ide
                         FROM Delivery, Funcionario
-                        WHERE Funcionario.Codigo = Delivery.Entregador__Codigo AND 
+                        WHERE Funcionario.Codigo = Delivery.Retorno_Por AND 
                               Delivery.Retorno_Por__Ide = CAST(0x0 AS UNIQUEIDENTIFIER)";
             BLL.AtualizaBancoBLL.runCommandDB(cmdSQL);
 
