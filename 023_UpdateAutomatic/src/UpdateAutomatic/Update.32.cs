@@ -43,12 +43,75 @@ namespace UpdateAutomatic
 
         /// <summary>
         /// Moves the bank-wallet fields out of Conta_Corrente into their own table
-        /// ContaBancariaCarteira and repoints the financial tables to a wallet Ide. The drops run
-        /// before the new table and columns are created.
+        /// ContaBancariaCarteira and repoints the financial tables to a wallet Ide. The new table is
+        /// created and filled from Conta_Corrente before the drops run; the new columns follow.
         /// </summary>
         public static void upVersion127()
         {
             string sqlcommand = string.Empty;
+
+            UpdateAutomaticUI.logHistory.Add("          > Criando tabela de Carteiras Bancarias");
+            UpdateAutomaticUI.updateLog();
+            // Creation is skipped if either ContaBancariaCarteira or Conta_Corrente_Carteira
+            // already exists, so only one of the two names is ever created by this step.
+            sqlcommand =
+                @"IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.TABLES 
+                        WHERE TABLE_NAME = 'ContaBancariaCarteira' OR TABLE_NAME = 'Conta_Corrente_Carteira')
+                        BEGIN
+                        CREATE TABLE [dbo].[ContaBancariaCarteira](
+                            [Ide] [uniqueidentifier] NOT NULL,
+                            [Codigo] [int] NOT NULL UNIQUE CLUSTERED,
+                            [Conta_Corrente__Ide] [uniqueidentifier] NOT NULL,
+                            [Carteira] [varchar](6) NOT NULL,
+                            [CarteiraVariacao] [varchar](6) NOT NULL,
+                            [CarteiraRemessa] [varchar](6) NOT NULL,
+                            [Cod_Transmissao] [varchar](20) NOT NULL,
+                            [Convenio] [varchar](10) NOT NULL,
+                            [Convenio_Digito] [varchar](2) NOT NULL,
+                            [Cedente] [varchar](10) NOT NULL,
+                            [Ultima_Remessa] [int] NOT NULL,
+                            [Nosso_Numero] [varchar](15) NOT NULL,
+                            [CCM] [varchar](10) NOT NULL,
+                            [Mensagem_Boleto1] [varchar](50) NOT NULL,
+                            [Mensagem_Boleto2] [varchar](50) NOT NULL,
+                            [Mensagem_Boleto3] [varchar](50) NOT NULL,
+                            [Inativo] [bit] NOT NULL,
+                            [Status] [int] NOT NULL DEFAULT(0),
+                            [Data_Alteracao] [datetime] NOT NULL,
+                         CONSTRAINT [PK_Conta_Corrente_Carteira] PRIMARY KEY NONCLUSTERED 
+                        (
+                            [Ide] ASC
+                        )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+                        ) ON [PRIMARY]
+                        END";
+            AtualizaBancoBLL.runCommandDB(sqlcommand);
+
+            UpdateAutomaticUI.logHistory.Add("          > Copiando carteiras de Conta Corrente");
+            UpdateAutomaticUI.updateLog();
+            sqlcommand =
+                @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'ContaBancariaCarteira')
+                        AND (SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE
+                            TABLE_NAME = 'Conta_Corrente'
+                            AND COLUMN_NAME IN ('Carteira', 'CarteiraRemessa', 'Cod_Transmissao', 'Convenio', 'Cedente', 'Ultima_Remessa', 'Nosso_Numero', 'CCM', 'Mensagem_Boleto1', 'Mensagem_Boleto2', 'Mensagem_Boleto3')) = 11
+                        BEGIN
+                            EXEC('INSERT INTO ContaBancariaCarteira (Ide, Codigo, Conta_Corrente__Ide, Carteira, CarteiraVariacao, CarteiraRemessa, Cod_Transmissao, Convenio, Convenio_Digito, Cedente, Ultima_Remessa, Nosso_Numero, CCM, Mensagem_Boleto1, Mensagem_Boleto2, Mensagem_Boleto3, Inativo, Status, Data_Alteracao)
+                                SELECT NEWID(), (SELECT ISNULL(MAX(Codigo), 0) FROM ContaBancariaCarteira) + ROW_NUMBER() OVER (ORDER BY cc.Ide), cc.Ide,
+                                    ISNULL(CAST(cc.Carteira AS VARCHAR(6)), ''''), '''',
+                                    ISNULL(CAST(cc.CarteiraRemessa AS VARCHAR(6)), ''''),
+                                    ISNULL(CAST(cc.Cod_Transmissao AS VARCHAR(20)), ''''),
+                                    ISNULL(CAST(cc.Convenio AS VARCHAR(10)), ''''), '''',
+                                    ISNULL(CAST(cc.Cedente AS VARCHAR(10)), ''''),
+                                    ISNULL(CAST(cc.Ultima_Remessa AS INT), 0),
+                                    ISNULL(CAST(cc.Nosso_Numero AS VARCHAR(15)), ''''),
+                                    ISNULL(CAST(cc.CCM AS VARCHAR(10)), ''''),
+                                    ISNULL(CAST(cc.Mensagem_Boleto1 AS VARCHAR(50)), ''''),
+                                    ISNULL(CAST(cc.Mensagem_Boleto2 AS VARCHAR(50)), ''''),
+                                    ISNULL(CAST(cc.Mensagem_Boleto3 AS VARCHAR(50)), ''''),
+                                    0, 0, GETDATE()
+                                FROM Conta_Corrente cc
+                                WHERE cc.Carteira <> '''' AND NOT EXISTS (SELECT 1 FROM ContaBancariaCarteira cbc WHERE cbc.Conta_Corrente__Ide = cc.Ide)')
+                        END";
+            AtualizaBancoBLL.runCommandDB(sqlcommand);
 
             UpdateAutomaticUI.logHistory.Add("          > Removendo campos de Conta Corrente");
             UpdateAutomaticUI.updateLog();
@@ -175,42 +238,6 @@ namespace UpdateAutomatic
                             AND COLUMN_NAME = 'Status') OR TABLE_NAME = 'ContaBancaria')
                         BEGIN
                             ALTER TABLE Conta_Corrente ADD Status INT NOT NULL DEFAULT(0)
-                        END";
-            AtualizaBancoBLL.runCommandDB(sqlcommand);
-
-            UpdateAutomaticUI.logHistory.Add("          > Criando tabela de Carteiras Bancarias");
-            UpdateAutomaticUI.updateLog();
-            // Creation is skipped if either ContaBancariaCarteira or Conta_Corrente_Carteira
-            // already exists, so only one of the two names is ever created by this step.
-            sqlcommand =
-                @"IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.TABLES 
-                        WHERE TABLE_NAME = 'ContaBancariaCarteira' OR TABLE_NAME = 'Conta_Corrente_Carteira')
-                        BEGIN
-                        CREATE TABLE [dbo].[ContaBancariaCarteira](
-                            [Ide] [uniqueidentifier] NOT NULL,
-                            [Codigo] [int] NOT NULL UNIQUE CLUSTERED,
-                            [Conta_Corrente__Ide] [uniqueidentifier] NOT NULL,
-                            [Carteira] [varchar](6) NOT NULL,
-                            [CarteiraVariacao] [varchar](6) NOT NULL,
-                            [CarteiraRemessa] [varchar](6) NOT NULL,
-                            [Cod_Transmissao] [varchar](20) NOT NULL,
-                            [Convenio] [varchar](10) NOT NULL,
-                            [Convenio_Digito] [varchar](2) NOT NULL,
-                            [Cedente] [varchar](10) NOT NULL,
-                            [Ultima_Remessa] [int] NOT NULL,
-                            [Nosso_Numero] [varchar](15) NOT NULL,
-                            [CCM] [varchar](10) NOT NULL,
-                            [Mensagem_Boleto1] [varchar](50) NOT NULL,
-                            [Mensagem_Boleto2] [varchar](50) NOT NULL,
-                            [Mensagem_Boleto3] [varchar](50) NOT NULL,
-                            [Inativo] [bit] NOT NULL,
-                            [Status] [int] NOT NULL DEFAULT(0),
-                            [Data_Alteracao] [datetime] NOT NULL,
-                         CONSTRAINT [PK_Conta_Corrente_Carteira] PRIMARY KEY NONCLUSTERED 
-                        (
-                            [Ide] ASC
-                        )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
-                        ) ON [PRIMARY]
                         END";
             AtualizaBancoBLL.runCommandDB(sqlcommand);
 
