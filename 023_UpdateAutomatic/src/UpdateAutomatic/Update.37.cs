@@ -452,15 +452,16 @@ namespace UpdateAutomatic
             #region Atualiza Unidade
             UpdateAutomaticUI.logHistory.Add("          > Migrando unidades");
             UpdateAutomaticUI.updateLog();
-            // This runs after the column is added, so the IF EXISTS check passes on a normal run.
+            // Products whose unit text names a unit get that unit; the others keep the empty Ide and
+            // are mapped below. The UPDATE runs through EXEC so the batch compiles without Unidade_Venda.
             command = @"IF EXISTS(
                         SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                         TABLE_NAME = 'Produtos'
-                        AND (COLUMN_NAME = 'Unidade_Venda__Ide'))
+                        AND (COLUMN_NAME = 'Unidade_Venda'))
                         BEGIN
 
-                        UPDATE Produtos SET Unidade_Venda__Ide = (SELECT Ide FROM Unidades WHERE Unidade = 'UNID')
-                        WHERE UPPER(Produtos.Unidade_Venda__Ide) NOT IN (SELECT UPPER(Unidade) FROM Unidades)
+                        EXEC('UPDATE Produtos SET Unidade_Venda__Ide = Unidades.Ide FROM Produtos, Unidades
+                        WHERE UPPER(Produtos.Unidade_Venda) = UPPER(Unidades.Unidade) AND Produtos.Unidade_Venda__Ide = ''00000000-0000-0000-0000-000000000000''')
                         
                         END";
             AtualizaBancoBLL.runCommandDB(command);
