@@ -31,7 +31,7 @@ namespace UpdateAutomatic
                         BEGIN
                             EXEC ('UPDATE Financeiro_Caixa
                                     SET Identificador = NEWID()
-                                    WHERE (Identificador NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]''))')
+                                    WHERE (Identificador IS NULL OR Identificador NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]''))')
                         END";
             BLL.AtualizaBancoBLL.runCommandDB(query);
 
