@@ -250,7 +250,6 @@ namespace UpdateAutomatic
             UpdateAutomaticUI.logHistory.Add("          > Deletando campos na tabela Movimento Mesa");
             UpdateAutomaticUI.updateLog();
             sql = @"BEGIN
-                            USE MibeVio
 
                             DECLARE @df VARCHAR(50);
                             SET @df = (
@@ -280,7 +279,6 @@ namespace UpdateAutomatic
             // shown is still the Sequencia one.
             UpdateAutomaticUI.updateLog();
             sql = @"BEGIN
-                            USE MibeVio
 
                             DECLARE @df VARCHAR(50);
                             SET @df = (
