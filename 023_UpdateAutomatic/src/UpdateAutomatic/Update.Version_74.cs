@@ -68,8 +68,8 @@ namespace UpdateAutomatic
 
             UpdateAutomaticUI.logHistory.Add("          > Adicionando campo Ide nos Usuarios Ativos");
             UpdateAutomaticUI.updateLog();
-            // Every existing row gets the all-zero Ide default, so the clustered primary key below
-            // can only be created when the table has at most one row.
+            // Existing rows are given a distinct Ide before the clustered primary key below is
+            // created; the UPDATE runs through EXEC since the column is new to this batch.
             sSQLUpdate =
                     @"IF NOT EXISTS(
                         SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
@@ -77,6 +77,7 @@ namespace UpdateAutomatic
                         AND (COLUMN_NAME = 'Ide'))
                         BEGIN
                             ALTER TABLE Usuarios_Ativos ADD Ide uniqueidentifier NOT NULL DEFAULT ('00000000-0000-0000-0000-000000000000');
+                            EXEC('UPDATE dbo.Usuarios_Ativos SET Ide = NEWID()');
                             ALTER TABLE dbo.Usuarios_Ativos ADD CONSTRAINT
                             PK_Usuarios_Ativos PRIMARY KEY CLUSTERED (Ide) 
                             WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
