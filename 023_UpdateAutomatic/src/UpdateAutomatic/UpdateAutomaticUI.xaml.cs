@@ -46,6 +46,7 @@ namespace UpdateAutomatic
         static IProgress<int> progress = new Progress<int>();
 
         bool gerarBackup;
+        bool falhaAtualizacao;
 
         DispatcherTimer timer;
         /// <summary>
@@ -164,6 +165,7 @@ namespace UpdateAutomatic
             // Read here on the UI thread because asyncWork runs on a pool thread and sees only the
             // field. An indeterminate (null) checkbox means no backup.
             gerarBackup = chkEfetuarBackup.IsChecked != null && (Boolean)chkEfetuarBackup.IsChecked;
+            falhaAtualizacao = false;
 
             lblHistorico.Text = string.Empty;
             btnFixLog.Visibility = Visibility.Hidden;
@@ -246,10 +248,13 @@ namespace UpdateAutomatic
             }
             catch (ExceptionFP ex)
             {
+                falhaAtualizacao = true;
                 strStatus = "Erro: " + ex.getExceptionMessage();
+                logHistory.Add(Environment.NewLine + strStatus); updateLog();
             }
             catch (Exception ex)
             {
+                falhaAtualizacao = true;
                 // Matches SQL Server's English message text for the MibeVio database. Any other
                 // wording falls to the generic branch.
                 if (ex.getExceptionMessage().Contains("The transaction log for database 'MibeVio' is full due to 'ACTIVE_TRANSACTION'"))
@@ -308,7 +313,9 @@ namespace UpdateAutomatic
                 txtVersao.Text = Version_UABLL.getLastVersionDB.ToString();
 
 
-                logHistory.Add("***  Processo concluído com sucesso  ***"); updateLog();
+                if (!falhaAtualizacao)
+                    logHistory.Add("***  Processo concluído com sucesso  ***");
+                updateLog();
                 bStatus.Content = strStatusRodape;
 
             }
