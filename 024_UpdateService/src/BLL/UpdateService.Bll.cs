@@ -34,6 +34,8 @@ namespace UpdateService.BLL
 
         public static int EventID = 666;
         public static int timerHours = 3;
+
+        private static Boolean copySkipped = false;
         
         public static string BackupPath
         {
@@ -201,6 +203,7 @@ namespace UpdateService.BLL
         {
             log.WriteEntry("Efetuando cópia dos arquivos.\n\nOrigem: " + sourcePath + "\nDestino: " + destinationPath, EventLogEntryType.Information, EventID);
             string[] sourceFiles = Directory.GetFiles(sourcePath);
+            Directory.CreateDirectory(destinationPath);
             string[] destinationFiles = Directory.GetFiles(destinationPath, "*.exe");
             
             Boolean copy = true;
@@ -211,6 +214,7 @@ namespace UpdateService.BLL
                 if (Utilitaries.isProcessRunning(processName) && !processName.Equals(ProgramaBackupProcess) && !processName.Equals(UpdateServiceProcess) && !processName.Equals(PatrolProcess))
                 {
                     copy = false;
+                    copySkipped = true;
                     log.WriteEntry("Cópia dos arquivos não efetuada pois o processo " + processName + " está em execução.", EventLogEntryType.Warning, EventID);
                     return;
                 }
@@ -286,7 +290,10 @@ namespace UpdateService.BLL
         {
             if (checkUpdateVersion(log, sourcePath))
             {
+                copySkipped = false;
                 copyFilesRecurive(log, sourcePath, destinationPath);
+                if (copySkipped)
+                    return;
                 deleteTempPath(log, sourcePath);
                 string fileToDelete = Path.GetFullPath(sourcePath.Substring(0, sourcePath.LastIndexOf("\\")) + "\\" + sourcePath.Substring(sourcePath.LastIndexOf("\\") + 1) + ".zip");
                 if (File.Exists(fileToDelete))
