@@ -179,10 +179,10 @@ namespace MibeVio.Financeiro.CreditoUIs {
 
         private void biBuscaAvancada_ItemClick(object sender, ItemClickEventArgs e) {
             try {
-                // The filters are taken from the dialog however it closes, and the search reruns
-                // with them, so selCliente and selFilial must be set even when the user cancels.
+                // The filters are taken from the dialog only when it is confirmed, and the search
+                // reruns with them.
                 using (MibeVio.Financeiro.RecebiveisUIs.Recebiveis_SuperBuscaUI win = new RecebiveisUIs.Recebiveis_SuperBuscaUI(ideCliente, intFilial)) {
-                    win.ShowDialog();
+                    if (win.ShowDialog() != true) return;
                     ideCliente = win.selCliente.Ide;
                     intFilial = win.selFilial.Codigo;
                     callBuscar();

@@ -94,6 +94,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // A confirm with no branch chosen falls back to the logged-in user's branch, so
             // callers never receive branch code 0 after confirming.
             if (selFilial.Codigo == 0) selFilial = Login.get.Filial;
+            this.DialogResult = true;
             this.Close();
         }
 

@@ -356,12 +356,12 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 try
                 {
-                    // The dialog starts from the current advanced filters. After it closes,
-                    // whatever its selectors hold is copied back and a new search runs, however
-                    // the dialog was closed.
+                    // The dialog starts from the current advanced filters. When it is confirmed,
+                    // whatever its selectors hold is copied back and a new search runs.
                     using (var frm = new Recebiveis_SuperBuscaUI(ideCliente, intFilial, intPlano, numBoleto, intAdmCartao, intCaixa))
                     {
-                        frm.ShowDialog();
+                        if (frm.ShowDialog() != true)
+                            return;
 
                         ideCliente = frm.selCliente.Ide;
                         intFilial = frm.selFilial.Codigo;
