@@ -59,6 +59,7 @@ namespace MibeVio.Financeiro
 
         private void clearForm()
         {
+            selObject = new PlanoConta3();
             txtCodigo.EditValue = string.Empty;
             txtCodigo.IsEnabled = true;
 
