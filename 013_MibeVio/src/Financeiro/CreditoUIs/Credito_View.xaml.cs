@@ -162,11 +162,12 @@ namespace MibeVio.Financeiro.CreditoUIs {
                     fcVenc + " - " + clie + " - " + vlr, "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None);
 
                 // The log entry is written only after del returns; if del throws, the catch shows
-                // the message and nothing is logged. The grid source is not rebuilt here, so the
-                // removed row can stay visible until the next search.
+                // the message and nothing is logged. The grid is then reloaded so the removed row
+                // disappears.
                 if (result == MessageBoxResult.OK) {
                     Financeiro_ContaBLL.del(this.gridControl.getIdeFromSelectedItemAndValidateRow("Ide"));
                     LogBLL.save(Tipo.ApagaCadastro, Tela.Credito_Cliente.logApagou("Cliente: " + clie + " - Data: " + fcVenc + " - Valor: " + vlr + " - Ide: " + ide), Tela.Credito_Cliente);
+                    this.callBuscar();
                 }
             } catch (Exception ex) {
                 winPai.bResult.Content = (ex.getExceptionMessage());
