@@ -64,6 +64,12 @@ namespace Util.Tests
         }
 
         [Fact]
+        public void RandomNumberOfAWholeSecondDate()
+        {
+            Assert.Equal(2, new DateTime(2024, 1, 1, 10, 0, 0).generateRandomNumber());
+        }
+
+        [Fact]
         public void RangeBoundsAreExclusive()
         {
             var range = new DateRange(new DateTime(2024, 1, 1), new DateTime(2024, 1, 31));
@@ -80,6 +86,15 @@ namespace Util.Tests
             Assert.Equal(DateRangeConstant.END_DATE_INVALIDA, Assert.Throws<Exception>(() => new DateRange(DateTime.Today, default(DateTime)).isValid()).Message);
             Assert.Equal(DateRangeConstant.START_UPPER_END_DATE, Assert.Throws<Exception>(() => new DateRange(DateTime.Today, DateTime.Today.AddDays(-1)).isValid()).Message);
             Assert.Equal(IntRangeConstant.START_UPPER_END_INT, Assert.Throws<Exception>(() => new IntRange(5, 1).isValid()).Message);
+        }
+    }
+
+    public class EnumExtensionTests
+    {
+        [Fact]
+        public void CombinedFlagsGiveTheirNumber()
+        {
+            Assert.Equal(3, (System.IO.FileAttributes.ReadOnly | System.IO.FileAttributes.Hidden).toInt());
         }
     }
 
