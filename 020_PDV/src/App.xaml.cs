@@ -68,7 +68,14 @@ namespace PDV {
                 // Checked only when multiple instances are disabled. If this process created the
                 // mutex it already owns it and the wait returns at once. Otherwise it waits up to
                 // 2 seconds for the other instance.
-                if (!mutex.WaitOne(TimeSpan.FromSeconds(2), true))
+                bool acquired;
+                try {
+                    acquired = mutex.WaitOne(TimeSpan.FromSeconds(2), true);
+                } catch (AbandonedMutexException) {
+                    // The previous owner exited without releasing it; ownership passes to this instance.
+                    acquired = true;
+                }
+                if (!acquired)
                 {
 
                     StreamResourceInfo iconStream = Application.GetResourceStream(new Uri("pack://application:,,,/PDV;component/pdv.ico"));
