@@ -455,13 +455,10 @@ namespace UpdateAutomatic
             // SQL Server will not change the type of a column while a default constraint is bound
             // to it. The default created in version 19 has a system-generated name, so it is
             // looked up in sysobjects and dropped with dynamic SQL before qtdeEstimada becomes
-            // decimal(18,3). USE MibeVio switches the batch to that database, so this step always
-            // acts on MibeVio, whatever database the connection opened.
+            // decimal(18,3).
             sql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                             (TABLE_NAME = 'Produtos_Composicao'))
                         BEGIN
-
-                            USE MibeVio
 
                             DECLARE @df VARCHAR(50);
                             SET @df = (
