@@ -554,7 +554,6 @@ namespace UpdateAutomatic
             // table and column name and dropped through dynamic SQL. ALTER COLUMN refuses to
             // change the type while a default is still bound to the column.
             sql = @"BEGIN
-                            USE MibeVio
 
                             DECLARE @df VARCHAR(50);
                             SET @df = (
