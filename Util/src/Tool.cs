@@ -142,8 +142,8 @@ namespace Util
         private static bool validCPF(string val)
         {
             string cpf = val;
-            int[] numArray1 = new int[9] { 10, 9, 8, 7, 6, 5, 4, 3, 2 };
-            int[] numArray2 = new int[10] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 };
+            int[] pesosPrimeiroDigito = new int[9] { 10, 9, 8, 7, 6, 5, 4, 3, 2 };
+            int[] pesosSegundoDigito = new int[10] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 };
             cpf = cpf.Trim();
             cpf = cpf.Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty).Replace("_", string.Empty).Replace(",", string.Empty);
             // Short inputs such as a 10-digit number land here from valCPF_CNPJ and are rejected,
@@ -151,28 +151,28 @@ namespace Util
             if (cpf.Length != 11) 
                 return false;
 
-            string str1 = cpf.Substring(0, 9);
-            int num1 = 0;
+            string baseDigitos = cpf.Substring(0, 9);
+            int somaPrimeiroDigito = 0;
             for (int index = 0; index < 9; ++index)
-                num1 += int.Parse(str1[index].ToString()) * numArray1[index];
-            int num2 = num1 % 11;
-            if (num2 < 2)
-                num2 = 0;
+                somaPrimeiroDigito += int.Parse(baseDigitos[index].ToString()) * pesosPrimeiroDigito[index];
+            int primeiroDigito = somaPrimeiroDigito % 11;
+            if (primeiroDigito < 2)
+                primeiroDigito = 0;
             else
-                num2 = 11 - num2;
-            string str2 = num2.ToString();
+                primeiroDigito = 11 - primeiroDigito;
+            string primeiroDigitoTexto = primeiroDigito.ToString();
             // The second digit is weighted over the first nine digits plus the check digit just
             // computed, which is why the two steps cannot be reordered.
-            string str3 = str1 + str2;
-            int num3 = 0;
+            string baseComPrimeiroDigito = baseDigitos + primeiroDigitoTexto;
+            int somaSegundoDigito = 0;
             for (int index = 0; index < 10; ++index)
-                num3 += int.Parse(str3[index].ToString()) * numArray2[index];
-            int num4 = num3 % 11;
-            if (num4 < 2)
-                num4 = 0;
+                somaSegundoDigito += int.Parse(baseComPrimeiroDigito[index].ToString()) * pesosSegundoDigito[index];
+            int segundoDigito = somaSegundoDigito % 11;
+            if (segundoDigito < 2)
+                segundoDigito = 0;
             else
-                num4 = 11 - num4;
-            return cpf.EndsWith(str2 + num4.ToString());
+                segundoDigito = 11 - segundoDigito;
+            return cpf.EndsWith(primeiroDigitoTexto + segundoDigito.ToString());
         }
 
         /// <summary>
@@ -182,34 +182,34 @@ namespace Util
         private static bool validCNPJ(string val)
         {
             string cnpj = val;
-            int[] numArray1 = new int[12] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
-            int[] numArray2 = new int[13] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
+            int[] pesosPrimeiroDigito = new int[12] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
+            int[] pesosSegundoDigito = new int[13] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
             cnpj = cnpj.Trim();
             cnpj = cnpj.Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty).Replace("_", string.Empty).Replace(",", string.Empty);
             // Any length from 12 to 13 or above 14 reaches this method and fails here.
             if (cnpj.Length != 14) 
                 return false;
 
-            string str1 = cnpj.Substring(0, 12);
-            int num1 = 0;
+            string baseDigitos = cnpj.Substring(0, 12);
+            int somaPrimeiroDigito = 0;
             for (int index = 0; index < 12; ++index)
-                num1 += int.Parse(str1[index].ToString()) * numArray1[index];
-            int num2 = num1 % 11;
-            if (num2 < 2)
-                num2 = 0;
+                somaPrimeiroDigito += int.Parse(baseDigitos[index].ToString()) * pesosPrimeiroDigito[index];
+            int primeiroDigito = somaPrimeiroDigito % 11;
+            if (primeiroDigito < 2)
+                primeiroDigito = 0;
             else
-                num2 = 11 - num2;
-            string str2 = num2.ToString();
-            string str3 = str1 + str2;
-            int num3 = 0;
+                primeiroDigito = 11 - primeiroDigito;
+            string primeiroDigitoTexto = primeiroDigito.ToString();
+            string baseComPrimeiroDigito = baseDigitos + primeiroDigitoTexto;
+            int somaSegundoDigito = 0;
             for (int index = 0; index < 13; ++index)
-                num3 += int.Parse(str3[index].ToString()) * numArray2[index];
-            int num4 = num3 % 11;
-            if (num4 < 2)
-                num4 = 0;
+                somaSegundoDigito += int.Parse(baseComPrimeiroDigito[index].ToString()) * pesosSegundoDigito[index];
+            int segundoDigito = somaSegundoDigito % 11;
+            if (segundoDigito < 2)
+                segundoDigito = 0;
             else
-                num4 = 11 - num4;
-            return cnpj.EndsWith(str2 + num4.ToString());
+                segundoDigito = 11 - segundoDigito;
+            return cnpj.EndsWith(primeiroDigitoTexto + segundoDigito.ToString());
         }
 
         /// <summary>
