@@ -128,7 +128,7 @@ namespace Util
             // digit-by-digit checks run.
             if (!long.TryParse(str, out num))
                 return false;
-            if (((int)str.Length) < 12)
+            if (str.Length < 12)
                 return Tool.validCPF(str);
             else
                 return Tool.validCNPJ(str);
@@ -139,9 +139,8 @@ namespace Util
         /// and any other remainder gives 11 minus it. For 111444777 the sum is 162, 162 % 11 = 8,
         /// so the first digit is 3.
         /// </summary>
-        private static bool validCPF(string val)
+        private static bool validCPF(string cpf)
         {
-            string cpf = val;
             int[] pesosPrimeiroDigito = new int[9] { 10, 9, 8, 7, 6, 5, 4, 3, 2 };
             int[] pesosSegundoDigito = new int[10] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 2 };
             cpf = cpf.Trim();
@@ -179,9 +178,8 @@ namespace Util
         /// CNPJ check digits use the same mod-11 rule as CPF, but the weights restart at 9 after
         /// reaching 2 and the base is 12 digits.
         /// </summary>
-        private static bool validCNPJ(string val)
+        private static bool validCNPJ(string cnpj)
         {
-            string cnpj = val;
             int[] pesosPrimeiroDigito = new int[12] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
             int[] pesosSegundoDigito = new int[13] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 };
             cnpj = cnpj.Trim();
@@ -264,9 +262,8 @@ namespace Util
                     return string.Empty;
                 }
 
-                foreach (var o1 in lo)
+                foreach (var o in lo)
                 {
-                    object o = o1;
                     sb.AppendFormat("[{0}]{1}",Dump(o), symbol);
                 }
 
@@ -875,7 +872,6 @@ namespace Util
         {
             try
             {
-                string path = fullFileName;
                 FileVersionInfo info = FileVersionInfo.GetVersionInfo(fullFileName);
 
                 // Only major.minor.build is returned; the private part of the version is dropped.
