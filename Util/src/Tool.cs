@@ -147,7 +147,7 @@ namespace Util
             cpf = cpf.Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty).Replace("_", string.Empty).Replace(",", string.Empty);
             // Short inputs such as a 10-digit number land here from valCPF_CNPJ and are rejected,
             // because leading zeros are not restored.
-            if (cpf.Length != 11) 
+            if (cpf.Length != Cpf.LENGHT_CPF) 
                 return false;
 
             string baseDigitos = cpf.Substring(0, 9);
@@ -185,7 +185,7 @@ namespace Util
             cnpj = cnpj.Trim();
             cnpj = cnpj.Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty).Replace("_", string.Empty).Replace(",", string.Empty);
             // Any length from 12 to 13 or above 14 reaches this method and fails here.
-            if (cnpj.Length != 14) 
+            if (cnpj.Length != Cnpj.LENGHT_CNPJ) 
                 return false;
 
             string baseDigitos = cnpj.Substring(0, 12);

@@ -250,7 +250,7 @@ namespace Util.Extensions
         public static string cnpjFormatted(this string value)
         {
             string doc = value.filterNumbers();
-            return doc.Length == 14 ? doc.Substring(0, 2) + "." + doc.Substring(2, 3) + "." + doc.Substring(5, 3) + "/" + doc.Substring(8, 4) + "-" + doc.Substring(12, 2) : doc;
+            return doc.Length == Cnpj.LENGHT_CNPJ ? doc.Substring(0, 2) + "." + doc.Substring(2, 3) + "." + doc.Substring(5, 3) + "/" + doc.Substring(8, 4) + "-" + doc.Substring(12, 2) : doc;
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Util.Extensions
         public static string cpfFormatted(this string value)
         {
             string doc = value.filterNumbers();
-            return doc.Length == 11 ? doc.Substring(0, 3) + "." + doc.Substring(3, 3) + "." + doc.Substring(6, 3) + "-" + doc.Substring(9, 2) : doc;
+            return doc.Length == Cpf.LENGHT_CPF ? doc.Substring(0, 3) + "." + doc.Substring(3, 3) + "." + doc.Substring(6, 3) + "-" + doc.Substring(9, 2) : doc;
         }
     }
 }
