@@ -536,18 +536,18 @@ namespace Util
         public static string inserirString(this string linha, int inicial, int final, decimal valorPreencher, int quantCasas, bool utilizarPonto = false)
         {
             inicial = inicial - 1;
-            string val1, val2;
+            string mascaraInteiros, mascaraDecimais;
             var container = final - inicial;
 
-            val1 = new string('0', container - quantCasas - (utilizarPonto ? 1 : 0));
-            val2 = new string('0', quantCasas);
+            mascaraInteiros = new string('0', container - quantCasas - (utilizarPonto ? 1 : 0));
+            mascaraDecimais = new string('0', quantCasas);
 
             System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
             // A fixed "." separator keeps output independent of the machine culture, so
             // filterNumbers removes a known character.
             nfi.NumberDecimalSeparator = ".";
 
-            var valFormatado = String.Format(nfi, "{0:" + val1 + "." + val2 + "}", valorPreencher);
+            var valFormatado = String.Format(nfi, "{0:" + mascaraInteiros + "." + mascaraDecimais + "}", valorPreencher);
 
             //Remove os caracteres que deverão ser inseridos
             linha = linha.Remove(inicial, final - inicial);
