@@ -610,7 +610,7 @@ namespace Entity
                 return;
             // Uses the shared empty-name arguments. The tracker only needs the notice to snapshot
             // the original values before the first write.
-            propertyChanging((object)this, Cli_ForORM.emptyChangingEventArgs);
+            propertyChanging(this, Cli_ForORM.emptyChangingEventArgs);
         }
 
         protected virtual void SendPropertyChanged(string propertyName)
@@ -618,7 +618,7 @@ namespace Entity
             PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>

@@ -799,10 +799,10 @@ namespace Entity {
         }
 
         public static string getStringValue(this TextEdit value) {
-            return value != null ? value.EditValue == null || ((object)value.EditValue).ToString().isEmpty() ? string.Empty : value.DisplayText : string.Empty;
+            return value != null ? value.EditValue == null || value.EditValue.ToString().isEmpty() ? string.Empty : value.DisplayText : string.Empty;
         }
 
-        public static string getStringEditValue(this TextEdit value) => value?.EditValue != null ? ((object)value.EditValue).ToString() : string.Empty;
+        public static string getStringEditValue(this TextEdit value) => value?.EditValue != null ? value.EditValue.ToString() : string.Empty;
 
         public static DateTime getHourValue(this TextEdit txt) {
             // Only the time part matters. It is parsed on the fixed date 1900-01-01 so results can

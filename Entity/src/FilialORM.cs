@@ -71,7 +71,7 @@ namespace Entity
             PropertyChangingEventHandler propertyChanging = this.PropertyChanging;
             if (propertyChanging == null)
                 return;
-            propertyChanging((object)this, FilialORM.emptyChangingEventArgs);
+            propertyChanging(this, FilialORM.emptyChangingEventArgs);
         }
 
         protected virtual void SendPropertyChanged(string propertyName)
@@ -79,7 +79,7 @@ namespace Entity
             PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>

@@ -413,7 +413,7 @@ namespace Entity
             // Sends the shared empty-name arguments, which means "some property is about to
             // change". LINQ to SQL only needs to know that the entity is changing, not which
             // property.
-            propertyChanging((object)this, OperacaoORM.emptyChangingEventArgs);
+            propertyChanging(this, OperacaoORM.emptyChangingEventArgs);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace Entity
             PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>
