@@ -78,9 +78,9 @@ namespace Entity
         /// </summary>
         public static implicit operator Tela(int codigo)
         {
-            Tela permissoes;
-            values.TryGetValue(codigo, out permissoes);
-            return permissoes;
+            Tela tela;
+            values.TryGetValue(codigo, out tela);
+            return tela;
         }
 
         /// <summary>

@@ -497,14 +497,14 @@ namespace Entity.Reports
         /// </summary>
         public static implicit operator MenuReportItem(int codigo)
         {
-            values.TryGetValue(codigo, out var produtoClasseImpostoOperacao);
-            return produtoClasseImpostoOperacao;
+            values.TryGetValue(codigo, out var item);
+            return item;
         }
 
         public static implicit operator string(MenuReportItem reportItem)
         {
             // A null item converts to a null string rather than throwing.
-            return reportItem == null ? (string)null : reportItem.ToString();
+            return reportItem == null ? null : reportItem.ToString();
         }
 
         /// <summary>
