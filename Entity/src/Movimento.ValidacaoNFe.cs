@@ -47,12 +47,12 @@ namespace Entity
             // Release rules apply only when the bridge is on and the movement has been released. A
             // release to the server blocks sending from a non-server machine, and a release to a
             // station requires bridge mode.
-            if (Login.@get.BridgeOn && Liberar_Movimento != 0)
+            if (Login.get.BridgeOn && Liberar_Movimento != 0)
             {
-                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_SERVIDOR) && !Login.@get.BridgeServer)
+                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_SERVIDOR) && !Login.get.BridgeServer)
                     throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder enviar a nota");
 
-                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_ESTACAO) && !Login.@get.ModoBridge)
+                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_ESTACAO) && !Login.get.ModoBridge)
                     throw new ExceptionFP("Necessário liberar o movimento na estação para poder enviar a nota");
             }
 
@@ -90,7 +90,7 @@ namespace Entity
 
             if (setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe)
             {
-                if (!Login.@get.IsSyncBridge && Impressoras.printNFCe.isEmpty()) 
+                if (!Login.get.IsSyncBridge && Impressoras.printNFCe.isEmpty()) 
                     throw new ExceptionFP("Configure uma impressora para impressão da NFC-e");
 
                 if (string.IsNullOrEmpty(Filial.NFCe_Token))
@@ -109,7 +109,7 @@ namespace Entity
             }
             else if (setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe)
             {
-                if (!Login.@get.IsSyncBridge && Impressoras.printCfe.isEmpty()) 
+                if (!Login.get.IsSyncBridge && Impressoras.printCfe.isEmpty()) 
                     throw new ExceptionFP("Configure uma impressora para impressão da CF-e");
                 if (!Operacao.Tipo.Equals("VND"))
                     throw new ExceptionFP("Não é permitido enviar CF-e para operações que não sejam de Venda");
@@ -318,17 +318,17 @@ namespace Entity
             try
             {
                 Transp_Por = 'E'.ToString();
-                Transp_Nome = Login.@get.Filial.Nome;
+                Transp_Nome = Login.get.Filial.Nome;
                 Transp_Fisica_Juridica = "J";
-                Transp_CNPJ = Login.@get.Filial.CNPJ;
-                Transp_Tipo_IE = Login.@get.Filial.Tipo_IE;
-                Transp_IE = Login.@get.Filial.Inscricao_Estadual;
-                Transp_Endereco = Login.@get.Filial.Endereco;
-                Transp_Numero = Login.@get.Filial.Num;
-                Transp_Complemento = Login.@get.Filial.Comp;
-                Transp_Bairro = Login.@get.Filial.Bairro;
-                Transp_Cidade = Login.@get.Filial.Cidade;
-                Transp_UF = Login.@get.Filial.UF;
+                Transp_CNPJ = Login.get.Filial.CNPJ;
+                Transp_Tipo_IE = Login.get.Filial.Tipo_IE;
+                Transp_IE = Login.get.Filial.Inscricao_Estadual;
+                Transp_Endereco = Login.get.Filial.Endereco;
+                Transp_Numero = Login.get.Filial.Num;
+                Transp_Complemento = Login.get.Filial.Comp;
+                Transp_Bairro = Login.get.Filial.Bairro;
+                Transp_Cidade = Login.get.Filial.Cidade;
+                Transp_UF = Login.get.Filial.UF;
             }
             catch (Exception)
             {
@@ -421,7 +421,7 @@ namespace Entity
                 .Contains(Delivery_Status);
 
         //Devido habilitar NFCe mesmo sem a informação do cpf para pedidos de delivery.
-        public bool isDeliverySemCpf() => (isDelivery() && ((Login.@get.Gourmet?.HabilitaNfceDeliverySemCpf ?? false) || (Login.@get.PDV?.HabilitaNfceDeliverySemCpf ?? false)));
+        public bool isDeliverySemCpf() => (isDelivery() && ((Login.get.Gourmet?.HabilitaNfceDeliverySemCpf ?? false) || (Login.get.PDV?.HabilitaNfceDeliverySemCpf ?? false)));
 
         public bool isNotDeliverySemCpf() => !isDeliverySemCpf();
 
@@ -461,7 +461,7 @@ namespace Entity
 
         public void startMDFeMovimento(bool genCarregamento = false)
         {
-            Filial = Login.@get.copyFilial;
+            Filial = Login.get.copyFilial;
             Ide = Guid.NewGuid();
             Data = DateTime.Now;
             Tipo = Movimento.TIPO_MOVIMENTO.MDFE.toStringDescription();
@@ -470,7 +470,7 @@ namespace Entity
             // The loading city goes through the same validation, so calling this on an
             // effectivated movement throws.
             if (genCarregamento)
-                addMDFeCarregamento(Login.@get.Filial.Cidades);
+                addMDFeCarregamento(Login.get.Filial.Cidades);
         }
 
         private void validAddCidadeMDFe(Cidades cidade)
