@@ -4,7 +4,6 @@ using System.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Frete_TIPO = Entity.Movimento.TIPO_FRETE;
 
 namespace Entity
 {
@@ -182,7 +181,7 @@ namespace Entity
         /// <summary>
         /// Freight marked as none always yields zero, whatever Valor_Frete holds.
         /// </summary>
-        public decimal getValor_Frete => Frete_Tipo == (int)Frete_TIPO.FRETE_SEM ? 0 : Valor_Frete;
+        public decimal getValor_Frete => Frete_Tipo == (int)TIPO_FRETE.FRETE_SEM ? 0 : Valor_Frete;
 
         /// <summary>
         /// Delivery sales without a CPF print no freight on the invoice.
@@ -417,13 +416,13 @@ namespace Entity
         {
             get
             {
-                if (Frete_Tipo == (int)Frete_TIPO.FRETE_POR_CONTA_EMITENTE)
+                if (Frete_Tipo == (int)TIPO_FRETE.FRETE_POR_CONTA_EMITENTE)
                     return "0 - Emitente";
-                else if (Frete_Tipo == (int)Frete_TIPO.FRETE_POR_CONTA_DESTINATARIO)
+                else if (Frete_Tipo == (int)TIPO_FRETE.FRETE_POR_CONTA_DESTINATARIO)
                     return "1 - Destinatário";
-                else if (Frete_Tipo == (int)Frete_TIPO.FRETE_POR_CONTA_TERCEIROS)
+                else if (Frete_Tipo == (int)TIPO_FRETE.FRETE_POR_CONTA_TERCEIROS)
                     return "2 - Terceiros";
-                else if (Frete_Tipo == (int)Frete_TIPO.FRETE_SEM)
+                else if (Frete_Tipo == (int)TIPO_FRETE.FRETE_SEM)
                     return "9 - Sem frete";
                 else
                     return string.Empty;

@@ -5,8 +5,6 @@ using System.Linq;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using MOVIMENTO_FRETE = Entity.Movimento.TIPO_FRETE;
-using Movimento_Liberar = Entity.Movimento;
 
 namespace Entity
 {
@@ -49,10 +47,10 @@ namespace Entity
             // station requires bridge mode.
             if (Login.get.BridgeOn && Liberar_Movimento != 0)
             {
-                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_SERVIDOR) && !Login.get.BridgeServer)
+                if (Liberar_Movimento.Equals((int)Movimento.LIBERAR_MOVIMENTO.EMITIR_NFE_SERVIDOR) && !Login.get.BridgeServer)
                     throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder enviar a nota");
 
-                if (Liberar_Movimento.Equals((int)Movimento_Liberar.LIBERAR_MOVIMENTO.EMITIR_NFE_ESTACAO) && !Login.get.ModoBridge)
+                if (Liberar_Movimento.Equals((int)Movimento.LIBERAR_MOVIMENTO.EMITIR_NFE_ESTACAO) && !Login.get.ModoBridge)
                     throw new ExceptionFP("Necessário liberar o movimento na estação para poder enviar a nota");
             }
 
@@ -160,13 +158,13 @@ namespace Entity
                 if (string.IsNullOrEmpty(item.Produto.NCM))
                     throw new ExceptionFP(string.Format("Item {0} não possui NCM configurado.", item.Linha));
 
-                if (Frete_Tipo == (int)MOVIMENTO_FRETE.POR_ITEM)
+                if (Frete_Tipo == (int)TIPO_FRETE.POR_ITEM)
                     frete += item.Valor_Frete;
             }
 
             // Per-item freight must add up exactly to the movement freight. This check applies
             // only when freight is charged per item.
-            if (Frete_Tipo == (int)MOVIMENTO_FRETE.POR_ITEM && frete != Valor_Frete)
+            if (Frete_Tipo == (int)TIPO_FRETE.POR_ITEM && frete != Valor_Frete)
                     throw new ExceptionFP("A soma de frete dos produtos não confere com o total de frete da nota");
 
             if (Operacao.Tipo.Equals("DEF"))
