@@ -118,7 +118,7 @@ namespace Entity
             Financeiro = new List<Movimento_Financeiro>();            
             NFe = new Movimento_NFe { Modelo = (Int32)Movimento_NFe.MODELO.NFe };
             // NFCe is the only model that starts with Tipo_Documento set to 1.
-            NFCe = new Movimento_NFe { Modelo = (Int32)Movimento_NFe.MODELO.NFCe, Tipo_Documento = 1 };
+            NFCe = new Movimento_NFe { Modelo = (Int32)Movimento_NFe.MODELO.NFCe, Tipo_Documento = Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt() };
             CFe = new Movimento_NFe { Modelo = (Int32)Movimento_NFe.MODELO.CFe };
             MDFe = new Movimento_NFe();
             NFSe = new Movimento_NFe();

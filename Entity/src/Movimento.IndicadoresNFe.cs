@@ -76,7 +76,7 @@ namespace Entity
 				// comes before the model test. Model 55 is the only model that can report normal.
 				if(getIndIEDest == (int) Movimento.INDICADOR_IE.NAO_CONTRIBUINTE)
 					return (int) Movimento.INDICADOR_FINAL.CONSUMIDOR_FINAL;
-				else if(this.Dados_NFe.Modelo == 55)
+				else if(this.Dados_NFe.Modelo == Movimento_NFe.MODELO.NFe.toInt())
 					return (int) INDICADOR_FINAL.NORMAL;
 				else return (int) INDICADOR_FINAL.CONSUMIDOR_FINAL;
 			}
@@ -424,7 +424,7 @@ namespace Entity
                     throw new ExceptionFP("Vendedor no item é obrigatório");
             }
 
-            if (Movimento_Mesa.StatusMesa.Equals(4))
+            if (Movimento_Mesa.StatusMesa.Equals(Movimento_Mesa.STATUS_MESA.MESCLADA.toInt()))
                 throw new ExceptionFP(MOVIMENTO_MESCLADO);
         }
 
@@ -437,7 +437,7 @@ namespace Entity
         {
             if (Operacao.Comissao)
             {
-                if (item.Produto.Tipo_Comissao.Equals(0))
+                if (item.Produto.Tipo_Comissao.Equals(Produto.TIPO_COMISSAO.NAO_DEFINIDO.toInt()))
                 {
                     decimal totalComissao = ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(item.Produto.Tipo_Comissao) &&
                                                                         i.Vendedor.ComissaoVenda.Equals(item.Vendedor.ComissaoVenda))
@@ -469,7 +469,7 @@ namespace Entity
                             item.Valor_Final += item.Comissao;
                     }
                 }
-                else if (item.Produto.Tipo_Comissao.Equals(1))
+                else if (item.Produto.Tipo_Comissao.Equals(Produto.TIPO_COMISSAO.FIXA.toInt()))
                 {
                     decimal totalComissao = ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals(item.Produto.Tipo_Comissao) &&
                                                                             i.Produto.Comissao_Perc.Equals(item.Produto.Comissao_Perc) &&

@@ -62,13 +62,13 @@ namespace Entity
                     if (NFe_Identificador.Equals(Guid.Empty))
                     {
                         NFe.Movimento__Ide = this.Ide;
-                        NFe.Tipo_Emissao = 1;
+                        NFe.Tipo_Emissao = Movimento_NFe.TIPO_EMISSAO.Normal.toInt();
                         NFe.Serie = this.Filial.NFe_Serie;
                         NFe.Tipo_Ambiente = this.Filial.NFe_Ambiente;
                         NFe.Data_Emissao = DateTime.Now;
                         NFe.Modelo = this.Filial.NFe_Modelo;
                         // Entrada movements get document type 0. Every other Tipo gets 1.
-                        NFe.Tipo_Documento = Tipo.Equals("E") ? 0 : 1;
+                        NFe.Tipo_Documento = Tipo.Equals("E") ? Movimento_NFe.TIPO_DOCUMENTO.ENTRADA.toInt() : Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt();
 
                         // Returns to a supplier and returns from a client both use the DEVOLUCAO
                         // purpose. Every other operation uses NORMAL.
@@ -85,12 +85,12 @@ namespace Entity
                     if (NFCe_Identificador.Equals(Guid.Empty))
                     {
                         NFCe.Movimento__Ide = this.Ide;
-                        if (NFCe.Tipo_Emissao <= 1)
-                            NFCe.Tipo_Emissao = 1;
+                        if (NFCe.Tipo_Emissao <= Movimento_NFe.TIPO_EMISSAO.Normal.toInt())
+                            NFCe.Tipo_Emissao = Movimento_NFe.TIPO_EMISSAO.Normal.toInt();
                         NFCe.Serie = this.Filial.NFCe_Serie;
                         NFCe.Tipo_Ambiente = this.Filial.NFCe_Ambiente;
                         NFCe.Data_Emissao = DateTime.Now;
-                        NFCe.Tipo_Documento = 1;
+                        NFCe.Tipo_Documento = Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt();
                         NFCe.Modelo = this.Filial.NFCe_Modelo;
                         NFCe.Finalidade = Movimento_NFe.FINALIDADE.NORMAL.toInt();
                     }
@@ -100,12 +100,12 @@ namespace Entity
                     if (MDFeIdentificador.Equals(Guid.Empty))
                     {
                         MDFe.Movimento__Ide = this.Ide;
-                        if (MDFe.Tipo_Emissao <= 1)
-                            MDFe.Tipo_Emissao = 1;
+                        if (MDFe.Tipo_Emissao <= Movimento_NFe.TIPO_EMISSAO.Normal.toInt())
+                            MDFe.Tipo_Emissao = Movimento_NFe.TIPO_EMISSAO.Normal.toInt();
                         MDFe.Serie = this.Filial.MDFe_Serie;
                         MDFe.Tipo_Ambiente = this.Filial.MDFe_Ambiente;
                         MDFe.Data_Emissao = DateTime.Now;
-                        MDFe.Tipo_Documento = 1;
+                        MDFe.Tipo_Documento = Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt();
                         MDFe.Modelo = this.Filial.MDFe_Modelo;
                         MDFe.Finalidade = Movimento_NFe.FINALIDADE.NORMAL.toInt();
                     }
@@ -117,11 +117,11 @@ namespace Entity
                     if (CFeIdentificador.Equals(Guid.Empty))
                     {
                         CFe.Movimento__Ide = this.Ide;
-                        if (CFe.Tipo_Emissao <= 1)
-                            CFe.Tipo_Emissao = 1;
+                        if (CFe.Tipo_Emissao <= Movimento_NFe.TIPO_EMISSAO.Normal.toInt())
+                            CFe.Tipo_Emissao = Movimento_NFe.TIPO_EMISSAO.Normal.toInt();
                         CFe.Data_Emissao = DateTime.Now;
                         CFe.Modelo = Movimento_NFe.MODELO.CFe.toInt();
-                        CFe.Tipo_Documento = 1;
+                        CFe.Tipo_Documento = Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt();
                         CFe.Finalidade = Movimento_NFe.FINALIDADE.NORMAL.toInt();
                     }
                 }
@@ -130,11 +130,11 @@ namespace Entity
                     if (NFSeIdentificador.isEmpty())
                     {
                         NFSe.Movimento__Ide = this.Ide;
-                        if (NFSe.Tipo_Emissao <= 1)
-                            NFSe.Tipo_Emissao = 1;
+                        if (NFSe.Tipo_Emissao <= Movimento_NFe.TIPO_EMISSAO.Normal.toInt())
+                            NFSe.Tipo_Emissao = Movimento_NFe.TIPO_EMISSAO.Normal.toInt();
                         NFSe.Data_Emissao = DateTime.Now;
                         NFSe.Modelo = Movimento_NFe.MODELO.NFSe.toInt();
-                        NFSe.Tipo_Documento = 1;
+                        NFSe.Tipo_Documento = Movimento_NFe.TIPO_DOCUMENTO.SAIDA.toInt();
                         NFSe.Finalidade = Movimento_NFe.FINALIDADE.NORMAL.toInt();
                     }
                 }
@@ -415,7 +415,7 @@ namespace Entity
             get {
                 // IPI is reported separately only for a model 55 document with the DEVOLUCAO
                 // purpose.
-                return Dados_NFe.Modelo.Equals(55) && Dados_NFe.Finalidade.Equals(Movimento_NFe.FINALIDADE.DEVOLUCAO.toInt()) ? Valor_IPI : 0;
+                return Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFe.toInt()) && Dados_NFe.Finalidade.Equals(Movimento_NFe.FINALIDADE.DEVOLUCAO.toInt()) ? Valor_IPI : 0;
             }
         }
         public decimal getValor_IPINFe {
