@@ -39,11 +39,11 @@ namespace Entity
 
         public decimal getTotalPago {
             get {
-                decimal geraVerdeVlrTot = 0;
+                decimal gerarCreditoVlrTot = 0;
                 if(Tipo.Equals("E"))
-                    geraVerdeVlrTot = FinanceiroOnlyAtivos.Where(i => i.isGerarCredito()).Sum(i => i.Valor);
+                    gerarCreditoVlrTot = FinanceiroOnlyAtivos.Where(i => i.isGerarCredito()).Sum(i => i.Valor);
 
-                return Recebido_Total + getTroca__Total_Final + geraVerdeVlrTot;
+                return Recebido_Total + getTroca__Total_Final + gerarCreditoVlrTot;
             }
         }
 
