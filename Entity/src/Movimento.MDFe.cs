@@ -12,7 +12,7 @@ namespace Entity
 {
     public partial class Movimento : ICloneable
     {
-        #region TipoCarga[105]
+        #region TipoCarga
 
         #region addMDFeDescarregamento
 
@@ -30,7 +30,7 @@ namespace Entity
 
         #endregion
 
-        #region Percurso[113]
+        #region Percurso
 
         #region addMDFePercurso
 
@@ -470,7 +470,7 @@ namespace Entity
 
         public string getDataHora => Data.toStringDateTimeOrEmpty();
 
-        #region getters[97]
+        #region getters
 
         public decimal getTotalServicos => ServicosOnlyEntradaSaida.Sum(i => i.Valor_Total);
         public decimal getTotalServicosMenosComissao => getTotalServicos - getTotalComissaoSoma;
