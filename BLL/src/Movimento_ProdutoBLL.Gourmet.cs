@@ -1,4 +1,4 @@
-// Members written from the Gourmet callers (the first commit lacked them).
+// Members that the Gourmet callers use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

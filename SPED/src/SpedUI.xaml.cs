@@ -1,5 +1,5 @@
-// SPED's main window, which the first commit lacks: nothing else starts SpedBLL.gerarSPED, the
-// settings window or the field adjustments. Written in the plainest form from those callees.
+// SPED's main window: nothing else starts SpedBLL.gerarSPED, the
+// settings window or the field adjustments.
 using System;
 using System.ComponentModel;
 using System.Windows;

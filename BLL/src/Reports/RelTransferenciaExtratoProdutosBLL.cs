@@ -1,5 +1,5 @@
-// The transfer report's product extract list, which the first commit lacks: written for RelExtratoProdutoSource on the
-// first commit's RelTransferenciaExtratoProdutosDAL, shaped like RelTransferenciasDetalhadasBLL.list without the destination.
+// The transfer report's product extract list, for RelExtratoProdutoSource on
+// RelTransferenciaExtratoProdutosDAL, shaped like RelTransferenciasDetalhadasBLL.list without the destination.
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity.Parameters.Reports.Estoque;

@@ -1,5 +1,5 @@
-// The sales-by-hour chart list, which the first commit lacks: written for GraficoSaidaRelatorioUISourceVendaPorHora
-// on the first commit's VendaPorHoraRelatorioDAL, shaped like VendaPorDiaSemanaRelatorioBLL.listResumido.
+// The sales-by-hour chart list, for GraficoSaidaRelatorioUISourceVendaPorHora
+// on VendaPorHoraRelatorioDAL, shaped like VendaPorDiaSemanaRelatorioBLL.listResumido.
 using DAL.RelatorioDAL.ComercialRelatorioDAL.GraficoRelatorioDAL;
 using System.Collections.Generic;
 using System.Data.SqlClient;

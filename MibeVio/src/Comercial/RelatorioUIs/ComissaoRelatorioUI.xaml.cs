@@ -1,4 +1,4 @@
-// The Comissão report filter window, which the first commit lacks: written from its callers (RelatorioController, Saidas_View) and from the parameters that ComissaoRelatorioUIResult accepts, in its plainest form.
+// The Comissão report filter window, opened by RelatorioController and Saidas_View; it passes the parameters that ComissaoRelatorioUIResult accepts.
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;

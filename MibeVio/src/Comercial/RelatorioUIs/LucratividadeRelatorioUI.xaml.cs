@@ -1,4 +1,4 @@
-// The Lucratividade report filter window, which the first commit lacks: written from its callers (RelatorioController, Saidas_View) and from the parameters that LucratividadeRelatorioUIResult accepts, in its plainest form.
+// The Lucratividade report filter window, opened by RelatorioController and Saidas_View; it passes the parameters that LucratividadeRelatorioUIResult accepts.
 using System;
 using System.Windows;
 using BLL;

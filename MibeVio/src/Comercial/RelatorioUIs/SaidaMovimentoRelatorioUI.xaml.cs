@@ -1,4 +1,4 @@
-// The Movimento de vendas report filter window, which the first commit lacks: written from its callers (RelatorioController, Saidas_View) and from the parameters that SaidaMovimentoRelatorioUIResult accepts, in its plainest form.
+// The Movimento de vendas report filter window, opened by RelatorioController and Saidas_View; it passes the parameters that SaidaMovimentoRelatorioUIResult accepts.
 using System.Windows;
 using Entity;
 using Entity.Parameters.Reports.Comercial;

@@ -1,4 +1,4 @@
-// The Vendas por cliente report filter window, which the first commit lacks: written from its callers (RelatorioController, Saidas_View) and from the parameters that VendaClienteRelatorioUIResult accepts, in its plainest form.
+// The Vendas por cliente report filter window, opened by RelatorioController and Saidas_View; it passes the parameters that VendaClienteRelatorioUIResult accepts.
 using System.Windows;
 using Entity;
 using Entity.Parameters.Reports;

@@ -1,4 +1,4 @@
-// The stock report filter window, which the first commit lacks: written from its callers (RelatorioController, Produto_View) and from the parameters that EstoqueRelUIResult accepts, in its plainest form.
+// The stock report filter window, opened by RelatorioController and Produto_View; it passes the parameters that EstoqueRelUIResult accepts.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The Produtos report filter window, which the first commit lacks: written from its callers (RelatorioController, Produto_View) and from the parameters that ProdutoRelUIResult accepts, in its plainest form.
+// The Produtos report filter window, opened by RelatorioController and Produto_View; it passes the parameters that ProdutoRelUIResult accepts.
 using System.Windows;
 using BLL;
 using Entity;
