@@ -670,79 +670,79 @@ namespace BLL.Configs
 
             XmlNodeList xmlNodeList = doc.GetElementsByTagName(Gourmet_Config.TELA);
 
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.FilialPadrao))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.FilialPadrao))[0] != null)
             {
-                obj.FilialPadrao = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.FilialPadrao))[0].InnerText);
+                obj.FilialPadrao = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.FilialPadrao))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SetorPadrao))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SetorPadrao))[0] != null)
             {
-                obj.SetorPadrao = Guid.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SetorPadrao))[0].InnerText);
+                obj.SetorPadrao = Guid.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SetorPadrao))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Tipo))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Tipo))[0] != null)
             {
-                obj.Tipo = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Tipo))[0].InnerText);
+                obj.Tipo = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Tipo))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoTouch))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoTouch))[0] != null)
             {
-                obj.ModoTouch = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoTouch))[0].InnerText);
+                obj.ModoTouch = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoTouch))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeCancelAuto))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeCancelAuto))[0] != null)
             {
-                obj.ImprimeCancelAuto = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeCancelAuto))[0].InnerText);
+                obj.ImprimeCancelAuto = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeCancelAuto))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Modo_AberturaGourmet))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Modo_AberturaGourmet))[0] != null)
             {
-                obj.Modo_AberturaGourmet = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Modo_AberturaGourmet))[0].InnerText);
+                obj.Modo_AberturaGourmet = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Modo_AberturaGourmet))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeConferenciaAuto))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeConferenciaAuto))[0] != null)
             {
-                obj.ImprimeConferenciaAuto = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeConferenciaAuto))[0].InnerText);
+                obj.ImprimeConferenciaAuto = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeConferenciaAuto))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TipoMesa_Padrao))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TipoMesa_Padrao))[0] != null)
             {
-                obj.TipoMesa_Padrao = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TipoMesa_Padrao))[0].InnerText);
+                obj.TipoMesa_Padrao = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TipoMesa_Padrao))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Habilita_Leitura_Comandas))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Habilita_Leitura_Comandas))[0] != null)
             {
-                obj.Habilita_Leitura_Comandas = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Habilita_Leitura_Comandas))[0].InnerText);
+                obj.Habilita_Leitura_Comandas = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Habilita_Leitura_Comandas))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Comanda))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Comanda))[0] != null)
             {
-                obj.Nao_Permite_Pedido_Sem_Comanda = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Comanda))[0].InnerText);
+                obj.Nao_Permite_Pedido_Sem_Comanda = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Comanda))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Vendedor))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Vendedor))[0] != null)
             {
-                obj.Nao_Permite_Pedido_Sem_Vendedor = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Vendedor))[0].InnerText);
+                obj.Nao_Permite_Pedido_Sem_Vendedor = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Nao_Permite_Pedido_Sem_Vendedor))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Permite_Limpar_Pedido))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Permite_Limpar_Pedido))[0] != null)
             {
-                obj.Permite_Limpar_Pedido = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Permite_Limpar_Pedido))[0].InnerText);
+                obj.Permite_Limpar_Pedido = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Permite_Limpar_Pedido))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Intervalo_Em_Minutos_Para_Limpar))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Intervalo_Em_Minutos_Para_Limpar))[0] != null)
             {
-                obj.Intervalo_Em_Minutos_Para_Limpar = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Intervalo_Em_Minutos_Para_Limpar))[0].InnerText);
+                obj.Intervalo_Em_Minutos_Para_Limpar = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.Intervalo_Em_Minutos_Para_Limpar))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoCarregamentoItem))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoCarregamentoItem))[0] != null)
             {
-                obj.ModoCarregamentoItem = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoCarregamentoItem))[0].InnerText);
+                obj.ModoCarregamentoItem = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ModoCarregamentoItem))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeItemAuto))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeItemAuto))[0] != null)
             {
-                obj.ImprimeItemAuto = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeItemAuto))[0].InnerText);
+                obj.ImprimeItemAuto = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeItemAuto))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoImprimirNFCeAuto))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoImprimirNFCeAuto))[0] != null)
             {
-                obj.NaoImprimirNFCeAuto = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoImprimirNFCeAuto))[0].InnerText);
+                obj.NaoImprimirNFCeAuto = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoImprimirNFCeAuto))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeMovAuto))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeMovAuto))[0] != null)
             {
                 Carregado_ImprimeMovAuto = true;
-                obj.ImprimeMovAuto = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeMovAuto))[0].InnerText);
+                obj.ImprimeMovAuto = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprimeMovAuto))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.OperacaoPadrao))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.OperacaoPadrao))[0] != null)
             {
                 Carregado_OperacaoPadrao = true;
-                obj.OperacaoPadrao = int.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.OperacaoPadrao))[0].InnerText);
+                obj.OperacaoPadrao = int.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.OperacaoPadrao))[0].InnerText);
             }
             XmlNodeList nodeList = doc.GetElementsByTagName("Areas");
             foreach (XmlElement xmlElement in nodeList)
@@ -766,29 +766,29 @@ namespace BLL.Configs
                 }
             }
 
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaObservacaoAoLimparPedido))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaObservacaoAoLimparPedido))[0] != null)
             {
-                obj.SolicitaObservacaoAoLimparPedido = bool.Parse(((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaObservacaoAoLimparPedido))[0].InnerText);
+                obj.SolicitaObservacaoAoLimparPedido = bool.Parse(((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaObservacaoAoLimparPedido))[0].InnerText);
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TamanhoBotoesSistema))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TamanhoBotoesSistema))[0] != null)
             {
-                obj.TamanhoBotoesSistema = ((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TamanhoBotoesSistema))[0].InnerText.toInt();
+                obj.TamanhoBotoesSistema = ((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.TamanhoBotoesSistema))[0].InnerText.toInt();
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprConferenciaDespacharDelivery))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprConferenciaDespacharDelivery))[0] != null)
             {
-                obj.ImprConferenciaDespacharDelivery = ((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprConferenciaDespacharDelivery))[0].InnerText.toBool();
+                obj.ImprConferenciaDespacharDelivery = ((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.ImprConferenciaDespacharDelivery))[0].InnerText.toBool();
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.LancarCouvertEmMesasJaAbertas))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.LancarCouvertEmMesasJaAbertas))[0] != null)
             {
-                obj.LancarCouvertEmMesasJaAbertas = ((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.LancarCouvertEmMesasJaAbertas))[0].InnerText.toBool();
+                obj.LancarCouvertEmMesasJaAbertas = ((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.LancarCouvertEmMesasJaAbertas))[0].InnerText.toBool();
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoCobrarComissaoEmPedidos))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoCobrarComissaoEmPedidos))[0] != null)
             {
-                obj.NaoCobrarComissaoEmPedidos = ((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoCobrarComissaoEmPedidos))[0].InnerText.toBool();
+                obj.NaoCobrarComissaoEmPedidos = ((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.NaoCobrarComissaoEmPedidos))[0].InnerText.toBool();
             }
-            if (((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaGarcom))[0] != null)
+            if (((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaGarcom))[0] != null)
             {
-                obj.SolicitaGarcom = ((XmlElement)(object)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaGarcom))[0].InnerText.toBool();
+                obj.SolicitaGarcom = ((XmlElement)xmlNodeList[0]).GetElementsByTagName(Tool.GETNAME(i => obj.SolicitaGarcom))[0].InnerText.toBool();
             }
             return obj;
         }
