@@ -80,7 +80,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
             };
             return db.list();
         }
@@ -95,7 +95,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
             };
             return db.list();
         }
@@ -110,7 +110,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
             };
             return db.list();
         }
@@ -125,7 +125,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
             };
             return db.list();
         }
@@ -147,7 +147,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
                 SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Produto__Codigo, null, null), System.Data.SqlDbType.VarChar, Produto__Codigo),
             };
             return db.listJoin();
@@ -161,7 +161,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, (unchecked(Registro.Status.Nulo)).toInt()),
+                SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, null), System.Data.SqlDbType.Int, Registro.Status.Nulo.toInt()),
                 SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get<int>(() => db.tbl.IdMercos, null, null), System.Data.SqlDbType.Int, idMercos),
             };
             return db.get();
