@@ -49,20 +49,20 @@ namespace MibeVio.Configuracoes.SaidasUIs
                 // disposal.
                 InfiniteSource source = new InfiniteSource();
                 source.ElementType = typeof(MotivoCancelamento);
-                this.Unloaded += (RoutedEventHandler)((o, e) => source.Dispose());
+                this.Unloaded += (o, e) => source.Dispose();
 
-                source.FetchRows += (EventHandler<FetchRowsEventArgs>)((o, e) =>
+                source.FetchRows += (o, e) =>
                 {
                     FetchRowsResult fetchRows = CancelarMovimentoSearch.FetchRows(e);
                     e.Result = fetchRows.Rows;
                     e.HasMoreRows = fetchRows.HasMoreRows;
-                });
+                };
 
-                this.gridControl.ItemsSource = (object)source;
+                this.gridControl.ItemsSource = source;
             }
             catch (Exception ex)
             {
-                this.bStatus.Content = (object)ex.getExceptionMessage();
+                this.bStatus.Content = ex.getExceptionMessage();
             }
         }
 
@@ -74,7 +74,7 @@ namespace MibeVio.Configuracoes.SaidasUIs
         {
             List<MotivoCancelamento> cancelamentos = MotivoCancelamentoBLL.list(CancelarMovimentoSearch.strNome, e.getOrderBy(""), e.Skip, Login.get.User.Linhas, CancelarMovimentoSearch.tipoMotivoDesconto.toInt());
             object[] elementos = cancelamentos.ToArray();
-            return new FetchRowsResult(elementos, cancelamentos.Count == Login.get.User.Linhas, (object)null);
+            return new FetchRowsResult(elementos, cancelamentos.Count == Login.get.User.Linhas, null);
         }
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e)
@@ -100,20 +100,20 @@ namespace MibeVio.Configuracoes.SaidasUIs
                 // still returns true.
                 if (this.gridControl.getValueFromRow<Guid>(this.tableView1, "Ide", -1).isNotEmpty())
                     this.selectObeject = MotivoCancelamentoBLL.get(this.gridControl.getValueFromRow<Guid>(this.tableView1, "Ide", -1));
-                this.DialogResult = new bool?(true);
+                this.DialogResult = true;
                 // Hidden rather than closed so the caller can still read selectObeject after
                 // ShowDialog returns.
                 this.Hide();
             }
             catch (Exception ex)
             {
-                this.bStatus.Content = (object)ex.getExceptionMessage();
+                this.bStatus.Content = ex.getExceptionMessage();
             }
         }
 
         private void txtBuscar_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-            if (e.Key.Equals((object)Key.Return))
+            if (e.Key.Equals(Key.Return))
             {
                 e.Handled = true;
                 this.callBuscar();
@@ -121,7 +121,7 @@ namespace MibeVio.Configuracoes.SaidasUIs
             else
             {
                 // Down arrow moves focus from the search box into the grid.
-                if (!e.Key.Equals((object)Key.Down))
+                if (!e.Key.Equals(Key.Down))
                     return;
                 this.gridControl.selectFirstItem();
                 e.Handled = true;
@@ -140,7 +140,7 @@ namespace MibeVio.Configuracoes.SaidasUIs
 
         private void GridControl_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.Key.Equals((object)Key.Return))
+            if (e.Key.Equals(Key.Return))
             {
                 e.Handled = true;
                 this.selectedRowDataGrid();
@@ -148,7 +148,7 @@ namespace MibeVio.Configuracoes.SaidasUIs
             else
             {
                 // Up on the first row returns focus to the search box.
-                if (!e.Key.Equals((object)Key.Up) || !this.tableView1.FocusedRowHandle.isZero())
+                if (!e.Key.Equals(Key.Up) || !this.tableView1.FocusedRowHandle.isZero())
                     return;
                 this.txtBuscar.Focus();
             }
