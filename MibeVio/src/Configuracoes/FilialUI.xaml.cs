@@ -974,7 +974,7 @@ namespace MibeVio.Configuracoes
                 txtCompanyToken.EditValue = obj.CompanyTokenMercos.isEmpty() ? string.Empty : obj.CompanyTokenMercos.ToString();
                 fillOperacaoMercos();
                 if (obj.Logo != null)
-                    this.imgLogo.EditValue = (object)obj.Logo;
+                    this.imgLogo.EditValue = obj.Logo;
 
                 cbxLayoutRecebivel.SelectedItem = listLayoutReceb.Find(f => f.Ide.Equals(obj.LayoutImpressaoRecebivel.Ide));
 

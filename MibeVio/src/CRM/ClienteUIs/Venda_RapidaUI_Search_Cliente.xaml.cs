@@ -731,7 +731,7 @@ namespace MibeVio.CRM.ClienteUIs
             obj.Fone1 = txtFone1.Text;
             // City and UF are read from EditValue. An editor with no value throws here, and the
             // caller reports it in the status bar.
-            obj.Cidades = CidadesBLL.get(((object)txtUF.EditValue).ToString(), ((object)txtCidade.EditValue).ToString());
+            obj.Cidades = CidadesBLL.get(txtUF.EditValue.ToString(), txtCidade.EditValue.ToString());
             return obj;
         }
 
