@@ -18,7 +18,7 @@ namespace BLL.Tef.Multiplus
             arquivoTefSolicitacao.Comando_000000 = "000-000 = CNC";
             arquivoTefSolicitacao.Identificacao_001000 = "001-000 = " + numIdentificacao;
             // Truncating cents conversion, the same as the sale request.
-            arquivoTefSolicitacao.ValorTotal_003000 = string.Format("003-000 = {0}", (int)(financeiro.Valor * new Decimal(100)));
+            arquivoTefSolicitacao.ValorTotal_003000 = string.Format("003-000 = {0}", (int)(financeiro.Valor * 100));
             arquivoTefSolicitacao.RedeAdquirente_010000 = "010-000 = " + financeiro.Movimento_TEF.Rede_Adquirente;
             arquivoTefSolicitacao.NSU_012000 = "012-000 = " + financeiro.Movimento_TEF.NSU;
             // The receipt date and time go in separate fields, as ddMMyyyy and HHmmss, both taken

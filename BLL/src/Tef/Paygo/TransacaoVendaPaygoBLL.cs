@@ -28,7 +28,7 @@ namespace BLL.Tef.Paygo
             arquivoTefSolicitacao.Identificacao_001000 = "001-000 = " + numIdentificacao;
             // The amount is sent in cents with the fraction truncated by the int cast, so 12.345
             // becomes 1234; values above about 21 million overflow the int.
-            arquivoTefSolicitacao.ValorTotal_003000 = string.Format("003-000 = {0}", (int)(financeiro.Valor * new Decimal(100)));
+            arquivoTefSolicitacao.ValorTotal_003000 = string.Format("003-000 = {0}", (int)(financeiro.Valor * 100));
             arquivoTefSolicitacao.Moeda_004000 = string.Format("004-000 = {0}", (TIPO_MOEDA.Real).toInt());
             arquivoTefSolicitacao.QtdeParcelas_018000 = string.Format("018-000 = {0}", financeiro.Cartao_Qtde);
             arquivoTefSolicitacao.CapacidadeAutomacao_706000 = "706-000 = 28";
@@ -86,7 +86,7 @@ namespace BLL.Tef.Paygo
             {
                 new Param(PWINFO.PPENABLEPROMPTS, "986",true),
                 new Param(PWINFO.PPTRANSTYPE, "2",true),
-                new Param(PWINFO.PPAMOUNT, ((int)(financeiro.Valor * new Decimal(100))).ToString(),true),
+                new Param(PWINFO.PPAMOUNT, ((int)(financeiro.Valor * 100)).ToString(),true),
                 new Param(PWINFO.CAP, financeiro.AdministradoraCartao.Adquirente.ToUpper(),true),
                 new Param(PWINFO.INSTALLMENTS, financeiro.Cartao_Qtde.ToString(),false),
             };
