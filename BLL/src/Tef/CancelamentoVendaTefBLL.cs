@@ -52,7 +52,7 @@ namespace BLL.Tef
             String identificacao = TefBLL.genNumIdentificacao();
             String arquivo = ArquivoCancelamentoVendaTefBLL.gerar(identificacao, financeiro);
 
-            var flag = false;
+            var respState = false;
             // The request is written as a .tmp file and then renamed to intpos.001, so the manager
             // never picks up a half-written file.
             var stream = new StreamWriter(new FileStream(Login.get.Filial.Caminho_TEF + "\\REQ\\intpos.tmp", FileMode.OpenOrCreate, FileAccess.ReadWrite), System.Text.Encoding.Default);
@@ -67,14 +67,14 @@ namespace BLL.Tef
             {
                 if (File.Exists(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts"))
                 {
-                    flag = true;
+                    respState = true;
                     break;
                 }
 
                 Thread.Sleep(500);
             }
 
-            if (flag)
+            if (respState)
             {
                 var status = ArquivoStatusTefBLL.ler(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts");
                 // The acknowledgement must echo both the CNC command and this request's
@@ -115,7 +115,7 @@ namespace BLL.Tef
                 identificacao = TefBLL.genNumIdentificacao();
                 arquivo = ArquivoConfirmacaoTransacaoTefBLL.gerar(identificacao, financeiro.Movimento_TEF.Rede_Adquirente, financeiro.Movimento_TEF.NSU, financeiro.Movimento_TEF.Codigo_Controle, financeiro.Valor);
 
-                flag = false;
+                respState = false;
                 stream = new StreamWriter(new FileStream(Login.get.Filial.Caminho_TEF + "\\REQ\\intpos.tmp", FileMode.OpenOrCreate, FileAccess.ReadWrite), System.Text.Encoding.Default);
                 stream.Write(arquivo);
                 stream.Close();
@@ -126,14 +126,14 @@ namespace BLL.Tef
                 {
                     if (File.Exists(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts"))
                     {
-                        flag = true;
+                        respState = true;
                         break;
                     }
 
                     Thread.Sleep(500);
                 }
 
-                if (flag)
+                if (respState)
                 {
                     status = ArquivoStatusTefBLL.ler(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts");
                     // The manager must acknowledge with CNF for this identification; anything else

@@ -63,7 +63,7 @@ namespace BLL.Tef
             var identificacao = genNumIdentificacao();
             var arquivo = ArquivoStatusMonitorTefBLL.gerar(identificacao);
 
-            var flag = false;
+            var respState = false;
             var stream = new System.IO.StreamWriter(new System.IO.FileStream(Login.get.Filial.Caminho_TEF + "\\REQ\\intpos.tmp", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), Encoding.Default);
             stream.Write(arquivo);
             stream.Close();
@@ -74,14 +74,14 @@ namespace BLL.Tef
             {
                 if (System.IO.File.Exists(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts"))
                 {
-                    flag = true;
+                    respState = true;
                     break;
                 }
 
                 System.Threading.Thread.Sleep(500);
             }
 
-            if (flag)
+            if (respState)
             {
                 var status = ArquivoStatusTefBLL.ler(Login.get.Filial.Caminho_TEF + "\\RESP\\intpos.sts");
                 if (status.Comando_000000 != "ATV" || status.Identificacao_001000 != identificacao)
@@ -145,26 +145,26 @@ namespace BLL.Tef
 
                 // Only a successful flow is confirmed rallenorlly; otherwise the transaction is
                 // left pending.
-                var flag = PWCNF.MANTERPENDENTE;
+                var confirmacao = PWCNF.MANTERPENDENTE;
                 if (success)
                 {
                     Log.PrintThread($"Transação: realizada com sucesso");
-                    flag = PWCNF.CONFIRMACAORALLENOR;
+                    confirmacao = PWCNF.CONFIRMACAORALLENOR;
                 }
                 else
                 {
                     Log.PrintThread($"Transação: Não foi possível concluir sua transação");
-                    flag = PWCNF.MANTERPENDENTE;
+                    confirmacao = PWCNF.MANTERPENDENTE;
                 }
 
                 // <<<< Verifica se não possui pendencia ao final do fluxo
                 if (Fluxos.PossuiPendencia())
                 {
                     Log.PrintThread($"Existe alguma transação pendente de confirmação no PayGoWeb...");
-                    var flag2 = TefWindow.Instance.BindCapturaMenu(TefWindow.Instance.MenuConfirmarCancelar("TRANSAÇÃO ANTERIOR PENDENTE"));
+                    var escolha = TefWindow.Instance.BindCapturaMenu(TefWindow.Instance.MenuConfirmarCancelar("TRANSAÇÃO ANTERIOR PENDENTE"));
                     // The operator's choice "1" cancels the earlier pending transaction manually;
                     // any other answer keeps it pending.
-                    PWCNF pw = flag2.Valor.Equals("1") ? PWCNF.CANCELAMANUAL : PWCNF.MANTERPENDENTE;
+                    PWCNF pw = escolha.Valor.Equals("1") ? PWCNF.CANCELAMANUAL : PWCNF.MANTERPENDENTE;
 
                     if (Fluxos.FluxoConfirmacaoPendencia(pw))
                     {
@@ -193,7 +193,7 @@ namespace BLL.Tef
                 {
                     Log.PrintThread($"Confirmando a transação...");
 
-                    if (Fluxos.FluxoConfirmacao(flag))
+                    if (Fluxos.FluxoConfirmacao(confirmacao))
                     {
                         Log.PrintThread($"Confirmada!!!");
                     }
