@@ -154,13 +154,7 @@ namespace PDV
                     // setting that skips commission on orders is on.
                     Boolean cobraComissao = selObject.Movimento_Mesa.Mesa.Ide.isNotEmpty() || !(Login.get.PDV.NaoCobrarComissaoEmPedidos);
 
-                    Movimento mov = this.selObject;
-                    Produto prod = this.prodSel;
-                    Funcionario func1 = this.selVendedor;
-                    decimal qtd = qtde;
-                    TabelaPreco tabPreco = this.selTabela;
                     String tipoParam = Saida_Config.TIPO_LANCA_ITEM.BALCAO_PESAVEL.toStringDescription();
-                    decimal descto = desconto;
                     Boolean semEst = Login.get.PDV.ProdSemEstoque;
                     Boolean usoAmbiente = false;
                     Boolean forcarInsercaoProd = false;
@@ -169,21 +163,15 @@ namespace PDV
                     Entity.ProdutoComposicao composicao = produtoComposicao.Ide.isEmpty() ? null : produtoComposicao;
                     // The operation's commission-sum flag applies only when commission is charged.
                     Boolean somaComissaoOp = cobraComissao ? this.selObject.Operacao.TotalSomaComissao : false;
-                    decimal valorTotal = valorEtiqueta;
-                    decimal precoEscolhido2 = precoEscolhido;
                     Movimento_Produto.TIPO tipoPedidoOrcamento = Movimento_Produto.TIPO.ALMOXARIFADO_SUCATA;
-                    decimal acrescimoToAddItem = acrescimo;
-                    decimal alturaToAddItem = dimensaoAltura;
-                    decimal larguraToAddItem = dimensaoLargura;
-                    decimal profundidadeToAddItem = dimensaoProfundidade;
 
-                    sit_transacao = BLL.MovimentoBLL.addOutgoingItemComAdicionalAutomaticoAndAberturaMesaTransaction(mov, prod, func1, qtd,
-                                                                              tabPreco, tipoParam, descto, semEst, usoAmbiente, forcarInsercaoProd,
-                                                                              precoEscolhido2, tipoPedidoOrcamento, composicao,
-                                                                              complemento, somaComissaoOp, valorTotal, null,
+                    sit_transacao = BLL.MovimentoBLL.addOutgoingItemComAdicionalAutomaticoAndAberturaMesaTransaction(this.selObject, this.prodSel, this.selVendedor, qtde,
+                                                                              this.selTabela, tipoParam, desconto, semEst, usoAmbiente, forcarInsercaoProd,
+                                                                              precoEscolhido, tipoPedidoOrcamento, composicao,
+                                                                              complemento, somaComissaoOp, valorEtiqueta, null,
                                                                               true, false, true, false, false,
-                                                                              cobraComissao, acrescimoToAddItem, qtdePessoasNaMesa,
-                                                                              alturaToAddItem, larguraToAddItem, profundidadeToAddItem);
+                                                                              cobraComissao, acrescimo, qtdePessoasNaMesa,
+                                                                              dimensaoAltura, dimensaoLargura, dimensaoProfundidade);
                     selectItemRallenormente(sit_transacao);
 
                     // Saves rallenorlly unless saving is manual. With freight the whole sale is
