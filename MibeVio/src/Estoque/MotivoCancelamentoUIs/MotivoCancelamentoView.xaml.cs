@@ -118,20 +118,19 @@ namespace MibeVio.Estoque.MotivoCancelamentoUIs
                 MotivoCancelamentoView.strNome = this.txtSearch_Nome.Text;
                 InfiniteSource source = new InfiniteSource();
                 source.ElementType = typeof(MotivoCancelamento);
-                InfiniteSource source2 = source;
                 // Each call adds another Unloaded handler, so every source created while the view
                 // lives is disposed on unload.
                 Unloaded += delegate (object o, RoutedEventArgs e)
                 {
-                    source2.Dispose();
+                    source.Dispose();
                 };
-                source2.FetchRows += delegate (object o, FetchRowsEventArgs e)
+                source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
                     FetchRowsResult result = FetchRows(e);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
-                this.gridControl.ItemsSource = source2;
+                this.gridControl.ItemsSource = source;
             }
             catch (Exception src)
             {
