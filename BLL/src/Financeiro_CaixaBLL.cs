@@ -1335,10 +1335,10 @@ namespace BLL
             {
                 //Quando for por caixa destino cadastrado
                 case Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.TransferenciaCaixa:
-                    Financeiro_Caixa fin = transferenciaParaCaixaDestinoTransaction(caixa_Mov, func, valor, descricao, imprimir);
+                    transferenciaParaCaixaDestinoTransaction(caixa_Mov, func, valor, descricao, imprimir);
                     break;
                 case Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.Credito:
-                    Financeiro_Caixa fin3 = Financeiro_Caixa_MovBLL.creditarTransaction(caixa_Mov, func, valor, descricao, imprimir);
+                    Financeiro_Caixa_MovBLL.creditarTransaction(caixa_Mov, func, valor, descricao, imprimir);
                     break;
             }
         }
