@@ -789,10 +789,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // opened as the managerial cash register.
                 bool verificarContasVencidas = tipoKey.Equals(Keys.TIPO.CAIXA_GERENCIAL) ? Entity.Login.get.PDV.VerificarContasVencidas : false;
 
-                var cls1 = new Comercial.SaidaUI_EnviarTEF(new Entity.Movimento(), formaPagamento, mov_Financeiro.Valor, Movimento_Financeiro.TIPO.Crediario, verificarContasVencidas, true, 0, false, false, mov_Financeiro);
-                Window modal = App.criaWindow(cls1, this);
+                var telaTef = new Comercial.SaidaUI_EnviarTEF(new Entity.Movimento(), formaPagamento, mov_Financeiro.Valor, Movimento_Financeiro.TIPO.Crediario, verificarContasVencidas, true, 0, false, false, mov_Financeiro);
+                Window modal = App.criaWindow(telaTef, this);
                 if (!modal.ShowDialog().Value)
-                    throw new ExceptionFP("Operação de TEF não autorizada." + Environment.NewLine + cls1.strStatus);
+                    throw new ExceptionFP("Operação de TEF não autorizada." + Environment.NewLine + telaTef.strStatus);
 
 
                 Financeiro_ContaBLL.efetivaRecebimentoRecebiveis(listContasSelecionadas, financeiroCaixa, false, decimal.Zero, new Entity.ContaBancaria(), Tool.getDefaultDateTime(), decimal.Zero, decimal.Zero, new List<Movimento_Financeiro>(), new List<Movimento_Financeiro>() { mov_Financeiro }, Movimento_FinanceiroBLL.getReparcelamento(configTela, dcmContasSelecionadas, txtReceber.getDecimalValue()), selCliente, selVendedor, selPlano_Conta, selCaixa, DateTime.Now, 0, 0);                
