@@ -104,19 +104,19 @@ namespace BLL
 
 		public static List<Produto> produtosMocados(int length)
 		{
-			List<Produto> list = new List<Produto>();
-			Unidades value = new Unidades
+			List<Produto> produtos = new List<Produto>();
+			Unidades unidade = new Unidades
 			{
 				Descricao = "Unidade",
 				Unidade = "UNID"
 			};
 			// The same instance is added length times. Changing one list entry changes them all.
-			Produto item = new Produto
+			Produto produto = new Produto
 			{
 				Nome = "PRODUTO DE TESTE PARA ETIQUETAS",
 				Codigo_Fabricante1 = "1234",
 				Codigo_Fabricante2 = "2345",
-				Unidade = value,
+				Unidade = unidade,
 				Codigo = "1001",
 				Codigo_EAN = "7891234567890",
 				SelectedPreco = 100m,
@@ -141,11 +141,11 @@ namespace BLL
 				Sequencia__Etiqueta = 999999
 			};
 			// A length of zero or less gives an empty list.
-			for (int num = 0; num < length; num++)
+			for (int i = 0; i < length; i++)
 			{
-				list.Add(item);
+				produtos.Add(produto);
 			}
-			return list;
+			return produtos;
 		}
 
 		/// <summary>
