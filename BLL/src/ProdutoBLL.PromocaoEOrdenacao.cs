@@ -39,7 +39,7 @@ namespace BLL
 					// The price comes from the promotion's own table, not from tabelaPreco1. A
 					// matched "a cada" promotion from another table is therefore priced from that
 					// other table.
-					p.Preco1_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+					p.Preco1_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 				}
 			}
 			if (!tabelaPreco2.Ide.Equals(Guid.Empty))
@@ -50,7 +50,7 @@ namespace BLL
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
 				{
 					p.Qtde2_Promocao = produtoPromocao.Qtde;
-					p.Preco2_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+					p.Preco2_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 				}
 			}
 			if (!tabelaPreco3.Ide.Equals(Guid.Empty))
@@ -61,7 +61,7 @@ namespace BLL
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
 				{
 					p.Qtde3_Promocao = produtoPromocao.Qtde;
-					p.Preco3_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+					p.Preco3_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 				}
 			}
 			if (!tabelaPreco4.Ide.Equals(Guid.Empty))
@@ -72,7 +72,7 @@ namespace BLL
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
 				{
 					p.Qtde4_Promocao = produtoPromocao.Qtde;
-					p.Preco4_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+					p.Preco4_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 				}
 			}
 			if (!tabelaPreco5.Ide.Equals(Guid.Empty))
@@ -83,7 +83,7 @@ namespace BLL
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
 				{
 					p.Qtde5_Promocao = produtoPromocao.Qtde;
-					p.Preco5_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+					p.Preco5_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 				}
 			}
 			// This has the same effect as the guarded blocks above: with no sixth table, nothing
@@ -98,7 +98,7 @@ namespace BLL
 			if (!produtoPromocao.Ide.Equals(Guid.Empty))
 			{
 				p.Qtde6_Promocao = produtoPromocao.Qtde;
-				p.Preco6_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal, 0m, 0m);
+				p.Preco6_Promocao = ProdutoPromocaoBLL.calculaValorPromocao((ProdutoPromocao.TIPO)produtoPromocao.Tipo, p.getPrecoTabela(produtoPromocao.Tabela), produtoPromocao.Perc, produtoPromocao.Valor, p.Preco_Decimal);
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace BLL
 			// also starts with "Classe".
 			if (field.Equals(GETNAME((int i) => new Produto().Classe_Imposto)))
 			{
-				return SqlField.tableAndField(() => new ProdutoDR().ClasseImposto__Ide, null);
+				return SqlField.tableAndField(() => new ProdutoDR().ClasseImposto__Ide);
 			}
 			if (field.StartsWith(new CEST().getObjectTypeName()))
 			{
@@ -175,7 +175,7 @@ namespace BLL
 			}
 			if (field.Equals(GETNAME((string i) => new Produto().getStrEstoque)))
 			{
-				return SqlField.onlyAlias(() => new ProdutoDR().EstoqueAtual, null);
+				return SqlField.onlyAlias(() => new ProdutoDR().EstoqueAtual);
 			}
 			if (field.StartsWith(new Familia().getObjectTypeName()))
 			{
