@@ -28,7 +28,7 @@ namespace BLL
 				// only when its own table is this one. The match with the largest Qtde wins.
 				// OrderByDescending is stable, so equal quantities keep their order in
 				// Promocao_OnlyActive.
-				produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco1.Ide)))
+				produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco1.Ide)))
 								   orderby i.Qtde descending
 								   select i).FirstOrDefault() ?? new ProdutoPromocao();
 				// A result with an empty Ide counts as no match. In that case Qtde1_Promocao and
@@ -44,7 +44,7 @@ namespace BLL
 			}
 			if (!tabelaPreco2.Ide.Equals(Guid.Empty))
 			{
-				produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco2.Ide)))
+				produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco2.Ide)))
 								   orderby i.Qtde descending
 								   select i).FirstOrDefault() ?? new ProdutoPromocao();
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
@@ -55,7 +55,7 @@ namespace BLL
 			}
 			if (!tabelaPreco3.Ide.Equals(Guid.Empty))
 			{
-				produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco3.Ide)))
+				produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco3.Ide)))
 								   orderby i.Qtde descending
 								   select i).FirstOrDefault() ?? new ProdutoPromocao();
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
@@ -66,7 +66,7 @@ namespace BLL
 			}
 			if (!tabelaPreco4.Ide.Equals(Guid.Empty))
 			{
-				produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco4.Ide)))
+				produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco4.Ide)))
 								   orderby i.Qtde descending
 								   select i).FirstOrDefault() ?? new ProdutoPromocao();
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
@@ -77,7 +77,7 @@ namespace BLL
 			}
 			if (!tabelaPreco5.Ide.Equals(Guid.Empty))
 			{
-				produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco5.Ide)))
+				produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco5.Ide)))
 								   orderby i.Qtde descending
 								   select i).FirstOrDefault() ?? new ProdutoPromocao();
 				if (!produtoPromocao.Ide.Equals(Guid.Empty))
@@ -92,7 +92,7 @@ namespace BLL
 			{
 				return;
 			}
-			produtoPromocao = (from i in p.Promocao_OnlyActive.Where((ProdutoPromocao i) => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco6.Ide)))
+			produtoPromocao = (from i in p.Promocao_OnlyActive.Where(i => i.isAtacarejoACada() || (i.isAtacarejoAPartir() && i.Tabela.Ide.Equals(tabelaPreco6.Ide)))
 							   orderby i.Qtde descending
 							   select i).FirstOrDefault() ?? new ProdutoPromocao();
 			if (!produtoPromocao.Ide.Equals(Guid.Empty))
