@@ -50,11 +50,11 @@ namespace BLL {
             // group binds to the status test as a single condition.
             db.@where += ")";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Registro.Status)(-1)).toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto_FornecedorDR.Cli_For__Ide), SqlDbType.UniqueIdentifier, ideFornec),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto_FornecedorDR.ProdutoGrade__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto_FornecedorDR.Status), SqlDbType.Int, ((Registro.Status)(-1)).toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGradeDR.Status), SqlDbType.Int, ((Registro.Status)(-1)).toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto_FornecedorDR.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGradeDR.Status), SqlDbType.Int, Registro.Status.TODOS.toInt())
             };
             return db.listJoinFornecedores();
         }
@@ -81,7 +81,7 @@ namespace BLL {
                 // so its alias and parameter names stay distinct when several price tables are
                 // joined in the same query.
                 db.param.Add(SqlDbParameter.create(SqlField.asTableAndField(() => precoDR.TabelaPreco__Ide, tabela), SqlDbType.UniqueIdentifier, item.Ide));
-                db.param.Add(SqlDbParameter.create(SqlField.asTableAndField(() => precoDR.Status, tabela), SqlDbType.Int, ((Registro.Status)(-1)).toInt()));
+                db.param.Add(SqlDbParameter.create(SqlField.asTableAndField(() => precoDR.Status, tabela), SqlDbType.Int, Registro.Status.TODOS.toInt()));
                 c++;
             }
 
