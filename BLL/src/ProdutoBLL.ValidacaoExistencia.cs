@@ -90,34 +90,31 @@ namespace BLL {
             int apagado = Util.Enumerators.Registro.Status.Apagado.toInt();
 
             System.Linq.Expressions.Expression<Func<Produto, bool>> exprPesq = null;
-
-            System.Linq.Expressions.Expression<Func<Produto, bool>> jwt = null;
             // The branch's priority-code setting picks which code must be unique. Each branch
             // skips the product itself (same Codigo) and deleted records, so a product is not
             // reported as clashing with itself.
             switch (Login.get.Filial.PriorizarCodigo) {
                 case "Codigo_Fabricante1":
-                    jwt = e => e.Codigo_Fabricante1.Equals(obj.Codigo_Fabricante1)
+                    exprPesq = e => e.Codigo_Fabricante1.Equals(obj.Codigo_Fabricante1)
                        && !e.Codigo.Equals(obj.Codigo)
                        && !e.Status.Equals(apagado);
                     break;
                 case "Codigo_Fabricante2":
-                    jwt = e => e.Codigo_Fabricante2.Equals(obj.Codigo_Fabricante2)
+                    exprPesq = e => e.Codigo_Fabricante2.Equals(obj.Codigo_Fabricante2)
                        && !e.Codigo.Equals(obj.Codigo)
                        && !e.Status.Equals(apagado);
                     break;
                 case "Codigo_EAN":
-                    jwt = e => e.Codigo_EAN.Equals(obj.Codigo_EAN)
+                    exprPesq = e => e.Codigo_EAN.Equals(obj.Codigo_EAN)
                        && !e.Codigo.Equals(obj.Codigo)
                        && !e.Status.Equals(apagado);
                     break;
                 default:
-                    jwt = e => e.Codigo.Equals(obj.Codigo)
+                    exprPesq = e => e.Codigo.Equals(obj.Codigo)
                        && !e.Codigo.Equals(obj.Codigo)
                        && !e.Status.Equals(apagado);
                     break;
             }
-            exprPesq = jwt;
 
             // When no other product matches, this returns an empty Produto instead of null, so
             // callers must test its fields rather than test for null.
