@@ -101,8 +101,7 @@ namespace BLL {
                 db.param.Add(SqlDbParameter.create(SqlField.asTableAndField(() => precoDR.Status, ndx), SqlDbType.Int, Registro.Status.all.toInt()));
                 ind++;
             }
-            var dbReults = db.listJoinByClassificacao();
-            return dbReults;
+            return db.listJoinByClassificacao();
         }
 
         /// <summary>
