@@ -178,7 +178,7 @@ namespace BLL {
                             // is subtracted from the kit's Qtde. For example, a kit with Qtde 3
                             // and one component of Qtde 1 routed elsewhere prints as 2 on this
                             // printer.
-                            list.ForEach( ( Action<Movimento_Produto> ) ( i => { 
+                            list.ForEach( i => { 
                                 Movimento_Produto mp = i;
                                 List<string> listKitCombinado = new List<string> { MovimentoProdutoTipo.KIT, MovimentoProdutoTipo.COMBINADO };
                                 if( listKitCombinado.Contains( mp.Tipo )) {
@@ -194,7 +194,7 @@ namespace BLL {
                                         }
                                     }
                                 }
-                                } ) );
+                                } );
 
                         }
 
