@@ -106,8 +106,7 @@ namespace BLL {
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remover parâmetro não utilizado", Justification = "<Pendente>")]
-        private static IEnumerator<Tuple<string, string>> printItensCommon( Movimento movimentado, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado, MODO modo ) {
-            Movimento mov = movimentado;
+        private static IEnumerator<Tuple<string, string>> printItensCommon( Movimento mov, List<Movimento_Produto> itens, Entity.Configs.AreaImpressaoSaidaConfig printerOverride, bool? cancelado, MODO modo ) {
             List<Movimento_Produto> list = itens;
             var qtdeOriginal = ( itens == null ) ? null : itens.GroupBy( x => x.Ide ).ToDictionary( grp => grp.Key, grp => grp.First().Qtde );
 
@@ -179,9 +178,8 @@ namespace BLL {
                             // and one component of Qtde 1 routed elsewhere prints as 2 on this
                             // printer.
                             list.ForEach( i => { 
-                                Movimento_Produto mp = i;
                                 List<string> listKitCombinado = new List<string> { MovimentoProdutoTipo.KIT, MovimentoProdutoTipo.COMBINADO };
-                                if( listKitCombinado.Contains( mp.Tipo )) {
+                                if( listKitCombinado.Contains( i.Tipo )) {
                                     List<Movimento_Produto> listProduto = _Movimento_Produto.getMovimentoProdutoKitCombinadoModificador( i.Ide );
                                     if( listProduto != null ) {
                                         // Nested kit/combo rows are dropped, so only the leaf
@@ -189,7 +187,7 @@ namespace BLL {
                                         listProduto.RemoveAll( j => listKitCombinado.Contains( j.Tipo ) );
                                         foreach( Movimento_Produto n in listProduto ) {
                                             if( n.Produto.getAreaImpressao.Area != printer.Area ) {
-                                                mp.Qtde -= n.Qtde;
+                                                i.Qtde -= n.Qtde;
                                             }
                                         }
                                     }
