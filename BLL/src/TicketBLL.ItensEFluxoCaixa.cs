@@ -126,14 +126,11 @@ namespace BLL {
                     // Modifier rows never choose a printer; their areas come in through the parent
                     // product.
                     foreach( Movimento_Produto item in list.Where( x => !x.Tipo.Equals( "modificador" ) ).toList() ) {
-                        using( List<Entity.Configs.AreaImpressaoSaidaConfig>.Enumerator enumerator2 = Entity.Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto ).GetEnumerator() ) {
-                            while( enumerator2.MoveNext() ) {
-                                Entity.Configs.AreaImpressaoSaidaConfig i = enumerator2.Current;
+                            foreach( Entity.Configs.AreaImpressaoSaidaConfig i in Entity.Configs.AreaImpressaoSaidaConfig.getByProduto( item.Produto ) ) {
                                 // Output configs are kept unique by Area, so an area reached by
                                 // several products gets one ticket per copy, not one per product.
                                 if( !printers.Any( j => j.Area.Equals( i.Area ) ) ) printers.Add( i );
                             }
-                        }
                     }
                 } else {
                 printers.Add( printerOverride );
