@@ -358,9 +358,9 @@ namespace BLL {
         {
             List<Movimento_Produto> listProduto = _Movimento_Produto.getMovimentoProdutoKitCombinadoModificador( item.Ide );
             List<string> listKitCombinado = new List<string> { MovimentoProdutoTipo.KIT, MovimentoProdutoTipo.COMBINADO };
-            foreach( Movimento_Produto item2 in listProduto.Where( i => !listKitCombinado.Contains( i.Tipo ) ).toList() ) {
-                if( printer.Area == item2.getArea )
-                    printCommonMovimento_Produto( mov, item2, tipoImpressora, cancelado, printer );
+            foreach( Movimento_Produto componente in listProduto.Where( i => !listKitCombinado.Contains( i.Tipo ) ).toList() ) {
+                if( printer.Area == componente.getArea )
+                    printCommonMovimento_Produto( mov, componente, tipoImpressora, cancelado, printer );
             }
         }
 
