@@ -265,7 +265,7 @@ namespace BLL
                     // A table Tipo of 2 is printed as a comanda, with its associated table if one
                     // is linked. A movement with an empty table id prints the customer name
                     // instead.
-                    if (movimento.Movimento_Mesa.Mesa.Tipo.Equals(2))
+                    if (movimento.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.COMANDA))
                     {
                         printDefault("Comanda: " + movimento.Movimento_Mesa.Mesa.Numero, fontSize);
                         if (movimento.Movimento_Mesa.Mesa_Associada != null && !movimento.Movimento_Mesa.Mesa_Associada.Ide.Equals(Guid.Empty))

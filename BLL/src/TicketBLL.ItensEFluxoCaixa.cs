@@ -49,7 +49,7 @@ namespace BLL {
                     printDefault( "Data: " + DateTime.Now.ToString( "dd/MM/yy HH:mm" ), tipoImpressora );
                     // Tipo 2 is a comanda. It prints the comanda number, and also the associated
                     // table when one is linked with a non-empty Ide.
-                    if( movimento.Movimento_Mesa.Mesa.Tipo.Equals( 2 ) ) {
+                    if( movimento.Movimento_Mesa.Mesa.Tipo.Equals( (int)Mesa.TIPO_MESA.COMANDA ) ) {
                         printDefault( "Comanda: " + movimento.Movimento_Mesa.Mesa.Numero.ToString(), tipoImpressora );
                         if( movimento.Movimento_Mesa.Mesa_Associada != null && !movimento.Movimento_Mesa.Mesa_Associada.Ide.Equals( Guid.Empty ) )
                             printDefault( "Mesa: " + movimento.Movimento_Mesa.Mesa_Associada.Mesa.Numero.ToString(), tipoImpressora );
@@ -267,7 +267,7 @@ namespace BLL {
                                 }
                                 printDash( new string( '.', width ), tipoImpressora );
                                 printDefaultLeft( date, mesa_comanda, 13, tipoImpressora );
-                                if( mov.Movimento_Mesa.Mesa.Tipo.Equals( 2 ) ) {
+                                if( mov.Movimento_Mesa.Mesa.Tipo.Equals( (int)Mesa.TIPO_MESA.COMANDA ) ) {
                                     if( mov.Movimento_Mesa.Mesa_Associada != null && mov.Movimento_Mesa.Mesa_Associada.Ide != Guid.Empty )
                                         printDefault( "Mesa: " + mov.Movimento_Mesa.Mesa_Associada.Mesa.Numero.ToString(), tipoImpressora );
                                 } else {
