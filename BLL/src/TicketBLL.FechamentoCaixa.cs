@@ -100,8 +100,8 @@ namespace BLL
                 marginLeft = e.MarginBounds.Left;
                 width = Impressoras.widthTicket;
 
-                Font font = new System.Drawing.Font("Courier New", (float)fontSize, FontStyle.Regular);
-                Font fontBold = new System.Drawing.Font("Courier New", (float)fontSize, FontStyle.Bold);
+                Font font = new System.Drawing.Font("Courier New", fontSize, FontStyle.Regular);
+                Font fontBold = new System.Drawing.Font("Courier New", fontSize, FontStyle.Bold);
 
                 // height starts at one text line measured in the current font and is then used as
                 // the vertical cursor for all following output.

@@ -97,7 +97,7 @@ namespace BLL
             marginWidth = e.MarginBounds.Width;
             marginLeft = e.MarginBounds.Left;
             height = 5;
-            width = (int)Entity.Impressoras.widthTicket;
+            width = Entity.Impressoras.widthTicket;
 
             Font fonteMenor = new Font("Courier New", fontSize, FontStyle.Regular);
             Font fonteBold = new Font("Courier New", fontSize, FontStyle.Bold);
@@ -176,7 +176,7 @@ namespace BLL
             marginWidth = e.MarginBounds.Width;
             marginLeft = e.MarginBounds.Left;
             height = 5;
-            width = (int)Entity.Impressoras.widthTicket;
+            width = Entity.Impressoras.widthTicket;
 
             Font fonteMenor = new Font("Courier New", fontSize, FontStyle.Regular);
             Font fonteBold = new Font("Courier New", fontSize, FontStyle.Bold);
@@ -223,7 +223,7 @@ namespace BLL
             marginWidth = e.MarginBounds.Width;
             marginLeft = e.MarginBounds.Left;
             height = 5;
-            width = (int)Entity.Impressoras.widthTicket;
+            width = Entity.Impressoras.widthTicket;
 
             Font fonteMenor = new Font("Courier New", fontSize, FontStyle.Regular);
             Font fonteBold = new Font("Courier New", fontSize, FontStyle.Bold);
@@ -354,7 +354,7 @@ namespace BLL
               marginWidth = e.MarginBounds.Width;
               marginLeft = e.MarginBounds.Left;
               height = 10;
-              width = (int)Entity.Impressoras.widthTicket;
+              width = Entity.Impressoras.widthTicket;
 
               //Desenha os dados do cabeçalho
               printLogoDefault(true);
