@@ -50,27 +50,27 @@ namespace BLL.Sped.EFD_Contribuicoes
                                      }).GroupBy(gp => new { gp.contribuicoes.getCod_Cont_COFINS, gp.contribuicoes.COFINS_Perc }).Select(gp => new { gp, VL_REC_BRT = gp.Sum(i => i.contribuicoes.Valor_Final) })
                     .Select(a => new { a, VL_BC_CONT = a.gp.Sum(i => i.contribuicoes.Base_COFINS) }).Select(a => new { a, VL_CONT_APUR = a.a.gp.Sum(i => i.contribuicoes.Base_COFINS * i.contribuicoes.COFINS_Perc / 100) })
                     .Select(a => new { a, VL_AJUS_ACRESC_BC_COFINS = 0 }).Select(a => new { a, VL_AJUS_REDUC_BC_COFINS = 0 })
-                    .Select(a => new { a, VL_BC_CONT_AJUS = a.a.a.a.VL_BC_CONT + (decimal)a.a.VL_AJUS_ACRESC_BC_COFINS - (decimal)a.VL_AJUS_REDUC_BC_COFINS })
+                    .Select(a => new { a, VL_BC_CONT_AJUS = a.a.a.a.VL_BC_CONT + a.a.VL_AJUS_ACRESC_BC_COFINS - a.VL_AJUS_REDUC_BC_COFINS })
                     .Select(a => new { a, VL_AJUS_ACRES = 0 }).Select(a => new { a, VL_AJUS_REDUC = 0 }).Select(a => new { a, VL_CONT_DIFER = 0 })
                     .Select(a => new { a, VL_CONT_DIFER_ANT = 0 })
-                    .Select(a => new { a, VL_CONT_PER = a.a.a.a.a.a.a.a.VL_CONT_APUR + (decimal)a.a.a.a.VL_AJUS_ACRES - (decimal)a.a.a.VL_AJUS_REDUC - (decimal)a.a.VL_CONT_DIFER + (decimal)a.VL_CONT_DIFER_ANT })
+                    .Select(a => new { a, VL_CONT_PER = a.a.a.a.a.a.a.a.VL_CONT_APUR + a.a.a.a.VL_AJUS_ACRES - a.a.a.VL_AJUS_REDUC - a.a.VL_CONT_DIFER + a.VL_CONT_DIFER_ANT })
                     .Select(a => new RegistroM610
                     {
                         REG_001 = "M610",
                         COD_CONT_002 = a.a.a.a.a.a.a.a.a.a.a.gp.Key.getCod_Cont_COFINS /*ISEMPTY(cod_cont)*/
                     , VL_REC_BRT_003 = a.a.a.a.a.a.a.a.a.a.a.VL_REC_BRT /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
                     , VL_BC_CONT_004 = a.a.a.a.a.a.a.a.a.a.VL_BC_CONT /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_AJUS_ACRES_BC_COFINS_005 = (decimal)a.a.a.a.a.a.a.a.VL_AJUS_ACRESC_BC_COFINS /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_AJUS_ACRES_BC_COFINS_006 = (decimal)a.a.a.a.a.a.a.VL_AJUS_REDUC_BC_COFINS /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_AJUS_ACRES_BC_COFINS_005 = a.a.a.a.a.a.a.a.VL_AJUS_ACRESC_BC_COFINS /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_AJUS_ACRES_BC_COFINS_006 = a.a.a.a.a.a.a.VL_AJUS_REDUC_BC_COFINS /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
                     , VL_BC_CONT_AJUS_007 = a.a.a.a.a.a.VL_BC_CONT_AJUS /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
                     , ALIQ_COFINS_008 = a.a.a.a.a.a.a.a.a.a.a.gp.Key.COFINS_Perc /*'TAMANHO [01-05] PARA INTEIRO E [06-8] PARA DECIMAIS */
                     , QUANT_BC_COFINS_009 = null /*'TAMANHO [01-12] PARA INTEIRO E [13-15] PARA DECIMAIS */
                     , ALIQ_COFINS_QUANT_010 = null /*'TAMANHO [01-05] PARA INTEIRO E [06-8] PARA DECIMAIS */
                     , VL_CONT_APUR_011 = a.a.a.a.a.a.a.a.a.VL_CONT_APUR /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_AJUS_ACRES_012 = (decimal)a.a.a.a.a.VL_AJUS_ACRES /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_AJUS_REDUC_013 = (decimal)a.a.a.a.VL_AJUS_REDUC /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_CONT_DIFER_014 = (decimal)a.a.a.VL_CONT_DIFER /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
-                    , VL_CONT_DIFER_ANT_015 = (decimal)a.a.VL_CONT_DIFER_ANT /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_AJUS_ACRES_012 = a.a.a.a.a.VL_AJUS_ACRES /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_AJUS_REDUC_013 = a.a.a.a.VL_AJUS_REDUC /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_CONT_DIFER_014 = a.a.a.VL_CONT_DIFER /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
+                    , VL_CONT_DIFER_ANT_015 = a.a.VL_CONT_DIFER_ANT /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
                     , VL_CONT_PER_016 = a.VL_CONT_PER /*'TAMANHO [01-18] PARA INTEIRO E [19-21] PARA DECIMAIS */
                     }).ToList();
 

@@ -70,7 +70,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 Select(a => new
                 {
                     a,
-                    VL_CONT_PER = (a.a.a.a.a.VL_CONT_APUR + (decimal)a.a.a.a.VL_AJUS_ACRES - (decimal)a.a.a.VL_AJUS_REDUC - (decimal)a.a.VL_CONT_DIFER + (decimal)a.VL_CONT_DIFER_ANT)
+                    VL_CONT_PER = (a.a.a.a.a.VL_CONT_APUR + a.a.a.a.VL_AJUS_ACRES - a.a.a.VL_AJUS_REDUC - a.a.VL_CONT_DIFER + a.VL_CONT_DIFER_ANT)
                 }).
                 Select(a => new OldRegistroM610Ver4()
                 {
