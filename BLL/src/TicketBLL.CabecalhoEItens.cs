@@ -26,55 +26,55 @@ namespace BLL
             // Special fields are matched by the name of a CUSTOM_FIELDS value and drawn by their
             // own handler; they do not add to the accumulated line text. Order matters only in
             // that the first name that matches wins.
-            if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)2).ToString())) printResumoPagamento(field, selObj);
+            if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RESUMO_PAGAMENTO.ToString())) printResumoPagamento(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)39).ToString())) printFormaPagamentoMarcadaImpressao(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.FORMA_PAGAMENTO_MARCADA_IMPRESSAO.ToString())) printFormaPagamentoMarcadaImpressao(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)3).ToString())) printChaveAcessoCodebar(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR.ToString())) printChaveAcessoCodebar(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)5).ToString())) printParcelasCodebar(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.PARCELAS_CODEBAR.ToString())) printParcelasCodebar(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)6).ToString())) printDetalharPagamento(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.DETALHAR_PAGAMENTOS.ToString())) printDetalharPagamento(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)4).ToString())) printSequenciaCodebar(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SEQUENCIA_CODEBAR.ToString())) printSequenciaCodebar(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)7).ToString())) printIdCodebar(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.ID_CODEBAR.ToString())) printIdCodebar(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)20).ToString())) printPartnerLogo();
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.PARTNER_LOGO.ToString())) printPartnerLogo();
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)21).ToString())) printMelleTiaLogo();
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString())) printMelleTiaLogo();
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)22).ToString())) printFilialLogo(selObj.Filial.Codigo);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.FILIAL_LOGO.ToString())) printFilialLogo(selObj.Filial.Codigo);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)8).ToString())) printUrlConsultaNfce(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.URL_CONSULTA_NFCE.ToString())) printUrlConsultaNfce(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)9).ToString())) printChaveAcessoFormatada(selObj, false);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_NFCE.ToString())) printChaveAcessoFormatada(selObj, false);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)10).ToString())) printTipoEmissaoNfce(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.EMISSAO_NORMAL_CONTINGENCIA_NFCE.ToString())) printTipoEmissaoNfce(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)11).ToString())) printQrCode(NfBLL.getURL_QRCode(selObj));
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.QR_CODE_NFCE.ToString())) printQrCode(NfBLL.getURL_QRCode(selObj));
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)12).ToString())) printQrCodeNfceMaisInfos(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString())) printQrCodeNfceMaisInfos(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)13).ToString())) printBarCodeCfe(selObj, false);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString())) printBarCodeCfe(selObj, false);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)14).ToString())) printBarCodeCfe(selObj, true);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO.ToString())) printBarCodeCfe(selObj, true);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)15).ToString())) printChaveAcessoFormatada(selObj, false);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE.ToString())) printChaveAcessoFormatada(selObj, false);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)16).ToString())) printChaveAcessoFormatada(selObj, true);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO.ToString())) printChaveAcessoFormatada(selObj, true);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)17).ToString())) printInfoCancelamentoCfe(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.INFO_CANCELAMENTO_CFE.ToString())) printInfoCancelamentoCfe(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)18).ToString())) printQrCode(CFeBLL.getURL_QRCode(selObj, false));
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.QR_CODE_CFE.ToString())) printQrCode(CFeBLL.getURL_QRCode(selObj, false));
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)19).ToString())) printQrCodeCancelamentoCfe(selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.QR_CODE_CFE_CANCELAMENTO.ToString())) printQrCodeCancelamentoCfe(selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)23).ToString())) printCreditoCliente(field, selObj);
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CREDITO_CLIENTE.ToString())) printCreditoCliente(field, selObj);
 
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)24).ToString()))
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEITUARIO.ToString()))
                 printReceituario(selObj);
-            else if (field.Nome.Equals(((LayoutImpressao.CUSTOM_FIELDS)28).ToString()))
+            else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SALDO_DEVEDOR.ToString()))
                 printSaldoDevedor(field, selObj.Cli_For);
 
             else if (field.Linha > currentLine)
@@ -93,31 +93,31 @@ namespace BLL
             // Names of fields handled by the dedicated branches above; these are excluded from the
             // default print below so they are not printed twice as plain text. This list must be
             // kept in step with the branches above.
-            List<string> nomeFields = new List<string>(){((LayoutImpressao.CUSTOM_FIELDS)2).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)39).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)3).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)5).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)6).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)4).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)7).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)20).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)21).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)22).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)8).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)9).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)10).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)11).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)12).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)13).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)14).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)15).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)16).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)17).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)18).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)19).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)23).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)24).ToString(),
-                                                        ((LayoutImpressao.CUSTOM_FIELDS)28).ToString()};
+            List<string> nomeFields = new List<string>(){LayoutImpressao.CUSTOM_FIELDS.RESUMO_PAGAMENTO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.FORMA_PAGAMENTO_MARCADA_IMPRESSAO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.PARCELAS_CODEBAR.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.DETALHAR_PAGAMENTOS.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.SEQUENCIA_CODEBAR.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.ID_CODEBAR.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.PARTNER_LOGO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.FILIAL_LOGO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.URL_CONSULTA_NFCE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_NFCE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.EMISSAO_NORMAL_CONTINGENCIA_NFCE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.QR_CODE_NFCE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.INFO_CANCELAMENTO_CFE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.QR_CODE_CFE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.QR_CODE_CFE_CANCELAMENTO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.CREDITO_CLIENTE.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.RECEITUARIO.ToString(),
+                                                        LayoutImpressao.CUSTOM_FIELDS.SALDO_DEVEDOR.ToString()};
 
             // A line is printed only once its last field is reached: if another field shares this
             // row with a higher position, printing waits so the accumulated text goes out whole.
