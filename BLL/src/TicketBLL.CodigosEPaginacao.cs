@@ -211,8 +211,8 @@ namespace BLL
                         if (compress.Length > 2)
                         {
                             // Long compressed IDs are split into two barcodes so each fits the
-                            // paper width; with 15 characters, 7.5 rounds to 8 (Decimal.ToInt32
-                            // rounds half to even), giving 8 and 7 characters.
+                            // paper width; with 15 characters, 7.5 is cut to 7 (Decimal.ToInt32
+                            // truncates), giving 7 and 8 characters.
                             int valPercent = Decimal.ToInt32(((decimal)compress.Length / 2));
                             printCodeBar(compress.Substring(0, valPercent), false);
                             height += 65;
