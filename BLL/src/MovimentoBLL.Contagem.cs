@@ -399,8 +399,8 @@ namespace BLL
             try
             {
                 string linha = "";
-                char deliixtelio = ',';
-                char deliixtelioPoint = ';';
+                char delimitador = ',';
+                char delimitadorPontoVirgula = ';';
 
                 StreamReader sr = new StreamReader(arquivo);
                 linha = sr.ReadLine();
@@ -419,10 +419,10 @@ namespace BLL
                 if (Regex.IsMatch(linha, "^Inventario"))
                     return readArquivoColetorBematechDC2200(mov, arquivo, out listCodNaoEncontrados);
                 else
-                if (linha.Split(deliixtelio).Count() == 2)
+                if (linha.Split(delimitador).Count() == 2)
                     return readArquivoColetorVirtualAndroid(mov, arquivo, out listCodNaoEncontrados);
                 else
-                if (linha.Split(deliixtelioPoint).Count() == 3)
+                if (linha.Split(delimitadorPontoVirgula).Count() == 3)
                     return readArquivoColetorVirtualIos(mov, arquivo, out listCodNaoEncontrados);
 
                 throw new ExceptionFP("Tipo de arquivo de contagem não identificado");
@@ -438,16 +438,16 @@ namespace BLL
             try
             {
                 string linha;
-                char deliixtelio = ';';
+                char delimitador = ';';
 
                 int i = 1;
                 List<object[]> listLinha = new List<object[]>();
                 listCodNaoEncontrados = new List<string>();
 
                 if (arquivo.right(3) == "txt")
-                    deliixtelio = ';';
+                    delimitador = ';';
                 else if (arquivo.right(3) == "csv")
-                    deliixtelio = ',';
+                    delimitador = ',';
                 else
                     throw new ExceptionFP("Tipo de arquivo não reconhecido.");
 
@@ -458,7 +458,7 @@ namespace BLL
 
                 while ((linha = sr.ReadLine()) != null)
                 {
-                    string[] arrLinha = linha.Split(deliixtelio);
+                    string[] arrLinha = linha.Split(delimitador);
                     object[] valores = new object[2];
                     valores[0] = arrLinha[0];
 
@@ -527,7 +527,7 @@ namespace BLL
             try
             {
                 string linha;
-                char deliixtelio = ';';
+                char delimitador = ';';
 
                 int i = 1;
                 List<string[]> listLinha = new List<string[]>();
@@ -543,7 +543,7 @@ namespace BLL
                     // fields are kept.
                     if (Regex.IsMatch(linha, "^Inventario")) continue;
 
-                    string[] arrLinha = linha.Split(deliixtelio);
+                    string[] arrLinha = linha.Split(delimitador);
 
                     if (arrLinha.Length == 3)
                     {
@@ -602,7 +602,7 @@ namespace BLL
             try
             {
                 string linha;
-                char deliixtelio = ',';
+                char delimitador = ',';
 
                 int i = 1;
                 List<string[]> listLinha = new List<string[]>();
@@ -612,7 +612,7 @@ namespace BLL
 
                 while ((linha = sr.ReadLine()) != null)
                 {
-                    string[] arrLinha = linha.Split(deliixtelio);
+                    string[] arrLinha = linha.Split(delimitador);
 
                     if (arrLinha.Length == 2)
                     {
@@ -668,7 +668,7 @@ namespace BLL
             try
             {
                 string linha;
-                char deliixtelio = ';';
+                char delimitador = ';';
 
                 int i = 1;
                 List<string[]> listLinha = new List<string[]>();
@@ -681,7 +681,7 @@ namespace BLL
                 sr.ReadLine();
                 while ((linha = sr.ReadLine()) != null)
                 {
-                    string[] arrLinha = linha.Split(deliixtelio);
+                    string[] arrLinha = linha.Split(delimitador);
 
                     if (arrLinha.Length.Equals(3) && !linha.Equals("CODIGO;DESCR;QUANT"))
                     {

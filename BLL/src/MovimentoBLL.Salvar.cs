@@ -52,8 +52,8 @@ namespace BLL
 
         public static Movimento save(Movimento movimento, Boolean saveProdutos = true, Boolean bypassForCancelation = false, Boolean validaValor = true, Movimento.LIBERAR_MOVIMENTO liberarMov = Movimento.LIBERAR_MOVIMENTO.NAO, Boolean verifEstoque = true, Boolean validFator = false,Boolean validDadosOs = true)
         {
-            int sequenciaOriginal = movimento.Movimento_OS.Codigo_OS;
-            int codigoOSOriginal = movimento.Sequencia;
+            int codigoOSOriginal = movimento.Movimento_OS.Codigo_OS;
+            int sequenciaOriginal = movimento.Sequencia;
             try
             {
                 movimento.setSaveProperties();
@@ -155,8 +155,8 @@ namespace BLL
                 // On failure the numbering fields assigned during this attempt are put back to
                 // their values from before the save, so a retried save of the same object asks for
                 // new numbers instead of keeping ones from a rolled-back transaction.
-                movimento.Movimento_OS.Codigo_OS = sequenciaOriginal;
-                movimento.Sequencia = codigoOSOriginal;
+                movimento.Movimento_OS.Codigo_OS = codigoOSOriginal;
+                movimento.Sequencia = sequenciaOriginal;
                 throw;
             }
         }

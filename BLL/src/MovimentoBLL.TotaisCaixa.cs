@@ -123,14 +123,14 @@ namespace BLL {
             // consecutive.
             obj.Produtos.RemoveAll(i => string.IsNullOrEmpty(i.Produto.Codigo));
 
-            var g = 1;
+            var linha = 1;
             // Numbering starts at 1 and follows the order of ProdutosOnlyEntradaSaida.
-            foreach (var y in obj.ProdutosOnlyEntradaSaida)
+            foreach (var item in obj.ProdutosOnlyEntradaSaida)
             {
                 // preenchimendo posição das colunas
-                y.Linha = g++;
+                item.Linha = linha++;
                 // Every line takes the movement's seller.
-                y.Vendedor = obj.Vendedor;
+                item.Vendedor = obj.Vendedor;
             }
 
             // verifica somatoria valor frete

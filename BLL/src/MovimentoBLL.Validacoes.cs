@@ -41,7 +41,7 @@ namespace BLL
                 // remainder.
                 if (troco.Equals(Movimento_Financeiro.TIPO.TROCO) && obj.Troca.Total_Final > obj.Total_Final)
                 {
-                    Entity.Movimento_Financeiro um = new Entity.Movimento_Financeiro
+                    Entity.Movimento_Financeiro financeiroTroco = new Entity.Movimento_Financeiro
                     {
                         Movimento__Ide = obj.Troca.Ide,
                         Tipo = Movimento_Financeiro.TIPO.TROCO.toStringDescription(),
@@ -53,7 +53,7 @@ namespace BLL
                     };
                     // Zero amounts are not added, so a split that yields no change leaves no empty
                     // installment.
-                    if (um.Valor.isGreaterThanZero()) obj.Troca.Financeiro.Add(um);
+                    if (financeiroTroco.Valor.isGreaterThanZero()) obj.Troca.Financeiro.Add(financeiroTroco);
                     Entity.Movimento_Financeiro proporcional = new Entity.Movimento_Financeiro
                     {
                         Movimento__Ide = obj.Troca.Ide,
@@ -69,7 +69,7 @@ namespace BLL
                 else
                 {
                     // Without change, the whole return value becomes store credit.
-                    Entity.Movimento_Financeiro dois = new Entity.Movimento_Financeiro
+                    Entity.Movimento_Financeiro valeReceber = new Entity.Movimento_Financeiro
                     {
                         Movimento__Ide = obj.Troca.Ide,
                         Tipo = Movimento_Financeiro.TIPO.VALERECEBER.toStringDescription(),
@@ -79,7 +79,7 @@ namespace BLL
                         Vencimento = DateTime.Now.Date,
                         Valor = obj.Troca.Total_Final
                     };
-                    obj.Troca.Financeiro.Add(dois);
+                    obj.Troca.Financeiro.Add(valeReceber);
                 }
                 // The return entry is posted before the sale, so its credit exists before the sale
                 // line that uses it.
