@@ -478,7 +478,7 @@ namespace BLL
                 // quantity 7. Convert.ToInt32 throws on a quantity that is not a whole number.
                 List<object[]> listFormatado = listLinha
                                                 .GroupBy(o => o[0].ToString())
-                                                .Select(g => new object[] { g.Key, (Int32)g.Sum(x => Convert.ToInt32(x[1])) })
+                                                .Select(g => new object[] { g.Key, g.Sum(x => Convert.ToInt32(x[1])) })
                                                 .ToList();
 
                 int iTotal = listFormatado.Count();

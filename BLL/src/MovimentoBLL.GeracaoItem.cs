@@ -19,7 +19,7 @@ namespace BLL {
             // `mod` must exist. A document without it is rejected as invalid or as a summary XML.
             if (doc.GetElementsByTagName("mod") == null || doc.GetElementsByTagName("mod").Count == 0)
                 throw new ExceptionFP("XML inválido ou XML resumido.");
-            var xMod = doc.GetElementsByTagName("mod")[0].InnerText.ToString();
+            var xMod = doc.GetElementsByTagName("mod")[0].InnerText;
             if (!xMod.Equals("55") && !xMod.Equals("65"))
                 throw new ExceptionFP("Este XML nao é uma nota fiscal válida.");
             // Only authorised documents carry chNFe, and the access key is taken from it.
@@ -66,7 +66,7 @@ namespace BLL {
                 bool cpf = false;
                 var doc = new XmlDocument() { PreserveWhitespace = false };
                 doc.LoadXml(xml);
-                var xMod = doc.GetElementsByTagName("mod")[0].InnerText.ToString();
+                var xMod = doc.GetElementsByTagName("mod")[0].InnerText;
                 if (!xMod.Equals("55") && !xMod.Equals("65"))
                     throw new Exception("Este XML nao é uma nota fiscal válida");
                 // These parses assume serie, nNF and the infNFe Id and versao are present. A
@@ -498,7 +498,7 @@ namespace BLL {
             if (movimento.ModoTroca && movimento.Troca__Ide.isEmpty()) {
                 if (movimento.Troca == null)
                     movimento.Troca = new Movimento();
-                movimento.Troca.initMovimentoForTroca(Login.get.copyFilial, ((Entity.Configs.Saida_Config)Login.get.PDV).OperacaoTroca, movimento.Cli_For, movimento.Vendedor);
+                movimento.Troca.initMovimentoForTroca(Login.get.copyFilial, Login.get.PDV.OperacaoTroca, movimento.Cli_For, movimento.Vendedor);
                 movimento.Troca__Ide = movimento.Troca.Ide;
             }
         }

@@ -42,12 +42,12 @@ namespace BLL
                 // The caller's stock flag, launch type, insumo/couvert flags, item type, kit and
                 // imposto switches are ignored here; the item is always added as a new product
                 // line and the stock rule comes from the logged-in PDV's Saida_Config.
-                var itemMovTemp = addOutgoingItem(movimento, produto, vendedor, qtde, tabelaPreco, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), desconto, ((Entity.Configs.Saida_Config)Login.get.PDV).ProdSemEstoque, false, false, pUnit, Movimento_Produto.TIPO.PRODUCTS, composicaoMovMesa, complemento, somaComissao, dcmValorFinal, null, true, false, validFator, false, false, calcComissao, acrescimo, dimensaoLargura, dimensaoAltura, dimensaoProfundidade);
+                var itemMovTemp = addOutgoingItem(movimento, produto, vendedor, qtde, tabelaPreco, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.Novo.toStringDescription(), desconto, Login.get.PDV.ProdSemEstoque, false, false, pUnit, Movimento_Produto.TIPO.PRODUCTS, composicaoMovMesa, complemento, somaComissao, dcmValorFinal, null, true, false, validFator, false, false, calcComissao, acrescimo, dimensaoLargura, dimensaoAltura, dimensaoProfundidade);
                 // The table is opened only after the item is added, only for a movimento without
                 // an Ide yet that has a table and is not in troca mode, so a table is never opened
                 // without its first item.
                 if (movimento.Ide.isEmpty() && movimento.Movimento_Mesa.Mesa.Ide.isNotEmpty() && movimento.isNotModoTroca())
-                    Movimento_MesaBLL.abrirMovimentoMesa(movimento.Movimento_Mesa.Mesa, Login.get.Filial, movimento, qtdePessoasNaMesa, null, !((Entity.Configs.Saida_Config)Login.get.PDV).ProdSemEstoque);
+                    Movimento_MesaBLL.abrirMovimentoMesa(movimento.Movimento_Mesa.Mesa, Login.get.Filial, movimento, qtdePessoasNaMesa, null, !Login.get.PDV.ProdSemEstoque);
                 Movimento_MesaBLL.autoIncluirAdicionais(movimento, itemMovTemp, tabelaPreco);
                 DALCore.Databases.DbHelper.get.Commit();
 

@@ -390,7 +390,7 @@ namespace BLL
             if (forceGravar || (Entity.Login.@get.PDV?.isNotGravarManual() ?? true) && movimento.hasItemMovimentoOrTroca())
             {
                 validForSavePdv(movimento, forceGravar);
-                saveTransaction(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.STAND_BY, ((Saida_Config)Entity.Login.@get.PDV)?.VerificarEstoque ?? true, true);
+                saveTransaction(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.STAND_BY, Entity.Login.@get.PDV?.VerificarEstoque ?? true, true);
             }
         }
 
