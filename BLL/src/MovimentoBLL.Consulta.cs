@@ -133,7 +133,6 @@ namespace BLL
         }
         public static Entity.Movimento get(int filial, int sequencia)
         {
-            var obj = new Entity.Movimento();
             var db = createDalForMovimentoComplete();
             db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
                           ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
@@ -144,8 +143,7 @@ namespace BLL
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
-            obj = MovimentoBLL.fill(db.getJoin());
-            return obj;
+            return MovimentoBLL.fill(db.getJoin());
         }
         /// <summary>
         /// The complete movement of this Ide (items, table, payments), read again from the
@@ -165,7 +163,6 @@ namespace BLL
         }
         public static Entity.Movimento getSaida(int filial, int sequencia)
         {
-            var obj = new Entity.Movimento();
             var db = createDalForMovimentoComplete();
             db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
                           ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
@@ -178,12 +175,10 @@ namespace BLL
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
-            obj = MovimentoBLL.fill(db.getJoin());
-            return obj;
+            return MovimentoBLL.fill(db.getJoin());
         }
         public static Entity.Movimento getSaida(int id)
         {
-            var obj = new Entity.Movimento();
             var db = createDalForMovimentoComplete();
             db.where = $@"({_DALFilter.equal(() => db.tbl.Id)}) AND 
                           ({_DALFilter.equal(() => db.tbl.Tipo)}) AND 
@@ -194,8 +189,7 @@ namespace BLL
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
-            obj = MovimentoBLL.fill(db.getJoin());
-            return obj;
+            return MovimentoBLL.fill(db.getJoin());
         }
         /// <summary>
         /// The PDV's arrows: the movement of this branch and operation just before (anterior) or
@@ -230,7 +224,6 @@ namespace BLL
         }
         public static Entity.Movimento getEntrada(int filial, int sequencia)
         {
-            var obj = new Entity.Movimento();
             var db = createDalForMovimentoComplete();
             db.where = $@"({_DALFilter.equal(() => db.tbl.Filial__Codigo)}) AND
                           ({_DALFilter.equal(() => db.tbl.Sequencia)}) AND 
@@ -243,8 +236,7 @@ namespace BLL
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Util.Enumerators.Registro.Status)_FiltrarPorStatus.Todos).toInt())
             });
-            obj = MovimentoBLL.fill(db.getJoin());
-            return obj;
+            return MovimentoBLL.fill(db.getJoin());
         }
         public static Entity.Movimento getOnlyMovimentoMesmoApagado(Guid ideMovimento)
         {

@@ -468,8 +468,7 @@ namespace BLL
                     SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Ide), SqlDbType.UniqueIdentifier, ide)
                 };
 
-                Movimento o = db.getWithMovMesa();
-                return o;
+                return db.getWithMovMesa();
             }
             catch (Exception)
             {

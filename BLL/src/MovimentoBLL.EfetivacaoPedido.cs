@@ -411,8 +411,7 @@ namespace BLL
             try
             {
                 DbHelper.get.BeginTransaction();
-                var movimentos = new List<Movimento>();
-                movimentos = efetivaPedido(listMovimentos, carregarRecebiveis);
+                var movimentos = efetivaPedido(listMovimentos, carregarRecebiveis);
 
                 DbHelper.get.Commit();
                 return movimentos;

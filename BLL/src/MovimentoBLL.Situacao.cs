@@ -336,14 +336,12 @@ namespace BLL
             if (mesa.Ide.isEmpty())
                 throw new ExceptionFP("Não foi possível identificar a mesa selecionada.");
 
-            Movimento mov = new Movimento();
             Guid ideMov = oldMovimentoDAL.getMovIde_ByMesaIfOpen(mesa.Ide);
             // With no open order, an empty Movimento is returned so callers check Ide instead of
             // null.
-            mov = ideMov.isEmpty() ? new Movimento() : get(ideMov);
+            var mov = ideMov.isEmpty() ? new Movimento() : get(ideMov);
             mov.Items_Carregados = carregaItens;
-            var movWithProd = loadProdutosToGourmet(mov);
-            return movWithProd;
+            return loadProdutosToGourmet(mov);
         }
 
         public static bool lastMovIsOpenByMesa(Mesa mesa)
