@@ -73,7 +73,7 @@ namespace BLL
 
             if (!statusNF.Equals(Movimento_NFe.SITUACAO_BUSCA_VENDA.Todos))
             {
-                List<int> autorizados = new List<int> { 100, 150, 6000 };
+                List<int> autorizados = Movimento_NFe.statusAutorizada;
                 switch (statusNF)
                 {
                     case Movimento_NFe.SITUACAO_BUSCA_VENDA.Cancelados:
@@ -96,7 +96,7 @@ namespace BLL
                         db.where += @" AND (" + SqlFilter.equal<int>(() => db.tbl.NFCeDR.Tipo_Emissao, "NFCe") + @"
                                         AND " + SqlFilter.notInForInt<int>(() => db.tbl.NFCeDR.Codigo_Status, autorizados, "NFCe") + @"
                                         AND " + SqlFilter.equal<int>(() => db.tbl.NFCeDR.Inutilizada, "NFCe") + ")";
-                        db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Tipo_Emissao, "NFCe"),System.Data.SqlDbType.Int, 9));
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Tipo_Emissao, "NFCe"),System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Inutilizada, "NFCe"),System.Data.SqlDbType.Bit, "False"));
                         break;
                     case Movimento_NFe.SITUACAO_BUSCA_VENDA.Pendentes:
@@ -106,7 +106,7 @@ namespace BLL
                                         AND " + SqlFilter.equal<int>(() => db.tbl.NFCeDR.Inutilizada, "NFCe") + ")";
                         db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Codigo_Status, "NFCe"),System.Data.SqlDbType.Int, 0));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Numero_Nota, "NFCe"),System.Data.SqlDbType.Int, 0));
-                        db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Tipo_Emissao, "NFCe"),System.Data.SqlDbType.Int, 9));
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Tipo_Emissao, "NFCe"),System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFCeDR.Inutilizada, "NFCe"),System.Data.SqlDbType.Bit, "False"));
                         break;
                 }

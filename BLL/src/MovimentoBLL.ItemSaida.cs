@@ -271,10 +271,10 @@ namespace BLL
             // Movimentos created in bridge mode cannot be edited on the bridge server unless they
             // are released (Liberar_Movimento 2); a released one must first be unreleased before
             // editing in bridge mode.
-            if (movimento.Status == 1 && !Login.get.ModoBridge && Login.get.BridgeServer && !movimento.Liberar_Movimento.Equals(2))
+            if (movimento.Status == 1 && !Login.get.ModoBridge && Login.get.BridgeServer && !movimento.Liberar_Movimento.Equals(Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt()))
                 throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge");
 
-            if (Login.get.ModoBridge && movimento.Liberar_Movimento.Equals(2)) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
+            if (Login.get.ModoBridge && movimento.Liberar_Movimento.Equals(Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
 
             if (!(movimento.Operacao.Codigo > 0))
                 throw new ExceptionFP("Selecione uma operação");

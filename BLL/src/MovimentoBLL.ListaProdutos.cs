@@ -223,7 +223,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), SqlDbType.Int, Movimento_NFe.MODELO.NFCe.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Codigo_Status), SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota), SqlDbType.Int, 0),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), SqlDbType.Int, 9),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Inutilizada), SqlDbType.Bit, false)
             };
 

@@ -78,12 +78,12 @@ namespace BLL
                     case 4:
                         // Tipo_Emissao 9 with no authorized status code and not voided counts as
                         // contingency.
-                        where_status = i => i.Dados_NFe.Tipo_Emissao == 9 && i.Dados_NFe.Codigo_Status != 100 && i.Dados_NFe.Codigo_Status != 150 && i.Dados_NFe.Inutilizada == false;
+                        where_status = i => i.Dados_NFe.Tipo_Emissao == (int)Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine && i.Dados_NFe.Codigo_Status != 100 && i.Dados_NFe.Codigo_Status != 150 && i.Dados_NFe.Inutilizada == false;
                         break;
                     case 5:
                         // Pending requires status code 0 and an assigned note number, outside
                         // contingency and not voided.
-                        where_status = i => i.Dados_NFe.Codigo_Status == 0 && i.Dados_NFe.Numero_Nota > 0 && i.Dados_NFe.Tipo_Emissao != 9 && i.Dados_NFe.Inutilizada == false;
+                        where_status = i => i.Dados_NFe.Codigo_Status == 0 && i.Dados_NFe.Numero_Nota > 0 && i.Dados_NFe.Tipo_Emissao != (int)Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine && i.Dados_NFe.Inutilizada == false;
                         break;
                 }
                 where = where.And(where_status);

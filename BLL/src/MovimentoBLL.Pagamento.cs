@@ -494,25 +494,25 @@ namespace BLL
 
                 switch (formaPgto.Tipo)
                 {
-                    case 2:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO:
                         pgtoCartao(movimento, formaPgto, valor, trocoValor, imprimir, saveObj);
                         break;
-                    case 3:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.CHEQUE:
                         pgtoCheque(movimento, clienteAtraso, verificarLimite, naoVenderSemLimite, formaPgto, valor, trocoValor, saveObj);
                         break;
-                    case 5:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.CREDITO_CLIENTE:
                         pgtoCredito(movimento, formaPgto, valor, trocoValor, saveObj);
                         break;
-                    case 1:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO:
                         valor = pgtoDinheiro(movimento, formaPgto, valor, trocoValor, saveObj);
                         break;
-                    case 4:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.PARCELADO:
                         valor = pgtoParcelamento(movimento, clienteAtraso, verificarLimite, naoVenderSemLimite, formaPgto, valor, trocoValor, saveObj);
                         break;
-                    case 7:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.CONTA_BANCARIA:
                         valor = pgtoContaBancaria(movimento, formaPgto, valor, trocoValor, saveObj);
                         break;
-                    case 6:
+                    case (int)FormaPagamento.TIPO_FORMA_PAGAMENTO.OUTROS:
                         System.Windows.MessageBox.Show("Método de pagamento não implementado.");
                         break;
                     default:

@@ -146,7 +146,7 @@ namespace BLL
             }
 
             //Verificar o tipo de status
-            List<int> statusInCfe = new List<int>() { 100, 150, 6000 };
+            List<int> statusInCfe = Movimento_NFe.statusAutorizada;
 
             if (parameter.ForBot)
             {
@@ -187,7 +187,7 @@ namespace BLL
                                         AND {SqlFilter.notInForInt(() => db.tbl.NFeDR.Codigo_Status, statusInCfe)} 
                                         AND {SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada)})";
                         // Emission type 9 goes in as a literal filter value.
-                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, 9));
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, "False"));
                         break;
                     case (int)RelNfeParameter.STATUS_NFE.NOTAS_CAN_NO_MES:
@@ -199,7 +199,7 @@ namespace BLL
                         // as the case above, which is possible only because the cases exclude each
                         // other.
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Codigo_Status), System.Data.SqlDbType.Int, 0));
-                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, 9));
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, "False"));
                         // Service invoices skip the Numero_Nota > 0 check. All other models also
                         // require a positive note number.

@@ -552,8 +552,8 @@ namespace BLL
             isValidBasico(o, validaClienteBloqueado);
 
             // During sync, a movement that arrives with release state 3 is stored with state 1.
-            if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals(3))
-                o.Liberar_Movimento = 1;
+            if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals(Movimento.LIBERAR_MOVIMENTO.CANCELADO_LIBERACAO.toInt()))
+                o.Liberar_Movimento = Movimento.LIBERAR_MOVIMENTO.BLOQUEADO.toInt();
             else if (!Login.get.IsSyncBridge && Login.get.BridgeOn && !liberarMov.Equals(Movimento.LIBERAR_MOVIMENTO.NAO))
                 o.Liberar_Movimento = liberarMov.toInt();
 

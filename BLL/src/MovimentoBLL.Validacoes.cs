@@ -108,10 +108,10 @@ namespace BLL
         {
             // A movement created in bridge mode stays locked on the server unless it was released
             // with the value 2.
-            if (obj.Status == 1 && !Entity.Login.@get.ModoBridge && Entity.Login.@get.BridgeServer && !obj.Liberar_Movimento.Equals(2)) throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge");
+            if (obj.Status == 1 && !Entity.Login.@get.ModoBridge && Entity.Login.@get.BridgeServer && !obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge");
             // On a bridge client, a movement released on the server must have that release undone
             // first.
-            if (Entity.Login.@get.ModoBridge && obj.Liberar_Movimento.Equals(2)) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
+            if (Entity.Login.@get.ModoBridge && obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
             if (obj.Filial.Codigo == 0) throw new ExceptionFP("Filial é obrigatório");
             if (obj.Sequencia == 0 && !Entity.Login.@get.ModoBridge) throw new ExceptionFP("Sequencia é obrigatório fora do modo Bridge");
             if (obj.Ide.Equals(Guid.Empty)) throw new ExceptionFP("Não foi gerado o identificador para o movimento");

@@ -176,7 +176,7 @@ namespace BLL
 							$"                        AND {SqlFilter.equal<int>(() => db.tbl.NFeDR.Inutilizada)})";
 						// Emission type 9 is matched for offline documents. Pending (case 5) uses
 						// the same value with not-equal, so the two sets never overlap.
-						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, 9));
+						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
 						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, false.ToString()));
 
 						break;
@@ -189,7 +189,7 @@ namespace BLL
 							$"                        AND {SqlFilter.equal<int>(() => db.tbl.NFeDR.Inutilizada)})";
 						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Codigo_Status), System.Data.SqlDbType.Int, 0));
 						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Numero_Nota), System.Data.SqlDbType.Int, 0));
-						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, 9));
+						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
 						db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.NFeDR.Inutilizada), System.Data.SqlDbType.Bit, false.ToString()));
 
 						break;
