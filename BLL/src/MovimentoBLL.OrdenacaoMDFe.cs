@@ -47,11 +47,11 @@ namespace BLL
                 return SqlField.tableAndField<int>(() => tbl.Movimento_OSDR.Campo1);
             else if (field.Equals(SqlField.onlyField<string>(() => new Movimento().MovimentoOS__SiglaPrioridade)))
                 return SqlField.tableAndField<int>(() => tbl.Movimento_OSDR.Prioridade);
-            else if (field.Equals(SqlField.onlyField<global::System.DateTime>(() => new Movimento().Data)))
+            else if (field.Equals(SqlField.onlyField<System.DateTime>(() => new Movimento().Data)))
                 return SqlField.tableAndField<int>(() => tbl.Data);
-            else if (field.Equals(SqlField.onlyField<global::System.DateTime>(() => new Movimento().DataAcerto)))
+            else if (field.Equals(SqlField.onlyField<System.DateTime>(() => new Movimento().DataAcerto)))
                 return SqlField.tableAndField<int>(() => tbl.DataAcerto);
-            else if (field.Equals(SqlField.onlyField<global::System.Int32>(() => new Movimento().Sequencia)))
+            else if (field.Equals(SqlField.onlyField<System.Int32>(() => new Movimento().Sequencia)))
                 return SqlField.tableAndField<int>(() => tbl.Sequencia);
             else if (field.Equals(SqlField.onlyField<string>(() => new Movimento().Observacao)))
                 return SqlField.tableAndField<int>(() => tbl.Observacao);

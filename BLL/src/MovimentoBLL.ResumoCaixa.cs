@@ -49,11 +49,11 @@ namespace BLL
                              " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Movimento_MesaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Movimento_MesaDR.MesaDR.Ide, "");
 
             db.where = @" (" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @")
-                           AND (" + SqlFilter.@equal(() => db.tbl.Efetivado) + @") 
-                           AND (" + SqlFilter.@equal(() => db.tbl.Desefetivado) + @")
+                           AND (" + SqlFilter.equal(() => db.tbl.Efetivado) + @") 
+                           AND (" + SqlFilter.equal(() => db.tbl.Desefetivado) + @")
                            AND (" + SqlFilter.notEqual(() => db.tbl.Movimento_ProdutoDR.Cancelado_Data) + @")
-                           AND (" + SqlFilter.@equal(() => db.tbl.Movimento_ProdutoDR.Tipo) + @")
-                           AND (" + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")";
+                           AND (" + SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Tipo) + @")
+                           AND (" + SqlFilter.equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")";
 
             db.param = new List<SqlParameter>
             {
@@ -90,9 +90,9 @@ namespace BLL
                              " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, "");
 
             db.where = @"(" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @"
-                           AND " + SqlFilter.@equal(() => db.tbl.Efetivado) + @" 
-                           AND " + SqlFilter.@equal(() => db.tbl.Desefetivado) + @"
-                           AND " + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @"
+                           AND " + SqlFilter.equal(() => db.tbl.Efetivado) + @" 
+                           AND " + SqlFilter.equal(() => db.tbl.Desefetivado) + @"
+                           AND " + SqlFilter.equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @"
                            AND " + SqlFilter.notEqual(() => db.tbl.VendedorDR.ComissaoVenda) + @")";
 
             db.param = new List<SqlParameter>
@@ -348,9 +348,9 @@ namespace BLL
             db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.TABLE_ALIAS, () => Financeiro_CaixaDR.Movimento__Ide, () => db.tbl.Ide, Financeiro_CaixaDR.TABLE_ALIAS);
 
             db.where = @" (" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @")
-                           AND (" + SqlFilter.@equal(() => db.tbl.Efetivado) + @") 
-                           AND (" + SqlFilter.@equal(() => db.tbl.Desefetivado) + @")
-                           AND (" + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")";
+                           AND (" + SqlFilter.equal(() => db.tbl.Efetivado) + @") 
+                           AND (" + SqlFilter.equal(() => db.tbl.Desefetivado) + @")
+                           AND (" + SqlFilter.equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")";
 
             db.param = new List<SqlParameter>
             {
@@ -380,7 +380,7 @@ namespace BLL
                              " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, "") + @"
                              " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Vendedor__Ide, () => db.tbl.VendedorDR.Ide, "");
 
-            db.where += " AND (" + SqlFilter.@equal(() => db.tbl.Movimento_ProdutoDR.Tipo) + ")";
+            db.where += " AND (" + SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Tipo) + ")";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()));
 
             db.groupby = SqlField.tableAndField(() => db.tbl.VendedorDR.Ide) + ", " + SqlField.tableAndField(() => db.tbl.VendedorDR.Apelido);
@@ -483,10 +483,10 @@ namespace BLL
                              " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ProdutoDR.ClasseDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classe, () => db.tbl.ProdutoDR.ClasseDR.Codigo, "");
 
             db.where = @" (" + SqlFilter.inForGuid(() => Financeiro_CaixaDR.Caixa_MovIde, idecaixamov) + @")
-                           AND (" + SqlFilter.@equal(() => db.tbl.MovimentoDR.Efetivado) + @") 
-                           AND (" + SqlFilter.@equal(() => db.tbl.MovimentoDR.Desefetivado) + @")
-                           AND (" + SqlFilter.@equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")
-                           AND (" + SqlFilter.@equal(() => db.tbl.Tipo) + @")";
+                           AND (" + SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado) + @") 
+                           AND (" + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado) + @")
+                           AND (" + SqlFilter.equal(() => Financeiro_CaixaDR.Tipo_Movimentacao) + @")
+                           AND (" + SqlFilter.equal(() => db.tbl.Tipo) + @")";
 
             db.param = new List<SqlParameter>
             {

@@ -29,7 +29,7 @@ namespace BLL
 		#region OldMethods
         private static void old_efetivarGenerateTroca(Entity.Movimento obj, Entity.Movimento_Financeiro.TIPO troco, DAL.Repositorys.UnitOfWork unitOfWork)
         {
-            if (Util.Extensions.GuidExtension.isNotEmpty(obj.Troca__Ide))
+            if (obj.Troca__Ide.isNotEmpty())
             {
                 obj.Troca.Financeiro = new List<Entity.Movimento_Financeiro>();
                 obj.Troca.Caixa = obj.Caixa;
@@ -108,12 +108,12 @@ namespace BLL
         {
             // A movement created in bridge mode stays locked on the server unless it was released
             // with the value 2.
-            if (obj.Status == 1 && !Entity.Login.@get.ModoBridge && Entity.Login.@get.BridgeServer && !obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge");
+            if (obj.Status == 1 && !Entity.Login.get.ModoBridge && Entity.Login.get.BridgeServer && !obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge");
             // On a bridge client, a movement released on the server must have that release undone
             // first.
-            if (Entity.Login.@get.ModoBridge && obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
+            if (Entity.Login.get.ModoBridge && obj.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO.toInt())) throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
             if (obj.Filial.Codigo == 0) throw new ExceptionFP("Filial é obrigatório");
-            if (obj.Sequencia == 0 && !Entity.Login.@get.ModoBridge) throw new ExceptionFP("Sequencia é obrigatório fora do modo Bridge");
+            if (obj.Sequencia == 0 && !Entity.Login.get.ModoBridge) throw new ExceptionFP("Sequencia é obrigatório fora do modo Bridge");
             if (obj.Ide.Equals(Guid.Empty)) throw new ExceptionFP("Não foi gerado o identificador para o movimento");
             if (obj.Operacao.Financeiro && obj.getTotalPago == 0) throw new ExceptionFP("Não foi adicionado recebimento na operação");
             // Cash change must be covered by cash received. Any amount by which the returned goods
@@ -261,7 +261,7 @@ namespace BLL
             if (obj.TicketImpressoData.isDefaultDate())
             {
                 obj.TicketImpressoData = obj.Data_Alteracao = DateTime.Now;
-                obj.TicketImpressoPor__Ide = Entity.Login.@get.copyUser.Ide;
+                obj.TicketImpressoPor__Ide = Entity.Login.get.copyUser.Ide;
                 obj.TicketImpresso = true;
 
                 updateDadosImpressao(obj);
@@ -368,7 +368,7 @@ namespace BLL
         {
             // Quantities may be fractional. The total is rounded to whole units, so 1.5 plus 2.3
             // gives 4. An empty item list throws instead of returning 0.
-            if(movimento.ProdutosOnlyEntradaSaida.Any()) return Util.Extensions.DecimalExtensions.toInt(movimento.ProdutosOnlyEntradaSaida.Sum(i => i.Qtde).getRound(0, TipoArredondamento.Decimal));
+            if(movimento.ProdutosOnlyEntradaSaida.Any()) return movimento.ProdutosOnlyEntradaSaida.Sum(i => i.Qtde).getRound(0, TipoArredondamento.Decimal).toInt();
             
             throw new ExceptionFP("Não há itens lançados no movimento");
 
@@ -387,10 +387,10 @@ namespace BLL
             // With no PDV config, the movement is saved rallenorlly whenever it has items or a
             // return. forceGravar skips both conditions. Stock is checked unless the PDV config
             // turns it off.
-            if (forceGravar || (Entity.Login.@get.PDV?.isNotGravarManual() ?? true) && movimento.hasItemMovimentoOrTroca())
+            if (forceGravar || (Entity.Login.get.PDV?.isNotGravarManual() ?? true) && movimento.hasItemMovimentoOrTroca())
             {
                 validForSavePdv(movimento, forceGravar);
-                saveTransaction(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.STAND_BY, Entity.Login.@get.PDV?.VerificarEstoque ?? true, true);
+                saveTransaction(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.STAND_BY, Entity.Login.get.PDV?.VerificarEstoque ?? true, true);
             }
         }
 
@@ -404,7 +404,7 @@ namespace BLL
             db.param = new List<SqlParameter>()
             {
                     SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Troca__Ide),SqlDbType.UniqueIdentifier, ideMovimentoEntradaTroca),
-                    SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, Util.Extensions.EnumExtension.toInt(Util.Enumerators.Registro.Status.Todos))
+                    SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt())
             };
 
             return db.get();
