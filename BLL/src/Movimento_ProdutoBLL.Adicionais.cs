@@ -289,8 +289,8 @@ namespace BLL
         /// </summary>
         public static void validQtdeAdicionaisLancados(Movimento_Produto o)
         {
-            int a = o.Produto.Adicional_Max;
-            if (a > 0 && o.AdicionaisTipoComNaoCancelados.Sum(i => i.Qtde) >= a)
+            int adicionalMax = o.Produto.Adicional_Max;
+            if (adicionalMax > 0 && o.AdicionaisTipoComNaoCancelados.Sum(i => i.Qtde) >= adicionalMax)
                 throw new ExceptionFP("Limite de adicionais alcançado para o item");
         }
 
@@ -733,11 +733,11 @@ namespace BLL
         public static void validIncluiCombinado(Movimento_Produto o, Movimento_Produto movProdCombinado)
         {
             validItemCancelado(o);
-            int a = o.Produto.Combinado_Qtde_Maxima;
+            int combinadoQtdeMax = o.Produto.Combinado_Qtde_Maxima;
             // The combination limit counts quantities, including the one being added. With a
             // maximum of 2 and a current total of 2, adding 1 fails because 3 > 2. A maximum of
             // zero or less means no limit.
-            if (a > 0 && o.CombinacoesNaoCanceladas.Sum(i => i.Qtde) + movProdCombinado.Qtde > a)
+            if (combinadoQtdeMax > 0 && o.CombinacoesNaoCanceladas.Sum(i => i.Qtde) + movProdCombinado.Qtde > combinadoQtdeMax)
                 throw new ExceptionFP("Limite de combinações alcançado para o item");
 
             // A combination must have a positive unit price, since the combo price is taken from

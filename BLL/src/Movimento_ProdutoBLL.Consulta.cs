@@ -209,12 +209,12 @@ namespace BLL
 		public static ProdutoComposicao criaComposicaoByFabIde ( Guid ide, String codProd )
 		{
 			int linha = 1;//monta as linha sequenciais dos insumos
-			var tipoI = 'D'.ToString ( );
+			var tipoInsumoApagado = 'D'.ToString ( );
 			var tipoInsumo = 'I'.ToString ( );
 			// Only rows of Tipo 'I' or 'D' whose Relacionado__Ide points at this item are raw materials of it. The
 			// header data comes from the product's registered composition, but the raw-material
 			// list is always rebuilt from the stored movement rows.
-			var insumos = db.Get( i => i.Relacionado__Ide.Equals ( ide ) && ( i.Tipo.Equals ( tipoInsumo ) || i.Tipo.Equals ( tipoI ) ) ).ToList ( );
+			var insumos = db.Get( i => i.Relacionado__Ide.Equals ( ide ) && ( i.Tipo.Equals ( tipoInsumo ) || i.Tipo.Equals ( tipoInsumoApagado ) ) ).ToList ( );
 			var comp = ProdutoComposicaoBLL.getHeaderComposicao ( codProd );
 			var composicao = new ProdutoComposicao {
 				Ide = comp.Ide,
@@ -224,14 +224,14 @@ namespace BLL
 				BaixarEstoque = comp.BaixarEstoque
 			};
 			foreach ( var insumo in insumos ) {//lista os itens da compra relacionados aos itens fabricados
-				var isDep = insumo.Tipo.Equals ( tipoI );
+				var insumoApagado = insumo.Tipo.Equals ( tipoInsumoApagado );
 				var pi = new ProdutoInsumo ( );
-				pi.Linha = isDep ? 0 : linha;
+				pi.Linha = insumoApagado ? 0 : linha;
 				pi.Qtde = insumo.Qtde;
 				pi.Produto = ProdutoBLL.get ( insumo.Produto.Codigo );
 				pi.ProdutoInsumo__Codigo = insumo.Produto.Codigo;
-				pi.Status = isDep ? -1 : 0;
-				if ( !isDep ) linha++;
+				pi.Status = insumoApagado ? -1 : 0;
+				if ( !insumoApagado ) linha++;
 				composicao.AddInsumo ( pi );
 			}
 
@@ -241,23 +241,23 @@ namespace BLL
 		public static ProdutoComposicao criaComposicaoByRelacionadoSql ( Movimento_Produto mp, List<Movimento_Produto> lo )
 		{
 			int linha = 1;//monta as linha sequenciais dos insumos
-			var tipoI = 'D'.ToString ( );
-			var insumos = lo.Where(i => i.Relacionado__Ide.Equals ( mp.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoI ) ) ).ToList();
+			var tipoInsumoApagado = 'D'.ToString ( );
+			var insumos = lo.Where(i => i.Relacionado__Ide.Equals ( mp.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoInsumoApagado ) ) ).ToList();
 			var composicao = ProdutoComposicaoBLL.getHeaderComposicao ( mp.Produto.Ide );
 			// The header is loaded from the product registry. Its registered raw materials are
 			// cleared, so that only the rows saved on the movement end up in the result.
 			composicao.Insumos.Clear ( );
 			foreach ( var insumo in insumos ) {//lista os itens da compra relacionados aos itens fabricados
-				var isDep = insumo.Tipo.Equals ( tipoI );
+				var insumoApagado = insumo.Tipo.Equals ( tipoInsumoApagado );
 				var pi = new ProdutoInsumo ( );
-				pi.Linha = isDep ? 0 : linha;
+				pi.Linha = insumoApagado ? 0 : linha;
 				pi.Qtde = insumo.Qtde;
 				// The product object already loaded on the row is reused, unlike
 				// criaComposicaoByFabIde, which queries ProdutoBLL for each raw material.
 				pi.Produto = insumo.Produto; 
 				pi.ProdutoInsumo__Codigo = insumo.Produto.Codigo;
-				pi.Status = isDep ? -1 : 0;
-				if ( !isDep ) linha++;
+				pi.Status = insumoApagado ? -1 : 0;
+				if ( !insumoApagado ) linha++;
 				composicao.AddInsumo ( pi );
 			}
 
@@ -267,8 +267,8 @@ namespace BLL
 		public static ProdutoComposicao criaComposicaoForItemFabricado(Movimento_Produto itemMovimento, List<Movimento_Produto> lo )
 		{
 			int linha = 1;
-			var tipoI = 'D'.ToString ( );
-			var insumos = lo.Where ( i => i.Relacionado__Ide.Equals ( itemMovimento.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoI ) ) ).ToList ( );
+			var tipoInsumoApagado = 'D'.ToString ( );
+			var insumos = lo.Where ( i => i.Relacionado__Ide.Equals ( itemMovimento.Ide ) && ( i.Tipo.Equals ( 'I'.ToString ( ) ) || i.Tipo.Equals ( tipoInsumoApagado ) ) ).ToList ( );
 			// itemMovimento.Composicao must already be filled, because its header fields are
 			// copied into the new object. A null Composicao throws here.
 			var comp = itemMovimento.Composicao;
@@ -280,14 +280,14 @@ namespace BLL
 				BaixarEstoque = comp.BaixarEstoque
 			};
 			foreach ( var insumo in insumos ) {//lista os itens da compra relacionados aos itens fabricados
-				var isDep = insumo.Tipo.Equals ( tipoI );
+				var insumoApagado = insumo.Tipo.Equals ( tipoInsumoApagado );
 				var pi = new ProdutoInsumo ( );
-				pi.Linha = isDep ? 0 : linha;
+				pi.Linha = insumoApagado ? 0 : linha;
 				pi.Qtde = insumo.Qtde;
 				pi.Produto = insumo.Produto;
 				pi.ProdutoInsumo__Codigo = insumo.Produto.Codigo;
-				pi.Status = isDep ? -1 : 0;
-				if ( !isDep ) linha++;
+				pi.Status = insumoApagado ? -1 : 0;
+				if ( !insumoApagado ) linha++;
 				composicao.AddInsumo ( pi );
 			}
 

@@ -26,37 +26,37 @@ namespace BLL
         public static IQueryable<Movimento_ProdutoWrapper> listByCliente(DateTime datain, DateTime datafn, string tipo, Guid cliente)
         {
             System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> where = null;
-            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> where2 = null;
-            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> where3 = null;
-            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> where4 = null;
-            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> where5 = null;
+            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> whereData = null;
+            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> whereTipo = null;
+            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> whereEfetivado = null;
+            System.Linq.Expressions.Expression<Func<Movimento_ProdutoWrapper, bool>> whereCliente = null;
 
             string tipoApagado = 'C'.ToString();
             string tipoInsumoApagado = 'D'.ToString();
 
-            where3 = e => e.Movimento.Tipo == tipo;
-            where5 = e => e.Movimento.Cli_For__Ide == cliente;
+            whereTipo = e => e.Movimento.Tipo == tipo;
+            whereCliente = e => e.Movimento.Cli_For__Ide == cliente;
             // Lines whose type is 'C' or 'D' are left out, along with movements not effected or
             // already reversed.
-            where4 = i => i.Movimento.Efetivado && !i.Movimento.Desefetivado && !(i.Movimento_Produto.Tipo.Equals(tipoApagado) || i.Movimento_Produto.Tipo.Equals(tipoInsumoApagado));
+            whereEfetivado = i => i.Movimento.Efetivado && !i.Movimento.Desefetivado && !(i.Movimento_Produto.Tipo.Equals(tipoApagado) || i.Movimento_Produto.Tipo.Equals(tipoInsumoApagado));
 
-            where = where3;
-            where = Utility.And(where, where5);
-            where = Utility.And(where, where4);
+            where = whereTipo;
+            where = Utility.And(where, whereCliente);
+            where = Utility.And(where, whereEfetivado);
 
             // A default DateTime means "no bound" on that side; with both default no date filter
             // is added at all.
             if (datain.isNotDefaultDate() == true && datafn.isNotDefaultDate() == true)
-                where2 = i => DbFunctions.TruncateTime(i.Movimento.Data) >= datain.Date && DbFunctions.TruncateTime(i.Movimento.Data) <= datafn.Date;
+                whereData = i => DbFunctions.TruncateTime(i.Movimento.Data) >= datain.Date && DbFunctions.TruncateTime(i.Movimento.Data) <= datafn.Date;
             else if (datain.isNotDefaultDate() == true)
-                where2 = i => DbFunctions.TruncateTime(i.Movimento.Data) >= datain.Date;
+                whereData = i => DbFunctions.TruncateTime(i.Movimento.Data) >= datain.Date;
             else if (datafn.isNotDefaultDate() == true)
-                where2 = i => DbFunctions.TruncateTime(i.Movimento.Data) <= datafn.Date;
+                whereData = i => DbFunctions.TruncateTime(i.Movimento.Data) <= datafn.Date;
 
-            // where2 is only assigned when a bound exists, so it is combined under the same
+            // whereData is only assigned when a bound exists, so it is combined under the same
             // condition to avoid passing null to And.
             if (datain.isNotDefaultDate() == true || datafn.isNotDefaultDate() == true)
-                where = Utility.And(where, where2);
+                where = Utility.And(where, whereData);
 
             return db.listByJoinProduto_Movimento(where);
         }

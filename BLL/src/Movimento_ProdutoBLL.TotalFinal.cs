@@ -52,13 +52,13 @@ namespace BLL
             var val = new List<string>();
 
             // CST and CSOSN are read from every item in the document and merged into one list.
-            XmlNodeList nodeList = xm.GetElementsByTagName("CST");
-            foreach (XmlNode xn in nodeList)
+            XmlNodeList nodeListCst = xm.GetElementsByTagName("CST");
+            foreach (XmlNode xn in nodeListCst)
             {
                 val.Add(xn.InnerText.ToString());
             }
-            XmlNodeList nodeList2 = xm.GetElementsByTagName("CSOSN");
-            foreach (XmlNode xn in nodeList2)
+            XmlNodeList nodeListCsosn = xm.GetElementsByTagName("CSOSN");
+            foreach (XmlNode xn in nodeListCsosn)
             {
                 val.Add(xn.InnerText.ToString());
             }
