@@ -391,9 +391,7 @@ namespace BLL
 			// parameter list is set instead of leaving it null.
 			db.where = SqlFilter.inForString<int> ( ( ) => db.tbl.Ide, ides.Select(i => i.ToString()).ToList() ) ?? "";
 			db.param = new List<SqlParameter> ( ) { };//evitando null
-			var lo = db.list ( );
-
-			return lo;
+			return db.list ( );
 		}
 
 		// --- OUTROS ---
