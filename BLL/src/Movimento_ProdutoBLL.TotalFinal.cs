@@ -55,12 +55,12 @@ namespace BLL
             XmlNodeList nodeListCst = xm.GetElementsByTagName("CST");
             foreach (XmlNode xn in nodeListCst)
             {
-                val.Add(xn.InnerText.ToString());
+                val.Add(xn.InnerText);
             }
             XmlNodeList nodeListCsosn = xm.GetElementsByTagName("CSOSN");
             foreach (XmlNode xn in nodeListCsosn)
             {
-                val.Add(xn.InnerText.ToString());
+                val.Add(xn.InnerText);
             }
 
             // Duplicate codes are collapsed so each appears once in the class lookup.
