@@ -25,7 +25,7 @@ namespace BLL
 
             // For status 0, 2, 4 and 5, notes without an authorization date are matched by
             // emission date.
-            var status_carregaregistrosemdataaut = new List<int>() { 0, 2, 4, 5 };
+            var status_carregaregistrosemdataaut = new List<int>() { (int)RelNfeParameter.STATUS_NFE.NONE, (int)RelNfeParameter.STATUS_NFE.INUTILIZADA, (int)RelNfeParameter.STATUS_NFE.CONTIGENCIA, (int)RelNfeParameter.STATUS_NFE.PENDENTE };
             var vazio = new DateTime(1900, 01, 01);
 
             if (status_carregaregistrosemdataaut.Contains(status))
@@ -60,27 +60,27 @@ namespace BLL
             {
                 switch (status)
                 {
-                    case 1:
+                    case (int)RelNfeParameter.STATUS_NFE.CANCELADA:
                         where_status = i => i.Dados_NFe.Cancelado == true;
                         break;
 
-                    case 2:
+                    case (int)RelNfeParameter.STATUS_NFE.INUTILIZADA:
                         where_status = i => i.Dados_NFe.Inutilizada == true;
                         break;
 
-                    case 3:
+                    case (int)RelNfeParameter.STATUS_NFE.AUTORIZADA:
                         // Status codes 100 and 150 count as authorized only while the note is not
                         // cancelled.
                         where_status = i =>
                                            (i.Dados_NFe.Codigo_Status == 100 || i.Dados_NFe.Codigo_Status == 150) &&
                                              i.Dados_NFe.Cancelado == false;
                         break;
-                    case 4:
+                    case (int)RelNfeParameter.STATUS_NFE.CONTIGENCIA:
                         // Tipo_Emissao 9 with no authorized status code and not voided counts as
                         // contingency.
                         where_status = i => i.Dados_NFe.Tipo_Emissao == (int)Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine && i.Dados_NFe.Codigo_Status != 100 && i.Dados_NFe.Codigo_Status != 150 && i.Dados_NFe.Inutilizada == false;
                         break;
-                    case 5:
+                    case (int)RelNfeParameter.STATUS_NFE.PENDENTE:
                         // Pending requires status code 0 and an assigned note number, outside
                         // contingency and not voided.
                         where_status = i => i.Dados_NFe.Codigo_Status == 0 && i.Dados_NFe.Numero_Nota > 0 && i.Dados_NFe.Tipo_Emissao != (int)Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine && i.Dados_NFe.Inutilizada == false;
