@@ -525,7 +525,7 @@ namespace PDV
             return okOnly ? result == MessageBoxResult.OK : result == MessageBoxResult.Yes;
         }
 
-        // The form Venda_RapidaUI.2.cs calls in its catch blocks: an error shown with OK only.
+        // The form Venda_RapidaUI.MesasComandas.cs calls in its catch blocks: an error shown with OK only.
         public Boolean mensagemPdv(String title, MessageBoxImage IconType, Boolean throwException) => mensagemPdv(title, "", IconType, throwException);
 
         private void retornaPrincipal()
