@@ -322,8 +322,7 @@ namespace MibeVio.CRM {
                 // Validation runs only after every field has been copied, because validForm
                 // inspects the object and not the controls.
                 if (validForm(selectedObject)) {
-                    // Saves with validation mode 2 of VALIDACAO_CADASTRO_CLIENTE.
-                    Cli_ForBLL.saveWithValidPermission(selectedObject, (Cli_For.VALIDACAO_CADASTRO_CLIENTE) 2);
+                    Cli_ForBLL.saveWithValidPermission(selectedObject, Cli_For.VALIDACAO_CADASTRO_CLIENTE.VALIDACAO_COMPLETA);
                     // After a successful save the code is locked and shows the value actually
                     // stored, including a code generated at save time.
                     txtCodigo.IsEnabled = false;
