@@ -17,8 +17,7 @@ namespace MibeVio.Comercial
         /// True for the price table whose identifier equals the screen's configured default; usable
         /// as a predicate to select it.
         /// </summary>
-        bool acu(TabelaPreco i) => i.Ide.Equals(configTela.TabelaPadrao);
-        bool acv(TabelaPreco i) => i.Ide.Equals(configTela.TabelaPadrao);
+        bool isTabelaPadrao(TabelaPreco i) => i.Ide.Equals(configTela.TabelaPadrao);
 
     }
 }
