@@ -324,9 +324,9 @@ namespace MibeVio.Estoque
             {
                 this.bStatus.Content = ex.getExceptionMessage();
             }
-            catch (System.Exception ex1)
+            catch (System.Exception ex)
             {
-                MessageBox.Show(ex1.getExceptionMessage());
+                MessageBox.Show(ex.getExceptionMessage());
             }
         }
 
