@@ -234,7 +234,7 @@ namespace MibeVio.Estoque
             // With no selection the default item is used, and its Value is compared with "1". Any
             // other choice hides the fuel group and clears its fields, so stale regulator data is
             // not saved.
-            if ((((LookUpEditBase)this.cbProdEspecifico).SelectedItem as ItemCombobox ?? new ItemCombobox()).Value.Equals("1"))
+            if ((this.cbProdEspecifico.SelectedItem as ItemCombobox ?? new ItemCombobox()).Value.Equals("1"))
                 llyComb.Visibility = Visibility.Visible;
             else
             {

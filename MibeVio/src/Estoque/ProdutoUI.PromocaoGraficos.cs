@@ -488,7 +488,7 @@ namespace MibeVio.Estoque {
             // Delete is ignored while a cell is being edited or on the new-item row, so the key
             // still works inside the editor.
             try {
-                if (e.Key.Equals(Key.Delete) && !((DataViewBase)tableValidade).IsEditing && !(((DataViewBase)tableValidade).FocusedRowHandle == DataControlBase.NewItemRowHandle)) delValidade();
+                if (e.Key.Equals(Key.Delete) && !tableValidade.IsEditing && !(tableValidade.FocusedRowHandle == DataControlBase.NewItemRowHandle)) delValidade();
             } catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
             }
@@ -508,7 +508,7 @@ namespace MibeVio.Estoque {
                 if (produtoValidade.Ide.isNotEmpty())
                     throw new ExceptionFP("Essa data de validade já foi inserida.");
             } catch (Exception ex) {
-                ((DataViewBase)tableValidade).CancelRowEdit();
+                tableValidade.CancelRowEdit();
                 // Cancelling the edit and marking the event handled keeps the grid from showing
                 // its own error. The message goes to the status bar instead.
                 e.Handled = true;

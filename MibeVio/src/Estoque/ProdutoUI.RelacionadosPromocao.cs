@@ -338,7 +338,7 @@ namespace MibeVio.Estoque
         private void fillGridPromocao()
         {
             // The grid shows only active promotions whose Tipo matches the selected type.
-            int tipoPromo = (int)cbTipoPromocao.getIntValue();
+            int tipoPromo = cbTipoPromocao.getIntValue();
             this.gridPromocao.ItemsSource = this.obj.Promocao_OnlyActive.Where(i => i.Tipo.Equals(tipoPromo));
             this.gridPromocao.RefreshData();
         }

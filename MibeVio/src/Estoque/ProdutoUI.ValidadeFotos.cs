@@ -517,12 +517,12 @@ namespace MibeVio.Estoque
         {
             // When clear is true, numbers are reset to zero but the combo boxes still load from
             // obj.InformacaoNutricional.
-            txtPorcao.EditValue = clear ? 0.0M : (decimal)obj.InformacaoNutricional.Porcao;
+            txtPorcao.EditValue = clear ? 0.0M : obj.InformacaoNutricional.Porcao;
             cbUnidadePorcao.selectIndexFromStringValue(obj.InformacaoNutricional.UnidadePorcao);
-            txtMedidaCaseira.EditValue = clear ? 0.0M : (decimal)obj.InformacaoNutricional.MedidaCaseiraInteira;
+            txtMedidaCaseira.EditValue = clear ? 0.0M : obj.InformacaoNutricional.MedidaCaseiraInteira;
             cbMedidaCaseiraDecimal.selectIndexFromStringValue(obj.InformacaoNutricional.MedidaCaseiraDecimal);
             cbMedidaCaseira.selectIndexFromStringValue(obj.InformacaoNutricional.MedidaCaseira);
-            txtValorCalorico.EditValue = clear ? 0.0M : (decimal)obj.InformacaoNutricional.ValorCalorico;
+            txtValorCalorico.EditValue = clear ? 0.0M : obj.InformacaoNutricional.ValorCalorico;
             txtValorCaloricoVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.ValorCaloricoVd;
             txtCarboidratos.EditValue = clear ? 0.0M : obj.InformacaoNutricional.Carboidrato;
             txtCarboidratosVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.CarboidratoVd;
@@ -534,7 +534,7 @@ namespace MibeVio.Estoque
             txtGordurasSaturadasVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.GorduraSaturadaVd;
             txtGordurasTrans.EditValue = clear ? 0.0M : obj.InformacaoNutricional.GorduraTrans;
             txtGordurasTransVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.GorduraTransVd;
-            txtColesterol.EditValue = clear ? 0.0M : (decimal)obj.InformacaoNutricional.Colesterol;
+            txtColesterol.EditValue = clear ? 0.0M : obj.InformacaoNutricional.Colesterol;
             txtColesterolVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.ColesterolVd;
             txtFibra.EditValue = clear ? 0.0M : obj.InformacaoNutricional.Fibra;
             txtFibraVd.EditValue = clear ? 0.0M : obj.InformacaoNutricional.FibraVd;
