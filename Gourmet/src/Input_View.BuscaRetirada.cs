@@ -42,7 +42,7 @@ namespace Gourmet
                 // Only the digits count: a postal code left as mask punctuation alone is treated
                 // as empty and focus goes back to the field.
                 if (txtCep.DisplayText.removeCaracteresExcetoOnlyNumero().isEmpty())
-                    ((DevExpress.Xpf.Editors.TextEdit)txtCep).focusAndSelectAll();
+                    txtCep.focusAndSelectAll();
                 else
                 {
                     App.setSplashScreen("Buscando endereço. Aguarde...", true);
@@ -143,7 +143,7 @@ namespace Gourmet
             {
                 // Exactly one selected row is required; none or several raise the same user
                 // message.
-                if (((DataControlBase)(tableView1).Grid).GetSelectedRowHandles().Length != 1)
+                if (tableView1.Grid.GetSelectedRowHandles().Length != 1)
                     throw new ExceptionFP("Selecione um registro");
 
                 var ide = gridControl.getValueFromRow<string>(tableView1, "Codigo");
@@ -160,7 +160,7 @@ namespace Gourmet
         {
             try
             {
-                if (((DataControlBase)(tableView1).Grid).GetSelectedRowHandles().Length != 1)
+                if (tableView1.Grid.GetSelectedRowHandles().Length != 1)
                     throw new ExceptionFP("Selecione um registro");
 
                 var ide = gridControl.getStringValueFromSelectedItem("Ide").toGuid();
@@ -194,13 +194,13 @@ namespace Gourmet
         {
             try
             {
-                if (((DataControlBase)(tableView1).Grid).GetSelectedRowHandles().Length != 1)
+                if (tableView1.Grid.GetSelectedRowHandles().Length != 1)
                     throw new ExceptionFP("Selecione um registro");
 
                 // Plan-of-accounts rows come from an instant-feedback source, so the grid hands
                 // back a thread-safe proxy; the real PlanoConta1 is in OriginalRow. The record is
                 // then reloaded by Codigo so that selPlanoConta holds the full entity.
-                var row = ((DataControlBase)gridControl).GetRow((int)((DataControlBase)(tableView1).Grid).GetSelectedRowHandles().GetValue(0)) as DevExpress.Data.Async.Helpers.ReadonlyThreadSafeProxyForObjectFromAnotherThread;
+                var row = gridControl.GetRow((int)tableView1.Grid.GetSelectedRowHandles().GetValue(0)) as DevExpress.Data.Async.Helpers.ReadonlyThreadSafeProxyForObjectFromAnotherThread;
                 if (row == null || !(row.OriginalRow is PlanoConta1))
                     throw new ExceptionFP("Selecione um registro");
 
@@ -286,8 +286,8 @@ namespace Gourmet
                 // A natural person has no IE type, so the combo is set to index 2 and hidden along
                 // with the SEFAZ lookup button.
                 cbTipo_IE.SelectedIndex = 2;
-                ((FrameworkElement)lblTipo_IE).Visibility = Visibility.Collapsed;
-                ((FrameworkElement)cbTipo_IE).Visibility = Visibility.Collapsed;
+                lblTipo_IE.Visibility = Visibility.Collapsed;
+                cbTipo_IE.Visibility = Visibility.Collapsed;
                 btnSearchInfoSefaz.Visibility = Visibility.Collapsed;
             }
             else
@@ -297,8 +297,8 @@ namespace Gourmet
                 txtCNPJ.Text = string.Empty;
                 txtCNPJ.Mask = "##.###.###/####-##";
                 cbTipo_IE.SelectedIndex = 0;
-                ((FrameworkElement)lblTipo_IE).Visibility = Visibility.Visible;
-                ((FrameworkElement)cbTipo_IE).Visibility = Visibility.Visible;
+                lblTipo_IE.Visibility = Visibility.Visible;
+                cbTipo_IE.Visibility = Visibility.Visible;
                 btnSearchInfoSefaz.Visibility = Visibility.Visible;
             }
         }
@@ -526,7 +526,7 @@ namespace Gourmet
             hideAllLayouts();
             showOnlyDescAcresc();
 
-            ((Button)btnConfirmar).Visibility = Visibility.Visible;
+            btnConfirmar.Visibility = Visibility.Visible;
 
             credClienteUI = new Venda_RapidaUI_CreditoCliente(mov, spinEdit.getDecimalValue());
 

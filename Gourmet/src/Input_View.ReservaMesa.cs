@@ -123,8 +123,8 @@ namespace Gourmet
                 var hrs = vHora.Split(':');
                 data = data.AddHours(hrs[0].toInt());
                 data = data.AddMinutes(hrs[1].toInt());
-                var preBloqueio = ((SpinEdit)this.txtPreBloquearReservaMesa).getIntValue();
-                int qtdPessoas = ((SpinEdit)this.txtQtdePessoasReservaMesa).getIntValue();
+                var preBloqueio = this.txtPreBloquearReservaMesa.getIntValue();
+                int qtdPessoas = this.txtQtdePessoasReservaMesa.getIntValue();
                 var obs = this.txtObsReservaMesa.Text;
 
                 // An empty Ide means no reservation is stored for this table, so a new one with a
@@ -449,7 +449,7 @@ namespace Gourmet
             fillFieldsForSearch();
             // An empty search box gives an empty criterion instead of calling ToString on a null
             // value.
-            this.searchCriteria = ((TextEdit)this.txtBuscar).getStringValue().isNotEmpty() ? this.txtBuscar.EditValue.ToString() : string.Empty;
+            this.searchCriteria = this.txtBuscar.getStringValue().isNotEmpty() ? this.txtBuscar.EditValue.ToString() : string.Empty;
 
             try
             {
