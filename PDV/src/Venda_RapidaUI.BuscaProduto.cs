@@ -392,14 +392,14 @@ namespace PDV
                         }
                         else if (txtEan.DisplayText.StartsWith("*"))
                         {
-                            prod_Ean = ((TextEdit)txtEan).DisplayText.Substring(1);
+                            prod_Ean = txtEan.DisplayText.Substring(1);
                             if (!string.IsNullOrEmpty(prod_Ean))
                             {
                                 prodSel = ProdutoBLL.getAllCodigoForMovimento(prod_Ean);
                                 if (string.IsNullOrEmpty(prodSel.Codigo))
-                                    throw new ExceptionFP("Produto " + ((TextEdit)txtEan).DisplayText.Replace("*", "") + " não encontrado.");
+                                    throw new ExceptionFP("Produto " + txtEan.DisplayText.Replace("*", "") + " não encontrado.");
                                 else
-                                    ((TextEdit)txtEan).EditValue = prod_Ean;
+                                    txtEan.EditValue = prod_Ean;
                             }
                         }
                         else if (Login.get.PDV.BalancaUtiliza && endString.Substring(0, 1).Equals("2") && endString.Length == 13)
@@ -454,7 +454,7 @@ namespace PDV
                 {
                     if (string.IsNullOrEmpty(prodSel.Codigo))
                     {
-                        showExceptionGrid("Produto " + ((TextEdit)txtEan).getStringValue() + " não encontrado.");
+                        showExceptionGrid("Produto " + txtEan.getStringValue() + " não encontrado.");
                         txtEan.SelectAll();
                     }
                     else
