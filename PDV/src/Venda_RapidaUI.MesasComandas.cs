@@ -708,8 +708,7 @@ namespace PDV
         private FetchRowsResult FetchRowsMesa(FetchRowsEventArgs e, string criterio)
         {
             Guid codSetor = Login.get.PDV.SetorPadrao;
-            string aux = criterio;
-            var rows = MesaBLL.listMesasComandas(codSetor, aux, skip: e.Skip, take: Login.get.User.Linhas, tipoFiltro: Entity.Mesa.FILTRO_TIPO_MESA.MESA_COMANDA, tipoListaComanda: Login.get.PDV.VisualizarComandas);
+            var rows = MesaBLL.listMesasComandas(codSetor, criterio, skip: e.Skip, take: Login.get.User.Linhas, tipoFiltro: Entity.Mesa.FILTRO_TIPO_MESA.MESA_COMANDA, tipoListaComanda: Login.get.PDV.VisualizarComandas);
             return new FetchRowsResult(rows.ToArray(), rows.Count() == Login.get.User.Linhas, null);
         }
 
