@@ -1,5 +1,3 @@
-// Members of the sale screen that the first commit calls from its other parts (item entry,
-// customer, delivery, discounts, fiscal documents) and did not hold; written from those callers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
