@@ -136,7 +136,7 @@ namespace Entity
             // Priced from the timed promotion (ProdutoPrecoBLL.getPrecoPromocaoPorTempoJoinTabelaByProdutoIde).
             [Description("Promoção por tempo")]
             PERSONALIZADA = PROMOCAO_TEMPO,
-            // The product window's names, matched by the fields each shows (ProdutoUI.9 fillTipoPromocao).
+            // The product window's names, matched by the fields each shows (ProdutoUI.fillTipoPromocao).
             SEM_TIPO = NONE,
             [Description("Atacarejo - a partir de...")]
             QUANDO_COMPRAR_FAIXA_QUANTIDADE = ATACAREJO_A_PARTIR,
