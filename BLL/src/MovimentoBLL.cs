@@ -206,7 +206,7 @@ namespace BLL
             foreach (var p in obj.ProdutosOnlyEntradaSaida) {
                 // Each line must have a tax class for the new operation and the client's state
                 // (UF), otherwise taxes cannot be recalculated.
-                var classeImpostoOperacao = ClasseImpostoOperacaoBLL.@get(
+                var classeImpostoOperacao = ClasseImpostoOperacaoBLL.get(
                     p.Produto.ClasseImposto.Ide, operacao.Codigo, obj.Cli_For.UF);
 
                 if(classeImpostoOperacao.Operacao.Codigo.isZero()) throw new ExceptionFP($"Item {p.Linha} não possui classe de imposto configurada para a nova operação");

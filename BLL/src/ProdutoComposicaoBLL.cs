@@ -32,7 +32,7 @@ namespace BLL
 
             if (carregaProduto)
             {
-                o.Produto = ProdutoBLL.@get(o.Produto__Codigo);
+                o.Produto = ProdutoBLL.get(o.Produto__Codigo);
             }
 
             return o;

@@ -36,8 +36,8 @@ namespace MibeVio
         {
             InitializeComponent();
             
-            Login.@get.User = new Funcionario();
-            DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.@get.User.getTheme());
+            Login.get.User = new Funcionario();
+            DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             bVersion.Content = "Versão: " + App.Version_CodeName;
             bDatabase.Content = "Conexão: " + ArqID.getArqIdDataSource();
             txtFilial.focusAndSelectAll();
@@ -88,7 +88,7 @@ namespace MibeVio
 
                     // This setting is read only after startLoginByPdv has run, so the instance
                     // check cannot move above that call.
-                    if (!Login.@get.PDV.Multiplas_Intancias)
+                    if (!Login.get.PDV.Multiplas_Intancias)
                     {
                         // See if the mutex is already active. If it
                         // isn't acquire it.
@@ -100,8 +100,8 @@ namespace MibeVio
                     }
 
                     //Faz cópia do funcionário que realizou o login para uso posterior
-                    if (!Login.@get.PDV.SolicVendLimparTela)
-                        Login.@get.Garcom = i;
+                    if (!Login.get.PDV.SolicVendLimparTela)
+                        Login.get.Garcom = i;
 
                 }
                 else
@@ -109,7 +109,7 @@ namespace MibeVio
                     FuncionarioBLL.startLogin(f, i, App.Version, txtSenha.Text);
                 }
                 //se tem data do ultimo moviemnto e permissão para logar em outra data fazer 
-                if (Login.@get.Filial.Liberacao_Data && !MovimentoBLL.checkValidDataUltimoMovimento(f) && !CommonBLL.valPermissaoBool(Tela.Permite_Data_Anterior_Ultima_Movimentacao, BLL.Tipo.Server) && !callLiberarPassword(Tela.Permite_Data_Anterior_Ultima_Movimentacao, BLL.Tipo.Server))
+                if (Login.get.Filial.Liberacao_Data && !MovimentoBLL.checkValidDataUltimoMovimento(f) && !CommonBLL.valPermissaoBool(Tela.Permite_Data_Anterior_Ultima_Movimentacao, BLL.Tipo.Server) && !callLiberarPassword(Tela.Permite_Data_Anterior_Ultima_Movimentacao, BLL.Tipo.Server))
                     throw new ExceptionFP("Data do sistema anterior à data do último movimento");
 
                 // Setting DialogResult closes this dialog as a success. The splash is shown

@@ -58,7 +58,7 @@ namespace PDV {
         private void lerPeso() {
             try {
                 PesoCorfirmado = balancaBLL.Read();
-                ProdutoBLL.validConfirmacaoPeso(selProduto, selTabelaPreco, (Entity.Configs.Saida_Config.ETIQUETA_RETORNO)Login.@get.PDV.BalancaEtiquetaTipoRetorno, valorEtiqueta, PesoCorfirmado);
+                ProdutoBLL.validConfirmacaoPeso(selProduto, selTabelaPreco, (Entity.Configs.Saida_Config.ETIQUETA_RETORNO)Login.get.PDV.BalancaEtiquetaTipoRetorno, valorEtiqueta, PesoCorfirmado);
                 DialogResult = true;
             } catch (Exception x) {
                 // This is an exact string match, so changing that message in ProdutoBLL stops the

@@ -58,8 +58,8 @@ namespace PDV {
         /// one add-on. Otherwise the item is added without prompting.
         /// </summary>
         void selectItemRallenormente(Movimento_Produto movProd) {
-            if (Login.@get.PDV.HabilitarAdicionais &&
-                Login.@get.PDV.SelecionaItemAuto &&
+            if (Login.get.PDV.HabilitarAdicionais &&
+                Login.get.PDV.SelecionaItemAuto &&
                 AdicionalBLL.hasAnyAdicional(movProd.Produto)
                ) selectItemAdicionais(movProd);
         }
@@ -82,7 +82,7 @@ namespace PDV {
         /// </summary>
         private void editItemAdicionais() {
             try {
-                if (Login.@get.PDV.HabilitarAdicionais) {
+                if (Login.get.PDV.HabilitarAdicionais) {
                     isValidSelectItem();
                     var selMovProd = selObject.ProdutosOnlyEntradaSaida.Where(i => i.Linha.Equals(gridProdutos.getIntValueFromSelectedItem("Linha")))
                                               .FirstOrDefault();

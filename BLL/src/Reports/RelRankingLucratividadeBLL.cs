@@ -19,18 +19,18 @@ namespace BLL.Reports
             // Every total is signed by the movement type. A movement of type 'S' adds its value,
             // and any other type subtracts it, so returns reduce the figures. For example, selling
             // 10 units and getting 3 back gives QtdeVendida 7.
-            db.select = DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.EstoqueDR.Qtde) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoPrecoDR.Preco, "Preco") + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoPrecoDR.Preco, "Custo") + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoDR.Nome) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoGradeDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ProdutoDR.Tipo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.ClasseDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.SubclasseDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.GrupoDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.FamiliaDR.Codigo) + @",
-                           " + DALCore.Databases.SqlRecords.SqlField.@get(() => db.tbl.MarcaDR.Ide) + @",
+            db.select = DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.EstoqueDR.Qtde) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoPrecoDR.Preco, "Preco") + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoPrecoDR.Preco, "Custo") + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoDR.Nome) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoGradeDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ProdutoDR.Tipo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.ClasseDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.SubclasseDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.GrupoDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.FamiliaDR.Codigo) + @",
+                           " + DALCore.Databases.SqlRecords.SqlField.get(() => db.tbl.MarcaDR.Ide) + @",
                            " + DALCore.Databases.SqlRecords.SqlFunction.getSum(() => db.tbl.QtdeVendida, null, null, "CASE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END", true) + @",
                            " + DALCore.Databases.SqlRecords.SqlFunction.getSum(() => db.tbl.TotalValor, null, null, "CASE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END", true) + @",
                            " + DALCore.Databases.SqlRecords.SqlFunction.getSum(() => db.tbl.TotalCusto, null, null, "CASE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " ELSE " + DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " * - 1 END", true) + @",
@@ -68,17 +68,17 @@ namespace BLL.Reports
             // the stock join each use their own parameter.
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.EstoqueDR.Filial), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.Status, "Preco"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.Status, "Custo"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Preco"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoVenda.Ide),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Custo"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoCusto.Ide),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.EstoqueDR.Filial), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), System.Data.SqlDbType.Bit, false),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoPrecoDR.Status, "Preco"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoPrecoDR.Status, "Custo"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Preco"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoVenda.Ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide, "Custo"), System.Data.SqlDbType.UniqueIdentifier, parameter.TabelaPrecoCusto.Ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
             };
 
             // A zero code means no filter on that level. Each filter appends its where clause and
@@ -86,28 +86,28 @@ namespace BLL.Reports
             if (parameter.Classificacao.Classe.Codigo.isNotZero())
             {
                 db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.ProdutoDR.Classe);
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoDR.Classe), System.Data.SqlDbType.Int, parameter.Classificacao.Classe.Codigo));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoDR.Classe), System.Data.SqlDbType.Int, parameter.Classificacao.Classe.Codigo));
             }
             if (parameter.Classificacao.Subclasse.Codigo.isNotZero())
             {
                 db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.ProdutoDR.Subclasse);
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoDR.Subclasse), System.Data.SqlDbType.Int, parameter.Classificacao.Subclasse.Codigo));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoDR.Subclasse), System.Data.SqlDbType.Int, parameter.Classificacao.Subclasse.Codigo));
             }
             if (parameter.Classificacao.Grupo.Codigo.isNotZero())
             {
                 db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.ProdutoDR.Grupo);
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoDR.Grupo), System.Data.SqlDbType.Int, parameter.Classificacao.Grupo.Codigo));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoDR.Grupo), System.Data.SqlDbType.Int, parameter.Classificacao.Grupo.Codigo));
             }
             if (parameter.Classificacao.Familia.Codigo.isNotZero())
             {
                 db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.ProdutoDR.Familia);
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoDR.Familia), System.Data.SqlDbType.Int, parameter.Classificacao.Familia.Codigo));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoDR.Familia), System.Data.SqlDbType.Int, parameter.Classificacao.Familia.Codigo));
             }
             // An empty brand Ide means all brands.
             if (parameter.Classificacao.Marca.Ide.isNotEmpty())
             {
                 db.where += " AND " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.ProdutoDR.Marca);
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.@get(() => db.tbl.ProdutoDR.Marca), System.Data.SqlDbType.UniqueIdentifier, parameter.Classificacao.Marca.Ide));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ProdutoDR.Marca), System.Data.SqlDbType.UniqueIdentifier, parameter.Classificacao.Marca.Ide));
             }
 
             // Every column in the select that is not summed must appear here with the same alias.

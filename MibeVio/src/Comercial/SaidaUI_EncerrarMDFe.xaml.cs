@@ -112,7 +112,7 @@ namespace MibeVio.Comercial
 
                     // Loads the matching model 58 manifest of the logged-in branch so it can be
                     // signed and, when found, updated.
-                    selObj = BLL.MovimentoBLL.@get(Login.get.Filial.Codigo,
+                    selObj = BLL.MovimentoBLL.get(Login.get.Filial.Codigo,
                     Entity.Movimento_NFe.MODELO.MDFE, serie, numeroDoc);
                     selObj.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.MDFE;
                 }

@@ -214,7 +214,7 @@ namespace MibeVio.Estoque
 
             // The branch is reset to the logged-in user's branch before fillFilial, which depends
             // on that selection.
-            selFilial = Entity.Login.@get.copyFilial;
+            selFilial = Entity.Login.get.copyFilial;
             fillFilial();
 
             // The movement filter defaults to a single-day range covering today only.

@@ -67,9 +67,9 @@ namespace MibeVio.Financeiro
         {
             // Synchronous paging: Skip is the offset and the user's Linhas is the page size; a
             // full page means more rows may follow.
-            List<Entity.PlanoConta2> issues = BLL.PlanoConta2BLL.list(searchCriteria, customOrderBy(e), e.Skip, Entity.Login.@get.User.Linhas);
+            List<Entity.PlanoConta2> issues = BLL.PlanoConta2BLL.list(searchCriteria, customOrderBy(e), e.Skip, Entity.Login.get.User.Linhas);
             object[] rows = issues.ToArray();
-            return new FetchRowsResult(rows, issues.Count.Equals(Entity.Login.@get.User.Linhas));
+            return new FetchRowsResult(rows, issues.Count.Equals(Entity.Login.get.User.Linhas));
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs {
     public MonitorDeliveryUI(Window owner) {
       this.InitializeComponent();
       this.Owner = owner;
-      ThemeManager.SetThemeName(this, Login.@get.User.getTheme());
+      ThemeManager.SetThemeName(this, Login.get.User.getTheme());
       this.config = MonitorDeliveryConfigBLL.get();
       this.colRecebido.Visible = !this.config.OcultarRecebiveis;
       this.timer.Tick += (s, e) => this.atualizar();

@@ -22,7 +22,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs {
 
     private void initializeWindow() {
       this.InitializeComponent();
-      ThemeManager.SetThemeName(this, Login.@get.User.getTheme());
+      ThemeManager.SetThemeName(this, Login.get.User.getTheme());
       this.fillConfigs();
     }
 

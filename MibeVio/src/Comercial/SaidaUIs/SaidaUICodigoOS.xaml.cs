@@ -26,7 +26,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 Common.setSplashScreenState("Carregando movimento...");
                 // The lookup is limited to the logged-in branch.
-                movimento = Movimento_OSBLL.getByCodigoOS(Login.@get.Filial.Codigo, txtCodigo.getIntValue());
+                movimento = Movimento_OSBLL.getByCodigoOS(Login.get.Filial.Codigo, txtCodigo.getIntValue());
                 // Setting DialogResult also closes the dialog, and it is set only after a
                 // successful load.
                 DialogResult = true;

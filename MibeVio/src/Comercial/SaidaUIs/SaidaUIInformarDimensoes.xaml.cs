@@ -36,7 +36,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
       public SaidaUIInformarDimensoes(Produto produto, decimal qtde)
       {
-         DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.@get.User.getTheme());
+         DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
          InitializeComponent();
          selProduto = produto;
          qtdeInicial = qtde;

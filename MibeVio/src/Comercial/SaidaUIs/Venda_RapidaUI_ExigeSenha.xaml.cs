@@ -87,7 +87,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 string Matricula = txtSenha.Password.Substring(3, 3);
                 string psw = txtSenha.Password.Substring(6, 6);
 
-                Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.@get(int.Parse(Matricula));
+                Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.get(int.Parse(Matricula));
 
                 if (funcionarioLiberou.CryptoSenha.ToUpper().Equals(int.Parse(psw).ToString()))
                 {
@@ -176,7 +176,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void confirmFormDigital(int usuario)
         {
             blnValidado = false;
-            Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.@get(usuario);
+            Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.get(usuario);
             if (permissaoNegativa)
                 blnValidado = BLL.CommonBLL.valPermissaoNegativaBoolean(telaPermissao, tipoPermissao, funcionarioLiberou);
             else

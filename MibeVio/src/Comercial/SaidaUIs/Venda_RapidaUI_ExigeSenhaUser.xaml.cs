@@ -59,7 +59,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             if (!string.IsNullOrEmpty(txtUsuario.Text))
             {
-                if (BLL.FuncionarioBLL.@get(txtUsuario.getIntValue()).Codigo == 0)
+                if (BLL.FuncionarioBLL.get(txtUsuario.getIntValue()).Codigo == 0)
                 {
                     txtUsuario.Focus();
                     txtUsuario.SelectAll();
@@ -70,9 +70,9 @@ namespace MibeVio.Comercial.SaidaUIs
                     try
                     {
                         if (permissaoNegativa)
-                            BLL.CommonBLL.valPermissaoNegativa(telaPermissao, tipoPermissao, BLL.FuncionarioBLL.@get(txtUsuario.getIntValue()));
+                            BLL.CommonBLL.valPermissaoNegativa(telaPermissao, tipoPermissao, BLL.FuncionarioBLL.get(txtUsuario.getIntValue()));
                         else
-                            BLL.CommonBLL.valPermissaoFrase(telaPermissao, tipoPermissao, BLL.FuncionarioBLL.@get(txtUsuario.getIntValue()));
+                            BLL.CommonBLL.valPermissaoFrase(telaPermissao, tipoPermissao, BLL.FuncionarioBLL.get(txtUsuario.getIntValue()));
                     }
                     catch
                     {
@@ -101,7 +101,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 isValid();
 
-                userLiberou = BLL.FuncionarioBLL.@get(codUser);
+                userLiberou = BLL.FuncionarioBLL.get(codUser);
 
                 if (userLiberou.CryptoSenha.ToUpper().Equals(servidorSenha.ToUpper()))
                 {
@@ -222,7 +222,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void confirmFormDigital(int usuario)
         {
             blnValidado = false;
-            Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.@get(usuario);
+            Entity.Funcionario funcionarioLiberou = BLL.FuncionarioBLL.get(usuario);
             if (permissaoNegativa)
                 blnValidado = BLL.CommonBLL.valPermissaoNegativa(telaPermissao, tipoPermissao, funcionarioLiberou);
             else

@@ -84,22 +84,22 @@ namespace MibeVio.Comercial.SaidaUIs
                     ide = new Guid(BigInteger.Parse(txtSeq.EditValue.ToString()).ToByteArray());
 
                 if (codseq > 0)
-                    movimento = BLL.MovimentoBLL.@get(Login.@get.Filial.Codigo, txtSeq.getIntValue());
+                    movimento = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, txtSeq.getIntValue());
                 else if (ide_saida > 0)
                     movimento = BLL.MovimentoBLL.getSaida(ide_saida);
                 else
-                    movimento = BLL.MovimentoBLL.@get(ide);
+                    movimento = BLL.MovimentoBLL.get(ide);
 
                 if (movimento.Ide.isEmpty())
                     movimento = new Movimento();
                 else
                 {
                     if (tipoBusca.Equals(TIPO_BUSCA_SEQUENCIA.PDV))
-                        blnRecalcular = ((Entity.Configs.Saida_Config)Login.@get.PDV).Recalcular_Produtos_Movimento;
+                        blnRecalcular = ((Entity.Configs.Saida_Config)Login.get.PDV).Recalcular_Produtos_Movimento;
                     else if (tipoBusca.Equals(TIPO_BUSCA_SEQUENCIA.MIBEVIO))
                     {
                         if (movimento.Operacao.Entrada_Saida.Equals(Entity.Operacao.ENTRADA_SAIDA.SAIDA))
-                            blnRecalcular = BLL.Configs.Saida_ConfigBLL.@get().Recalcular_Produtos_Movimento;
+                            blnRecalcular = BLL.Configs.Saida_ConfigBLL.get().Recalcular_Produtos_Movimento;
                     }
 
                     blnExibicao = BLL.MovimentoBLL.recalcularProdutosMovimento(movimento, blnRecalcular);

@@ -86,7 +86,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             // A page counts as having more rows only when it comes back exactly full at the user's
             // configured row count; a shorter page ends the infinite scroll. Zero rows also ends
             // it, so an empty result shows no further fetches.
-            return new FetchRowsResult(rows, list.Count.Equals(Login.@get.User.Linhas), null);
+            return new FetchRowsResult(rows, list.Count.Equals(Login.get.User.Linhas), null);
         }
 
         /// <summary>

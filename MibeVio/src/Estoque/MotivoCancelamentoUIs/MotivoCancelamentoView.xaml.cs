@@ -60,7 +60,7 @@ namespace MibeVio.Estoque.MotivoCancelamentoUIs
                 this.gridControl.validSelectedRow();
                 // Reloads the row by its Ide so the edit window gets current data, not the grid's
                 // cached item.
-                MotivoCancelamentoUI win = new MotivoCancelamentoUI(MotivoCancelamentoBLL.@get(this.gridControl.getGuidValueFromSelectedItem("Ide")), this);
+                MotivoCancelamentoUI win = new MotivoCancelamentoUI(MotivoCancelamentoBLL.get(this.gridControl.getGuidValueFromSelectedItem("Ide")), this);
                 win.Show();
             }
             catch (Exception src)
@@ -81,7 +81,7 @@ namespace MibeVio.Estoque.MotivoCancelamentoUIs
                 // removed; only OK deletes.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), this.gridControl.getIntValueFromSelectedItem("Codigo") + " - " + this.gridControl.getStringValueFromSelectedItem("Nome"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.OK))
                 {
-                    MotivoCancelamentoBLL.del(MotivoCancelamentoBLL.@get(this.gridControl.getGuidValueFromSelectedItem("Ide")).Ide);
+                    MotivoCancelamentoBLL.del(MotivoCancelamentoBLL.get(this.gridControl.getGuidValueFromSelectedItem("Ide")).Ide);
                     this.updateLinq();
                 }
             }

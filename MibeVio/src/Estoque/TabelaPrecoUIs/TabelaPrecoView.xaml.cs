@@ -35,7 +35,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
 
         public TabelaPrecoView(Principal p)
         {
-            App.valCurrentUserActive(Login.@get.TipoSerial);
+            App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
 
             this.winPai = p;
@@ -64,12 +64,12 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
         /// </summary>
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
-            List<TabelaPreco> values = TabelaPrecoBLL.list(strNome, e.getOrderBy(), e.Skip, Login.@get.User.Linhas);
+            List<TabelaPreco> values = TabelaPrecoBLL.list(strNome, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
             object[] array = values.ToArray();
             // A full page means more rows may exist. Example: Linhas = 50 and 50 rows returned
             // asks for another page; 49 ends the scroll. When the total is an exact multiple of
             // Linhas, one extra empty fetch happens.
-            return new FetchRowsResult(array, values.Count.Equals(Login.@get.User.Linhas), null);
+            return new FetchRowsResult(array, values.Count.Equals(Login.get.User.Linhas), null);
         }
 
         /// <summary>

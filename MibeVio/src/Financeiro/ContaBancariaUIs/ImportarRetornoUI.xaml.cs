@@ -362,9 +362,9 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
 
                     Financeiro_Caixa mvCaixa = new Financeiro_Caixa();
                     mvCaixa.Ide = Guid.NewGuid();
-                    mvCaixa.Filial = Login.@get.copyFilial;
+                    mvCaixa.Filial = Login.get.copyFilial;
                     mvCaixa.Caixa = selCaixa;
-                    mvCaixa.Usuario_Caixa = Login.@get.copyUser;
+                    mvCaixa.Usuario_Caixa = Login.get.copyUser;
                     mvCaixa.Tipo_Movimentacao = Financeiro_Caixa.TIPO_MOVIMENTACAO.Entrada.toStringDescription();
                     mvCaixa.Outros = ValorCaixa;
                     mvCaixa.Data = DateTime.Now;
@@ -386,7 +386,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                         DXSplashScreen.SetState($"Gerando recebimentos...");
                         Movimento_Financeiro mvManutFin = new Movimento_Financeiro()
                         {
-                            Filial = Login.@get.Filial.Codigo,
+                            Filial = Login.get.Filial.Codigo,
                             Tipo = Movimento_Financeiro.TIPO.A__RECEBER.toStringDescription(),
                             Linha = 1,
                             Total_Linhas = 1,

@@ -31,12 +31,12 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 				// Only the month of DataNascimento is used. A date in March matches every client
 				// born in any March after 1900.
 				db.where += " AND (" + SqlFilter.monthEqual(() => db.tbl.Nascimento) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Nascimento), SqlDbType.Int, parameter.DataNascimento.Month));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nascimento), SqlDbType.Int, parameter.DataNascimento.Month));
 
 				// The birth year must be greater than 1900, so dates stored at or before that year
 				// do not count as a birthday in the chosen month.
 				db.where += " AND (" + SqlFilter.yearGreater(() => db.tbl.Nascimento, null, "yearNasc") + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Nascimento, "yearNasc"), SqlDbType.Int, 1900));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nascimento, "yearNasc"), SqlDbType.Int, 1900));
 			}
 
 			return executeListMalaDireta(db, parameter);
@@ -49,19 +49,19 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 			// always be present. Rows marked EXCLUIDO are always left out.
 			db.where = SqlFilter.notEqual(() => db.tbl.Status) ?? "";
 			db.join = string.Empty;
-			db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()) };
+			db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()) };
 			if (parameter.TipoCliente.Equals(Cli_For.TIPO.TODOS))
 			{
 				db.where += " AND (" + SqlFilter.notEqual(() => db.tbl.Tipo) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Tipo), SqlDbType.VarChar, string.Empty));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, string.Empty));
 			}
 			else
 			{
 				db.where += " AND (" + SqlFilter.equal(() => db.tbl.Tipo) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Tipo), SqlDbType.VarChar, parameter.TipoCliente.toStringDescription()));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, parameter.TipoCliente.toStringDescription()));
 			}
 			db.where += " AND (" + SqlFilter.equal(() => db.tbl.Nao_Mala_Direta) + ")";
-			db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Nao_Mala_Direta), SqlDbType.Bit, false));
+			db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nao_Mala_Direta), SqlDbType.Bit, false));
 
 			if (parameter.DataLembrete.StartDate.isNotDefaultDate())
 			{
@@ -69,14 +69,14 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 				// rows holding the default date are left out. The end bound below has no such
 				// guard.
 				db.where += " AND ((" + SqlFilter.greaterEqual(() => db.tbl.DataLembrete) + ") AND (" + SqlFilter.greater(() => db.tbl.DataLembrete, null, "year") + "))";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.DataLembrete), SqlDbType.DateTime, parameter.DataLembrete.StartDate));
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.DataLembrete, "year"), SqlDbType.DateTime, Tool.getDefaultDateTime()));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataLembrete), SqlDbType.DateTime, parameter.DataLembrete.StartDate));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataLembrete, "year"), SqlDbType.DateTime, Tool.getDefaultDateTime()));
 			}
 
 			if (parameter.DataLembrete.EndDate.isNotDefaultDate())
 			{
 				db.where += " AND (" + SqlFilter.lessEqual(() => db.tbl.DataLembrete, null, "FN") + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.DataLembrete, "FN"), SqlDbType.DateTime, parameter.DataLembrete.EndDate));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataLembrete, "FN"), SqlDbType.DateTime, parameter.DataLembrete.EndDate));
 			}
 
 			if (parameter.Cidade.Cod_Cidade.isNotZero())
@@ -84,8 +84,8 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 				// City and state are compared in upper case on both sides, so differences in case
 				// in stored names do not matter.
 				db.where += " AND ((" + SqlFilter.upperEqual((() => db.tbl.Cidade)) + ") AND (" + SqlFilter.upperEqual((() => db.tbl.UF)) + "))";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Cidade), SqlDbType.VarChar, parameter.Cidade.Cidade.ToUpper()));
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.UF), SqlDbType.VarChar, parameter.Cidade.UF.ToUpper()));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cidade), SqlDbType.VarChar, parameter.Cidade.Cidade.ToUpper()));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.UF), SqlDbType.VarChar, parameter.Cidade.UF.ToUpper()));
 			}
 
 			if (parameter.Grupo.Codigo.isNotZero())
@@ -94,8 +94,8 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 				// The deleted-status check on the group link is placed in WHERE, so clients with
 				// no group row are removed even though the join is LEFT.
 				db.where += " AND ((" + SqlFilter.equal(() => db.tbl.GruposMalaDiretaDR.Grupo_Mala_Direta) + ") AND (" + SqlFilter.notEqual(() => db.tbl.GruposMalaDiretaDR.Status) + "))";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.GruposMalaDiretaDR.Grupo_Mala_Direta), SqlDbType.Int, parameter.Grupo.Codigo));
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.GruposMalaDiretaDR.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.GruposMalaDiretaDR.Grupo_Mala_Direta), SqlDbType.Int, parameter.Grupo.Codigo));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.GruposMalaDiretaDR.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()));
 			}
 
 			// A Funcionario with an empty Ide means no salesperson filter. The overload below
@@ -103,7 +103,7 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 			if (parameter.Funcionario != null && parameter.Funcionario.Ide.isNotEmpty())
 			{
 				db.where += " AND (" + SqlFilter.equal(() => db.tbl.Vendedor_Obrigatorio__Ide) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Vendedor_Obrigatorio__Ide), SqlDbType.UniqueIdentifier, parameter.Funcionario.Ide));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vendedor_Obrigatorio__Ide), SqlDbType.UniqueIdentifier, parameter.Funcionario.Ide));
 			}
 
 			if (parameter.DataMovimentacao.StartDate.isNotDefaultDate() || parameter.DataMovimentacao.EndDate.isNotDefaultDate())
@@ -120,19 +120,19 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 				// This is added whenever either movement date is set. With only an end date,
 				// StartDate keeps the default date and still becomes the lower bound.
 				db.where += " AND (" + SqlFilter.greaterEqual((() => movDr.Data), null, "IN") + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => movDr.Data, "IN"), SqlDbType.DateTime, parameter.DataMovimentacao.StartDate));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => movDr.Data, "IN"), SqlDbType.DateTime, parameter.DataMovimentacao.StartDate));
 
 				if (parameter.DataMovimentacao.EndDate.isNotDefaultDate())
 				{
 					db.where += " AND (" + SqlFilter.lessEqual((() => movDr.Data), null, "FN") + ")";
-					db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => movDr.Data, "FN"), SqlDbType.DateTime, parameter.DataMovimentacao.EndDate));
+					db.param.Add(SqlDbParameter.create(SqlFilter.get(() => movDr.Data, "FN"), SqlDbType.DateTime, parameter.DataMovimentacao.EndDate));
 				}
 			}
 
 			if (parameter.ShowOnlyAtivos)
 			{
 				db.where += " AND (" + SqlFilter.equal(() => db.tbl.Inativo) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Inativo), SqlDbType.Bit, false));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
 			}
 
 			return db;
@@ -146,10 +146,10 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 			if (parameter.DataNascimento.isNotDefaultDate())
 			{
 				join += " AND (" + SqlFilter.monthEqual(() => db.tbl.ContatosDR.NascimentoDependente) + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.ContatosDR.NascimentoDependente), SqlDbType.Int, parameter.DataNascimento.Month));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContatosDR.NascimentoDependente), SqlDbType.Int, parameter.DataNascimento.Month));
 
 				join += " AND (" + SqlFilter.yearGreater(() => db.tbl.ContatosDR.NascimentoDependente, null, "yearNasc") + ")";
-				db.param.Add(SqlDbParameter.create(SqlFilter.@get(() => db.tbl.ContatosDR.NascimentoDependente, "yearNasc"), SqlDbType.Int, 1900));
+				db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContatosDR.NascimentoDependente, "yearNasc"), SqlDbType.Int, 1900));
 			}
 
 			// The contact conditions go into a correlated EXISTS subquery rather than a join, so a
