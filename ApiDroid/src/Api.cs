@@ -107,7 +107,7 @@ namespace ApiDroid
         public static void addUriParameter(StringBuilder requestUri, string parameter, string value)
         {
             string outputFormat = requestUri.ToString().Contains("?") ? "&" : "?";
-            requestUri.Append(outputFormat + parameter + "=" + value);
+            requestUri.Append(outputFormat + parameter + "=" + Uri.EscapeDataString(value ?? string.Empty));
         }
     }
 }

@@ -1,9 +1,13 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Web;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
 using ApiDroid;
 using ApiDroid.Providers;
 using ApiDroid.Requests;
@@ -54,6 +58,26 @@ namespace Api.Tests
             var response = new LoginProvider().startLogin(login);
             Assert.False(string.IsNullOrEmpty(response.Error));
             Assert.NotEqual(desatualizada, response.Error);
+        }
+
+        [Fact]
+        public void PasswordWithSymbolsReachesTheServiceAsTyped()
+        {
+            var enviada = new Enviada();
+            new LoginProvider { MessageHandler = enviada }.startLogin(LoginRequest.fillForStartLogin(Guid.NewGuid(), "12+34&5"));
+            Assert.Equal("12+34&5", HttpUtility.ParseQueryString(enviada.Uri.Query)[LoginWsRequestConstant.SenhaParameter]);
+        }
+
+        /// <summary>Keeps the address a request is sent to, and answers it as the services do, with an empty response as JSON text.</summary>
+        private class Enviada : HttpMessageHandler
+        {
+            public Uri Uri;
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Uri = request.RequestUri;
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("\"{}\"") });
+            }
         }
     }
 }
