@@ -79,9 +79,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
                 // so an earlier message does not linger.
                 CommonBLL.verifBlockedByModoBridge();
                 principal.bResult.Content = string.Empty;
-                // The permission checked is FuncionarioFuncao delete, not a screen specific to
-                // this list.
-                CommonBLL.valPermissao(Tela.FuncionarioFuncao, BLL.Tipo.deletar);
+                CommonBLL.valPermissao(Tela.JornadaTrabalho, BLL.Tipo.deletar);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), gridControl.getIntValueFromSelectedItem("Codigo") + " - " + gridControl.getStringValueFromSelectedItem("Descricao"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.OK))
                 {
                     // The Ide is read again after confirmation; the grid is reloaded only when the

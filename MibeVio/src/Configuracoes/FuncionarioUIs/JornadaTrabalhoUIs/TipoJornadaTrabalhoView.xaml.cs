@@ -91,8 +91,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
                 CommonBLL.verifBlockedByModoBridge();
                 principal.bResult.Content = string.Empty;
                 
-                // Deletion is gated by the role screen's permission, not a schedule-type one.
-                CommonBLL.valPermissao(Tela.FuncionarioFuncao, Tipo.DEL);
+                CommonBLL.valPermissao(Tela.TipoJornadaTrabalho, Tipo.DEL);
                 String codigo = gridControl.getStringValueFromSelectedItem("Codigo");
                 String nome = gridControl.getStringValueFromSelectedItem("Descricao");
 
