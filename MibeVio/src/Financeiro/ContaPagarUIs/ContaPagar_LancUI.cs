@@ -505,12 +505,13 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
 
                 try {
                     if (txtCliente.DisplayText.isNotEmpty()) {
-                        selObj.Cliente = Cli_ForBLL.get(txtCliente.getLongValue());
+                        Cli_For cliente = Cli_ForBLL.get(txtCliente.getLongValue());
 
                         // After loading by code, the supplier must also pass the access check; if
-                        // it throws, selObj.Cliente keeps the loaded supplier but the field is not
-                        // refilled.
-                        Cli_ForBLL.isValidAcessarPessoa(selObj.Cliente);
+                        // it throws, selObj.Cliente keeps the previous supplier and the field is
+                        // not refilled.
+                        Cli_ForBLL.isValidAcessarPessoa(cliente);
+                        selObj.Cliente = cliente;
                     } else {
                         selObj.Cliente = new Cli_For();
                     }
