@@ -84,7 +84,7 @@ namespace MibeVio.CRM
             {
                 validSelectedRow();
                 winPai.bResult.Content = string.Empty;
-                CommonBLL.valPermissao(Tela.Classe, Tipo.DELETE);
+                CommonBLL.valPermissao(Tela.Grupo_Mala_Direta, Tipo.DELETE);
 
                 string strId = gridControl.GetCellDisplayText(int.Parse(gridControl.View.Grid.GetSelectedRowHandles().GetValue(0).ToString()), gridControl.View.Grid.Columns[0]).ToString();
                 string strNome = gridControl.GetCellDisplayText(int.Parse(gridControl.View.Grid.GetSelectedRowHandles().GetValue(0).ToString()), gridControl.View.Grid.Columns[1]).ToString();
