@@ -305,10 +305,11 @@ namespace BLL.Configs
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<int>(x => obj.OperacaoRetornoReserva__Codigo), Valor = obj.OperacaoRetornoReservaPDV__Codigo.ToString() }, true);
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<bool>(x => obj.PermiteZerarCaixa), Valor = obj.PermiteZerarCaixa.ToString() }, true);
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<bool>(x => obj.AtivarDelivery), Valor = obj.AtivarDelivery.ToString() }, true);
-            ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<bool>(x => obj.HabilitaNfceDeliverySemCpf), Valor = obj.HabilitaNfceDeliverySemCpf.ToString() }, true);
             // A permission log entry is written only when the object being saved has the flag on
-            // and get() reports it off. The get() call runs after the row above has been saved.
+            // and get() reports it off. The get() call runs before the row below is saved, so it
+            // reads the value stored until now.
             if (obj.HabilitaNfceDeliverySemCpf && !get().HabilitaNfceDeliverySemCpf) LogBLL.save(Tipo.Permitir, Tela.PermiteEmissaoNfceSemCpf.logPermitiu("Usuário: " + Login.get.User.getStrCodigoWithNome()), Tela.PermiteEmissaoNfceSemCpf);
+            ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<bool>(x => obj.HabilitaNfceDeliverySemCpf), Valor = obj.HabilitaNfceDeliverySemCpf.ToString() }, true);
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<int>(x => obj.TipoCobrancaTaxaEntrega), Valor = obj.TipoCobrancaTaxaEntrega.ToString() }, true);
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<decimal>(x => obj.ValorTaxaEntrega), Valor = obj.ValorTaxaEntrega.ToString() }, true);
             ConfiguracaoBLL.save(new Configuracao { Filial = Login.get.Filial.Codigo, Tela = obj.TELA, Config = Tool.GETNAME<int>(x => obj.TipoGerarSenhaPedido), Valor = obj.TipoGerarSenhaPedido.ToString() }, true);
