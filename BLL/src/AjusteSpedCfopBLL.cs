@@ -45,10 +45,11 @@ namespace BLL {
                 createJoin(db);
                 // The "old" parameter holds the code being replaced, kept apart from the new value
                 // bound to the same column name.
-                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP, "old")})";
+                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP, "old")} AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
                 db.param = new List<System.Data.SqlClient.SqlParameter> {
                     DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP), System.Data.SqlDbType.VarChar, to),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old"), System.Data.SqlDbType.VarChar, from)
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old"), System.Data.SqlDbType.VarChar, from),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA))
                 };
                 // Without the period filter the update would reach every date, not just the chosen
                 // range.

@@ -42,8 +42,8 @@ namespace BLL {
             }
 
             /// <summary>
-            /// Sets every CST equal to from to the value to, only for rows inside the period's join
-            /// and date filter.
+            /// Sets every CST equal to from to the value to, only for goods-receipt rows inside the
+            /// period's join and date filter, as the listing shows them.
             /// </summary>
             public static void updateOnDataBase(string from, string to, DateRange periodo) {
                 var db = new DAL.AjusteSpedDAL();
@@ -51,10 +51,11 @@ namespace BLL {
                 createJoin(db);
                 // The "old" suffix keeps the filter parameter apart from the SET parameter, since
                 // both name the same column.
-                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old")})";
+                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old")} AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
                 db.param = new List<System.Data.SqlClient.SqlParameter> {
                     DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST), System.Data.SqlDbType.VarChar, to),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old"), System.Data.SqlDbType.VarChar, from)
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old"), System.Data.SqlDbType.VarChar, from),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA))
                 };
                 // The period filter is added after the join and the CST filter are set; leaving it
                 // out would rewrite the code across all dates.

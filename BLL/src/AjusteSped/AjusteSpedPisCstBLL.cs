@@ -57,13 +57,14 @@ namespace BLL.AjusteSped
             db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST) ?? "";
 
             createJoin(db);
-            // Unlike the listing, this filter has no movement type condition, so lines of any type
-            // in the period with the old code are changed.
-            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old")})";
+            // Like the listing, only goods-receipt lines in the period with the old code are
+            // changed.
+            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old")} AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST), SqlDbType.VarChar, to),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old"), SqlDbType.VarChar, from),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
             };
 
             getPeriodo(db, periodo);
