@@ -34,23 +34,23 @@ namespace BLL {
             }
 
             public static void update(ObservableCollection<FromToCollection> configs, DateRange periodo) {
-                // Pairs are applied one by one; chained pairs such as A to B then B to C leave
-                // rows that were A as C.
-                foreach(var config in configs) updateOnDataBase(config.From, config.To, periodo);
+                // All pairs run in one update, so each line is matched by the code it had before it;
+                // a later pair never rewrites a line that an earlier one changed, and swaps hold.
+                updateOnDataBase(configs, periodo);
             }
 
-            public static void updateOnDataBase(string from, string to, DateRange periodo) {
+            public static void updateOnDataBase(IEnumerable<FromToCollection> configs, DateRange periodo) {
                 var db = new DAL.AjusteSpedDAL();
-                db.field = DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP) ?? "";
+                db.field = $"{DALCore.Databases.SqlRecords.SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.CFOP)} = CASE {DALCore.Databases.SqlRecords.SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.CFOP)} {string.Join(" ", configs.Select((conf, i) => $"WHEN {DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old" + i)} THEN {DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, i.ToString())}"))} END";
                 createJoin(db);
                 // The "old" parameter holds the code being replaced, kept apart from the new value
                 // bound to the same column name.
-                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP, "old")} AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
-                db.param = new List<System.Data.SqlClient.SqlParameter> {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP), System.Data.SqlDbType.VarChar, to),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old"), System.Data.SqlDbType.VarChar, from),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA))
-                };
+                db.where = $"(({string.Join(" OR ", configs.Select((conf, i) => DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP, "old" + i)))}) AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
+                db.param = configs.SelectMany((conf, i) => new List<System.Data.SqlClient.SqlParameter> {
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, i.ToString()), System.Data.SqlDbType.VarChar, conf.To),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old" + i), System.Data.SqlDbType.VarChar, conf.From)
+                }).ToList();
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA)));
                 // Without the period filter the update would reach every date, not just the chosen
                 // range.
                 getPeriodo(db, periodo);

@@ -36,27 +36,27 @@ namespace BLL {
             }
 
             public static void update(ObservableCollection<FromToCollection> configs, DateRange periodo) {
-                // Each pair runs as its own update, in list order; if one pair's To equals a later
-                // pair's From, rows changed by the first are changed again by the second.
-                foreach(var config in configs) updateOnDataBase(config.From, config.To, periodo);
+                // All pairs run in one update, so each line is matched by the code it had before it;
+                // a later pair never rewrites a line that an earlier one changed, and swaps hold.
+                updateOnDataBase(configs, periodo);
             }
 
             /// <summary>
-            /// Sets every CST equal to from to the value to, only for goods-receipt rows inside the
-            /// period's join and date filter, as the listing shows them.
+            /// Sets every CST equal to a pair's From to that pair's To, only for goods-receipt rows
+            /// inside the period's join and date filter, as the listing shows them.
             /// </summary>
-            public static void updateOnDataBase(string from, string to, DateRange periodo) {
+            public static void updateOnDataBase(IEnumerable<FromToCollection> configs, DateRange periodo) {
                 var db = new DAL.AjusteSpedDAL();
-                db.field = DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST) ?? "";
+                db.field = $"{DALCore.Databases.SqlRecords.SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST)} = CASE {DALCore.Databases.SqlRecords.SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST)} {string.Join(" ", configs.Select((conf, i) => $"WHEN {DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old" + i)} THEN {DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, i.ToString())}"))} END";
                 createJoin(db);
                 // The "old" suffix keeps the filter parameter apart from the SET parameter, since
                 // both name the same column.
-                db.where = $"({DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old")} AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
-                db.param = new List<System.Data.SqlClient.SqlParameter> {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST), System.Data.SqlDbType.VarChar, to),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old"), System.Data.SqlDbType.VarChar, from),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA))
-                };
+                db.where = $"(({string.Join(" OR ", configs.Select((conf, i) => DALCore.Databases.SqlRecords.SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old" + i)))}) AND {DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
+                db.param = configs.SelectMany((conf, i) => new List<System.Data.SqlClient.SqlParameter> {
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, i.ToString()), System.Data.SqlDbType.VarChar, conf.To),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old" + i), System.Data.SqlDbType.VarChar, conf.From)
+                }).ToList();
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA)));
                 // The period filter is added after the join and the CST filter are set; leaving it
                 // out would rewrite the code across all dates.
                 getPeriodo(db, periodo);

@@ -44,28 +44,28 @@ namespace BLL.AjusteSped
 
         public static void update(ObservableCollection<FromToCollection> configs, DateRange periodo)
         {
-            // Each pair runs its own update, in list order; a later pair can match values written
-            // by an earlier one.
-            foreach (var conf in configs) updateOnDataBase(conf.From, conf.To, periodo);
+            // All pairs run in one update, so each line is matched by the code it had before it;
+            // a later pair never rewrites a line that an earlier one changed, and swaps hold.
+            updateOnDataBase(configs, periodo);
         }
 
-        public static void updateOnDataBase(string from, string to, DateRange periodo)
+        public static void updateOnDataBase(IEnumerable<FromToCollection> configs, DateRange periodo)
         {
             AjusteSpedDAL db = new AjusteSpedDAL();
-            // The SET target takes the new value from the parameter without suffix, and the where
-            // matches the old value by the "old" suffix.
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.IssCst) ?? "";
+            // The SET target takes the new value of the pair whose old value the line holds; each
+            // pair's parameters end in its position, the old value's after the "old" suffix.
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.IssCst)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.IssCst)} {string.Join(" ", configs.Select((conf, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old" + i)} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, i.ToString())}"))} END";
 
             createJoin(db);
-            // Like the listing, only goods-receipt lines in the period with the old code are
+            // Like the listing, only goods-receipt lines in the period with an old code are
             // changed.
-            db.where = $"({SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.IssCst, "old")} AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
-            db.param = new List<SqlParameter>()
+            db.where = $"(({string.Join(" OR ", configs.Select((conf, i) => SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.IssCst, "old" + i)))}) AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo)})";
+            db.param = configs.SelectMany((conf, i) => new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst), SqlDbType.VarChar, to),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old"), SqlDbType.VarChar, from),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
-            };
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, i.ToString()), SqlDbType.VarChar, conf.To),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old" + i), SqlDbType.VarChar, conf.From),
+            }).ToList();
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()));
 
             getPeriodo(db, periodo);
 
