@@ -288,7 +288,8 @@ namespace BLL.Mercos
                 // whole gap to the subtotal, e.g. table 10.00, subtotal 45.00, quantity 5 gives
                 // discount (10 - 9) * 5 = 5.00 at unit price 10.00. Without them the discount is 0
                 // and the unit price is subtotal / quantity. A zero quantity divides by zero here,
-                // since only the subtotal is checked.
+                // since only the subtotal is checked. Each colour/size line takes the share of its
+                // quantity.
                 decimal valorDesconto = item.descontos_do_vendedor.Any() ? (item.preco_tabela - (item.subtotal / item.quantidade)) * item.quantidade : 0;
                 decimal PrecoUnitario = item.descontos_do_vendedor.Any() ? item.preco_tabela : item.subtotal / item.quantidade;
 
@@ -316,7 +317,7 @@ namespace BLL.Mercos
                                         qtde: qtdeGrade.quantidade,
                                         tabelaPreco: tabelaPreco,
                                         tipoLancamento: Saida_Config.TIPO_LANCA_ITEM.MANUAL.toStringDescription(),
-                                        desconto: valorDesconto,
+                                        desconto: valorDesconto / item.quantidade * qtdeGrade.quantidade,
                                         permiteSaidaSemEstoque: true,
                                         tipo: Movimento_Produto.TIPO.VENDA_CONSUMO,
                                         pUnit: PrecoUnitario
