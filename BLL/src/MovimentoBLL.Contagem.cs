@@ -233,10 +233,10 @@ namespace BLL
             try
             {
                 selMov_Prod.setCancelar(func, Movimento_Produto.TIPO.CANCELADO);
-                // Every later line number is moved down by one so the numbering has no gaps. The
-                // cancelled item then gets line 0, and the whole change happens inside a single
-                // transaction that is rolled back on any error.
-                repes.Update("Movimento_Produto", "Linha = Linha - 1", "Linha > " + selMov_Prod.Linha.ToString(), uof.Context);
+                // Every later line number of this movement is moved down by one so the numbering has
+                // no gaps. The cancelled item then gets line 0, and the whole change happens inside a
+                // single transaction that is rolled back on any error.
+                repes.Update("Movimento_Produto", "Linha = Linha - 1", "Linha > " + selMov_Prod.Linha.ToString() + " AND Movimento__Ide = {0}", uof.Context, selObject.Ide);
 
                 selMov_Prod.Linha = 0;
 

@@ -55,9 +55,9 @@ namespace DAL.Repositorys {
             Context.Set<T>().Attach(entity);
             Context.Entry(entity).State = System.Data.Entity.EntityState.Modified;
         }
-        public void Update(string table, string sets, String where, dbEntities context) {
+        public void Update(string table, string sets, String where, dbEntities context, params object[] parameters) {
             Context = context;
-            Context.Database.ExecuteSqlCommand("UPDATE " + table + " SET " + sets + " WHERE " + where + "");
+            Context.Database.ExecuteSqlCommand("UPDATE " + table + " SET " + sets + " WHERE " + where + "", parameters);
         }
         public void Delete(Func<T, bool> predicate) {
             Context = new dbEntities();
