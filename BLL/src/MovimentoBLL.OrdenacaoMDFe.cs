@@ -84,7 +84,7 @@ namespace BLL
                 else if (
                         field.EndsWith("getCfeNumeroNota")
                         )
-                    return SqlField.tableAndField<int>(() => tbl.CFeDR.Cancelado, "CFe");
+                    return SqlField.tableAndField<int>(() => tbl.CFeDR.Numero_Nota, "CFe");
                 else if (field.StartsWith("NFe.") && field.EndsWith("Numero_Nota"))
                     return SqlField.tableAndField<int>(() => tbl.NFeDR.Numero_Nota, "NFe");
                 else if (field.StartsWith("NFCe.") && field.EndsWith("Numero_Nota"))
