@@ -167,22 +167,22 @@ namespace BLL
             return db.Get(i => i.Movimento__Ide.Equals(movimentoIde)).OrderBy(i => i.Data).ToList() ?? new List<Movimento_Delivery_Status>();
         }
 
-        public static void delByStatus(Movimento_Delivery_Status.DELIVERY_STATUS novoStatus)
+        public static void delByStatus(Guid ideMovimento, Movimento_Delivery_Status.DELIVERY_STATUS novoStatus)
         {
             var db = new Movimento_Delivery_StatusDAL();
             // The comparison is strictly greater, so rows at novoStatus itself are kept and only
-            // later statuses in the enum order are removed.
+            // this order's later statuses in the enum order are removed.
             db.where = @"
+                         " + SqlFilter.equalOnlyField(() => db.tbl.Movimento__Ide) + @" AND
                          " + SqlFilter.greaterOnlyField(() => db.tbl.Status_Delivery) + @" AND
                          " + SqlFilter.notEqualOnlyField(() => db.tbl.Status) + @"
                          ";
             db.param = new List<SqlParameter>()
             {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), System.Data.SqlDbType.UniqueIdentifier, ideMovimento),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status_Delivery), System.Data.SqlDbType.Int, novoStatus.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int,Registro.Status.TODOS.toInt()),
             };
-            // Deletes every row with a delivery status above novoStatus across all orders, not
-            // just one order, because the where clause holds no order filter.
             db.del();
         }
     }
