@@ -34,7 +34,7 @@ namespace BLL
             // the two bounds of the same column.
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo),
-                SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Registro.Status.TODOS.toInt())
+                SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
             db.groupby = SqlField.tableAndField<int>(() => db.tbl.FinanceiroContaDR.Pagar_Receber) + @",
                             " + SqlField.tableAndField<int>(() => db.tbl.FinanceiroContaDR.Situacao) + @"

@@ -40,7 +40,7 @@ namespace BLL
             ";
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo),
-                SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Registro.Status.TODOS.toInt()),
+                SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.FinanceiroContaDR.Situacao), System.Data.SqlDbType.VarChar, (quitado ? Financeiro_Conta.SITUACAO.QUITADO : Financeiro_Conta.SITUACAO.EM_ABERTO).toStringDescription())
             };
             // Settled items go by payment date, open ones by due date.
