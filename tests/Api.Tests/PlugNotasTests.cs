@@ -60,6 +60,20 @@ namespace Api.Tests
         }
 
         [Fact]
+        public void StatusWithoutStoredNfseIdFindsTheNoteByItsMovement()
+        {
+            new EmpresaProvider().postEmpresa(empresa("04004004000104"));
+            var movimento = Guid.NewGuid();
+            var issued = new NfseProvider().postNfse(new List<NfseRequest> { nota("04004004000104", movimento.ToString()) });
+
+            var nfse = new Entity.Movimento_NFe { Movimento__Ide = movimento, NfseId = "" };
+            BLL.PlugNotas.NfsePlugNotasBLL.getNfseStatus(nfse);
+
+            Assert.Equal(issued.documents.Single().id, nfse.NfseId);
+            Assert.Equal(100, nfse.Codigo_Status);
+        }
+
+        [Fact]
         public void ErrorBodiesBecomeApiRequestExceptions()
         {
             var missing = Assert.Throws<ApiRequestException>(() => new EmpresaProvider().getEmpresa(new EmpresaRequest { cpfCnpj = "99999999000199" }));

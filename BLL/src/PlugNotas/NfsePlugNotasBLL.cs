@@ -202,7 +202,10 @@ namespace BLL.PlugNotas
         public static void getNfseStatus(Movimento_NFe nfse)
         {
             var apiPlugNotas = new NfseProvider();
-            var response = apiPlugNotas.getStatusNfseById(new NfseRequest() { idIntegracao = nfse.NfseId });
+            // Without a stored NFS-e id the note is looked up by the integration id it was sent
+            // with (the movement's Ide), and keeps the id the service returns.
+            var response = apiPlugNotas.getStatusNfseById(new NfseRequest() { idIntegracao = nfse.NfseId.isEmpty() ? nfse.Movimento__Ide.ToString() : nfse.NfseId });
+            if (nfse.NfseId.isEmpty()) nfse.NfseId = response.id ?? string.Empty;
 
             nfse.Data_Autorizacao = response.rps.dataEmissao;
             nfse.RpsTipo = response.rps.tipo;
