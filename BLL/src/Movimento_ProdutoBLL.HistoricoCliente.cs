@@ -120,7 +120,7 @@ namespace BLL
             // empty list.
             if (!list.Any()) throw new ExceptionFP("Não foram encontrados pedidos antigos do cliente atual");
 
-            List<string> produtosIdes = list.Select(i => i.Movimento_Produto.Produto__Codigo).ToList();
+            List<string> produtosIdes = list.Select(i => i.Movimento_Produto.Ide.ToString()).ToList();
             // The price lookup takes product codes; a null code becomes an empty string so the
             // list holds no nulls.
             List<string> fornecedoresIdes = list.Select(i => i.Movimento_Produto.Produto__Codigo ?? "").ToList();
@@ -128,7 +128,8 @@ namespace BLL
             List<Guid> produtoIdes = list.Select(i => i.Movimento_Produto.Produto__Ide).ToList();
             List<ProdutoPromocao> listProdutoPromocao = ProdutoPromocaoBLL.listByProdutosIdes(produtoIdes);
 
-            // The product codes of the history lines are passed here as the related ids to match.
+            // The ids of the history lines are passed here: their additions and combination lines
+            // point back to them through Relacionado__Ide.
             List<Movimento_ProdutoWrapper> relacionados =  listRelacionadosForHistoricoCliente(produtosIdes);
             List<string> moviRelacionadosProdutosIdes = relacionados.Select(i => i.Movimento_Produto.Produto__Codigo).ToList();
 
@@ -155,8 +156,8 @@ namespace BLL
                 item.Produto.Unidade = listUnidades.FirstOrDefault(u => u.Ide == item.Produto.Unidade_Venda__Ide) ?? new Unidades();
                 item.Produto.UnidadeTributavel = listUnidades.FirstOrDefault(u => u.Ide == item.Produto.UnidadeTributavel__Ide) ?? new Unidades();
 
-                // Attaches every related line whose movement is the one this line points to.
-                foreach (var v in relacionados.Where(i => i.Movimento_Produto.Movimento__Ide == item.Movimento_Produto.Relacionado__Ide))
+                // Attaches every related line that points back to this line.
+                foreach (var v in relacionados.Where(i => i.Movimento_Produto.Relacionado__Ide == item.Movimento_Produto.Ide))
                 {
                     // For a combined line, the count is the number of related lines sharing its
                     // Relacionado__Ide; e.g. three such lines give Qtd_Combinacoes_Atual 3.
