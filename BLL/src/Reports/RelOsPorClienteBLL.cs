@@ -50,7 +50,7 @@ namespace BLL.Reports
             // This parameter supplies the status compared by the notEqual filter, so both must
             // keep the same field name.
             db.param = new List<SqlParameter> {
-SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, ((Registro.Status)(-1)).toInt()) };
+SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.CANCELADO.toInt()) };
 
             // Only one of the three dates filters the range; any other TipoData value leaves the
             // report with no date filter at all.

@@ -60,7 +60,7 @@ namespace BLL.Reports
             db.param = new List<SqlParameter>
             {                 create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento_Produto.TIPO.CANCELADO.toStringDescription()),
                 create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento_Produto.TIPO.VENDA.toStringDescription()),
-                create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.TODOS.toInt()),
+                create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
             };
 
 
