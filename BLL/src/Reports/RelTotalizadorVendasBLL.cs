@@ -54,9 +54,8 @@ namespace BLL.Reports
             switch (parameter.TipoData)
             {
                 case TipoData.Emissao:
-                    // Issue dates and stock effectivation dates extend the end date to the end of
-                    // that day, so sales made during the final day are included. The creation date
-                    // type compares against the end date exactly as passed.
+                    // Every date type extends the end date to the end of that day, so sales made
+                    // during the final day are included.
                     db.where = SqlFilter.between(() => db.tbl.MovimentoDR.Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
@@ -65,7 +64,7 @@ namespace BLL.Reports
                 case TipoData.CriacaoRegistro:
                     db.where = SqlFilter.between(() => db.tbl.MovimentoDR.Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
                     break;
 
                 case TipoData.EfetivacaoEstoque:
