@@ -56,6 +56,41 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void AnOwnIssuedOutputNoteIsWrittenAsAnOutputWithItsOwnKeyAndDates()
+        {
+            var periodo = new Util.Collections.DateRange(new System.DateTime(2024, 5, 1), new System.DateTime(2024, 5, 31));
+            var mov = new Entity.Movimento { Tipo = "S", Data = new System.DateTime(2024, 5, 10), Observacao = "Pedido 12", Produtos = new List<Entity.Movimento_Produto>() };
+            mov.NFe.Numero_Nota = 123;
+            mov.NFe.Chave_Acesso = "35240512345678000195550010000001231000001230";
+            mov.NFe.Protocolo_Autorizacao = "135240000000001";
+            mov.NFe.Data_Saida = new System.DateTime(2024, 5, 11);
+            var c010 = new RegistroC010();
+
+            BlocoCBLL.loadRegistroC100(c010, new List<Entity.Movimento> { mov }, periodo);
+
+            var c100 = c010.C100.Single();
+            Assert.Equal(1, c100.IND_OPER_002);
+            Assert.Equal(mov.NFe.Chave_Acesso, c100.CHV_NFE_009);
+            Assert.Equal(new System.DateTime(2024, 5, 11), c100.DT_E_S_011);
+            Assert.StartsWith("Pedido 12", c100.C110.Single().TXT_COMPL_003);
+        }
+
+        [Fact]
+        public void AnOwnIssuedEntryNoteIsWrittenAsAnEntryWithItsOwnKey()
+        {
+            var periodo = new Util.Collections.DateRange(new System.DateTime(2024, 5, 1), new System.DateTime(2024, 5, 31));
+            var mov = new Entity.Movimento { Tipo = "E", Data = new System.DateTime(2024, 5, 10), Produtos = new List<Entity.Movimento_Produto>() };
+            mov.NFe.Numero_Nota = 124;
+            mov.NFe.Chave_Acesso = "35240512345678000195550010000001241000001240";
+            var c010 = new RegistroC010();
+
+            BlocoCBLL.loadRegistroC100(c010, new List<Entity.Movimento> { mov }, periodo);
+
+            Assert.Equal(0, c010.C100.Single().IND_OPER_002);
+            Assert.Equal(mov.NFe.Chave_Acesso, c010.C100.Single().CHV_NFE_009);
+        }
+
+        [Fact]
         public void CofinsCreditIsTheBaseTimesTheRate()
         {
             var sped = new SpedEFD();

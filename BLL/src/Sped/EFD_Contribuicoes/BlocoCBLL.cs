@@ -131,7 +131,7 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                     reg.REG_001 = "C100";
 
-                    reg.IND_OPER_002 = !(mov.Tipo.Equals(TIPO_MOVIMENTO.ENTRADA.toStringDescription()) && dados_NF.Modelo.isNotZero()) ? IND_OPER.EntradaTerceirosEmitidosContribuinte.toInt() : IND_OPER.SaidaPrestacaoServicoMercadoria.toInt();
+                    reg.IND_OPER_002 = !(mov.Tipo.Equals(TIPO_MOVIMENTO.SAIDA.toStringDescription()) && dados_NF.Modelo.isNotZero()) ? IND_OPER.EntradaTerceirosEmitidosContribuinte.toInt() : IND_OPER.SaidaPrestacaoServicoMercadoria.toInt();
                     // Own emission is chosen only when the movement says so and an own model was
                     // found. Entry notes are always reported as third-party.
                     reg.IND_EMIT_003 = (mov.getTipoEmissao.Equals(TIPO_EMISSAO.Propia) && dados_NF.Modelo.isNotZero()) ? TIPO_EMISSAO.Propia.toInt() : TIPO_EMISSAO.Terceiros.toInt();
@@ -148,10 +148,9 @@ namespace BLL.Sped.EFD_Contribuicoes
                     // data when an own model exists, otherwise the entry note fields.
                     reg.SER_007 = dados_NF.Modelo.isNotZero() ? dados_NF.Serie : mov.Nota_Entrada_Serie;
                     reg.NUM_DOC_008 = dados_NF.Modelo.isNotZero() ? dados_NF.Numero_Nota : mov.Nota_Entrada;
-                    // The access key follows the operation indicator, not the emission indicator:
-                    // the output indicator takes the NFe/NFCe key and every other document takes
-                    // the entry note key.
-                    reg.CHV_NFE_009 = reg.IND_OPER_002.Equals(IND_OPER.SaidaPrestacaoServicoMercadoria.toInt()) ? dados_NF.Chave_Acesso : mov.Nota_Entrada_Chave_Acesso;
+                    // The access key comes from the same source: an own-issued document, entry or
+                    // output, takes its NFe/NFCe key and an entry note takes the entry note key.
+                    reg.CHV_NFE_009 = dados_NF.Modelo.isNotZero() ? dados_NF.Chave_Acesso : mov.Nota_Entrada_Chave_Acesso;
 
                     // Denied, unusable and cancelled documents are still written, but only with
                     // the identifying fields above. Dates, values and child records are left out.
