@@ -109,7 +109,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                         IND_PROP_007 = RegistroH010.PROPRIEDADE.INFORMANTE.toInt().ToString(),
                         COD_PROP_008 = string.Empty,
                         TXT_COMP_009 = string.Empty,
-                        COD_CTA_010 = "12345",
+                        COD_CTA_010 = string.Empty,
                         VL_ITEM_IR_011 = decimal.Zero
                     };
 
