@@ -91,6 +91,21 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void DocumentModelCodesAreWrittenAsGiven()
+        {
+            var c010 = new RegistroC010 { REG_001 = "C010" };
+            c010.C380.Add(new RegistroC380 { REG_001 = "C380", COD_MOD_002 = "02" });
+            c010.C395.Add(new RegistroC395 { REG_001 = "C395", COD_MOD_002 = "2D" });
+            var bC = new BlocoC();
+            bC.C010.Add(c010);
+
+            var lines = write(f => BlocoCBLL.writeBlocoC(f, bC, 0));
+
+            Assert.StartsWith("|C380|02|", lines.Single(i => i.StartsWith("|C380|")));
+            Assert.StartsWith("|C395|2D|", lines.Single(i => i.StartsWith("|C395|")));
+        }
+
+        [Fact]
         public void CofinsCreditIsTheBaseTimesTheRate()
         {
             var sped = new SpedEFD();

@@ -731,7 +731,8 @@ namespace BLL.Sped.EFD_Contribuicoes
         }
 
         /// <summary>
-        /// Builds a C380 with zero and default-date fields, plus one C381 and one C385 placeholder.
+        /// Builds a C380 with empty, zero and default-date fields, plus one C381 and one C385
+        /// placeholder.
         /// </summary>
         public static void loadRegistroC380(RegistroC010 c010)
         {
@@ -740,7 +741,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 RegistroC380 reg = new RegistroC380
                 {
                     REG_001 = "C380",
-                    COD_MOD_002 = 0,
+                    COD_MOD_002 = "",
                     DT_DOC_INI_003 = Tool.getDefaultDateTime(),
                     DT_DOC_FIN_004 = Tool.getDefaultDateTime(),
                     NUM_DOC_INI_005 = 0,
@@ -825,7 +826,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 RegistroC395 reg = new RegistroC395
                 {
                     REG_001 = "C395",
-                    COD_MOD_002 = 0,
+                    COD_MOD_002 = "",
                     COD_PART_003 = "",
                     SER_004 = "",
                     SUB_SER_005 = "",

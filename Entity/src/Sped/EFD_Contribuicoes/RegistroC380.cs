@@ -18,7 +18,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// <summary>
         /// Código do modelo do documento fiscal, conforme a Tabela 4.1.1.
         /// </summary>
-        public int COD_MOD_002 { get; set; }
+        public string COD_MOD_002 { get; set; }
 
         /// <summary>
         /// Data de início do período de consolidação.

@@ -19,7 +19,7 @@ namespace Entity.Sped.EFD_Contribuicoes
         /// Código do modelo do documento fiscal, conforme o Ato Cotepe/ICMS 44, de
         /// 18/11/2008. Ex.: ‘01’, ’1B’, ‘04’ etc.
         /// </summary>
-        public int COD_MOD_002 { get; set; }
+        public string COD_MOD_002 { get; set; }
 
         /// <summary>
         /// Código do participante (campo 02 do Registro 0150), quando houver.
