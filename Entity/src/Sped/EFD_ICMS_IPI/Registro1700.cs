@@ -13,8 +13,8 @@ namespace Entity.Sped.EFD_ICMS_IPI
     {
         public string REG_001 { get; set; }
         public string COD_DISP_002 { get; set; }
-        public Decimal COD_MOD_003 { get; set; }
-        public Decimal SER_004 { get; set; }
+        public string COD_MOD_003 { get; set; }
+        public string SER_004 { get; set; }
         public string SUB_005 { get; set; }
         public string NUM_DOC_INI_006 { get; set; }
         public string NUM_DOC_FIN_007 { get; set; }
