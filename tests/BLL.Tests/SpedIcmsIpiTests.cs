@@ -60,6 +60,29 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void AdjustmentDocumentLinesCarryTheNumberAndTheAccessKeyAsGiven()
+        {
+            const string chave = "35240512345678000195550010000001231000001230";
+            var e111 = new RegistroE111 { COD_AJ_APUR_002 = "SP000000", VL_AJ_APUR_004 = 10m };
+            e111.e113.Add(new RegistroE113 { COD_MOD_003 = "55", SER_004 = "1", NUM_DOC_006 = 123, DT_DOC_007 = new System.DateTime(2024, 5, 10), VL_AJ_ITEM_009 = 10m, CHV_DOCe_010 = chave });
+            var e100 = new RegistroE100();
+            e100.e110.e111.Add(e111);
+            var e530 = new RegistroE530();
+            e530.e531.Add(new RegistroE531 { COD_MOD_003 = "55", NUM_DOC_006 = 123, DT_DOC_007 = new System.DateTime(2024, 5, 10), CHV_NFE_010 = chave });
+            var e500 = new RegistroE500();
+            e500.e520.e530.Add(e530);
+            var bE = new BlocoE();
+            bE.e100.Add(e100);
+            bE.e500.Add(e500);
+
+            var lines = write(f => BlocoEBLL.writeBlocoE(f, bE));
+
+            var e113 = lines.Single(i => i.StartsWith("|E113|")).Split('|');
+            Assert.Equal(new[] { "123", "10052024", chave }, new[] { e113[6], e113[7], e113[10] });
+            Assert.EndsWith($"|{chave}|", lines.Single(i => i.StartsWith("|E531|")));
+        }
+
+        [Fact]
         public void DocumentSituationCodeFollowsTheNFeStatus()
         {
             var denegada = new Movimento_NFe { Modelo = 55, Codigo_Status = Movimento_NFe.listStatusDenegada.First(), Protocolo_Autorizacao = "141240000000001" };

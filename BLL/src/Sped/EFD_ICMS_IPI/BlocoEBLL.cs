@@ -438,7 +438,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     DT_DOC_007 = new DateTime(),
                     COD_ITEM_008 = "",
                     VL_AJ_ITEM_009 = 100,
-                     CHV_DOCe_010 = 0
+                     CHV_DOCe_010 = ""
                     
 
                 };
@@ -1733,7 +1733,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     DT_DOC_007 = new DateTime(),
                     COD_ITEM_008 = "",
                     VL_AJ_ITEM_009 = 100,
-                    CHV_NFE_010 = 1
+                    CHV_NFE_010 = ""
 
                 };
 
@@ -2026,11 +2026,11 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 Entity.Extensions.writeSPEDField(line, e113.COD_MOD_003, false, 0);
                 Entity.Extensions.writeSPEDField(line, e113.SER_004, false, 0);
                 Entity.Extensions.writeSPEDField(line, e113.SUB_005, 0);
+                Entity.Extensions.writeSPEDField(line, e113.NUM_DOC_006, 0);
                 Entity.Extensions.writeSPEDField(line, e113.DT_DOC_007);
                 Entity.Extensions.writeSPEDField(line, e113.COD_ITEM_008, false, 0);
                 Entity.Extensions.writeSPEDField(line, e113.VL_AJ_ITEM_009,2);
-                // CHV_DOCe_010 is numeric on E113 and is cast to decimal before it is written.
-                Entity.Extensions.writeSPEDField(line, (decimal)e113.CHV_DOCe_010, 2);
+                Entity.Extensions.writeSPEDField(line, e113.CHV_DOCe_010, false, 0);
 
 
                 file.WriteLine(line);
@@ -2245,7 +2245,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 Entity.Extensions.writeSPEDField(line, e240.DT_DOC_007);
                 Entity.Extensions.writeSPEDField(line, e240.COD_ITEM_008, false, 0);
                 Entity.Extensions.writeSPEDField(line, e240.VL_AJ_ITEM_009,2);
-                // Unlike E113, the document key on E240 is a string, so it is written as text.
+                // As on E113 and E531, the document key is a string, so it is written as text.
                 Entity.Extensions.writeSPEDField(line, e240.CHV_DOCe_010, false, 0);
 
                 file.WriteLine(line);
@@ -2637,8 +2637,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 Entity.Extensions.writeSPEDField(line, e531.DT_DOC_007);
                 Entity.Extensions.writeSPEDField(line, e531.COD_ITEM_008, false, 0);
                 Entity.Extensions.writeSPEDField(line, e531.VL_AJ_ITEM_009,2);
-                // CHV_NFE_010 is numeric here too and is cast to decimal before it is written.
-                Entity.Extensions.writeSPEDField(line, (decimal)e531.CHV_NFE_010,2);
+                Entity.Extensions.writeSPEDField(line, e531.CHV_NFE_010, false, 0);
 
 
                 file.WriteLine(line);

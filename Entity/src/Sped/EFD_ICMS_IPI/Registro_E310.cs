@@ -353,7 +353,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
         public decimal VL_AJ_ITEM_009 { get; set; }
 
-        public long CHV_NFE_010 { get; set; }
+        public string CHV_NFE_010 { get; set; }
 
         public int QuantRegistroUnico
         {

@@ -626,7 +626,7 @@ namespace Entity.Sped.EFD_ICMS_IPI {
 		public DateTime DT_DOC_007{get;set;}
 		public string COD_ITEM_008{get;set;}
 		public decimal VL_AJ_ITEM_009{get;set;}
-		public long CHV_DOCe_010{get;set;}
+		public string CHV_DOCe_010{get;set;}
 		#endregion
 
 		#region QuantRegistroUnico
