@@ -385,9 +385,9 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// Runs this record's own buildIndex with the given alias. The related records are indexed
-        /// without an alias, so their columns are resolved by their own names in the same result
-        /// set.
+        /// Runs this record's own buildIndex with the given alias. The branch and register are
+        /// indexed without an alias; the two users come from the same table, so they are indexed
+        /// under the "abertura" and "fechamento" aliases that the query must give them.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
@@ -395,8 +395,8 @@ namespace DALCore.DataRecords
 
             FilialObjDR.buildIndex(dr);
             CaixaDR.buildIndex(dr);
-            Abertura_UsuarioObjDR.buildIndex(dr);
-            Fechamento_UsuarioObjDR.buildIndex(dr);
+            Abertura_UsuarioObjDR.buildIndex(dr, "abertura");
+            Fechamento_UsuarioObjDR.buildIndex(dr, "fechamento");
         }
 
 

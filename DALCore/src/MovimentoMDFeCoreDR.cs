@@ -298,17 +298,16 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// The nested DRs are indexed without an alias. If the related Movimento table and the two
-        /// city tables share column names, they can resolve to the same ordinal. The loading and
-        /// unloading cities in particular have identical column names, so unless the query or
-        /// getIndex tells them apart, both end up reading the same city.
+        /// The related movement is indexed without an alias. The loading and unloading cities come
+        /// from the same table, so each is indexed under its property name as alias, which the
+        /// query must give its columns too.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             buildIndex(dr, alias);
             MovimentoRelacionadoDR.buildIndex(dr);
-            CidadeCarregamentoDR.buildIndex(dr);
-            CidadeDescarregamentoDR.buildIndex(dr);
+            CidadeCarregamentoDR.buildIndex(dr, SqlField.onlyField(() => CidadeCarregamentoDR));
+            CidadeDescarregamentoDR.buildIndex(dr, SqlField.onlyField(() => CidadeDescarregamentoDR));
 
         }        
 

@@ -369,17 +369,18 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// Indexes this table with the given alias and then each joined record. The joined records
-        /// are indexed without an alias argument. Changing the aliases used in a joined query means
-        /// checking these calls as well.
+        /// Indexes this table with the given alias and then each joined record. The situation and
+        /// type are indexed without an alias; both employees come from the same table, so they are
+        /// indexed under the "FunCadOS" and "FunAltOS" aliases. Changing the aliases used in a
+        /// joined query means checking these calls as well.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             buildIndex(dr, alias);
             OS_SituacaoDR.buildIndex(dr);
             OS_TipoDR.buildIndex(dr);
-            Cadastro_FuncionarioDR.buildIndex(dr);
-            Alteracao_FuncionarioDR.buildIndex(dr);
+            Cadastro_FuncionarioDR.buildIndex(dr, "FunCadOS");
+            Alteracao_FuncionarioDR.buildIndex(dr, "FunAltOS");
         }
 
         /// <summary>

@@ -870,17 +870,19 @@ namespace DALCore.DataRecords
         /// <summary>
         /// Stores the ordinals for the product and for each joined record that fillJoin reads. The
         /// child records are indexed without an alias, so the query must make their column names
-        /// resolvable without one. The set and order of child calls should match fillJoin.
+        /// resolvable without one, except the two classifications: both come from the same table,
+        /// so they are indexed under the "ClassMercad" and "ClassMercadComb" aliases. The set and
+        /// order of child calls should match fillJoin.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             buildIndex(dr, alias);
-            Classificacao_MercadologicaDR.buildIndex(dr);
+            Classificacao_MercadologicaDR.buildIndex(dr, "ClassMercad");
             ClasseDR.buildIndex(dr);
             SubclasseDR.buildIndex(dr);
             GrupoDR.buildIndex(dr);
             MarcaDR.buildIndex(dr);
-            Combinado_ClassificacaoDR.buildIndex(dr);
+            Combinado_ClassificacaoDR.buildIndex(dr, "ClassMercadComb");
             AlteradoPorDR.buildIndex(dr);
         }
 

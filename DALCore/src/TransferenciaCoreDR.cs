@@ -308,20 +308,18 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// The main table is indexed with the caller's alias. The related records are indexed with
-        /// no alias, so their column names must be distinguishable in the select list on their own
-        /// terms.
+        /// The main table is indexed with the caller's alias. Each related record is indexed under
+        /// the name of the column that joins it as alias, which the query must give its columns too.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             buildIndex(dr, alias);
-            // Origin and destination use identical FilialCoreDR instances. Without an alias, the
-            // two can only land on different ordinals if the query's select list makes their
-            // columns distinct.
-            OrigemDR.buildIndex(dr);
-            DestinoDR.buildIndex(dr);
-            Funcionario_EfetivacaoDR.buildIndex(dr);
-            Funcionario_RecebimentoDR.buildIndex(dr);
+            // Origin and destination are both branches, and the two employees both employees, so
+            // only their aliases keep each one's columns apart from the other's.
+            OrigemDR.buildIndex(dr, SqlField.onlyField(() => Filial_Origem));
+            DestinoDR.buildIndex(dr, SqlField.onlyField(() => Filial_Destino));
+            Funcionario_EfetivacaoDR.buildIndex(dr, SqlField.onlyField(() => Efetivado_Por__Ide));
+            Funcionario_RecebimentoDR.buildIndex(dr, SqlField.onlyField(() => Recebido_Por__Ide));
         }
 
         /// <summary>
