@@ -6,7 +6,7 @@ namespace Entity.Cnab.Cnab240
     public class SacadorAvalista
     {
         public int TipoInscricao { get; set; }
-        public int NumInscricao { get; set; }
+        public long NumInscricao { get; set; }
         public string Nome { get; set; }
         public SacadorAvalista()
         {
