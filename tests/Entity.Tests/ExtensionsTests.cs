@@ -28,7 +28,8 @@ namespace Entity.Tests
         {
             var retorno = new CnabRetorno { BancoCodigo = CnabRemessa.CnabBancoCodigo.Itau.toInt(), ValTotalRecebido = 100, ValTarifa = 2, ValJurosAtraso = 3, ValAbatimento = 5, ValDesconto = 1 };
             Assert.Equal(102m, retorno.getValorCreditadoConta);
-            Assert.Equal(101m, retorno.ValTotalCalculado);
+            Assert.Equal(6m, retorno.getDesconto);
+            Assert.Equal(99m, retorno.ValTotalCalculado);
             retorno.BancoCodigo = CnabRemessa.CnabBancoCodigo.Sicredi.toInt();
             Assert.Equal(100m, retorno.getValorCreditadoConta);
         }

@@ -74,15 +74,15 @@ namespace Entity.Cnab
         public decimal getValorCreditadoConta => BancoCodigo.Equals(CnabRemessa.CnabBancoCodigo.Itau.toInt()) ? ValTotalRecebido + ValTarifa : ValTotalRecebido;
 
         /// <summary>
-        /// Example: received 100, fee 2 on Itaú, interest 3, rebate 5, discount 1 gives 102 + 3 − 4
-        /// = 101.
+        /// Example: received 100, fee 2 on Itaú, interest 3, rebate 5, discount 1 gives 102 + 3 − 6
+        /// = 99.
         /// </summary>
         public decimal ValTotalCalculado => getValorCreditadoConta + getJurosMulta - getDesconto;
 
         /// <summary>
-        /// Computed as rebate minus discount, which is then subtracted in the total above.
+        /// Computed as rebate plus discount, which is then subtracted in the total above.
         /// </summary>
-        public decimal getDesconto => ValAbatimento - ValDesconto;
+        public decimal getDesconto => ValAbatimento + ValDesconto;
 
         public decimal getJurosMulta => ValJurosAtraso + ValJurosMora;
 
