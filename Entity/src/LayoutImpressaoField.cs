@@ -229,11 +229,11 @@ namespace Entity
                 data = ".".PadRight(Tamanho, '.');
             else if (Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 data = Texto;
-            else if (Nome.StartsWith("Produto"))
+            else if (Nome.StartsWith("Produto."))
                 data = selObj.Produto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto);
             else if (Nome.StartsWith(Util.Tool.GETNAME<object>(i => selObj.Produto.InformacaoNutricional)))
                 data = selObj.Produto.InformacaoNutricional.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.InformacaoNutricional);
-            else if (Nome.StartsWith("Classe"))
+            else if (Nome.StartsWith("Classe."))
                 data = selObj.Produto.objClasse.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.objClasse);
             else if (Nome.StartsWith("Subclasse"))
                 data = selObj.Produto.objSubclasse.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.objSubclasse);

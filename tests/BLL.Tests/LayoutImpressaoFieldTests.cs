@@ -1,3 +1,4 @@
+using System;
 using Entity;
 using Xunit;
 
@@ -15,6 +16,21 @@ namespace BLL.Tests
         public void ColumnHeadersOfTheOrderGridAndCustomerFields(string nome, string header)
         {
             Assert.Equal(header, LayoutImpressaoFieldBLL.getHeader_Text(new LayoutImpressaoField { Nome = nome }));
+        }
+
+        [Theory]
+        [InlineData("ClasseImposto.Nome", "ISENTO")]
+        [InlineData("Classe.Nome", "BEBIDAS")]
+        [InlineData("ProdutoImendes.DataEnvio", "15/03/2024 10:30:00")]
+        [InlineData("Produto.Nome", "REFRIGERANTE")]
+        public void SaleItemFieldIsReadFromTheObjectOfItsPrefix(string nome, string texto)
+        {
+            var item = new Movimento_Produto();
+            item.Produto.Nome = "REFRIGERANTE";
+            item.Produto.objClasse.Nome = "BEBIDAS";
+            item.Produto.ClasseImposto.Nome = "ISENTO";
+            item.Produto.ProdutoImendes = new ProdutoImendes { DataEnvio = new DateTime(2024, 3, 15, 10, 30, 0) };
+            Assert.Equal(texto, new LayoutImpressaoField { Nome = nome }.getTexto(item));
         }
     }
 }
