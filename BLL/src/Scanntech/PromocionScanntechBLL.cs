@@ -19,10 +19,9 @@ namespace BLL.Scanntech
     {
         private static void validCadastraPromocaoScanntech(Produto produto, ProdutoPromocao.TIPO tipoPromocao)
         {
-            // Throws only when the product has a current or future promotion and also any
-            // promotion, of any date, whose type differs from the requested one. A product with no
-            // active promotion always passes this check, whatever its past promotions were.
-            if (produto.Promocao.Any(i => i.isVigenteOuFutura()) && produto.Promocao.Any(i => !i.Tipo.Equals(tipoPromocao.toInt() )))
+            // Throws only when the product has a current or future promotion whose type differs
+            // from the requested one; expired promotions of any type do not block it.
+            if (produto.Promocao.Any(i => i.isVigenteOuFutura() && !i.Tipo.Equals(tipoPromocao.toInt() )))
                 throw new ExceptionFP("Não foi possível cadastrar promoção para o EAN: " + produto.Codigo_EAN + " - Há promoções ativas de outro tipo cadastradas.");
 
             validPrecoCadastrado(produto);
