@@ -41,6 +41,10 @@ namespace BLL
 
         public static void save(Setor obj)
         {
+            // Validated while a new sector's Ide is still empty, so its code is checked for
+            // duplicates.
+            isValid(obj);
+
             if (obj.Ide.Equals(Guid.Empty))
                 obj.Ide = Guid.NewGuid();
 
@@ -48,10 +52,6 @@ namespace BLL
             // brings in keep their source date.
             if (!Login.get.IsSyncBridge)
                 obj.Data_Alteracao = DateTime.Now;
-
-            // The Ide is assigned before validation, so a new sector is treated as existing by the
-            // duplicate-code check; only a caller-supplied empty Ide reaches that branch.
-            isValid(obj);
 
             if (db.Find(obj.Ide) == null)
                 db.Add(obj);
