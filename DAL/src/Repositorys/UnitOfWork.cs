@@ -20,13 +20,12 @@ namespace DAL.Repositorys
         }
 
         /// <summary>
-        /// Commits before saving, so changes saved here are not covered by the transaction just
-        /// committed.
+        /// Saves before committing, so the changes saved here are covered by the transaction.
         /// </summary>
         public void CommitAndSave()
         {
-            this.Commit();
             this.Save();
+            this.Commit();
         }
 
 
