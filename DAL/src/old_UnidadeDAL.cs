@@ -30,9 +30,9 @@ namespace DAL
             {
                 try
                 {
-                    // The INSERT names no columns, so the values depend on the table's column
-                    // order: Ide, Unidade, Descricao, QtdeFracionada.
-                    SqlCommand cmd = new SqlCommand(@"INSERT INTO Unidades 
+                    // The columns are named, as the table has gained Data_Alteracao, which keeps
+                    // its default here.
+                    SqlCommand cmd = new SqlCommand(@"INSERT INTO Unidades (Ide, Unidade, Descricao, QtdeFracionada) 
                         VALUES (@Ide, @Unidade, @Descricao, @QtdeFracionada)", con);
                     cmd.Parameters.AddRange(getParameters(o));
                     con.Open();
@@ -74,12 +74,12 @@ namespace DAL
         /// <summary>
         /// Runs on the caller's transaction and connection; the caller commits or rolls back.
         /// </summary>
-        public static void del(long codigo, SqlTransaction tran)
+        public static void del(Guid ide, SqlTransaction tran)
         {
             try
             {
                 SqlCommand cmd = new SqlCommand("DELETE FROM Unidades WHERE (Ide = @Ide)", tran.Connection, tran);
-                cmd.Parameters.AddWithValue("@Ide", codigo);
+                cmd.Parameters.AddWithValue("@Ide", ide);
                 cmd.ExecuteNonQuery();
             }
             catch
@@ -88,15 +88,15 @@ namespace DAL
             }
         }
         /// <summary>
-        /// Reads by position after SELECT *, taking Descricao from column 1 and Unidade from column
-        /// 2, which is the reverse of the value order in the INSERT above.
+        /// Reads by position after SELECT *, in the table's column order: Ide, Unidade, Descricao,
+        /// QtdeFracionada.
         /// </summary>
         private static Unidades fill(SqlDataReader dr)
         {
             Unidades o = new Unidades();
             o.Ide = dr.GetGuid(0);
-            o.Descricao = dr.GetString(1);
-            o.Unidade = dr.GetString(2);
+            o.Descricao = dr.GetString(2);
+            o.Unidade = dr.GetString(1);
             o.QtdeFracionada = dr.GetBoolean(3);
             return o;
         }
