@@ -49,8 +49,8 @@ namespace Conversor.FacilDAL
 			{
 				try
 				{
-					// The inner join to cargos drops employees with no job title, so listAll can
-					// return fewer rows than count reports.
+					// Left joins throughout, so an employee with no city or no job title is still
+					// read, with those fields empty.
 					MySqlCommand objSQL = new MySqlCommand(@"SELECT 
                                         * 
                                         FROM
@@ -59,7 +59,7 @@ namespace Conversor.FacilDAL
                                             ON `funcionarios`.`Cod_Cidade` = `cidades`.`Cod_Cidade` 
                                         LEFT JOIN `ufs` 
                                             ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF`  
-                                        JOIN `cargos` 
+                                        LEFT JOIN `cargos` 
                                             ON `cargos`.`Cod_Cargo` = `funcionarios`.`Cod_Cargo` 
                                         ORDER BY `funcionarios`.`Cod_Funcionario` 
                                         LIMIT @InitialRow, @EndRow", objConn);
