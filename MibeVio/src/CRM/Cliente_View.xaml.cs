@@ -55,10 +55,10 @@ namespace MibeVio.CRM
         {
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
+            this.winPai = p;
             configureGrid();
             fillCbTipo();
             fillCbFields();
-            this.winPai = p;
 
             // Defaults for Super Busca are to hide inactive records and show blocked ones.
             // filterIdMercos starts at 0.
