@@ -23,8 +23,8 @@ namespace MibeVio.Configuracoes
             App.valCurrentUserActive(Login.get.TipoSerial);
 
             InitializeComponent();
-            this.updateLinq();
             this.winPai        = p;
+            this.updateLinq();
             strNome            = string.Empty;
         }
 
