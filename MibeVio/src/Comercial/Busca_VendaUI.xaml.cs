@@ -797,11 +797,11 @@ namespace MibeVio.Comercial
         {
             try
             {
-                MovimentoBLL.isValidOperacoesBridge(selObject, false);
-
-                // Reloads the selected row so the printer and layout prompts below use that sale's
-                // operation settings.
+                // Reloads the selected row so the bridge check and the printer and layout prompts
+                // below use that sale and its operation settings.
                 selMovimento();
+
+                MovimentoBLL.isValidOperacoesBridge(selObject, false);
 
                 CommonBLL.valPermissao(Tela.ImpressaoTicket, Tipo.PDV);
 
