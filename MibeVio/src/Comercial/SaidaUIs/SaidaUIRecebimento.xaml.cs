@@ -89,6 +89,7 @@ namespace MibeVio.Comercial.SaidaUIs
             this.selFormaPagamentoRecebimentoRapido = formaPagamento ?? new FormaPagamento();
             this.WindowsTipo = windowsTipo;
             this.ownerWindow = owner;
+            this.verificarEstoqueAoEfetivar = verificarEstoqueAoEfetivar;
 
             loFormaPagamento = FormaPagamentoBLL.listAllOnlyAtivoAndNotDinheiroComDescontoJuro();
 
@@ -125,7 +126,6 @@ namespace MibeVio.Comercial.SaidaUIs
             // Set last, so the key release that opened the window is ignored. ContentRendered
             // clears the flag again.
             skipKeyInitializeWindow = true;
-            this.verificarEstoqueAoEfetivar = verificarEstoqueAoEfetivar;
         }
 
         public void Dispose() { }
