@@ -171,9 +171,9 @@ namespace MibeVio.Configuracoes
         private void biResetarToken_ItemClick(object sender, ItemClickEventArgs e)
         {
             bStatus.Content = string.Empty;
-            this.senha = txtSenha.getIntValue();
             try
             {
+                this.senha = txtSenha.getIntValue();
                 if (this.senha.Equals(this.SenhaFilial) && this.senha.isNotZero())
                 {
                     if (MessageBox.Show("Ao gerar um novo token os movimentos pendentes de sincronia com token antigo não serão sincronizados. Será necessário reinicar o bridge (caso esteja aberto) para que a modificação tenha efeito. Tem certexa que deseja gerar o novo token?", "Resetar token",
