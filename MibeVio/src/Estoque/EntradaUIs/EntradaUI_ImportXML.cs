@@ -165,6 +165,13 @@ namespace MibeVio.Estoque.EntradaUIs
             txtIEFor.Text = o.Inscricao;
             txtFoneFor.Text = o.Fone1;
             selObj.Cli_For = BLL.Cli_ForBLL.fillDadosPadrao(selObj.Cli_For);
+            selClasse = selObj.Cli_For.ClasseObj;
+            selSubclasse = selObj.Cli_For.SubclasseObj;
+            selGrupo = selObj.Cli_For.GrupoObj;
+            selFamilia = selObj.Cli_For.FamiliaObj;
+            selMarca = selObj.Cli_For.MarcaObj;
+            selArea_Impressao = selObj.Cli_For.Area_ImpressaoObj;
+            selClassMercad = selObj.Cli_For.Classificacao_MercadologicaObj;
             fillListTblPreco();
             txtClasse.Text = selObj.Cli_For.ClasseObj.Codigo.Equals(0) ? string.Empty : selObj.Cli_For.ClasseObj.Codigo.ToString();
             lblClasse__Nome.Label = selObj.Cli_For.ClasseObj.Nome;
@@ -1083,8 +1090,8 @@ namespace MibeVio.Estoque.EntradaUIs
                 cf.Classificacao_MercadologicaObj = selClassMercad;
                 cf.Indicador_Escala = indicadorEsacala;
                 // The rounding values are read from the combo boxes, while the classification
-                // fields come from the sel* fields. Those fields are only set through their own
-                // edit, search or create handlers, not by fillFornec.
+                // fields come from the sel* fields. fillFornec loads those fields with the
+                // supplier's defaults, and their own edit, search or create handlers change them.
                 cf.TipoArredondamento = cbxTipoArredondamento.getIntValue();
                 cf.ValorArredondamento = cbxValorArredondamento.getIntValue();
                 BLL.Cli_ForBLL.saveWithValidPermission(selObj.Cli_For, Entity.Cli_For.VALIDACAO_CADASTRO_CLIENTE.FORNECEDOR);
