@@ -313,6 +313,13 @@ namespace MibeVio.Estoque.IndustriaUIs
 						throw new Exception("O produto selecionado não está marcado para fabricação");
 					}
 
+					// Leaving the field on the product whose composition is already open keeps the
+					// lines entered since it was loaded.
+					if (this.selObject.Produto__Ide.Equals(this.selProduto.Ide))
+					{
+						this.fillProduto();
+						return;
+					}
 					if (c.Produto__Ide.isNotEmpty())
 					{
 						this.selObject = c;
@@ -321,7 +328,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 					}
 					else
 					{
-						this.selObject = new ProdutoComposicao();
+						this.selObject = new ProdutoComposicao { Produto = this.selProduto };
 						this.fillForm(this.selObject);
 						this.grpRelatorios.IsVisible = false;
 					}
