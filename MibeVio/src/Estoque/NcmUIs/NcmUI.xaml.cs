@@ -69,7 +69,7 @@ namespace MibeVio.Estoque.NcmUIs
             this.InitializeComponent();
             BLL.CommonBLL.verifBlockedByModoBridge();
 
-            CommonBLL.valPermissao(Tela.CEST, BLL.Tipo.ACESSOU); LogBLL.save(BLL.Tipo.ACESSOU, Tela.CEST.logAcessou(), Tela.CEST);
+            CommonBLL.valPermissao(Tela.Ncm, BLL.Tipo.ACESSOU); LogBLL.save(BLL.Tipo.ACESSOU, Tela.Ncm.logAcessou(), Tela.Ncm);
 
             clearForm();
         }
