@@ -38,8 +38,8 @@ namespace MibeVio.Estoque.ProdutoUIs
         public EtiquetaUI_PrintFast(List<Etiqueta> lo)
         {
 
-            initializeWindow();
             loEtiquetas = lo;
+            initializeWindow();
 
             // Scheduling is only offered for product lists, not for label entries.
             btnAgendar.Visibility = System.Windows.Visibility.Collapsed;
