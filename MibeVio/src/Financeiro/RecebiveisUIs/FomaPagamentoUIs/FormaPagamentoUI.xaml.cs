@@ -153,12 +153,15 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
                 txtIntervalo.Text = obj.Intervalo.ToString();
                 txtEntradaPercMinimo.EditValue = obj.EntradaPercMinimo;
 
+                // Where it is used is selected first, because changing it rebuilds the type items
+                // and drops the selected type, which the type handler then copies into obj.Tipo.
+                var tipo = obj.Tipo;
+                cmbUtilizarEm.selectIndexFromStringValue(obj.UtilizarEm.ToString());
                 // Selecting the type here raises cmbTipo_SelectedIndexChanged. Because of the
                 // flag, that only changes visibility.
-                cmbTipo.selectIndexFromStringValue(obj.Tipo.ToString());
+                cmbTipo.selectIndexFromStringValue(tipo.ToString());
                 cbParc_Tipo.selectIndexFromStringValue(obj.TipoParcelamento.ToString());
                 cmbTipoIntervalo.selectIndexFromStringValue(obj.TipoIntervalo.ToString());
-                cmbUtilizarEm.selectIndexFromStringValue(obj.UtilizarEm.ToString());
 
                 txtDividirEm.Text = obj.DividirEm.ToString();
                 chkEntrada.IsChecked = obj.ComEntradaObrigatoria;
