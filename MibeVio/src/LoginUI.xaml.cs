@@ -330,9 +330,6 @@ namespace MibeVio
             catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
-                // The message goes to the status bar, then the exception is rethrown to the event
-                // handler.
-                throw;
             }
         }
 
