@@ -676,10 +676,17 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
 
         private void txtCodAdicional_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(txtCodAdicional.Text))
+            try
             {
-                selProdutoAdicional = ProdutoBLL.get(txtCodAdicional.Text);
-                fillProduto_Adicional();
+                if (!string.IsNullOrEmpty(txtCodAdicional.Text))
+                {
+                    selProdutoAdicional = ProdutoBLL.get(txtCodAdicional.Text);
+                    fillProduto_Adicional();
+                }
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
             }
         }
 
