@@ -447,7 +447,7 @@ namespace ImportarArquivoTexto
                         }
                     }
                 }
-                camposSelecionados.Remove(item);
+                camposSelecionados.RemoveAt(index);
             }
         }
 
