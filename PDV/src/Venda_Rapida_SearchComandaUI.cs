@@ -41,7 +41,6 @@ namespace PDV
             {
                 Guid ide_mesa = Guid.Empty;
                 int sequencia_mesa = 0;
-                this.DialogResult = true;
                 this.isValid();
                 if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive)
                 {
@@ -122,6 +121,7 @@ namespace PDV
 
                 }
 
+                this.DialogResult = true;
             }
             catch
             {
