@@ -409,11 +409,12 @@ namespace UpdateAutomatic {
 
 
             UpdateAutomaticUI.logHistory.Add("          > Removendo index tabela Estoque_Atual");
-            // ID is dropped and the clustered key removed before Id is re-added at 405. A table
-            // allows only one clustered index. Under a case-insensitive collation the 'Id' check
-            // at 405 would also match a leftover 'ID' column and skip the add.
-            AtualizaBancoBLL.dropColumn("Estoque_Atual", "ID");
+            // The clustered key is removed, so that a key built on ID no longer holds it, and ID
+            // dropped before Id is re-added below. A table allows only one clustered index. Under
+            // a case-insensitive collation the 'Id' check below would also match a leftover 'ID'
+            // column and skip the add.
             AtualizaBancoBLL.dropClusteredKey("Estoque_Atual");
+            AtualizaBancoBLL.dropColumn("Estoque_Atual", "ID");
 
             UpdateAutomaticUI.logHistory.Add("          > Colocando cluster no campo de Id na tabela Estoque_Atual");
             UpdateAutomaticUI.updateLog();
