@@ -92,15 +92,16 @@ namespace BLL
 
         public static void del(int pk)
         {
-            // The transaction opens before validation, permission and logging, but those three run
-            // outside the try, so a failure there leaves this transaction open without rollback.
+            // The transaction opens before validation, permission and logging, and those three run
+            // inside the try, so a failure there rolls the transaction back.
             DbHelper.get.BeginTransaction();
-            isValidDelete(pk);
-            valPermissao(Tela.Subclasse, Tipo.Apagar);
-            LogBLL.save(Tipo.Apagar, Tela.Subclasse.logApagou(pk.ToString()), Tela.Subclasse);
 
             try
             {
+                isValidDelete(pk);
+                valPermissao(Tela.Subclasse, Tipo.Apagar);
+                LogBLL.save(Tipo.Apagar, Tela.Subclasse.logApagou(pk.ToString()), Tela.Subclasse);
+
                 if (!Login.get.BridgeOn)
                 {
                     SubclasseDAL db = new SubclasseDAL();
