@@ -920,9 +920,15 @@ namespace BLL
 			if (Login.get.Bridge.isBridge)
 			{
 				Connection.Instance.changeToBridge();
-				String bridgeVersion = ConfiguracaoBLL.getValor(0, "Version", "GERAL");
-
-				Connection.Instance.changeToLocal();
+				String bridgeVersion;
+				try
+				{
+					bridgeVersion = ConfiguracaoBLL.getValor(0, "Version", "GERAL");
+				}
+				finally
+				{
+					Connection.Instance.changeToLocal();
+				}
 				String dbVersion = ConfiguracaoBLL.getValor(0, "Version", "GERAL");
 
 				if (!bridgeVersion.toInt().Equals(dbVersion.toInt()))

@@ -205,11 +205,18 @@ namespace BLL
 
             // Trocar para o banco do Bridge para pegar o ultimo numero de NFes da estação.
             Connection.Instance.changeToBridge();
-            // The station row is looked up by this machine's MAC address in upper case together
-            // with the branch code, so each station keeps its own last invoice numbers.
-            var filBridge = Usuarios_Ativos_LogBLL.getByMac(Tool.getMACAdderess().ToUpper(), filServer.Codigo);
-            // Trocar para o banco local.
-            Connection.Instance.changeToLocal();
+            Usuarios_Ativos_Log filBridge;
+            try
+            {
+                // The station row is looked up by this machine's MAC address in upper case together
+                // with the branch code, so each station keeps its own last invoice numbers.
+                filBridge = Usuarios_Ativos_LogBLL.getByMac(Tool.getMACAdderess().ToUpper(), filServer.Codigo);
+            }
+            finally
+            {
+                // Trocar para o banco local.
+                Connection.Instance.changeToLocal();
+            }
 
             //CERTIFICADO
             filServer.NFe_Cert_Nome = filLocal.NFe_Cert_Nome;

@@ -918,10 +918,16 @@ namespace BLL.Configs
             // The active-users token update runs on the bridge connection. It uses the login's
             // machine MAC and branch for the current session.
             Entity.Connection.Instance.changeToBridge();
-            Usuarios_Ativos_LogBLL.updateToken(Entity.Keys.TIPO.CONNECTED, Entity.Login.get.Machine_Mac, Entity.Login.get.Filial);
-            // This returns to local as the primary connection for bridge installations, so later
-            // calls do not stay on the bridge database.
-            Entity.Connection.Instance.changeToLocal();
+            try
+            {
+                Usuarios_Ativos_LogBLL.updateToken(Entity.Keys.TIPO.CONNECTED, Entity.Login.get.Machine_Mac, Entity.Login.get.Filial);
+            }
+            finally
+            {
+                // This returns to local as the primary connection for bridge installations, so later
+                // calls do not stay on the bridge database, even when the update fails.
+                Entity.Connection.Instance.changeToLocal();
+            }
         }
     }
 }
