@@ -133,7 +133,7 @@ namespace BLL
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.CorrelationId), SqlDbType.VarChar, correlationId),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, (TIPO_EVENTO.ENVIO_CONFIRMATION_IFOOD).toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, (TIPO_EVENTO.INTEGRATED).toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Remover.toInt()),
             };
 
