@@ -263,9 +263,9 @@ namespace Entity.SpedBelvevik
         //15-Bebidas Frias - Marca
         public string ProdutoBebidasFriasMarca_1078 { get; set; }
         //16-Conta CTB Vendas
-        public int ProdutoContaCTBvendas_1138 { get; set; }
+        public string ProdutoContaCTBvendas_1138 { get; set; }
         //17-Conta CTB Compras
-        public int ProdutoContaCTBcompras_1198 { get; set; }
+        public string ProdutoContaCTBcompras_1198 { get; set; }
         //18-DI / Declaração Importação Simplificada
         public string DIsimplificada_1258 { get; set; }
         //19-Indicador Tipo de Crédito
