@@ -37,8 +37,8 @@ namespace BLL.Cnab.Cnab240.Sicredi
             retorno.ValTotalRecebido = segmentoU.Substring(77, 15).toDecimal() / 100m;
             retorno.DebitoCredito = 2;
 
-            // Only occurrence "06" maps to Confirmacao; every other code, including rejections, is
-            // reported as BaixaLiquidacao.
+            // Only occurrence "06" maps to Liquidacao; every other code, including entry
+            // confirmations and rejections, becomes Outros.
             if (retorno.CodOcorrencia == "06")
                 retorno.CodOcorrencia = Entity.Cnab.CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString();
             else
