@@ -29,8 +29,8 @@ namespace BLL.Reports
                        AND (" + SqlFilter.betweenOnlyDate(() => db.tbl.ContaBancariaMovDR.Data, "IN", "FN") +@"))";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaMovDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Todos.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaMovDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaMovDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancariaMovDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate)
             };
