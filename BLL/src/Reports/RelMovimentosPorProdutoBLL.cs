@@ -79,9 +79,9 @@ namespace BLL.Reports
             }
             else if (parameter.TipoData.Equals(TipoData.DATA_FINALIZACAO_MOV)) //Fim do movimento ou Efetivação
             {
-                db.where = db.where + " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, null, "IN", "FN");
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
+                db.where = db.where + " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Efetivado_Data, null, "IN", "FN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
             else if (parameter.TipoData.Equals(TipoData.DATA))
             {
