@@ -78,7 +78,7 @@ namespace BLL.Reports
             // financial entry. The card type tested in the card columns comes from that second
             // join.
             db.join = @"" + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.Movimento_FinanceiroDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Ide, () => db.tbl.MovimentoDR.Movimento_FinanceiroDR.Movimento__Ide, db.tbl.MovimentoDR.TABLE_ALIAS) + @"
-                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartao__Codigo, () => db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartaoDR.Codigo, "");
+                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartao__Codigo, () => db.tbl.MovimentoDR.Movimento_FinanceiroDR.AdministradoraCartaoDR.Codigo, "");
             // The date is cast to DATE so that all movements of one day fall into one group,
             // whatever their time. Every column tested in the HAVING clause must also be listed
             // here, because HAVING can only reference grouped columns. This means a day can yield
