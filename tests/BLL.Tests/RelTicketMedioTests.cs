@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using BLL.Reports;
 using DALCore.Tests;
 using Entity;
@@ -19,6 +21,19 @@ namespace BLL.Tests
         {
             // Cash, cheque and the other kinds have no card administrator: an inner join would drop them.
             Assert.Contains("LEFT JOIN AdministradoraCartao AS", record().Sql);
+        }
+
+        [Fact]
+        public void ReadsTheReturnCreditTotalsAsReturnCredit()
+        {
+            // The reader takes the first column of each name: the kind summed there must be the return credit (U), not other (O).
+            var primeiro = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(record().Sql, @"SUM\(CASE WHEN Movimento_FinanceiroCoreDR\.Tipo = '(\w)'.*? AS RelTicketMedioDR_(\w+)"))
+                if (!primeiro.ContainsKey(m.Groups[2].Value)) primeiro.Add(m.Groups[2].Value, m.Groups[1].Value);
+
+            Assert.Equal("U", primeiro["Credito_Devolucao"]);
+            Assert.Equal("U", primeiro["QtdCredito_Devolucao"]);
+            Assert.Equal("O", primeiro["Outro"]);
         }
     }
 }
