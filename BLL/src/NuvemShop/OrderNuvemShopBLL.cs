@@ -106,6 +106,7 @@ namespace BLL.NuvemShop
         public static List<Movimento_Produto> listJoinForNuvemShop(Guid ideTabelaPreco)
         {
             Movimento_ProdutoDAL db = new Movimento_ProdutoDAL();
+            db.tbl.ProdutoDR.Estoque_AtualDR = new DALCore.DataRecords.Estoque_AtualCoreDR();
 
             db.select = db.tbl.allFields() + @",
                            " + db.tbl.ProdutoDR.Classificacao_MercadologicaDR.allFields() + @",
@@ -113,10 +114,11 @@ namespace BLL.NuvemShop
                            " + db.tbl.ProdutoDR.ProdutoPrecoDR.allFields() + @",
                            " + SqlField.get(() => db.tbl.ProdutoDR.Estoque_AtualDR.Qtde);
 
-            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.Classificacao_MercadologicaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classificacao_Mercadologica__Ide, () => db.tbl.ProdutoDR.Classificacao_MercadologicaDR.Ide, db.tbl.TABLE_ALIAS) + @"
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.Classificacao_MercadologicaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classificacao_Mercadologica__Ide, () => db.tbl.ProdutoDR.Classificacao_MercadologicaDR.Ide, "") + @"
                          " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.MarcaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Marca, () => db.tbl.ProdutoDR.MarcaDR.Ide, "") + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide, "") + @"
-                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.Estoque_AtualDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoDR.Estoque_AtualDR.Produto__Ide, "") + " AND " + SqlFilter.equal(() => db.tbl.ProdutoDR.Estoque_AtualDR.ProdutoGrade__Ide);
+                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide, "") + @"
+                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.Estoque_AtualDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.Estoque_AtualDR.Produto__Ide, "") + " AND " + SqlFilter.equal(() => db.tbl.ProdutoDR.Estoque_AtualDR.ProdutoGrade__Ide);
 
             // Price is filtered to the given table and stock to the logged-in branch, so the
             // result depends on Login.get.Filial.
