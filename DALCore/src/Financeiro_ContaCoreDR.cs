@@ -780,9 +780,10 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// Indexes this record with the given alias and each child record with no alias. The child
-        /// columns therefore have to be selectable under their own default names in the joined
-        /// query.
+        /// Indexes this record with the given alias and each child record with no alias, except the
+        /// last editor: the seller comes from the same table, so the editor is indexed under the
+        /// "alteracao" alias that the query must give it. The other child columns have to be
+        /// selectable under their own default names in the joined query.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
@@ -793,7 +794,7 @@ namespace DALCore.DataRecords
             CaixaDR.buildIndex(dr);
             ClienteDR.buildIndex(dr);
             VendedorDR.buildIndex(dr);
-            Funcionario_AlteracaoObjDR.buildIndex(dr);
+            Funcionario_AlteracaoObjDR.buildIndex(dr, "alteracao");
             PlanoConta1DR.buildIndex(dr);
             AdministradoraCartaoDR.buildIndex(dr);
         }
@@ -810,7 +811,7 @@ namespace DALCore.DataRecords
             CaixaDR.buildIndex(dr);
             ClienteDR.buildIndex(dr);
             VendedorDR.buildIndex(dr);
-            Funcionario_AlteracaoObjDR.buildIndex(dr);
+            Funcionario_AlteracaoObjDR.buildIndex(dr, "alteracao");
             PlanoConta1DR.buildIndex(dr);
             AdministradoraCartaoDR.buildIndex(dr);
         }

@@ -73,5 +73,15 @@ namespace DALCore.Tests
             own(transferencia.Funcionario_EfetivacaoDR.Ide, "FuncionarioCoreDR", "Efetivado_Por__Ide");
             own(transferencia.Funcionario_RecebimentoDR.Ide, "FuncionarioCoreDR", "Recebido_Por__Ide");
         }
+
+        [Fact]
+        public void AnEntrysSellerAndLastEditorReadTheirOwnColumns()
+        {
+            var conta = new Financeiro_ContaCoreDR();
+            conta.buildIndexJoin(reader(conta.allFields(), conta.FilialDR.allFields(), conta.CaixaDR.allFields(), conta.ClienteDR.allFields(),
+                conta.VendedorDR.allFields(), conta.Funcionario_AlteracaoObjDR.allFields("alteracao"), conta.PlanoConta1DR.allFields(), conta.AdministradoraCartaoDR.allFields()));
+            own(conta.VendedorDR.Ide, "FuncionarioCoreDR", "");
+            own(conta.Funcionario_AlteracaoObjDR.Ide, "FuncionarioCoreDR", "alteracao");
+        }
     }
 }

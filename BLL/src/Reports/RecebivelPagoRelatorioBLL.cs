@@ -27,7 +27,8 @@ namespace BLL.Reports {
                 db.tbl.FilialDR.allFields() + ", " +
                 db.tbl.CaixaDR.allFields() + ", " +
                 db.tbl.PlanoConta1DR.allFields() + ", " +
-                db.tbl.AdministradoraCartaoDR.allFields();
+                db.tbl.AdministradoraCartaoDR.allFields() + ", " +
+                db.tbl.Funcionario_AlteracaoObjDR.allFields("alteracao");
 
             // Deactivated rows are always excluded. The parameter for this placeholder is created
             // first, in the list below.
@@ -35,7 +36,7 @@ namespace BLL.Reports {
                 "("+SqlFilter.notEqual(() => db.tbl.Status)+")";
 
             // Every join is LEFT, so receivables with no customer, salesperson, cash register,
-            // branch, account or card operator still appear, with empty joined data.
+            // branch, account, card operator or last editor still appear, with empty joined data.
             db.join =
                 SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT,
                     db.tbl.ClienteDR.TABLE_ALIAS,
@@ -66,6 +67,11 @@ namespace BLL.Reports {
                     db.tbl.AdministradoraCartaoDR.TABLE_ALIAS,
                     () => db.tbl.AdministradoraCartao__Codigo,
                     () => db.tbl.AdministradoraCartaoDR.Codigo)
+                +"\r\n                "
+                +SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT,
+                    db.tbl.Funcionario_AlteracaoObjDR.TABLE_ALIAS,
+                    () => db.tbl.Funcionario_Alteracao__Ide,
+                    () => db.tbl.Funcionario_AlteracaoObjDR.Ide, alias: "alteracao")
                 +"\r\n                ";
 
             db.param = new List<System.Data.SqlClient.SqlParameter> {

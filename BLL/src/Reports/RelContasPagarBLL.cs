@@ -26,9 +26,9 @@ namespace BLL.Reports
             DbRepository<Financeiro_Conta, DAL.DataRecords.Financeiro_ContaDR> db = new Financeiro_ContaDAL();
 
             // The joined tables' columns are all selected so each entry comes back with its
-            // client, seller, branch, cash register, chart of accounts and card operator data.
-            // Each alias here needs a matching join below.
-            db.select = db.tbl.allFields() + ", " + db.tbl.ClienteDR.allFields() + ", " +  db.tbl.VendedorDR.allFields() + ", "+ db.tbl.FilialDR.allFields() + ", " + db.tbl.CaixaDR.allFields() + ", " + db.tbl.PlanoConta1DR.allFields() + ", " + db.tbl.AdministradoraCartaoDR.allFields();
+            // client, seller, branch, cash register, chart of accounts, card operator and last
+            // editor data. Each alias here needs a matching join below.
+            db.select = db.tbl.allFields() + ", " + db.tbl.ClienteDR.allFields() + ", " +  db.tbl.VendedorDR.allFields() + ", "+ db.tbl.FilialDR.allFields() + ", " + db.tbl.CaixaDR.allFields() + ", " + db.tbl.PlanoConta1DR.allFields() + ", " + db.tbl.AdministradoraCartaoDR.allFields() + ", " + db.tbl.Funcionario_AlteracaoObjDR.allFields("alteracao");
 
             // The parameter list starts with the deleted status, which matches this first
             // condition. Every later filter appends one condition to where and adds its values to
@@ -36,13 +36,14 @@ namespace BLL.Reports
             db.where = $"({SqlFilter.notEqual(() => db.tbl.Status)})";
 
             // All base joins are LEFT OUTER so that entries lacking a client, seller, cash
-            // register, branch, chart of accounts or card operator are still listed.
+            // register, branch, chart of accounts, card operator or last editor are still listed.
             db.join = SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.ClienteDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.ClienteDR.Ide, $"{db.tbl.TABLE_ALIAS}") +
             $" \r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}" +
             $"\r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.CaixaDR.TABLE_ALIAS, () => db.tbl.Caixa__Codigo, () => db.tbl.CaixaDR.Codigo)}" +
             $"\r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.FilialDR.TABLE_ALIAS, () => db.tbl.Filial__Codigo, () => db.tbl.FilialDR.Codigo)}" +
             $"\r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.PlanoConta1DR.TABLE_ALIAS, () => db.tbl.Plano_Conta__Codigo, () => db.tbl.PlanoConta1DR.Codigo)}" +
             $"\r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.AdministradoraCartao__Codigo, () => db.tbl.AdministradoraCartaoDR.Codigo)}" +
+            $"\r\n                {SqlJoin.join(TIPO_JOIN.LEFT_OUTER, db.tbl.Funcionario_AlteracaoObjDR.TABLE_ALIAS, () => db.tbl.Funcionario_Alteracao__Ide, () => db.tbl.Funcionario_AlteracaoObjDR.Ide, alias: "alteracao")}" +
             $"\r\n                ";
             db.param = new List<SqlParameter>()
             {

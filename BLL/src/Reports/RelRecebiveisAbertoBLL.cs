@@ -17,7 +17,8 @@ namespace BLL.Reports
         /// <summary>
         /// Builds one parameterized query over financial accounts joined to customer, seller, cash
         /// register, branch, account plan and card issuer, then narrows it by each filter that is
-        /// set. The joins are INNER, so an account missing any of these references is not listed.
+        /// set. The joins are INNER, so an account missing any of these references is not listed;
+        /// only the last editor is a LEFT join, read under its "alteracao" alias.
         /// </summary>
         public static List<Financeiro_Conta> listRelRecebivelAberto(RecebivelAbertoRelatorioParameter parameter)
         {
@@ -28,7 +29,8 @@ namespace BLL.Reports
                            " + db.tbl.FilialDR.allFields() + @", 
                            " + db.tbl.CaixaDR.allFields() + @", 
                            " + db.tbl.PlanoConta1DR.allFields() + @", 
-                           " + db.tbl.AdministradoraCartaoDR.allFields();
+                           " + db.tbl.AdministradoraCartaoDR.allFields() + @", 
+                           " + db.tbl.Funcionario_AlteracaoObjDR.allFields("alteracao");
 
             // Base filter: removed accounts are never listed. The matching parameter is added
             // below, right after the joins.
@@ -40,6 +42,7 @@ namespace BLL.Reports
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.FilialDR.TABLE_ALIAS, () => db.tbl.Filial__Codigo, () => db.tbl.FilialDR.Codigo) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.PlanoConta1DR.TABLE_ALIAS, () => db.tbl.Plano_Conta__Codigo, () => db.tbl.PlanoConta1DR.Codigo) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.AdministradoraCartao__Codigo, () => db.tbl.AdministradoraCartaoDR.Codigo) + @"
+                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.Funcionario_AlteracaoObjDR.TABLE_ALIAS, () => db.tbl.Funcionario_Alteracao__Ide, () => db.tbl.Funcionario_AlteracaoObjDR.Ide, alias: "alteracao") + @"
                         ";
 
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.REMOVIDO.toInt()) };
