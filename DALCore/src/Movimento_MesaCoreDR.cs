@@ -47,8 +47,8 @@ namespace DALCore.DataRecords
             Status
             ;
         /// <summary>
-        /// Never assigned in this class. It must be set from outside before buildIndexJoin or
-        /// fillJoin is called, or those calls dereference null.
+        /// Not created with the record, as each would create another; buildIndexJoin creates it
+        /// when it is still unset, so it must run before fillJoin.
         /// </summary>
         public Movimento_MesaCoreDR Mesa_AssociadaDR;
         #endregion
@@ -355,18 +355,20 @@ namespace DALCore.DataRecords
 
         /// <summary>
         /// The joined records are indexed with a null alias, so their columns must appear in the
-        /// query under their plain names. Only this table's columns use the alias.
+        /// query under their plain names, except the linked session and its table, which come
+        /// from the same tables as this row and its table. Only this table's columns use the alias.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             this.buildIndex(dr, alias);
             this.MesaDR.buildIndex(dr, alias: null);
             this.MesaDR.SetorDR.buildIndex(dr, alias: null);
-            // Mesa_AssociadaDR is a second instance of this same type. Its ordinals are looked up
-            // by the same column names as this one's, so the query must make those names resolve
-            // to the linked session's columns and not to this row's.
-            this.Mesa_AssociadaDR.buildIndex(dr, alias: null);
-            this.Mesa_AssociadaDR.MesaDR.buildIndex(dr, alias: null);
+            // Mesa_AssociadaDR is a second instance of this same type, so it and its table are
+            // indexed under the "MovMesaAssoc" and "MesaMovMesaAssoc" aliases that the query must
+            // give the linked session's columns, as Movimento_MesaDR does.
+            this.Mesa_AssociadaDR = this.Mesa_AssociadaDR ?? new Movimento_MesaCoreDR();
+            this.Mesa_AssociadaDR.buildIndex(dr, alias: "MovMesaAssoc");
+            this.Mesa_AssociadaDR.MesaDR.buildIndex(dr, alias: "MesaMovMesaAssoc");
             this.GarcomDR.buildIndex(dr, alias: null);
         }
         #endregion

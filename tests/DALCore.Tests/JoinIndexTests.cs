@@ -83,5 +83,16 @@ namespace DALCore.Tests
             own(conta.VendedorDR.Ide, "FuncionarioCoreDR", "");
             own(conta.Funcionario_AlteracaoObjDR.Ide, "FuncionarioCoreDR", "alteracao");
         }
+
+        [Fact]
+        public void ATableSessionsLinkedSessionReadsItsOwnColumns()
+        {
+            var mesa = new Movimento_MesaCoreDR();
+            mesa.buildIndexJoin(reader(mesa.allFields(), mesa.MesaDR.allFields(), mesa.MesaDR.SetorDR.allFields(), mesa.GarcomDR.allFields(),
+                new Movimento_MesaCoreDR().allFields("MovMesaAssoc"), new MesaCoreDR().allFields("MesaMovMesaAssoc")));
+            own(mesa.Ide, "Movimento_MesaCoreDR", "");
+            own(mesa.Mesa_AssociadaDR.Ide, "Movimento_MesaCoreDR", "MovMesaAssoc");
+            own(mesa.Mesa_AssociadaDR.MesaDR.Ide, "MesaCoreDR", "MesaMovMesaAssoc");
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace DAL.DataRecords {
 			MesaDR.SetorDR.buildIndex(dr);
 			// The associated table and its table are indexed under separate aliases so their
 			// columns do not clash with the main table's.
+			Mesa_AssociadaDR = Mesa_AssociadaDR ?? new Movimento_MesaCoreDR();
 			Mesa_AssociadaDR.buildIndex(dr, aliasMovMesaAssoc);
 			Mesa_AssociadaDR.MesaDR.buildIndex(dr, aliasMesaMovMesaAssoc);
 			GarcomDR.buildIndex(dr);
