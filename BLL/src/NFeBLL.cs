@@ -3149,7 +3149,7 @@ namespace BLL
                         System.Threading.Thread.Sleep(3000);
 
                         //  Url do Web Service para retorno da autorização
-                        NFe_WebService.Servico_ID tipoServico1 = selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeRetAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeRetAutorizacaoSincrona;
+                        NFe_WebService.Servico_ID tipoServico1 = selObj.Dados_NFe.getModelo == MODELO.NFCe ? NFe_WebService.Servico_ID.NFCeRetAutorizacao : selObj.Dados_NFe.isSVCAnOuSVCRs ? NFe_WebService.Servico_ID.NFeRetAutorizacaoSincronaSVCAnOuSVCRs : NFe_WebService.Servico_ID.NFeRetAutorizacaoSincrona;
                         var webService1 = NFe_WebServicesBLL.get(filial.UF, filial.getNFe_Ambiente(selObj.Dados_NFe.getModelo), tipoServico1);
                         fURL = webService1.URL;
 
