@@ -224,13 +224,9 @@ namespace BLL
         {
             var db = new DAL.Servidor_EmailDAL();
             db.field = DALCore.Databases.SqlRecords.SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
-            db.where = @"(" + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status) + ")";
-            db.param = new List<System.Data.SqlClient.SqlParameter>() {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())
-                };
-            // The new code is the last active Codigo plus 1. For example, if the last active code
-            // is 7, the result is 8. Codes held only by EXCLUIDO rows are not considered.
-            return db.getLast() + 1;
+            // The new code is the last Codigo plus 1. For example, if the last code is 7, the
+            // result is 8. Rows marked EXCLUIDO count too, as save would update such a row.
+            return db.getLastAll() + 1;
         }
 
         /// <summary>
