@@ -115,6 +115,9 @@ namespace BLL
             isValid(obj);
 
             var db = new DAL.Servidor_EmailDAL();
+            // A new record comes without a code (0) and gets the next one here.
+            if(obj.Codigo.isZero())
+                obj.Codigo = nextCodigo();
             // Insert or update is decided by whether the Codigo is already in the table, with no
             // status filter. A logically deleted row therefore gets updated rather than
             // re-inserted.

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using DALCore.Databases;
 using DALCore.Tests;
+using Entity;
 using Xunit;
 
 namespace BLL.Tests
@@ -19,6 +20,16 @@ namespace BLL.Tests
             }
         }
 
+        /// <summary>Holds servers 1 to 3, none of them named as the new one.</summary>
+        private class TresServidores : RecordingDatabase
+        {
+            public override object executeScalar(SqlCommand cmd)
+            {
+                base.executeScalar(cmd);
+                return cmd.CommandText.Contains("MAX(") ? 3 : 0;
+            }
+        }
+
         [Fact]
         public void TheNextCodeIsNotTheCodeOfADeletedServer()
         {
@@ -28,6 +39,25 @@ namespace BLL.Tests
             try
             {
                 Assert.Equal(9, Servidor_EmailBLL.nextCodigo());
+            }
+            finally
+            {
+                dbAtual.SetValue(null, anterior);
+            }
+        }
+
+        [Fact]
+        public void ANewServerIsInsertedWithTheNextCode()
+        {
+            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
+            var anterior = DataWorker.db;
+            var db = new TresServidores();
+            dbAtual.SetValue(null, db);
+            try
+            {
+                Servidor_EmailBLL.save(new Servidor_Email { Configuracao = "Loja", Servidor = "smtp.example.com", Nome = "Loja", Email = "loja@example.com", Porta = 587 });
+                Assert.StartsWith("INSERT", db.Sql);
+                Assert.Equal(4, db.Parameters.Single(p => p.ParameterName.EndsWith("_Codigo")).Value);
             }
             finally
             {
