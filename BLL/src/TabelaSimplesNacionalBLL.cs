@@ -162,9 +162,9 @@ namespace BLL
             TabelaSimplesNacional gravarSimples = db.get();
             // Effective rate = (revenue × nominal rate / 100 − deduction) / revenue × 100. For
             // example, revenue 300000, rate 10 and deduction 9000 give (30000 − 9000) / 300000 ×
-            // 100 = 7. Zero revenue throws DivideByZeroException, because decimal division never
-            // yields infinity.
-            return (faturamento * gravarSimples.AliquotaNormal / 100 - gravarSimples.ValorReduzir) / faturamento * 100;
+            // 100 = 7. With no revenue yet (a business just started) the first bracket applies,
+            // whose deduction is zero, so its nominal rate is the effective one.
+            return faturamento.isZero() ? gravarSimples.AliquotaNormal : (faturamento * gravarSimples.AliquotaNormal / 100 - gravarSimples.ValorReduzir) / faturamento * 100;
         }
     }
 }
