@@ -94,9 +94,9 @@ namespace BLL {
         }
 
         /// <summary>
-        /// Returns true when no other record shares the name. Excluding the record's own Ide lets
-        /// an edit keep its current name. The name is compared in upper case, so "Cor" and "COR"
-        /// collide only if the stored names are upper case too.
+        /// Returns true when no other record that is not deleted shares the name. Excluding the
+        /// record's own Ide lets an edit keep its current name. The name is compared in upper case,
+        /// so "Cor" and "COR" collide only if the stored names are upper case too.
         /// </summary>
         public static bool valNotExistsByNome(TipoVariacao obj) {
             var db = new TipoVariacaoDAL();
@@ -107,7 +107,7 @@ namespace BLL {
 
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, obj.Nome.ToUpper()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
             };
 
