@@ -431,10 +431,12 @@ namespace MibeVio.Comercial {
                 if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())) {
                     this.returnDfeAutorizado();
 
-                    if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe && !this.blnNaoImprimir) {
+                    // While the worker still runs (the check right after saving), its completion
+                    // handler sees the same status and prints, so only a timer tick prints here.
+                    if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.NFCe && !this.blnNaoImprimir && !worker.IsBusy) {
                         TicketBLL.printTermicaNfce(selObject, this.printChaveAcesso);
 
-                    } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe && !this.blnNaoImprimir) {
+                    } else if (selObject.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe && !this.blnNaoImprimir && !worker.IsBusy) {
                         TicketBLL.printCfe(selObject);
 
                     } else if (this.blnNaoImprimir) {
