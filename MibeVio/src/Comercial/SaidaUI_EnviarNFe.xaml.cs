@@ -734,7 +734,7 @@ namespace MibeVio.Comercial {
             if (e.Key == Key.Escape)
                 this.Hide();
             else if (e.Key == Key.Return && this.btnEnviar_Contingencia.Visibility == Visibility.Visible && !this.btnEnviar_Contingencia.IsKeyboardFocused) {
-                enviarContingencia();
+                btnEnviar_Contingencia_Click(sender, e);
 
             }
         }
