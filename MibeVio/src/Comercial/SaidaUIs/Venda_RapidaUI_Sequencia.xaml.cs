@@ -63,7 +63,6 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 isValid();
-                DialogResult = true;
                 if (!DXSplashScreen.IsActive)
                 {
                     DXSplashScreen.Show<SplashScreen_View>(WindowStartupLocation.CenterScreen);
@@ -104,6 +103,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                     blnExibicao = BLL.MovimentoBLL.recalcularProdutosMovimento(movimento, blnRecalcular);
                 }
+                DialogResult = true;
             }
             catch (Exception ex)
             {
