@@ -467,8 +467,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
 
         private void fillPermissoes()
         {
-            // Always rebuilt from the full screen list, so any search filter is dropped. Because
-            // of this, both the check-all and clear-all paths just reload the tree.
+            // Always rebuilt from the full screen list, so any search filter is dropped.
             view.Nodes.Clear();
             PermissaoBLL.montarTreeViewPermissao(selObj, allTelas, "").ForEach(i => view.Nodes.Add(i));
         }
@@ -477,6 +476,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         {
             try
             {
+                selObj.Permissoes = PermissaoBLL.listPermissao(selObj.Ide, Entity.Tela.TelasOrderByNome, clearPermissoes: true);
                 fillPermissoes();
             }
             catch (Exception ex)
@@ -489,6 +489,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         {
             try
             {
+                selObj.Permissoes = PermissaoBLL.listPermissao(selObj.Ide, Entity.Tela.TelasOrderByNome, checkAll: true);
                 fillPermissoes();
             }
             catch (Exception ex)
