@@ -146,8 +146,6 @@ namespace MibeVio.Estoque
             catch (Exception ex)
             {
                 principalUI.bResult.Content = ex.getCompleteExceptionMessage();
-                // Unlike the other handlers, this one rethrows after showing the message.
-                throw;
             }
         }
 
