@@ -112,13 +112,15 @@ namespace MibeVio.Estoque.EntradaUIs
             try
             {
                 if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive) DevExpress.Xpf.Core.DXSplashScreen.Show<SplashScreen_View>(WindowStartupLocation.CenterScreen, null);
-                // An XML passed to the constructor is used directly and the download is skipped;
-                // the downloaded text is also kept in xml for reparsing when the supplier changes.
-                if (Util.Extensions.StringExtension.isEmpty(xml))
+                // An XML passed to the constructor, or already downloaded, is used directly for its
+                // own key and the download is skipped; any other key is downloaded. The downloaded
+                // text is also kept in xml for reparsing when the supplier changes.
+                if (Util.Extensions.StringExtension.isEmpty(xml) || !txtArquivo.Text.Equals(chaveXml))
                 {
                     String cnpjCpf = Util.Extensions.StringExtension.removeAccents(txtArquivo.Text);
                     String xMotivo = BLL.NFeBLL.getXmlDownloadNfe(Entity.Login.get.Filial, cnpjCpf);
                     xml = BLL.NFeBLL.nfeDownloadXML(Entity.Login.get.Filial, cnpjCpf, xMotivo, true);
+                    chaveXml = txtArquivo.Text;
                 }
                 fillXML(xml);
             }
@@ -145,6 +147,9 @@ namespace MibeVio.Estoque.EntradaUIs
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 txtArquivo.Text = openFileDialog.FileName;
+                // A file replaces any XML kept from a download, so a supplier change reparses this
+                // file.
+                xml = string.Empty;
                 fillXML(File.ReadAllText(txtArquivo.Text));
             }
         }
