@@ -113,6 +113,9 @@ namespace MibeVio.Estoque.ProdutoUIs {
                 // gets saved.
                 this.tableView1.CommitEditing();
                 BLL.ProdutoVariacaoBLL.saveProdutoVariacao(this.loProdutoVariacao, this.produtoPai);
+                // Rows marked Excluido leave the local collection only once their deletion is
+                // saved, so a failed save keeps them for the next attempt.
+                this.loProdutoVariacao.Where(i => i.Status.Equals(Status.Excluido.toInt())).ToList().ForEach(i => this.loProdutoVariacao.Remove(i));
                 bStatus.Content = "Gravado.";
             } catch (Exception ex) {
                 // Only the closing path asks. The save buttons only report the error in the status
@@ -124,9 +127,6 @@ namespace MibeVio.Estoque.ProdutoUIs {
                 }
                 bStatus.Content = ex.getExceptionMessage();
             } finally {
-                // This runs whether the save succeeded or failed. It drops rows marked Excluido
-                // from the local collection, so they leave the list after any save attempt.
-                this.loProdutoVariacao.Where(i => i.Status.Equals(Status.Excluido.toInt())).ToList().ForEach(i => this.loProdutoVariacao.Remove(i));
                 gridControl.RefreshData();
                 if (!continuar)
                     Close();
