@@ -544,8 +544,8 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
                 throw new ExceptionFP("Informe um produto para o kit");
 
             // The component's own market classification must be one of the groupings already added
-            // to the kit.
-            if (!listClassMerc.Any(i => i.Ide.Equals(selProdutoAdicional.Classificacao_Mercadologica__Ide)))
+            // to the kit and not deleted from it.
+            if (!listClassMerc.Any(i => i.Ide.Equals(selProdutoAdicional.Classificacao_Mercadologica__Ide) && i.Status.isNotApagado()))
                 throw new ExceptionFP("O produto não está relacionado à nenhuma das classificações inseridas no kit");
 
             // Kits and manufactured items cannot be components.
