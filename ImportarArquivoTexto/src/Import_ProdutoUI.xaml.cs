@@ -363,10 +363,13 @@ namespace ImportarArquivoTexto
             {
                 // Lets the UI repaint before the import starts.
                 App.DoEvents();
+                // The errors of the last import are cleared only before a new one starts, never
+                // while one is still adding to them.
+                if (initialTask == null)
+                    erros.Clear();
                 // This call is not awaited. The import continues in the background, and
                 // asyncComplete re-enables the button and shows errors.
                 callInitialTask();
-                erros.Clear();
             }
             catch (Exception ex)
             {
