@@ -1,7 +1,5 @@
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Util.Extensions;
@@ -24,17 +22,10 @@ namespace BLL.Tests
         [Fact]
         public void AnOrderWhoseIntegrationArrivedIsIntegrated()
         {
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, new IntegracaoRecebida());
-            try
+            new IntegracaoRecebida().runAsDatabase(() =>
             {
                 Assert.False(MovimentoDeliveryIfoodConhecimentoBLL.checkNotIntegrated("pedido-1"));
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            });
         }
     }
 }

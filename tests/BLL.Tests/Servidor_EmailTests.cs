@@ -1,7 +1,5 @@
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Xunit;
@@ -33,36 +31,22 @@ namespace BLL.Tests
         [Fact]
         public void TheNextCodeIsNotTheCodeOfADeletedServer()
         {
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, new OitavoApagado());
-            try
+            new OitavoApagado().runAsDatabase(() =>
             {
                 Assert.Equal(9, Servidor_EmailBLL.nextCodigo());
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            });
         }
 
         [Fact]
         public void ANewServerIsInsertedWithTheNextCode()
         {
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
             var db = new TresServidores();
-            dbAtual.SetValue(null, db);
-            try
+            db.runAsDatabase(() =>
             {
                 Servidor_EmailBLL.save(new Servidor_Email { Configuracao = "Loja", Servidor = "smtp.example.com", Nome = "Loja", Email = "loja@example.com", Porta = 587 });
                 Assert.StartsWith("INSERT", db.Sql);
                 Assert.Equal(4, db.Parameters.Single(p => p.ParameterName.EndsWith("_Codigo")).Value);
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            });
         }
     }
 }

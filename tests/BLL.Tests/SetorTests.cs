@@ -1,6 +1,4 @@
 using System.Data.SqlClient;
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Util.Exceptions;
@@ -19,18 +17,11 @@ namespace BLL.Tests
         [Fact]
         public void ANewSectorWithAUsedCodeIsRefused()
         {
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, new CodigoEmUso());
-            try
+            new CodigoEmUso().runAsDatabase(() =>
             {
                 var ex = Assert.Throws<ExceptionFP>(() => SetorBLL.save(new Setor { Codigo = 3, Nome = "COZINHA" }));
                 Assert.Equal("Este código já está sendo usado em outro setor.", ex.Message);
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            });
         }
     }
 }

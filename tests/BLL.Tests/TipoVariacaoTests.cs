@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
-using DALCore.Databases;
 using DALCore.Tests;
 using Entity;
 using Util.Enumerators;
@@ -26,17 +24,10 @@ namespace BLL.Tests
         [Fact]
         public void ANewTypeMayTakeTheNameOfADeletedOne()
         {
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, new TipoApagado());
-            try
+            new TipoApagado().runAsDatabase(() =>
             {
                 TipoVariacaoBLL.isValid(new TipoVariacao { Ide = Guid.NewGuid(), Nome = "Cor" });
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            });
         }
     }
 }

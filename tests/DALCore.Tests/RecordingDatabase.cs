@@ -32,6 +32,22 @@ namespace DALCore.Tests
         public override SqlDataReader executeQuery(SqlCommand cmd) { keep(cmd); throw new Stopped(); }
         public override object executeScalar(SqlCommand cmd) { keep(cmd); return null; }
 
+        /// <summary>Puts this database in DataWorker's place while action runs, then the earlier one back.</summary>
+        public void runAsDatabase(Action action)
+        {
+            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
+            var anterior = DataWorker.db;
+            dbAtual.SetValue(null, this);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                dbAtual.SetValue(null, anterior);
+            }
+        }
+
         /// <summary>
         /// Puts a RecordingDatabase in DataWorker's place while query runs until its first query
         /// stops, then puts the earlier database back and returns the recording.
@@ -39,17 +55,7 @@ namespace DALCore.Tests
         public static RecordingDatabase recordUntilStopped(Action query)
         {
             var rec = new RecordingDatabase();
-            FieldInfo dbAtual = typeof(DataWorker).GetField("_db", BindingFlags.NonPublic | BindingFlags.Static);
-            var anterior = DataWorker.db;
-            dbAtual.SetValue(null, rec);
-            try
-            {
-                Assert.Throws<Stopped>(query);
-            }
-            finally
-            {
-                dbAtual.SetValue(null, anterior);
-            }
+            rec.runAsDatabase(() => Assert.Throws<Stopped>(query));
             return rec;
         }
     }
