@@ -154,17 +154,10 @@ namespace BLL
         {
             AdministradoraCartaoDAL db = new AdministradoraCartaoDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
-            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
 
-            db.param = new List<SqlParameter>
-            {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluded.toInt())
-            };
-
-            // Codes of records marked deleted are skipped, so the result is one above the highest
-            // non-deleted code; if a deleted record holds a higher code, the returned value can
-            // collide with it on insert.
-            return db.getLast() + 1;
+            // Codes of records marked deleted count too, so the result is one above the highest
+            // code; save would otherwise update the deleted record that holds it.
+            return db.getLastAll() + 1;
         }
 
         public static AdministradoraCartao get(int pk)

@@ -293,17 +293,17 @@ namespace BLL
         }
 
         /// <summary>
-        /// Takes the last active code strictly between 0 and 9999 and adds 1, so codes 5 and 12
-        /// give 13. Gaps are not reused, and when 9998 is taken the result is 9999.
+        /// Takes the last code strictly between 0 and 9999 and adds 1, so codes 5 and 12 give 13.
+        /// Codes of rows marked CopiaVB count too, as save would update such a row. Gaps are not
+        /// reused, and when 9998 is taken the result is 9999.
         /// </summary>
         public static int nextCodigo()
         {
             var db = new ClasseDAL();
             db.field = SqlField.tableAndField<int>(() => db.tbl.Codigo) ?? "";
             db.where = "(" + SqlFilter.greater<int>(() => db.tbl.Codigo, null, "min") + ") AND (" +
-                             SqlFilter.less<int>(() => db.tbl.Codigo) + ") AND (" + SqlFilter.notEqual<int>(() => db.tbl.Status) + ")";
-            return db.xparam(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.CopiaVB.toInt()),
-                             SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Codigo), SqlDbType.Int, 9999),
+                             SqlFilter.less<int>(() => db.tbl.Codigo) + ")";
+            return db.xparam(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Codigo), SqlDbType.Int, 9999),
                              SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Codigo, "min"), SqlDbType.Int, 0))
                 .getLast() + 1;
         }

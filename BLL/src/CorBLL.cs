@@ -155,14 +155,11 @@ namespace BLL
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
 
             db.where = "(" +
-                            SqlFilter.notEqual(() => db.tbl.Status) +
-                        ") AND (" +
                             SqlFilter.notEqual(() => db.tbl.Codigo) +
                         ")";
 
             db.param = new List<SqlParameter>()
                {
-                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Dellete.toInt()),
                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, 9999),
                };
 

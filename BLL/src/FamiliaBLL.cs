@@ -157,18 +157,16 @@ namespace BLL
                 throw new ExceptionFP("Não é possível apagar a família, pois existe classificação mercadológica relacionada.");
         }
         /// <summary>
-        /// Returns the highest live code between 1 and 9998 plus one, e.g. live codes 3 and 7 give
-        /// 8; excluded codes are skipped, so a freed code may be handed out again.
+        /// Returns the highest code between 1 and 9998 plus one, e.g. codes 3 and 7 give 8;
+        /// excluded codes count too, as save would update the excluded row that holds one.
         /// </summary>
         public static int nextCodigo()
         {
             FamiliaDAL db = new FamiliaDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
             db.where = SqlFilter.greater(() => db.tbl.Codigo, "min") + @" AND
-                          " + SqlFilter.less(() => db.tbl.Codigo) + @" AND
-                          " + SqlFilter.notEqual(() => db.tbl.Status);
+                          " + SqlFilter.less(() => db.tbl.Codigo);
             db.param = new List<SqlParameter> {
-                SqlDbParameter.create(() => db.tbl.Status, SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
                 SqlDbParameter.create(() => db.tbl.Codigo, SqlDbType.Int, 9999),
                 SqlDbParameter.create(() => db.tbl.Codigo, "min" , SqlDbType.Int , 0)
             };

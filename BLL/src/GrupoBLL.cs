@@ -140,17 +140,15 @@ namespace BLL
             GrupoDAL db = new GrupoDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
             db.where = $"({SqlFilter.greater(() => db.tbl.Codigo, null, "min")}) " +
-                $"AND ({SqlFilter.less(() => db.tbl.Codigo)}) " +
-                $"AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+                $"AND ({SqlFilter.less(() => db.tbl.Codigo)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Status.Inativo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.Int, 0),
             };
-            // Takes the highest active Codigo strictly between 0 and 9999 and adds one, e.g.
-            // active codes 1, 2 and 7 give 8; inactive codes are ignored, so a code held only by
-            // an inactive group can be handed out again.
+            // Takes the highest Codigo strictly between 0 and 9999 and adds one, e.g. codes 1, 2
+            // and 7 give 8; inactive codes count too, as save would update the inactive group
+            // that holds one.
             return db.getLast() + 1;
         }
 

@@ -158,15 +158,13 @@ namespace BLL
         {
             SubclasseDAL db = new SubclasseDAL();
             db.field = SqlField.tableAndField(()=> db.tbl.Codigo) ?? "";
-            // The next free code comes from the highest code above 0 and below 9999 among records
-            // whose Status is not Registro.Status.x, plus one; with codes 1, 2 and 7 in use it
-            // returns 8.
+            // The next free code comes from the highest code above 0 and below 9999, plus one;
+            // records whose Status is Registro.Status.x count too, as save would update such a
+            // record. With codes 1, 2 and 7 in use it returns 8.
             db.where = "(" + SqlFilter.greater(()=> db.tbl.Codigo, null, "min") + ") AND (" +
-                            SqlFilter.less(()=> db.tbl.Codigo) + ") AND (" +
-                            SqlFilter.notEqual(()=> db.tbl.Status) + ")";
+                            SqlFilter.less(()=> db.tbl.Codigo) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status), SqlDbType.Int, (int)Registro.Status.x),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo), SqlDbType.Int, 9999),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo, "min"), SqlDbType.Int, 0)
 

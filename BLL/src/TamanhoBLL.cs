@@ -153,14 +153,13 @@ namespace BLL
         {
             TamanhoDAL db = new TamanhoDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
-            // The reserved 9999 and removed records are ignored, so the next code follows the
-            // highest live code below 9999. With live codes 3 and 7 plus 9999, this gives 8.
-            db.where = $@"({SqlFilter.less(() => db.tbl.Codigo)}) AND 
-                            ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            // The reserved 9999 is ignored, so the next code follows the highest code below 9999.
+            // With codes 3 and 7 plus 9999, this gives 8. Removed records count too, as save
+            // would update the removed record that holds a code.
+            db.where = $@"({SqlFilter.less(() => db.tbl.Codigo)})";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Status.Removido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999)
             };
 
             return db.getLast() + 1;
